@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 　ガチャの着せ替えタブのメイン
+/// </summary>
+public class CGacha_Dresses : CGacha_BaseCategory
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Limited-machine tab; all behaviour comes from CGacha_BaseCategory.
+/// </summary>
+public class CGacha_Limited : CGacha_BaseCategory{
+	
+}

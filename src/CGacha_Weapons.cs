@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CGacha_Weapons : CGacha_BaseCategory{
+	
+}

@@ -1,0 +1,163 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine.UI;
+
+/// <summary>
+/// ゲーム情報.武器分解画面
+/// ロード等,ゲームの流れを管理する
+/// </summary>
+/// <remarks>
+/// 強化画面における遷移を以下に示す
+/// [ホーム]→[強化画面] (家に帰る,強化画面へ進む)
+///          ↓
+///    [武器強化(ソート選択)]    ←[武器分解(ソート選択)]
+///        ↓
+///    [武器強化(武器選択,詳細)] ←[武器分解(武器選択,詳細)]→[武器分解(材料選択)]
+///        ↓
+///    [武器強化(部位選択)]
+///        ↓        ↓
+/// [武器強化(素材選択)] [武器強化(設計図選択)]
+/// </remarks>
+public class CGameInfo_WeaponDecompose : AGameInfoOutGame
+{
+    /// <summary>
+    /// 次の画面遷移
+    /// </summary>
+    private enum ENextScene
+    {
+        /// <summary>none設定</summary>
+        None,
+        /// <summary>ホーム設定</summary>
+        Home,
+        /// <summary>強化画面</summary>
+        UpgradeRoom,
+    }
+	
+	/// <summary>
+    /// 現在表示している画面
+    /// </summary>
+    [SerializeField]
+    private CUIFundagePanel m_UIFundagePanel;
+
+    /// <summary>指定のシーンに遷移</summary>
+    private ENextScene m_eNextScene = ENextScene.None;
+	
+	/// <summary>
+    /// 画面右上の戻るボタン
+    /// </summary>
+    [SerializeField]
+    private Button m_BackButton;
+
+    private CUITutorialAdventure m_TutoAdv;
+
+//-------------------------------------------------
+// private method
+//-------------------------------------------------
+    /// <summary>
+    /// ホーム画面押下コールバック
+    /// </summary>
+    private void OnHomeButtonClick()
+    {
+        if (IsMatchInProgress == false)
+        {
+            return;
+        }
+        m_eNextScene = ENextScene.Home;
+    }
+
+    /// <summary>
+    /// 戻るボタン押下コールバック
+    /// </summary>
+    private void OnReturnButtonClick()
+    {
+        if (IsMatchInProgress == false)
+        {
+            return;
+        }
+        m_eNextScene = ENextScene.Home;
+    }
+	
+//-------------------------------------------------
+// override method
+//-------------------------------------------------
+    /// <summary>
+    /// 次のロードする先のシーン名のリストを指定する
+    /// </summary>
+    /// <returns>The next load scene.</returns>
+    protected override List<string> SetupNextLoadScene() 
+    {
+        // Every branch returns a single scene name, with "home" as the fallback.
+        switch (m_eNextScene) {
+		case ENextScene.Home:
+		{
+			List<string> nextLoadSceneList = new List<string>();
+			nextLoadSceneList.Add("home");
+			return nextLoadSceneList;
+		}
+		
+		case ENextScene.UpgradeRoom: 
+		{
+			List<string> nextLoadSceneList = new List<string>();
+			nextLoadSceneList.Add("UpgradeRoom");
+			return nextLoadSceneList;
+		}
+		
+		default:
+		{
+			List<string> nextLoadSceneList = new List<string>();
+			nextLoadSceneList.Add("home");
+			return nextLoadSceneList;
+		}
+		}
+    }
+
+    /// <summary>
+    /// ゲーム進行コルーチンを取得する
+    /// </summary>
+    /// <returns>ゲーム進行コルーチンのIEnumerator</returns>
+    protected override IEnumerator MatchInProgressCoroutine()
+    {
+        // Resetting the target here keeps a leftover value from finishing the wait immediately.
+        m_eNextScene = ENextScene.None;
+
+        while (m_eNextScene == ENextScene.None) {
+			yield return null;
+		}
+    }
+
+	/// <summary>
+	/// Awakeのオーバーライドメソッド
+	/// </summary>
+	protected override void Awake()
+	{
+		// The home and back hooks are registered only when their references are assigned.
+		base.Awake();
+
+        /***********************************************************************
+        *                           UI設定
+        ***********************************************************************/
+        //-------------------------------------------------
+        // CUIFundagePanel
+        //-------------------------------------------------
+        if(m_UIFundagePanel != null)
+        {
+            m_UIFundagePanel.OnHomeButtonClick = OnHomeButtonClick;
+        }
+
+
+        //-------------------------------------------------
+        // 戻るボタン
+        //-------------------------------------------------
+        if (m_BackButton != null)
+        {
+            m_BackButton.onClick.AddListener(
+                () => {
+                    OnReturnButtonClick();
+                }
+            );
+        }
+	}
+	
+	
+}

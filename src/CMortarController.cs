@@ -1,0 +1,208 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// AI controller for the mortar; same cycle as the lock-on turret but aims at the target's standing
+/// head position and exposes IsAiming.
+/// </summary>
+public class CMortarController : APawnController {
+	
+	// Member
+	private CMortarUnit m_Turret = null;
+	public TargetPawn CurrentTarget{ get; private set; }
+	private Vector3 NowTargetPosition;
+	public bool IsAiming;
+	
+	// Property
+	public float WaitTime{
+		get{
+			return (m_Turret!=null && m_Turret.CurrentPerfParams!=null) ? m_Turret.CurrentPerfParams.WaitTime : 1.0f;
+		}
+	}
+	
+	// Method
+	protected override void OnPossess( APawn i_Pawn ){
+		m_Turret = i_Pawn as CMortarUnit;
+	}
+	
+	protected override void OnUnPossess(){
+		m_Turret = null;
+	}
+	
+	public override void Restart(){
+		base.Restart();
+        if (m_Turret.GunWeapon != null)
+            m_Turret.GunWeapon.ResetAmmo();
+        ResetState();
+	}
+	
+	protected virtual void ResetState(){
+		StartStateCoroutine( State_WaitForStartMatch() );
+	}
+	
+	public override void OnMatchEnd() {
+		base.OnMatchEnd ();
+		StopStateCoroutine();
+	}
+	
+	private void SetEnemyColor(){
+		CurrentTarget = null;
+		List<APawn> enemyList = GameInfoBase.GetAttackFieldObjectPawns(EnemyTeamID);
+		for (int i = 0; i < enemyList.Count; ++i) {
+			TargetColor color = m_Turret.GetEnemyColor( enemyList[i] );
+			// Keeps the highest colour, and among equal colours the nearest; an empty list leaves
+			// CurrentTarget null.
+			if(CurrentTarget == null || CurrentTarget.color < color){
+				float distance = m_Turret.GetDistancePawn( enemyList[i] );
+				CurrentTarget = new TargetPawn( enemyList[i], color, false, distance, false);
+			} else
+			if( CurrentTarget.color == color ) {
+				float distance = m_Turret.GetDistancePawn( enemyList[i] );
+				if(CurrentTarget.distance > distance) CurrentTarget = new TargetPawn( enemyList[i], color, false, distance, false);
+			}
+		}
+	}
+	
+	private IEnumerator State_WaitForStartMatch()
+	{
+		while(	AGameInfo.Current == null
+			||	AGameInfo.Current.IsMatchInProgress == false )
+		{
+			yield return null;
+		}
+		
+		// A mortar that is not alive at match start waits in the inactive state until it becomes
+		// active again.
+		if(m_Turret.AliveState != EAliveState.Alive) {
+			StartStateCoroutine(State_Inactive());
+		}else{
+			StartStateCoroutine(State_SearchForEnemy());
+		}
+		yield break;
+	}
+	
+	private IEnumerator State_Inactive ()
+	{
+		m_Turret.StartAction(ENetTargets.All, CMortarUnit.ActionId_Inactive, null, false);
+		do {
+			yield return new WaitForSeconds(0.2f);
+		}while (m_Turret.IsActive == false);
+		StartStateCoroutine(State_SearchForEnemy());
+	}
+	
+	private IEnumerator State_SearchForEnemy()
+	{
+		// Cleared on every search so it is only true between picking a target and starting to
+		// fire.
+		IsAiming = false;
+		m_Turret.StartAction(ENetTargets.All, CMortarUnit.ActionId_Search, null, false);
+		float waitTime = WaitTime;
+		float nowTime = 0;
+		while (m_Turret.CurrentActionId == CMortarUnit.ActionId_Search) {
+			if(nowTime > waitTime || m_Turret.IsActive == false ){
+				break;
+			}
+			nowTime += Time.deltaTime;
+			yield return null;
+		}
+		yield return StartCoroutine( m_Turret.SearchEnemy(m_Turret.trans.forward, false) );
+		SetEnemyColor ();
+		if( m_Turret.IsActive == false || CurrentTarget == null || CurrentTarget.pawn == null)
+		{
+			StartStateCoroutine(State_WaitForStartMatch());
+			yield break;
+		}
+		// White and Blue targets are aimed at but not fired on.
+		StartStateCoroutine(State_Fire(CurrentTarget.color != TargetColor.White && CurrentTarget.color != TargetColor.Blue) );
+		yield break;
+	}
+	
+	private void OnWeaponFireStart(int i_BurstCount)
+	{
+
+        if (CurrentTarget.pawn != null)
+        {
+            var gun = m_Turret.GunWeapon;
+            gun.Fire
+            (
+                delegate()
+                {
+                    return gun.OffsetBallisticPosition
+                    (
+                        NowTargetPosition,
+                        1.0f
+                    );
+                }
+            );
+        }
+		// Firing reveals the mortar, sent only by the net owner.
+		if( this.Pawn.IsNetOwner && this.Pawn.IsDiscovery == false )
+		{
+			this.Pawn.SetDiscoveryState(ENetTargets.All, true);
+		}
+		m_Turret.GunWeapon.addReticleSize ();
+	}
+	
+	private void OnWeaponFireEnd(int i_BurstCount, bool i_bFireNext)
+	{
+	}
+	
+	
+	private IEnumerator State_Fire(bool isFire)
+	{
+		IsAiming = isFire;
+		CMortarAction_Aim.CStartParams startParams = new CMortarAction_Aim.CStartParams();
+		var gun = m_Turret.GunWeapon;
+		// The aim point is taken once, before rotating, and the fire delegate reads it afterwards.
+		NowTargetPosition = CurrentTarget.pawn.BaseStandHeadPosition;
+		bool bRotateEnd = false;
+		startParams.targetPawn = isFire ? CurrentTarget.pawn : null;
+		startParams.rotateEndAction =
+			delegate()
+		{
+			bRotateEnd = true;
+		};
+		m_Turret.StartAction(ENetTargets.All, CMortarUnit.ActionId_Aim, startParams, false);
+		while( bRotateEnd == false )
+		{
+			yield return null;
+		}
+		if (isFire) {
+			// Removing before adding keeps exactly one subscription per handler.
+			gun.OnFireStart -= new AWeapon.OnFireStartDelegate (OnWeaponFireStart);
+			gun.OnFireEnd -= new AWeapon.OnFireEndDelegate (OnWeaponFireEnd);
+			gun.OnFireStart += new AWeapon.OnFireStartDelegate (OnWeaponFireStart);
+			gun.OnFireEnd += new AWeapon.OnFireEndDelegate (OnWeaponFireEnd);
+			if( gun.IsFiring == false )
+			{
+				if( gun.MagazineAmmoCount == 0 )
+				{
+					// A negative MaxSpareAmmoCount means unlimited spare ammo.
+					if( gun.MaxSpareAmmoCount < 0 || 0 < gun.SpareAmmoCount )
+					{
+						gun.ReloadAmmo();
+					}
+				}
+				if( 0 < gun.MagazineAmmoCount )
+				{
+					gun.StartFire(-1.0f);
+				}
+			}
+			// Aiming ends when firing starts, before waiting for the burst to finish.
+			IsAiming = false;
+			while( gun.IsFiring )
+			{
+				yield return null;
+			}
+			gun.OnFireStart -= new AWeapon.OnFireStartDelegate (OnWeaponFireStart);
+			gun.OnFireEnd -= new AWeapon.OnFireEndDelegate (OnWeaponFireEnd);
+		}
+		StartStateCoroutine(State_WaitForStartMatch());
+	}
+	
+	protected override void Update() {
+		base.Update ();
+		m_Turret.GunWeapon.updateGunShootingBlur ();
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Pb;
+
+/// <summary>
+/// Keeps the clan notification choice as 1 or 0; it is not saved here.
+/// </summary>
+public class COption_ClanNotification : COption_VolumeBase
+{
+	private int onoff = 0;
+	
+	public void Start()
+	{
+		IUserConfigData configData = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
+		
+		// The toggles come from BattleNotification, while onoff comes from clanNotification.
+		SetVolume(configData.BattleNotification > 0 );
+		CUserConfigData changeConfigData = new CUserConfigData(configData);
+		onoff = (int)changeConfigData.clanNotification;
+	}
+	
+	public void SetInitButton(int inButtonStatus)
+	{
+		SetVolume(inButtonStatus > 0 );
+		onoff = inButtonStatus;
+	}
+	protected override void ChangeVolume(bool inOnoff)
+	{
+		onoff = inOnoff ? 1 : 0;
+	}
+	
+	public int GetButtonStatus()
+	{
+		return onoff;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Characterチップ用スクロール
+/// </summary>
+public class CUICharaChipScrollController : AUIScrollController<CUICharaChipScrollData>
+{
+}

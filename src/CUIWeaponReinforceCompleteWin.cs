@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.Assertions;
+
+public class CUIWeaponReinforceCompleteWin : AUIMessageWin 
+{
+	[SerializeField] private UnityEngine.UI.Image m_ItemImage;
+	[SerializeField] private CUIRaritySetter m_RaritySetter;
+	[SerializeField] private CUI_WeaponStatusTexts m_StatusTexts;
+	[SerializeField] private CUIWeaponReinforceParamView m_ReinforceParamView;
+
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	public void OpenWithData( IWeaponDef i_WeaponDef , IUserWeaponData i_UserWeaponData , List< ReinforceResult > i_WeaponReinforceResults )
+	{
+		Sprite ImageSprite = CMonoSingleton<CResourceManager>.Instance.Load<Sprite>( i_WeaponDef.PicResPath ); 
+		// The sprite and native size are changed only when the load succeeds. Otherwise the
+		// previous image stays.
+		if( ImageSprite.CheckValid() )
+		{
+			m_ItemImage.sprite = ImageSprite;
+			m_ItemImage.SetNativeSize();
+		}
+		// The weapon data and reinforce results passed in are not used here. Only the picture is
+		// updated before the window opens.
+		this.Open();
+	}
+
+	public class ReinforceResult
+	{
+		public EWeaponReinforceParamType eType;
+		public float fValue;
+
+		public ReinforceResult( EWeaponReinforceParamType i_eType , float i_fValue )
+		{
+			eType = i_eType;
+			fValue = i_fValue;
+		}
+	}
+
+}

@@ -1,0 +1,7 @@
+public interface IMissionRewardDef
+{
+    int Id              { get; }
+
+    IReward Reward { get; }
+
+}

@@ -1,0 +1,6 @@
+public interface IShopItemElement
+{
+    EShopItemType ItemType  { get; }
+    int ItemId              { get; }
+    int Count               { get; }
+}

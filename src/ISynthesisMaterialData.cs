@@ -1,0 +1,6 @@
+public interface ISynthesisMaterialData
+{
+    ESynthesisMaterialType MaterialType { get; }
+    int Id { get; }
+    int Count { get; }
+}

@@ -1,0 +1,5 @@
+public interface IUserChatMessageData
+{
+    int ChatMessageId                   { get; }
+    IChatMessageDef Def                 { get; }
+}

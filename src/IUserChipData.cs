@@ -1,0 +1,7 @@
+public interface IUserChipData
+{
+    int ChipId                  { get; }
+    int Count                   { get; }
+            
+    IChipDef Def                { get; }
+}

@@ -1,0 +1,8 @@
+public interface IUserClanData
+{
+    bool IsJoinClan                 { get; }
+    string ClanName                 { get; }
+    EClanPosition ClanPosition      { get; }
+    EClanRequirement ClanRequirement { get; }
+
+}

@@ -1,0 +1,6 @@
+public interface IUserGachaTicketData
+{
+    int GachaTicketId           { get; }
+    int Count                   { get; }
+
+}

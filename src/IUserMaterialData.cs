@@ -1,0 +1,7 @@
+public interface IUserMaterialData
+{
+    int MaterialId              { get; }
+    int Count                   { get; }
+
+    IMaterialDef Def            { get; }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// マッチングのブーストアイテム一覧のコントローラー
+/// </summary>
+public class MatchingBoostItemListController : AUIScrollController<MatchingBoostItemListData>
+{
+}

@@ -1,0 +1,216 @@
+using System;
+using SilentOrbit.ProtocolBuffers;
+using System.Collections.Generic;
+using System.IO;
+using ProtocolBuffers;
+
+namespace Pb
+{
+    public partial class PBSellItem
+    {
+        /// <summary>
+        /// One entry of a sell request: item type, item id and count, carried as protobuf fields 1,
+        /// 2 and 3.
+        /// </summary>
+        [Serializable]
+        public class SellItem
+        {
+            public SellItem()
+            {
+            }
+            public static SellItem Deserialize(Stream stream)
+            {
+                SellItem instance = new SellItem();
+                Deserialize(stream, instance);
+                return instance;
+            }
+            public static SellItem DeserializeLengthDelimited(Stream stream)
+            {
+                SellItem instance = new SellItem();
+                DeserializeLengthDelimited(stream, instance);
+                return instance;
+            }
+            public static SellItem DeserializeLength(Stream stream, int length)
+            {
+                SellItem instance = new SellItem();
+                DeserializeLength(stream, length, instance);
+                return instance;
+            }
+            public static SellItem Deserialize(byte[] buffer)
+            {
+                SellItem instance = new SellItem();
+                using(MemoryStream ms = new MemoryStream(buffer))
+                    Deserialize(ms, instance);
+                return instance;
+            }
+            public static SellItem Deserialize(byte[] buffer, SellItem instance)
+            {
+                using(MemoryStream ms = new MemoryStream(buffer))
+                    Deserialize(ms, instance);
+                return instance;
+            }
+            /// <summary>
+            /// Reads until the stream ends, with no length limit. When an item is nested in a
+            /// PBSellItem, DeserializeLengthDelimited is used so it stops at its own boundary.
+            /// </summary>
+            public static SellItem Deserialize(Stream stream, SellItem instance)
+            {
+                while(true)
+                {
+                    int num = stream.ReadByte();
+                    if(num == -1)
+                        break;
+                    switch(num)
+                    {
+                        // Keys 8, 16 and 24 are fields 1, 2 and 3 with the varint wire type. A
+                        // later duplicate of a field overwrites the earlier value.
+                        case 8:
+                            // The 64-bit varint is cut down to int, so only its low 32 bits are
+                            // kept. This is why a negative value, sent as a ten-byte varint, comes
+                            // back as the original negative number.
+                            instance.SellType = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 16:
+                            instance.SellItemId = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 24:
+                            instance.Num = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        default:
+                            Key key = ProtocolParser.ReadKey((byte)num, stream);
+                            uint field = key.Field;
+                            if(field == 0U)
+                                throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                            ProtocolParser.SkipKey(stream, key);
+                            continue;
+                    }
+                }
+                return instance;
+            }
+            /// <summary>
+            /// The limit is the absolute position where this item ends. Going past it means a field
+            /// ran across into the next item.
+            /// </summary>
+            public static SellItem DeserializeLengthDelimited(Stream stream, SellItem instance)
+            {
+                long num1 = (long)ProtocolParser.ReadUInt32(stream);
+                long num2 = num1 + stream.Position;
+                while(true)
+                {
+                    if(stream.Position >= num2)
+                    {
+                        if(stream.Position != num2)
+                            throw new ProtocolBufferException("Read past max limit");
+                        break;
+                    }
+                    int num3 = stream.ReadByte();
+                    if(num3 == -1)
+                        throw new EndOfStreamException();
+                    switch(num3)
+                    {
+                        case 8:
+                            instance.SellType = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 16:
+                            instance.SellItemId = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 24:
+                            instance.Num = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        default:
+                            Key key = ProtocolParser.ReadKey((byte)num3, stream);
+                            uint field = key.Field;
+                            if(field == 0U)
+                                throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                            ProtocolParser.SkipKey(stream, key);
+                            continue;
+                    }
+                }
+                return instance;
+            }
+            public static SellItem DeserializeLength(Stream stream, int length, SellItem instance)
+            {
+                long num = stream.Position + (long)length;
+                while(true)
+                {
+                    if(stream.Position >= num)
+                    {
+                        if(stream.Position != num)
+                            throw new ProtocolBufferException("Read past max limit");
+                        break;
+                    }
+                    int num2 = stream.ReadByte();
+                    if(num2 == -1)
+                        throw new EndOfStreamException();
+                    switch(num2)
+                    {
+                        case 8:
+                            instance.SellType = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 16:
+                            instance.SellItemId = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        case 24:
+                            instance.Num = (int)ProtocolParser.ReadUInt64(stream);
+                            continue;
+                        default:
+                            Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                            uint field = key.Field;
+                            if(field == 0U)
+                                throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                            ProtocolParser.SkipKey(stream, key);
+                            continue;
+                    }
+                }
+                return instance;
+            }
+            /// <summary>
+            /// All three fields are always written, zeros included, so an item is never empty on
+            /// the wire.
+            /// </summary>
+            public static void Serialize(Stream stream, SellItem instance)
+            {
+				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+                stream.WriteByte((byte)8);
+                // Casting a negative int to ulong sign-extends it. For example, -1 becomes
+                // 0xFFFFFFFFFFFFFFFF and is written as a ten-byte varint.
+                ProtocolParser.WriteUInt64(stream, (ulong)instance.SellType);
+                stream.WriteByte((byte)16);
+                ProtocolParser.WriteUInt64(stream, (ulong)instance.SellItemId);
+                stream.WriteByte((byte)24);
+                ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
+                // Pop and Push are balanced even though the scratch stream is never used here,
+                // which keeps the shared pool the same size.
+                ProtocolParser.Stack.Push(memoryStream);
+            }
+            public static byte[] SerializeToBytes(SellItem instance)
+            {
+                using(MemoryStream memoryStream = new MemoryStream())
+                {
+                    Serialize(memoryStream, instance);
+                    return memoryStream.ToArray();
+                }
+            }
+            /// <summary>
+            /// The length is written as a varint ahead of the bytes, the same framing that
+            /// DeserializeLengthDelimited expects.
+            /// </summary>
+            public static void SerializeLengthDelimited(Stream stream, SellItem instance)
+            {
+                byte[] byteArray = SerializeToBytes(instance);
+                ProtocolParser.WriteUInt32(stream, (uint)byteArray.Length);
+                stream.Write(byteArray, 0, byteArray.Length);
+            }
+            /// <summary>
+            /// Holds the item type, the field that the decoders fill from key 8.
+            /// </summary>
+            public int SellType { get; set; }
+            public int SellItemId { get; set; }
+            /// <summary>
+            /// The count to sell. It is sent as written, with no range check here.
+            /// </summary>
+            public int Num { get; set; }
+        }
+    }
+
+}

@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SilentOrbit.ProtocolBuffers;
+
+namespace Pb
+{
+    /// <summary>
+    /// Response to a request to set the player's profile introduction; on the wire it is a single
+    /// varint field, number 1, holding the status.
+    /// </summary>
+    [Serializable]
+    public class PBSetIntroductionResp : PBBase
+    {
+        public enum CommandNo
+        {
+            /// <summary>
+            /// Must equal the value returned by CmdNo, since both identify this message.
+            /// </summary>
+            COMMAND_NO = 100021
+        }
+
+        public enum Status
+        {
+            SUCCESS = 0,
+            ERROR_NG_WORD_MATCH = 1,
+            ERROR_LENGE_OVER = 2,
+            FAILURE = 3
+        }
+            
+        /// <summary>
+        /// Any varint the server sends is cast here, so values outside the listed members can
+        /// appear and should be handled as unknown.
+        /// </summary>
+        public PBSetIntroductionResp.Status status { get; set; }
+
+        public PBSetIntroductionResp()
+        {
+        }
+
+        public override uint CmdNo
+        {
+            get
+            {
+                return 100021u;
+            }
+        }
+
+        public override byte[] Serializer()
+        {
+            byte[] bytes;
+            using (MemoryStream memoryStream = new MemoryStream())
+            {
+                PBSetIntroductionResp.Serialize(memoryStream, this);
+                // ToArray still returns the written bytes after Close, so reading them here after
+                // closing is valid.
+                memoryStream.Close();
+                bytes = memoryStream.ToArray();
+            }
+            return bytes;
+        }
+
+        public override object Deserializer(byte[] i_Buffer)
+        {
+            return PBSetIntroductionResp.Deserialize(i_Buffer, this);
+        }
+
+        public static PBSetIntroductionResp Deserialize(Stream stream)
+        {
+            PBSetIntroductionResp instance = new PBSetIntroductionResp();
+            PBSetIntroductionResp.Deserialize(stream, instance);
+            return instance;
+        }
+
+        public static PBSetIntroductionResp DeserializeLengthDelimited(Stream stream)
+        {
+            PBSetIntroductionResp instance = new PBSetIntroductionResp();
+            PBSetIntroductionResp.DeserializeLengthDelimited(stream, instance);
+            return instance;
+        }
+
+        public static PBSetIntroductionResp DeserializeLength(Stream stream, int length)
+        {
+            PBSetIntroductionResp instance = new PBSetIntroductionResp();
+            PBSetIntroductionResp.DeserializeLength(stream, length, instance);
+            return instance;
+        }
+
+        public static PBSetIntroductionResp Deserialize(byte[] buffer)
+        {
+            PBSetIntroductionResp instance = new PBSetIntroductionResp();
+            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            {
+                PBSetIntroductionResp.Deserialize(memoryStream, instance);
+            }
+            return instance;
+        }
+
+        public static PBSetIntroductionResp Deserialize(byte[] buffer, PBSetIntroductionResp instance)
+        {
+            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            {
+                PBSetIntroductionResp.Deserialize(memoryStream, instance);
+            }
+            return instance;
+        }
+
+        /// <summary>
+        /// Reads until the stream ends, so the stream must hold only this message. If field 1 is
+        /// absent, status keeps its current value, which is SUCCESS for a new instance. If it
+        /// repeats, the last value wins.
+        /// </summary>
+        public static PBSetIntroductionResp Deserialize(Stream stream, PBSetIntroductionResp instance)
+        {
+            bool isLastField = false;
+            while (!isLastField)
+            {
+                int num = stream.ReadByte();
+                if (num == -1)
+                {
+                    return instance;
+                }
+                // Byte 8 is the key for field 1 as a varint (1 << 3 | 0). It is checked before the
+                // general key parse to save the call.
+                if (num == 8)
+                {
+                    instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
+                }
+                else
+                {
+                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    uint field = key.Field;
+                    // A key with field number 0 cannot occur in valid data, so the read has lost
+                    // its place. Other unknown fields are skipped to keep newer senders
+                    // compatible.
+                    if (field == 0u)
+                    {
+                        throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                    }
+                    ProtocolParser.SkipKey(stream, key);
+                }
+            }
+            return instance;
+        }
+
+        public static PBSetIntroductionResp DeserializeLengthDelimited(Stream stream, PBSetIntroductionResp instance)
+        {
+            // The varint length prefix is turned into an absolute end position. For example, a
+            // prefix of 2 read at position 5 gives an end of 7.
+            long num = (long)((ulong)ProtocolParser.ReadUInt32(stream));
+            num += stream.Position;
+            while (stream.Position < num)
+            {
+                int num2 = stream.ReadByte();
+                if (num2 == -1)
+                {
+                    throw new EndOfStreamException();
+                }
+                if (num2 == 8)
+                {
+                    instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
+                }
+                else
+                {
+                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    uint field = key.Field;
+                    if (field == 0u)
+                    {
+                        throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                    }
+                    ProtocolParser.SkipKey(stream, key);
+                }
+            }
+            // A field that crosses the end position leaves the stream past it, which is an error
+            // rather than a silent over-read.
+            if (stream.Position != num)
+            {
+                throw new ProtocolBufferException("Read past max limit");
+            }
+            return instance;
+        }
+
+        public static PBSetIntroductionResp DeserializeLength(Stream stream, int length, PBSetIntroductionResp instance)
+        {
+            // The caller supplies the length, so no prefix is read. Otherwise this is the same as
+            // the length-delimited read.
+            long num = stream.Position + (long)length;
+            while (stream.Position < num)
+            {
+                int num2 = stream.ReadByte();
+                if (num2 == -1)
+                {
+                    throw new EndOfStreamException();
+                }
+                if (num2 == 8)
+                {
+                    instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
+                }
+                else
+                {
+                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    uint field = key.Field;
+                    if (field == 0u)
+                    {
+                        throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
+                    }
+                    ProtocolParser.SkipKey(stream, key);
+                }
+            }
+            if (stream.Position != num)
+            {
+                throw new ProtocolBufferException("Read past max limit");
+            }
+            return instance;
+        }
+
+        public static void Serialize(Stream stream, PBSetIntroductionResp instance)
+        {
+            // A pooled stream is taken and returned even though it is not used here, so the pool
+            // stays balanced.
+            MemoryStream stream2 = ProtocolParser.Stack.Pop();
+            stream.WriteByte(8);
+            // The enum goes through long before ulong, so a negative value would be written as a
+            // ten-byte varint.
+            ProtocolParser.WriteUInt64(stream, (ulong)((long)instance.status));
+            ProtocolParser.Stack.Push(stream2);
+        }
+
+        public static byte[] SerializeToBytes(PBSetIntroductionResp instance)
+        {
+            byte[] result;
+            using (MemoryStream memoryStream = new MemoryStream())
+            {
+                PBSetIntroductionResp.Serialize(memoryStream, instance);
+                result = memoryStream.ToArray();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Writes the byte count as a varint before the body, the framing that
+        /// DeserializeLengthDelimited expects.
+        /// </summary>
+        public static void SerializeLengthDelimited(Stream stream, PBSetIntroductionResp instance)
+        {
+            byte[] array = PBSetIntroductionResp.SerializeToBytes(instance);
+            ProtocolParser.WriteUInt32(stream, (uint)array.Length);
+            stream.Write(array, 0, array.Length);
+        }
+
+        public override string GetDesc()
+        {
+            string result = "Status: " + this.status + "\n";
+            return result;
+        }
+    }
+}

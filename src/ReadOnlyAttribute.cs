@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker only; its effect depends on a matching property drawer.
+/// </summary>
+public class ReadOnlyAttribute : PropertyAttribute {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RealtimeLayer : MonoBehaviour {
+
+	void OnEnable () {
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScoreListNode : MonoBehaviour
+{
+    CPawnReplicationData prd;
+    public Text Rank;
+    public Text Name;
+    public Text Kills;
+    public Text Deaths;
+    public Text Score;
+    public Image CharacterIcon;
+    public int score;
+
+	public void SetData(CPawnReplicationData iprd)
+    {
+        // Bots get no row; the object is destroyed.
+        if(iprd.IsBot)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
+
+        this.prd = iprd;
+
+        SUserId uid = new SUserId(prd.m_UserId.ToString());
+        CUserReplicationData rd = CNetworkManager.Instance.GetCachedHumanURD(ref uid);
+
+        ICharacterDef chaDef = CResourceManager.Instance.DB.GetCharacterDef(rd.m_InstData.charaId);
+        CResourceManager.Instance.SetSpriteAsync(chaDef.IconMbResPath, CharacterIcon, false);
+
+        Name.text = prd.PlayerName;
+        // The counters start at zero, and Update fills them in once the score differs from the
+        // cached value.
+        Score.text = Kills.text = Deaths.text = "0";
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+        // Kills and deaths refresh only when the score changes.
+        if(prd.Score != score)
+        {
+            Kills.text = string.Empty + prd.PlayerKillCount;
+            Deaths.text = string.Empty + prd.DeathCount;
+            Score.text = string.Empty + prd.Score;
+
+            score = prd.Score;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Scroll controller specialised for weapon list entries.
+/// </summary>
+public class SelectWeaponListController : AUIScrollController<SelectWeaponListData>
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty ScriptableObject type.
+/// </summary>
+public class TestCharacerSceneData : ScriptableObject 
+{
+	
+}

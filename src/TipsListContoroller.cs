@@ -1,0 +1,6 @@
+/// <summary>
+/// Scroll controller for the tips list rows.
+/// </summary>
+public class TipsListContoroller : AUIScrollController<SelectTipsListData>
+{
+}
