@@ -274,7 +274,7 @@ public abstract class AGameInfo : CMonoBehaviour
 		return false;		// そんな管理オブジェクトは無い
 	}
 
-	public APawn FindPawn(SUserId i_UserId, bool i_bBot)
+	public APawn FindPawn(SUserId i_UserId, bool i_bBot = false)
 	{
 		if(i_UserId == SUserId.Empty)
 		{

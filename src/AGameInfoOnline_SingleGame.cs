@@ -407,7 +407,7 @@ public abstract class AGameInfoOnline_SingleGame : CGameInfoOnline
 					}
 					else
 					{
-						GRI.SetTimeRemain( ENetTargets.LocalAndOthers, fTime );
+						GRI.SetTimeRemain( ENetTargets.All, fTime );
 					}
 				}
 				else

@@ -114,7 +114,7 @@ public abstract class AInventory : CMonoBehaviour
         }
         // Only the network owner of a registered object broadcasts the change. Owners are sent as
         // network ids, with -1 meaning none.
-        if (NetworkID != -1 && IsNetOwner && i_eNetTargets != ENetTargets.LocalOnly)
+        if (NetworkID != -1 && IsNetOwner && i_eNetTargets != ENetTargets.Local)
         {
             int owner_id = (i_Owner == null) ? -1: i_Owner.GetNetworkID();
             NetworkView.RPC("RPC_SetOwnerGameObject", i_eNetTargets, true, new object[]{owner_id});

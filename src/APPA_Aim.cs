@@ -182,7 +182,7 @@ public abstract class APPA_Aim : APlayerPawnAction
 		{
 			Pawn.NotifyActionOverNetwork( i_ActionId, i_Params );
 		}
-		if( NetworkID != -1 && i_eTargets != ENetTargets.NoNetworkTarget )
+		if( NetworkID != -1 && i_eTargets != ENetTargets.Local )
 		{
 			CMonoBehaviour lockOnTarget = noticeParams.lockOnTarget;
 			int nLockOnTargetNetworkId = ( lockOnTarget != null ) ? lockOnTarget.NetworkID : -1;

@@ -1647,7 +1647,7 @@ public abstract class APawn : CMonoBehaviour, ISceneObject, ITeamObject, ITakeDa
   /// <param name="i_PrevActionId">前位で行われていた行動ID</param>
   /// <param name="i_NewActionId">行動ID</param>
   /// <param name="i_Params">行動の開始引数</param>
-  public void StartActionOverNetwork(bool i_bForceStart, int i_PrevActionId, int i_NewActionId, APawnAction.IStartParams i_Params)
+  public void StartActionOverNetwork(bool i_bForceStart, int i_PrevActionId, int i_NewActionId, APawnAction.IStartParams i_Params = null)
   {
     APawnAction NewAction = GetAction(i_NewActionId);
     if (NewAction == null) {

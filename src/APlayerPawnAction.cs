@@ -272,7 +272,7 @@ public class CPPA_AutoAim : APPA_Aim
 
         // Only the target's network ID is sent. Targets that are not CMonoBehaviour, or that are
         // null, travel as -1 and are rebuilt as null on the receiver.
-        if(NetworkID != -1 && i_eTargets != ENetTargets.ENone)
+        if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CPPA_AutoAim.CStartParams pawnStartParams = i_Params as CPPA_AutoAim.CStartParams;
             
@@ -314,7 +314,7 @@ public class CPPA_AutoAim : APPA_Aim
             Pawn.NotifyActionOverNetwork(i_ActionId, i_Params);
         }
 
-        if(NetworkID != -1 && i_eTargets != ENetTargets.ENone)
+        if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
 			CPPA_AutoAim.CNoticeParams pawnNoticeParams = i_Params as CPPA_AutoAim.CNoticeParams;
 
@@ -383,7 +383,7 @@ public class CPPA_ChangeWeapon : APlayerPawnAction
     public class CStartParams : APawnAction.IStartParams
     {
         public Vector3 vPos = Vector3.zero;
-        public CPlayerPawn.EWeaponSlot eSlot = CPlayerPawn.EWeaponSlot.NONE;
+        public CPlayerPawn.EWeaponSlot eSlot = CPlayerPawn.EWeaponSlot.Slot0;
     }
 
     private CPPA_ChangeWeapon.CStartParams m_StartParams = null;
@@ -398,7 +398,7 @@ public class CPPA_ChangeWeapon : APlayerPawnAction
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
         }
 
-        if(NetworkID != -1 && i_eTargets != ENetTargets.ENone)
+        if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CPPA_ChangeWeapon.CStartParams changeWeaponParams = i_Params as CPPA_ChangeWeapon.CStartParams;
             // Without params the current position is broadcast and the slot defaults to NONE, so
@@ -501,11 +501,11 @@ public class CPPA_ClimbOver : APlayerPawnAction
     {
         public Vector3 vStartPos = Vector3.zero;
         public Quaternion qStartRot = Quaternion.identity;
-        public CBattleFieldPawn.ECoverDir eStartDir = CBattleFieldPawn.ECoverDir.DIR_NONE;
+        public CBattleFieldPawn.ECoverDir eStartDir = CBattleFieldPawn.ECoverDir.Neutral;
 
         public Vector3 vEndPos = Vector3.zero;
         public Quaternion qEndRot = Quaternion.identity;
-        public CBattleFieldPawn.ECoverDir eEndDir = CBattleFieldPawn.ECoverDir.DIR_NONE;
+        public CBattleFieldPawn.ECoverDir eEndDir = CBattleFieldPawn.ECoverDir.Neutral;
     }
 
     public class CPawnState
@@ -573,7 +573,7 @@ public class CPPA_ClimbOver : APlayerPawnAction
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
         }
 
-        if(NetworkID != -1 && i_eTargets != ENetTargets.ENone)
+        if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             // The start params are dereferenced directly, so callers must pass a
             // CPPA_ClimbOver.CStartParams. Enums are sent as ints and cast back on receipt.

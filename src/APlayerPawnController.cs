@@ -343,7 +343,7 @@ public abstract class APlayerPawnController : APawnController
 			if( !decoy.IsPowerSupplyOn ) continue;
 
 			// 攻撃者と同属性のデコイの場合は、スキップ
-			if( i_eWeaponAttr != EObjectAttr.Null && i_eWeaponAttr == decoy.ObjectAttr ) continue;
+			if( i_eWeaponAttr != EObjectAttr.None && i_eWeaponAttr == decoy.ObjectAttr ) continue;
 
 			// 引き付け効果距離外ならば、スキップ
 			var distanceVect = decoy.AimCenterPosition - evPosition;

@@ -250,7 +250,7 @@ public abstract class AWeaponProjectile : AProjectile, ICategorizedObject
                 DamageInfo.vPosition = vTargetPos;
                 DamageInfo.vNormal = vDist.normalized;
                 DamageInfo.vMomentum = vDist.normalized * DamageInfo.damage;
-                DamageInfo.hitShieldEffect = bShielding ? HitShieldEffectType.Solid : HitShieldEffectType.None;
+                DamageInfo.hitShieldEffect = bShielding ? HitShieldEffectType.HitExplosion : HitShieldEffectType.None;
 
                 damagedObject.TakeDamage(ref DamageInfo);
             }

@@ -360,7 +360,7 @@ public class CAdxAudioController : CMonoBehaviour
 		}
 		if (null != NetworkView)
 		{
-			if(ENetTargets.EqLoop != i_eNetTargets)
+			if(ENetTargets.Local != i_eNetTargets)
 			{
 				NetworkView.RPC("RPC_PlayAudioClip", i_eNetTargets,
 					true, i_Slot, i_CueId, i_Vol
@@ -396,7 +396,7 @@ public class CAdxAudioController : CMonoBehaviour
 		}
 		if (null != NetworkView)
 		{
-			if(ENetTargets.EqLoop != i_eNetTargets)
+			if(ENetTargets.Local != i_eNetTargets)
 			{
 				NetworkView.RPC("RPC_StopAudioClip", i_eNetTargets,
 					true, i_Slot
@@ -427,7 +427,7 @@ public class CAdxAudioController : CMonoBehaviour
 		}
 		if (null != NetworkView)
 		{
-			if(ENetTargets.EqLoop != i_eNetTargets)
+			if(ENetTargets.Local != i_eNetTargets)
 			{
 				NetworkView.RPC("RPC_PlayAudioClipAtPoint", i_eNetTargets,
 					true, i_vPos, i_CueId, i_Vol

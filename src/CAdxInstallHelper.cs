@@ -369,7 +369,7 @@ public class CAdxInstallHelper
 			}	
 
 			// ダウンロード再開
-			if (selectButtonId == (int)CUICmnMessageWin.EButtonDefine.LEFT)
+			if (selectButtonId == CUICmnMessageWin.BUTTONID_OK)
 			{
 				CResourceManager.Instance.DownLoadRetryCount++;
 				

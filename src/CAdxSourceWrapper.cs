@@ -7,6 +7,7 @@ public class CAdxSourceWrapper : CriAtomSource
 {
 	[SerializeField]
 	private int m_playCueId;
+	private float m_PlayStartTime;
 	public int playCueId {
 		get
 		{
@@ -23,6 +24,7 @@ public class CAdxSourceWrapper : CriAtomSource
 			return;
 		}
 		m_playCueId = i_CueId;
+		m_PlayStartTime = Time.time;
 		use3dPositioning = i_Use3dPositioning;
 		Play(i_CueId);
 	}
@@ -39,4 +41,10 @@ public class CAdxSourceWrapper : CriAtomSource
 			return false;
 		}
 	}
+
+	// Seconds since the last PlayId; CAdxAudioController reuses the slot that has played longest.
+	public float time { get { return Time.time - m_PlayStartTime; } }
+
+	// The 3D position is read from the transform at each play; nothing is kept to refresh.
+	public void RefreshPosition() { }
 }

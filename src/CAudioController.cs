@@ -333,7 +333,7 @@ public class CAudioController : CMonoBehaviour
 			PlaySlot(i_Slot, i_NameHash, i_Vol);
 		}
 
-		if ( NetworkView != null && i_eNetTargets != ENetTargets.None )
+		if ( NetworkView != null && i_eNetTargets != ENetTargets.Local )
 		{
 			NetworkView.RPC("RPC_PlayAudioClip_", i_eNetTargets, true, i_Slot, i_NameHash, i_Vol);
 		}
@@ -361,7 +361,7 @@ public class CAudioController : CMonoBehaviour
 			RPC_StopAudioClip_(i_Slot);
 		}
 
-		if ( NetworkView != null && i_eNetTargets != ENetTargets.None )
+		if ( NetworkView != null && i_eNetTargets != ENetTargets.Local )
 		{
 			NetworkView.RPC("RPC_StopAudioClip_", i_eNetTargets, true, i_Slot);
 		}
@@ -389,7 +389,7 @@ public class CAudioController : CMonoBehaviour
 			PlayAtPoint(i_vPos, i_NameHash, i_Vol);
 		}
 
-		if ( NetworkView != null && i_eNetTargets != ENetTargets.None )
+		if ( NetworkView != null && i_eNetTargets != ENetTargets.Local )
 		{
 			NetworkView.RPC("RPC_PlayAudioClipAtPoint_", i_eNetTargets, true, i_vPos, i_NameHash, i_Vol);
 		}

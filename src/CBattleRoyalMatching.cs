@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using CBigStickServerControll.Scenes.BRMatchingScene;
 
 
 /// <summary>
@@ -396,7 +395,7 @@ public class CBattleRoyalMatching : MonoBehaviour
             int count = 0;
             CMonoSingleton<CNetworkManager>.Instance.ForEachURD(urd =>
             {
-                if (urd.IsOnline && urd.TeamId != (int)ETeamType.None)
+                if (urd.IsOnline && urd.TeamId != GameDef.InvalidTeamId)
                 {
                     count++;
                 }
@@ -430,7 +429,7 @@ public class CBattleRoyalMatching : MonoBehaviour
         int totalcount = 0;
         CMonoSingleton<CNetworkManager>.Instance.ForEachURD(urd =>
         {
-            if (urd.IsOnline && urd.TeamId != (int)ETeamType.None)
+            if (urd.IsOnline && urd.TeamId != GameDef.InvalidTeamId)
             {
                 ++totalcount;
                 if (urd.UserState == EUserState.BattleRoyalReady)
@@ -568,7 +567,7 @@ public class CBattleRoyalMatching : MonoBehaviour
         CMonoSingleton<CNetworkManager>.Instance.ForEachURI(uri =>
         {
             // Only users in PreMatchingRoom get a team, so each user is assigned once.
-            if (uri.URD.TeamId == (int)ETeamType.None && uri.URD.UserState == EUserState.PreMatchingRoom)
+            if (uri.URD.TeamId == GameDef.InvalidTeamId && uri.URD.UserState == EUserState.PreMatchingRoom)
             {
                 updateroomrate = true;
                 int battleTeam = GetEmptyTeamForBR();

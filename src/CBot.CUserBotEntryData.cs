@@ -191,7 +191,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
         // SetWeaponSlotData.
         switch (i_Slot)
         {
-            case (int)CPlayerPawn.EWeaponSlot.Main0:
+            case (int)CPlayerPawn.EWeaponSlot.Slot0:
                 o_Id = this.weaponSlot0_Id;
                 o_BelongingId = this.weaponSlot0_BelongingId;
                 // The state is stored as an int in the message and cast back here. An unknown
@@ -208,7 +208,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 o_ReinforceMaxSpareAmmoCount = this.weaponSlot0_ReinforceMaxSpareAmmoCount;
                 o_ReinforceMaxBalisticAngle = this.weaponSlot0_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main1:
+            case (int)CPlayerPawn.EWeaponSlot.Slot1:
                 o_Id = this.weaponSlot1_Id;
                 o_BelongingId = this.weaponSlot1_BelongingId;
                 o_State = (EWeaponState)this.weaponSlot1_State;
@@ -223,7 +223,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 o_ReinforceMaxSpareAmmoCount = this.weaponSlot1_ReinforceMaxSpareAmmoCount;
                 o_ReinforceMaxBalisticAngle = this.weaponSlot1_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main2:
+            case (int)CPlayerPawn.EWeaponSlot.Slot2:
                 o_Id = this.weaponSlot2_Id;
                 o_BelongingId = this.weaponSlot2_BelongingId;
                 o_State = (EWeaponState)this.weaponSlot2_State;
@@ -238,7 +238,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 o_ReinforceMaxSpareAmmoCount = this.weaponSlot2_ReinforceMaxSpareAmmoCount;
                 o_ReinforceMaxBalisticAngle = this.weaponSlot2_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main3:
+            case (int)CPlayerPawn.EWeaponSlot.Slot3:
                 o_Id = this.weaponSlot3_Id;
                 o_BelongingId = this.weaponSlot3_BelongingId;
                 o_State = (EWeaponState)this.weaponSlot3_State;
@@ -253,7 +253,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 o_ReinforceMaxSpareAmmoCount = this.weaponSlot3_ReinforceMaxSpareAmmoCount;
                 o_ReinforceMaxBalisticAngle = this.weaponSlot3_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Sub:
+            case (int)CPlayerPawn.EWeaponSlot.Slot4:
                 o_Id = this.weaponSlot4_Id;
                 o_BelongingId = this.weaponSlot4_BelongingId;
                 o_State = (EWeaponState)this.weaponSlot4_State;
@@ -312,7 +312,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
         // unrecognised slot number changes nothing and reports nothing.
         switch (i_Slot)
         {
-            case (int)CPlayerPawn.EWeaponSlot.Main0:
+            case (int)CPlayerPawn.EWeaponSlot.Slot0:
                 this.weaponSlot0_Id = i_Id;
                 this.weaponSlot0_BelongingId = i_BelongingId;
                 // The state is kept as an int so it fits the message field; GetWeaponSlotData
@@ -329,7 +329,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 this.weaponSlot0_ReinforceMaxSpareAmmoCount = i_ReinforceMaxSpareAmmoCount;
                 this.weaponSlot0_ReinforceMaxBalisticAngle = i_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main1:
+            case (int)CPlayerPawn.EWeaponSlot.Slot1:
                 this.weaponSlot1_Id = i_Id;
                 this.weaponSlot1_BelongingId = i_BelongingId;
                 this.weaponSlot1_State = i_State;
@@ -344,7 +344,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 this.weaponSlot1_ReinforceMaxSpareAmmoCount = i_ReinforceMaxSpareAmmoCount;
                 this.weaponSlot1_ReinforceMaxBalisticAngle = i_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main2:
+            case (int)CPlayerPawn.EWeaponSlot.Slot2:
                 this.weaponSlot2_Id = i_Id;
                 this.weaponSlot2_BelongingId = i_BelongingId;
                 this.weaponSlot2_State = i_State;
@@ -359,7 +359,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 this.weaponSlot2_ReinforceMaxSpareAmmoCount = i_ReinforceMaxSpareAmmoCount;
                 this.weaponSlot2_ReinforceMaxBalisticAngle = i_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Main3:
+            case (int)CPlayerPawn.EWeaponSlot.Slot3:
                 this.weaponSlot3_Id = i_Id;
                 this.weaponSlot3_BelongingId = i_BelongingId;
                 this.weaponSlot3_State = i_State;
@@ -374,7 +374,7 @@ public class CUserBotEntryData : CPBUserBotEntryData, IPBUserBotEntryData
                 this.weaponSlot3_ReinforceMaxSpareAmmoCount = i_ReinforceMaxSpareAmmoCount;
                 this.weaponSlot3_ReinforceMaxBalisticAngle = i_ReinforceMaxBalisticAngle;
                 break;
-            case (int)CPlayerPawn.EWeaponSlot.Sub:
+            case (int)CPlayerPawn.EWeaponSlot.Slot4:
                 this.weaponSlot4_Id = i_Id;
                 this.weaponSlot4_BelongingId = i_BelongingId;
                 this.weaponSlot4_State = i_State;

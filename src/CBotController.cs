@@ -2496,8 +2496,8 @@ public class CBotController : APlayerPawnController
 
 	private bool CompareWeaponObjectAttr(CSupplyBoxUnit i_SupplyBox, AWeapon i_Weapon)
 	{
-		// EObjectAttr.All means the box accepts any weapon's attribute.
-		if (i_SupplyBox.ObjectAttr != EObjectAttr.All && i_SupplyBox.ObjectAttr != i_Weapon.WeaponDef.ObjAttr)
+		// EObjectAttr.None means the box accepts any weapon's attribute.
+		if (i_SupplyBox.ObjectAttr != EObjectAttr.None && i_SupplyBox.ObjectAttr != i_Weapon.WeaponDef.ObjAttr)
 		{
 			return false;
 		}
@@ -2634,7 +2634,7 @@ public class CBotController : APlayerPawnController
 		Quaternion qEndRot;
 		// With no side given, the bot faces along the climb. Otherwise it turns 90 degrees from
 		// the next cover vector toward the chosen side.
-		if (i_eNextCoverDir == CBattleFieldPawn.ECoverDir.None)
+		if (i_eNextCoverDir == CBattleFieldPawn.ECoverDir.Neutral)
 		{
 			Vector3 vDir = (vEndPos - vStartPos);
 			vDir.y = 0;

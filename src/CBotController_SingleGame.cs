@@ -1,5 +1,4 @@
 using UnityEngine;
-using SingleGameRuleExtraData = CRoomOccupantSlot.SingleGameRuleExtraData;
 
 public class CBotController_SingleGame : CBotController {
     private enum EMoveMode {

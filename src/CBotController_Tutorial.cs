@@ -1,5 +1,4 @@
 using UnityEngine;
-using SingleGameRuleExtraData = CRoomOccupantSlot.SingleGameRuleExtraData;
 
 /// <summary>
 /// チュートリアル用タッチ機能内蔵ボットコントローラ

@@ -1165,7 +1165,7 @@ public class CCharacterDef : ICharacterDef
         bool result = false;
 
         // Only the costume category is checked here: males take MAN, females take WOMAN,
-        // Robot_like_human takes anything, and any other sex is refused. ALL and CHARACTER clothes
+        // None (no sex) takes anything, and any other sex is refused. ALL and CHARACTER clothes
         // are refused for males and females by this test.
         switch(this.Sex)
         {
@@ -1177,7 +1177,7 @@ public class CCharacterDef : ICharacterDef
             result = cloth.CostumeCategory == EForClothes.WOMAN;
             break;
 
-        case ESex.Robot_like_human:
+        case ESex.None:
             result = true;
             break;
         }

@@ -30,8 +30,8 @@ public abstract class CClan_Base : MonoBehaviour
 			});
 		};
 		this.m_CommonWindow.Open(null, -1f, null);
-		// Waits until the window is back to ST_NONE.
-		while (this.m_CommonWindow.WindowState != CUIWindow.EWindowState.ST_NONE)
+		// Waits until the window has closed.
+		while (this.m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Closed)
 		{
 			yield return null;
 		}

@@ -166,11 +166,11 @@ public class CClan_ClanInvited : CClan_BaseFrame
 	protected void RequestReplyClanInvite(Hashtable data)
 	{
 		PBReplyClanInvite request = new PBReplyClanInvite();
-		// The reply is JOIN whenever a "join" key exists, whatever its value. Any other table
-		// counts as DEFUSAL.
+		// The reply is APPLY whenever a "join" key exists, whatever its value. Any other table
+		// counts as REJECT.
 		request.ClanId = (!data.ContainsKey("clan_id")) ? 0 : (int)data["clan_id"];
 		request.reply = (!data.ContainsKey("join")) ?
-			PBReplyClanInvite.Reply.DEFUSAL : PBReplyClanInvite.Reply.JOIN;
+			PBReplyClanInvite.Reply.REJECT : PBReplyClanInvite.Reply.APPLY;
 		
 		m_TmpClanId = request.ClanId;
 		StartCoroutine(RequestServerAccess(

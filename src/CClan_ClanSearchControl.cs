@@ -257,7 +257,7 @@ public class CClan_ClanSearchControl : CClan_BaseFrame
 		m_SerchWindow.Open();
 		
 		// 選択が終わるまでブロック
-		while(m_SerchWindow.WindowState != CUIWindow.EWindowState.Close) 
+		while(m_SerchWindow.WindowState != CUICmnMessageWin.EWindowState.Closed) 
 		{
 			yield return null;
 		}

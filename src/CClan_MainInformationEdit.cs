@@ -331,7 +331,7 @@ public class CClan_MainInformationEdit : CClan_BaseFrame
 
         createEmblemWindow.Open();
 
-        while (createEmblemWindow.WindowState != CUICmnMessageWin.EWindowState.Open)
+        while (createEmblemWindow.WindowState != CUICmnMessageWin.EWindowState.Opened)
         {
             yield return null;
         }
@@ -409,9 +409,9 @@ public class CClan_MainInformationEdit : CClan_BaseFrame
             var settingData = new global::Clan.ClanEmblemNode();
             settingData.SetData((int)protoResp.ClanEmblems[i].Type, protoResp.ClanEmblems[i].EmblemId, protoResp.ClanEmblems[i].IconPath,
                                 (int)protoResp.ClanEmblems[i].possession_type, protoResp.ClanEmblems[i].ShopId);
-            // The emblems are split by type: BG entries go to the background list and every other
+            // The emblems are split by type: BACK entries go to the background list and every other
             // type to the emblem list.
-            if (settingData.Type == (int)global::Clan.ClanEmblemNode.EmblemType.BG)
+            if (settingData.Type == (int)PBClanEmblemListResp.ClanEmblem.EmblemType.BACK)
             {
                 bgList.Add(settingData);
             }

@@ -17,7 +17,7 @@ public class CClan_ServerAccess : CClan_Base
 		{
 			this.ServerAccessReceive(i_Result, i_pbRespObj, callback, failed);
 			recv = true;
-		}, EWebSockSelect.ALL);
+		}, EWebSockSelect.Request);
 		while (!recv)
 		{
 			yield return new WaitForSeconds(0.1f);

@@ -556,8 +556,8 @@ public class CDataBase
 	{
 		if (i_Callback == null) return;
 		foreach (IWeaponDef cDef in m_WeaponDefTable.Values) {
-			// Empty, hand grenade and "Etc" weapons are never offered as equippable.
-			if (cDef.WeaponType == EWeaponType.Empty || cDef.WeaponType == EWeaponType.HandGrenade || cDef.WeaponType == EWeaponType.Etc) {
+			// Unknown, hand grenade and "Etc" weapons are never offered as equippable.
+			if (cDef.WeaponType == EWeaponType.Unknown || cDef.WeaponType == EWeaponType.HandGrenade || cDef.WeaponType == EWeaponType.Etc) {
 				continue;
 			}
 			if (i_Callback(cDef) == false) {

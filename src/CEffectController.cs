@@ -258,7 +258,7 @@ public class CEffectController : CMonoBehaviour
 		}
 
 		//RPCを送信する
-		if( null != this.NetworkView && ENetTargets.None != i_eNetTargets )
+		if( null != this.NetworkView && ENetTargets.Local != i_eNetTargets )
             this.NetworkView.RPC("RPC_PlayEffect", i_eNetTargets, true, i_NameHash, cueId);
 
         return true;
@@ -292,7 +292,7 @@ public class CEffectController : CMonoBehaviour
 		}
 
 		//RPCを送信する
-		if (this.NetworkView != null && ENetTargets.None != i_eNetTargets)
+		if (this.NetworkView != null && ENetTargets.Local != i_eNetTargets)
             this.NetworkView.RPC("RPC_PlayEffectAtPoint", i_eNetTargets, true, i_vPos, i_qRot, i_NameHash);
 
         return true;

@@ -1662,7 +1662,7 @@ public class CFieldObject : APawn, ICategorizedObject
 		if( i_Level == nPrevLevel )
 			return;
 
-		if( (i_eNetTargets == ENetTargets.None) == false )
+		if( (i_eNetTargets == ENetTargets.Local) == false )
 		{
 			// The receiving RPC passes ENetTargets.Local, so the remote side swaps models without
 			// sending again.

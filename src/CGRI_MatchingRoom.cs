@@ -94,7 +94,7 @@ public class CGRI_MatchingRoom : CGameReplicationInfo
 
         if (
             (NetworkID != -1) &&
-            (i_eNetTargets != ENetTargets.None)
+            (i_eNetTargets != ENetTargets.Local)
            )
         {
             // Rule data and vote arrays travel as serialized byte arrays; the other values are
@@ -226,7 +226,7 @@ public class CGRI_MatchingRoom : CGameReplicationInfo
         if (
             (NetworkID != -1) &&
             (CMonoSingleton<CNetworkManager>.Instance.IsServer) &&
-            (i_eNetTargets != ENetTargets.None)
+            (i_eNetTargets != ENetTargets.Local)
            )
         {
             NetworkView.RPC(
@@ -263,7 +263,7 @@ public class CGRI_MatchingRoom : CGameReplicationInfo
         if (
             (NetworkID != -1) &&
             (CMonoSingleton<CNetworkManager>.Instance.IsServer) &&
-            (i_eNetTargets != ENetTargets.None)
+            (i_eNetTargets != ENetTargets.Local)
            )
         {
             NetworkView.RPC(
@@ -319,7 +319,7 @@ public class CGRI_MatchingRoom : CGameReplicationInfo
         if (
             (NetworkID != -1) &&
             (CMonoSingleton<CNetworkManager>.Instance.IsServer) &&
-            (i_eNetTargets != ENetTargets.None)
+            (i_eNetTargets != ENetTargets.Local)
            )
         {
             // This uses CSerializeUtility rather than CPBVoteMap, and RPC_SetVoteMap must decode

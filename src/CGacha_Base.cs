@@ -61,7 +61,7 @@ public abstract class CGacha_Base : MonoBehaviour
         });
 
         // Callers that yield on this coroutine resume only once the window is fully open.
-        while (m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Open)
+        while (m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Opened)
         {
             yield return null;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AI;
-using Network;
 
 public class CGameInfoDefaultInGame : CGameInfoBase
 {

@@ -5,6 +5,7 @@ using AI;
 public class CGameInfoOffline : CGameInfoDefaultInGame
 {
     #region private members
+    protected enum TEAM_ID { PLAYER, ENEMY }   // team index of the single-game rules
     protected struct SSetupCharacterTeamWork
     {
         public int maxPlayerCount;

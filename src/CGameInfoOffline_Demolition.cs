@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using GamePlay.DataCode;
 
 
 ////////////////////////////////////////////////////////////////////////////////

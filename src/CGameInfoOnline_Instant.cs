@@ -10,7 +10,7 @@ using RPC = UnityEngine.RPC;
 public class CGameInfoOnline_Instant : CGameInfoOnline
 {
     int m_PlayerTeamId = 0;
-    CAdxManager.ECommonBGM m_CurrentBGM = CAdxManager.ECommonBGM.None;
+    CAdxManager.ECommonBGM m_CurrentBGM;
     bool m_bPlayedLast1MinSe = false;
     const int CueId_Last1Min = 10035;
 

@@ -433,7 +433,7 @@ public class CGameInfoOnline_Wave : AGameInfoOnline_SingleGame
                 }
 
                 // The corpse is removed 5 s after death.
-                RichardsExtensions.DelayAction(this, 5.0f, () =>
+                BrilatoExtensions.DelayAction(this, 5.0f, () =>
                 {
                     DestroyResource(killedPlayerPawn.gameObject);
                 });

@@ -235,7 +235,7 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 		};
 		m_CommonWindow.Open();
 		
-		while(m_CommonWindow.WindowState != CUIWindow.EState.Close){
+		while(m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Closed){
 			yield return null;
 		}
 	}
@@ -285,7 +285,7 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 		};
 		m_SuccessWindow.Open();
 
-		while(m_SuccessWindow.WindowState != CUIWindow.EState.Close)
+		while(m_SuccessWindow.WindowState != CUICmnMessageWin.EWindowState.Closed)
 		{
 			yield return null;
 		}

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DralaTec;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -138,7 +137,7 @@ public class CGameInfo_DebugHome : AGameInfoOutGame
 				m_eNextScene = ENextScene.Login;
 				break;
 			// 最初のステータスで成功が返ってきていたなら通信後に初めての通信処理をする
-			case Pb.PBGameStartResp.Status.SUCCESS:
+			case Pb.PBGameStartResp.Status.NORMAL:
 				if (skipToHome)
 					m_eNextScene = ENextScene.Home;
 				else if (skipToMatch)

@@ -6,8 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TppDefine;
-using MOLT;
 
 public class CGameInfo_ItemBoxes : AGameInfoOutGame
 {
@@ -1352,7 +1350,7 @@ public class CGameInfo_ItemBoxes : AGameInfoOutGame
                         spr = ChangeIcon(ANTI_ICON_PASS[1]);
                         break;
                     }
-                case EObjectCategory.Invalid:
+                case EObjectCategory.None:
                     {
                         antiTypeText = string.Empty;
                         antiTypeText_E = string.Empty;

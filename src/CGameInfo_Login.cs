@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-using DralaTec;
 
 [RequireComponent(typeof(CNetworkView))]
 public class CGameInfo_Login : AGameInfoOutGame

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CharacterSettings;
 using Photon;
-using Welvaza.MuchLarger;
 using Stores;
 using UnityEngine;
 using UnityEngine.Events;
@@ -47,7 +45,7 @@ public class CGameInfo_MatchingRoom : AGameInfo_MatchingRoomBase
         m_UiMatchingRoom.SetInitialLayoutfor(CMonoSingleton<CNetworkManager>.Instance.MatchingType);
         // The editor-only override is applied after the layout above, so the layout still uses the
         // earlier matching type.
-        if(Application.isEditor && StartupMatchingType != EMultiPlayMode.None)
+        if(Application.isEditor && StartupMatchingType != EMultiPlayMode.Unknown)
         {
             Debug.LogError("Setting Debug matching type to " + StartupMatchingType);
             CMonoSingleton<CNetworkManager>.Instance.MatchingType = StartupMatchingType;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Unity.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -171,6 +170,27 @@ public partial class CGameInfo_SelectOfCharacterView : AGameInfoOutGame
     private void JinListener()
     {
         m_nextScene = ENextScene.Jin;
+    }
+    private void ShizukuListener() { m_nextScene = ENextScene.Shizuku; }
+    private void RumonListener() { m_nextScene = ENextScene.Rumon; }
+    private void ReiListener() { m_nextScene = ENextScene.Rei; }
+    private void SakiListener() { m_nextScene = ENextScene.Saki; }
+    private void ToshiakiListener() { m_nextScene = ENextScene.Toshiaki; }
+    private void LucyListener() { m_nextScene = ENextScene.Lucy; }
+    private void AlexeiListener() { m_nextScene = ENextScene.Alexei; }
+    private void LiListener() { m_nextScene = ENextScene.Li; }
+    private void TalioListener() { m_nextScene = ENextScene.Talio; }
+    private void IssaListener() { m_nextScene = ENextScene.Issa; }
+    private void Meiringlistener() { m_nextScene = ENextScene.Meiring; }
+    private void SeriListener() { m_nextScene = ENextScene.Seri; }
+
+    // Runs until a character button records the next scene.
+    protected override System.Collections.IEnumerator MatchInProgressCoroutine()
+    {
+        while (m_nextScene == ENextScene.None)
+        {
+            yield return null;
+        }
     }
 
     /// <summary>

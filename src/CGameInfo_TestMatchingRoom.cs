@@ -199,7 +199,7 @@ public class CGameInfo_TestMatchingRoom : AGameInfo_MatchingRoomBase
 					CUserReplicationInfo botUri = netMan.FindCachedURI(botUserId, true);
 					if(botUri != null)
 					{
-						botUri.SetTeamId(ENetTargets.AllBuffered, i);
+						botUri.SetTeamId(ENetTargets.AllBuffered, i, FindEmptyTeamPlayerIndex(i));
 						botUri.SetUserState(ENetTargets.AllBuffered, EUserState.MatchingRoom);
 					}
 				}
@@ -308,7 +308,7 @@ public class CGameInfo_TestMatchingRoom : AGameInfo_MatchingRoomBase
 			int currIndex = (int)time;
 			if(netMan.IsServer)
 			{
-				GRI_MR.SetTimeRemain(prevIndex == currIndex ? ENetTargets.Local : ENetTargets.LocalAndOthers, time);
+				GRI_MR.SetTimeRemain(prevIndex == currIndex ? ENetTargets.Local : ENetTargets.All, time);
 
 				if(GRI_MR.GRD.TimeRemain <= 0)
 				{
@@ -369,7 +369,7 @@ public class CGameInfo_TestMatchingRoom : AGameInfo_MatchingRoomBase
 
 				if(botUri != null)
 				{
-					botUri.SetTeamId(ENetTargets.All, botTeamId);
+					botUri.SetTeamId(ENetTargets.All, botTeamId, FindEmptyTeamPlayerIndex(botTeamId));
 					if(botUri.URD.UserState != EUserState.MatchingRoom)
 					{
 						botUri.SetUserState(ENetTargets.All, EUserState.MatchingRoom);

@@ -22,7 +22,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 
 		// A NetworkID of -1 means there is no network identity yet, so nothing is sent; NONE as
 		// the target also skips the send.
-		if ( NetworkID != -1 && i_eNetTargets != ENetTargets.NONE )
+		if ( NetworkID != -1 && i_eNetTargets != ENetTargets.Local )
 		{
 			// The argument order here must match RPC_SetAllValues exactly: rule def id, two base
 			// maps, time, then two scores.
@@ -106,7 +106,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 
 		if ( NetworkID != -1 && CMonoSingleton<CNetworkManager>.Instance.IsServer )
 		{
-			if ( i_eNetTargets != ENetTargets.NONE )
+			if ( i_eNetTargets != ENetTargets.Local )
 			{
 				// Unlike the full snapshot, this sends the whole rule data as protobuf bytes, so
 				// clients get it even when their database has no matching def.
@@ -158,7 +158,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 
 		if ( NetworkID != -1 && CMonoSingleton<CNetworkManager>.Instance.IsServer )
 		{
-			if ( i_eNetTargets != ENetTargets.NONE )
+			if ( i_eNetTargets != ENetTargets.Local )
 			{
 				NetworkView.RPC( "RPC_SetBaseMapId", i_eNetTargets, true, i_TeamId, i_BaseMapId );
 			}
@@ -192,7 +192,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 
 		if (NetworkID != -1 && CMonoSingleton<CNetworkManager>.Instance.IsServer)
 		{
-			if ( i_eNetTargets != ENetTargets.NONE )
+			if ( i_eNetTargets != ENetTargets.Local )
 			{
 				NetworkView.RPC( "RPC_SetTimeRemain", i_eNetTargets, true, m_GRD.m_TimeRemain );
 			}
@@ -226,7 +226,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 
 		if (NetworkID != -1 && CMonoSingleton<CNetworkManager>.Instance.IsServer)
 		{
-			if ( i_eNetTargets != ENetTargets.NONE )
+			if ( i_eNetTargets != ENetTargets.Local )
 			{
 				NetworkView.RPC( "RPC_SetScore", i_eNetTargets, true, i_TeamId, i_Score );
 			}

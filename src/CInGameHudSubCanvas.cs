@@ -627,7 +627,7 @@ public class CInGameHudSubCanvas
         {
             CFieldObject tdObj = i_DamageObj as CFieldObject;
             bool bAimTarget = System.Object.ReferenceEquals(i_DamageObj, CPlayerController.m_AimTargetIgnoreTeam);
-            i_Info.FaceType = i_bFriend ? CUIHudPlayerInfo.EFaceType.FriendAlwaysInfo : CUIHudPlayerInfo.EFaceType.EnemyAlwaysInfo;
+            i_Info.FaceType = i_bFriend ? CUIHudPlayerInfo.EFaceType.FriendInfo : CUIHudPlayerInfo.EFaceType.EnemyInfo;
             // Headquarters show when aimed at or in HUD view, whatever the team; only the style
             // depends on team.
             i_Info.IsVisible = bAimTarget || tdObj.IsHudView;

@@ -541,10 +541,10 @@ public class CIndivisualResult_Root : MonoBehaviour {
 			m_MsgWindow.Open();
 		}
 
-		// Waits until the reward window has closed back to Standby.
+		// Waits until the reward window has closed.
 		while(true) {
 			yield return null;
-			if(m_GetItemWin.WindowState == CUIGetItemWin.EWindowState.Standby) {
+			if(m_GetItemWin.WindowState == CUIGetItemWin.EWindowState.Closed) {
 				break;
 			}
 		}

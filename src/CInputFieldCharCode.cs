@@ -60,7 +60,7 @@ public class CInputFieldCharCode : MonoBehaviour
 		m_CommonWindowWrapper.m_Window.OnButtonClickCallback = ( int buttonId ) => {m_CommonWindowWrapper.m_Window.Close( () => {callback.Invoke(buttonId);m_CommonWindowWrapper.m_Window.IsVisible = false;} );};
 		m_CommonWindowWrapper.m_Window.Open();
 		
-		while( m_CommonWindowWrapper.m_Window.WindowState != CUICmnMessageWin.EState.Idle ) {
+		while( m_CommonWindowWrapper.m_Window.WindowState != CUICmnMessageWin.EWindowState.Closed ) {
 			yield return null;
 		}
 	}

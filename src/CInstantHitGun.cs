@@ -139,7 +139,7 @@ public class CInstantHitGun : AGun
                 damageInfo.vPosition = hitInfo.point;
                 damageInfo.vNormal = -vRayDir;
                 damageInfo.vMomentum = vRayDir * damageInfo.damage;
-                damageInfo.hitShieldEffect = (targetShieldState) ? HitShieldEffectType.ReverceEffect : HitShieldEffectType.NormalEffect;
+                damageInfo.hitShieldEffect = (targetShieldState) ? HitShieldEffectType.HitBullet : HitShieldEffectType.None;
                 
                 DamageObj.TakeDamage(ref damageInfo);
                 // ダメージを与えた場合
@@ -232,7 +232,7 @@ public class CInstantHitGun : AGun
             PlayBallisticLineEffect(i_vTargetPos);
         }
 
-        if (null != NetworkView && ENetTargets.None != i_eNetTargets)
+        if (null != NetworkView && ENetTargets.Local != i_eNetTargets)
         {
             NetworkView.RPC("RPC_PlayBallisticLineEffect", i_eNetTargets, true, new object[] { i_vTargetPos });
         }

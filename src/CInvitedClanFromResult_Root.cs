@@ -150,8 +150,8 @@ public class CInvitedClanFromResult_Root : MonoBehaviour
 
 		m_CommonWindow.Open();
 
-		// Keeps the coroutine alive until the window returns to idle.
-		while(m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Idle)
+		// Keeps the coroutine alive until the window has closed.
+		while(m_CommonWindow.WindowState != CUICmnMessageWin.EWindowState.Closed)
 		{
 			yield return null;
 		}
@@ -169,7 +169,7 @@ public class CInvitedClanFromResult_Root : MonoBehaviour
 	{
 		StartCoroutine(OpenCommonWindowInternal(message, CUICmnMessageWin.EButtonSet.OkCancel, (int buttonId) =>
 		{
-			if(buttonId == CUICmnMessageWin.CButtonId.OK)
+			if(buttonId == CUICmnMessageWin.BUTTONID_OK)
 			{
 				yesCallback();
 			} else {

@@ -41,7 +41,7 @@ public class CLockonTurretAction_Aim : APawnAction
     
     // Only the target's network id is sent; receivers look the pawn up again, and it is null when
     // not found.
-    if(NetworkID != -1 && i_eTargets != ENetTargets.None)
+    if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
     {
       CStartParams vParams = i_Params as CStartParams;
       int iTargetNetworkId = vParams.targetPawn != null ? vParams.targetPawn.NetworkID : -1;

@@ -26,7 +26,7 @@ public class CLockonTurretAction_Inactive : APawnAction
       Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
     }
     
-    if(NetworkID != -1 && i_eTargets != ENetTargets.None)
+    if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
     {
       // No parameters are sent, so receivers start the action with null params.
       NetworkView.RPC("RPC_StartAction_Inactive", i_eTargets, true, i_bForceStart, i_PrevActionId);

@@ -18,7 +18,7 @@ public class CLockonTurretAction_Search : APawnAction
 		}
 		// A pawn with network ID -1 never sends. A purely local target needs no RPC.
 		if( NetworkID != -1 &&
-			i_eTargets != ENetTargets.eNetTargets_Local )
+			i_eTargets != ENetTargets.Local )
 		{
 			NetworkView.RPC( "RPC_StartAction_Idle", i_eTargets, true, i_bForceStart, i_PrevActionId );
 		}

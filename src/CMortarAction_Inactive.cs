@@ -17,7 +17,7 @@ public class CMortarAction_Inactive : APawnAction
 			Pawn.StartActionOverNetwork( i_bForceStart, i_PrevActionId, ActionId, i_Params );
 		}
 		if( NetworkID != -1 &&
-			i_eTargets != ENetTargets.eNetTargets_Local )
+			i_eTargets != ENetTargets.Local )
 		{
 			// The RPC is looked up by this string, so it must match the method name below.
 			NetworkView.RPC( "RPC_StartAction_Inactive", i_eTargets, true, i_bForceStart, i_PrevActionId );

@@ -94,7 +94,7 @@ public class CMultiRaycastInstantHitGun : CInstantHitGun
 					}
 
 					bool bHitOnShield = AWeapon.IsShielding(tDamagedObj, vWeaponMuzzlePosition);
-					tHitInfo.hitShieldEffect = bHitOnShield ? HitShieldEffectType.Shield : HitShieldEffectType.None;
+					tHitInfo.hitShieldEffect = bHitOnShield ? HitShieldEffectType.HitBullet : HitShieldEffectType.None;
 					float fOwnerAttackScale = GetOwnerAttackScale();
 					APawn tPawn = tDamagedObj as APawn;
 					// Defense is read as a percentage, for example 25 gives a scale of 0.75.

@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Text;
 using ExitGames.Client.Photon;
-using Photon;
 using Pb;
 
 public class CNetworkSubsystem_Photon : CMonoSingleton<CNetworkSubsystem_Photon>, INetworkSubsystem, INetworkBaseSystem
@@ -370,7 +369,7 @@ public class CNetworkSubsystem_Photon : CMonoSingleton<CNetworkSubsystem_Photon>
 			,CNetworkManager.KEY_PLAYETCOUNT_T1
 		};
 		r_Option.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable();
-		r_Option.CustomRoomProperties.Add(CNetworkManager.KEY_ROOMSTATUS, (int)ERoomStatus.NONE);
+		r_Option.CustomRoomProperties.Add(CNetworkManager.KEY_ROOMSTATUS, (int)ERoomStatus.INIT);
 		r_Option.CustomRoomProperties.Add(CNetworkManager.KEY_ROOMTIME, (int)(CSystemManager.DateTimeToUnixTime(CMonoSingleton<CWebRequestManager>.Instance.NowTime)));
 
 		// 초대코드 넣어줌

@@ -245,7 +245,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 					var roomInfoReq = new PBRoomInfo();
 					roomInfoReq.GameRulesId = ruleList;
 
-					CWebSocketManager.Instance.Send(roomInfoReq, this, OnWSReqResp_RoomInfo, EWebSockSelect.GameServer);
+					CWebSocketManager.Instance.Send(roomInfoReq, this, OnWSReqResp_RoomInfo, EWebSockSelect.Request);
 				}
 				else
 				{
@@ -297,7 +297,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 			return instantiated;
 		}
 
-		NetworkView view = NetworkView.Find( viewId );
+		NetworkView view = UnityEngine.NetworkView.Find( viewId );
 		if ( view == null )
 		{
 			return null;
@@ -394,7 +394,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 
 			CWebSocketManager.Instance.Send(
 					PBDedicatedServer.CreateData_Launch( gameRuleID, storyID, EMultiPlayMode.Unknown ),
-					this, OnWSReqResp_DedicatedServerLaunch, EWebSockSelect.GameServer);
+					this, OnWSReqResp_DedicatedServerLaunch, EWebSockSelect.Request);
 		}
 		else
 		{
@@ -765,7 +765,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 
 		CWebSocketManager.Instance.Send(
 				PBDedicatedServer.CreateData_Launch(gameRuleID, storyID, EMultiPlayMode.Unknown),
-				this, OnWSReqResp_DedicatedServerLaunch, EWebSockSelect.GameServer);
+				this, OnWSReqResp_DedicatedServerLaunch, EWebSockSelect.Request);
 	}
 
 	private void OnWSReqResp_DedicatedServerLaunch( EWebSockResult i_Result, object i_RespPBObj )
@@ -776,7 +776,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 			return;
 		}
 
-		if (resp.status == PBDedicatedServerResp.StatusType.OK)
+		if (resp.status == PBDedicatedServerResp.Status.SUCCESS)
 		{
 			m_DSLaunchRequestTime = Time.time;
 
@@ -798,7 +798,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 			return;
 		}
 
-		if (resp.status == PBDedicatedServerResp.StatusType.OK)
+		if (resp.status == PBDedicatedServerResp.Status.SUCCESS)
 		{
 			CNetworkManager.Instance.CurrentRoomInfo.RoomID = resp.RoomId;
 			ConnectToServer(CNetworkManager.Instance.ServerAddress, CNetworkManager.Instance.ListenPort);
@@ -827,7 +827,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 	[RPC]
 	private void RPC_Destroy( NetworkViewID i_ViewID )
 	{
-		NetworkView view = NetworkView.Find( i_ViewID );
+		NetworkView view = UnityEngine.NetworkView.Find( i_ViewID );
 		if ( view == null )
 		{
 			return;
@@ -879,7 +879,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 
 		CWebSocketManager.Instance.Send(
 				PBDedicatedServer.CreateData_Join(invicodeT0, invicodeT1),
-				this, OnWSReqResp_DedicatedServerJoin, EWebSockSelect.GameServer);
+				this, OnWSReqResp_DedicatedServerJoin, EWebSockSelect.Request);
 	}
 
 	/////////////////////////////////////////////////////////////////////////////////////////////////////

@@ -53,7 +53,7 @@ public class CPPA_Down : APlayerPawnAction
 		}
 
 		// A NetworkID of -1 means no network view, so only the local start above happens.
-		if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+		if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
 		{
 			CStartParams Params = i_Params as CStartParams;
 			// Damage info goes over the wire as protobuf bytes because the RPC only carries simple
@@ -109,7 +109,7 @@ public class CPPA_Down : APlayerPawnAction
 			Pawn.NotifyActionOverNetwork(i_ActionId, i_Params);
 		}
 
-		if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+		if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
 		{
 			CNoticeParams Params = i_Params as CNoticeParams;
 			NetworkView.RPC(

@@ -102,7 +102,7 @@ public class CPPA_FinishKill_Far : APlayerPawnAction
 				i_Params);
 		}
 
-		if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+		if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
 		{
 			CPPA_FinishKill_Far.CStartParams Params = i_Params as CPPA_FinishKill_Far.CStartParams;
 			// -1 is sent when there is no follower; receivers then find no object and skip the

@@ -71,7 +71,7 @@ public class CPPA_Idle : APlayerPawnAction
 				i_Params);
 		}
 
-		if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+		if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
 		{
 			CStartParams Params = i_Params as CStartParams;
 			// A start without parameters still sends the current position, with no facing sync.
@@ -120,7 +120,7 @@ public class CPPA_Idle : APlayerPawnAction
 			Pawn.NotifyActionOverNetwork(i_ActionId, i_Params);
 		}
 
-		if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+		if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
 		{
 			CNoticeParams Params = i_Params as CNoticeParams;
 			if (Params == null)

@@ -86,7 +86,7 @@ public class CPPA_ManualAim : APPA_Aim
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
         }
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             var startParams = i_Params as CStartParams;
 
@@ -122,7 +122,7 @@ public class CPPA_ManualAim : APPA_Aim
                 Pawn.NotifyActionOverNetwork(i_ActionId, i_Params);
             }
 
-            if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+            if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
             {
                 var noticeParams = i_Params as CNoticeParams;
                 // Assumes the params are CNoticeParams; any other type makes the cast null and

@@ -55,7 +55,7 @@ public class CPPA_PathMoveTo : APlayerPawnAction
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
         }
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             var startParams = i_Params as CStartParams;
             // The agent and notify callbacks are local only; remotes fall back to the pawn's own

@@ -126,7 +126,7 @@ public class CPPA_PutAction : APlayerPawnAction
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
         }
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             var startParams = i_Params as CStartParams;
             // Power and range are not sent, so remote copies keep them at 0; only the owner uses

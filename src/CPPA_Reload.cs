@@ -49,7 +49,7 @@ public class CPPA_Reload : APlayerPawnAction
         // When no start params are passed, remote peers get a cover reload at the current
         // position, but the local start keeps a null that ActionStarted turns into a standing
         // reload.
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CStartParams startParams = i_Params as CStartParams;
             if (startParams == null)

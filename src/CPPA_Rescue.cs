@@ -142,7 +142,7 @@ public class CPPA_Rescue : APlayerPawnAction
         if (CNetworkManager.IsLocalTarget(i_eTargets) && !i_bExcludeLocal)
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CStartParams startParams = i_Params as CStartParams;
             if (startParams == null)
@@ -182,7 +182,7 @@ public class CPPA_Rescue : APlayerPawnAction
         if (CNetworkManager.IsLocalTarget(i_eTargets) && !i_bExcludeLocal)
             Pawn.NotifyActionOverNetwork(i_ActionId, i_Params);
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CNoticeParams noticeParams = i_Params as CNoticeParams;
             if(noticeParams == null)

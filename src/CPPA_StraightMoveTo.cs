@@ -44,7 +44,7 @@ public class CPPA_StraightMoveTo : APlayerPawnAction
         if (CNetworkManager.IsLocalTarget(i_eTargets) && !i_bExcludeLocal)
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             // Callers must pass CStartParams here; there is no default.
             CStartParams startParams = i_Params as CStartParams;

@@ -124,7 +124,7 @@ public class CPPA_Stun : APlayerPawnAction
         if (CNetworkManager.IsLocalTarget(i_eTargets) && !i_bExcludeLocal)
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
 
-        if (NetworkID != -1 && i_eTargets != ENetTargets.None)
+        if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CStartParams startParams = i_Params as CStartParams;
             // Callers must pass CStartParams; the argument order must match RPC_StartAction_Stun.

@@ -58,7 +58,7 @@ public class CPPA_Supply : APlayerPawnAction
 		}
 
 		// Returning true here counts as accepted even though no RPC is sent.
-		if (NetworkID == -1 || i_eTargets == ENetTargets.None) {
+		if (NetworkID == -1 || i_eTargets == ENetTargets.Local) {
 			// ターゲットが無効か NetView 未設定ならRPCは行わない
 			return true;
 		}

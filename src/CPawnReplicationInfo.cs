@@ -54,7 +54,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			throw new ArgumentException( "Can not exec on LocalMachine." );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC(
 				"RPC_SetAllValues",
 				i_eNetTargets,
@@ -140,7 +140,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
         this.m_PRD.m_UserId = i_UserId;
         this.m_PRD.m_bBot = i_bBot;
 
-        if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+        if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
             this.NetworkView.RPC( "RPC_SetUserId", i_eNetTargets, true, i_UserId.ToString(), i_bBot );
         }
 	}
@@ -158,7 +158,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_PlayerName = i_Name;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerName", i_eNetTargets, true, i_Name );
 		}
 	}
@@ -173,7 +173,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_TeamPlayerIndex = i_Index;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetTeamPlayerIndex", i_eNetTargets, true, i_Index );
 		}
 	}
@@ -188,7 +188,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_PlayerKillCount = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerKillCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -204,7 +204,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 			this.m_PRD.m_PlayerKillCountContinuous = i_Count;
 			this.m_PRD.m_PlayerKillCountContinuousMax = i_CountMax;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerKillCountContinuous", i_eNetTargets, true, i_Count, i_CountMax );
 		}
 	}
@@ -220,7 +220,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_PlayerKillCountHeadShot = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerKillCountHeadShot", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -236,7 +236,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetPlayerKillCountWeaponType( iTypeIndex, i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerKillCountWeaponType", i_eNetTargets, true, iTypeIndex, i_Count );
 		}
 	}
@@ -255,7 +255,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetPlayerKillCountHeadShotWeaponType( iTypeIndex, i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetPlayerKillCountHeadShotWeaponType", i_eNetTargets, true, iTypeIndex, i_Count );
 		}
 	}
@@ -273,7 +273,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_FieldObjectKillCount = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetFieldObjectKillCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -289,7 +289,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetFieldObjectKillCountFObjType( iTypeIndex, i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetFieldObjectKillCountFObjType", i_eNetTargets, true, iTypeIndex, i_Count );
 		}
 	}
@@ -309,7 +309,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetFieldObjectRepairCountFObjType( iTypeIndex, i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetFieldObjectRepairCountFObjType", i_eNetTargets, true, iTypeIndex, i_Count );
 		}
 	} // SetFieldObjectRepairCountFObjType()
@@ -328,7 +328,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_DownCount = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetDownCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -343,7 +343,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_DownedCount = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetDownedCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -358,7 +358,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetDownRescueCount( i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetDownRescueCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -373,7 +373,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_DeathCount = i_Count;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetDeathCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -388,7 +388,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetClassSkillKillCount( i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetClassSkillKillCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -403,7 +403,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetClassSkillUseCount( i_Count );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetClassSkillUseCount", i_eNetTargets, true, i_Count );
 		}
 	}
@@ -418,7 +418,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.RPC_SetSlotWeaponUsed( (int)i_eSlot, i_Used );
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetSlotWeaponUsed", i_eNetTargets, true, (int)i_eSlot, i_Used );
 		}
 	}
@@ -436,7 +436,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_HeadQuarterDamage = i_HeadQuarterDamage;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetHeadQuarterDamage", i_eNetTargets, true, i_HeadQuarterDamage );
 		}
 	}
@@ -451,7 +451,7 @@ public class CPawnReplicationInfo : CMonoBehaviour {
 		if ( CNetworkManager.IsLocalTarget( i_eNetTargets ) ) {
 			this.m_PRD.m_Score = i_Score;
 		}
-		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.None ) {
+		if ( this.NetworkID != -1 && i_eNetTargets != ENetTargets.Local ) {
 			this.NetworkView.RPC( "RPC_SetScore", i_eNetTargets, true, i_Score );
 		}
 	}

@@ -1,5 +1,4 @@
 using System.Collections;
-using FourClassSystem;
 using UnityEngine;
 
 public class CPlayerController_SingleGame : CPlayerController

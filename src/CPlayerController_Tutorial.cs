@@ -1,6 +1,4 @@
-using FourClassSystem;
 using UnityEngine;
-using ObjectPool = CAddressablePoolObject;
 
 public class CPlayerController_Tutorial : CPlayerController
 {

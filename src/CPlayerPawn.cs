@@ -123,6 +123,7 @@ public class CPlayerPawn : CBattleFieldPawn, ICategorizedObject, IAttackFieldObj
 		Slot3,
 		Slot4,
 	}
+	public enum EBelongingId : long { NONE = 0, LAST_TIME_EQUIP = -2 }	// weapon slot contents other than a weapon id
 
 	//==========================================
 

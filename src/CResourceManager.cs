@@ -130,11 +130,11 @@ public class CResourceManager : CMonoSingleton<CResourceManager>
     // Key:CPlayerPawn.EWeaponSlot / Value:武器説明ID
     public static readonly Dictionary<int, int> PresetWeaponIdTable = new Dictionary<int, int>
     {
-        {(int)CPlayerPawn.EWeaponSlot.Primary0, 170000000},   // 汎用アサルトライフル
-        {(int)CPlayerPawn.EWeaponSlot.Primary1, 170000000},   // 汎用アサルトライフル
-        {(int)CPlayerPawn.EWeaponSlot.Sub, 0},      // 無し
-        {(int)CPlayerPawn.EWeaponSlot.Grenade, 0},  // 無し
-        {(int)CPlayerPawn.EWeaponSlot.Support, 134217728},  // グレネードパック
+        {(int)CPlayerPawn.EWeaponSlot.Slot0, 170000000},   // 汎用アサルトライフル
+        {(int)CPlayerPawn.EWeaponSlot.Slot1, 170000000},   // 汎用アサルトライフル
+        {(int)CPlayerPawn.EWeaponSlot.Slot2, 0},      // 無し
+        {(int)CPlayerPawn.EWeaponSlot.Slot3, 0},  // 無し
+        {(int)CPlayerPawn.EWeaponSlot.Slot4, 134217728},  // グレネードパック
     };
 
     // プレーヤーがデフォルトで持つキャラクターデータテーブルのID
@@ -1471,7 +1471,7 @@ public class CResourceManager : CMonoSingleton<CResourceManager>
 		{
 			eResultupTime	= i_Result;
 			pbRespUpTime	= i_pbRespObj as Pb.PBMasterUpdateTimeResp;
-		}, EWebSockSelect.SELECT1 );
+		}, EWebSockSelect.Request );
 		while( eResultupTime == EWebSockResult.Connecting )
 		{
 			yield return new WaitForSeconds( CWebSocketManager.Instance.RespWaitTime );
@@ -1502,7 +1502,7 @@ public class CResourceManager : CMonoSingleton<CResourceManager>
 		{
 			eResultBody = i_Result;
 			pbRespBody = i_pbRespObj as Pb.PBShopListResp;
-		}, EWebSockSelect.SELECT1 );
+		}, EWebSockSelect.Request );
 		// Web通信の結果待ち
 		while( eResultBody == EWebSockResult.Connecting )
 		{

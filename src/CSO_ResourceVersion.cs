@@ -1,4 +1,3 @@
-using DataTable;
 using System.Collections.Generic;
 #if UNITY_EDITOR
 using UnityEditor;

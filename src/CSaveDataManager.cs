@@ -220,7 +220,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
     /// </summary>
     public void ResetUserDataToDefault()
     {
-        m_UserData.ClearAllData(doNotification:true);
+        m_UserData.ClearAllData(true);
         if(m_UserData.UserId == SUserId.Empty)
         {
             m_UserData.UserId = SUserId.DebugUniqueId;
@@ -677,7 +677,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             // keep user data.
             // setup object by saveDataString.
 
-            m_UserData.ClearAllData(doNotification:false);
+            m_UserData.ClearAllData(false);
 
 
             // file exist ... check version major ... confirm minor version fluctuation.
@@ -1017,7 +1017,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             {
                 callbackfn(m_eLastUserDataProcessResult, pickupList, totalCount);
             }
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         yield break;
     }
 
@@ -1086,7 +1086,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             {
                 callbackfn(m_eLastUserDataProcessResult, pickupList, totalCount);
             }
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         yield break;
     }
 
@@ -1184,7 +1184,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
                 {
                     UDebug.LogError("Error : " + message);
                 }
-            }), EWebSockSelect.Donuts);
+            }), EWebSockSelect.Request);
 
             while(gotoNextFlag==false) yield return null;
         }
@@ -1234,7 +1234,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBPlayerInfoResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         // Polls until the callback replaces the Connecting sentinel. If the request fails, the
         // coroutine ends without calling i_Action.
         while(eResult==EWebSockResult.Connecting)
@@ -1328,9 +1328,9 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         if (CObjectExtension.CheckNull<CUserData>(this.UserData)) yield break;
 
         var pbSend = new Pb.PBUpdateTutorial();
-        // Always reports NOTCOMPLETE and adopts the step the server sends back. i_Action runs
+        // Always reports step First (not complete) and adopts the step the server sends back. i_Action runs
         // whether or not the sync succeeded.
-        pbSend.TutorialStatus = Pb.PBUpdateTutorial.Type.NOTCOMPLETE;
+        pbSend.TutorialStatus = (int)ETutorialStep.First;
 
         Pb.PBUpdateTutorialResp pbResp = null;
         var eResult = EWebSockResult.Connecting;
@@ -1338,7 +1338,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBUpdateTutorialResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while (eResult == EWebSockResult.Connecting)
         {
             yield return new WaitForSeconds(0.1f);
@@ -1379,7 +1379,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             if (i_Result != EWebSockResult.Success)
                 return;
             pbResp = i_pbRespObj as Pb.PBPlayerItemResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while (bResult == false)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1439,7 +1439,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             bResult = true;
             if (i_Result != EWebSockResult.Success) return;
             pbResp = i_pbRespObj as Pb.PBGachaTicketsResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while (bResult == false)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1520,7 +1520,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
                 return;
             }
             pbResp = i_pbRespObj as Pb.PBPlayerWeaponResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while (bResult == false)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1559,7 +1559,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBCharacterInfoResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while(eResult==EWebSockResult.Connecting)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1628,7 +1628,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBMyClanResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while(eResult==EWebSockResult.Connecting)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1724,7 +1724,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBPlayerItemLimitResp;
-        }), EWebSockSelect.Donuts);
+        }), EWebSockSelect.Request);
         while(eResult==EWebSockResult.Connecting)
         {
             yield return new WaitForSeconds(CMonoSingleton<CWebSocketManager>.Instance.RespWaitTime);
@@ -1901,7 +1901,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
 		{
 			CMonoSingleton<CSaveDataManager>.Instance.StartCoroutine(
 				CMonoSingleton<CSaveDataManager>.Instance.SrvSyncC_UserWeaponForceSync());
-		}, EWebSockSelect.Donuts);
+		}, EWebSockSelect.Request);
     }
     public static void DebugCommand_GiveAllFieldObj(System.Collections.Generic.List<string> i_Args)
     {

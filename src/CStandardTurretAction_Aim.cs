@@ -37,7 +37,7 @@ public class CStandardTurretAction_Aim : APawnAction
 			Pawn.StartActionOverNetwork( i_bForceStart, i_PrevActionId, ActionId, i_Params );
 		}
 		if( NetworkID != -1 &&
-			i_eTargets != ENetTargets.eNetTargets_Local )
+			i_eTargets != ENetTargets.Local )
 		{
 			CStartParams _params = i_Params as CStartParams;
 

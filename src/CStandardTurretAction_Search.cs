@@ -17,7 +17,7 @@ public class CStandardTurretAction_Search : APawnAction
 			Pawn.StartActionOverNetwork( i_bForceStart, i_PrevActionId, ActionId, i_Params );
 		}
 		if( NetworkID != -1 &&
-			i_eTargets != ENetTargets.eNetTargets_Local )
+			i_eTargets != ENetTargets.Local )
 		{
 			// Must match the RPC method name below, because the call is resolved by string.
 			NetworkView.RPC( "RPC_StartAction_Idle", i_eTargets, true, i_bForceStart, i_PrevActionId );

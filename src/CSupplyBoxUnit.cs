@@ -115,8 +115,8 @@ public class CSupplyBoxUnit : CFieldObject
   
   public bool CheckEnableObjectAttr(EObjectAttr attr)
   {
-    // An unknown attribute accepts every attribute.
-    if(ObjectAttr == EObjectAttr.UnKnown)
+    // No attribute (None) accepts every attribute.
+    if(ObjectAttr == EObjectAttr.None)
       return true;
     
     return ObjectAttr == attr;

@@ -81,7 +81,7 @@ public class CUIAgeVericationWindow : CUICmnMessageWin
         {
             eResult = i_Result;
             pbResp = i_pbRespObj as Pb.PBAgeInputResp;
-        }, EWebSockSelect.BtoS);
+        }, EWebSockSelect.Request);
 
         // Polls until the callback replaces Connecting; a result that never arrives keeps this
         // coroutine waiting.
@@ -130,8 +130,8 @@ public class CUIAgeVericationWindow : CUICmnMessageWin
         if (comonWindow == false) yield break;
 
         comonWindow.IsVisible = true;
-        comonWindow.SetMessageText((int)CUICmnMessageWin.ETextId.Message, message);
-        comonWindow.SetMessageText((int)CUICmnMessageWin.ETextId.Caption, string.Empty);
+        comonWindow.SetMessageText(0, message);
+        comonWindow.SetMessageText(1, string.Empty);
         comonWindow.ButtonSet = buttonset;
         comonWindow.OnButtonClickCallback = delegate(int buttonId)
         {
@@ -146,7 +146,7 @@ public class CUIAgeVericationWindow : CUICmnMessageWin
         comonWindow.Open();
 
         // Finishes only once the window reports it is fully open.
-        while (comonWindow.WindowState != EWindowState.Open)
+        while (comonWindow.WindowState != EWindowState.Opened)
         {
             yield return null;
         }
@@ -157,7 +157,7 @@ public class CUIAgeVericationWindow : CUICmnMessageWin
         StartCoroutine(OpenCommonWindowInternal(message, EButtonSet.OkCancel, delegate(int buttonId)
         {
             // Every button other than Ok, including any timeout id, counts as cancel.
-            if(buttonId == (int)CUICmnMessageWin.EButtonType.Ok) yesCallback();
+            if(buttonId == CUICmnMessageWin.BUTTONID_OK) yesCallback();
             else noCallback();
         }));
     }

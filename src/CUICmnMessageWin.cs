@@ -22,6 +22,7 @@ public class CUICmnMessageWin : AUIMessageWin
 		BuySelect ,																//!< 購入画面用ボタン表示.
 		Close																	//!< Close.
 	}
+	public enum TextContent { Header, MainText, Option01 }						//!< メッセージテキストの番号.
 
 	/*=======================================================================*/
 	/*  参照.                                                                */
@@ -230,7 +231,7 @@ public class CUICmnMessageWin : AUIMessageWin
 		});
 	}
 
-	public void OpenCommonWindowOk(string title, string message, System.Action okCallback, string headerText = "")
+	public void OpenCommonWindowOk(string title, string message, System.Action okCallback = null, string headerText = "")
 	{
 		OpenCommonWindowInternal(title, message, EButtonSet.Ok, (int buttonId) =>
 		{

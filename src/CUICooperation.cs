@@ -287,7 +287,7 @@ public class CUICooperation :
 				monoBehaviour.StartCoroutine(CUICooperation.ClanCallCoroutine(
 						monoBehaviour, pbClanResp, updateAction));
 			},
-			EWebSockSelect.Prime);
+			EWebSockSelect.Request);
 	}
 
 	private static IEnumerator ClanCallCoroutine(
@@ -325,7 +325,7 @@ public class CUICooperation :
 					eResult = i_Result;
 					pbClanResp = i_pbRespObj as PBClanRoomLogResp;
 				},
-				EWebSockSelect.Prime);
+				EWebSockSelect.Request);
 
 			// Busy-waits in 0.1 s steps until the send callback replaces Connecting with a final
 			// result; a callback that never fires keeps the coroutine here.
@@ -368,7 +368,7 @@ public class CUICooperation :
 
 				action.Invoke(pbRoomResp);
 			},
-			EWebSockSelect.Prime);
+			EWebSockSelect.Request);
 	}
 
 	/// <summary>
@@ -378,7 +378,7 @@ public class CUICooperation :
 	private void EntryRoom(PBRoomInfoResp.RoomStatus roomStatus, bool i_bUseInviteCode)
 	{
 		if (roomStatus.IsNull()
-		 || (roomStatus.InStatus == PBRoomInfoResp.InStatus.IN_STATUS_NONE)
+		 || (roomStatus.InStatus == PBRoomInfoResp.InStatus.INIT)
 		 || (roomStatus.InStatus == PBRoomInfoResp.InStatus.EXIT))
 		{
 			this.EntryErrorDialog("参加しようとしたパーティーが見つかりませんでした。");
@@ -409,7 +409,7 @@ public class CUICooperation :
 				new PBMissionSpecialCount(PBMissionSpecialCount.Category.CLAN_JOIN),
 				null,
 				null,
-				EWebSockSelect.Prime);
+				EWebSockSelect.Request);
 		}
 
 		networkMgr.InvitedRoomName = roomStatus.RoomId.ToString();
@@ -466,7 +466,7 @@ public class CUICooperation :
 				new PBMissionSpecialCount(PBMissionSpecialCount.Category.CLAN_JOIN),
 				null,
 				null,
-				EWebSockSelect.Prime);
+				EWebSockSelect.Request);
 		}
 
 		networkMgr.InvitedRoomName = PhotonNetwork.room.name;

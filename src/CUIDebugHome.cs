@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using XeSys;
 
 #if UNITY_EDITOR
 using UnityEditor;

@@ -232,7 +232,7 @@ public class CUIEvcCustomTest : AUIScene
 			int currentIndex = j;
 			CMonoSingleton<CResourceManager>.Instance.DB.ForEachWeaponDef((IWeaponDef def) =>
 			{
-				if (def.WeaponType == EWeaponType.None || def.WeaponType == EWeaponType.Etc)
+				if (def.WeaponType == EWeaponType.Unknown || def.WeaponType == EWeaponType.Etc)
 					return true;
 
 				// List j holds only the weapons whose EWeaponType equals j + 1, so the order of

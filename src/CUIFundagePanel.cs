@@ -571,7 +571,7 @@ public class CUIFundagePanel : MonoBehaviour
 	/// </summary>
 	public void UIMessageWindowClose()
 	{
-		if ((m_UIMsgWin != null) && (m_UIMsgWin.WindowState != CUIWindow.EState.Closed))
+		if ((m_UIMsgWin != null) && (m_UIMsgWin.WindowState != CUICmnMessageWin.EWindowState.Closed))
 		{
 			m_UIMsgWin.Close(() => { m_UIMsgWin.IsVisible = false; });
 		}

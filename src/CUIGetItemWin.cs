@@ -116,7 +116,7 @@ public class CUIGetItemWin : AUIMessageWin
                     m_CmnMessageWin.IsVisible = false;
 
                     //OKが押されたら
-                    if (buttonId == (int)CUICmnMessageWin.EButton.BUTTON_00)
+                    if (buttonId == CUICmnMessageWin.BUTTONID_OK)
                     {
                         // The chest id is narrowed to int for the request message.
                         PBTreasureDestruction Send = new PBTreasureDestruction();
@@ -246,7 +246,7 @@ public class CUIGetItemWin : AUIMessageWin
                     m_CmnMessageWin.IsVisible = false;
 
                     //OKが押されたら
-                    if (buttonId == (int)CUICmnMessageWin.EButton.BUTTON_00)
+                    if (buttonId == CUICmnMessageWin.BUTTONID_OK)
                     {
                         // Key id 0 means pay with gold (see SendSpeedOpen).
                         SendSpeedOpen(0);

@@ -429,7 +429,7 @@ public class CUIHome : MonoBehaviour
 					
 				m_Buttons.m_SideMenu.m_Coop.m_Icon.SetActive(0 < tmpNum);
 			},
-			EWebSockSelect.ForceSend
+			EWebSockSelect.Request
 		);
 	}
 

@@ -80,7 +80,7 @@ public class CUILogin : CMonoBehaviour
         m_CmnWndError.gameObject.SetActive(true);
 
         m_CmnWndError.SetMessageText(
-            (int)CUICmnMessageWin.EMessageIndex.Message0,
+            0,
             m_WarningText);
 
         // エラー表示用ウインドウの設定

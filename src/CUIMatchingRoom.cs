@@ -106,7 +106,7 @@ public partial class CUIMatchingRoom : CMonoBehaviour
         {
             if (m_UIMessageWin == null)
             {
-                GameObject obj = CResourceManager.mInstance.Load<GameObject>("Prefabs/UI/Common/CmnMessageWinNew");
+                GameObject obj = CResourceManager.Instance.Load<GameObject>("Prefabs/UI/Common/CmnMessageWinNew");
                 if (obj != null)
                 {
                     GameObject result = GameObject.Instantiate(obj);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Stage.Unit;
 
 /// <summary>
 /// ソロ時の顔アイコンスロット管理

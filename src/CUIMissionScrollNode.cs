@@ -118,7 +118,7 @@ public class CUIMissionScrollNode : AUIScrollNodeBase<CUIMissionScrollData>
 		}
 
 		// Character rewards use the character's own icon; other types use the per-category sprite.
-		if (inData.m_RewardType == (int)ERewardItemType.Character)
+		if (inData.m_RewardType == (int)ERewardItemType.CHARACTER)
 		{
 			var dbData = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(inData.m_RewardID);
 			if (dbData != null)

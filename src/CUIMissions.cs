@@ -556,7 +556,7 @@ public class CUIMissions : MonoBehaviour
                 });
             };
             Debug.Log("tried open window");
-        }, EWebSockSelect.Mypage);
+        }, EWebSockSelect.Request);
     }
 
     public void ClaimDailyReward(CUIMissionScrollNode ui_mission)
@@ -919,7 +919,7 @@ public class CUIMissions : MonoBehaviour
                 // OK delegates to the back history so OK and back follow the same close path.
                 BackHistoryManager.Instance.InvokeAction();
             };
-        }, EWebSockSelect.Mypage);
+        }, EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -1024,7 +1024,7 @@ public class CUIMissions : MonoBehaviour
             {
                 BackHistoryManager.Instance.InvokeAction();
             };
-        }, EWebSockSelect.Mypage);
+        }, EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -1149,7 +1149,7 @@ public class CUIMissions : MonoBehaviour
             {
                 BackHistoryManager.Instance.InvokeAction();
             };
-        }, EWebSockSelect.Mypage);
+        }, EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -1272,6 +1272,6 @@ public class CUIMissions : MonoBehaviour
             {
                 BackHistoryManager.Instance.InvokeAction();
             };
-        }, EWebSockSelect.Mypage);
+        }, EWebSockSelect.Request);
     }
 }

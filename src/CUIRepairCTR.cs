@@ -284,7 +284,7 @@ public class CUIRepairCTR : MonoBehaviour{
 		}, -1.0f, () => {
 			return !CMonoSingleton<CSaveDataManager>.Instance.IsUserDataProcessing;
 		});
-		while (mCUICmnMessageWin.WindowState != CUIWindow.EWindowState.IDLE) {
+		while (mCUICmnMessageWin.WindowState != CUICmnMessageWin.EWindowState.Closed) {
 			yield return null;
 		}
 
@@ -299,7 +299,7 @@ public class CUIRepairCTR : MonoBehaviour{
 				});
 			};
             mCUICmnMessageWin.Open();
-            while (mCUICmnMessageWin.WindowState != CUIWindow.EWindowState.IDLE) {
+            while (mCUICmnMessageWin.WindowState != CUICmnMessageWin.EWindowState.Closed) {
                 yield return null;
             }
         }
@@ -347,7 +347,7 @@ public class CUIRepairCTR : MonoBehaviour{
 		}, -1.0f, () => {
 			return !CMonoSingleton<CSaveDataManager>.Instance.IsUserDataProcessing;
 		});
-		while (mCUICmnMessageWin.WindowState != CUIWindow.EWindowState.IDLE) {
+		while (mCUICmnMessageWin.WindowState != CUICmnMessageWin.EWindowState.Closed) {
 			yield return null;
 		}
 
@@ -362,7 +362,7 @@ public class CUIRepairCTR : MonoBehaviour{
 				});
 			};
             mCUICmnMessageWin.Open();
-            while (mCUICmnMessageWin.WindowState != CUIWindow.EWindowState.IDLE) {
+            while (mCUICmnMessageWin.WindowState != CUICmnMessageWin.EWindowState.Closed) {
                 yield return null;
             }
         }

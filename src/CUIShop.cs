@@ -136,10 +136,10 @@ public class CUIShop : MonoBehaviour
         });
       };
       // The result is reset before opening; the close callback sets it only after a button is
-      // pressed, and the loop waits until the window is idle.
+      // pressed, and the loop waits until the window has closed.
       windowResult = 0;
       m_UIBuyWin.Open();
-      while (m_UIBuyWin.WindowState != CUIWindow.EWindowState.IDLE)
+      while (m_UIBuyWin.WindowState != AUIMessageWin.EWindowState.Closed)
       {
         yield return null;
       }
@@ -199,7 +199,7 @@ public class CUIShop : MonoBehaviour
         });
       };
       m_UIConfWin.Open();
-      while (m_UIConfWin.WindowState != CUIWindow.EWindowState.IDLE)
+      while (m_UIConfWin.WindowState != CUICmnMessageWin.EWindowState.Closed)
       {
         yield return null;
       }
@@ -261,7 +261,7 @@ public class CUIShop : MonoBehaviour
       // Any button other than 0 (OK) counts as declining the purchase.
       result = 0;
       m_UIConfWin.Open();
-      while (m_UIConfWin.WindowState != CUIWindow.EWindowState.IDLE)
+      while (m_UIConfWin.WindowState != CUICmnMessageWin.EWindowState.Closed)
       {
         yield return null;
       }
@@ -435,7 +435,7 @@ public class CUIShop : MonoBehaviour
     });
     // eSaveResult stays FailedUnknown unless the save callback runs, so a save that never reports
     // back is shown as a failure.
-    while (m_UICmnMsgWin.WindowState != CUIWindow.EWindowState.IDLE)
+    while (m_UICmnMsgWin.WindowState != CUICmnMessageWin.EWindowState.Closed)
     {
       yield return null;
     }
@@ -454,7 +454,7 @@ public class CUIShop : MonoBehaviour
         });
       };
       m_UICmnMsgWin.Open();
-      while (m_UICmnMsgWin.WindowState != CUIWindow.EWindowState.IDLE)
+      while (m_UICmnMsgWin.WindowState != CUICmnMessageWin.EWindowState.Closed)
       {
         yield return null;
       }

@@ -247,7 +247,7 @@ public class CUIShopManager : MonoBehaviour
 	{
 		PBShoppingItem snd = new PBShoppingItem();
 		snd.ShopId = data.Id;
-		snd.payment_type = isRmoney ? PBShoppingItem.PaymentType.RMONEY : PBShoppingItem.PaymentType.GMONEY;
+		snd.payment_type = isRmoney ? PBShoppingItem.PaymentType.GOLD : PBShoppingItem.PaymentType.MEDAL;
 		// A nonzero slot-open character id is converted to its character type before sending;
 		// otherwise 0 is sent.
 		if( data.m_nWeaponSlotOpenCharacterId != 0 )
@@ -358,7 +358,7 @@ public class CUIShopManager : MonoBehaviour
 					return;
 				}
 			}
-		} , EWebSockSelect.BUSY );
+		} , EWebSockSelect.Request );
 	}
 
 	private void CloseCmnWindow( int id )

@@ -50,7 +50,7 @@ public class CUIShopProductDetailCostume : MonoBehaviour , IUIShopProductNodeBas
 	public void SetData( int itemType , int itemId )
 	{
 		// Only clothes reward types are shown; other types leave the panel unchanged.
-		if( itemType != (int)ERewardItemType.CLOTHES )
+		if( itemType != (int)ERewardItemType.COSTUME )
 		{
 			return;
 		}

@@ -57,7 +57,7 @@ public class CUIShopProductDetailMap : MonoBehaviour , IUIShopProductNodeBase
 
 	public void SetData( int itemType , int itemId )
 	{
-		if( itemType != (int)ERewardItemType.BASIC_MAP )
+		if( itemType != (int)ERewardItemType.MAP )
 		{
 			return;
 		}

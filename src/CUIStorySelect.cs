@@ -396,7 +396,7 @@ public class CUIStorySelect : MonoBehaviour
                     SetupPage(pageIndex, selectIndex);
                     CheckOpenEffect(isCheckEffect);
                 }
-            }, EWebSockSelect.Loading);
+            }, EWebSockSelect.Request);
         }
         yield break;
     }

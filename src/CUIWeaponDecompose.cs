@@ -210,7 +210,7 @@ public class CUIWeaponDecompose : MonoBehaviour
 						m_DecomposeWin.OpenWithData( resp.DecompItems );
 					}	);
 				}
-			} , EWebSockSelect.SINGLE_WEB_SOCKET
+			} , EWebSockSelect.Request
 		);
 	}
 

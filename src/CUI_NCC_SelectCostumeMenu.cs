@@ -909,7 +909,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 						else
 						{
 							detailMessage = t_Resp_CustomizeCostume.status.ToString();
-							if (t_Resp_CustomizeCostume.status == Pb.PBCustomizeCostumeResp.eStatus.SUCCESS)
+							if (t_Resp_CustomizeCostume.status == Pb.PBCustomizeCostumeResp.Status.SUCCESS)
 							{
 								isSuccess = true;
 							}
@@ -928,7 +928,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 							Debug.LogError("Error : " + detailMessage);
 						}
 					},
-					EWebSockSelect.InfoOffBUS); // 変更完了の待機メッセージは出したくない
+					EWebSockSelect.Request);
 			}
 			else
 			{

@@ -778,7 +778,7 @@ public class CUI_NCC_SelectRadioChatMenu : CUI_NCC_BaseMapMenu, IUIScrollExCateg
 					{
 						debugErrorMessage = response.status.ToString();
 
-						if (response.status == PBCustomizeRadioResp.EProcessStatus.eSUCCESS)
+						if (response.status == PBCustomizeRadioResp.Status.SUCCESS)
 						{
 							isSuccess = true;
 						}

@@ -293,7 +293,7 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
         // Shop items have no user data, so they leave the button enabled.
         if (userWeaponData != null) {
             EWeaponState state = userWeaponData.CheckRepairState(CMonoSingleton<CWebRequestManager>.Instance.NowTime);
-            if (state != EWeaponState.Having) {
+            if (state != EWeaponState.Normal) {
                 enabledFlag = false;
             }
         }
@@ -1603,6 +1603,6 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
             packet.Slot4Id = -1;
         }
 
-        CMonoSingleton<CWebSocketManager>.Instance.Send( packet, null, null, EWebSockSelect.Restore );
+        CMonoSingleton<CWebSocketManager>.Instance.Send( packet, null, null, EWebSockSelect.Request );
     }
 }

@@ -227,7 +227,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
                                         }
 				                    }
 			                    }
-			                    , EWebSockSelect.Select
+			                    , EWebSockSelect.Request
 			);
 		}
 	}
@@ -251,7 +251,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 				{
 					OnRepairEndWeapon( i_Item, i_Result, i_pbRespObj );
 				}
-				, EWebSockSelect.Select
+				, EWebSockSelect.Request
 			);
 		}
 	}
@@ -316,7 +316,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 				{
 					OnSetRepairNowFinish( i_Item, i_Result, i_pbRespObj );
 				}
-				, EWebSockSelect.Select
+				, EWebSockSelect.Request
 			);
 		}
 	}
@@ -463,7 +463,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 						if (i_FinishAction != null) i_FinishAction(flag);
 					}
 				}
-				, EWebSockSelect.Select
+				, EWebSockSelect.Request
 			);
 		}
 	}

@@ -2,9 +2,7 @@ using UnityEngine;
 
 using MasterData;
 using Pb;
-using GameStream;
 
-using ShopStream;
 
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using MasterData;
 using Pb;
-using GameStream;
 
 
 /// <summary>

@@ -456,8 +456,8 @@ public class CUserCharacterData : IUserCharacterData
 	/// <param name="i_Slot">スロットインデックス</param>
 	/// <returns>判定結果</returns>
 	public bool IsLastEquip( int i_Slot ){
-		// Only the slot with index EWeaponSlot._1 counts as the last-equip slot.
-		return i_Slot == (int)CPlayerPawn.EWeaponSlot._1;
+		// Only slot 0 counts as the last-equip slot (it gets the LAST_TIME_EQUIP marker on load).
+		return i_Slot == (int)CPlayerPawn.EWeaponSlot.Slot0;
 	}
 
 	/// <summary>

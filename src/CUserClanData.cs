@@ -1,4 +1,3 @@
-using ClientDataTable;
 using Pb;
 using SaveData;
 using UnityEngine;

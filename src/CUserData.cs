@@ -4,9 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using Solderen;
-using Tbg;
-using Tmr;
 
 /// <summary>
 /// ユーザデータ

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using GameDataEnum;
 
 #if UNITY_EDITOR
 using UnityEditor;
 #endif
 
-using DataUnits;
 
 /**
 * ユーザレプリケーション情報クラス

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Events;
 using pb = global::Pb;
-using ProtoBuf;
 using System.Security.Cryptography;
 using System.Text;
 using System.Linq;
@@ -52,7 +51,7 @@ public class CWebRequestManager : CMonoSingleton<CWebRequestManager>
     /// <summary>
     /// 送信したホスト
     /// </summary>
-    string sendUrl = "https://api.game.example";
+    string sendUrl = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://api.game.example";
     /// <summary>
     /// リクエストが途中で途切れるので対処
     /// </summary>
@@ -768,7 +767,7 @@ public class CWebRequestManager : CMonoSingleton<CWebRequestManager>
     /// </summary>
     /// <param name="callback">コールバック</param>
     /// <returns>コルーチン</returns>
-    public IEnumerator DispatchCoroutine(Action callback)
+    public IEnumerator DispatchCoroutine(Action callback = null)
     {
         dispatchsuccess = false;
         dispatchReconect = false;

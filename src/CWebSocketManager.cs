@@ -431,7 +431,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 						}
 						callbackList.RemoveAt(miRequest);
 					}
-					else if( this.TimeoutHandleMode == ETimeoutHandleMode.Retry )
+					else if( this.TimeoutHandleMode == ETimeoutHandleMode.DisconnectAndRetry )
 					{
 						// カウントをインクリメント.
 						if( callbackList[miRequest].m_RetryCount++ >= 3 )
@@ -482,7 +482,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 
 		if( bIsTimeout )
 		{
-			if( !bRetryAborted && this.TimeoutHandleMode == ETimeoutHandleMode.Retry )
+			if( !bRetryAborted && this.TimeoutHandleMode == ETimeoutHandleMode.DisconnectAndRetry )
 			{
 				// ゲーム開始コマンドがあったら削除.
 				if( i_DicCallback.ContainsKey((uint)WebSocketRespCommandID.GAME_START) )
@@ -1372,7 +1372,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 		case (uint)WebSocketRespCommandID.GAME_START:
 			{
 				PBGameStartResp desirializedPB = i_DesirializedPB as PBGameStartResp;
-				if( desirializedPB.status == PBGameStartResp.EStatus.Ok )
+				if( desirializedPB.status == PBGameStartResp.Status.NORMAL )
 				{
 					this.SetReqConnectionReady(desirializedPB.PlayerId, desirializedPB.Name);
 				}
@@ -1381,7 +1381,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 		case (uint)WebSocketRespCommandID.PLAYER_REGISTER:
 			{
 				PBPlayerRegisterResp desirializedPB = i_DesirializedPB as PBPlayerRegisterResp;
-				if( desirializedPB.status == PBPlayerRegisterResp.EStatus.Ok )
+				if( desirializedPB.status == PBPlayerRegisterResp.Status.SUCCESS )
 				{
 					this.SetReqConnectionReady(desirializedPB.PlayerId, desirializedPB.Name);
 				}

@@ -170,7 +170,7 @@ public class ClanEmblemBuyManager : MonoBehaviour
 					break;
 				}
 			}
-		}, EWebSockSelect.TIMEOUT_1);
+		}, EWebSockSelect.Request);
 	}
 
 	private void CloseCmnWindow(int id)

@@ -44,8 +44,8 @@ public class ClanRankingRecordFrame : CClan_BaseFrame {
         }
 
         clanInfoWindow.IsVisible = true;
-        clanInfoWindow.SetMessageText(CUICmnMessageWin.EMessageText.Message, message);
-        clanInfoWindow.SetMessageText(CUICmnMessageWin.EMessageText.Annotation, string.Empty);
+        clanInfoWindow.SetMessageText(0, message);
+        clanInfoWindow.SetMessageText(1, string.Empty);
         clanInfoWindow.ButtonSet = buttonset;
         // The caller's callback runs only after the close animation finishes, and the window is
         // hidden after that callback returns.
@@ -59,8 +59,8 @@ public class ClanRankingRecordFrame : CClan_BaseFrame {
 
         clanInfoWindow.Open();
 
-        // Keeps the coroutine alive until the window reaches its Default state after opening.
-        while (clanInfoWindow.WindowState != CUIControllerBase.EWindowState.Default)
+        // Keeps the coroutine alive until the window has opened.
+        while (clanInfoWindow.WindowState != CUICmnMessageWin.EWindowState.Opened)
         {
             yield return null;
         }

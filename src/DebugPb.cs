@@ -12,6 +12,6 @@ public class DebugPb : MonoBehaviour
     {
         PBDebug request = new PBDebug();
         request.TreasureGet = true;
-        CMonoSingleton<CWebSocketManager>.Instance.Send(request, CMonoSingleton<CSaveDataManager>.Instance, (i_Result, i_pbRespObj) => { }, EWebSockSelect.NoSelect);
+        CMonoSingleton<CWebSocketManager>.Instance.Send(request, CMonoSingleton<CSaveDataManager>.Instance, (i_Result, i_pbRespObj) => { }, EWebSockSelect.Request);
     }
 }

@@ -131,7 +131,7 @@ using UnityEngine;
                     Info.vNormal = targetDir.normalized;
                     // Push scales with damage along the line from the blast centre.
                     Info.vMomentum = targetDir.normalized * Info.damage;
-                    Info.hitShieldEffect = bIsShielding ? HitShieldEffectType.Shield : HitShieldEffectType.None;
+                    Info.hitShieldEffect = bIsShielding ? HitShieldEffectType.HitExplosion : HitShieldEffectType.None;
                     iDamageObject.TakeDamage(ref Info);
                 }
             }

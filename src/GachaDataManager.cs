@@ -148,7 +148,7 @@ public class GachaDataManager : SingletonBase<GachaDataManager>
                 callback();
             }
         }
-        , EWebSockSelect.EWebSockBusy);
+        , EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ public class GachaDataManager : SingletonBase<GachaDataManager>
             }
             callback();
         }
-        , EWebSockSelect.EWebSockBusy);
+        , EWebSockSelect.Request);
     }
 
     /// <summary>

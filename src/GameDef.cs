@@ -76,6 +76,8 @@ public static class GameDef
 	/// </summary>
 	public const int AllPlayerNumMax	= TeamPlayerNumMax * TeamNum;
 	public const int InvalidTeamId		= -1;
+	public const int BLUE_TEAM_ID		= 0;
+	public const int RED_TEAM_ID			= 1;
 	
 	#endregion
 
@@ -252,7 +254,7 @@ public static class GameDef
     /// Maps a game mode to the system scene that runs it. Tutorial only has an offline scene, so an
     /// online tutorial returns null and callers must handle that.
     /// </summary>
-    public static string GetGameModeSceneName( EGameMode i_eGameMode, bool i_bOnline )
+    public static string GetGameModeSceneName( EGameMode i_eGameMode, bool i_bOnline = false )
 	{
 		switch (i_eGameMode)
 		{

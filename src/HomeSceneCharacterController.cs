@@ -234,7 +234,7 @@ public class HomeSceneCharacterController : MonoBehaviour
         ICharacterDef def = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(charaId);
         if (def.CheckValid<ICharacterDef>())
         {
-            CMonoSingleton<CWebSocketManager>.Instance.Send(new Pb.PBLastCharacter((int)def.CharaType), null, null, EWebSockSelect.Normal);
+            CMonoSingleton<CWebSocketManager>.Instance.Send(new Pb.PBLastCharacter((int)def.CharaType), null, null, EWebSockSelect.Request);
         }
     }
 

@@ -526,7 +526,7 @@ public class HomeSceneManager : MonoBehaviour
     /// The state reset and sync request happen right away, while the sub-scenes are unloaded after
     /// the delay.
     /// </summary>
-    public void returnToHomeScene(float delay)
+    public void returnToHomeScene(float delay = 0f)
     {
         this.DelayAction(delay, unloadAllSubScene);
 

@@ -2,7 +2,6 @@ using ExitGames.Client.Photon;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Collections;
 
 public interface INetworkSubsystem : INetworkBaseSystem
 {

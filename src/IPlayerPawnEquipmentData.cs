@@ -43,6 +43,6 @@ public interface IPlayerPawnEquipmentData
     /// <summary>
     /// The name suggests a new list is built on every call.
     /// </summary>
-    List<int> CreateBoostItemIdList();
+    List<IBoostItemDef> CreateBoostItemIdList();
 
 }

@@ -39,7 +39,7 @@ public class LoginBonusItemColum : MonoBehaviour
 		// layout.
 		ResetFrame();
 		// Only weapons show the type icon and the rarity text; other items hide both.
-		if (inItemType == (int)ERewardItemType.Weapon) {
+		if (inItemType == (int)ERewardItemType.WEAPON) {
 			WeaponIconType.gameObject.SetActive(true);
 			TextRare.gameObject.SetActive(true);
 			WeaponIconType.sprite = IconPool.instance.ConvertItemIDToIcon(inId);
@@ -70,7 +70,7 @@ public class LoginBonusItemColum : MonoBehaviour
 	public void WeekLastSetData(string inPath, int inCount, bool inIsRecieved, int inId, int inItemType)
 	{
 		ResetFrame();
-		if (inItemType == (int)ERewardItemType.Weapon) {
+		if (inItemType == (int)ERewardItemType.WEAPON) {
 			WeaponIconType.gameObject.SetActive(true);
 			TextRare.gameObject.SetActive(true);
 			WeaponIconType.sprite = IconPool.instance.ConvertItemIDToIcon(inId);

@@ -1,4 +1,3 @@
-using KRPC;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -59,7 +59,7 @@ public class MeshGatchaRewardController : MonoBehaviour {
 		//一旦全部非表示にする
 		InactiveAll();
 
-		DraranixsExtensions.DelayAction(this, delay, () => {
+		BrilatoExtensions.DelayAction(this, delay, () => {
 			showObjectAction(reward, position, isFemale);
 		});
 

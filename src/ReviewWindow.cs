@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FlatBuffers;
 using System.Collections.Generic;
 using System;
 

@@ -166,4 +166,28 @@ public class RewardUtility
 		
 		return mat_def.UsableWeaponType;
 	}
+
+	//********************************************
+	// How many of the item the user holds; currencies and unknown types give 0.
+	public static int GetUserHaveCount(ERewardItemType reward_type, int reward_id)
+	{
+		CUserData user = CMonoSingleton<CSaveDataManager>.Instance.UserData;
+		if (user == null) return 0;
+		switch (reward_type)
+		{
+		case ERewardItemType.BOOST:		{ var d = user.GetBoostItemData(reward_id);	return (d == null) ? 0 : d.Count; }
+		case ERewardItemType.MATERIAL:		{ var d = user.GetMaterialData(reward_id);	return (d == null) ? 0 : d.Count; }
+		case ERewardItemType.CHIP:		{ var d = user.GetChipData(reward_id);		return (d == null) ? 0 : d.Count; }
+		case ERewardItemType.GACHA_TICKET:	{ var d = user.GetGachaTicketData(reward_id);	return (d == null) ? 0 : d.Count; }
+		case ERewardItemType.COSTUME:		{ var d = user.GetClothesData(reward_id);	return (d == null) ? 0 : d.Count; }
+		case ERewardItemType.FieldObject:	return user.GetFieldObjectCount(reward_id);
+		case ERewardItemType.CHARACTER:		return (user.GetCharacterData(reward_id) == null) ? 0 : 1;
+		case ERewardItemType.MAP:		return (user.GetBaseMapData(reward_id) == null) ? 0 : 1;
+		case ERewardItemType.WEAPON:
+			int count = 0;
+			user.ForEachWeaponData((IUserWeaponData w) => { if (w.WeaponId == reward_id) count++; return true; });
+			return count;
+		}
+		return 0;
+	}
 }

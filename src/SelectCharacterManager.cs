@@ -122,7 +122,7 @@ public class SelectCharacterManager : MonoBehaviour {
             CMonoSingleton<CAdxManager>.Instance.StopVOICE_All(false);
             CMonoSingleton<CAdxManager>.Instance.PlayVOICE(selectVoice.VoiceList[voiceIndex], null, null, null);
         }
-        WebSockMan.Send(info, this, OnWSResp_UpgradeCharacter, EWebSockSelect.Normal);
+        WebSockMan.Send(info, this, OnWSResp_UpgradeCharacter, EWebSockSelect.Request);
     }
 
     /// <summary>

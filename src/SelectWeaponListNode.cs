@@ -210,12 +210,12 @@ public class SelectWeaponListNode : AUIScrollNodeBase<SelectWeaponListData>
 
 
     /// <summary>
-    /// True only in the Normal state, that is, neither repairing nor repaired.
+    /// True only in the None state, that is, neither repairing nor repaired.
     /// </summary>
     public bool isRepaire()
     {
         //修復できる状態かどうかを返す
-        if(isRepairState == ERepairState.Normal)
+        if(isRepairState == ERepairState.None)
         {
             return true;
         }

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
-using SRC;
 using System.Collections.Generic;
 using Pb;
 using UnityEngine.Events;
-using SimpleJSON;
-using GachaOption;
 using DG.Tweening;
 
 /// <summary>
@@ -124,9 +121,9 @@ public class ShopBuyController : MonoBehaviour
             m_UICmnMsgWin.IsVisible = true;
             m_UICmnMsgWin.TitleText = string.Empty;
             m_UICmnMsgWin.SetMessageText(0, MessageText + "\n\n" + moneyText);
-            // Only the RMoney shortage offers YesCancel, and button 0 then opens the gold list;
+            // Only the RMoney shortage offers OkCancel, and button 0 then opens the gold list;
             // the Medal shortage just shows Ok.
-            m_UICmnMsgWin.ButtonSet = isRmoney ? CUICmnMessageWin.EButtonSet.YesCancel : CUICmnMessageWin.EButtonSet.Ok;
+            m_UICmnMsgWin.ButtonSet = isRmoney ? CUICmnMessageWin.EButtonSet.OkCancel : CUICmnMessageWin.EButtonSet.Ok;
 
             BackHistoryManager.Instance.AddAction(() =>
             {
@@ -205,7 +202,7 @@ public class ShopBuyController : MonoBehaviour
         // サーバに commit
         Pb.PBShoppingItem pbShop = new Pb.PBShoppingItem();
         pbShop.ShopId = data.Id;
-        pbShop.payment_type = isRmoney ? PBShoppingItem.PaymentType.R_MONEY : PBShoppingItem.PaymentType.G_MONEY;
+        pbShop.payment_type = isRmoney ? PBShoppingItem.PaymentType.GOLD : PBShoppingItem.PaymentType.MEDAL;
         if (data.m_nWeaponSlotOpenCharacterId != 0)
         {//キャラ所持枠ボタンの場合はtypeで送らないと反映されない
             pbShop.CharacterId = (int)ResMan.DB.ChatacterIdToType(data.m_nWeaponSlotOpenCharacterId);

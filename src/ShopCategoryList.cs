@@ -1,4 +1,3 @@
-using Scm.Common.GameParameter;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

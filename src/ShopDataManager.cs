@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Pb;
-using GameDB;
 /// <summary>
 /// Holds the shop lists: scroll data grouped by item type, plus the raw paid and pass items kept
 /// for the store purchase flow.
@@ -42,7 +41,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
     {
         // Lists are reset before sending, so a failed request leaves them empty rather than stale.
         ResetGoldList();
-        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.PaidItem, (int)EShopItemType.PassItem } };
+        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.GOLD, (int)EShopItemType.PASS } };
         CMonoSingleton<CWebSocketManager>.Instance.Send(pbQuest, receiveObj,
             (EWebSockResult i_Result, object i_pbRespObj) =>
             {
@@ -83,7 +82,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
                 
 
                 callback(reData);
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
     /// <summary>
     /// Returns the cached paid list without a request when it is non-empty; an empty cached list
@@ -96,7 +95,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
             callback();
             return;
         }
-        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.PaidItem } };
+        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.GOLD } };
         // The list is replaced before the send, so readers see an empty list until the response
         // arrives.
         paidItemList = new List<PBShopListResp.PaidItem>();
@@ -124,7 +123,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
                 }
 
                 callback();
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -137,7 +136,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
             callback();
             return;
         }
-        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.PassItem } };
+        PBShopList pbQuest = new PBShopList { CategoryTypes = new List<int> { (int)EShopItemType.PASS } };
         passItemList = new List<PBShopListResp.PassItem>();
         CMonoSingleton<CWebSocketManager>.Instance.Send(pbQuest, receiveObj,
             (EWebSockResult i_Result, object i_pbRespObj) =>
@@ -163,7 +162,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
                 }
 
                 callback();
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
 
     /// <summary>
@@ -203,7 +202,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
     /// </summary>
     public void InitializShopData(Action callback, Action failEvent, MonoBehaviour receiveObj)
     {
-        var req = new PBShopList { CategoryTypes = new List<int> { 1, 2, 4, (int)EShopItemType.PaidItem, (int)EShopItemType.PassItem } };
+        var req = new PBShopList { CategoryTypes = new List<int> { 1, 2, 4, (int)EShopItemType.GOLD, (int)EShopItemType.PASS } };
 
         // データ構造を参照型で作ります。
         productsData = new Dictionary<EShopItemType, List<CUIShopScrollData>>();
@@ -236,7 +235,7 @@ public class ShopDataManager : SingletonBase<ShopDataManager>
                 }
 
                 callback();
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
 
     /// <summary>

@@ -126,6 +126,6 @@ public class ShopGoldAgeCheckWindow : AUIMessageWin
                         });
                         break;
                 }
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
 }

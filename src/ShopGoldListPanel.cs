@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Pb;
 using System.Collections;
-using GameDB;
 using System;
 using UnityEngine.Purchasing;
 
@@ -314,7 +313,7 @@ public class ShopGoldListPanel : ALeftPanel
 
                         break;
                 }
-            }, EWebSockSelect.Foreground);
+            }, EWebSockSelect.Request);
     }
 
     /// <summary>

@@ -208,7 +208,7 @@ public class ShopPassListPanel : ALeftPanel
 				});
 				break;
 			}
-		}, EWebSockSelect.User);
+		}, EWebSockSelect.Request);
 	}
 
 	public void PaidAction(Pb.PBShopListResp.PassItem passItem)

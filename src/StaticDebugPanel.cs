@@ -145,7 +145,7 @@ public class StaticDebugPanel : MonoBehaviour
                         syncStart = false;
                     })
                 );
-            }, EWebSockSelect.NoSelect);
+            }, EWebSockSelect.Request);
     }
 
     public void SetDownLoadTime(int f)

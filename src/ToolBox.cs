@@ -14,7 +14,7 @@ public static class ToolBox
 		return Mathf.Repeat(Mathf.Repeat(x, m) + m, m);
 	}
 
-	public static bool isLayerInMask(int layer, int mask)
+	public static bool isLayerInMask(this int layer, int mask)
 	{
 		// Expects layer 0–31.
 		return (mask & (1 << layer)) != 0;

@@ -91,7 +91,7 @@ public class TreasureBoxTest : MonoBehaviour {
             eResult = i_Result;
             pbResp = i_pbRespObj as PBUSTeamInfoResp;
 
-        }, EWebSockSelect.Dispatch);
+        }, EWebSockSelect.Request);
 
     }
 

@@ -50,7 +50,7 @@ public class TreasureOpenKeySelectWin : AUIMessageWin
                 {
                     m_CmnMessageWin.IsVisible = false;
                     //OKが押されたら
-                    if (bid == (int)CUICmnMessageWin.EButton.BUTTON_00)
+                    if (bid == CUICmnMessageWin.BUTTONID_OK)
                     {
                         // The selected key id is passed as the button id, so 0 is reserved for the
                         // close button and must not be a key id.

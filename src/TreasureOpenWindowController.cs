@@ -52,7 +52,7 @@ public class TreasureOpenWindowController : MonoBehaviour
 		isResultOpen = true;
 		setData = treasureData;
 		setCallback = callback;
-		TreasureBoxOpenWin.OpenTreasureType type = (!treasureData.IsOverflow) ? TreasureBoxOpenWin.OpenTreasureType.NORMAL : TreasureBoxOpenWin.OpenTreasureType.OVERFLOW;
+		TreasureBoxOpenWin.OpenTreasureType type = (!treasureData.IsOverflow) ? TreasureBoxOpenWin.OpenTreasureType.Result : TreasureBoxOpenWin.OpenTreasureType.ResultOverFlow;
 		treasureBoxOpenWin.OpenWithData(setData, type);
 		BackHistoryManager.Instance.AddAction(delegate
 		{

@@ -41,8 +41,8 @@ public class WeaponDeteriorationDetail : MonoBehaviour
             setCharaId = (int)characterWeaponData ["charaId"];
         }
 
-		// Slots without data are hidden; statusList needs at least EQUIP_SLOT.MAX entries.
-		for (int i = 0; i < (int)CUserCharacterData.EQUIP_SLOT.MAX; i++)
+		// Slots without data are hidden; statusList needs at least MaxWeaponSlotCount entries.
+		for (int i = 0; i < CUserCharacterData.MaxWeaponSlotCount; i++)
 		{
 			string slotKey = "Slot" + i;
 			if (!characterWeaponData.Contains(slotKey))

@@ -83,7 +83,7 @@ public class WeaponRepairStatusPanel : MonoBehaviour
                 SwitchButtonBase[i].SetActive((i == (int)state));
             }
 
-            if (state != ERepairState.NonRepairable)
+            if (state != ERepairState.None)
             {
                 m_CostText.gameObject.SetActive(false);
                 m_CostLabel.gameObject.SetActive(false);

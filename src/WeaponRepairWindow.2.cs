@@ -11,7 +11,7 @@ using UnityEngine.Events;
 /// collecting a finished repair. nowSelectWeaponData must be set through OnClickWeaponList before
 /// any repair button handler runs, since they dereference it without a null check.
 /// </summary>
-public class WeaponRepairWindow : MonoBehaviour
+public partial class WeaponRepairWindow : MonoBehaviour
 {
     [SerializeField] WeaponRepairStatusPanel statusPanel;
     [SerializeField] Animator statusPanelAnimator;

@@ -415,7 +415,7 @@ namespace Clan
 			this.createEmblemWindow.Open();
 
 			// 開ききるまで待つ
-			while (this.createEmblemWindow.WindowState != CUICmnMessageWin.EWindowState.IsOpened)
+			while (this.createEmblemWindow.WindowState != CUICmnMessageWin.EWindowState.Opened)
 			{
 				yield return null;
 			}

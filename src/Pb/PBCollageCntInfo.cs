@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 
-using PbExt;
 using SilentOrbit.ProtocolBuffers;
 using System.Collections.Generic;
 

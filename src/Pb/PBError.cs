@@ -280,6 +280,7 @@ namespace Pb {
     public class Maintenance
     {
       public Maintenance() {}
+      public enum EMaintenaceType { NONE = 0, PERIODIC = 1, EMERGENCY = 2 }   // Type: 0 unspecified
 
       public static Maintenance Deserialize(global::System.IO.Stream stream)
       {

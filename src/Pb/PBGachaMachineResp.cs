@@ -45,6 +45,7 @@ namespace Pb {
             MEDAL = 0,
             GOLD = 1,
             TICKET = 2,
+            FREE = 3,       // free limited machine (Price 1 = once a day)
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using SilentOrbit.ProtocolBuffers;
 using System.Collections.Generic;
-using Common;
 
 namespace Pb
 {

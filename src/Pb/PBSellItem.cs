@@ -3,7 +3,6 @@ using SilentOrbit.ProtocolBuffers;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using ProtocolBuffers;
 
 namespace Pb
 {	

@@ -2,7 +2,6 @@ using System;
 using SilentOrbit.ProtocolBuffers;
 using System.Collections.Generic;
 using System.IO;
-using ProtocolBuffers;
 
 namespace Pb
 {

@@ -1,7 +1,6 @@
 using Pb;
 using System.Collections.Generic;
 using System.IO;
-using Game;
 namespace Pb {
 
   [global::System.Serializable]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Pb;
-using CoreRpgGame;
 using SilentOrbit.ProtocolBuffers;
 
 namespace Pb

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using SilentOrbit.ProtocolBuffers;
 using System.Collections.Generic;
-using Combat.Data;
 
 
 

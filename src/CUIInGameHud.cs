@@ -1,0 +1,250 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The in-game HUD: top bar, clear-target counter, sub canvas (reticle, hit marks, object info),
+/// information line, weapon select, dialogs (respawn wait) and the cut-in animations the game
+/// rules wait on (game start, count down, results). Current is the HUD of the running scene.
+/// </summary>
+public class CUIInGameHud : CMonoBehaviour
+{
+	public enum ECutInAnim
+	{
+		GameStart,
+		BattleRoyalGameStart,
+		CountDown,
+		Win,
+		Lose,
+		Draw,
+		WinVs,
+		LoseVs,
+		WinBattle,
+		LoseBattle,
+		WinStory,
+		LoseStory,
+		StoryWin,
+		StoryLose,
+		VictoryStory,
+		MatchWin,
+		MatchLose,
+		MissionClear,
+		MissionFailure,
+	}
+
+	public enum EDialog
+	{
+		None,
+		DeadCameraWait,
+	}
+
+	public enum ESingleGameRule
+	{
+		Annihilation,
+		Defense,
+		Demolition,
+		Wave,
+	}
+
+	/// <summary>
+	/// Clear-target counter of the single-game rules ("3 / 10", or a text such as a survival goal).
+	/// </summary>
+	public class CClearTargetInfo : MonoBehaviour
+	{
+		[SerializeField] private Text m_CountText = null;
+		private int m_MaxCount = 0;
+
+		public void SetCount(int i_Count, int i_MaxCount)
+		{
+			m_MaxCount = i_MaxCount;
+			SetCurrentCount(i_Count);
+		}
+
+		public void SetCurrentCount(int i_Count)
+		{
+			SetText(i_Count + " / " + m_MaxCount);
+		}
+
+		public void SetText(string i_Text)
+		{
+			if (m_CountText != null) {
+				m_CountText.text = i_Text;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Dialog shown while the dead player waits to respawn: why it died, the time left, and the
+	/// button that shortens the wait.
+	/// </summary>
+	public class CRespawnWaitDialog : MonoBehaviour
+	{
+		public Button shorteningButton = null;
+		public Text deathReasonText = null;
+		public Text respawnTimeText = null;
+	}
+
+	// seconds a cut-in plays when its animation does not report its end (the count down: 5)
+	private const float CutInDuration = 2.0f;
+	private const float CountDownDuration = 5.0f;
+
+	public static CUIInGameHud Current { get; private set; }
+
+	[SerializeField] private CUIHudTop m_UITop = null;
+	[SerializeField] private CClearTargetInfo m_UIClearTargetInfo = null;
+	[SerializeField] private CInGameHudSubCanvas m_SubCanvas = null;
+	[SerializeField] private CUIHudInformation m_UIInformation = null;
+	[SerializeField] private CUIHudWeaponSelect m_UIWeaponSelect = null;
+	[SerializeField] private GameObject m_GrenadeAlert = null;
+	[SerializeField] private Text m_CutInText = null;
+	[SerializeField] private Animator m_CutInAnimator = null;
+
+	public CRespawnWaitDialog m_RespawnWaitDialog = null;
+	public Button m_UIChatButton = null;
+	public GameObject outOfAmmoReticle = null;
+
+	/// <summary>
+	/// Set when the game may start before the start cut-in has ended.
+	/// </summary>
+	public bool m_bCanGameStart = false;
+
+	private readonly CPlayerControlDevice_InGameHud m_PlayerControlDevice = new CPlayerControlDevice_InGameHud();
+
+	private bool m_bCutInPlaying = false;
+	private ECutInAnim m_eCutIn = ECutInAnim.GameStart;
+	private float m_CutInEndTime = 0f;
+
+	public CUIHudTop UITop { get { return m_UITop; } }
+	public CClearTargetInfo UIClearTargetInfo { get { return m_UIClearTargetInfo; } }
+	public CInGameHudSubCanvas SubCanvas { get { return m_SubCanvas; } }
+	public CUIHudInformation UIInformation { get { return m_UIInformation; } }
+	public CUIHudWeaponSelect UIWeaponSelect { get { return m_UIWeaponSelect; } }
+	public APlayerControlDevice PlayerControlDevice { get { return m_PlayerControlDevice; } }
+	public bool CanGameStart { get { return m_bCanGameStart; } }
+
+	protected override void Awake()
+	{
+		base.Awake();
+		Current = this;
+	}
+
+	protected virtual void OnDestroy()
+	{
+		if (Current == this) {
+			Current = null;
+		}
+	}
+
+	#region Cut-in
+	/// <summary>
+	/// Starts a cut-in (replacing one that plays); false when it cannot be shown.
+	/// </summary>
+	public bool PlayCutInAnimation(ECutInAnim i_eAnim)
+	{
+		m_bCutInPlaying = true;
+		m_eCutIn = i_eAnim;
+		m_CutInEndTime = Time.time + ((i_eAnim == ECutInAnim.CountDown) ? CountDownDuration : CutInDuration);
+		if (m_CutInAnimator != null) {
+			m_CutInAnimator.gameObject.SetActive(true);
+			m_CutInAnimator.Play(i_eAnim.ToString());
+		}
+		return true;
+	}
+
+	public bool IsCutInAnimationEnded(ECutInAnim i_eAnim)
+	{
+		if (!m_bCutInPlaying || m_eCutIn != i_eAnim) {
+			return true;
+		}
+		if (m_CutInEndTime <= Time.time) {
+			m_bCutInPlaying = false;
+		}
+		return !m_bCutInPlaying;
+	}
+
+	public void StopCutInAnimation(ECutInAnim i_eAnim)
+	{
+		if (m_bCutInPlaying && m_eCutIn == i_eAnim) {
+			m_bCutInPlaying = false;
+			if (m_CutInAnimator != null) {
+				m_CutInAnimator.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public void SetCutInAnimText(string i_Text)
+	{
+		if (m_CutInText != null) {
+			m_CutInText.text = i_Text;
+		}
+	}
+
+	/// <summary>
+	/// Events of the HUD animations (CHudAnimBehaviour): "CutInEnd" ends the cut-in that plays,
+	/// "CanGameStart" lets the game start.
+	/// </summary>
+	public void OnAnimatorStateEnter(Animator i_Animator, AnimatorStateInfo i_StateInfo, int i_LayerIndex, string i_Param)
+	{
+		switch (i_Param) {
+		case "CutInEnd":
+			m_bCutInPlaying = false;
+			break;
+		case "CanGameStart":
+			m_bCanGameStart = true;
+			break;
+		}
+	}
+	#endregion
+
+	/// <summary>
+	/// Sets the HUD up for a single-game rule: the start cut-in text and the clear-target counter.
+	/// </summary>
+	public void SetupUI_WithSingleGameRule(ESingleGameRule i_eRule, string i_ReadyGoText)
+	{
+		SetCutInAnimText(i_ReadyGoText);
+		if (m_UIClearTargetInfo != null) {
+			m_UIClearTargetInfo.gameObject.SetActive(true);
+		}
+	}
+
+	public void ShowDialog(EDialog i_eDialog)
+	{
+		if (m_RespawnWaitDialog != null) {
+			m_RespawnWaitDialog.gameObject.SetActive(i_eDialog == EDialog.DeadCameraWait);
+		}
+	}
+
+	public void SetRespawnDeathReasonText(string i_Text)
+	{
+		if (m_RespawnWaitDialog != null && m_RespawnWaitDialog.deathReasonText != null) {
+			m_RespawnWaitDialog.deathReasonText.text = i_Text;
+		}
+	}
+
+	public void ClearRespawnTime()
+	{
+		if (m_RespawnWaitDialog != null && m_RespawnWaitDialog.respawnTimeText != null) {
+			m_RespawnWaitDialog.respawnTimeText.text = string.Empty;
+		}
+	}
+
+	public void ShowGrenadeAlert(bool i_bShow)
+	{
+		if (m_GrenadeAlert != null) {
+			m_GrenadeAlert.SetActive(i_bShow);
+		}
+	}
+
+	/// <summary>
+	/// Back to the idle look: no alert, no out-of-ammo reticle, no information message.
+	/// </summary>
+	public void StartMode_Idle()
+	{
+		ShowGrenadeAlert(false);
+		if (outOfAmmoReticle != null) {
+			outOfAmmoReticle.SetActive(false);
+		}
+		if (m_UIInformation != null) {
+			m_UIInformation.ClearMessage();
+		}
+	}
+}

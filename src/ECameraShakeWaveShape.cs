@@ -1,0 +1,6 @@
+public enum ECameraShakeWaveShape
+{
+	Sine = 0,
+	Triangle,
+	Square,
+}

@@ -1,0 +1,8 @@
+public enum EClass
+{
+	None = 0,
+	Attacker,
+	Defender,
+	Medic,
+	Engineer,
+}

@@ -1,0 +1,4 @@
+public enum EFieldObjectSoundType
+{
+	None = 0,
+}

@@ -1,0 +1,21 @@
+public enum EFieldObjectType
+{
+	Unknown = 0,
+	NONE = Unknown,
+	Headquarters,
+	SpawnPoint,
+	LowCover,
+	HighCover,
+	Height,
+	StandardTurret,
+	LockonTurret,
+	Mortar,
+	Radar,
+	Jammer,
+	Trap,
+	Decoy,
+	SupplyBox,
+	Battery,
+	Trophy,
+	Explosion,
+}

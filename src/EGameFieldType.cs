@@ -1,0 +1,4 @@
+public enum EGameFieldType
+{
+	Building = 0,
+}

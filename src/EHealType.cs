@@ -1,0 +1,6 @@
+public enum EHealType
+{
+	None = 0,
+	ClassSkill,
+	DownRescue,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// In-app purchase item ids of the local shop list (CShopGold_ListUnit "apiid").
+/// </summary>
+public enum EIAPID
+{
+    UNKNOWN = 0,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Result of CIAPManager.Buy.
+/// </summary>
+public enum EIAPResult
+{
+    Success,
+    Failure,
+}

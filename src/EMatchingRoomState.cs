@@ -1,0 +1,9 @@
+public enum EMatchingRoomState
+{
+	Unknown = 0,
+	BeforeAutoOpen,
+	WaitEntryPlayer,
+	TeamMatching,
+	SelectMap,
+	ReadyToStart,
+}

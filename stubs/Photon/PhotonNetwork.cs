@@ -1,0 +1,327 @@
+// Stand-in for Photon PUN classic: PhotonNetwork. No Photon server is reachable here: offline mode keeps a room in
+// this process (local player is master client), RPCs run locally, and a connect attempt fails on the next frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+public static class PhotonNetwork
+{
+	public const int MAX_VIEW_IDS = 1000;
+	static bool s_Offline;
+	static Room s_Room;
+	static ClientState s_State = ClientState.PeerCreated;
+	static int s_ConnectAttempt;
+	static int s_LastSceneSubId, s_LastPlayerSubId, s_LastInstantiationId;
+	static readonly PhotonPlayer s_Player = new PhotonPlayer(true, -1, string.Empty);
+	internal static readonly Dictionary<int, PhotonView> s_Views = new Dictionary<int, PhotonView>();
+	internal static readonly Dictionary<int, object[]> s_InstantiationData = new Dictionary<int, object[]>();
+
+	public static readonly NetworkingPeer networkingPeer = new NetworkingPeer();
+	public static readonly ServerSettings PhotonServerSettings = new ServerSettings();
+	public static AuthenticationValues AuthValues { get; set; }
+	public static TypedLobby lobby { get; set; } = TypedLobby.Default;
+	public static bool autoJoinLobby { get; set; } = true;
+	public static bool isMessageQueueRunning { get; set; } = true;
+	public static float BackgroundTimeout { get; set; } = 60f;
+	public static int QuickResends { get; set; }
+	public static int MaxResendsBeforeDisconnect { get; set; } = 7;
+	public static List<Photon.FriendInfo> Friends { get; internal set; }
+
+	public static PhotonPlayer player { get { return s_Player; } }
+	public static string playerName { get { return s_Player.name; } set { s_Player.name = value; } }
+	public static Room room { get { return s_Offline ? s_Room : null; } }
+	public static bool inRoom { get { return connectionStateDetailed == ClientState.Joined; } }
+	public static bool insideLobby { get { return false; } }
+	public static bool connected { get { return s_Offline; } }
+	public static bool connectedAndReady { get { return s_Offline; } }
+	public static bool isMasterClient { get { return s_Offline; } }
+	public static PhotonPlayer masterClient { get { return s_Offline ? s_Player : null; } }
+	public static PhotonPlayer[] playerList { get { return s_Offline ? new[] { s_Player } : new PhotonPlayer[0]; } }
+	public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
+	public static string ServerAddress { get { return "<not connected>"; } }
+	public static int GetPing() { return 0; }
+	public static void SendOutgoingCommands() { }
+	public static RoomInfo[] GetRoomList() { return new RoomInfo[0]; }
+
+	public static ClientState connectionStateDetailed {
+		get {
+			if (s_Offline) { return s_Room != null ? ClientState.Joined : ClientState.ConnectedToMaster; }
+			return s_State;
+		}
+	}
+	public static ConnectionState connectionState {
+		get {
+			if (s_Offline) { return ConnectionState.Connected; }
+			return (s_State == ClientState.ConnectingToNameServer || s_State == ClientState.ConnectingToMasterserver) ? ConnectionState.Connecting : ConnectionState.Disconnected;
+		}
+	}
+
+	public static bool offlineMode {
+		get { return s_Offline; }
+		set {
+			if (value == s_Offline) { return; }
+			if (value && connected) { Debug.LogError("Can't start OFFLINE mode while connected!"); return; }
+			s_ConnectAttempt++;
+			s_State = ClientState.PeerCreated;
+			s_Offline = value;
+			s_Room = null;
+			s_Player.ID = -1;
+			if (value) { SendMonoMessage("OnConnectedToMaster"); }
+		}
+	}
+
+	//----- connection (no server is reachable from this process)
+	public static bool ConnectUsingSettings(string gameVersion)
+	{
+		if (connectionState != ConnectionState.Disconnected && !s_Offline) {
+			Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while in state 'Disconnected'. Current state: " + connectionState);
+			return false;
+		}
+		if (s_Offline) { Debug.LogWarning("ConnectUsingSettings() disabled the offline mode. No longer offline."); }
+		offlineMode = false;
+		s_State = PhotonServerSettings.HostType == ServerSettings.HostingOption.SelfHosted ? ClientState.ConnectingToMasterserver : ClientState.ConnectingToNameServer;
+		int attempt = ++s_ConnectAttempt;
+		PhotonHandler.Later(() => {
+			if (attempt != s_ConnectAttempt) { return; }
+			s_State = ClientState.PeerCreated;
+			SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+			SendMonoMessage("OnDisconnectedFromPhoton");
+		});
+		return true;
+	}
+
+	public static void Disconnect()
+	{
+		if (s_Offline) {
+			s_Offline = false;
+			s_Room = null;
+			s_State = ClientState.PeerCreated;
+			SendMonoMessage("OnDisconnectedFromPhoton");
+			return;
+		}
+		if (connectionState == ConnectionState.Connecting) {
+			s_ConnectAttempt++;
+			s_State = ClientState.PeerCreated;
+			SendMonoMessage("OnDisconnectedFromPhoton");
+		}
+	}
+
+	//----- rooms
+	static bool CanEnterRoom(string i_Op)
+	{
+		if (!s_Offline) {
+			Debug.LogError(i_Op + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
+			return false;
+		}
+		if (s_Room != null) {
+			Debug.LogError(i_Op + " failed. In offline mode you still have to leave a room to enter another.");
+			return false;
+		}
+		return true;
+	}
+
+	static void EnterOfflineRoom(string i_Name, RoomOptions i_Options)
+	{
+		s_Room = new Room(i_Name, i_Options);
+		s_Player.ID = 1;
+		if (AuthValues != null && string.IsNullOrEmpty(s_Player.userId)) { s_Player.userId = AuthValues.UserId; }
+		SendMonoMessage("OnCreatedRoom");
+		SendMonoMessage("OnJoinedRoom");
+	}
+
+	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby, string[] expectedUsers = null)
+	{
+		if (!CanEnterRoom("CreateRoom")) { return false; }
+		EnterOfflineRoom(roomName, roomOptions);
+		return true;
+	}
+
+	public static bool JoinRoom(string roomName)
+	{
+		if (!CanEnterRoom("JoinRoom")) { return false; }
+		EnterOfflineRoom(roomName, null);
+		return true;
+	}
+
+	public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby, string[] expectedUsers = null)
+	{
+		if (!CanEnterRoom("JoinOrCreateRoom")) { return false; }
+		EnterOfflineRoom(roomName, roomOptions);
+		return true;
+	}
+
+	public static bool ReJoinRoom(string roomName)
+	{
+		if (s_Offline) { Debug.LogError("ReJoinRoom failed due to offline mode."); return false; }
+		return CanEnterRoom("ReJoinRoom");
+	}
+
+	public static bool JoinRandomRoom() { return JoinRandomRoom(null, 0, MatchmakingMode.FillRoom, null, null); }
+	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers) { return JoinRandomRoom(expectedCustomRoomProperties, expectedMaxPlayers, MatchmakingMode.FillRoom, null, null); }
+	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter, string[] expectedUsers = null)
+	{
+		if (!CanEnterRoom("JoinRandomRoom")) { return false; }
+		EnterOfflineRoom("offline room", null);
+		return true;
+	}
+
+	public static bool LeaveRoom()
+	{
+		if (s_Offline) {
+			s_Room = null;
+			SendMonoMessage("OnLeftRoom");
+			return true;
+		}
+		Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one. State: " + connectionStateDetailed);
+		return false;
+	}
+
+	public static bool SetMasterClient(PhotonPlayer masterClientPlayer) { return false; }
+	public static bool CloseConnection(PhotonPlayer kickPlayer) { return false; }
+	public static bool FindFriends(string[] friendsToFind) { return false; }
+	public static void RemoveRPCs(PhotonPlayer targetPlayer) { }
+	public static void RemoveRPCs(PhotonView targetPhotonView) { }
+
+	//----- instantiation
+	static int AllocateViewID(int i_OwnerId)
+	{
+		int offset = i_OwnerId * MAX_VIEW_IDS;
+		int sub = i_OwnerId == 0 ? s_LastSceneSubId : s_LastPlayerSubId;
+		for (int i = 1; i < MAX_VIEW_IDS; i++) {
+			sub = (sub + 1) % MAX_VIEW_IDS;
+			if (sub == 0 || s_Views.ContainsKey(sub + offset)) { continue; }
+			if (i_OwnerId == 0) { s_LastSceneSubId = sub; } else { s_LastPlayerSubId = sub; }
+			return sub + offset;
+		}
+		throw new Exception("AllocateViewID() failed. User " + i_OwnerId + " is out of subIds, as all viewIDs are used.");
+	}
+
+	static GameObject DoInstantiate(string i_Prefab, Vector3 i_Pos, Quaternion i_Rot, object[] i_Data, bool i_Scene)
+	{
+		string fn = i_Scene ? "InstantiateSceneObject" : "Instantiate";
+		if (!connected || !inRoom) { Debug.LogError("Failed to " + fn + " prefab: " + i_Prefab + ". Client should be in a room. Current connectionStateDetailed: " + connectionStateDetailed); return null; }
+		if (i_Scene && !isMasterClient) { Debug.LogError("Failed to InstantiateSceneObject prefab: " + i_Prefab + ". Client is not the MasterClient in this room."); return null; }
+		var prefab = Resources.Load(i_Prefab, typeof(GameObject)) as GameObject;
+		if (prefab == null) { Debug.LogError("Failed to " + fn + " prefab: " + i_Prefab + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
+		var prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
+		if (prefabViews.Length == 0) { Debug.LogError("Failed to " + fn + " prefab:" + i_Prefab + ". Prefab must have a PhotonView component."); return null; }
+
+		int owner = i_Scene ? 0 : s_Player.ID;
+		int instId = ++s_LastInstantiationId;
+		var ids = new int[prefabViews.Length];
+		// the prefab carries the ids while it is copied, so Awake of the copy sees them (as PUN does)
+		for (int i = 0; i < ids.Length; i++) {
+			ids[i] = AllocateViewID(owner);
+			prefabViews[i].SetIds(ids[i], instId);
+		}
+		s_InstantiationData[instId] = i_Data;
+		GameObject go;
+		try { go = (GameObject)UnityEngine.Object.Instantiate(prefab, i_Pos, i_Rot); }
+		finally {
+			foreach (var v in prefabViews) { v.SetIds(0, 0); }
+			s_InstantiationData.Remove(instId);
+		}
+		var views = go.GetComponentsInChildren<PhotonView>(true);
+		for (int i = 0; i < views.Length && i < ids.Length; i++) {
+			views[i].SetIds(ids[i], instId);
+			views[i].instantiationData = i_Data;
+			views[i].Register();
+		}
+		try { go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(s_Player, 0, null), SendMessageOptions.DontRequireReceiver); }
+		catch (Exception e) { Debug.LogException(e); }
+		return go;
+	}
+
+	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data = null, bool replicate = true)
+	{
+		return DoInstantiate(prefabName, position, rotation, data, false);
+	}
+	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
+	{
+		return DoInstantiate(prefabName, position, rotation, data, true);
+	}
+	public static void InstantiateAsync(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data, Action<GameObject> callback, bool replicate = true)
+	{
+		var go = DoInstantiate(prefabName, position, rotation, data, false);
+		if (callback != null) { callback(go); }
+	}
+	public static void InstantiateSceneObjectAsync(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data, Action<GameObject> callback, bool replicate = true)
+	{
+		var go = DoInstantiate(prefabName, position, rotation, data, true);
+		if (callback != null) { callback(go); }
+	}
+
+	public static void Destroy(GameObject targetGo)
+	{
+		if (targetGo == null) { return; }
+		var views = targetGo.GetComponentsInChildren<PhotonView>(true);
+		if (views.Length == 0) { Debug.LogError("Failed to 'network-remove' GameObject because has no PhotonView components: " + targetGo); return; }
+		if (inRoom) {
+			if (!views[0].isMine) { Debug.LogError("Failed to 'network-remove' GameObject. Client is neither owner nor masterClient taking over for owner who left: " + views[0]); return; }
+			if (views[0].m_InstantiationId < 1) { Debug.LogError("Failed to 'network-remove' GameObject because it is missing a valid InstantiationId on view: " + views[0] + ". Not Destroying GameObject or PhotonViews!"); return; }
+		}
+		foreach (var v in views) { v.Unregister(); }
+		UnityEngine.Object.Destroy(targetGo);
+	}
+
+	public static void DestroyPlayerObjects(PhotonPlayer targetPlayer)
+	{
+		if (targetPlayer == null) { Debug.LogError("DestroyPlayerObjects() failed, cause parameter 'targetPlayer' was null."); return; }
+		if (!connected) { Debug.LogError("Cannot send messages when not connected. Either connect to Photon OR use offline mode!"); return; }
+		foreach (var v in s_Views.Values.ToArray()) {
+			if (v != null && v.m_InstantiationId > 0 && v.viewID / MAX_VIEW_IDS == targetPlayer.ID) {
+				v.Unregister();
+				UnityEngine.Object.Destroy(v.gameObject);
+			}
+		}
+	}
+
+	//----- RPCs: run here for every target that includes the local player
+	internal static void RPC(PhotonView i_View, string i_Method, PhotonTargets i_Target, PhotonPlayer i_Player, object[] i_Args)
+	{
+		if (!connected) { Debug.LogError("Cannot send messages when not connected. Either connect to Photon OR use offline mode!"); return; }
+		if (room == null) { Debug.LogWarning("RPCs can only be sent in rooms. Call of \"" + i_Method + "\" gets executed locally only, if at all."); return; }
+		bool local = i_Player != null ? i_Player == s_Player
+			: (i_Target != PhotonTargets.Others && i_Target != PhotonTargets.OthersBuffered && (i_Target != PhotonTargets.MasterClient || isMasterClient));
+		if (local) { i_View.ExecuteRpc(i_Method, i_Args ?? new object[0], s_Player); }
+	}
+
+	// PUN's SendMonoMessage: to every GameObject holding a live MonoBehaviour; 2+ arguments arrive as one object[]
+	internal static void SendMonoMessage(string i_Method, params object[] i_Args)
+	{
+		object arg = i_Args == null || i_Args.Length == 0 ? null : (i_Args.Length == 1 ? i_Args[0] : i_Args);
+		var gos = new HashSet<GameObject>();
+		foreach (var mb in UnityEngine.Object.FindObjectsOfType<UnityEngine.MonoBehaviour>()) {
+			if (mb != null && mb.gameObject != null && gos.Add(mb.gameObject)) {
+				try { mb.gameObject.SendMessage(i_Method, arg, SendMessageOptions.DontRequireReceiver); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
+		}
+	}
+}
+
+// PUN's hidden "PhotonMono" object: runs deferred work on following frames
+public class PhotonHandler : UnityEngine.MonoBehaviour
+{
+	static PhotonHandler s_Instance;
+	static readonly List<KeyValuePair<int, Action>> s_Pending = new List<KeyValuePair<int, Action>>();
+
+	internal static void Later(Action i_Action)
+	{
+		s_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, i_Action));
+		if (s_Instance == null) {
+			var go = new GameObject("PhotonMono");
+			DontDestroyOnLoad(go);
+			s_Instance = go.AddComponent<PhotonHandler>();
+		}
+	}
+
+	void Update()
+	{
+		var now = s_Pending.Where(p => p.Key < Time.frameCount).ToArray();
+		s_Pending.RemoveAll(p => p.Key < Time.frameCount);
+		foreach (var p in now) { p.Value(); }
+	}
+}
