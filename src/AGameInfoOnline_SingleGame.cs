@@ -291,7 +291,7 @@ public abstract class AGameInfoOnline_SingleGame : CGameInfoOnline
 						if ( storyDef != null && !urd.BotUserDataUserId.Equals( CSaveDataManager.Instance.UserData.UserId ) )
 						{
 							// story mode (ally)
-							CStoryDef.CInGameSettings.CEntryCharacter entryChara = storyDef.InGameSettings.GetEntryInfoFromBotId( botDef.Id );
+							CInGameSettings.CEntryCharacter entryChara = storyDef.InGameSettings.GetEntryInfoFromBotId( botDef.Id );
 							if ( entryChara != null )
 							{
 								aiLevel = entryChara.aiLevel;

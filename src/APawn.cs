@@ -1584,7 +1584,7 @@ public abstract class APawn : CMonoBehaviour, ISceneObject, ITeamObject, ITakeDa
   /// <param name="i_ActionId">行動ID</param>
   /// <param name="i_Params">行動の開始引数</param>
   /// <param name="i_bForceStart">強制実行を行うか</param>
-  public bool StartAction( ENetTargets i_eNetTargets, int i_ActionId, APawnAction.IStartParams i_Params, bool i_bForceStart = false )
+  public bool StartAction( ENetTargets i_eNetTargets, int i_ActionId, APawnAction.IStartParams i_Params = null, bool i_bForceStart = false )
   {
     if (CNetworkManager.IsLocalTarget(i_eNetTargets) == false)
     {

@@ -85,7 +85,7 @@ public abstract class APlayerPawnAction : APawnAction
     /// exactly once when the target is reached, including on the first call, and never runs if the
     /// coroutine is stopped first.
     /// </summary>
-    protected IEnumerator PawnPosCorrectCoroutine(Vector3 i_vTargetPos, float i_PosSpeed, OnPawnCorrectEndDelegate i_EndCallback)
+    protected IEnumerator PawnPosCorrectCoroutine(Vector3 i_vTargetPos, float i_PosSpeed, OnPawnCorrectEndDelegate i_EndCallback = null)
     {
         // A zero or negative speed (for example the -1 from CalcPosCorrectSpeed) makes MoveTowards
         // never advance, so the pawn snaps instead and takes the early-exit branch below.

@@ -294,7 +294,7 @@ public class CBotController : APlayerPawnController
 					yield return null;
 				}
 
-				PlayerPawn.StopAction();
+				PlayerPawn.StopAction(ENetTargets.All);
 			}
 		}
 
@@ -699,7 +699,7 @@ public class CBotController : APlayerPawnController
 				// 힐팩사용
 				{
 					CPlayerPawn friend = null;
-					CPlayerPawn[] fps = GameInfoBase.GetPlayerPawns(PlayerPawn.TeamId);
+					List<CPlayerPawn> fps = GameInfoBase.GetPlayerPawns(PlayerPawn.TeamId);
 					// Picks the nearest living teammate at or below half health, which may be the
 					// bot itself. It heals on the spot if in ClassRange, otherwise it moves to
 					// cover in range.

@@ -20,7 +20,7 @@ public class CBotController_Tutorial : CBotController {
         // nearest cover object.
         var coverAction = PlayerPawn.GetAction(CPlayerPawn.ActionId_Cover) as CPPA_Cover;
         var pawnState = coverAction.LastCheckedPawnState;
-        m_CoveringFieldObj = PlayerPawn.GetNearestFieldObject(pawnState.xz, isOnlyCoverObj:true);
+        m_CoveringFieldObj = PlayerPawn.GetNearestFieldObject(pawnState.xz, true);
 
         // One frame is yielded before switching to aim so the cover state is entered before it is
         // left.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
 
 [RequireComponent(typeof(Animation))]
 public class CCameraAnimation : MonoBehaviour {

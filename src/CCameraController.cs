@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 
 [RequireComponent(typeof(Camera))]
 public class CCameraController : CMonoBehaviour {
@@ -80,7 +79,7 @@ public class CCameraController : CMonoBehaviour {
 
     //////////////////////////////////////////////////////////////////////////
 
-    public bool AddCameraMode(int i_CameraModeId, ACameraMode i_Mode, ACameraMode.IInitParams i_Params)
+    public bool AddCameraMode(int i_CameraModeId, ACameraMode i_Mode, ACameraMode.IInitParams i_Params = null)
     {
         // Id 0 is reserved to mean no mode, and an id already in use is refused without replacing
         // its mode.

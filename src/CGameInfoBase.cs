@@ -647,7 +647,7 @@ public class CGameInfoBase : AGameInfoInGame
 		return Type.GetType(i_bBot ? GameSettings.GeneralSettings.defaultBotControllerClassName : GameSettings.GeneralSettings.defaultPlayerControllerClassName);
 	}
 
-	protected virtual int ValidateCharacterId(int i_CharaId, int i_TeamId, bool i_bBot)
+	protected virtual int ValidateCharacterId(int i_CharaId, int i_TeamId, bool i_bBot = false)
 	{
 		// A character id of 0 means unset and is replaced by the team and bot default. Any team
 		// other than 1 uses the team 0 defaults.

@@ -347,7 +347,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           }
           if (!this.m_bPlayedLast1MinSe)
           {
-            CMonoSingleton<CAdxManager>.Instance.PlaySE(CueId_Last1Min, (string) null, (CSsSnd) null);
+            CMonoSingleton<CAdxManager>.Instance.PlaySE(CueId_Last1Min);
             this.m_bPlayedLast1MinSe = true;
           }
         }
@@ -391,7 +391,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       this.OnBeforeSave();
       // The save starts before the result animation runs. The fade-out below waits for it to
       // finish before the scene can move on.
-      CMonoSingleton<CSaveDataManager>.Instance.SaveUserDataAsync((System.Action<bool>) null);
+      CMonoSingleton<CSaveDataManager>.Instance.SaveUserDataAsync();
       float animStartTime = Time.time;
       if (hud.PlayCutInAnimation(eAnim))
       {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Photon;
-using Stores;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
@@ -986,7 +985,7 @@ public class CGameInfo_MatchingRoom : AGameInfo_MatchingRoomBase
     {
         if (CMonoSingleton<CNetworkManager>.Instance.NetMode == ENetMode.DedicatedServer)
             return;
-        NetworkView.RPC("RPC_OnOpenOnline", ENetTargets.Others);
+        NetworkView.RPC("RPC_OnOpenOnline", ENetTargets.Others, true);
     }
 
     [RPC]

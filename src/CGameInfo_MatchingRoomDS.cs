@@ -296,7 +296,7 @@ public class CGameInfo_MatchingRoomDS : AGameInfo_MatchingRoomBase
 			UpdateUserInfoList();
 
 			return 0 < (playerCountTeam0 + playerCountTeam1 + playerCountTotal);
-		}, onEndCondition: null);
+		}, null);
 
 		int humanCountTeamNone;
 		int humanCountTeam0;

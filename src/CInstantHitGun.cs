@@ -42,7 +42,7 @@ public class CInstantHitGun : AGun
         bool bMultiLocalPlayer = false;
         if (null != OwnerPawn && null != OwnerPawn.PRI && null != OwnerPawn.PRI.PRD)
         {
-            bMultiLocalPlayer = (OwnerPawn.IsLocalInstance && !OwnerPawn.PRI.PRD.IsBot);
+            bMultiLocalPlayer = (OwnerPawn.IsNetOwner && !OwnerPawn.PRI.PRD.IsBot);
         }
 
         // マズルの位置を設定

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using PlayerPawnInfo;
 
 //=============================================================================
 // CMapEditorController

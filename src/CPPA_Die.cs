@@ -64,7 +64,7 @@ public class CPPA_Die : APlayerPawnAction
 		this.PlayerPawn.StopMovement();
 		this.m_StartParams = i_Params as CPPA_Die.CStartParams;
 
-		CUIInGameHud.Current.UITop.UpdateCharacterStatusIcon( this.Pawn.PRI.PRD , true );
+		CUIInGameHud.Current.UITop.UpdateCharacterStatusIcon( (CPawnReplicationData)this.Pawn.PRI.PRD , true );
 
 		this.PlayerAnimator.IsApplyRootPosition = false;
 		this.PlayerAnimator.IsApplyRootRotation = false;

@@ -261,7 +261,7 @@ public class CPPA_PutAction : APlayerPawnAction
         if (gameInfoBase == null)
             return;
 
-        AProjectile instantiatedProjectile = AProjectile.InstantiateProjectile(i_bInstantiateScene, gameInfoBase.GameSettings.ClassActionSettings.medicKitResourcePath, PlayerPawn.transform.position, PlayerPawn.transform.rotation, i_OwnerNetworkId);
+        AProjectile instantiatedProjectile = AProjectile.InstantiateProjectile(i_bInstantiateScene, gameInfoBase.GameSettings.ClassActionSettings.medicKitResourcePath, PlayerPawn.transform.position, PlayerPawn.transform.rotation, new object[] { i_OwnerNetworkId });
 
         CMedicKit instantiatedMedicKit = instantiatedProjectile as CMedicKit;
 
@@ -287,7 +287,7 @@ public class CPPA_PutAction : APlayerPawnAction
         if (gameInfoBase == null)
             return;
 
-        AProjectile instantiatedProjectile = AProjectile.InstantiateProjectile(i_bInstantiateScene, gameInfoBase.GameSettings.ClassActionSettings.repairSystemResourcePath, PlayerPawn.transform.position, PlayerPawn.transform.rotation, i_OwnerNetworkId);
+        AProjectile instantiatedProjectile = AProjectile.InstantiateProjectile(i_bInstantiateScene, gameInfoBase.GameSettings.ClassActionSettings.repairSystemResourcePath, PlayerPawn.transform.position, PlayerPawn.transform.rotation, new object[] { i_OwnerNetworkId });
 
         CRepairSystem instantiatedRepairSystem = instantiatedProjectile as CRepairSystem;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// Reload action: moves the pawn to the sender's position, plays either a crouching-cover reload or

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// Stand-search action: holds the pawn in place, gliding it to the sender's position if needed; it

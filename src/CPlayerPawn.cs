@@ -448,7 +448,7 @@ public class CPlayerPawn : CBattleFieldPawn, ICategorizedObject, IAttackFieldObj
 	{
 		base.Restart( i_Health );
 
-		CUIInGameHud.Current.UITop.UpdateCharacterStatusIcon( this.PRI.PRD, false );
+		CUIInGameHud.Current.UITop.UpdateCharacterStatusIcon( (CPawnReplicationData)this.PRI.PRD, false );
 
 		PlayerAnimController.ResetParameters();
 		SetDiscoveryState_Impl( false );

@@ -10,7 +10,7 @@ public class CPlayerPawnEquipmentData : Pb.CPBPlayerPawnEquipmentData, IPlayerPa
 		this.CopyFrom( kPBData );
 	}
 
-	public static CPlayerPawnEquipmentData Deserialize( byte[] i_aPBData ) {
+	public static new CPlayerPawnEquipmentData Deserialize( byte[] i_aPBData ) {
 		return new CPlayerPawnEquipmentData( i_aPBData );
 	}
 

@@ -12,7 +12,7 @@ public class CPlayerPawnInstData : Pb.CPBPlayerPawnInstData, IPlayerPawnInstData
 		this.CopyFrom( kPBData );
 	}
 
-	public static CPlayerPawnInstData Deserialize( byte[] i_aPBData ) {
+	public static new CPlayerPawnInstData Deserialize( byte[] i_aPBData ) {
 		return new CPlayerPawnInstData( i_aPBData );
 	}
 

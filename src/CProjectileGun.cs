@@ -121,7 +121,7 @@ public class CProjectileGun : AGun
                 return;
             }
             
-            if ((OwnerPawn != null) && OwnerPawn.IsLocalInstance)
+            if ((OwnerPawn != null) && OwnerPawn.IsNetOwner)
             {
                 Vector3 tgtPos = Vector3.zero;
 
@@ -189,7 +189,7 @@ public class CProjectileGun : AGun
     private IEnumerator BroadCastCoroutine()
     {
         // Ownership is taken once when the coroutine starts and is not checked again.
-        bool owner = (OwnerPawn != null) && OwnerPawn.IsLocalInstance;
+        bool owner = (OwnerPawn != null) && OwnerPawn.IsNetOwner;
         
         while (true)
         {

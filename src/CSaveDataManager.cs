@@ -623,7 +623,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
     /// m_UserDataProcessCoroutine. A second call while one runs returns false, sets FailedBusy, and
     /// never invokes its callback.
     /// </summary>
-    public bool SaveUserDataAsync(Action<CUserData.EDBResult> i_Callback)
+    public bool SaveUserDataAsync(Action<CUserData.EDBResult> i_Callback = null)
     {
         if (m_UserDataProcessCoroutine != null)
         {
@@ -1069,7 +1069,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
                     var receiveData = new CUserReceiveBoxData(resp.ReceiveItemList[i]);
                     // An empty Guid from SetReceiveBoxData means the entry was not added; it is
                     // logged and left out of pickupList.
-                    if (m_UserData.SetReceiveBoxData(receiveData, bDoNotification:true)==Guid.Empty)
+                    if (m_UserData.SetReceiveBoxData(receiveData, true)==Guid.Empty)
                     {
                         UDebug.LogWarning(string.Format("追加エラー, ID=={0}, title=={1}", receiveData.id, receiveData.Title));
                     }

@@ -94,7 +94,7 @@ using UnityEngine;
                     return;
                 }
                 
-                if ((OwnerPawn != null) && OwnerPawn.IsLocalInstance)
+                if ((OwnerPawn != null) && OwnerPawn.IsNetOwner)
                 {
                     Vector3 tgtPos = Vector3.zero;
 
@@ -155,7 +155,7 @@ using UnityEngine;
 
         private IEnumerator BroadCastCoroutine()
         {
-            bool owner = (OwnerPawn != null) && OwnerPawn.IsLocalInstance;
+            bool owner = (OwnerPawn != null) && OwnerPawn.IsNetOwner;
 
             while (true)
             {

@@ -1,4 +1,3 @@
-using SqlResult;
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using SqlResult;
 
 public class CUICharacterUpgradeScrollNode : AUIScrollNodeBase<CUICharacterUpgradeScrollData>
 {

@@ -134,7 +134,7 @@ public class CUIHome : MonoBehaviour
 		if (property == null)
 		{
 			var obj = new GameObject("BackKeyContoroller");
-			obj.AddComponent(BackKeyContoroller.Instance);
+			obj.AddComponent<BackKeyContoroller>();
 			DontDestroyOnLoad(obj);
 		}
 		

@@ -1,4 +1,3 @@
-using Stores;
 using DG;
 using UnityEngine;
 using UnityEngine.UI;

@@ -121,7 +121,7 @@ public class CUIMR_SelectMap : MonoBehaviour {
 
         this.paginatedSelect.SetPage(selectedIndex);
 
-        this.scrollRect.SetTargetIndex(selectedIndex, snap: true);
+        this.scrollRect.SetTargetIndex(selectedIndex, true);
         this.SetPage(selectedIndex);
     }
 

@@ -307,7 +307,7 @@ public partial class CUIMatchingRoom : CMonoBehaviour
                 {
                     // For the room master, an empty slot is Lock when the story's player team
                     // claims the panel's character (or the slot index when the panel is missing),
-                    // and Empty otherwise.
+                    // and MasterAuth (the master may fill it) otherwise.
                     GetMemberEmptyStateFunc = (index) =>
                     {
                         if (m_PanelManager.m_FriendPanels != null && 0 <= index && index < m_PanelManager.m_FriendPanels.Count)
@@ -316,16 +316,16 @@ public partial class CUIMatchingRoom : CMonoBehaviour
                             if (panel != null)
                             {
                                 int charaId = panel.m_CharaID;
-                                return (!storyDef.InGameSettings.ContainPlayerTeam(charaId)) ? CPlayerPanelBase.EPanelState.Empty : CPlayerPanelBase.EPanelState.Lock;
+                                return (!storyDef.InGameSettings.ContainPlayerTeam(charaId)) ? CPlayerPanelBase.EPanelState.MasterAuth : CPlayerPanelBase.EPanelState.Lock;
                             }
                             else
                             {
-                                return (storyDef.InGameSettings.PlayerTeam(index) != null) ? CPlayerPanelBase.EPanelState.Lock : CPlayerPanelBase.EPanelState.Empty;
+                                return (storyDef.InGameSettings.PlayerTeam(index) != null) ? CPlayerPanelBase.EPanelState.Lock : CPlayerPanelBase.EPanelState.MasterAuth;
                             }
                         }
                         else
                         {
-                            return (storyDef.InGameSettings.PlayerTeam(index) != null) ? CPlayerPanelBase.EPanelState.Lock : CPlayerPanelBase.EPanelState.Empty;
+                            return (storyDef.InGameSettings.PlayerTeam(index) != null) ? CPlayerPanelBase.EPanelState.Lock : CPlayerPanelBase.EPanelState.MasterAuth;
                         }
                     };
                 }

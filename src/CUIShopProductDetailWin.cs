@@ -1,4 +1,3 @@
-using PBShop;
 using UnityEngine;
 using System;
 using UnityEngine.UI;

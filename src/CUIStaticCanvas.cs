@@ -144,7 +144,7 @@ public class CUIStaticCanvas : CMonoBehaviour {
     // フェードアウト中にヒント表示
     // DataBaseの内容を更新したい時にtry ~ finallyで呼び出す
     // fadeタイプ、時間、見逃しを渡す 見逃しを許す場合3~4秒以上推奨
-	public IEnumerator fadeOut(EScreenFadeType fadeType, float duration, bool skipAble = false, float holdDelay = 0f, System.Action callback = null)
+	public IEnumerator fadeOut(EScreenFadeType fadeType, float duration = GameDef.DefaultFadeTime, bool skipAble = false, float holdDelay = 0f, System.Action callback = null)
     {
         // setFadeType must run before the fade, because fadeIn and fadeCoroutine act on the layer
         // it chooses.
@@ -157,7 +157,7 @@ public class CUIStaticCanvas : CMonoBehaviour {
     }
 
     // 見逃しを許す場合3秒以上推奨
-	public IEnumerator fadeIn(float duration, bool skipAble = false, float holdDelay = 0f, System.Action callback = null)
+	public IEnumerator fadeIn(float duration = GameDef.DefaultFadeTime, bool skipAble = false, float holdDelay = 0f, System.Action callback = null)
     {
         // A fade-in that comes before any fade-out has no layer to act on and ends at once without
         // calling the callback.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Stage;
-using SaveData;
 
 /// <summary>
 /// This screen spends materials to reach NeedPoint, lets the player optionally add materials to

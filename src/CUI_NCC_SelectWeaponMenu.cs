@@ -292,8 +292,8 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
 
         // Shop items have no user data, so they leave the button enabled.
         if (userWeaponData != null) {
-            EWeaponState state = userWeaponData.CheckRepairState(CMonoSingleton<CWebRequestManager>.Instance.NowTime);
-            if (state != EWeaponState.Normal) {
+            ERepairState state = userWeaponData.CheckRepairState(CMonoSingleton<CWebRequestManager>.Instance.NowTime);
+            if (state != ERepairState.None) {
                 enabledFlag = false;
             }
         }

@@ -56,7 +56,7 @@ public class CUI_NCC_WeaponItem : CUI_HaveWeaponItem
         ICharacterDef equipCharaData = null;
 
 		// もし、使いたいデータの武器に装備されているものがあれば
-		if (CMonoSingleton<CSaveDataManager>.Instance.UserData.IsWeaponEquippedByCharacter(i_UserWeaponData.BelongingId))
+		if (CMonoSingleton<CSaveDataManager>.Instance.UserData.IsWeaponEquippedByCharacter(i_UserWeaponData.BelongingId, false))
 		{
 			// 武器を装備している　キャラクターをすべて列挙する
 			CMonoSingleton<CSaveDataManager>.Instance.UserData.ForEachCharacterData(

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ServerDataDefine;
 using DG.Tweening;
-using Stores;
 
 /// <summary>
 /// Character customisation screen: cycles through the player's characters, opens weapon, costume,

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ServerDataDefine;
 using System.Collections.Generic;
-using Stores;
 
 /// <summary>
 /// キャラ編集する機能各パラメータ

@@ -1,4 +1,3 @@
-using CLifeCycle;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,4 @@
-using MasterData;
 using Pb;
-using SaveData;
 using System;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Pb;
-using SaveData;
 using UnityEngine;
 
 /// <summary>

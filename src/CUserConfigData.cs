@@ -1,4 +1,3 @@
-using SaveData;
 
 /// <summary>
 /// Sound, sensitivity and notification settings; defaults are full volume, 0.5 sensitivity, all

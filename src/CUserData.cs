@@ -6509,7 +6509,7 @@ public class CUserData
         return (ViewedStoryList != null && ViewedStoryList.Contains(defId));
     }
 
-	public IEnumerator ViewedListSync(List<int> addChara,List<int> addStory,List<int> addTutorial)
+	public IEnumerator ViewedListSync(List<int> addChara = null,List<int> addStory = null,List<int> addTutorial = null)
 	{
 		// The lists are reset to empty before the request. Until the response arrives, nothing
 		// counts as viewed, and IsViewedFirst records pages again.

@@ -476,8 +476,8 @@ public class CUserMapInfo : CMonoBehaviour
         m_FieldGrid.OverwriteField(m_WorkGrid,
                                     i_FieldObj.Rotation,
                                     gridXYZ,
-                                    overwriteBlank: false,
-                                    heightMerge: i_bHeightCheck);
+                                    i_bEnableOnly: true,
+                                    i_bHeightCheck: i_bHeightCheck);
     }   // SetGridAttr
 
     private void AddGridAttr(CFieldObject i_FieldObj, SFieldGridElement.EElementAttr i_eAddAttr, bool i_bHeightCheck)
@@ -493,8 +493,8 @@ public class CUserMapInfo : CMonoBehaviour
         m_FieldGrid.OverwriteField(m_WorkGrid,
                                     i_FieldObj.Rotation,
                                     gridXYZ,
-                                    overwriteBlank: false,
-                                    heightMerge: i_bHeightCheck);
+                                    i_bEnableOnly: true,
+                                    i_bHeightCheck: i_bHeightCheck);
     }   // AddGridAttr
 
     /// <summary>

@@ -370,6 +370,12 @@ public partial class CUserReplicationInfo
 			);
 	}
 
+	// An empty slot: no weapon (id 0, belonging id NONE), so receivers clear it.
+	public void	SetWeaponSlotInfo( ENetTargets i_eNetTargets, CPlayerPawn.EWeaponSlot i_eSlot )
+	{
+		SetWeaponSlotInfo( i_eNetTargets, i_eSlot, 0, (long)CPlayerPawn.EBelongingId.NONE, EWeaponState.Normal, 0, 0f, 0f, 0f, 0f, 0f, 0f, 0, 0, 0f );
+	}
+
 	[PunRPC]
 	[RPC]
 	protected void	RPC_SetWeaponSlotInfo( int i_Slot, int i_Id, string i_BelongingId, int i_State, int i_Level,

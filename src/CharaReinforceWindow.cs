@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using SqlResult;
 
 public class CharaReinforceWindow : MonoBehaviour {
     [SerializeField]

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using SqlResult;
 
 /// <summary>
 /// One row per chip type. It counts how many of that chip are used and reports the points and costs

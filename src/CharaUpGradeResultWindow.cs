@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SqlResult;
 using System.Collections.Generic;
 
 /// <summary>

@@ -30,7 +30,7 @@ public class FieldCamera : MonoBehaviour
     /// <summary>
     /// Despite the name, this raises the overlay alpha from 0 to 1.
     /// </summary>
-    public IEnumerator fadeOut( float duration )
+    public IEnumerator fadeOut( float duration = GameDef.DefaultFadeTime )
     {
         yield return fadeCoroutine( 0f, 1f, duration );
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DraranixExtension;
 
 /// <summary>
 /// Puts a won costume or accessory on the preview model and hides the rest.

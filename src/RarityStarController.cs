@@ -41,7 +41,7 @@ public class RarityStarController : MonoBehaviour
 		rarityStarList
 			.Select(x => x.gameObject)
             .ToArray()
-			.ForEach(Destroy);
+			.ForEach(x => Destroy(x));
 		rarityStarList.Clear();
 
 		for (int i = 0; i < numberOfStars; i++)

@@ -59,7 +59,7 @@ public static class ResultCharacterLoader
 		if (!isDebug) {
 		    // The non-debug path reads the weapon id from the table and loads it asynchronously,
 		    // so the pawn may appear before its weapon.
-		    var pawn = CEventPlayerPawn.InstantiateEventPlayerPawn (false, characterData, null, Vector3.zero, Quaternion.identity);
+		    var pawn = CEventPlayerPawn.InstantiateEventPlayerPawn (false, characterData, null, Vector3.zero, Quaternion.identity, false);
 			int weaponId = 0;
 			// Indexing a Hashtable with a missing key returns null, so an absent "weapon" gives
 			// weapon id 0.

@@ -67,11 +67,14 @@ public struct SIVectorXZ : IEquatable<SIVectorXZ>
 	public static SIVectorXZ operator -(SIVectorXZ a) { return new SIVectorXZ(-a.x, -a.z); }
 	public static SIVectorXZ operator *(SIVectorXZ a, int s) { return new SIVectorXZ(a.x * s, a.z * s); }
 	public static SIVectorXZ operator *(int s, SIVectorXZ a) { return new SIVectorXZ(a.x * s, a.z * s); }
+	public static SIVectorXZ operator /(SIVectorXZ a, int s) { return new SIVectorXZ(a.x / s, a.z / s); }
 	// scales a world vector's x and z by this size (y kept)
 	public static Vector3 operator *(Vector3 v, SIVectorXZ s) { return new Vector3(v.x * s.x, v.y, v.z * s.z); }
 	public static bool operator ==(SIVectorXZ a, SIVectorXZ b) { return a.x == b.x && a.z == b.z; }
 	public static bool operator !=(SIVectorXZ a, SIVectorXZ b) { return !(a == b); }
 	public static explicit operator SIVectorXZ(SIVectorXYZ i_XYZ) { return new SIVectorXZ(i_XYZ); }
+	// as a point on the ground plane (y 0), e.g. to measure against world positions
+	public static implicit operator Vector3(SIVectorXZ i_XZ) { return new Vector3(i_XZ.x, 0f, i_XZ.z); }
 
 	public bool Equals(SIVectorXZ other) { return this == other; }
 	public override bool Equals(object obj) { return obj is SIVectorXZ && this == (SIVectorXZ)obj; }

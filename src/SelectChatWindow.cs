@@ -118,7 +118,7 @@ public class SelectChatWindow : MonoBehaviour
 		if (def != null)
 		{
 			CAdxManager instance = CMonoSingleton<CAdxManager>.Instance;
-			instance.StopVOICE_All(immediate: false);
+			instance.StopVOICE_All(false);
 			Debug.Log("VoiceID::" + def.CueId);
 			// A cue id of 0 falls back to the fixed cue 10018.
 			instance.PlayVOICE((def.CueId != 0) ? def.CueId : 10018);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MasterData;
 
 /// <summary>
 /// Category button for one weapon type, or for every type when the type is Unknown. It is enabled

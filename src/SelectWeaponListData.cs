@@ -1,5 +1,4 @@
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Weapon data copied for the list, plus a UI-only pick-up flag.

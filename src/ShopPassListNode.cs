@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDataEditor;
 
 public class ShopPassListNode : AUIScrollNodeBase<Pb.PBShopListResp.PassItem>
 {

@@ -175,7 +175,7 @@ public class TreasureOpenWindowController : MonoBehaviour
 			// have a count above zero; returning true continues the scan.
 			CMonoSingleton<CResourceManager>.Instance.DB.ForEachBoostItemDef(delegate(IBoostItemDef def)
 			{
-				IBoostEffect effect = def.GetEffect();
+				IBoostEffect effect = def.GetEffect(0);
 				if (!setData.OpenKeyList.Contains(def.Id))
 				{
 					return true;

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Pb;
-using Pb.Extend;
 using UnityEngine.Events;
 
 /// <summary>

@@ -14,7 +14,7 @@ public static class PhotonNetwork
 	static ClientState s_State = ClientState.PeerCreated;
 	static int s_ConnectAttempt;
 	static int s_LastSceneSubId, s_LastPlayerSubId, s_LastInstantiationId;
-	static readonly PhotonPlayer s_Player = new PhotonPlayer(true, -1, string.Empty);
+	static readonly PhotonPlayer s_Player = new PhotonPlayer(-1, string.Empty);
 	internal static readonly Dictionary<int, PhotonView> s_Views = new Dictionary<int, PhotonView>();
 	internal static readonly Dictionary<int, object[]> s_InstantiationData = new Dictionary<int, object[]>();
 

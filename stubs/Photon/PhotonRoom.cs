@@ -4,25 +4,16 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 public class PhotonPlayer
 {
 	public int ID { get; internal set; }
-	public readonly bool isLocal;
 	public string name { get; set; }
 	public string userId { get; internal set; }
 	public bool isInactive { get; internal set; }
 	public Hashtable customProperties { get; internal set; }
-	public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
 
-	internal PhotonPlayer(bool i_IsLocal, int i_ID, string i_Name)
+	internal PhotonPlayer(int i_ID, string i_Name)
 	{
-		isLocal = i_IsLocal;
 		ID = i_ID;
 		name = i_Name;
 		customProperties = new Hashtable();
-	}
-
-	public static PhotonPlayer Find(int i_ID)
-	{
-		foreach (var p in PhotonNetwork.playerList) { if (p.ID == i_ID) { return p; } }
-		return null;
 	}
 
 	public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)
@@ -34,7 +25,7 @@ public class PhotonPlayer
 
 	public override string ToString()
 	{
-		return "#" + ID.ToString("00") + " '" + name + "'" + (isInactive ? " (inactive)" : "") + (isMasterClient ? "(master)" : "");
+		return "#" + ID.ToString("00") + " '" + name + "'" + (isInactive ? " (inactive)" : "") + (PhotonNetwork.masterClient == this ? "(master)" : "");
 	}
 }
 

@@ -8,7 +8,6 @@ namespace ExitGames.Client.Photon
 	public class Hashtable : Dictionary<object, object>
 	{
 		public Hashtable() { }
-		public Hashtable(int x) : base(x) { }
 		public new object this[object key] { get { object v; return TryGetValue(key, out v) ? v : null; } set { base[key] = value; } }
 		public override string ToString()
 		{
@@ -29,12 +28,7 @@ namespace ExitGames.Client.Photon
 		}
 	}
 
-	public class OperationResponse
-	{
-		public byte OperationCode;
-		public short ReturnCode;
-		public string DebugMessage;
-	}
+	public class OperationResponse { }
 }
 
 namespace ExitGames.Client.GUI
@@ -56,10 +50,10 @@ namespace Photon
 public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
 public enum LobbyType : byte { Default = 0, SqlLobby = 2, AsyncRandomLobby = 3 }
 public enum MatchmakingMode : byte { FillRoom = 0, SerialMatching = 1, RandomMatching = 2 }
-public enum ClientState { Uninitialized, PeerCreated, JoinedLobby, Joined, Disconnecting, Disconnected, ConnectingToMasterserver, ConnectedToMaster, ConnectingToNameServer }
+public enum ClientState { PeerCreated, JoinedLobby, Joined, ConnectingToMasterserver, ConnectedToMaster, ConnectingToNameServer }
 public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
 public enum DisconnectCause { ExceptionOnConnect = 1023, Exception = 1026 }
-public enum CustomAuthenticationType : byte { Custom = 0, Steam = 1, Facebook = 2, None = byte.MaxValue }
+public enum CustomAuthenticationType : byte { Custom = 0, None = byte.MaxValue }
 
 public class TypedLobby
 {
@@ -68,7 +62,6 @@ public class TypedLobby
 	public static readonly TypedLobby Default = new TypedLobby();
 	public TypedLobby() { Name = string.Empty; Type = LobbyType.Default; }
 	public TypedLobby(string i_Name, LobbyType i_Type) { Name = i_Name; Type = i_Type; }
-	public override string ToString() { return "lobby '" + Name + "'[" + Type + "]"; }
 }
 
 public class RoomOptions
@@ -108,8 +101,7 @@ public class ServerSettings
 public class Region
 {
 	public string Code;
-	public int Ping;
-	public override string ToString() { return Code + "\t" + Ping + "ms"; }
+	public override string ToString() { return Code; }
 }
 
 // connection details and traffic counters kept as plain values (no peer in this process)

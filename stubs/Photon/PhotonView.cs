@@ -40,8 +40,6 @@ public class PhotonStream
 		m_Data = incomingData == null ? new List<object>() : new List<object>(incomingData);
 	}
 	public bool isWriting { get { return m_Write; } }
-	public bool isReading { get { return !m_Write; } }
-	public int Count { get { return m_Data.Count; } }
 	public void SendNext(object obj)
 	{
 		if (!m_Write) { Debug.LogError("Error: you cannot write/send to a stream that is in read mode"); return; }
@@ -52,7 +50,6 @@ public class PhotonStream
 		if (m_Write) { Debug.LogError("Error: you cannot read this stream that you are writing!"); return null; }
 		return m_Data[m_Pos++];
 	}
-	public object[] ToArray() { return m_Data.ToArray(); }
 }
 
 public class PhotonView : Photon.MonoBehaviour
@@ -96,7 +93,6 @@ public class PhotonView : Photon.MonoBehaviour
 	}
 
 	public static PhotonView Get(Component component) { return component.GetComponent<PhotonView>(); }
-	public static PhotonView Get(GameObject gameObj) { return gameObj.GetComponent<PhotonView>(); }
 
 	public static PhotonView Find(int viewID)
 	{

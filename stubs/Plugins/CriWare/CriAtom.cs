@@ -39,9 +39,7 @@ public static class CriAtomEx
 
 public static class CriAtomExCategory
 {
-	static readonly Dictionary<string, bool> s_Mute = new Dictionary<string, bool>();
-
-	public static void Mute(string name, bool mute) { s_Mute[name] = mute; }
+	public static void Mute(string name, bool mute) { }
 }
 
 public static class CriAtomExAsr
@@ -59,7 +57,6 @@ public class CriAtom : MonoBehaviour
 	public CriAtomCueSheet[] cueSheets = new CriAtomCueSheet[0];
 
 	static readonly List<CriAtomCueSheet> s_CueSheets = new List<CriAtomCueSheet>();
-	static readonly Dictionary<string, float> s_CategoryVolume = new Dictionary<string, float>();
 
 	public static CriAtomCueSheet AddCueSheet(string name, string acbFile, string awbFile, CriFsBinder binder = null)
 	{
@@ -79,7 +76,7 @@ public class CriAtom : MonoBehaviour
 		return s_CueSheets.Find(s => s.name == name);
 	}
 
-	public static void SetCategoryVolume(string name, float volume) { s_CategoryVolume[name] = volume; }
+	public static void SetCategoryVolume(string name, float volume) { }
 
 	public static void SetBusAnalyzer(bool sw) { }
 

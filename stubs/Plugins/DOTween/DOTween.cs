@@ -31,17 +31,15 @@ namespace DG.Tweening
 		internal Func<Action<float>> m_Startup;
 		Action<float> m_Apply;
 
-		internal void Kill(bool complete = false)
+		internal void Kill(bool complete)
 		{
-			if (m_Killed)
-				return;
 			if (complete)
-				Step(float.MaxValue);
+				Step(0f, true);
 			m_Killed = true;
 		}
 
 		// Advances the tween; returns false once it is done
-		internal bool Step(float dt)
+		internal bool Step(float dt, bool toEnd = false)
 		{
 			if (m_Killed)
 				return false;
@@ -59,6 +57,8 @@ namespace DG.Tweening
 				}
 				else
 					m_Elapsed += dt;
+				if (toEnd)
+					m_Elapsed = m_Duration;
 				float t = m_Duration <= 0f ? 1f : Math.Min(m_Elapsed / m_Duration, 1f);
 				m_Apply(Evaluate(m_Ease, t));
 				if (t < 1f)

@@ -118,10 +118,10 @@ namespace UnityEngine.Purchasing
 
 		internal StandInStore(IStoreListener listener) { m_Listener = listener; }
 
-		// Test hook: i_Failure null makes the next purchase succeed; the one after fails again
-		public static void SetNextPurchaseResult(PurchaseFailureReason? i_Failure)
+		// Test hook, for tests only: decides the next purchase alone; the one after fails again
+		public static void SetNextPurchaseResult(bool i_Succeed, PurchaseFailureReason i_Failure = PurchaseFailureReason.PurchasingUnavailable)
 		{
-			s_NextFailure = i_Failure;
+			s_NextFailure = i_Succeed ? (PurchaseFailureReason?)null : i_Failure;
 		}
 
 		public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }

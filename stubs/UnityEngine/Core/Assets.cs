@@ -57,6 +57,7 @@ namespace UnityEngine
 			}
 		}
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+		internal static void Clear() => s_cache.Clear();
 		static string FindFile(string path)
 		{
 			if (string.IsNullOrEmpty(path)) return null;

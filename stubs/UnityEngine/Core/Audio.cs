@@ -23,8 +23,11 @@ namespace UnityEngine
 			=> new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
 	}
 
+	public enum AudioVelocityUpdateMode { Auto = 0, Fixed = 1, Dynamic = 2 }
 	public sealed class AudioSource : Behaviour
 	{
+		public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
+		public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
 		float m_startTime = -1f;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
@@ -76,4 +79,17 @@ namespace UnityEngine
 		public static AudioSpeakerMode speakerMode { get; set; } = AudioSpeakerMode.Stereo;
 		public static double dspTime => Time.unscaledTime;
 	}
+}
+
+namespace UnityEngine.Audio
+{
+	public class AudioMixer : Object
+	{
+		readonly System.Collections.Generic.Dictionary<string, float> m_params = new System.Collections.Generic.Dictionary<string, float>();
+		public bool SetFloat(string name, float value) { m_params[name] = value; return true; }
+		public bool GetFloat(string name, out float value) => m_params.TryGetValue(name, out value);
+		public bool ClearFloat(string name) => m_params.Remove(name);
+		public AudioMixerGroup[] FindMatchingGroups(string subPath) => new AudioMixerGroup[0];
+	}
+	public class AudioMixerGroup : Object { public AudioMixer audioMixer { get; set; } }
 }

@@ -383,7 +383,7 @@ namespace UnityEngine
 		static Object NewRaw(Type t)
 		{
 			try { return (Object)Activator.CreateInstance(t, true); }
-			catch (MissingMethodException) { var o = (Object)RuntimeHelpers.GetUninitializedObject(t); o.m_id = new Object().m_id; return o; }
+			catch (MissingMethodException) { var o = (Object)RuntimeHelpers.GetUninitializedObject(t); o.m_id = Object.NextId(); return o; }
 		}
 
 		static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();

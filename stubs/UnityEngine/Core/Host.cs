@@ -26,7 +26,7 @@ namespace UnityEngine
 			foreach (var g in Engine.s_gameObjects.ToArray()) if (!g.m_destroyed && g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.Clear(); Coroutines.Clear(); Invokes.Clear(); SceneManager.Clear();
 			Time.Reset(); s_quit = false; s_fixedAcc = 0f; FrameStep = 1f / 60f;
-			Application.ResetHandlers(); PlayerPrefs.Forget(); Screen.Reset();
+			Application.ResetHandlers(); PlayerPrefs.Forget(); Screen.Reset(); Resources.Clear();
 		}
 
 		public static void Step()

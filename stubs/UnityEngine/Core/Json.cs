@@ -54,6 +54,7 @@ namespace UnityEngine
 			}
 			var o = new JsonObject();
 			if (depth > 10) return o;
+			(v as ISerializationCallbackReceiver)?.OnBeforeSerialize();
 			foreach (var fi in Fields(v.GetType())) o[fi.Name] = ToNode(fi.GetValue(v), fi.FieldType, depth + 1);
 			return o;
 		}
@@ -84,6 +85,7 @@ namespace UnityEngine
 		{
 			foreach (var f in Fields(obj.GetType()))
 				if (o.TryGetPropertyValue(f.Name, out var n)) f.SetValue(obj, FromNode(n, f.FieldType, f.GetValue(obj)));
+			(obj as ISerializationCallbackReceiver)?.OnAfterDeserialize();
 		}
 		static object FromNode(JsonNode n, Type t, object existing)
 		{

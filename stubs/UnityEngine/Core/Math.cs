@@ -87,6 +87,8 @@ namespace UnityEngine
 		public static Vector2 right => new Vector2(1, 0);
 		public float magnitude => Mathf.Sqrt(x * x + y * y);
 		public float sqrMagnitude => x * x + y * y;
+		public float SqrMagnitude() => x * x + y * y;
+		public static float SqrMagnitude(Vector2 v) => v.sqrMagnitude;
 		public Vector2 normalized { get { var v = this; v.Normalize(); return v; } }
 		public void Normalize() { float m = magnitude; if (m > 1E-05f) { x /= m; y /= m; } else { x = 0; y = 0; } }
 		public void Set(float nx, float ny) { x = nx; y = ny; }
@@ -142,6 +144,7 @@ namespace UnityEngine
 		public static Vector3 negativeInfinity => new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
 		public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
 		public float sqrMagnitude => x * x + y * y + z * z;
+		public float SqrMagnitude() => x * x + y * y + z * z;
 		public Vector3 normalized => Normalize(this);
 		public void Normalize() { this = Normalize(this); }
 		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
@@ -215,6 +218,7 @@ namespace UnityEngine
 		public static Vector4 one => new Vector4(1, 1, 1, 1);
 		public float magnitude => Mathf.Sqrt(x * x + y * y + z * z + w * w);
 		public float sqrMagnitude => x * x + y * y + z * z + w * w;
+		public float SqrMagnitude() => sqrMagnitude;
 		public Vector4 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
 		public void Set(float nx, float ny, float nz, float nw) { x = nx; y = ny; z = nz; w = nw; }
 		public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;

@@ -16,6 +16,7 @@ namespace UnityEngine
 		[NonSerialized] string m_name;
 
 		public Object() { m_id = s_nextId++; }
+		internal static int NextId() => s_nextId++;
 
 		public virtual string name { get => m_name ?? ""; set => m_name = value; }
 		public HideFlags hideFlags { get; set; }
@@ -62,7 +63,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, true, position, rotation);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, true, position, rotation);
-		internal Object ShallowClone() => (Object)MemberwiseClone();
 
 		// Find
 		public static Object FindObjectOfType(Type type) => Engine.FindObjects(type, false).FirstOrDefault();

@@ -282,6 +282,7 @@ namespace UnityEngine
 		public void SetIndices(int[] indices, MeshTopology topology, int submesh) => SetTriangles(indices, submesh);
 		public void SetVertices(List<Vector3> v) => vertices = v.ToArray();
 		public void SetNormals(List<Vector3> v) => normals = v.ToArray();
+		public void SetTangents(List<Vector4> v) => tangents = v.ToArray();
 		public void SetColors(List<Color> v) => colors = v.ToArray();
 		public void SetColors(List<Color32> v) => colors32 = v.ToArray();
 		public void SetUVs(int channel, List<Vector2> uvs) => m_uvs[channel] = uvs.Select(x => (Vector4)x).ToList();

@@ -7,8 +7,10 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+	// the game writes [RPC], [RPCAttribute] and `using RPC = UnityEngine.RPC;`: RPC is not an attribute class, so [RPC] binds RPCAttribute
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RPCAttribute : Attribute { }
+	public static class RPC { }
 
 	public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, All = 2, AllBuffered = 6 }
 	public enum NetworkPeerType { Disconnected = 0, Server = 1, Client = 2, Connecting = 3 }
@@ -33,8 +35,6 @@ namespace UnityEngine
 		private int a, b, c;
 		internal NetworkViewID(int i_A, int i_B, int i_C) { a = i_A; b = i_B; c = i_C; }
 		public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
-		public bool isMine { get { return true; } }
-		public NetworkPlayer owner { get { return Network.player; } }
 		public bool Equals(NetworkViewID o) { return a == o.a && b == o.b && c == o.c; }
 		public override bool Equals(object o) { return o is NetworkViewID && Equals((NetworkViewID)o); }
 		public override int GetHashCode() { return a ^ (b << 8) ^ (c << 16); }
@@ -63,7 +63,6 @@ namespace UnityEngine
 
 		// every view lives in this process, so it is ours
 		public bool isMine { get { return true; } }
-		public NetworkPlayer owner { get { return Network.player; } }
 		public NetworkViewID viewID {
 			get { return m_ViewID; }
 			set { Unregister(); m_ViewID = value; if (m_Awake) { Register(); } }

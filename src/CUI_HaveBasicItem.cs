@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 所持アイテム(素材・ブースト・ラジオチャット等)のプレート: id, name, icon and count
+/// </summary>
+public class CUI_HaveBasicItem : CUI_NewDispItem
+{
+	[SerializeField]
+	protected Text m_NameText;
+	[SerializeField]
+	protected Text m_NumText;
+	[SerializeField]
+	protected Image m_IconImage;
+
+	private int m_Id;
+
+	public int Id { get { return m_Id; } }
+
+	public void Set( CHaveBasicItemData i_Data )
+	{
+		if( i_Data == null )
+		{
+			m_Id = 0;
+			gameObject.SetActive( false );
+			return;
+		}
+		gameObject.SetActive( true );
+		m_Id = i_Data.Id;
+		if( m_NameText != null ) m_NameText.text = i_Data.Name;
+		if( m_NumText != null ) m_NumText.text = i_Data.HaveNum.ToString();
+		if( m_IconImage != null && !string.IsNullOrEmpty( i_Data.IconPath ) )
+		{
+			m_IconImage.sprite = CMonoSingleton<CResourceManager>.Instance.Load<Sprite>( i_Data.IconPath );
+		}
+		SetActiveNewIcon( i_Data.NewFlag, NEW_MARK_TYPES.GET_ITEM );
+	}
+}

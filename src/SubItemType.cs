@@ -1,0 +1,14 @@
+/// <summary>
+/// 素材のサブ種別 (weapon materials, in EWeaponType order)
+/// </summary>
+public enum SubItemType
+{
+	NONE = 0,
+	MATERIAL_ASSAULTRIFLE,
+	MATERIAL_SHOTGUN,
+	MATERIAL_HANDGUN,
+	MATERIAL_ROCKETLAUNCHER,
+	MATERIAL_GRENADELAUNCHER,
+	MATERIAL_SNIPERRIFLE,
+	MATERIAL_SUBMACHINEGUN,
+}

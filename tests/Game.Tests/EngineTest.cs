@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	// Base of the tests that run the game on the engine stand-in: a fresh engine and a temporary data folder each test
+	public abstract class EngineTest : IDisposable
+	{
+		protected readonly string m_DataPath;
+
+		protected EngineTest()
+		{
+			m_DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(m_DataPath);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath);
+			EngineHost.Reset();
+		}
+
+		protected static void RunUntil(Func<bool> done, int maxFrames = 600)
+		{
+			for (int i = 0; i < maxFrames && !done(); i++) EngineHost.Step();
+			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
+		}
+
+		public virtual void Dispose()
+		{
+			EngineHost.Reset();
+			try { Directory.Delete(m_DataPath, true); } catch (IOException) { }
+		}
+	}
+}
