@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 // 戻る操作の履歴。画面を開く時にその画面を閉じる処理を積み、戻るボタンや戻るキーで最後のものを取り出して実行する
 public class BackHistoryManager
@@ -16,9 +16,9 @@ public class BackHistoryManager
 		}
 	}
 
-	private readonly List<Action> m_ActionStack = new List<Action>();
+	private readonly List<UnityAction> m_ActionStack = new List<UnityAction>();
 
-	public void AddAction(Action i_Action)
+	public void AddAction(UnityAction i_Action)
 	{
 		m_ActionStack.Add(i_Action);
 	}
@@ -27,7 +27,7 @@ public class BackHistoryManager
 	public void InvokeAction()
 	{
 		if(m_ActionStack.Count == 0) { return; }
-		Action action = m_ActionStack[m_ActionStack.Count - 1];
+		UnityAction action = m_ActionStack[m_ActionStack.Count - 1];
 		m_ActionStack.RemoveAt(m_ActionStack.Count - 1);
 		if(action != null) { action(); }
 	}

@@ -81,7 +81,7 @@ public class CBallisticLineModelsController : MonoBehaviour
 	{
 		// Instances without a CBallisticLineModel are destroyed and skipped, so the pool can end
 		// up smaller than m_MaxModelCount.
-		if (m_ModelPrefab.NotNull() && 0 < m_MaxModelCount)
+		if (m_ModelPrefab.IsValid() && 0 < m_MaxModelCount)
 		{
 			for (int i = 0; i < m_MaxModelCount; ++i)
 			{
@@ -90,7 +90,7 @@ public class CBallisticLineModelsController : MonoBehaviour
 
 				if (newModel.IsNull())
 				{
-					if (newObj.NotNull()) GameObject.Destroy(newObj);
+					if (newObj.IsValid()) GameObject.Destroy(newObj);
 					continue;
 				}
 

@@ -169,6 +169,18 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 		SubsystemImpl.JoinRoomRandom(null, (byte)GetMaxPlayerNum());
 	}
 
+	public void JoinRoom(string i_RoomName)
+	{
+		var photon = SubsystemImpl as CNetworkSubsystem_Photon;
+		if(photon != null) { photon.StartCoroutine(photon.IEJoinRoom(i_RoomName)); }
+	}
+
+	// 招待コードは数字5桁(CUICooperationのテンキー入力)
+	public bool IsValidInviteCode(string i_Code)
+	{
+		return i_Code != null && i_Code.Length == 5 && i_Code.All(char.IsDigit);
+	}
+
 	public bool JoinWithInviteCode(string i_Code, Action<bool> i_Callback)
 	{
 		InviteCode = i_Code;

@@ -5,6 +5,11 @@ using System.Text;
 // 文字列から数値等への変換(失敗時は既定値)
 public static class CStringExtension
 {
+	public static bool CheckNullOrEmpty(this string i_Str)
+	{
+		return string.IsNullOrEmpty(i_Str);
+	}
+
 	public static int ToInt(this string i_Str, int i_Default = 0)
 	{
 		int val;

@@ -30,7 +30,7 @@ public class CUIBuyWindowController : MonoBehaviour
 	/// <summary>
 	/// 通信結果の共通チェック: true (and an error window) when the request did not succeed
 	/// </summary>
-	public static bool IsCommonErrorCheck( EWebSockResult i_Result, CUICmnMessageWin i_CmnMessageWin, Action i_CloseAction = null )
+	public static bool IsCommonErrorCheck( EWebSockResult i_Result, CUICmnMessageWin i_CmnMessageWin = null, Action i_CloseAction = null )
 	{
 		if( i_Result == EWebSockResult.Success ) return false;
 
@@ -41,7 +41,7 @@ public class CUIBuyWindowController : MonoBehaviour
 	/// <summary>
 	/// エラー表示 (OK closes it, then i_CloseAction)
 	/// </summary>
-	public static void CreateErrorWindow( CUICmnMessageWin i_CmnMessageWin, string i_Message, Action i_CloseAction )
+	public static void CreateErrorWindow( CUICmnMessageWin i_CmnMessageWin, string i_Message, Action i_CloseAction = null )
 	{
 		if( i_CmnMessageWin == null )
 		{

@@ -92,7 +92,7 @@ public class CUIMatchingRoom_SelectCharaNode : MonoBehaviour
 		if (userCharaData != null)
 		{
 			var state = userCharaData.CheckReinforceState(CMonoSingleton<CWebRequestManager>.Instance.NowTime);
-			if (state != UserCharacterData.EReinforceState.None)
+			if (state != EReinforceState.None)
 			{
 				m_ReasonText.text = "強化中のキャラクターは連れて行けません";
 				m_inactiveObj.SetActive(true);

@@ -78,8 +78,8 @@ public class CUIMissionScrollData
 		m_MissionAchieved = (int)data.mission_achieved;	// データーサーバーがandroidで無理やり対応している 受取フラグはボーナスタイプによって変わる もともと三択をboolで返している
 		// The count is part of the display name, so a reward of 5 shows the name followed by "
 		// ×5".
-		m_RewardItemName = Stage.Task.RewardUtility.GetRewardItemName((ERewardItemType)data.RewardItemType, data.RewardItemId) + " ×" + data.RewardCount.ToString();
-		m_RewardItemIconPath = Stage.Task.RewardUtility.GetSpritIconPath((ERewardItemType)data.RewardItemType, data.RewardItemId);
+		m_RewardItemName = RewardUtility.GetRewardItemName((ERewardItemType)data.RewardItemType, data.RewardItemId) + " ×" + data.RewardCount.ToString();
+		m_RewardItemIconPath = RewardUtility.GetSpritIconPath((ERewardItemType)data.RewardItemType, data.RewardItemId);
 		m_MissionName = data.MissionName;
 		m_Description = data.Description;
 		m_MissionMaxCount = data.MissionMaxCount;

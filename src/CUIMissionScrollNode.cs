@@ -5,7 +5,6 @@ using Task = System.Threading.Tasks.Task;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Stage.Task;
 
 public class CUIMissionScrollNode : AUIScrollNodeBase<CUIMissionScrollData>
 {

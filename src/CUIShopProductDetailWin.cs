@@ -102,7 +102,7 @@ public class CUIShopProductDetailWin : AUIMessageWin
 			OnButtonClick(BUTTONID_GOLD);
 		});
 
-		MedalButton.validAction(btn => 
+		MedalButton.ValidAction(btn => 
 		{ 
 			btn.onClick.AddListener(() => 
 			{ 
@@ -267,8 +267,8 @@ public class CUIShopProductDetailWin : AUIMessageWin
 		weaponWin.SetActive(type == nodeType.weaponWin);
 		mapWin.SetActive(type == nodeType.mapWin);
 		otherWin.SetActive(type == nodeType.otherWin);
-		costumeWin.validAction((win) => { win.SetActive(type == nodeType.costumeWin); });
-        chatWin.validAction((win) => { win.SetActive(type == nodeType.chat); });
+		costumeWin.ValidAction((win) => { win.SetActive(type == nodeType.costumeWin); });
+        chatWin.ValidAction((win) => { win.SetActive(type == nodeType.chat); });
 
 		if (type == nodeType.weaponWin) { nowActiveNodeBase = weaponWin.GetComponent<IUIShopProductNodeBase>(); }
 		else if (type == nodeType.mapWin) { nowActiveNodeBase = mapWin.GetComponent<IUIShopProductNodeBase>(); }

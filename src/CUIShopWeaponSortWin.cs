@@ -206,8 +206,8 @@ public class CUIShopWeaponSortWin : AUIMessageWin
         NowSortType = m_CurrentButton.SortType;
         m_AscendingOrderFlag = m_CurrentOrderButton.AscendingOrderFlag;
 
-        m_SortTypeText.validAction(txt => { txt.text = m_CurrentButton.TypeName; });
+        m_SortTypeText.ValidAction(txt => { txt.text = m_CurrentButton.TypeName; });
         // The order label reads 昇順 for ascending and 降順 for descending.
-        m_OrderText.validAction(txt => { txt.text = m_AscendingOrderFlag ? "昇順" : "降順"; });
+        m_OrderText.ValidAction(txt => { txt.text = m_AscendingOrderFlag ? "昇順" : "降順"; });
     }
 }

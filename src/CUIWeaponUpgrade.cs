@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Stage;
 
 /// <summary>
 /// This screen spends materials to reach NeedPoint, lets the player optionally add materials to

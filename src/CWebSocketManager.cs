@@ -922,7 +922,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 		m_WebSockRequest.OnMessage += (sender, e) =>
 		{
 			// WebSockにはTextとBinaryがある.正式に利用するのはBinaryのみ
-			if( e.Type == Opcode.Binary )
+			if( e.IsBinary )
 			{
 				// 受信をリストに保持しておき、Callback実行はメインスレッド.
 				// .NET4.5以下の仕様では.Countを逐次参照するので、すべてロック.
@@ -1007,7 +1007,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 		{
 			if( i_bDispose )
 			{
-				i_WebSocket.Dispose();
+				((System.IDisposable)i_WebSocket).Dispose();
 			}
 			else
 			{

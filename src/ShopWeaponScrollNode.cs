@@ -77,7 +77,7 @@ public class ShopWeaponScrollNode : AUIShopDataNodeBase
 		}
 
 		// The ammo label is optional and filled only when it is set.
-		if (ammoCountText.IsNotNull()) {
+		if (ammoCountText.IsValid()) {
 			ammoCountText.text = strengthPrams.MaxMagazineAmmoCount.ToString()+"/"+strengthPrams.MaxSpareAmmoCount.ToString();
 		}
 		

@@ -65,6 +65,12 @@ public class iTween : MonoBehaviour
 		var clean = new Hashtable();
 		foreach (DictionaryEntry e in args)
 			clean[e.Key.ToString().ToLowerInvariant()] = e.Value;
+		// A new tween takes over from an older one of the same kind on the object
+		foreach (var old in target.GetComponents<iTween>())
+		{
+			if (old.m_Type == type)
+				old.Dispose();
+		}
 		var tween = target.AddComponent<iTween>();
 		tween.m_Type = type;
 		tween.m_Args = clean;
