@@ -2,6 +2,7 @@
 // loads the first scene (Startup) and runs frames until Application.Quit, the engine log going to the console.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -64,20 +65,38 @@ namespace Host
 			{ "EvcCustomTest", new[] { "CGameInfo_EvcCustomTest", "CUIEvcCustomTest" } },
 		};
 
+		// prefab path -> the game's components on its root
+		public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
+		{
+			{ "Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" } },
+		};
+
+		static List<Type> Components(Assembly game, string[] names)
+		{
+			var types = new List<Type>();
+			foreach (string name in names)
+			{
+				Type t = game.GetType(name);
+				if (t == null || t.IsAbstract || !typeof(Component).IsAssignableFrom(t)) return null;
+				types.Add(t);
+			}
+			return types;
+		}
+
 		// fills the engine's scene table with the scenes whose classes build; returns the names left out
 		public static List<string> Register()
 		{
 			var left = new List<string>();
 			var game = typeof(CSerializeUtility).Assembly;
+			foreach (var prefab in Prefabs)
+			{
+				var types = Components(game, prefab.Value);
+				if (types == null) { left.Add(prefab.Key); continue; }
+				EngineHost.RegisterPrefab(prefab.Key, root => types.ForEach(t => root.AddComponent(t)));
+			}
 			foreach (var scene in Scenes)
 			{
-				var types = new List<Type>();
-				foreach (string name in scene.Value)
-				{
-					Type t = game.GetType(name);
-					if (t == null || t.IsAbstract || !typeof(Component).IsAssignableFrom(t)) { types = null; break; }
-					types.Add(t);
-				}
+				var types = Components(game, scene.Value);
 				if (types == null) { left.Add(scene.Key); continue; }
 				EngineHost.RegisterScene(scene.Key, () =>
 				{
@@ -99,7 +118,7 @@ namespace Host
 			List<string> left = SceneTable.Register();
 			if (left.Count > 0)
 			{
-				Console.WriteLine("host: scenes left out (their classes do not build yet): " + string.Join(", ", left));
+				Console.WriteLine("host: scenes and prefabs left out (their classes do not build): " + string.Join(", ", left));
 			}
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
 			int frames = EngineHost.Run(maxFrames);

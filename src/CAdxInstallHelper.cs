@@ -55,7 +55,7 @@ public class CAdxInstallHelper
 		foreach ( ECharacter cId in System.Enum.GetValues( typeof(ECharacter) ) )
 		{
 			// NONE has no voice bank, so it is skipped.
-			if( cId == ECharacter.NONE )	continue;
+			if( cId == ECharacter.Unknown )	continue;
 
 			int id = (int)cId;
 

@@ -10,8 +10,8 @@ public class CMyPageData
 	public EClanPosition m_ClanPosition = EClanPosition.Member;
 	public string m_ClanName = string.Empty;
 	public string m_PlayerComment = string.Empty;
-	public ECharacter m_PlayCharacter = ECharacter.NONE;
-	public ECharacter m_FavoriteCharacter = ECharacter.NONE;
+	public ECharacter m_PlayCharacter = ECharacter.Unknown;
+	public ECharacter m_FavoriteCharacter = ECharacter.Unknown;
 	public uint m_TotalMatchCount;
 
 	public CMypageStoryHistory m_StoryBattleHistory = new CMypageStoryHistory();

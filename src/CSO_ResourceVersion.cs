@@ -62,7 +62,7 @@ public class CSO_ResourceVersion : ScriptableObject
 		//キャラボイスの追加
 		foreach( var item in System.Enum.GetValues(typeof(ECharacter)) )
 		{
-			if( (ECharacter)item == ECharacter.CHARACTER_NULL ) { continue; }
+			if( (ECharacter)item == ECharacter.Unknown ) { continue; }
 			var num = (int)item;
 			string filename = string.Format("CharaVoice_{0}", num.ToString("D2"));
 

@@ -480,7 +480,7 @@ public class CUIMapEditorHud : CMonoBehaviour
 			string AssetName				= CResourceManager.Instance.DB.GetFieldObjectTypeName( type );
 
 			// 初期カテゴリー割当
-			if ( m_CurrentCategory == EFieldObjectType.NONE ) m_CurrentCategory = type;
+			if ( m_CurrentCategory == EFieldObjectType.Unknown ) m_CurrentCategory = type;
 
 			ButtonBaseParams.Name					= type.ToString();
 			// "(-)" is a placeholder suffix until UpdateCategoryButtonText rewrites the name and
@@ -516,7 +516,7 @@ public class CUIMapEditorHud : CMonoBehaviour
 		// or a category release rebuilds the list later.
 		if ( CMapEditorInfo.CurrentEditor.Controller.CheckNull() ) { return; }
 
-		if ( m_CurrentCategory == EFieldObjectType.NONE) { return; }
+		if ( m_CurrentCategory == EFieldObjectType.Unknown) { return; }
 
 		GameObject folder;
 		if ( !m_ObjectFolderParts.TryGetValue( EUIParts_FolderParts.Body, out folder ) )

@@ -1082,7 +1082,7 @@ public class CUI_MyPage : CMonoBehaviour
         m_PlayerCommentText.text = GetWrappedComment( m_MyPageData.m_PlayerComment );
         
         // プレイ中のユニット セットしなおし
-        if(m_MyPageData.m_PlayCharacter == ECharacter.NONE)
+        if(m_MyPageData.m_PlayCharacter == ECharacter.Unknown)
         {
             return;
         }

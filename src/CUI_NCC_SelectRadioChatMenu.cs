@@ -736,7 +736,7 @@ public class CUI_NCC_SelectRadioChatMenu : CUI_NCC_BaseMapMenu, IUIScrollExCateg
 	private void SetEquip(IChatMessageDef i_ChatMessageDef)
 	{
 		ECharacter charaId = CMonoSingleton<CResourceManager>.Instance.DB.ChatacterIdToType(m_CharacterId);
-		if (charaId != ECharacter.eCHARACTER_NULL)
+		if (charaId != ECharacter.Unknown)
 		{
 			PBCustomizeRadio pb = new PBCustomizeRadio();
 			pb.CharacterId = (int)charaId;

@@ -1583,7 +1583,7 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
         }
 
         var id = CMonoSingleton<CResourceManager>.Instance.DB.ChatacterIdToType( i_CharacterID );
-        if( id == ECharacter.None ) {
+        if( id == ECharacter.Unknown ) {
             yield break;
         }
 

@@ -388,7 +388,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 		ECharacter characterType = CMonoSingleton<CResourceManager>.Instance.DB.ChatacterIdToType(i_CharacterId);
 
 		// An unknown character id reports failure at once without sending anything.
-		if (characterType == ECharacter.NONE)
+		if (characterType == ECharacter.Unknown)
 		{
 			if (i_FinishAction != null) i_FinishAction(flag);
 			return;

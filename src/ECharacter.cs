@@ -1,13 +1,9 @@
 /// <summary>
-/// Playable characters; NONE (and its other spellings) is no character, All any character.
+/// Playable characters; Unknown is no character, All any character.
 /// </summary>
 public enum ECharacter
 {
-	NONE = 0,
-	Unknown = NONE,
-	None = NONE,
-	CHARACTER_NULL = NONE,
-	eCHARACTER_NULL = NONE,
+	Unknown = 0,
 
 	PC_Tohka = 1,
 	PC_Yuzuki,

@@ -1,7 +1,6 @@
 public enum EFieldObjectType
 {
 	Unknown = 0,
-	NONE = Unknown,
 	Headquarters,
 	SpawnPoint,
 	LowCover,

@@ -57,7 +57,20 @@ namespace UnityEngine
 			}
 		}
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
-		internal static void Clear() => s_cache.Clear();
+		internal static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
+		internal static void Clear() { s_cache.Clear(); s_prefabs.Clear(); }
+		// the prefab's asset: an inactive root kept across loads, whose copies are active
+		static Object LoadPrefab(string path, Type type)
+		{
+			if (path == null || !s_prefabs.TryGetValue(path, out var build)) return null;
+			if (!s_cache.TryGetValue("prefab|" + path, out var o) || !o)
+			{
+				var go = new GameObject(Path.GetFileName(path)); go.SetActive(false); go.m_isAsset = true;
+				Object.DontDestroyOnLoad(go); build(go); s_cache["prefab|" + path] = o = go;
+			}
+			var asset = (GameObject)o;
+			return type.IsAssignableFrom(typeof(GameObject)) ? asset : typeof(Component).IsAssignableFrom(type) ? asset.GetComponent(type) : null;
+		}
 		static string FindFile(string path)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
@@ -84,7 +97,7 @@ namespace UnityEngine
 		}
 		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static Object Load(string path, Type systemTypeInstance) => LoadFile(FindFile(path), systemTypeInstance == typeof(Object) ? typeof(TextAsset) : systemTypeInstance);
+		public static Object Load(string path, Type systemTypeInstance) => LoadPrefab(path, systemTypeInstance) ?? LoadFile(FindFile(path), systemTypeInstance == typeof(Object) ? typeof(TextAsset) : systemTypeInstance);
 		public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
 		public static Object[] LoadAll(string path, Type type)
 		{

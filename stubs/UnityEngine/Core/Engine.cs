@@ -350,6 +350,7 @@ namespace UnityEngine
 			try
 			{
 				root = CloneTree(srcGo, map);
+				if (srcGo.m_isAsset) root.m_activeSelf = true;
 				foreach (var p in map.ToArray()) if (p.Key is Component) CopyFields(p.Key, p.Value, map, 0);
 				root.name = srcGo.name + "(Clone)";
 				var st = srcGo.m_transform; var rt = root.m_transform;

@@ -15,6 +15,7 @@ namespace UnityEngine
 		[NonSerialized] internal List<Component> m_components = new List<Component>();
 		[NonSerialized] internal Transform m_transform;
 		[NonSerialized] internal bool m_activeSelf = true;
+		[NonSerialized] internal bool m_isAsset;
 		[NonSerialized] internal SceneData m_scene;
 		string m_tag = "Untagged";
 

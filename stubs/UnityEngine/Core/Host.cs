@@ -19,6 +19,8 @@ namespace UnityEngine
 			SceneManager.s_table[name] = new System.Collections.Generic.KeyValuePair<int, Action>(SceneManager.s_order.Count, build);
 			SceneManager.s_order.Add(name);
 		}
+		// a prefab that Resources.Load(path) hands out: build() adds the game's components to its root
+		public static void RegisterPrefab(string path, Action<GameObject> build) => Resources.s_prefabs[path] = build;
 		public static bool HasScene(string name) => name != null && SceneManager.s_table.ContainsKey(name);
 
 		public static void Reset()
