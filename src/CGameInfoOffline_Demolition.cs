@@ -311,7 +311,7 @@ public class CGameInfoOffline_Demolition : AGameInfoOffline_SingleGame
 			}
 
 			// 파괴 대상 오브젝트가 아니면 제외
-			if (false == this.IsTargetPawn(sceneObject as APawn))
+			if (false == this.IsTargetPawn(sceneObject as APawn, true))
 			{
 				continue;
 			}

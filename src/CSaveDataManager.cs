@@ -610,7 +610,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         {
             // ここまでたどり着いている＝登録した瞬間か登録済みがtrueになっている。
             int regist = (m_UserData.IsAgeRegistered==true)?1:0;
-            SetString(KEY_AGECHECK, regist.ToString());
+            SetInt(KEY_AGECHECK, regist);
         }
 
         // Each Set call only changes PlayerPrefs in memory; this flush is what puts the keys on

@@ -29,6 +29,19 @@ public static class PhotonNetwork
 	public static int MaxResendsBeforeDisconnect { get; set; } = 7;
 	public static List<Photon.FriendInfo> Friends { get; internal set; }
 
+	static PhotonNetwork() { EngineHost.Resetting += Forget; }
+
+	// a new engine (EngineHost.Reset): disconnected, no room, no views
+	static void Forget()
+	{
+		s_Offline = false; s_Room = null; s_State = ClientState.PeerCreated; s_ConnectAttempt = 0;
+		s_LastSceneSubId = s_LastPlayerSubId = s_LastInstantiationId = 0;
+		s_Views.Clear(); s_InstantiationData.Clear();
+		s_Player.name = string.Empty; s_Player.userId = null; s_Player.customProperties = new Hashtable();
+		AuthValues = null; lobby = TypedLobby.Default; autoJoinLobby = true; Friends = null;
+		PhotonHandler.Forget();
+	}
+
 	public static PhotonPlayer player { get { return s_Player; } }
 	public static string playerName { get { return s_Player.name; } set { s_Player.name = value; } }
 	public static Room room { get { return s_Offline ? s_Room : null; } }
@@ -307,6 +320,8 @@ public class PhotonHandler : UnityEngine.MonoBehaviour
 {
 	static PhotonHandler s_Instance;
 	static readonly List<KeyValuePair<int, Action>> s_Pending = new List<KeyValuePair<int, Action>>();
+
+	internal static void Forget() { s_Pending.Clear(); }
 
 	internal static void Later(Action i_Action)
 	{

@@ -22,7 +22,8 @@ namespace Game.Tests
 
 		protected static void RunUntil(Func<bool> done, int maxFrames = 600)
 		{
-			for (int i = 0; i < maxFrames && !done(); i++) EngineHost.Step();
+			// a short pause a frame lets replies over loopback arrive, as they would between real frames
+			for (int i = 0; i < maxFrames && !done(); i++) { EngineHost.Step(); System.Threading.Thread.Sleep(1); }
 			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
 		}
 

@@ -23,9 +23,15 @@ namespace UnityEngine
 		public static void RegisterPrefab(string path, Action<GameObject> build) => Resources.s_prefabs[path] = build;
 		public static bool HasScene(string name) => name != null && SceneManager.s_table.ContainsKey(name);
 
+		// the other stand-ins (networking) forget their state here
+		public static event Action Resetting;
+
 		public static void Reset()
 		{
-			foreach (var g in Engine.s_gameObjects.ToArray()) if (!g.m_destroyed && g.transform.parent == null) Engine.DestroyNow(g);
+			Resetting?.Invoke();
+			// an OnDestroy may make a new object (a singleton looked up again): destroy until none is left
+			for (int pass = 0; pass < 4; pass++)
+				foreach (var g in Engine.s_gameObjects.ToArray()) if (!g.m_destroyed && g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.Clear(); Coroutines.Clear(); Invokes.Clear(); SceneManager.Clear();
 			Time.Reset(); s_quit = false; s_fixedAcc = 0f; FrameStep = 1f / 60f;
 			Application.ResetHandlers(); PlayerPrefs.Forget(); Screen.Reset(); Resources.Clear();

@@ -163,6 +163,8 @@ namespace UnityEngine
 		static NetworkPeerType s_Peer = NetworkPeerType.Disconnected;
 		static int s_Attempt, s_LastViewID;
 
+		static Network() { EngineHost.Resetting += () => { s_Peer = NetworkPeerType.Disconnected; s_Attempt = s_LastViewID = 0; NetworkMessagePump.Forget(); }; }
+
 		public static NetworkPeerType peerType { get { return s_Peer; } }
 		public static bool isServer { get { return s_Peer == NetworkPeerType.Server; } }
 		public static bool isClient { get { return s_Peer == NetworkPeerType.Client; } }
@@ -218,6 +220,8 @@ namespace UnityEngine
 	{
 		static NetworkMessagePump s_Instance;
 		static readonly List<KeyValuePair<int, Action>> s_Pending = new List<KeyValuePair<int, Action>>();
+
+		internal static void Forget() { s_Pending.Clear(); }
 
 		internal static void Later(Action i_Action)
 		{

@@ -1,0 +1,133 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class NetworkTests : EngineTest
+	{
+		class Target : AProjectile
+		{
+			public override bool CanTakeDamage { get { return true; } }
+		}
+
+		public NetworkTests() { LeaveNetwork(); }
+
+		public override void Dispose()
+		{
+			LeaveNetwork();
+			base.Dispose();
+		}
+
+		// Photon keeps static state; a CNetworkManager made again by CNetworkView.OnDestroy inside EngineHost.Reset outlives it
+		static void LeaveNetwork()
+		{
+			PhotonNetwork.Disconnect();
+			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
+		}
+
+		[Fact]
+		public void OfflineMode_MakesAnOwnRoom_WithRoomState_AndDisconnectLeavesIt()
+		{
+			// room state is also reported to the game server: a listener of our own stands in for it
+			var server = new TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			string oldUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+			try
+			{
+				var net = CNetworkManager.Instance;
+				Assert.False(net.IsConnected(EServerSelect.Both));
+				net.OfflineMode = true;
+				EngineHost.Run(3);
+
+				Assert.True(net.OfflineMode);
+				Assert.True(net.IsInRoom);
+				Assert.True(net.IsServer);
+				Assert.True(net.IsConnected(EServerSelect.Both));
+				Assert.Equal(1, net.CurrentPlayerNum);
+				Assert.Equal(PhotonNetwork.room.name, CSaveDataManager.Instance.RoomName);
+				Assert.Equal(CNetworkManager.EError.None, net.LastError);
+
+				Assert.False(net.IsRoomOpen);
+				net.IsRoomOpen = true;
+				Assert.True(net.IsRoomOpen);
+				net.InstantiateMyUserReplicationInfo();
+				net.GetMyUserReplicationInfo().SetTeamId(ENetTargets.All, 1, 0);
+				RunUntil(() => PhotonNetwork.room.GetPlayerCountTeam1() == 1, 30);
+				Assert.Equal(0, PhotonNetwork.room.GetPlayerCountTeam0());
+
+				net.Disconnect();
+				EngineHost.Run(3);
+				Assert.False(net.IsInRoom);
+				Assert.False(net.IsConnected(EServerSelect.Both));
+				Assert.False(net.IsServer);
+				Assert.False(net.OfflineMode);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", oldUrl);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void OfflineModeOff_LeavesTheRoom_AndOnAgainMakesANewOne()
+		{
+			var net = CNetworkManager.Instance;
+			net.OfflineMode = true;
+			Room first = PhotonNetwork.room;
+			net.OfflineMode = false;
+			Assert.False(net.IsInRoom);
+			Assert.False(net.IsConnected(EServerSelect.Both));
+			net.OfflineMode = true;
+			Assert.True(net.IsInRoom);
+			Assert.NotSame(first, PhotonNetwork.room);
+		}
+
+		[Fact]
+		public void ConnectingOnline_FailsOnce_AndEndsDisconnected()
+		{
+			var net = CNetworkManager.Instance;
+			var photon = CNetworkSubsystem_Photon.Instance;
+			net.ConnectToMasterServer();
+			Assert.False(photon.CanConnect(EServerSelect.Both));
+
+			RunUntil(() => net.LastError == CNetworkManager.EError.FailedToConnectPhoton, 10);
+			EngineHost.Run(60);
+			Assert.True(photon.CanConnect(EServerSelect.Both));
+			Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+			Assert.False(net.IsConnected(EServerSelect.Both));
+			Assert.False(net.IsInRoom);
+			Assert.False(net.OfflineMode);
+			Assert.Equal(CNetworkManager.EError.FailedToConnectPhoton, net.LastError);
+		}
+
+		[Fact]
+		public void Rpc_ToTheServer_ReachesTheMasterClientItself_AndOthersSkipsIt()
+		{
+			EngineHost.RegisterPrefab("Test/Target", root => {
+				root.AddComponent<PhotonView>();
+				root.AddComponent<CNetworkView>();
+				root.AddComponent<Target>();
+			});
+			var net = CNetworkManager.Instance;
+			net.OfflineMode = true;
+			GameObject go = CNetworkManager.Instantiate("Test/Target", Vector3.zero, Quaternion.identity, 0, null);
+			var t = go.GetComponent<Target>();
+			int id = t.NetworkID;
+			Assert.Same(go, CNetworkManager.FindGameObject(id));
+
+			t.SetMaxHealth(ENetTargets.Others, 40f, true);
+			Assert.NotEqual(40f, t.Health);
+			t.SetMaxHealth(ENetTargets.Server, 50f, true);
+			Assert.Equal(50f, t.Health);
+
+			CNetworkManager.Destroy(go);
+			EngineHost.Step();
+			Assert.Null(CNetworkManager.FindGameObject(id));
+		}
+	}
+}
