@@ -553,7 +553,7 @@ public class CUserData
         m_bRateDirty = i_bDirty;
 		
         // 年齢確認フラグ
-        m_AgeRegistered = i_bDirty;
+        m_AgeRegistered = false;
 
 
         if(m_StatsData == null)

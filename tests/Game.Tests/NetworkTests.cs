@@ -31,12 +31,8 @@ namespace Game.Tests
 		[Fact]
 		public void OfflineMode_MakesAnOwnRoom_WithRoomState_AndDisconnectLeavesIt()
 		{
-			// room state is also reported to the game server: a listener of our own stands in for it
-			var server = new TcpListener(IPAddress.Loopback, 0);
-			server.Start();
-			string oldUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
-			try
+			// room state is also reported to the game server
+			using var server = new LocalGameServer();
 			{
 				var net = CNetworkManager.Instance;
 				Assert.False(net.IsConnected(EServerSelect.Both));
@@ -65,11 +61,6 @@ namespace Game.Tests
 				Assert.False(net.IsConnected(EServerSelect.Both));
 				Assert.False(net.IsServer);
 				Assert.False(net.OfflineMode);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", oldUrl);
-				server.Stop();
 			}
 		}
 

@@ -38,7 +38,8 @@ namespace Game.Tests
 			var loaded = Relaunch().UserData;
 			Assert.True(loaded.IsAgeRegistered);
 			Assert.Equal(123456789L, CNetworkManager.GetLongUserId(loaded.UserId));
-			Assert.False(PlayerPrefs.HasKey("UserID"));
+			loaded.ClearAllData(true);
+			Assert.False(loaded.IsAgeRegistered);
 		}
 
 		[Fact]

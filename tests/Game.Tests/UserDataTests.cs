@@ -1,11 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Threading.Tasks;
 using Pb;
 using UnityEngine;
 using Xunit;
@@ -14,38 +9,19 @@ namespace Game.Tests
 {
 	public class UserDataTests : EngineTest
 	{
-		// A 127.0.0.1 game server that answers each request with the next reply, framed as the client reads it
-		static HttpListener Serve(params PBBase[] replies)
+		// each reply in turn; null stands for a reply with the right command number and an unreadable body
+		static LocalGameServer Serve(params PBBase[] replies)
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start(); int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-			var http = new HttpListener();
-			http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			http.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-			Task.Run(async () =>
-			{
-				foreach (var r in replies)
-				{
-					var c = await http.GetContextAsync();
-					c.Request.InputStream.CopyTo(Stream.Null);
-					byte[] body = r == null ? new byte[] { 1, 2 } : r.Serializer();
-					var frame = new byte[4 + body.Length];
-					BitConverter.GetBytes(r == null ? 40001u : r.CmdNo).CopyTo(frame, 0);
-					body.CopyTo(frame, 4);
-					c.Response.OutputStream.Write(frame, 0, frame.Length);
-					c.Response.Close();
-				}
-			});
-			return http;
+			var server = new LocalGameServer();
+			foreach (var r in replies) { if (r == null) server.Reply(40001u, new byte[] { 1, 2 }); else server.Reply(r); }
+			return server;
 		}
 
 		static void Sync(IEnumerator sync)
 		{
 			bool done = false;
 			CSaveDataManager.Instance.StartCoroutine(Then(sync, () => done = true));
-			for (int i = 0; i < 400 && !done; i++) { EngineHost.Step(); Thread.Sleep(2); }
-			Assert.True(done, "sync did not end");
+			RunUntil(() => done, 400);
 		}
 
 		static IEnumerator Then(IEnumerator e, Action a) { yield return e; a(); }
@@ -64,12 +40,6 @@ namespace Game.Tests
 				WeaponType = PBPlayerWeaponResp.WeaponType.ASSAULT_RIFLE,
 				WeaponReinforceParam = new PBPlayerWeaponResp.WeaponReinforceParam { DamageToHuman = 1.5f, MaxMagazineAmmoCount = 2 } } }
 		};
-
-		public override void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-			base.Dispose();
-		}
 
 		[Fact]
 		public void WeaponForceSync_HoldsWhatTheReplyListsAndKeepsItThroughSaveAndLoad()

@@ -193,7 +193,7 @@ namespace UnityEngine
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default;
 		public FieldType Get<FieldType>(string fieldName) => default;
 		public void Set<FieldType>(string fieldName, FieldType val) { }
-		public FieldType GetStatic<FieldType>(string fieldName) => default;
+		public FieldType GetStatic<FieldType>(string fieldName) => typeof(FieldType) == typeof(AndroidJavaObject) ? (FieldType)(object)new AndroidJavaObject(fieldName) : default;
 		public void SetStatic<FieldType>(string fieldName, FieldType val) { }
 		public IntPtr GetRawObject() => IntPtr.Zero;
 		public IntPtr GetRawClass() => IntPtr.Zero;
