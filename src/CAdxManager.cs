@@ -400,6 +400,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
             }
 
             CriAtom.SetCategoryVolume(GetCategoryName(categoryType), volume);
+            m_Volumes[(int)categoryType] = volume;
         }
     }
 

@@ -465,6 +465,8 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 		var go = new GameObject("URI");
 		go.transform.parent = transform;
 		var view = go.AddComponent<PhotonView>();
+		// 自分の持ち物としてのビューID(シーンのビューではない)
+		if(PhotonNetwork.inRoom) { view.viewID = PhotonNetwork.AllocateViewID(); }
 		view.instantiationData = data.ToArray();
 		go.AddComponent<CNetworkView>();
 		go.AddComponent<CUserReplicationInfo>();

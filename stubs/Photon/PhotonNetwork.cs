@@ -198,6 +198,8 @@ public static class PhotonNetwork
 	public static void RemoveRPCs(PhotonView targetPhotonView) { }
 
 	//----- instantiation
+	public static int AllocateViewID() { return AllocateViewID(s_Player.ID); }
+
 	static int AllocateViewID(int i_OwnerId)
 	{
 		int offset = i_OwnerId * MAX_VIEW_IDS;

@@ -17,6 +17,7 @@ namespace Game.Tests
 	{
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly ConcurrentQueue<byte[]> m_Replies = new ConcurrentQueue<byte[]>();
+		readonly ConcurrentDictionary<uint, ConcurrentQueue<byte[]>> m_RepliesTo = new ConcurrentDictionary<uint, ConcurrentQueue<byte[]>>();
 		public readonly ConcurrentQueue<NameValueCollection> Requests = new ConcurrentQueue<NameValueCollection>();
 		public readonly string Url;
 
@@ -42,6 +43,13 @@ namespace Game.Tests
 			return this;
 		}
 
+		// answers the next request of that command number (before the replies in turn)
+		public LocalGameServer ReplyTo(uint i_RequestCmdNo, PBBase i_Reply)
+		{
+			m_RepliesTo.GetOrAdd(i_RequestCmdNo, _ => new ConcurrentQueue<byte[]>()).Enqueue(BitConverter.GetBytes(i_Reply.CmdNo).Concat(i_Reply.Serializer()).ToArray());
+			return this;
+		}
+
 		// the command number of a request, from its hex-encoded PBBaseInfo header
 		public static uint CommandOf(NameValueCollection i_Form) => (uint)PBBaseInfo.Deserialize(Convert.FromHexString(i_Form["send"])).commandNo;
 
@@ -52,8 +60,11 @@ namespace Game.Tests
 				while (true)
 				{
 					var c = await m_Listener.GetContextAsync();
-					Requests.Enqueue(HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd()));
-					if (!m_Replies.TryDequeue(out var frame)) { c.Response.Abort(); continue; }
+					var form = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
+					Requests.Enqueue(form);
+					byte[] frame = null;
+					bool found = form["send"] != null && m_RepliesTo.TryGetValue(CommandOf(form), out var to) && to.TryDequeue(out frame);
+					if (!found && !m_Replies.TryDequeue(out frame)) { c.Response.Abort(); continue; }
 					if (frame == null) continue;
 					c.Response.OutputStream.Write(frame, 0, frame.Length);
 					c.Response.Close();

@@ -1,0 +1,276 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class OnlineDebugJobTests : EngineTest
+	{
+		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } public void Late() { LateUpdate(); } public IEnumerator Run() { return MatchInProgressCoroutine(); } }
+		class Def : CGameInfoOnline_Defense { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } }
+		class Demo : CGameInfoOnline_Demolition { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } }
+		class Wave : CGameInfoOnline_Wave { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } }
+		class Instant : CGameInfoOnline_Instant { public void Begin() { StartMatch(); } }
+
+		public OnlineDebugJobTests() { LeaveNetwork(); }
+
+		public override void Dispose()
+		{
+			LeaveNetwork();
+			Network.Disconnect();
+			base.Dispose();
+		}
+
+		static void LeaveNetwork()
+		{
+			PhotonNetwork.Disconnect();
+			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
+		}
+
+		// the game rule the settings name, registered in the master data
+		static CGameRuleDef Rule(EGameMode mode, int waves = 1)
+		{
+			var def = new CGameRuleDef { id = 7001, gameRuleData = new CGameRuleData { eGameMode = mode, maxScore = 10, timeLimit = 100f, scoreKillHuman = 4, maxPlayerCountTeam0 = 1, maxPlayerCountTeam1 = 1 } };
+			def.Waves = new CGameRuleDef.WaveDef[waves];
+			for (int i = 0; i < waves; i++) def.Waves[i] = new CGameRuleDef.WaveDef { Enemys = new CGameRuleDef.EnemyBotInfo[0] };
+			var so = ScriptableObject.CreateInstance<CSO_GameRuleDef>();
+			so.m_Def = def;
+			CResourceManager.Instance.DB.SetupGameRuleDefTableBySOList(new[] { so }, DateTime.Now);
+			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
+			settings.storyId = 0;
+			settings.gameRuleId = def.id;
+			return def;
+		}
+
+		// the local master of an offline room holding this user's replication info, then the mode's game info set up as the server does
+		static T Online<T>(EGameMode mode, int waves = 1) where T : AGameInfo
+		{
+			var net = CNetworkManager.Instance;
+			net.OfflineMode = true;
+			net.InstantiateMyUserReplicationInfo();
+			var uri = net.GetMyUserReplicationInfo();
+			// leader of team 0 as the lobby sets it
+			uri.SetTeamId(ENetTargets.All, 0, 0);
+			Rule(mode, waves);
+			var go = new GameObject("game");
+			go.AddComponent<PhotonView>();
+			go.AddComponent<CNetworkView>();
+			var g = go.AddComponent<T>();
+			var login = (IEnumerator)g.GetType().GetMethod("Login")?.Invoke(g, null);
+			while (login != null && login.MoveNext()) { }
+			return g;
+		}
+
+		static CPlayerPawn Pawn(int team, SUserId user)
+		{
+			var go = new GameObject("pawn");
+			var pri = go.AddComponent<CPawnReplicationInfo>();
+			var p = go.AddComponent<CPlayerPawn>();
+			pri.SetUserId(ENetTargets.Local, user, false);
+			p.SetTeamId(ENetTargets.Local, team);
+			p.SpawnIn();
+			AGameInfo.RegisterSceneObjectOnCurrentScene(p);
+			return p;
+		}
+
+		static CPlayerPawn Leader()
+		{
+			var p = Pawn(0, CSaveDataManager.Instance.UserData.UserId);
+			new GameObject("pc").AddComponent<CPlayerController>().Possess(p);
+			return p;
+		}
+		static CPlayerPawn Enemy() => Pawn(1, new SUserId(Guid.NewGuid().ToString("N")));
+
+		static void Kill(APawn p)
+		{
+			var info = new SDamageInfo { damage = 1000f, eDamageAttrs = EDamageAttr.Bullet };
+			p.ServerDie(ref info);
+		}
+
+		[Fact]
+		public void OnlineSingleGame_ServerEndsTheMatchWhenTheLeaderFalls_OrOnTimeOut()
+		{
+			var g = Online<Anni>(EGameMode.Annihilation);
+			Assert.True(CNetworkManager.Instance.IsServer);
+			Assert.Equal(100f, g.GRI.GRD.TimeRemain);
+			Assert.Equal(10, g.GRI.GRD.GetScore(1));
+			var leader = Leader();
+			g.Late();
+			Assert.False(g.IsMatchEnd);
+			g.Begin();
+			var match = g.Run();
+			Assert.True(match.MoveNext());
+			g.Late();
+			Assert.False(g.IsMatchEnd);
+			g.GRI.SetTimeRemain(ENetTargets.Local, 0f);
+			Assert.False(match.MoveNext());
+			Kill(leader);
+			g.Late();
+			Assert.True(g.IsMatchEnd);
+		}
+
+		[Fact]
+		public void OnlineAnnihilation_KillingTheLastEnemyEndsTheMatchWithAWin()
+		{
+			var g = Online<Anni>(EGameMode.Annihilation);
+			Leader();
+			var enemy = Enemy();
+			g.GRI.SetScore(ENetTargets.Local, 1, 1);
+			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(0));
+			g.Begin();
+			Kill(enemy);
+			Assert.Equal(0, g.GRI.GRD.GetScore(1));
+			Assert.True(g.IsMatchEnd);
+			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
+			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(1));
+			Assert.Throws<ArgumentException>(() => g.GetBattleResult(2));
+		}
+
+		[Fact]
+		public void OnlineDefense_VictoryOnlyWhenTheLeaderOutlastsTheClock()
+		{
+			var g = Online<Def>(EGameMode.Defense);
+			var leader = Leader();
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
+			g.GRI.SetTimeRemain(ENetTargets.Local, 0f);
+			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
+			Kill(leader);
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
+			Assert.Throws<ArgumentException>(() => g.GetBattleResult(2));
+		}
+
+		[Fact]
+		public void OnlineDemolition_EachDestroyedTargetCountsDown_TheLastOneWins()
+		{
+			var g = Online<Demo>(EGameMode.Demolition);
+			Leader();
+			g.GRI.SetScore(ENetTargets.Local, 1, 2);
+			var t1 = new GameObject("t1").AddComponent<CMortarUnit>();
+			var t2 = new GameObject("t2").AddComponent<CMortarUnit>();
+			foreach (var t in new[] { t1, t2 }) { t.SetTeamId(ENetTargets.Local, 1); t.SpawnIn(); AGameInfo.RegisterSceneObjectOnCurrentScene(t); }
+			g.Begin();
+			Kill(t1);
+			Assert.Equal(1, g.GRI.GRD.GetScore(1));
+			Assert.False(g.IsMatchEnd);
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
+			Kill(t2);
+			Assert.True(g.IsMatchEnd);
+			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
+		}
+
+		[Fact]
+		public void OnlineWave_ClearingEveryWaveInTheHistoryGivesVictory()
+		{
+			var g = Online<Wave>(EGameMode.Wave, 2);
+			Leader();
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
+			g.Begin();
+			RunUntil(() => g.IsMatchEnd, 400);
+			Assert.Equal(2, g.waveHistory.Count);
+			Assert.True(g.IsWin);
+			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
+			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
+		}
+
+		[Fact]
+		public void OnlineBattleRoyal_RankOneWins_RankZeroDraws_OthersLose()
+		{
+			var g = Online<CGameInfoOnline_BattleRoyal>(EGameMode.BattleRoyal);
+			var uri = CNetworkManager.Instance.GetMyUserReplicationInfo();
+			foreach (var (rank, result) in new[] { (1, EBattleResult.Win), (0, EBattleResult.Draw), (3, EBattleResult.Lose) })
+			{
+				uri.ProcessResultServerDatas(ENetTargets.All, CUserReplicationData.ResultSetStatus.NOTYET, rank);
+				Assert.Equal(rank, uri.URD.BattleRanking);
+				Assert.Equal(result, g.GetBattleResult(0));
+			}
+		}
+
+		[Fact]
+		public void OnlineInstant_KillsCountTheTeamScoreDown_AndZeroEndsTheMatch()
+		{
+			var net = CNetworkManager.Instance;
+			net.OfflineMode = true;
+			net.InstantiateMyUserReplicationInfo();
+			var g = new GameObject("game").AddComponent<Instant>();
+			// the team table SetupStaticScene leaves when no headquarters is placed
+			var teams = typeof(CGameInfoBase).GetField("m_TeamInfos", BindingFlags.Instance | BindingFlags.NonPublic);
+			teams.SetValue(g, Activator.CreateInstance(teams.FieldType));
+			Leader();
+			g.GRI.SetGameRuleValues(ENetTargets.Local, Rule(EGameMode.AllOutWar));
+			g.GRI.SetScore(ENetTargets.Local, 0, 10);
+			g.GRI.SetScore(ENetTargets.Local, 1, 6);
+			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
+			g.Begin();
+			Kill(Enemy());
+			Assert.Equal(2, g.GRI.GRD.GetScore(1));
+			Assert.False(g.IsMatchEnd);
+			Kill(Enemy());
+			Assert.Equal(0, g.GRI.GRD.GetScore(1));
+			Assert.True(g.IsMatchEnd);
+			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
+			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(1));
+			g.GRI.SetScore(ENetTargets.Local, 0, 0);
+			Assert.Equal(EBattleResult.Draw, g.GetBattleResult(1));
+		}
+
+		[Fact]
+		public void DedicatedServer_LaunchesAServer_AndOpensTheLobbyWithTheRule()
+		{
+			Rule(EGameMode.Annihilation);
+			CGameInfo_MatchingRoomDS ds = null;
+			Host.SceneTable.Register();
+			EngineHost.RegisterScene("MatchingRoomDS", () =>
+			{
+				var ui = new GameObject("ui").AddComponent<CUIMatchingRoomDS>();
+				var go = new GameObject("ds");
+				go.AddComponent<NetworkView>();
+				ds = go.AddComponent<CGameInfo_MatchingRoomDS>();
+				typeof(CGameInfo_MatchingRoomDS).GetField("m_UI", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ds, ui);
+			});
+			using var server = new LocalGameServer();
+			CSystemManager.Instance.GameConfig.m_ServerSettings.bDedicatedServer = true;
+			SceneManager.LoadScene("Startup");
+			RunUntil(() => Network.isServer && ds.GRI_MR.GRD_MR.GetScore(1) == 10);
+			Assert.Equal(ENetMode.DedicatedServer, CNetworkManager.Instance.NetMode);
+			Assert.True(CNetworkManager.Instance.IsUnityLegacy);
+			Assert.Equal(EMatchingRoomState.BeforeAutoOpen, ds.GRI_MR.GRD_MR.MatchingRoomState);
+			Assert.Equal(EGameFieldType.Building, CSystemManager.Instance.GameConfig.m_GameSettings.gameFieldId);
+		}
+
+		[Fact]
+		public void DebugHome_ReleaseTarget_LeadsToTitle_AndTheDebugMenuStaysOff()
+		{
+			using var server = new LocalGameServer();
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("DebugHome");
+			CGameInfo_DebugHome home = null;
+			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugHome>()) != null && home.IsMatchInProgress);
+			Assert.False(CSystemManager.EnableDebugMenu);
+			home.GotoReleaseSequence();
+			RunUntil(() => SceneManager.GetActiveScene().name == "Title");
+			Assert.False(CSystemManager.EnableDebugMenu);
+		}
+
+		[Fact]
+		public void DebugConsole_IsStrippedHere_CommandsNeitherRegisterNorRun()
+		{
+			var so = ScriptableObject.CreateInstance<CSO_CharacterDef>();
+			so.m_Def = new CCharacterDef { id = 1 };
+			CResourceManager.Instance.DB.SetupCharacterDefTableBySOList(new[] { so }, DateTime.Now);
+			var dbg = CDebugManager.Instance;
+			var user = CSaveDataManager.Instance.UserData;
+			Assert.Null(user.GetCharacterData(1));
+			bool ran = false;
+			Assert.False(dbg.AddDebugCommand("TestCmd", (args) => { ran = true; }));
+			Assert.False(dbg.ExecDebugCommand("TestCmd"));
+			Assert.False(dbg.ExecDebugCommand("GiveAllChara"));
+			Assert.False(ran);
+			Assert.Null(user.GetCharacterData(1));
+		}
+	}
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Firebase.Messaging;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServiceJobTests : EngineTest
+	{
+		static void Set(object target, string field, object value)
+		{
+			for (var t = target.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(target, value); return; }
+			}
+			throw new MissingFieldException(target.GetType().Name, field);
+		}
+
+		static T Under<T>(GameObject parent, string name) where T : Component
+		{
+			var c = new GameObject(name).AddComponent<T>();
+			c.transform.SetParent(parent.transform);
+			return c;
+		}
+
+		static IEnumerator Then(IEnumerator run, Action done) { yield return run; done(); }
+
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		static uint[] Commands(LocalGameServer server) => server.Requests.Select(LocalGameServer.CommandOf).ToArray();
+
+		[Fact]
+		public void MasterData_ResourceManagerServesTheDefsOfItsResourcesFolder()
+		{
+			string root = Path.Combine(m_DataPath, "Resources");
+			void Def(string folder, string name, string json)
+			{
+				string dir = Path.Combine(root, "ScriptableObjects", folder);
+				Directory.CreateDirectory(dir);
+				File.WriteAllText(Path.Combine(dir, name + ".json"), "{\"m_Def\":" + json + "}");
+			}
+			Def("WeaponDef", "rifle", "{\"id\":170000000,\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}");
+			Def("WeaponDef", "grenade", "{\"id\":134217728,\"eWeaponType\":" + (int)EWeaponType.HandGrenade + ",\"name\":\"Grenade\"}");
+			Def("CharaDef", "yuzuki", "{\"id\":2,\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + "}");
+			Def("ChatMsgDef", "go", "{\"id\":5,\"message\":\"Go!\"}");
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
+			try
+			{
+				var db = CResourceManager.Instance.DB;
+				Assert.Equal("Rifle", db.GetWeaponDef(170000000).Name);
+				Assert.Equal(EWeaponType.HandGrenade, db.GetWeaponDef(134217728).WeaponType);
+				var equippable = new List<int>();
+				db.ForEachEquippableWeaponDef(d => { equippable.Add(d.Id); return true; });
+				Assert.Equal(new[] { 170000000 }, equippable);
+				Assert.Equal(2, db.CharacterTypeToId(ECharacter.PC_Yuzuki));
+				Assert.Equal("Go!", db.GetChatMessageDef(5).Message);
+				Assert.Null(db.GetWeaponDef(1));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+			}
+		}
+
+		[Fact]
+		public void AssetBundles_AFailedDownloadAsksToRetry_RetryLoadsAgain_CancelGoesBackToTitle()
+		{
+			using var server = new LocalGameServer();
+			Host.SceneTable.Register();
+			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnRetryWindow", root => { root.AddComponent<RectTransform>(); root.AddComponent<CUICmnMessageWin>(); });
+			var resources = CResourceManager.Instance;
+			resources.SetAssetBundleIP("file://" + m_DataPath);
+			CAssetBundleManager.Instance.LoadAssetBundleManifest();
+			var win = CUIManager.Instance.StaticCanvas.RetryWinRef;
+
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.True(resources.DownLoadPause);
+			Press(win, CUICmnMessageWin.BUTTONID_OK);
+			RunUntil(() => win.WindowState != AUIMessageWin.EWindowState.Opened);
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal(2, resources.DownLoadRetryCount);
+
+			Press(win, CUICmnMessageWin.BUTTONID_CANCEL);
+			RunUntil(() => SceneManager.GetActiveScene().name == "Title");
+			Assert.Equal(1, resources.DownLoadRetryCount);
+			Assert.False(CAssetBundleManager.Instance.isSetedManifest());
+		}
+
+		static void Press(AUIMessageWin win, int button) =>
+			typeof(AUIMessageWin).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(win, new object[] { button });
+
+		[Fact]
+		public void Notifications_TokenGoesToTheServerOnlyOnceItAndTheUserIdAreKnown()
+		{
+			using var server = new LocalGameServer().Reply(new PBTokenSendResp());
+			var notifications = NotificationManager.Instance;
+			EngineHost.Step();
+			notifications.StartCoroutine(notifications.SetUserID("user"));
+			var token = new TokenReceivedEventArgs();
+			typeof(TokenReceivedEventArgs).GetProperty("Token").SetValue(token, "device-token-1");
+
+			EngineHost.Run(5);
+			notifications.OnTokenReceived(null, token);
+			EngineHost.Run(5);
+			Assert.Empty(server.Requests);
+			CSaveDataManager.Instance.UserData.UserId = CNetworkManager.CreateUserId(42);
+			RunUntil(() => server.Requests.Count == 1);
+			Assert.True(server.Requests.TryPeek(out var form));
+			Assert.Equal(new PBTokenSend().CmdNo, LocalGameServer.CommandOf(form));
+			Assert.Equal("device-token-1", PBTokenSend.Deserialize(Convert.FromHexString(form["send2"]), new PBTokenSend()).Devicetoken);
+		}
+
+		[Fact]
+		public void Sound_ConfigVolumesReachTheAudioManager_AndOutOfRangeIsRefused()
+		{
+			var config = new CUserConfigData { bgmVolume = 0.25f, seVolume = 0.5f };
+			CSaveDataManager.Instance.UserData.SetConfigData(config);
+			var adx = CAdxManager.Instance;
+			Assert.Equal(0.25f, adx.GetVolume(CAdxManager.CategoryType.BGM));
+			Assert.Equal(0.5f, adx.SEVol);
+			adx.BGMVol = 1.5f;
+			Assert.Equal(0.25f, adx.BGMVol);
+		}
+			[Fact]
+		public void Iap_HomeRegistersTheShopProducts_APurchaseStaysUnpaid_APaidOneIsResentUntilTheServerBooksIt()
+		{
+			using var server = new LocalGameServer()
+				.Reply(new PBShopListResp { PaidItems = new List<PBShopListResp.PaidItem> { new PBShopListResp.PaidItem { Name = "120 gold", ProductId = "gold_120", Value = 120 } } })
+				.Reply(new PBPaymentStartResp { status = PBPaymentStartResp.Status.FAILURE })
+				.Reply(new PBPaymentStartResp { status = PBPaymentStartResp.Status.SUCCESS })
+				.Reply(new PBPlayerInfoLWResp { BuyGold = 500 });
+			var homeGo = new GameObject("home");
+			homeGo.SetActive(false);
+			var home = homeGo.AddComponent<HomeSceneManager>();
+			CUIFundagePanel.instance = new GameObject("funds").AddComponent<CUIFundagePanel>();
+			var purchaser = Purchaser.Instance;
+			var iapInit = typeof(HomeSceneManager).GetMethod("IAPInitCroutine", BindingFlags.Instance | BindingFlags.NonPublic);
+			bool homeDone = false;
+			purchaser.StartCoroutine(Then((IEnumerator)iapInit.Invoke(home, null), () => homeDone = true));
+			RunUntil(() => homeDone);
+
+			Product paid = null;
+			PurchaseFailureReason? failure = null;
+			Assert.Equal(Purchaser.PurchaseResult.ProductNotFound, purchaser.BuyProductID("gold_999", p => paid = p, (p, r) => failure = r));
+			Assert.Equal(Purchaser.PurchaseResult.Success, purchaser.BuyProductID("gold_120", p => paid = p, (p, r) => failure = r));
+			RunUntil(() => failure != null);
+			Assert.Equal(PurchaseFailureReason.PurchasingUnavailable, failure);
+			Assert.Null(paid);
+			Assert.Empty(purchaser.GetPendingProducts());
+
+			StandInStore.SetNextPurchaseResult(true);
+			purchaser.BuyProductID("gold_120", p => paid = p, (p, r) => failure = r);
+			RunUntil(() => paid != null);
+			PBPaymentStartResp.Status? booked = null;
+			purchaser.SendPurchase(paid, s => booked = s);
+			RunUntil(() => booked != null);
+			Assert.Equal(PBPaymentStartResp.Status.FAILURE, booked);
+			Assert.Equal(new[] { paid }, purchaser.GetPendingProducts());
+
+			homeDone = false;
+			purchaser.StartCoroutine(Then((IEnumerator)iapInit.Invoke(home, null), () => homeDone = true));
+			RunUntil(() => homeDone && CSaveDataManager.Instance.UserData.RBuyMoney == 500);
+			Assert.Empty(purchaser.GetPendingProducts());
+			Assert.Equal(new[] { new PBShopList().CmdNo, new PBPaymentStart().CmdNo, new PBPaymentStart().CmdNo, new PBPlayerInfoLW().CmdNo }, Commands(server));
+			var receipts = server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBPaymentStart().CmdNo)
+				.Select(f => PBPaymentStart.Deserialize(Convert.FromHexString(f["send2"]), new PBPaymentStart()).Receipt).ToArray();
+			Assert.Equal(receipts[0], receipts[1]);
+			Assert.Contains("StandInStore", receipts[0]);
+		}
+
+		[Fact]
+		public void RoomChat_SendButtonPostsTheTextToTheRoomLog_AndTheLogKeepsTheNewest30()
+		{
+			PhotonNetwork.offlineMode = true;
+			CNetworkManager.Instance.InstantiateMyUserReplicationInfo();
+			CNetworkManager.Instance.GetMyUserReplicationInfo().SetTeamId(ENetTargets.Local, 0, 0);
+			var go = new GameObject("ChatWindow");
+			go.SetActive(false);
+			var chat = go.AddComponent<CUIMR_ChatWindow>();
+			var input = Under<InputField>(go, "Input");
+			var send = Under<Button>(go, "Send");
+			var list = new GameObject("List");
+			list.transform.SetParent(go.transform);
+			var first = new GameObject("Item");
+			first.transform.SetParent(list.transform);
+			Set(chat, "m_InputField", input);
+			Set(chat, "m_Buttons", new CUIMR_ChatWindow.Buttons { m_Send = send });
+			Set(chat, "m_FirstListItem", new CUIMR_ChatWindow.LogListItem { m_Root = first, m_Text = Under<Text>(first, "Text") });
+			go.SetActive(true);
+			var gameGo = new GameObject("game");
+			gameGo.SetActive(false);
+			Set(gameGo.AddComponent<CGameInfoEmpty>(), "chatWindow", chat);
+			gameGo.SetActive(true);
+			EngineHost.Step();
+			CUIListItem_ChatLog[] Shown() => list.GetComponentsInChildren<CUIListItem_ChatLog>();
+
+			Click(send);
+			Assert.Empty(Shown());
+			input.text = "hello";
+			Click(send);
+			Assert.Equal("", input.text);
+			Assert.Matches("^<color=cyan>.*</color><color=white>hello</color>$", Assert.Single(Shown()).m_LogText.text);
+
+			for (int i = 0; i < 30; i++) chat.AddMessage("m" + i);
+			Assert.Equal(30, Shown().Length);
+			Assert.Equal("m29", Shown()[0].m_LogText.text);
+			Assert.DoesNotContain(Shown(), l => l.m_LogText.text.Contains("hello"));
+		}
+	}
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class UpgradeLobbyJobTests : EngineTest
+	{
+		[Fact]
+		public void UpgradeRoom_ButtonLoadsTheChosenScreen()
+		{
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("UpgradeRoom");
+			CGameInfo_UpgradeRoom info = null;
+			RunUntil(() => (info = UnityEngine.Object.FindObjectOfType<CGameInfo_UpgradeRoom>()) != null && info.IsMatchInProgress);
+			info.OnWeaponDecomposeButtonClick();
+			RunUntil(() => SceneManager.GetActiveScene().name == "WeaponDecompose");
+		}
+
+		static void Set(object target, string field, object value) =>
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+
+		static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+
+		[Fact]
+		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
+		{
+			var slider = Make<Slider>();
+			slider.maxValue = 200;
+			var sens = Make<COption_Sentensitivity>();
+			var bgm = Make<COption_VolumeBGM>();
+			slider.value = 125;
+			sens.OnSentensitivityChange(slider);
+			slider.value = 40;
+			bgm.OnSentensitivityChange(slider);
+			var off = Make<Toggle>();
+			off.isOn = true;
+			bgm.OnChangeOff(off);
+
+			EngineHost.Reset();
+			var config = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
+			Assert.Equal((1.25f, 0.4f, true), (config.Sensitivity, config.BgmVolume, config.BgmMute));
+		}
+
+		[Fact]
+		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
+		{
+			using var server = new LocalGameServer().Reply(new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
+			var info = Make<CGameInfo_DataConvert>();
+			InputField pass = Make<InputField>(), again = Make<InputField>();
+			var code = Make<Text>();
+			Set(info, "m_PasswordField", pass); Set(info, "m_PasswordResnter", again); Set(info, "m_CodeText", code);
+			foreach (var (p, a) in new[] { ("short7x", "short7x"), ("thirteen13131", "thirteen13131"), ("password1", "password2") })
+			{
+				pass.text = p; again.text = a;
+				info.OnGenerate();
+			}
+			EngineHost.Run(5);
+			Assert.Empty(server.Requests);
+			pass.text = again.text = "password1";
+			info.OnGenerate();
+			RunUntil(() => code.text == "ABCD1234EFGH");
+			Assert.True(server.Requests.TryDequeue(out var form));
+			Assert.Equal("password1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
+		}
+
+		[Fact]
+		public void Review_SatisfiedReviewSendsTheResultAndOpensTheStore()
+		{
+			using var server = new LocalGameServer().Reply(new PBReviewResultResp());
+			var log = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
+			var win = Make<ReviewWindow>();
+			bool closed = false;
+			win.SetCloseAction(() => closed = true);
+			win.OnClickReviewButton();
+			RunUntil(() => closed && server.Requests.Count == 1);
+			Assert.Contains(log, m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id="));
+			server.Requests.TryDequeue(out var form);
+			Assert.Equal(PBReviewResult.Result.SATISFIED_REVIEW, PBReviewResult.Deserialize(Convert.FromHexString(form["send2"]), new PBReviewResult()).result);
+		}
+
+		[Fact]
+		public void GlobalChat_LoadsTopicsAndSelectingOneShowsItsBoard()
+		{
+			using var server = new LocalGameServer()
+				.Reply(new PBGlobalTopicListResp { GlobalTopics = new List<PBGlobalTopicListResp.GlobalTopic> { new PBGlobalTopicListResp.GlobalTopic { TopicId = 77, TopicName = "raid", CommentNumber = 2 } } })
+				.Reply(new PBGlobalBoardResp { GlobalBoardMessages = new List<PBGlobalBoardResp.GlobalBoard> { new PBGlobalBoardResp.GlobalBoard { Name = "ann", Message = "hello", UserId = 5 } } });
+			var go = new GameObject("GlobalChat");
+			go.SetActive(false);
+			var chat = go.AddComponent<GlobalChatPannelController>();
+			var row = Make<GlobalChatTopicDetailsController>();
+			row.button = row.gameObject.AddComponent<Button>();
+			var rowText = row.gameObject.AddComponent<Text>();
+			foreach (var f in new[] { "title", "commentNumber", "lastCommentDate" }) Set(row, f, rowText);
+			var msg = Make<ChatMessageDetailsController>();
+			Set(msg, "message", msg.gameObject.AddComponent<Text>());
+			Transform topics = new GameObject("topics").transform, content = new GameObject("content").transform;
+			var title = Make<Text>();
+			foreach (var (f, v) in new (string, object)[] { ("globalChatTopicNode", topics), ("globalChatContentNode", content), ("topicPrefab", row.gameObject),
+				("otherPlayerGlobalChatPrefab", msg.gameObject), ("playerGlobalChatPrefab", msg.gameObject), ("topicTitle", title), ("tabManager", Make<TabManager>()),
+				("refreshTopicListButton", Make<TemplateButtonController>()), ("noTopicFound", new GameObject()), ("globalTopicObject", new GameObject()),
+				("globalContentObject", new GameObject()), ("backButton", new GameObject()), ("searchField", new GameObject()), ("searchButton", new GameObject()) })
+				Set(chat, f, v);
+			go.SetActive(true);
+
+			RunUntil(() => topics.childCount == 1);
+			Click(topics.GetChild(0).GetComponent<Button>());
+			RunUntil(() => content.childCount == 1);
+			Assert.Equal("raid", title.text);
+			Assert.Contains("hello", content.GetChild(0).GetComponent<Text>().text);
+			var forms = server.Requests.ToArray();
+			Assert.Equal(77, PBGlobalBoard.Deserialize(Convert.FromHexString(forms[1]["send2"]), new PBGlobalBoard()).TopicId);
+		}
+
+		static void Click(Button b) => b.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+
+		[Fact]
+		public void TreasureBox_ReceiveAddsTheRewardsAndClearsTheOpeningFlag()
+		{
+			using var server = new LocalGameServer()
+				.Reply(new PBTreasureOpenReceiptResp { status = PBTreasureOpenReceiptResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureOpenReceiptResp.ReceiveItem> { new PBTreasureOpenReceiptResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 300 } } });
+			var user = CMonoSingleton<CSaveDataManager>.Instance.UserData;
+			user.SetTreasureBoxOpen(true);
+			uint medals = user.GMoney;
+			var ctrl = Make<TreasureOpenWindowController>();
+			var result = Make<TreasureOpenResultWin>();
+			var node = new GameObject("item").AddComponent<RectTransform>();
+			Set(node.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", node.gameObject.AddComponent<Image>());
+			Set(result, "m_ItemBase", node);
+			Set(result, "m_ListParent", new GameObject("list").AddComponent<RectTransform>());
+			Set(ctrl, "treasureOpenResult", result);
+			Set(ctrl, "treasureBoxOpenWin", Make<TreasureBoxOpenWin>());
+			Set(ctrl, "cmnMessageWin", Make<CUICmnMessageWin>());
+			bool changed = false;
+			ctrl.OpenFromTreasureMenu(new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", Status = PBTreasureListResp.TreasureBox.BoxStatus.OPENED }, false, c => changed = c);
+			ctrl.OnClickRecieveButton();
+			RunUntil(() => result.WindowState != AUIMessageWin.EWindowState.Closed);
+			Assert.Equal(medals + 300, user.GMoney);
+			Assert.False(user.EnableNowOpenTreasureBox());
+			Assert.Equal(9, PBTreasureOpenReceipt.Deserialize(Convert.FromHexString(server.Requests.First()["send2"]), new PBTreasureOpenReceipt()).Id);
+			BackHistoryManager.Instance.InvokeAction();
+			RunUntil(() => changed);
+		}
+	}
+}
