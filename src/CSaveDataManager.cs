@@ -1313,7 +1313,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
         if (UserData.GetTutorialData().CurrentStep != pbTuto)
         {
             CUserTutorialData tutoData = new CUserTutorialData(UserData.GetTutorialData());
-            tutoData.SetFinish((ETutorialStep)pbResp.TutorialStatus);
+            tutoData.SetFinish((ETutorialStep)pbResp.TutorialStatus, false);
             UserData.SetTutorialData(tutoData);
         }
 
@@ -1353,7 +1353,7 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             if (userData.GetTutorialData().CurrentStep != chkEtuto)
             {
                 var tutoData = new CUserTutorialData(userData.GetTutorialData());
-                tutoData.SetFinish(chkEtuto);
+                tutoData.SetFinish(chkEtuto, false);
                 userData.SetTutorialData(tutoData);
 
                 CMonoSingleton<CSaveDataManager>.Instance.SaveUserData();

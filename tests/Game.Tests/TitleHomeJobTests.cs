@@ -1,0 +1,270 @@
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TitleHomeJobTests : EngineTest
+	{
+		static void Set(object o, string field, object v)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, v); return; }
+			}
+			throw new System.MissingFieldException(o.GetType().Name, field);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			return go;
+		}
+
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		// a message window as a prefab would hold it: title, one message line, button sets A (Ok) and B (Ok/Cancel)
+		static CUICmnMessageWin Window(GameObject go)
+		{
+			bool active = go.activeSelf;
+			go.SetActive(false);
+			go.AddComponent<RectTransform>();
+			var w = go.AddComponent<CUICmnMessageWin>();
+			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
+			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>() });
+			var a = Child(go, "SetA"); var b = Child(go, "SetB");
+			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
+			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
+			go.SetActive(active);
+			return w;
+		}
+
+		static Button Ok(CUICmnMessageWin w) => (Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w);
+
+		static string Message(CUICmnMessageWin w) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[0].text;
+
+		// the scene table, a few data definitions, and the inspector references the resource manager, sound and static canvas prefabs set
+		public TitleHomeJobTests()
+		{
+			string res = System.IO.Path.Combine(m_DataPath, "Resources");
+			void Def(string folder, string json)
+			{
+				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(res, "ScriptableObjects", folder));
+				System.IO.File.WriteAllText(System.IO.Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
+			}
+			Def("CommonParametersDef", "{\"staminaItemRecoverValue\":10,\"staminaOneRecoverSec\":300}");
+			Def("ShopItemDef", "{\"id\":50002,\"cellingPriceRMoney\":100}");
+			Def("BoostItemDef", "{\"id\":2}");
+			System.Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
+			var rm = new GameObject("CResourceManager");
+			rm.SetActive(false);
+			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
+			map.DefaultMap = new string[0];
+			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
+			rm.SetActive(true);
+			Host.SceneTable.Register();
+			CAdxManager.Instance.StreaminAssetFiles = new System.Collections.Generic.List<string>();
+			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
+			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
+			{
+				var c = root.AddComponent<CUIStaticCanvas>();
+				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
+				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
+				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
+				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
+				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
+				Set(c, "DebugObjects", new System.Collections.Generic.List<GameObject>());
+			});
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			System.Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+		}
+
+		CGameInfo_Title m_Title;
+		Button m_Start;
+
+		void RegisterTitle()
+		{
+			EngineHost.RegisterScene("Title", () =>
+			{
+				var go = new GameObject("Title");
+				go.SetActive(false);
+				m_Title = go.AddComponent<CGameInfo_Title>();
+				foreach (var f in new[] { "m_LogoDonuts", "m_TitleRoot", "m_TitleImage", "m_TitleImage2" }) Set(m_Title, f, Child(go, f));
+				Set(m_Title, "mStartButton", m_Start = Child(go, "Start").AddComponent<Button>());
+				go.SetActive(true);
+			});
+		}
+
+		static PBDispatchResp Dispatch(LocalGameServer s) => new PBDispatchResp { WebRequestHostDomain = s.Url, InfomationUrl = "http://127.0.0.1/info", AssetBundleDomain = "http://127.0.0.1/ab" };
+
+		// the title is on screen (logo shown, fade-in done) and waits for Start
+		void ReachTitleScreen()
+		{
+			SceneManager.LoadScene("Title");
+			RunUntil(() => m_Title != null && m_Title.transform.Find("m_TitleRoot").gameObject.activeSelf
+				&& !CUIManager.Instance.StaticCanvas.transform.Find("Black").gameObject.activeSelf, 900);
+		}
+
+		[Fact]
+		public void Title_NewPlayer_DispatchSetsTheHosts_StartGoesToLoginWithTheServersIdentifier()
+		{
+			using var server = new LocalGameServer();
+			server.Reply(Dispatch(server)).Reply(new PBTimeSyncResp { NowTime = System.DateTime.UtcNow.Ticks })
+				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.UNREGISTERED, Uiid = "uiid-new", PlayerId = 7, Name = "" });
+			RegisterTitle();
+			ReachTitleScreen();
+			var web = CWebRequestManager.Instance;
+			Assert.Equal(server.Url, web.URL);
+			Assert.Equal("http://127.0.0.1/info", web.InfomationUrl);
+
+			Click(m_Start);
+			RunUntil(() => SceneManager.GetActiveScene().name == "Login", 900);
+			Assert.Equal(new uint[] { new PBDispatch().CmdNo, new PBTimeSync().CmdNo, new PBGameStart().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
+			Assert.Equal("uiid-new", web.GetUIID());
+			Assert.Equal(CNetworkManager.CreateUserId(7), CSaveDataManager.Instance.UserData.UserId);
+		}
+
+		[Fact]
+		public void Title_RegisteredPlayer_AFailedGameStartAsksToRetry_ThenANotStartedTutorialLeadsToPrologue()
+		{
+			using var server = new LocalGameServer();
+			server.Reply(Dispatch(server)).Reply(new PBTimeSyncResp()).Reply(new PBErrorOnServer { Reason = "db", Detail = "down" })
+				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.NORMAL, PlayerId = 8, Name = "Ann" })
+				.Reply(new PBUpdateTutorialResp { status = PBUpdateTutorialResp.Status.SUCCESS, CurrentStatus = (int)ETutorialStep.NameInput });
+			RegisterTitle();
+			ReachTitleScreen();
+			Click(m_Start);
+			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal("通信エラー", win.TitleText);
+			Click(m_Start);
+			Click(Ok(win));
+			RunUntil(() => SceneManager.GetActiveScene().name == "Prologue", 900);
+			// the step the server sent is taken, not echoed back
+			Assert.Equal(new uint[] { new PBGameStart().CmdNo, new PBGameStart().CmdNo, new PBUpdateTutorial().CmdNo },
+				server.Requests.Select(LocalGameServer.CommandOf).Skip(2));
+			Assert.Equal("Ann", CSaveDataManager.Instance.UserData.UserName);
+			Assert.Equal(ETutorialStep.NameInput, CSaveDataManager.Instance.UserData.GetTutorialData().CurrentStep);
+		}
+
+		[Fact]
+		public void Login_EmptyNameIsRefusedHere_ADuplicateNameIsShownAndAskedAgain_ASuccessSavesThePlayerAndGoesToPrologue()
+		{
+			using var server = new LocalGameServer();
+			server.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.ERROR_NAME_DUPLICATE })
+				.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.SUCCESS, PlayerId = 9, Name = "Bob" });
+			CUICmnMessageWin input = null, error = null;
+			InputField field = null;
+			EngineHost.RegisterScene("Login", () =>
+			{
+				var windows = new GameObject("Windows");
+				input = Window(Child(Child(windows, "InputRoot"), "Input"));
+				error = Window(Child(windows, "Error"));
+				var go = new GameObject("Login");
+				go.SetActive(false);
+				var login = go.AddComponent<CGameInfo_Login>();
+				var hud = go.AddComponent<CUILogin>();
+				Set(login, "m_HUD", hud);
+				Set(hud, "m_InputField", field = Child(go, "Name").AddComponent<InputField>());
+				Set(hud, "m_CmnWndInput", input);
+				Set(hud, "m_CmnWndError", error);
+				Set(hud, "WarningText", Child(go, "Warning"));
+				go.SetActive(true);
+			});
+			SceneManager.LoadScene("Login");
+			RunUntil(() => input != null && input.WindowState == AUIMessageWin.EWindowState.Opened);
+
+			Click(Ok(input));
+			RunUntil(() => error.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.StartsWith("名前が入力されていません", Message(error));
+			Assert.Empty(server.Requests);
+			Click(Ok(error));
+			RunUntil(() => input.WindowState == AUIMessageWin.EWindowState.Opened);
+
+			field.text = "Bob";
+			Click(Ok(input));
+			RunUntil(() => error.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal(CGameInfo_Login.ERR_PLAYERNAME_DUPLICATE, Message(error));
+			Click(Ok(error));
+			RunUntil(() => error.WindowState == AUIMessageWin.EWindowState.Closed && input.WindowState == AUIMessageWin.EWindowState.Opened);
+			Click(Ok(input));
+			RunUntil(() => SceneManager.GetActiveScene().name == "Prologue");
+			Assert.Equal(new[] { "Bob", "Bob" }, server.Requests.Select(r => PBPlayerRegister.Deserialize(System.Convert.FromHexString(r["send2"])).Name));
+			Assert.Equal("Bob", CSaveDataManager.Instance.UserData.UserName);
+			Assert.Equal(CNetworkManager.CreateUserId(9), CSaveDataManager.Instance.UserData.UserId);
+		}
+
+		[Fact]
+		public void Prologue_WithoutTheMovie_SkipTellsTheServerThePrologueIsDone_AndGoesToTheInGameTutorial()
+		{
+			using var server = new LocalGameServer();
+			CGameInfo_Prologue prologue = null;
+			EngineHost.RegisterScene("Prologue", () =>
+			{
+				var go = new GameObject("Prologue");
+				go.SetActive(false);
+				prologue = go.AddComponent<CGameInfo_Prologue>();
+				Set(prologue, "m_LoadingGauge", Child(go, "Gauge").AddComponent<CUILoadingGauge>());
+				Set(prologue, "TapStart", Child(go, "TapStart"));
+				go.SetActive(true);
+			});
+			SceneManager.LoadScene("Prologue");
+			RunUntil(() => prologue != null);
+			EngineHost.Run(30);
+			prologue.OnSkipButtonClick();
+			RunUntil(() => SceneManager.GetActiveScene().name == "GameField_Stage01");
+			var sent = server.Requests.Where(r => LocalGameServer.CommandOf(r) == new PBUpdateTutorial().CmdNo);
+			Assert.Equal(new[] { (int)ETutorialStep.Prologue }, sent.Select(r => PBUpdateTutorial.Deserialize(System.Convert.FromHexString(r["send2"])).TutorialStatus));
+		}
+
+		[Fact]
+		public void FundsPanel_SyncShowsTheBalance_RecoveringStaminaWithGoldSendsTheShopItemAndStoresFullStamina()
+		{
+			{
+				using var server = new LocalGameServer();
+				server.Reply(new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 120, GiftGold = 30, Medal = 7 })
+					.Reply(new PBStaminaRecoveryResp { status = PBStaminaRecoveryResp.Status.SUCCESS })
+					.Reply(new PBTreasureListResp { status = PBTreasureListResp.Status.SUCCESS })
+					.Reply(new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 20, GiftGold = 30, Medal = 7 });
+				var go = new GameObject("FundagePanel");
+				go.SetActive(false);
+				var panel = go.AddComponent<CUIFundagePanel>();
+				Text gold;
+				Set(panel, "m_RMoneyText", gold = Child(go, "RMoney").AddComponent<Text>());
+				Set(panel, "m_StaminaText", Child(go, "Stamina").AddComponent<Text>());
+				Set(panel, "staminaRecoverTimer", Child(go, "Timer").AddComponent<Text>());
+				Set(panel, "staminaRecoverTimerLabel", Child(go, "TimerLabel"));
+				Set(panel, "staminaGaugeFill", Child(go, "Fill").AddComponent<Image>());
+				Set(panel, "PlayerName", Child(go, "Name").AddComponent<Text>());
+				go.SetActive(true);
+				var user = CSaveDataManager.Instance.UserData;
+				RunUntil(() => user.RMoney == 150);
+				Assert.Equal((3u, 10u, 7u), (user.Stamina, user.MaxStamina, user.GMoney));
+				Assert.Equal("150", gold.text);
+
+				panel.OpenRecoverStaminaWindow();
+				var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
+				RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+				Assert.StartsWith("100Goldを消費して", Message(win));
+				Click(Ok(win));
+				RunUntil(() => user.RMoney == 50);
+				var sent = PBStaminaRecovery.Deserialize(System.Convert.FromHexString(server.Requests.ElementAt(1)["send2"]));
+				Assert.Equal((true, 50002, 2), (sent.UseGold, sent.ShopId, sent.ItemId));
+				Assert.Equal(10u, user.Stamina);
+			}
+		}
+	}
+}
