@@ -530,14 +530,18 @@ public class CUISoundTest : AUIScene
         var saveDataInstance = CMonoSingleton<CSaveDataManager>.Instance;
         // The settings are written into a copy of the current config, so any fields not set here
         // keep their saved values.
+        // The live values are read first: copying a config pushes its saved volumes and mutes to the audio manager.
+        var adx = CMonoSingleton<CAdxManager>.Instance;
+        float bgmVol = adx.BGMVol, seVol = adx.SEVol, voiceVol = adx.VOICEVol;
+        bool bgmMute = adx.m_MuteBGM, seMute = adx.m_MuteSE, voiceMute = adx.m_MuteVOICE;
         var config = new CUserConfigData(saveDataInstance.UserData.ConfigData);
 
-        config.bgmVolume = CMonoSingleton<CAdxManager>.Instance.BGMVol;
-        config.seVolume = CMonoSingleton<CAdxManager>.Instance.SEVol;
-        config.voiceVolume = CMonoSingleton<CAdxManager>.Instance.VOICEVol;
-        config.bgmMute = CMonoSingleton<CAdxManager>.Instance.m_MuteBGM;
-        config.seMute = CMonoSingleton<CAdxManager>.Instance.m_MuteSE;
-        config.voiceMute = CMonoSingleton<CAdxManager>.Instance.m_MuteVOICE;
+        config.bgmVolume = bgmVol;
+        config.seVolume = seVol;
+        config.voiceVolume = voiceVol;
+        config.bgmMute = bgmMute;
+        config.seMute = seMute;
+        config.voiceMute = voiceMute;
 
         saveDataInstance.UserData.SetConfigData(config);
 

@@ -115,7 +115,7 @@ namespace UnityEngine
 			lock (s_names) s_names[r] = name;
 			return r;
 		}
-		class Layer { public int hash; public float start, offset; public float weight; }
+		class Layer { public int hash, prevHash, frame = -1; public float start, offset, prevStart, prevOffset; public float weight; }
 		readonly Dictionary<int, object> m_params = new Dictionary<int, object>();
 		readonly Dictionary<int, Layer> m_layers = new Dictionary<int, Layer>();
 		readonly Dictionary<AvatarIKGoal, float> m_ikW = new Dictionary<AvatarIKGoal, float>();
@@ -177,6 +177,8 @@ namespace UnityEngine
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			var l = L(layer < 0 ? 0 : layer);
+			// as in the engine, the new state shows from the next animator update: this frame still reports the one before
+			if (l.frame != Time.frameCount) { l.prevHash = l.hash; l.prevStart = l.start; l.prevOffset = l.offset; l.frame = Time.frameCount; }
 			l.hash = stateNameHash; l.start = Time.time; l.offset = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
 		}
 		public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) => Play(stateName, layer, fixedTime);
@@ -199,10 +201,13 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			var l = L(layerIndex);
-			string n = NameOf(l.hash); int dot = n.LastIndexOf('.');
-			int shortH = dot >= 0 ? StringToHash(n.Substring(dot + 1)) : l.hash;
-			int fullH = dot >= 0 ? l.hash : StringToHash(GetLayerName(layerIndex) + "." + n);
-			return new AnimatorStateInfo { m_full = l.hash == 0 ? 0 : fullH, m_short = l.hash == 0 ? 0 : shortH, m_time = l.offset + (Time.time - l.start) * speed, m_length = 1f, m_speed = speed };
+			bool prev = l.frame == Time.frameCount;
+			int hash = prev ? l.prevHash : l.hash;
+			string n = NameOf(hash); int dot = n.LastIndexOf('.');
+			int shortH = dot >= 0 ? StringToHash(n.Substring(dot + 1)) : hash;
+			int fullH = dot >= 0 ? hash : StringToHash(GetLayerName(layerIndex) + "." + n);
+			float time = prev ? l.prevOffset + (Time.time - l.prevStart) * speed : l.offset + (Time.time - l.start) * speed;
+			return new AnimatorStateInfo { m_full = hash == 0 ? 0 : fullH, m_short = hash == 0 ? 0 : shortH, m_time = time, m_length = 1f, m_speed = speed };
 		}
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) => default;

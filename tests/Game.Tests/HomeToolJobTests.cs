@@ -1,0 +1,311 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class HomeToolJobTests : EngineTest
+	{
+		static void Set(object o, string field, object v)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, v); return; }
+			}
+			throw new MissingFieldException(o.GetType().Name, field);
+		}
+
+		static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+		static T Under<T>(GameObject parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			return go.GetComponent<T>() ?? go.AddComponent<T>();
+		}
+
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		static Dropdown Drop(GameObject parent, string name)
+		{
+			var d = Under<Dropdown>(parent, name);
+			d.captionText = Under<Text>(d.gameObject, "Caption");
+			return d;
+		}
+
+		// master data in a temporary resources folder, the scene table and the static canvas with its message window
+		public HomeToolJobTests()
+		{
+			string res = Path.Combine(m_DataPath, "Resources");
+			void Def(string folder, string name, string json)
+			{
+				Directory.CreateDirectory(Path.Combine(res, "ScriptableObjects", folder));
+				File.WriteAllText(Path.Combine(res, "ScriptableObjects", folder, name + ".json"), "{\"m_Def\":" + json + "}");
+			}
+			Def("BoostItemDef", "boost", "{\"id\":2,\"name\":\"Boost\"}");
+			Def("ClothesDef", "summer", "{\"id\":301,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_summer\"}");
+			Def("ClothesDef", "winter", "{\"id\":302,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_winter\"}");
+			Def("ClothesDef", "other", "{\"id\":303,\"eEquippableChara\":" + (int)ECharacter.PC_Saki + ",\"eventModelResPath\":\"Event/saki_summer\"}");
+			Def("GameRuleDef", "rule", "{\"id\":7001,\"name\":\"Anni\",\"gameRuleData\":{\"eGameMode\":" + (int)EGameMode.Annihilation + "}}");
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
+			var rm = new GameObject("CResourceManager");
+			rm.SetActive(false);
+			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
+			map.DefaultMap = new string[0];
+			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
+			rm.SetActive(true);
+			Host.SceneTable.Register();
+			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
+			{
+				var c = root.AddComponent<CUIStaticCanvas>();
+				Set(c, "m_CountUpTxt", Under<Text>(root, "Count"));
+				Set(c, "m_Tips", Under<CUITips>(root, "Tips"));
+				Set(c, "m_blackLayer", Under<CanvasGroup>(root, "Black"));
+				Set(c, "m_NowLoadingCanvasGroup", Under<CanvasGroup>(root, "Loading"));
+				Set(c, "m_MiddleRootRT", Under<RectTransform>(root, "Middle"));
+				Set(c, "DebugObjects", new List<GameObject>());
+			});
+			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root =>
+			{
+				root.SetActive(false);
+				root.AddComponent<RectTransform>();
+				var w = root.AddComponent<CUICmnMessageWin>();
+				Set(w, "m_TitleText", Under<Text>(root, "Title"));
+				Set(w, "m_aMessageTexts", new[] { Under<Text>(root, "Msg") });
+				var a = new GameObject("SetA"); a.transform.SetParent(root.transform);
+				var b = new GameObject("SetB"); b.transform.SetParent(root.transform);
+				Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
+				Set(w, "m_ButtonSetA_OkButton", Under<Button>(a, "Ok"));
+				Set(w, "m_ButtonSetB_OkButton", Under<Button>(b, "Ok"));
+				Set(w, "m_ButtonSetB_CancelButton", Under<Button>(b, "Cancel"));
+				root.SetActive(true);
+			});
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+		}
+
+		static string Active => SceneManager.GetActiveScene().name;
+
+		// a scene of one root object holding T, its inspector references set before it wakes
+		static T Scene<T>(string name, Action<GameObject, T> setup = null) where T : Component
+		{
+			T made = null;
+			EngineHost.RegisterScene(name, () =>
+			{
+				var go = new GameObject(name);
+				go.SetActive(false);
+				made = go.AddComponent<T>();
+				setup?.Invoke(go, made);
+				go.SetActive(true);
+			});
+			SceneManager.LoadScene(name);
+			RunUntil(() => made != null && ((AGameInfo)(Component)made).IsMatchInProgress);
+			return made;
+		}
+
+		[Fact]
+		public void HomeSync_AFailedHomeRequestShowsTheErrorAndReturnsToTitle()
+		{
+			using var server = new LocalGameServer().Reply(new PBPlayerInfoHomeResp { status = PBPlayerInfoHomeResp.Status.FAILURE });
+			var go = new GameObject("home");
+			go.SetActive(false);
+			var home = go.AddComponent<HomeSceneManager>();
+			var ui = Under<CUIHome>(go, "ui");
+			var info = Under<HomeInformationController>(go, "info");
+			Set(info, "trans", info.gameObject.AddComponent<RectTransform>());
+			Set(info, "message", Under<Text>(info.gameObject, "text"));
+			Set(ui, "homeInformation", info);
+			Set(home, "m_Home", ui);
+			var sync = (IEnumerator)typeof(HomeSceneManager).GetMethod("HomeInfoSync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(home, new object[] { null });
+			CSaveDataManager.Instance.StartCoroutine(sync);
+			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal("通信エラー", win.TitleText);
+			Assert.Equal(new[] { new PBPlayerInfoHome().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
+			Click((Button)Get(win, "m_ButtonSetA_OkButton"));
+			RunUntil(() => Active == "Title");
+		}
+
+		[Fact]
+		public void HomeNavigation_TheChosenButtonLoadsItsScreen()
+		{
+			using var server = new LocalGameServer();
+			CSaveDataManager.Instance.DbgUserDBAccess = false;
+			var home = Scene<CGameInfo_Home>("home");
+			home.GotoNextScene(CGameInfo_Home.ENextScene.ItemBox);
+			RunUntil(() => Active == "ItemBox");
+			Assert.Empty(server.Requests);
+		}
+
+		[Fact]
+		public void ItemBox_BoostersAreListedInPlatesOf999_StaminaItemsLeftOut_AndAnEmptyBoxSaysSo()
+		{
+			var go = new GameObject("booster");
+			go.SetActive(false);
+			var box = go.AddComponent<CUI_NewItemBoxBooster>();
+			var none = new GameObject("none");
+			Set(box, "m_NoneItemText", none);
+			box.Init();
+			Assert.True(none.activeSelf);
+			Assert.Equal(0, box.GetNowScrollDataCount());
+
+			var user = CSaveDataManager.Instance.UserData;
+			user.SetBoostItemData(new CUserBoostItemData(new PBPlayerItemResp.Item { ItemType = (int)EItemType.InGameBooster, Id = 2, Num = 2000 }));
+			user.SetBoostItemData(new CUserBoostItemData(new PBPlayerItemResp.Item { ItemType = (int)EItemType.InGameBooster, Id = 0x01000001, Num = 5 }));
+			box.Init();
+			Assert.False(none.activeSelf);
+			Assert.Equal(2, box.GetNowScrollDataCount());
+			box.GetScrollItemData(0, out var a, out var b);
+			box.GetScrollItemData(1, out var c, out var d);
+			Assert.Equal(new[] { 999, 999, 2 }, new[] { a.HaveNum, b.HaveNum, c.HaveNum });
+			Assert.Equal("Boost", c.Name);
+			Assert.Null(d);
+		}
+
+		[Fact]
+		public void SoundTest_ListsTheCueSheets_AndExitSavesTheVolumesThenGoesToDebugHome()
+		{
+			Slider bgm = null;
+			Dropdown sheets = null;
+			var game = Scene<CGameInfo_SoundTest>("SoundTest", (go, g) =>
+			{
+				var camera = Under<Camera>(go, "Camera");
+				camera.gameObject.tag = "MainCamera";
+				var ui = go.AddComponent<CUISoundTest>();
+				Set(g, "m_UI", ui);
+				var scroll = Under<ScrollRect>(go, "Scroll");
+				var ex = Under<CScrollEx>(scroll.gameObject, "Content");
+				ex.gameObject.AddComponent<RectTransform>();
+				Set(ex, "m_ScrollItemBase", Under<RectTransform>(go, "Item"));
+				Set(ui, "m_CueSheetDropDown", sheets = Drop(go, "Sheets"));
+				Set(ui, "m_SortDropDown", Drop(go, "Sort"));
+				Set(ui, "m_loopFilter", Under<Toggle>(go, "Loop"));
+				var disp = Under<ToggleGroup>(go, "Disp");
+				Under<Toggle>(disp.gameObject, "1").isOn = true;
+				Set(ui, "m_dispModeToggleGroup", disp);
+				Set(ui, "m_seParent", Under<Transform>(go, "Se"));
+				var volumes = new GameObject("Volumes");
+				volumes.transform.SetParent(go.transform);
+				var parents = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					parents[i] = new GameObject("Vol" + i);
+					parents[i].transform.SetParent(volumes.transform);
+					var s = Under<Slider>(parents[i], "Slider");
+					s.maxValue = 100f;
+					if (i == 0) bgm = s;
+					Under<Text>(parents[i], "Text_Value");
+					Under<Text>(parents[i], "Text_Mute");
+				}
+				Set(ui, "m_sliderParentList", parents);
+				var win3d = new GameObject("3d");
+				win3d.transform.SetParent(go.transform);
+				foreach (var dir in new[] { Slider.Direction.LeftToRight, Slider.Direction.BottomToTop })
+				{
+					var s = Under<Slider>(win3d, dir.ToString());
+					s.direction = dir;
+					Under<Text>(s.gameObject, "Text");
+					Under<Image>(s.gameObject, "Handle");
+				}
+				Under<Image>(win3d, "SoundPosImage");
+				Set(ui, "m_3dOpionWindow", win3d);
+			});
+			Assert.Equal(23, sheets.options.Count);
+			Assert.Equal("0, " + CAdxManager.Instance.GetDefineCueSheetName(0), sheets.captionText.text);
+
+			bgm.normalizedValue = 0.3f;
+			CUISoundTest.Current.OnValueChange_Slider(bgm);
+			Assert.Equal(0.3f, CAdxManager.Instance.BGMVol, 3);
+			game.OnExitButtonClick();
+			RunUntil(() => Active == "DebugHome");
+			Assert.Equal(0.3f, CSaveDataManager.Instance.UserData.ConfigData.BgmVolume, 3);
+			Assert.False(CSystemManager.EnableDebugMenu);
+		}
+
+		[Fact]
+		public void CharacterViewer_BackButtonReturnsToDebugHome()
+		{
+			Button back = null;
+			Scene<CGameInfo_CharacterView>("characterView", (go, g) => Set(g, "m_BackButton", back = Under<Button>(go, "Back")));
+			EngineHost.Run(5);
+			Assert.Equal("characterView", Active);
+			Click(back);
+			RunUntil(() => Active == "DebugHome");
+			Assert.False(CSystemManager.EnableDebugMenu);
+		}
+
+		[Fact]
+		public void EvcCustomTest_OffersTheCharactersAndFiltersTheLoadedOutfitsByCharacterAndKeyword()
+		{
+			var skins = new GameObject("skins");
+			skins.SetActive(false);
+			var yuzuki = skins.AddComponent<EventCharacterChangeSkinController>();
+			Set(yuzuki, "characterType", ECharacter.PC_Yuzuki);
+			var go = new GameObject("evc");
+			go.SetActive(false);
+			var evc = go.AddComponent<EventCharacterSceneManager>();
+			Set(evc, "characterSkinController", new List<EventCharacterChangeSkinController> { yuzuki });
+			Set(evc, "chooserList", new List<EventCharacterChooser>());
+			go.SetActive(true);
+			EngineHost.Step();
+			Assert.Same(evc, EventCharacterSceneManager.instance);
+			Assert.Equal(new[] { "Yuzuki" }, evc.characterDictionary.Keys);
+			Assert.Equal(new[] { 301, 302 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, string.Empty).Select(c => c.m_Def.Id).OrderBy(i => i));
+			Assert.Equal(new[] { 302 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, "winter").Select(c => c.m_Def.Id));
+			Assert.Null(evc.cloneCharacter("Saki"));
+		}
+
+		[Fact]
+		public void DebugBattleMenu_OfflineStartTakesTheSelectedRule_AndLoadsFieldAndModeScenes_OnlineDoesNothing()
+		{
+			EngineHost.RegisterScene("Proto_GameSystem_OnlineAnnihilation", () => new GameObject("mode"));
+			CUIDebugBattleMenu ui = null;
+			DebugMenu.CDropdown rules = null;
+			Scene<CGameInfo_DebugBattleMenu>("DebugBattleMenu", (go, g) =>
+			{
+				// the menu's own set-up needs the whole tree; only the rule and story dropdowns the start reads are built
+				var uiGo = new GameObject("menu");
+				uiGo.SetActive(false);
+				ui = uiGo.AddComponent<CUIDebugBattleMenu>();
+				var settings = Get(ui, "m_GameSettings");
+				rules = new DebugMenu.CDropdown(Drop(uiGo, "Rules"));
+				rules.AddItem("未設定", 0);
+				rules.AddItem("Anni", 7001);
+				var stories = new DebugMenu.CDropdown(Drop(uiGo, "Stories"));
+				stories.AddItem("未設定", 0);
+				Set(settings, "ddGameRuleID", rules);
+				Set(settings, "ddStoryId", stories);
+				Set(g, "m_UI", ui);
+			});
+			var start = (Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>)Get(ui, "m_OnGameStartClickCallback");
+			var custom = new CGameRuleDef { name = "CustomSetting", gameRuleData = new CGameRuleData { eGameMode = EGameMode.Annihilation } };
+			var game = CSystemManager.Instance.GameConfig.m_GameSettings;
+
+			start(CUIDebugBattleMenu.ENetType.Online, custom);
+			EngineHost.Run(5);
+			Assert.Equal("DebugBattleMenu", Active);
+
+			rules.DropdownRef.value = 1;
+			start(CUIDebugBattleMenu.ENetType.Offline, custom);
+			RunUntil(() => Active == "GameField_Stage01" && SceneManager.GetSceneByName("Proto_GameSystem_OnlineAnnihilation").isLoaded);
+			Assert.Equal((true, 7001, 0), (game.isTestMode, game.gameRuleId, game.storyId));
+			Assert.True(CGameInfoOnline.DEBUG_MENU_TEST);
+			CGameInfoOnline.DEBUG_MENU_TEST = false;
+		}
+	}
+}

@@ -1,0 +1,287 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class MatchJobTests : EngineTest
+	{
+		class Room : CGameInfo_MatchingRoom { public IEnumerator Run() => MatchInProgressCoroutine(); public List<string> Next() => SetupNextLoadScene(); }
+		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
+
+		static void Set(object o, string field, object v)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, v); return; }
+			}
+			throw new MissingFieldException(o.GetType().Name, field);
+		}
+
+		// a serialized part of a private nested type, filled with the given fields
+		static object Part(object owner, string field, params (string name, object value)[] values)
+		{
+			var part = Activator.CreateInstance(owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
+			foreach (var (name, value) in values) Set(part, name, value);
+			Set(owner, field, part);
+			return part;
+		}
+
+		static GameObject Child(GameObject parent, string name) { var go = new GameObject(name); go.transform.SetParent(parent.transform); return go; }
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		static CUICmnMessageWin Window(GameObject go)
+		{
+			go.SetActive(false);
+			go.AddComponent<RectTransform>();
+			var w = go.AddComponent<CUICmnMessageWin>();
+			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
+			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>() });
+			var a = Child(go, "SetA"); var b = Child(go, "SetB");
+			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
+			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
+			go.SetActive(true);
+			return w;
+		}
+
+		// a story costing 10 stamina, and the map settings the save data manager reads
+		public MatchJobTests()
+		{
+			WriteResources(("ScriptableObjects/StoryDef/s5.json", "{\"m_Def\":{\"id\":5,\"storyType\":1,\"name\":\"S5\",\"stamina\":10,\"botAddStamina\":5,\"inGameSettings\":{\"gameRuleId\":7001}}}"));
+			var rm = new GameObject("CResourceManager");
+			rm.SetActive(false);
+			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
+			map.DefaultMap = new string[0];
+			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
+			rm.SetActive(true);
+			LeaveNetwork();
+			Host.SceneTable.Register();
+			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
+			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
+			{
+				var c = root.AddComponent<CUIStaticCanvas>();
+				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
+				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
+				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
+				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
+				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
+				Set(c, "DebugObjects", new List<GameObject>());
+			});
+		}
+
+		public override void Dispose()
+		{
+			LeaveNetwork();
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+			base.Dispose();
+		}
+
+		static void LeaveNetwork()
+		{
+			PhotonNetwork.Disconnect();
+			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
+		}
+
+		void WriteResources(params (string path, string text)[] files)
+		{
+			string root = Path.Combine(m_DataPath, "Resources");
+			foreach (var (path, text) in files) { Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path))); File.WriteAllText(Path.Combine(root, path), text); }
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
+		}
+
+		static void Rule(EGameMode mode, int id = 7001)
+		{
+			var so = ScriptableObject.CreateInstance<CSO_GameRuleDef>();
+			so.m_Def = new CGameRuleDef { id = id, gameRuleData = new CGameRuleData { eGameMode = mode, maxScore = 10, timeLimit = 100f, maxPlayerCountTeam0 = 1, maxPlayerCountTeam1 = 1 } };
+			CResourceManager.Instance.DB.SetupGameRuleDefTableBySOList(new[] { so }, DateTime.Now);
+			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
+			settings.storyId = 0;
+			settings.gameRuleId = id;
+		}
+
+		// this user in an offline room of its own, as team 0's leader
+		static CUserReplicationInfo InRoom(int index = 0)
+		{
+			var net = CNetworkManager.Instance;
+			net.OfflineMode = true;
+			net.InstantiateMyUserReplicationInfo();
+			var uri = net.GetMyUserReplicationInfo();
+			uri.SetTeamId(ENetTargets.All, 0, index);
+			return uri;
+		}
+
+		static T Networked<T>(Action<T> before = null) where T : Component
+		{
+			var go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			go.AddComponent<PhotonView>();
+			go.AddComponent<CNetworkView>();
+			var c = go.AddComponent<T>();
+			before?.Invoke(c);
+			go.SetActive(true);
+			return c;
+		}
+
+		[Fact]
+		public void MatchingRoom_AStoryStartNeedsTheStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
+		{
+			Rule(EGameMode.Annihilation);
+			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 5;
+			var uri = InRoom();
+			var room = Networked<Room>(r =>
+			{
+				var ui = new GameObject("ui");
+				ui.SetActive(false);
+				r.m_UiMatchingRoom = ui.AddComponent<CUIMatchingRoom>();
+				Set(r, "sortieVoiceIDList", new List<int> { 7 });
+			});
+			var user = CSaveDataManager.Instance.UserData;
+			user.Stamina = 9;
+			Assert.False(room.CheckStaminaForStartStory());
+			uri.SetTeamId(ENetTargets.All, 0, 1);
+			Assert.True(room.CheckStaminaForStartStory());
+			uri.SetTeamId(ENetTargets.All, 0, 0);
+			user.Stamina = 12;
+			Assert.True(room.CheckStaminaForStartStory());
+
+			var run = room.Run();
+			Assert.True(run.MoveNext());
+			Assert.Equal(12u, user.Stamina);
+			room.StartGame();
+			Assert.True(run.MoveNext());
+			Assert.Equal(2u, user.Stamina);
+			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_OnlineAnnihilation" }, room.Next());
+		}
+
+		[Fact]
+		public void Result_AWonBattleGoesBackHome_WithTheRewardsTheServerGave()
+		{
+			Rule(EGameMode.Annihilation);
+			var uri = InRoom();
+			var g = Networked<Anni>();
+			var login = g.Login();
+			while (login.MoveNext()) { }
+			var user = CSaveDataManager.Instance.UserData;
+			var leader = new GameObject("pawn");
+			leader.AddComponent<CPawnReplicationInfo>().SetUserId(ENetTargets.Local, user.UserId, false);
+			var pawn = leader.AddComponent<CPlayerPawn>();
+			pawn.SetTeamId(ENetTargets.Local, 0);
+			pawn.SpawnIn();
+			AGameInfo.RegisterSceneObjectOnCurrentScene(pawn);
+			new GameObject("pc").AddComponent<CPlayerController>().Possess(pawn);
+			g.GRI.SetScore(ENetTargets.Local, 1, 0);
+			g.Begin();
+			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 30 });
+			uri.SetReward(new CReward { eItemType = ERewardItemType.MEDAL, count = 20 });
+			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 5 });
+
+			ReplicationDataCache.Instance.SetLocalPawnReplicationData(g.LocalPlayerController.Pawn.PRI.PRD);
+			var chara = ScriptableObject.CreateInstance<CSO_CharacterDef>();
+			chara.m_Def = new CCharacterDef { id = uri.URD.InstantiateData.CharacterId };
+			CResourceManager.Instance.DB.SetupCharacterDefTableBySOList(new[] { chara }, DateTime.Now);
+			g.Result();
+			var result = CBattleResult.Instance;
+			Assert.Equal("home", result.backScene);
+			Assert.Equal(EBattleResult.Win, result.localResult);
+			var shown = ResultDataLoader.CreateResultData();
+			Assert.Equal(1, shown["ownerWin"]);
+			Assert.True(((List<Hashtable>)shown["results"]).Single().ContainsKey("owner"));
+			// before the tutorial is done the earned exp shown is a fixed 40
+			var early = ResultDataLoader.CreateIndividualResultData().resultDataTable;
+			Assert.Equal((true, 40), (early.ContainsKey("tutorial"), (int)early["baseExp"]));
+			var done = new CUserTutorialData();
+			Set(done, "currentStep", ETutorialStep.Complete);
+			user.SetTutorialData(done);
+			var mine = ResultDataLoader.CreateIndividualResultData().resultDataTable;
+			Assert.False(mine.ContainsKey("tutorial"));
+			Assert.Equal((35, 20, (int)user.Exp), ((int)mine["baseExp"], (int)mine["gmoney"], (int)mine["exp"]));
+		}
+
+		[Fact]
+		public void Rematch_TheFirstToContinueGetsARoomFromTheServer_JoinsIt_AndOpensTheMatchingScene()
+		{
+			using var server = new LocalGameServer().Reply(new PBDedicatedServerResp { status = PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345", RoomNumberTeam1 = "54321" });
+			EngineHost.RegisterScene("MatchingScene", () => new GameObject("matching"));
+			Rule(EGameMode.Annihilation);
+			InRoom(1);
+			var cb = Networked<ContinueBattle>();
+			cb.DoContinueBattle();
+			RunUntil(() => SceneManager.GetActiveScene().name == "MatchingScene");
+			Assert.Equal("42", PhotonNetwork.room.name);
+			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
+			var me = CSaveDataManager.Instance.UserData.UserId;
+			var urd = CNetworkManager.Instance.GetCachedHumanURD(ref me);
+			Assert.Equal((0, 1), (urd.TeamId, urd.TeamPlayerIndex));
+			var sent = PBDedicatedServer.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBDedicatedServer().CmdNo)["send2"]));
+			Assert.Equal(PBDedicatedServer.Task.LAUNCH, sent.task);
+		}
+
+		[Fact]
+		public void Cooperation_FiveDigitsEnableEntry_WhichJoinsARoomByTheInviteCode()
+		{
+			using var server = new LocalGameServer().Reply(new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
+			PhotonNetwork.offlineMode = true;
+			var go = new GameObject("coop");
+			go.SetActive(false);
+			var coop = go.AddComponent<CUICooperation>();
+			Set(coop, "m_UICmnMsgWin", Window(Child(go, "Win")));
+			var keys = Enumerable.Range(0, 11).Select(i => Child(go, "Key" + i).AddComponent<Button>()).ToArray();
+			var code = Child(go, "Code").AddComponent<Text>();
+			var entry = Child(go, "Entry").AddComponent<Button>();
+			Part(coop, "m_CodeInput", ("m_Root", Child(go, "CodeRoot")), ("m_InputCodeText", code), ("m_TenkeyButtons", keys), ("m_EntryButton", entry));
+			var list = Child(go, "List");
+			Part(coop, "m_ClanCall", ("m_Root", Child(go, "ClanRoot")), ("m_FirstListItem", Child(list, "Item").AddComponent<CUIListItem_PartyList>()));
+			go.SetActive(true);
+			EngineHost.Step();
+
+			foreach (int k in new[] { 1, 2, 3, 4 }) Click(keys[k]);
+			Assert.False(entry.interactable);
+			Click(keys[10]);
+			Assert.Equal("", code.text);
+			foreach (int k in new[] { 1, 2, 3, 4, 5, 6 }) Click(keys[k]);
+			Assert.Equal("12345", code.text);
+			Assert.True(entry.interactable);
+			Assert.False(CNetworkManager.Instance.IsValidInviteCode("1234a"));
+			Click(entry);
+			Assert.True(PhotonNetwork.inRoom);
+			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
+		}
+
+		[Fact]
+		public void BattleRoyal_GoToGameRpcLoadsTheBattleRoyalSceneWhileInTheRoom()
+		{
+			Rule(EGameMode.BattleRoyal, 8001);
+			var def = ScriptableObject.CreateInstance<CSO_BattleRoyalDef>();
+			def.gameRuleList = new List<CSO_BattleRoyalDef.GameRuleList> { new CSO_BattleRoyalDef.GameRuleList { GameRuleId = 8001, openDate = DateTime.UtcNow.AddDays(-1).Ticks, closeDate = DateTime.UtcNow.AddDays(1).Ticks } };
+			def.mapList = new List<CSO_BattleRoyalDef.MapList>();
+			typeof(CSO_BattleRoyalDef).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, def);
+			string loaded = null;
+			EngineHost.RegisterScene("Proto_GameSystem_BattleRoyal", () => loaded = "Proto_GameSystem_BattleRoyal");
+			InRoom();
+			var br = Networked<CBattleRoyalMatching>(m =>
+			{
+				var ui = new GameObject("ui");
+				ui.SetActive(false);
+				m.UI = ui.AddComponent<CUIBattleRoyalMatching>();
+				Set(m.UI, "HumanObject", new List<CUIBattleRoyalMatching.OtherPlayerObject>());
+				m.UI.Buttons = new CUIBattleRoyalMatching.MyButtons { Ready = Child(ui, "Ready").AddComponent<Button>(), CancelMatching = Child(ui, "Cancel").AddComponent<TemplateButtonController>() };
+			});
+			br.GetComponent<PhotonView>().RPC("RPC_GoToGame", PhotonTargets.AllBufferedViaServer);
+			RunUntil(() => loaded != null);
+			Assert.Equal("Proto_GameSystem_BattleRoyal", SceneManager.GetActiveScene().name);
+		}
+	}
+}

@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ProfileJobTests : EngineTest
+	{
+		static FieldInfo Field(Type t, string name)
+		{
+			for (; t != null; t = t.BaseType)
+			{
+				var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) return f;
+			}
+			throw new MissingFieldException(name);
+		}
+
+		static void Set(object o, string field, object v) => Field(o.GetType(), field).SetValue(o, v);
+		static T Get<T>(object o, string field) => (T)Field(o.GetType(), field).GetValue(o);
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent.transform);
+			return go;
+		}
+
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		// a message window as a prefab would hold it: title, message lines, button sets A (Ok) and B (Ok/Cancel)
+		static CUICmnMessageWin Window(GameObject go)
+		{
+			bool active = go.activeSelf;
+			go.SetActive(false);
+			var w = go.AddComponent<CUICmnMessageWin>();
+			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
+			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>(), Child(go, "Msg2").AddComponent<Text>() });
+			var a = Child(go, "SetA"); var b = Child(go, "SetB");
+			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
+			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
+			go.SetActive(active);
+			return w;
+		}
+
+		static Button Ok(CUICmnMessageWin w) => Get<Button>(w, w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton");
+		static string Message(CUICmnMessageWin w) => Get<Text[]>(w, "m_aMessageTexts")[0].text;
+		static bool Opened(CUICmnMessageWin w) => w.WindowState == AUIMessageWin.EWindowState.Opened;
+
+		// a scroll list as the screens hold it: content with InfiniteScroll under a ScrollRect
+		static T ScrollList<T>(GameObject parent) where T : Component
+		{
+			var content = Child(Child(parent, "Scroll"), "Content");
+			content.transform.parent.gameObject.AddComponent<ScrollRect>();
+			content.AddComponent<InfiniteScroll>();
+			return content.AddComponent<T>();
+		}
+
+		// the my-page panel with its texts; the own page also gets the edit buttons, edit windows and input fields
+		static CUI_MyPage MyPage(GameObject go, bool mine)
+		{
+			bool active = go.activeSelf;
+			go.SetActive(false);
+			var page = go.AddComponent<CUI_MyPage>();
+			foreach (var f in new[] { "m_NameText", "m_LevelText", "m_ExpText", "m_NextExpText", "m_CuranText", "m_PlayerCommentText" }) Set(page, f, Child(go, f).AddComponent<Text>());
+			var rank = Child(go, "Rank").AddComponent<PlayerRankImage>();
+			Set(rank, "TargetImage", Child(go, "RankImage").AddComponent<Image>());
+			Set(page, "m_RankImage", rank);
+			foreach (var h in new[] { "storyHistory", "multiHistory" })
+			{
+				var list = new MyapegeTextList();
+				foreach (var f in typeof(MyapegeTextList).GetFields()) f.SetValue(list, Child(go, h + f.Name).AddComponent<Text>());
+				Set(page, h, list);
+			}
+			if (mine)
+			{
+				Set(page, "m_DispMyInfoFlag", true);
+				foreach (var f in new[] { "m_Btn_NameEdit", "m_Btn_CommentEdit" }) Set(page, f, Child(go, f).AddComponent<Button>());
+				Set(page, "NameEditDecideButton", Child(go, "Decide").AddComponent<TemplateButtonController>());
+				foreach (var f in new[] { "m_NameEditParent", "m_CommentEditParent", "m_ErrorWindow" }) Set(page, f, Window(Child(go, f)));
+				foreach (var f in new[] { "m_NameInputField", "m_CommentInputField" })
+				{
+					var input = Child(go, f).AddComponent<InputField>();
+					input.placeholder = Child(input.gameObject, "Placeholder").AddComponent<Text>();
+					Set(page, f, input);
+				}
+			}
+			go.SetActive(active);
+			return page;
+		}
+
+		public override void Dispose()
+		{
+			HomeSceneManager.instance = null;
+			base.Dispose();
+		}
+
+		static PBPlayerRankingResp.Player Ranked(long id, string name, string clan) => new PBPlayerRankingResp.Player { PlayerId = id, Name = name, ClanName = clan,
+			Emblem = new PBPlayerRankingResp.Player.ClanEmblem { MainEmblemPath = "", BgEmblemPath = "" } };
+
+		static PBPlayerInfoResp Info(PBPlayerInfoResp.Status status, string name, string clan, string intro, int wins, int kills) => new PBPlayerInfoResp { status = status, PlayerName = name,
+			ClanName = clan, Introduction = intro, StoryBattle = new PBPlayerInfoResp.StoryHistory { StoryList = new List<int>() },
+			MultiBattle = new PBPlayerInfoResp.BattleHistory { TotalMatchWinCount = wins, TotalPlayerKillCount = kills } };
+
+		[Fact]
+		public void PlayerRanking_OpenRanksThePlayersInServerOrder_Rank1ShowsTheirPage_AFailedLookupClosesTheRanking()
+		{
+			using var server = new LocalGameServer()
+				.ReplyTo(new PBPlayerRanking().CmdNo, new PBPlayerRankingResp { status = PBPlayerRankingResp.Status.SUCCESS,
+					Players = new List<PBPlayerRankingResp.Player> { Ranked(101, "Ace", "Owls"), Ranked(102, "Bo", ""), Ranked(103, "Cy", "") } })
+				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ace", "Owls", "hi", 4, 9))
+				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.FAILURE, "", null, null, 0, 0));
+			EngineHost.RegisterPrefab("Prefabs/UI/OutGame/MyPage_CranPop", root => MyPage(root, false));
+			var go = new GameObject("PlayerRanking", typeof(RectTransform));
+			go.SetActive(false);
+			var ranking = go.AddComponent<PlayerRanking>();
+			var list = ScrollList<PlayerRankingScrollController>(go);
+			Set(ranking, "m_RankingContoroller", list);
+			var win = Window(new GameObject("CommonWindow", typeof(RectTransform)));
+			Set(ranking, "m_CommonWindow", win);
+
+			ranking.Open();
+			RunUntil(() => Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList")?.Count == 3);
+			Assert.Equal(new[] { (1, 101L, "Ace", "Owls"), (2, 102L, "Bo", ""), (3, 103L, "Cy", "") },
+				Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList").Select(n => (n.Rank, n.PlayerId, n.PlayerName, n.ClanName)));
+
+			ranking.Rank1InfoOpen();
+			CUI_MyPage page = null;
+			RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>()) != null && Get<Text>(page, "m_NameText").text == "Ace");
+			Assert.Equal(("Owls", "hi", "4戦", "9"), (Get<Text>(page, "m_CuranText").text, Get<Text>(page, "m_PlayerCommentText").text,
+				Get<MyapegeTextList>(page, "multiHistory").WinCntText.text, Get<MyapegeTextList>(page, "multiHistory").KillText.text));
+
+			ranking.Rank2InfoOpen();
+			RunUntil(() => Opened(win));
+			Assert.Equal("プレイヤーデータの取得に失敗しました", Message(win));
+			Click(Ok(win));
+			RunUntil(() => !go.activeSelf);
+			Assert.Equal(new[] { 101L, 102L }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBPlayerInfo().CmdNo)
+				.Select(f => PBPlayerInfo.Deserialize(Convert.FromHexString(f["send2"])).PlayerId));
+		}
+
+		static PBRankRankingResp.RankRankingData Row(long id, string name, int rank, int prev) => new PBRankRankingResp.RankRankingData { PlayerId = id, PlayerName = name, RankRanking = rank, PreRankRanking = prev, ClanName = "" };
+
+		[Fact]
+		public void RankRanking_OpenFetchesTheSelfListAndShowsMyRankAndChange_AFailedTop10EmptiesTheList()
+		{
+			var user = CSaveDataManager.Instance.UserData;
+			user.UserId = CNetworkManager.CreateUserId(42);
+			long me = CNetworkManager.GetLongUserId(user.UserId);
+			using var server = new LocalGameServer()
+				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.SUCCESS, UpdateTime = "01/01 12:00",
+					RankRankingDataList = new List<PBRankRankingResp.RankRankingData> { Row(7, "Top", 1, 1), Row(me, "Me", 3, 5) } })
+				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.FAILURE });
+			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			Set(new GameObject("Icons").AddComponent<IconPool>(), "PlayerRankIconList", Enumerable.Repeat<Sprite>(null, 9).ToList());
+			var go = new GameObject("RankRankingWindow", typeof(RectTransform));
+			go.SetActive(false);
+			var window = go.AddComponent<RankRankingWindow>();
+			Set(window, "windowTransform", go.GetComponent<RectTransform>());
+			Set(window, "windowCanvasGroup", go.AddComponent<CanvasGroup>());
+			foreach (var f in new[] { "titleRankIcon", "infoRankIcon", "rankingDiffImg" }) Set(window, f, Child(go, f).AddComponent<Image>());
+			foreach (var f in new[] { "updateTimeText", "currentRankingtText", "rankingDiffText", "currentRatingText", "gRankText", "noRankingDataText" }) Set(window, f, Child(go, f).AddComponent<Text>());
+			foreach (var f in new[] { "sRankRankingButton", "selfRankingButton", "aboutRankingButton" }) Set(window, f, Child(go, f).AddComponent<TemplateButtonController>());
+			foreach (var f in new[] { "aboutRankingView", "rankingView" }) Set(window, f, Child(go, f));
+			var (self, top10) = (Child(go, "Self").AddComponent<Toggle>(), Child(go, "Top10").AddComponent<Toggle>());
+			Set(window, "selfRankingTab", self); Set(window, "top10RankingTab", top10);
+			var win = Window(new GameObject("MessageWindow", typeof(RectTransform)));
+			Set(window, "cmnMessageWin", win);
+			var manager = new GameObject("RankRanking").AddComponent<RankRankingManager>();
+			var list = ScrollList<RankRankingEntryListController>(go);
+			Set(manager, "rankRankingWindow", window); Set(manager, "listController", list);
+			self.onValueChanged.AddListener(_ => manager.OnClickSelfTab());
+			top10.onValueChanged.AddListener(_ => manager.OnClickTop10Tab());
+			var (rankText, diffText, timeText) = (Get<Text>(window, "currentRankingtText"), Get<Text>(window, "rankingDiffText"), Get<Text>(window, "updateTimeText"));
+
+			manager.OpenRankRanking();
+			RunUntil(() => rankText.text == "3");
+			Assert.Equal(new[] { "Top", "Me" }, Get<List<RankRankingEntryData>>(list, "m_DataList").Select(e => e.PlayerName));
+			Assert.Equal(("2", "01/01 12:00"), (diffText.text, timeText.text));
+
+			top10.isOn = true;
+			RunUntil(() => Opened(win));
+			Assert.Equal("通信に失敗しました。\n通信状態の良い場所で再度お試しください。", Message(win));
+			Click(Ok(win));
+			RunUntil(() => Get<List<RankRankingEntryData>>(list, "m_DataList").Count == 0);
+			Assert.False(timeText.gameObject.activeSelf);
+			Assert.Equal(new[] { PBRankRanking.RankingListType.SELF, PBRankRanking.RankingListType.TOP_TEN },
+				server.Requests.Select(f => PBRankRanking.Deserialize(Convert.FromHexString(f["send2"])).ranking_list_type));
+		}
+
+		static PBClanRankingRecResp.Clan Clan(string name, int points) => new PBClanRankingRecResp.Clan { Name = name, Motto = "", ClanPoint = points, BgEmblemPath = "", MainEmblemPath = "",
+			Members = new List<PBClanRankingRecResp.Clan.Member>() };
+
+		[Fact]
+		public void ClanRanking_OpenListsTheBannersAndTheClansInServerOrder_AFailureSaysSo()
+		{
+			using var server = new LocalGameServer()
+				.ReplyTo(new PBClanRankingRec().CmdNo, new PBClanRankingRecResp { status = PBClanRankingRecResp.Status.SUCCESS, StartYMDHMS = "", EndYMDHMS = "",
+					Banner = new List<PBClanRankingRecResp.BannerData> { new PBClanRankingRecResp.BannerData { RankingId = 3, ImagePass = "b3" } },
+					Clans = new List<PBClanRankingRecResp.Clan> { Clan("Owls", 900), Clan("Cats", 500) } })
+				.ReplyTo(new PBClanRankingRec().CmdNo, new PBClanRankingRecResp { status = PBClanRankingRecResp.Status.FAILURE, StartYMDHMS = "", EndYMDHMS = "" });
+			var go = new GameObject("ClanRanking", typeof(RectTransform));
+			go.SetActive(false);
+			var frame = go.AddComponent<ClanRankingRecordFrame>();
+			var (clans, banners) = (ScrollList<ClanRankingRecordContoroller>(go), ScrollList<BannerScrollController>(go));
+			Set(frame, "m_RankingContoroller", clans); Set(frame, "m_BannerContoroller", banners);
+			var win = Window(new GameObject("CommonWindow", typeof(RectTransform)));
+			Set(frame, "m_CommonWindow", win);
+
+			frame.Open();
+			RunUntil(() => Get<List<ClanRankingRecordNodeBase>>(clans, "m_DataList")?.Count == 2);
+			Assert.Equal(new[] { (1, "Owls", "900"), (2, "Cats", "500") }, Get<List<ClanRankingRecordNodeBase>>(clans, "m_DataList").Select(c => (c.Rank, c.Name, c.ClanPoint)));
+			Assert.Equal(3, Assert.Single(Get<List<BannerScrollNodeBase>>(banners, "m_DataList")).RankingId);
+
+			frame.Close();
+			frame.Open();
+			RunUntil(() => Opened(win));
+			Assert.Equal("不明なエラー", Message(win));
+			Assert.Equal(2, server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBClanRankingRec().CmdNo));
+		}
+
+		[Fact]
+		public void MyPage_ShowsTheSavedProfile_ARenameRefusedForGoldKeepsTheName_ThenRenameAndCommentEditReachTheSaveData()
+		{
+			using var server = new LocalGameServer()
+				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.ERROR_DONT_HAVE_ENOUGH_GOLD })
+				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.SUCCESS })
+				.ReplyTo(new PBSetIntroduction().CmdNo, new PBSetIntroductionResp { status = PBSetIntroductionResp.Status.SUCCESS });
+			var user = CSaveDataManager.Instance.UserData;
+			user.UserName = "Ann";
+			user.PlayerComment = "old";
+			var page = MyPage(new GameObject("MyPage", typeof(RectTransform)), true);
+			EngineHost.Step();
+			var (nameText, commentText) = (Get<Text>(page, "m_NameText"), Get<Text>(page, "m_PlayerCommentText"));
+			Assert.Equal(("Ann", "old"), (nameText.text, commentText.text));
+
+			var (nameWin, commentWin, error) = (Get<CUICmnMessageWin>(page, "m_NameEditParent"), Get<CUICmnMessageWin>(page, "m_CommentEditParent"), Get<CUICmnMessageWin>(page, "m_ErrorWindow"));
+			var nameField = Get<InputField>(page, "m_NameInputField");
+			void Rename()
+			{
+				Click(Get<Button>(page, "m_Btn_NameEdit"));
+				RunUntil(() => Opened(nameWin));
+				nameField.text = "Neo";
+				nameField.onEndEdit.Invoke("Neo");
+				Click(Ok(nameWin));
+			}
+			Rename();
+			RunUntil(() => Opened(error) && error.ButtonSet == CUICmnMessageWin.EButtonSet.Ok);
+			Assert.Equal("必要なGOLDが不足しています", Message(error));
+			Assert.Equal(("Ann", "Ann", "Ann"), (user.UserName, nameText.text, nameField.text));
+			Click(Ok(error));
+			RunUntil(() => error.WindowState == AUIMessageWin.EWindowState.Closed);
+			Rename();
+			RunUntil(() => user.UserName == "Neo");
+			Assert.Equal("Neo", nameText.text);
+
+			string comment = "abcdefghijklmnopqrstuvwxy";
+			Click(Get<Button>(page, "m_Btn_CommentEdit"));
+			RunUntil(() => Opened(commentWin));
+			Get<InputField>(page, "m_CommentInputField").onEndEdit.Invoke(comment);
+			Click(Ok(commentWin));
+			RunUntil(() => user.PlayerComment == comment);
+			Assert.Equal(comment.Insert(20, "\n"), commentText.text);
+			Assert.Equal(new[] { "Neo", "Neo" }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBNameChange().CmdNo)
+				.Select(f => PBNameChange.Deserialize(Convert.FromHexString(f["send2"])).ChangeName));
+			Assert.Equal(comment, PBSetIntroduction.Deserialize(Convert.FromHexString(server.Requests.Last()["send2"])).Introduction);
+		}
+
+		static PBMissionResp.Mission Mission(int id, PBMissionResp.Mission.MissionAchieved achieved) => new PBMissionResp.Mission { MissionId = id, MissionName = "", Description = "",
+			RewardItemType = (int)ERewardItemType.MEDAL, RewardCount = 100, mission_achieved = achieved };
+
+		[Fact]
+		public void Missions_ReceiveAllClaimsTheAchievedDailies_TheMedalsReachTheUser_AFailedClaimSaysSo()
+		{
+			var daily = new PBMissionResp { Daily = new List<PBMissionResp.Mission> { Mission(7, PBMissionResp.Mission.MissionAchieved.ACHIEVED),
+				Mission(8, PBMissionResp.Mission.MissionAchieved.NOT_ACHIEVED), Mission(9, PBMissionResp.Mission.MissionAchieved.ACHIEVED) } };
+			using var server = new LocalGameServer()
+				.ReplyTo(new PBMission().CmdNo, daily)
+				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.SUCCESS, RewardsList = new List<PBMissionDailyRewardResp.RewardItem> {
+					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.MEDAL, Num = 300, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS },
+					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.GIFT_GOLD, Num = 50, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX } } })
+				.ReplyTo(new PBMission().CmdNo, daily)
+				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.FAILURE });
+			var homeGo = new GameObject("Home");
+			homeGo.SetActive(false);
+			var home = homeGo.AddComponent<CUIHome>();
+			var buttons = Activator.CreateInstance(typeof(CUIHome).GetNestedType("CButtons", BindingFlags.NonPublic), true);
+			var side = Activator.CreateInstance(Field(buttons.GetType(), "m_SideMenu").FieldType);
+			var badge = Activator.CreateInstance(Field(side.GetType(), "m_Mission").FieldType);
+			var badgeNum = Child(homeGo, "Num").AddComponent<Text>();
+			Set(badge, "m_Badge", Child(homeGo, "Badge")); Set(badge, "m_Num", badgeNum); Set(side, "m_Mission", badge); Set(buttons, "m_SideMenu", side); Set(home, "m_Buttons", buttons);
+			home.SetMissionSticker(5);
+			HomeSceneManager.instance = homeGo.AddComponent<HomeSceneManager>();
+			Set(HomeSceneManager.instance, "m_Home", home);
+			new GameObject("Funds").AddComponent<CUIFundagePanel>();
+			var go = new GameObject("Missions", typeof(RectTransform));
+			go.SetActive(false);
+			var missions = go.AddComponent<CUIMissions>();
+			foreach (var f in new[] { "m_DailyMissionTab", "m_ClanMissionTab", "m_SpecialMissionTab", "m_CharacterMissionTab", "m_WeeklyMissionTab" })
+			{
+				var tab = Get<object>(missions, f);
+				Set(tab, "m_TabButton", Child(go, f).AddComponent<Button>());
+				Set(tab, "m_TabActiveObject", Child(go, f + "On"));
+				Set(tab, "m_NewItemSticker", Child(go, f + "New").AddComponent<CUINewItemSticker>());
+			}
+			Set(missions, "m_ScrollController", ScrollList<CUIMissionScrollController>(go));
+			var win = Window(new GameObject("MessageWindow", typeof(RectTransform)));
+			Set(missions, "m_UICmnMsgWin", win);
+			var all = Child(go, "AllReceive").AddComponent<TemplateButtonController>();
+			all.interactable = false;
+			Set(missions, "m_AllRecieveButton", all);
+			var user = CSaveDataManager.Instance.UserData;
+			var (medals, gift) = (user.GMoney, user.RGiftMoney);
+			go.SetActive(true);
+			RunUntil(() => all.interactable);
+
+			missions.OnClickAllRecieveButton();
+			RunUntil(() => Opened(win));
+			Assert.Equal("ミッション達成報酬を獲得しました。\n所持制限を超えたものは受け取りボックスに送られました。", Message(win));
+			Assert.Equal((medals + 300, gift), (user.GMoney, user.RGiftMoney));
+			Assert.Equal("3", badgeNum.text);
+			Click(Ok(win));
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBMission().CmdNo) == 2);
+
+			missions.OnClickAllRecieveButton();
+			RunUntil(() => Opened(win));
+			Assert.Equal("報酬受取に失敗しました。", Message(win));
+			Assert.Equal(medals + 300, user.GMoney);
+			Assert.All(server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBMissionDailyReward().CmdNo),
+				f => Assert.Equal(new[] { 1, 3 }, PBMissionDailyReward.Deserialize(Convert.FromHexString(f["send2"])).RewardIdx));
+		}
+	}
+}
