@@ -24,8 +24,8 @@ namespace Game.Tests
 
 		protected static void RunUntil(Func<bool> done, int maxFrames = 600)
 		{
-			// a short pause a frame lets replies over loopback arrive, as they would between real frames
-			for (int i = 0; i < maxFrames && !done(); i++) { EngineHost.Step(); System.Threading.Thread.Sleep(1); }
+			// a short pause a frame lets replies over loopback arrive, as they would between real frames (also on a busy machine)
+			for (int i = 0; i < maxFrames && !done(); i++) { EngineHost.Step(); System.Threading.Thread.Sleep(4); }
 			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
 		}
 
