@@ -376,14 +376,14 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 					material.count -= colum.GetUseItemCount();
 					SaveMan.UserData.SetChipData(material);
 					
-					// The cost comes out of RGiftMoney first and any shortfall is added to
-					// RBuyMoney, e.g. gift 30 with cost 50 gives gift 0 and RBuyMoney +20.
+					// The cost comes out of RGiftMoney first and any shortfall out of
+					// RBuyMoney, e.g. gift 30 with cost 50 gives gift 0 and RBuyMoney -20.
 					var gold = (int)SaveMan.UserData.RGiftMoney - MaterialManager.ImmediatelyReinforceCost;
 					if (gold < 0)
 					{
 						SaveMan.UserData.RGiftMoney = 0;
 						gold = gold * -1;
-						SaveMan.UserData.RBuyMoney = SaveMan.UserData.RBuyMoney + (uint)gold;;
+						SaveMan.UserData.RBuyMoney = SaveMan.UserData.RBuyMoney - (uint)gold;;
 					}
 					else
 					{
@@ -401,7 +401,7 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 				{
 					SaveMan.UserData.RGiftMoney = 0;
 					gold = gold * -1;
-					SaveMan.UserData.RBuyMoney = SaveMan.UserData.RBuyMoney + (uint)gold;
+					SaveMan.UserData.RBuyMoney = SaveMan.UserData.RBuyMoney - (uint)gold;
 				}
 				else
 				{

@@ -375,14 +375,14 @@ public class CUIGetItemWin : AUIMessageWin
                             else
                             {
                                 // Gift gold is used first and any shortfall is counted against
-                                // RBuyMoney; e.g. gift 80, cost 120 gives gift 0 and adds 40 to
+                                // RBuyMoney; e.g. gift 80, cost 120 gives gift 0 and takes 40 from
                                 // RBuyMoney.
                                 int money = (int)CSaveDataManager.Instance.UserData.RGiftMoney - (int)setData.treasureDrop.OpenCost;
                                 if (money < 0)
                                 {
                                     CSaveDataManager.Instance.UserData.RGiftMoney = 0;
                                     money = money * -1;
-                                    CSaveDataManager.Instance.UserData.RBuyMoney = CSaveDataManager.Instance.UserData.RBuyMoney + (uint)money;
+                                    CSaveDataManager.Instance.UserData.RBuyMoney = CSaveDataManager.Instance.UserData.RBuyMoney - (uint)money;
                                 }
                                 else
                                 {

@@ -370,15 +370,15 @@ public class TreasureOpenWindowController : MonoBehaviour
 						}
 						else
 						{
-							// Gift money is spent first, and any shortfall is added to RBuyMoney.
+							// Gift money is spent first, and any shortfall comes out of RBuyMoney.
 							// Example: gift 30, cost 50 gives num = -20, so gift becomes 0 and
-							// RBuyMoney grows by 20.
+							// RBuyMoney drops by 20.
 							int num = (int)CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney - setData.OpenCost;
 							if (num < 0)
 							{
 								CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney = 0u;
 								num *= -1;
-								CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney = CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney + (uint)num;
+								CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney = CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney - (uint)num;
 							}
 							else
 							{

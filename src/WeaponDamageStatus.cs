@@ -164,14 +164,14 @@ public class WeaponDamageStatus : MonoBehaviour
 			{
 				CUserData userData = CMonoSingleton<CSaveDataManager>.Instance.UserData;
 
-				// Gift money is spent first; any shortfall goes into RBuyMoney, e.g. gift 30 with
-				// cost 50 sets gift to 0 and adds 20.
+				// Gift money is spent first; any shortfall comes out of RBuyMoney, e.g. gift 30 with
+				// cost 50 sets gift to 0 and takes 20.
 				int amari = (int)userData.RGiftMoney - nowCost;
 				if (amari < 0)
 				{
 					userData.RGiftMoney = 0;
 					amari *= -1;
-					userData.RBuyMoney = (uint)userData.RBuyMoney + (uint)amari;
+					userData.RBuyMoney = (uint)userData.RBuyMoney - (uint)amari;
 				}
 				else
 				{

@@ -1,0 +1,330 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TransferTreasureJobTests : EngineTest
+	{
+		static void Set(object o, string field, object v)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, v); return; }
+			}
+			throw new MissingFieldException(o.GetType().Name, field);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			return go;
+		}
+
+		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+
+		// a message window as a prefab would hold it: title, two message lines, button sets A (Ok) and B (Ok/Cancel)
+		static CUICmnMessageWin Window(GameObject go)
+		{
+			bool active = go.activeSelf;
+			go.SetActive(false);
+			go.AddComponent<RectTransform>();
+			var w = go.AddComponent<CUICmnMessageWin>();
+			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
+			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>(), Child(go, "Msg2").AddComponent<Text>() });
+			var a = Child(go, "SetA"); var b = Child(go, "SetB");
+			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
+			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
+			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
+			go.SetActive(active);
+			return w;
+		}
+
+		static Button Ok(CUICmnMessageWin w) => (Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w);
+
+		static string Message(AUIMessageWin w, int i = 0) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[i].text;
+
+		static bool Shows(CUICmnMessageWin w, string title) => w.WindowState == AUIMessageWin.EWindowState.Opened && w.TitleText == title;
+
+		static T Send<T>(LocalGameServer s, int i) where T : PBBase, new() => (T)new T().Deserializer(Convert.FromHexString(s.Requests.ElementAt(i)["send2"]));
+
+		static CUserData User => CSaveDataManager.Instance.UserData;
+
+		// master data in a temporary resources folder, the scene table and the static canvas with its message window
+		public TransferTreasureJobTests()
+		{
+			string res = System.IO.Path.Combine(m_DataPath, "Resources");
+			void Def(string folder, string json)
+			{
+				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(res, "ScriptableObjects", folder));
+				System.IO.File.WriteAllText(System.IO.Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
+			}
+			Def("ClothesDef", "{\"id\":301,\"name\":\"Summer\",\"picResPath\":\"pic\",\"tradeInPriceGMoney\":40}");
+			Def("BoostItemDef", "{\"id\":77,\"name\":\"Key\",\"iconResPath\":\"key\",\"effectList\":[{\"eEffect\":" + (int)EBoostEffect.TreasureOpen + "}]}");
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
+			var rm = new GameObject("CResourceManager");
+			rm.SetActive(false);
+			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
+			map.DefaultMap = new string[0];
+			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
+			rm.SetActive(true);
+			Host.SceneTable.Register();
+			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
+			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
+			{
+				var c = root.AddComponent<CUIStaticCanvas>();
+				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
+				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
+				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
+				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
+				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
+				Set(c, "DebugObjects", new List<GameObject>());
+			});
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+		}
+
+		[Fact]
+		public void DataConvert_Input_RefusedCodeShowsTheMessageAndClearsTheFields_AcceptedCodeReturnsToTheTitle()
+		{
+			using var server = new LocalGameServer();
+			server.Reply(new PBMigrationResp { status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE })
+				.Reply(new PBMigrationResp { status = PBMigrationResp.Status.SUCCESS });
+			CUICmnMessageWin win = null;
+			InputField code = null, pass = null;
+			Button enter = null;
+			bool titleLoaded = false;
+			EngineHost.RegisterScene("DataConvert_Input", () =>
+			{
+				var go = new GameObject("DataConvert_Input");
+				go.SetActive(false);
+				go.AddComponent<CGameInfo_DataConvert_Input>();
+				var ui = go.AddComponent<CUIDataConvert_Input>();
+				Set(ui, "m_UICmnMsgWin", win = Window(Child(go, "Msg")));
+				Set(ui, "m_BackButton", Child(go, "Back").AddComponent<Button>());
+				Set(ui, "m_EnterButton", enter = Child(go, "Enter").AddComponent<Button>());
+				foreach (var (f, name) in new[] { ("m_CodeInput", "Code"), ("m_PassInput", "Pass") })
+				{
+					var parts = Activator.CreateInstance(typeof(CUIDataConvert_Input).GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
+					var field = Child(go, name).AddComponent<InputField>();
+					parts.GetType().GetField("m_InputText").SetValue(parts, field);
+					Set(ui, f, parts);
+					if (name == "Code") code = field; else pass = field;
+				}
+				go.SetActive(true);
+			});
+			EngineHost.RegisterScene("Title", () => { titleLoaded = true; new GameObject("Title"); });
+			SceneManager.LoadScene("DataConvert_Input");
+			RunUntil(() => AGameInfo.Current is CGameInfo_DataConvert_Input g && g.IsMatchInProgress);
+
+			code.text = "abcd1234efgh";
+			pass.text = "pw1";
+			Assert.False(enter.interactable);
+			pass.text = "pw12";
+			Assert.True(enter.interactable);
+			Click(enter);
+			RunUntil(() => Shows(win, "引き継ぎエラー"));
+			Assert.Equal("この引き継ぎIDとパスワードはご利用できません。", Message(win));
+			Click(Ok(win));
+			RunUntil(() => code.text == "" && code.interactable);
+			Assert.Equal(("", false), (pass.text, enter.interactable));
+
+			code.text = "abcd1234efgh";
+			pass.text = "pw12";
+			Click(enter);
+			var done = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
+			RunUntil(() => Shows(done, "引き継ぎ完了"));
+			Assert.False(titleLoaded);
+			Click(Ok(done));
+			RunUntil(() => titleLoaded && string.Equals(SceneManager.GetActiveScene().name, "title", StringComparison.OrdinalIgnoreCase));
+			var sent = Send<PBMigration>(server, 1);
+			Assert.Equal(("ABCD1234EFGH", "PW12", CWebRequestManager.Instance.GetUIID()), (sent.MigrationCode, sent.Password, sent.Uiid));
+		}
+
+		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 77 } };
+
+		// the treasure popups with the inspector references the handlers use
+		static TreasureOpenWindowController Treasure(out CUICmnMessageWin win)
+		{
+			var go = new GameObject("treasure");
+			var ctrl = go.AddComponent<TreasureOpenWindowController>();
+			Set(ctrl, "treasureBoxOpenWin", Child(go, "open").AddComponent<TreasureBoxOpenWin>());
+			Set(ctrl, "cmnMessageWin", win = Window(Child(go, "msg")));
+			return ctrl;
+		}
+
+		[Fact]
+		public void TreasureBox_StartIsRefusedWhileAnotherOpens_StartSendsTheBox_DestroyReportsFailureAndSuccess()
+		{
+			uint destroy = new PBTreasureDestruction().CmdNo;
+			using var server = new LocalGameServer().ReplyTo(new PBTreasureOpen().CmdNo, new PBTreasureOpenResp { status = PBTreasureOpenResp.Status.SUCCESS })
+				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.FAILURE })
+				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.SUCCESS });
+			var ctrl = Treasure(out var win);
+			var changed = new List<bool>();
+			void Answer(string title)
+			{
+				RunUntil(() => Shows(win, title));
+				int n = changed.Count;
+				Click(Ok(win));
+				RunUntil(() => changed.Count == n + 1);
+			}
+
+			ctrl.OpenFromTreasureMenu(Box, true, changed.Add);
+			ctrl.OnClickOpenStartButton();
+			Answer("開封失敗");
+			Assert.Empty(server.Requests);
+
+			ctrl.OpenFromTreasureMenu(Box, false, changed.Add);
+			ctrl.OnClickOpenStartButton();
+			Answer("開封開始");
+			Assert.Equal("boxの開封を開始しました。", Message(win));
+			Assert.Equal(9, Send<PBTreasureOpen>(server, 0).Id);
+
+			ctrl.OnClickDeleteButton();
+			Answer("通信エラー");
+			Assert.StartsWith("boxを破棄に失敗", Message(win));
+			ctrl.OnClickDeleteButton();
+			Answer("宝箱破棄完了");
+			Assert.Equal(new[] { false, true, true, true }, changed);
+			Assert.Equal(9, PBTreasureDestruction.Deserialize(Convert.FromHexString(server.Requests.Last(r => LocalGameServer.CommandOf(r) == destroy)["send2"])).Id);
+		}
+
+		[Fact]
+		public void TreasureBox_SpeedOpen_WithoutAKeyPaysGoldGiftFirst_WithAKeySpendsOneKey()
+		{
+			uint speed = new PBTreasureSpeedOpen().CmdNo;
+			using var server = new LocalGameServer()
+				.ReplyTo(speed, new PBTreasureSpeedOpenResp { status = PBTreasureSpeedOpenResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureSpeedOpenResp.ReceiveItem> { new PBTreasureSpeedOpenResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 10 } } })
+				.ReplyTo(speed, new PBTreasureSpeedOpenResp { status = PBTreasureSpeedOpenResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureSpeedOpenResp.ReceiveItem>() });
+			PBTreasureSpeedOpen Sent(int i) => PBTreasureSpeedOpen.Deserialize(Convert.FromHexString(server.Requests.Where(r => LocalGameServer.CommandOf(r) == speed).ElementAt(i)["send2"]));
+			var ctrl = Treasure(out var win);
+			var go = ctrl.gameObject;
+			var result = Child(go, "result").AddComponent<TreasureOpenResultWin>();
+			var node = new GameObject("item").AddComponent<RectTransform>();
+			Set(node.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", node.gameObject.AddComponent<Image>());
+			Set(result, "m_ItemBase", node);
+			Set(result, "m_ListParent", Child(go, "list").AddComponent<RectTransform>());
+			Set(ctrl, "treasureOpenResult", result);
+			var goldGo = Child(go, "gold");
+			goldGo.SetActive(false);
+			var gold = goldGo.AddComponent<TreasureGoldOpenWindow>();
+			Set(gold, "m_aMessageTexts", new[] { Child(goldGo, "Msg").AddComponent<Text>(), Child(goldGo, "Msg2").AddComponent<Text>() });
+			foreach (var f in new[] { "OKObject", "NGObject" }) Set(gold, f, Child(goldGo, f));
+			Set(gold, "icon", Child(goldGo, "icon").AddComponent<Image>());
+			Set(gold, "GoShopButton", Child(goldGo, "shop").AddComponent<Button>());
+			Set(ctrl, "treasureGoldOpenWin", gold);
+			var keyGo = Child(go, "keys");
+			keyGo.SetActive(false);
+			var keys = keyGo.AddComponent<TreasureOpenKeySelectWin>();
+			var keyWin = Window(Child(go, "keyMsg"));
+			Set(keys, "CloseButton", Child(keyGo, "close").AddComponent<Button>());
+			Set(keys, "m_CmnMessageWin", keyWin);
+			var view = Child(keyGo, "view");
+			view.AddComponent<RectTransform>();
+			view.AddComponent<ScrollRect>();
+			var listGo = Child(view, "content");
+			listGo.AddComponent<RectTransform>();
+			var scroll = listGo.AddComponent<InfiniteScroll>();
+			var keyNode = new GameObject("keyNode").AddComponent<RectTransform>();
+			keyNode.sizeDelta = new Vector2(100, 100);
+			var kn = keyNode.gameObject.AddComponent<TreasureOpenKeyListNode>();
+			foreach (var f in new[] { "m_TitleText", "m_CountText" }) Set(kn, f, Child(keyNode.gameObject, f).AddComponent<Text>());
+			Set(kn, "m_ItemIcon", Child(keyNode.gameObject, "icon").AddComponent<Image>());
+			Set(kn, "m_Button", Child(keyNode.gameObject, "button").AddComponent<Button>());
+			scroll.itemBase = keyNode;
+			scroll.instantateItemCount = 1;
+			var keyList = listGo.AddComponent<TreasureOpenKeyListController>();
+			Set(keys, "keyListController", keyList);
+			Set(ctrl, "treasureOpenKeySelect", keys);
+			keyGo.SetActive(true);
+
+			User.RGiftMoney = 30;
+			User.RBuyMoney = 100;
+			uint medals = User.GMoney;
+			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 77, count = 0 });
+			ctrl.OpenFromTreasureMenu(Box, false);
+			ctrl.OnClickSpeedOpenButton();
+			RunUntil(() => gold.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.StartsWith("<color=#ff0000>50</color> を使用して", Message(gold));
+			gold.OnClickOKButton();
+			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
+			var paid = Sent(0);
+			Assert.Equal((9, true, 0), (paid.Id, paid.UseGold, paid.KeyId));
+			// 50 Gold: the 30 gifted first, then 20 of the 100 bought
+			Assert.Equal((0u, 80u, medals + 10), (User.RGiftMoney, User.RBuyMoney, User.GMoney));
+
+			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 77, count = 2 });
+			ctrl.OpenFromTreasureMenu(Box, false);
+			ctrl.OnClickSpeedOpenButton();
+			RunUntil(() => keyList.m_NodeBaseList != null && keyList.m_NodeBaseList.Count == 1 && keyList.m_NodeBaseList[0].CacheData != null);
+			keys.OnClickKeyNode((TreasureOpenKeyListNode)keyList.m_NodeBaseList[0]);
+			RunUntil(() => Shows(keyWin, "開封確認"));
+			Click(Ok(keyWin));
+			RunUntil(() => User.GetBoostItemData(77).Count == 1);
+			var keyed = Sent(1);
+			Assert.Equal((false, 77), (keyed.UseGold, keyed.KeyId));
+			Assert.Equal((0u, 80u), (User.RGiftMoney, User.RBuyMoney));
+		}
+
+		[Fact]
+		public void ItemBox_CostumeSell_ConfirmSendsTheSale_SuccessRemovesTheCostumeAndAddsMedals_RefusalKeepsIt()
+		{
+			using var server = new LocalGameServer().Reply(new PBSellItemResp { status = PBSellItemResp.Status.ERROR_CANNOT_SELL_ITEM })
+				.Reply(new PBSellItemResp { status = PBSellItemResp.Status.SUCCESS });
+			var buyGo = new GameObject("buy");
+			var buy = buyGo.AddComponent<CUIBuyWindowController>();
+			var win = Window(Child(buyGo, "msg"));
+			Set(buy, "m_CmnMessageWin", win);
+			var go = new GameObject("costumeWindow");
+			go.SetActive(false);
+			var data = go.AddComponent<CUI_CostumeDataWindow>();
+			Set(data, "m_ClothesImage", Child(go, "img").AddComponent<Image>());
+			foreach (var f in new[] { "m_ClothesNameText", "m_CharacterNameText" }) Set(data, f, Child(go, f).AddComponent<Text>());
+			Set(data, "m_SellPriceText", Child(Child(go, "price"), "text").AddComponent<Text>());
+			foreach (var f in new[] { "m_CloseButton", "m_SellButton" }) Set(data, f, Child(go, f).AddComponent<Button>());
+			User.SetClothesData(new CUserClothesData { clothesId = 301, count = 1 });
+			uint medals = User.GMoney;
+			var sold = new List<bool>();
+
+			foreach (var expected in new[] { false, true })
+			{
+				data.Set(CResourceManager.Instance.DB.GetClothesDef(301), 0, buy, sold.Add);
+				data.Open();
+				data.OnClick_SellButton();
+				RunUntil(() => Shows(win, "売却確認"));
+				Assert.StartsWith("Summerを売却します。", Message(win));
+				Click(Ok(win));
+				if (!expected)
+				{
+					RunUntil(() => Shows(win, "エラー"));
+					Assert.Equal("売却できませんでした。", Message(win));
+					Click(Ok(win));
+				}
+				RunUntil(() => sold.Count == (expected ? 2 : 1));
+				Assert.Equal(expected, sold.Last());
+				Assert.Equal(expected, User.GetClothesData(301) == null);
+			}
+			Assert.Null(User.GetClothesData(301));
+			Assert.Equal(medals + 40, User.GMoney);
+			Assert.False(buyGo.activeSelf || go.activeSelf);
+			var item = Send<PBSellItem>(server, 1).SellItems.Single();
+			Assert.Equal(((int)ERewardItemType.COSTUME, 301, 1), (item.SellType, item.SellItemId, item.Num));
+		}
+	}
+}
