@@ -29,8 +29,32 @@ namespace Game.Tests
 			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
 		}
 
+		// presses a message window's Ok once it is open
+		protected static void PressOk(CUICmnMessageWin w)
+		{
+			RunUntil(() => w.WindowState == AUIMessageWin.EWindowState.Opened);
+			TestTree.Click(TestTree.Ok(w));
+		}
+
+		// presses a message window's button by its id once it is open
+		protected static void Press(AUIMessageWin w, int buttonId)
+		{
+			RunUntil(() => w.WindowState == AUIMessageWin.EWindowState.Opened);
+			typeof(AUIMessageWin).GetMethod("OnButtonClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(w, new object[] { buttonId });
+		}
+
+		// a master-data def in the temporary resources folder the engine loads from
+		protected void Def(string folder, string json, string name = "def")
+		{
+			string res = Path.Combine(m_DataPath, "Resources"), dir = Path.Combine(res, "ScriptableObjects", folder);
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, name + ".json"), "{\"m_Def\":" + json + "}");
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
+		}
+
 		public virtual void Dispose()
 		{
+			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
 			EngineHost.Reset();
 			try { Directory.Delete(m_DataPath, true); } catch (IOException) { }
 		}

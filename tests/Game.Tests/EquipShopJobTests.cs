@@ -8,26 +8,13 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class EquipShopJobTests : EngineTest
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-				if (t.GetField(field, Any | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(o, v); return; }
-			throw new MissingFieldException(field);
-		}
-
-		static object Get(object o, string field)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-				if (t.GetField(field, Any | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
-			throw new MissingFieldException(field);
-		}
 
 		// a component on a fresh object whose serialized fields are set before it wakes
 		static T Make<T>(params (string, object)[] fields) where T : Component
@@ -48,16 +35,6 @@ namespace Game.Tests
 			w.IsVisible = false;
 			return w;
 		}
-
-		static void Press(AUIMessageWin w, int buttonId)
-		{
-			RunUntil(() => w.WindowState == AUIMessageWin.EWindowState.Opened);
-			typeof(AUIMessageWin).GetMethod("OnButtonClick", Any).Invoke(w, new object[] { buttonId });
-		}
-
-		static uint[] Commands(LocalGameServer s) => s.Requests.Select(LocalGameServer.CommandOf).ToArray();
-
-		static CUserData User => CMonoSingleton<CSaveDataManager>.Instance.UserData;
 
 		static void Defs(int charaId, params CWeaponDef[] weapons)
 		{
@@ -174,7 +151,7 @@ namespace Game.Tests
 			var tab = new CUIShopManager.CTab { m_TabButton = new GameObject("tab").AddComponent<Button>(), m_On = new GameObject("on"), m_Off = new GameObject("off") };
 			var shop = Make<CUIShopManager>(("m_UICmnMsgWin", msg), ("m_ColorSet", ScriptableObject.CreateInstance<CColorSet>()),
 				("m_TabList", new List<CUIShopManager.CTab> { tab }), ("m_FirstTabType", CUIShopManager.ETabTypes.RECOMMEND));
-			Set(Get(shop, "m_ColorSet"), "m_ColorSet", new List<CColorSetRecord>());
+			Set(Get<object>(shop, "m_ColorSet"), "m_ColorSet", new List<CColorSetRecord>());
 			var buy = typeof(CUIShopManager).GetMethod("BuyItem", Any);
 
 			User.GMoney = 119;
@@ -201,7 +178,7 @@ namespace Game.Tests
 			var tabs = new[] { Make<CGacha_BaseCategory>(), Make<CGacha_BaseCategory>(), Make<CGacha_BaseCategory>() };
 			Make<CGacha_Root>(("m_LimitedObject", tabs[0]), ("m_WeaponsObject", tabs[1]), ("m_DressesObject", tabs[2]));
 
-			int[] Ids(CGacha_BaseCategory c) => ((List<Hashtable>)Get(c, "m_MachineList")).Select(h => (int)h["id"]).ToArray();
+			int[] Ids(CGacha_BaseCategory c) => Get<List<Hashtable>>(c, "m_MachineList").Select(h => (int)h["id"]).ToArray();
 			RunUntil(() => Ids(tabs[2]).Length > 0);
 			Assert.Equal(new[] { 2 }, Ids(tabs[0]));
 			Assert.Equal(new[] { 1, 4 }, Ids(tabs[1]));

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -35,12 +36,6 @@ namespace Game.Tests
 			var p = Spawn<CPlayerPawn>(0);
 			new GameObject("pc").AddComponent<CPlayerController>().Possess(p);
 			return p;
-		}
-
-		static void Kill(APawn p)
-		{
-			var info = new SDamageInfo { damage = 1000f, eDamageAttrs = EDamageAttr.Bullet };
-			p.ServerDie(ref info);
 		}
 
 		[Fact]

@@ -1,41 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class HomeToolJobTests : EngineTest
 	{
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
-
-		static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-
-		static T Under<T>(GameObject parent, string name) where T : Component
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go.GetComponent<T>() ?? go.AddComponent<T>();
-		}
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
 		static Dropdown Drop(GameObject parent, string name)
 		{
 			var d = Under<Dropdown>(parent, name);
@@ -46,57 +24,12 @@ namespace Game.Tests
 		// master data in a temporary resources folder, the scene table and the static canvas with its message window
 		public HomeToolJobTests()
 		{
-			string res = Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string name, string json)
-			{
-				Directory.CreateDirectory(Path.Combine(res, "ScriptableObjects", folder));
-				File.WriteAllText(Path.Combine(res, "ScriptableObjects", folder, name + ".json"), "{\"m_Def\":" + json + "}");
-			}
-			Def("BoostItemDef", "boost", "{\"id\":2,\"name\":\"Boost\"}");
-			Def("ClothesDef", "summer", "{\"id\":301,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_summer\"}");
-			Def("ClothesDef", "winter", "{\"id\":302,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_winter\"}");
-			Def("ClothesDef", "other", "{\"id\":303,\"eEquippableChara\":" + (int)ECharacter.PC_Saki + ",\"eventModelResPath\":\"Event/saki_summer\"}");
-			Def("GameRuleDef", "rule", "{\"id\":7001,\"name\":\"Anni\",\"gameRuleData\":{\"eGameMode\":" + (int)EGameMode.Annihilation + "}}");
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
-			var rm = new GameObject("CResourceManager");
-			rm.SetActive(false);
-			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
-			map.DefaultMap = new string[0];
-			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
-			rm.SetActive(true);
-			Host.SceneTable.Register();
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
-			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
-			{
-				var c = root.AddComponent<CUIStaticCanvas>();
-				Set(c, "m_CountUpTxt", Under<Text>(root, "Count"));
-				Set(c, "m_Tips", Under<CUITips>(root, "Tips"));
-				Set(c, "m_blackLayer", Under<CanvasGroup>(root, "Black"));
-				Set(c, "m_NowLoadingCanvasGroup", Under<CanvasGroup>(root, "Loading"));
-				Set(c, "m_MiddleRootRT", Under<RectTransform>(root, "Middle"));
-				Set(c, "DebugObjects", new List<GameObject>());
-			});
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root =>
-			{
-				root.SetActive(false);
-				root.AddComponent<RectTransform>();
-				var w = root.AddComponent<CUICmnMessageWin>();
-				Set(w, "m_TitleText", Under<Text>(root, "Title"));
-				Set(w, "m_aMessageTexts", new[] { Under<Text>(root, "Msg") });
-				var a = new GameObject("SetA"); a.transform.SetParent(root.transform);
-				var b = new GameObject("SetB"); b.transform.SetParent(root.transform);
-				Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-				Set(w, "m_ButtonSetA_OkButton", Under<Button>(a, "Ok"));
-				Set(w, "m_ButtonSetB_OkButton", Under<Button>(b, "Ok"));
-				Set(w, "m_ButtonSetB_CancelButton", Under<Button>(b, "Cancel"));
-				root.SetActive(true);
-			});
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+			Def("BoostItemDef", "{\"id\":2,\"name\":\"Boost\"}", "boost");
+			Def("ClothesDef", "{\"id\":301,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_summer\"}", "summer");
+			Def("ClothesDef", "{\"id\":302,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_winter\"}", "winter");
+			Def("ClothesDef", "{\"id\":303,\"eEquippableChara\":" + (int)ECharacter.PC_Saki + ",\"eventModelResPath\":\"Event/saki_summer\"}", "other");
+			Def("GameRuleDef", "{\"id\":7001,\"name\":\"Anni\",\"gameRuleData\":{\"eGameMode\":" + (int)EGameMode.Annihilation + "}}", "rule");
+			Screens();
 		}
 
 		static string Active => SceneManager.GetActiveScene().name;
@@ -137,7 +70,7 @@ namespace Game.Tests
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("通信エラー", win.TitleText);
 			Assert.Equal(new[] { new PBPlayerInfoHome().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
-			Click((Button)Get(win, "m_ButtonSetA_OkButton"));
+			Click(Get<Button>(win, "m_ButtonSetA_OkButton"));
 			RunUntil(() => Active == "Title");
 		}
 
@@ -282,7 +215,7 @@ namespace Game.Tests
 				var uiGo = new GameObject("menu");
 				uiGo.SetActive(false);
 				ui = uiGo.AddComponent<CUIDebugBattleMenu>();
-				var settings = Get(ui, "m_GameSettings");
+				var settings = Get<object>(ui, "m_GameSettings");
 				rules = new DebugMenu.CDropdown(Drop(uiGo, "Rules"));
 				rules.AddItem("未設定", 0);
 				rules.AddItem("Anni", 7001);
@@ -292,7 +225,7 @@ namespace Game.Tests
 				Set(settings, "ddStoryId", stories);
 				Set(g, "m_UI", ui);
 			});
-			var start = (Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>)Get(ui, "m_OnGameStartClickCallback");
+			var start = Get<Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>>(ui, "m_OnGameStartClickCallback");
 			var custom = new CGameRuleDef { name = "CustomSetting", gameRuleData = new CGameRuleData { eGameMode = EGameMode.Annihilation } };
 			var game = CSystemManager.Instance.GameConfig.m_GameSettings;
 

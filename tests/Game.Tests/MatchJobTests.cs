@@ -1,15 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -17,16 +16,6 @@ namespace Game.Tests
 	{
 		class Room : CGameInfo_MatchingRoom { public IEnumerator Run() => MatchInProgressCoroutine(); public List<string> Next() => SetupNextLoadScene(); }
 		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
-
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
 
 		// a serialized part of a private nested type, filled with the given fields
 		static object Part(object owner, string field, params (string name, object value)[] values)
@@ -37,69 +26,18 @@ namespace Game.Tests
 			return part;
 		}
 
-		static GameObject Child(GameObject parent, string name) { var go = new GameObject(name); go.transform.SetParent(parent.transform); return go; }
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		static CUICmnMessageWin Window(GameObject go)
-		{
-			go.SetActive(false);
-			go.AddComponent<RectTransform>();
-			var w = go.AddComponent<CUICmnMessageWin>();
-			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
-			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>() });
-			var a = Child(go, "SetA"); var b = Child(go, "SetB");
-			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
-			go.SetActive(true);
-			return w;
-		}
-
 		// a story costing 10 stamina, and the map settings the save data manager reads
 		public MatchJobTests()
 		{
-			WriteResources(("ScriptableObjects/StoryDef/s5.json", "{\"m_Def\":{\"id\":5,\"storyType\":1,\"name\":\"S5\",\"stamina\":10,\"botAddStamina\":5,\"inGameSettings\":{\"gameRuleId\":7001}}}"));
-			var rm = new GameObject("CResourceManager");
-			rm.SetActive(false);
-			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
-			map.DefaultMap = new string[0];
-			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
-			rm.SetActive(true);
+			Def("StoryDef", "{\"id\":5,\"storyType\":1,\"name\":\"S5\",\"stamina\":10,\"botAddStamina\":5,\"inGameSettings\":{\"gameRuleId\":7001}}", "s5");
 			LeaveNetwork();
-			Host.SceneTable.Register();
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
-			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
-			{
-				var c = root.AddComponent<CUIStaticCanvas>();
-				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
-				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
-				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
-				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
-				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
-				Set(c, "DebugObjects", new List<GameObject>());
-			});
+			Screens();
 		}
 
 		public override void Dispose()
 		{
 			LeaveNetwork();
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
 			base.Dispose();
-		}
-
-		static void LeaveNetwork()
-		{
-			PhotonNetwork.Disconnect();
-			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
-		}
-
-		void WriteResources(params (string path, string text)[] files)
-		{
-			string root = Path.Combine(m_DataPath, "Resources");
-			foreach (var (path, text) in files) { Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path))); File.WriteAllText(Path.Combine(root, path), text); }
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
 		}
 
 		static void Rule(EGameMode mode, int id = 7001)

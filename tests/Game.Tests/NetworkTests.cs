@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -19,13 +20,6 @@ namespace Game.Tests
 		{
 			LeaveNetwork();
 			base.Dispose();
-		}
-
-		// Photon keeps static state; a CNetworkManager made again by CNetworkView.OnDestroy inside EngineHost.Reset outlives it
-		static void LeaveNetwork()
-		{
-			PhotonNetwork.Disconnect();
-			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
 		}
 
 		[Fact]

@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -22,12 +23,6 @@ namespace Game.Tests
 			LeaveNetwork();
 			Network.Disconnect();
 			base.Dispose();
-		}
-
-		static void LeaveNetwork()
-		{
-			PhotonNetwork.Disconnect();
-			UnityEngine.Object.DestroyImmediate(CNetworkManager.Instance.gameObject);
 		}
 
 		// the game rule the settings name, registered in the master data
@@ -83,12 +78,6 @@ namespace Game.Tests
 			return p;
 		}
 		static CPlayerPawn Enemy() => Pawn(1, new SUserId(Guid.NewGuid().ToString("N")));
-
-		static void Kill(APawn p)
-		{
-			var info = new SDamageInfo { damage = 1000f, eDamageAttrs = EDamageAttr.Bullet };
-			p.ServerDie(ref info);
-		}
 
 		[Fact]
 		public void OnlineSingleGame_ServerEndsTheMatchWhenTheLeaderFalls_OrOnTimeOut()

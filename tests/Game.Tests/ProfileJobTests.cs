@@ -4,27 +4,15 @@ using System.Linq;
 using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class ProfileJobTests : EngineTest
 	{
-		static FieldInfo Field(Type t, string name)
-		{
-			for (; t != null; t = t.BaseType)
-			{
-				var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) return f;
-			}
-			throw new MissingFieldException(name);
-		}
-
-		static void Set(object o, string field, object v) => Field(o.GetType(), field).SetValue(o, v);
-		static T Get<T>(object o, string field) => (T)Field(o.GetType(), field).GetValue(o);
-
+		// a UI child: with a RectTransform
 		static GameObject Child(GameObject parent, string name)
 		{
 			var go = new GameObject(name, typeof(RectTransform));
@@ -32,27 +20,6 @@ namespace Game.Tests
 			return go;
 		}
 
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		// a message window as a prefab would hold it: title, message lines, button sets A (Ok) and B (Ok/Cancel)
-		static CUICmnMessageWin Window(GameObject go)
-		{
-			bool active = go.activeSelf;
-			go.SetActive(false);
-			var w = go.AddComponent<CUICmnMessageWin>();
-			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
-			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>(), Child(go, "Msg2").AddComponent<Text>() });
-			var a = Child(go, "SetA"); var b = Child(go, "SetB");
-			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
-			go.SetActive(active);
-			return w;
-		}
-
-		static Button Ok(CUICmnMessageWin w) => Get<Button>(w, w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton");
-		static string Message(CUICmnMessageWin w) => Get<Text[]>(w, "m_aMessageTexts")[0].text;
 		static bool Opened(CUICmnMessageWin w) => w.WindowState == AUIMessageWin.EWindowState.Opened;
 
 		// a scroll list as the screens hold it: content with InfiniteScroll under a ScrollRect

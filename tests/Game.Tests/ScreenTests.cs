@@ -1,8 +1,7 @@
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -14,25 +13,10 @@ namespace Game.Tests
 		public ScreenTests()
 		{
 			BackHistoryManager.Instance.StackReset();
-			var go = new GameObject("CmnMessageWin");
-			go.SetActive(false);
-			m_Win = go.AddComponent<CUICmnMessageWin>();
-			var root = new GameObject("ButtonSetB");
-			root.transform.SetParent(go.transform);
-			m_Ok = new GameObject("Ok").AddComponent<Button>();
-			m_Ok.transform.SetParent(root.transform);
-			m_Cancel = new GameObject("Cancel").AddComponent<Button>();
-			m_Cancel.transform.SetParent(root.transform);
-			Set(m_Win, "m_ButtonSetB_Root", root);
-			Set(m_Win, "m_ButtonSetB_OkButton", m_Ok);
-			Set(m_Win, "m_ButtonSetB_CancelButton", m_Cancel);
-			go.SetActive(true);
+			m_Win = Window(new GameObject("CmnMessageWin"));
+			m_Ok = Get<Button>(m_Win, "m_ButtonSetB_OkButton");
+			m_Cancel = Get<Button>(m_Win, "m_ButtonSetB_CancelButton");
 		}
-
-		static void Set(object target, string field, object value) =>
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
 
 		[Fact]
 		public void CmnMessageWin_OkClickClosesTheWindowAndAnswersYesOnce()

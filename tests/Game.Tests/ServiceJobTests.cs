@@ -1,76 +1,37 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Firebase.Messaging;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class ServiceJobTests : EngineTest
 	{
-		static void Set(object target, string field, object value)
-		{
-			for (var t = target.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(target, value); return; }
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
-		}
-
-		static T Under<T>(GameObject parent, string name) where T : Component
-		{
-			var c = new GameObject(name).AddComponent<T>();
-			c.transform.SetParent(parent.transform);
-			return c;
-		}
-
-		static IEnumerator Then(IEnumerator run, Action done) { yield return run; done(); }
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		static uint[] Commands(LocalGameServer server) => server.Requests.Select(LocalGameServer.CommandOf).ToArray();
-
 		[Fact]
 		public void MasterData_ResourceManagerServesTheDefsOfItsResourcesFolder()
 		{
-			string root = Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string name, string json)
-			{
-				string dir = Path.Combine(root, "ScriptableObjects", folder);
-				Directory.CreateDirectory(dir);
-				File.WriteAllText(Path.Combine(dir, name + ".json"), "{\"m_Def\":" + json + "}");
-			}
-			Def("WeaponDef", "rifle", "{\"id\":170000000,\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}");
-			Def("WeaponDef", "grenade", "{\"id\":134217728,\"eWeaponType\":" + (int)EWeaponType.HandGrenade + ",\"name\":\"Grenade\"}");
-			Def("CharaDef", "yuzuki", "{\"id\":2,\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + "}");
-			Def("ChatMsgDef", "go", "{\"id\":5,\"message\":\"Go!\"}");
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
-			try
-			{
-				var db = CResourceManager.Instance.DB;
-				Assert.Equal("Rifle", db.GetWeaponDef(170000000).Name);
-				Assert.Equal(EWeaponType.HandGrenade, db.GetWeaponDef(134217728).WeaponType);
-				var equippable = new List<int>();
-				db.ForEachEquippableWeaponDef(d => { equippable.Add(d.Id); return true; });
-				Assert.Equal(new[] { 170000000 }, equippable);
-				Assert.Equal(2, db.CharacterTypeToId(ECharacter.PC_Yuzuki));
-				Assert.Equal("Go!", db.GetChatMessageDef(5).Message);
-				Assert.Null(db.GetWeaponDef(1));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
-			}
+			Def("WeaponDef", "{\"id\":170000000,\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}", "rifle");
+			Def("WeaponDef", "{\"id\":134217728,\"eWeaponType\":" + (int)EWeaponType.HandGrenade + ",\"name\":\"Grenade\"}", "grenade");
+			Def("CharaDef", "{\"id\":2,\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + "}", "yuzuki");
+			Def("ChatMsgDef", "{\"id\":5,\"message\":\"Go!\"}", "go");
+			var db = CResourceManager.Instance.DB;
+			Assert.Equal("Rifle", db.GetWeaponDef(170000000).Name);
+			Assert.Equal(EWeaponType.HandGrenade, db.GetWeaponDef(134217728).WeaponType);
+			var equippable = new List<int>();
+			db.ForEachEquippableWeaponDef(d => { equippable.Add(d.Id); return true; });
+			Assert.Equal(new[] { 170000000 }, equippable);
+			Assert.Equal(2, db.CharacterTypeToId(ECharacter.PC_Yuzuki));
+			Assert.Equal("Go!", db.GetChatMessageDef(5).Message);
+			Assert.Null(db.GetWeaponDef(1));
 		}
 
 		[Fact]
@@ -96,9 +57,6 @@ namespace Game.Tests
 			Assert.Equal(1, resources.DownLoadRetryCount);
 			Assert.False(CAssetBundleManager.Instance.isSetedManifest());
 		}
-
-		static void Press(AUIMessageWin win, int button) =>
-			typeof(AUIMessageWin).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(win, new object[] { button });
 
 		[Fact]
 		public void Notifications_TokenGoesToTheServerOnlyOnceItAndTheUserIdAreKnown()

@@ -7,31 +7,18 @@ using Pb;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class SocialJobTests : EngineTest
 	{
-		static void Set(object target, string field, object value) =>
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-
-		static T Get<T>(object target, string field) =>
-			(T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-
-		static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform)).AddComponent<T>();
-
 		// writes the files into a temporary resources folder that the engine stand-in loads from
 		void WriteResources(params (string path, string text)[] files)
 		{
 			string root = Path.Combine(m_DataPath, "Resources");
 			foreach (var (path, text) in files) { Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path))); File.WriteAllText(Path.Combine(root, path), text); }
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
-		}
-
-		public override void Dispose()
-		{
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
-			base.Dispose();
 		}
 
 		[Fact]

@@ -1,95 +1,22 @@
 using System.Linq;
-using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class TitleHomeJobTests : EngineTest
 	{
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new System.MissingFieldException(o.GetType().Name, field);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		// a message window as a prefab would hold it: title, one message line, button sets A (Ok) and B (Ok/Cancel)
-		static CUICmnMessageWin Window(GameObject go)
-		{
-			bool active = go.activeSelf;
-			go.SetActive(false);
-			go.AddComponent<RectTransform>();
-			var w = go.AddComponent<CUICmnMessageWin>();
-			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
-			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>() });
-			var a = Child(go, "SetA"); var b = Child(go, "SetB");
-			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
-			go.SetActive(active);
-			return w;
-		}
-
-		static Button Ok(CUICmnMessageWin w) => (Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w);
-
-		static string Message(CUICmnMessageWin w) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[0].text;
-
 		// the scene table, a few data definitions, and the inspector references the resource manager, sound and static canvas prefabs set
 		public TitleHomeJobTests()
 		{
-			string res = System.IO.Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string json)
-			{
-				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(res, "ScriptableObjects", folder));
-				System.IO.File.WriteAllText(System.IO.Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
-			}
 			Def("CommonParametersDef", "{\"staminaItemRecoverValue\":10,\"staminaOneRecoverSec\":300}");
 			Def("ShopItemDef", "{\"id\":50002,\"cellingPriceRMoney\":100}");
 			Def("BoostItemDef", "{\"id\":2}");
-			System.Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
-			var rm = new GameObject("CResourceManager");
-			rm.SetActive(false);
-			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
-			map.DefaultMap = new string[0];
-			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
-			rm.SetActive(true);
-			Host.SceneTable.Register();
-			CAdxManager.Instance.StreaminAssetFiles = new System.Collections.Generic.List<string>();
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
-			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
-			{
-				var c = root.AddComponent<CUIStaticCanvas>();
-				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
-				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
-				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
-				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
-				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
-				Set(c, "DebugObjects", new System.Collections.Generic.List<GameObject>());
-			});
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			System.Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+			Screens();
 		}
 
 		CGameInfo_Title m_Title;

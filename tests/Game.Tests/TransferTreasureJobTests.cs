@@ -4,99 +4,25 @@ using System.Linq;
 using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
 	public class TransferTreasureJobTests : EngineTest
 	{
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		// a message window as a prefab would hold it: title, two message lines, button sets A (Ok) and B (Ok/Cancel)
-		static CUICmnMessageWin Window(GameObject go)
-		{
-			bool active = go.activeSelf;
-			go.SetActive(false);
-			go.AddComponent<RectTransform>();
-			var w = go.AddComponent<CUICmnMessageWin>();
-			Set(w, "m_TitleText", Child(go, "Title").AddComponent<Text>());
-			Set(w, "m_aMessageTexts", new[] { Child(go, "Msg").AddComponent<Text>(), Child(go, "Msg2").AddComponent<Text>() });
-			var a = Child(go, "SetA"); var b = Child(go, "SetB");
-			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-			Set(w, "m_ButtonSetA_OkButton", Child(a, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_OkButton", Child(b, "Ok").AddComponent<Button>());
-			Set(w, "m_ButtonSetB_CancelButton", Child(b, "Cancel").AddComponent<Button>());
-			go.SetActive(active);
-			return w;
-		}
-
-		static Button Ok(CUICmnMessageWin w) => (Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w);
-
-		static string Message(AUIMessageWin w, int i = 0) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[i].text;
-
 		static bool Shows(CUICmnMessageWin w, string title) => w.WindowState == AUIMessageWin.EWindowState.Opened && w.TitleText == title;
 
 		static T Send<T>(LocalGameServer s, int i) where T : PBBase, new() => (T)new T().Deserializer(Convert.FromHexString(s.Requests.ElementAt(i)["send2"]));
 
-		static CUserData User => CSaveDataManager.Instance.UserData;
-
 		// master data in a temporary resources folder, the scene table and the static canvas with its message window
 		public TransferTreasureJobTests()
 		{
-			string res = System.IO.Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string json)
-			{
-				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(res, "ScriptableObjects", folder));
-				System.IO.File.WriteAllText(System.IO.Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
-			}
 			Def("ClothesDef", "{\"id\":301,\"name\":\"Summer\",\"picResPath\":\"pic\",\"tradeInPriceGMoney\":40}");
 			Def("BoostItemDef", "{\"id\":77,\"name\":\"Key\",\"iconResPath\":\"key\",\"effectList\":[{\"eEffect\":" + (int)EBoostEffect.TreasureOpen + "}]}");
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
-			var rm = new GameObject("CResourceManager");
-			rm.SetActive(false);
-			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
-			map.DefaultMap = new string[0];
-			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
-			rm.SetActive(true);
-			Host.SceneTable.Register();
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
-			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
-			{
-				var c = root.AddComponent<CUIStaticCanvas>();
-				Set(c, "m_CountUpTxt", Child(root, "Count").AddComponent<Text>());
-				Set(c, "m_Tips", Child(root, "Tips").AddComponent<CUITips>());
-				Set(c, "m_blackLayer", Child(root, "Black").AddComponent<CanvasGroup>());
-				Set(c, "m_NowLoadingCanvasGroup", Child(root, "Loading").AddComponent<CanvasGroup>());
-				Set(c, "m_MiddleRootRT", Child(root, "Middle").AddComponent<RectTransform>());
-				Set(c, "DebugObjects", new List<GameObject>());
-			});
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
+			Screens();
 		}
 
 		[Fact]

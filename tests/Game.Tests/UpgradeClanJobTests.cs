@@ -3,12 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -19,77 +18,16 @@ namespace Game.Tests
 		// master data as the Resources folder holds it: an R2 rifle with four levels and a material of 25 medals a rarity step
 		public UpgradeClanJobTests()
 		{
-			string res = Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string json)
-			{
-				Directory.CreateDirectory(Path.Combine(res, "ScriptableObjects", folder));
-				File.WriteAllText(Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
-			}
 			string perf = "{\"normalStrengthParams\":{\"damageToHuman\":100,\"maxMagazineAmmoCount\":30}}";
 			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"eRarety\":2,\"name\":\"Rifle\",\"perfParamsList\":[" + string.Join(",", Enumerable.Repeat(perf, 4)) + "]}");
 			Def("MaterialDef", "{\"id\":" + Scrap + ",\"name\":\"Scrap\",\"reinforcePoint\":10,\"eRarety\":1,\"baseReinforceGMoney\":25,\"reinforceSuccessUpList\":[]}");
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
 			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
 		}
 
 		public override void Dispose()
 		{
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
 			HomeSceneManager.instance = null;
 			base.Dispose();
-		}
-
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
-
-		static T Under<T>(GameObject parent, string name = null) where T : Component
-		{
-			var go = new GameObject(name ?? typeof(T).Name);
-			go.transform.SetParent(parent.transform);
-			return go.AddComponent<T>();
-		}
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		// a message window as its prefab holds it: title, two message lines, button sets A (Ok) and B (Ok/Cancel)
-		static T Window<T>(string name, Action<T> more = null) where T : CUICmnMessageWin
-		{
-			var go = new GameObject(name);
-			go.SetActive(false);
-			go.AddComponent<RectTransform>();
-			var w = go.AddComponent<T>();
-			Set(w, "m_TitleText", Under<Text>(go, "Title"));
-			Set(w, "m_aMessageTexts", new[] { Under<Text>(go, "Msg0"), Under<Text>(go, "Msg1") });
-			GameObject a = new GameObject("SetA"), b = new GameObject("SetB");
-			a.transform.SetParent(go.transform); b.transform.SetParent(go.transform);
-			Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-			Set(w, "m_ButtonSetA_OkButton", Under<Button>(a, "Ok"));
-			Set(w, "m_ButtonSetB_OkButton", Under<Button>(b, "Ok"));
-			Set(w, "m_ButtonSetB_CancelButton", Under<Button>(b, "Cancel"));
-			more?.Invoke(w);
-			go.SetActive(true);
-			return w;
-		}
-
-		static void PressOk(CUICmnMessageWin w)
-		{
-			RunUntil(() => w.WindowState == AUIMessageWin.EWindowState.Opened);
-			Click((Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w));
-		}
-
-		static string Message(CUICmnMessageWin w) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[0].text;
-
-		static T Sent<T>(System.Collections.Specialized.NameValueCollection form, T into) where T : PBBase
-		{
-			Assert.Equal(into.CmdNo, LocalGameServer.CommandOf(form));
-			return (T)typeof(T).GetMethod("Deserialize", new[] { typeof(byte[]), typeof(T) }).Invoke(null, new object[] { Convert.FromHexString(form["send2"]), into });
 		}
 
 		// the home scene's state machine as the weapon screen steps it: animators, title, character and the two movers
@@ -127,8 +65,8 @@ namespace Game.Tests
 			var column = Under<WeaponMaterialColumn>(go);
 			column.gameObject.SetActive(false);
 			foreach (var (f, v) in new (string, object)[] { ("MaterialData", user.GetMaterialData(Scrap)), ("updateData", new CUserMaterialData { materialId = Scrap, count = 10 }), ("expItemCount", 3), ("succesItemCount", 1) }) Set(column, f, v);
-			CUICmnMessageWin confirm = Window<CUICmnMessageWin>("confirm"), message = Window<CUICmnMessageWin>("message");
-			var result = Window<WeaponReinforceResultWindow>("result", w =>
+			CUICmnMessageWin confirm = Window(new GameObject("confirm")), message = Window(new GameObject("message"));
+			var result = Window<WeaponReinforceResultWindow>(new GameObject("result"), w =>
 			{
 				Set(w, "m_ParamObjList", Enumerable.Range(0, 9).Select(i => { var row = new GameObject("row" + i); row.transform.SetParent(w.transform);
 					return new WeaponReinforceResultWindow.Add_Param_ResultObject { m_Value = Under<Text>(row), m_ResultValue = Under<Text>(row), m_PlusObj = new GameObject("plus"), m_DecObj = new GameObject("dec") }; }).ToList());
@@ -175,10 +113,10 @@ namespace Game.Tests
 			var go = new GameObject("create");
 			go.SetActive(false);
 			var create = go.AddComponent<Clan.CClan_ClanCreate>();
-			var emblemWin = Window<CUICmnMessageWin>("emblem");
+			var emblemWin = Window(new GameObject("emblem"));
 			var emblem = emblemWin.gameObject.AddComponent<Clan.ClanEmblemPreviewManager>();
 			Set(emblem, "resultEmblem", Under<Image>(emblemWin.gameObject)); Set(emblem, "resultBgEmblem", Under<Image>(emblemWin.gameObject));
-			var message = Window<CUICmnMessageWin>("message");
+			var message = Window(new GameObject("message"));
 			var name = Under<InputField>(go);
 			var motto = Under<InputField>(go);
 			motto.text = "hoot";
@@ -223,7 +161,7 @@ namespace Game.Tests
 			go.SetActive(false);
 			var confirm = go.AddComponent<CClan_Confirm>();
 			var members = Under<Text>(go);
-			var message = Window<CUICmnMessageWin>("message");
+			var message = Window(new GameObject("message"));
 			foreach (var (f, v) in new (string, object)[] { ("m_ListUnit", unit), ("m_TreeRoot", new GameObject("tree").transform), ("m_Members", members), ("m_NumberField", new GameObject("badge")), ("m_CommonWindow", message) }) Set(confirm, f, v);
 			go.SetActive(true);
 			confirm.SetData(new Hashtable { ["info"] = new Hashtable { ["now_members"] = 9, ["max_members"] = 10 },

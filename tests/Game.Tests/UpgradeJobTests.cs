@@ -1,13 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Collections.Generic;
 using Pb;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -18,81 +16,11 @@ namespace Game.Tests
 		// master data as the Resources folder holds it: a weapon, a material, a chip, a character with three levels and the player levels
 		public UpgradeJobTests()
 		{
-			string res = Path.Combine(m_DataPath, "Resources");
-			void Def(string folder, string json)
-			{
-				Directory.CreateDirectory(Path.Combine(res, "ScriptableObjects", folder));
-				File.WriteAllText(Path.Combine(res, "ScriptableObjects", folder, "def.json"), "{\"m_Def\":" + json + "}");
-			}
 			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}");
 			Def("MaterialDef", "{\"id\":" + Scrap + ",\"name\":\"Scrap\",\"reinforcePoint\":10}");
 			Def("ChipDef", "{\"id\":" + Chip + ",\"name\":\"Chip\",\"reinforcePoint\":60,\"reinforcePriceGMoney\":50}");
 			Def("CharaDef", "{\"id\":" + Chara + ",\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + ",\"firstName\":\"Yuzuki\",\"perfParamsList\":[{\"necessaryExp\":0},{\"necessaryExp\":100},{\"necessaryExp\":300}]}");
 			Def("PlayerLevelDef", "{\"id\":1,\"levelDataList\":[{\"necessaryExp\":10},{\"necessaryExp\":20},{\"necessaryExp\":30},{\"necessaryExp\":40}]}");
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
-		}
-
-		public override void Dispose()
-		{
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
-			base.Dispose();
-		}
-
-		static void Set(object o, string field, object v)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, v); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
-		}
-
-		static T Under<T>(GameObject parent, string name = null) where T : Component
-		{
-			var go = new GameObject(name ?? typeof(T).Name);
-			go.transform.SetParent(parent.transform);
-			return go.AddComponent<T>();
-		}
-
-		static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
-
-		// a message window as its prefab holds it: title, two message lines, button sets A (Ok) and B (Ok/Cancel)
-		static T Window<T>(string name, Action<T> more = null) where T : AUIMessageWin
-		{
-			var go = new GameObject(name);
-			go.SetActive(false);
-			go.AddComponent<RectTransform>();
-			var w = go.AddComponent<T>();
-			Set(w, "m_TitleText", Under<Text>(go, "Title"));
-			Set(w, "m_aMessageTexts", new[] { Under<Text>(go, "Msg0"), Under<Text>(go, "Msg1") });
-			if (w is CUICmnMessageWin)
-			{
-				GameObject a = new GameObject("SetA"), b = new GameObject("SetB");
-				a.transform.SetParent(go.transform); b.transform.SetParent(go.transform);
-				Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-				Set(w, "m_ButtonSetA_OkButton", Under<Button>(a, "Ok"));
-				Set(w, "m_ButtonSetB_OkButton", Under<Button>(b, "Ok"));
-				Set(w, "m_ButtonSetB_CancelButton", Under<Button>(b, "Cancel"));
-			}
-			more?.Invoke(w);
-			go.SetActive(true);
-			return w;
-		}
-
-		static void PressOk(CUICmnMessageWin w)
-		{
-			RunUntil(() => w.WindowState == AUIMessageWin.EWindowState.Opened);
-			Click((Button)typeof(CUICmnMessageWin).GetField(w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w));
-		}
-
-		static string Message(AUIMessageWin w, int i = 0) => ((Text[])typeof(AUIMessageWin).GetField("m_aMessageTexts", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(w))[i].text;
-
-		static T Sent<T>(LocalGameServer server, T into) where T : PBBase
-		{
-			var form = server.Requests.Last();
-			Assert.Equal(into.CmdNo, LocalGameServer.CommandOf(form));
-			return (T)typeof(T).GetMethod("Deserialize", new[] { typeof(byte[]), typeof(T) }).Invoke(null, new object[] { Convert.FromHexString(form["send2"]), into });
 		}
 
 		[Fact]
@@ -112,8 +40,8 @@ namespace Game.Tests
 			var go = new GameObject("WeaponDecomposeWindow");
 			go.SetActive(false);
 			var window = go.AddComponent<WeaponDecomposeWindow>();
-			CUICmnMessageWin message = Window<CUICmnMessageWin>("message"), alert = Window<CUICmnMessageWin>("alert");
-			var result = Window<CUIWeaponDecomposeWin>("result", w =>
+			CUICmnMessageWin message = Window(new GameObject("message")), alert = Window(new GameObject("alert"));
+			var result = Window<CUIWeaponDecomposeWin>(new GameObject("result"), w =>
 			{
 				var item = Under<RectTransform>(w.gameObject, "Item");
 				Set(item.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", item.gameObject.AddComponent<Image>());
@@ -137,7 +65,7 @@ namespace Game.Tests
 			window.OnClickDecomposeButton();
 			PressOk(alert);
 			RunUntil(() => user.GetWeaponData(12) == null);
-			Assert.Equal(12, Sent(server, new PBWeaponDecompose()).WeaponId);
+			Assert.Equal(12, Sent(server.Requests.Last(), new PBWeaponDecompose()).WeaponId);
 			Assert.Equal(5, user.GetMaterialData(Scrap).Count);
 			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.False(tapLock.activeSelf);
@@ -186,7 +114,7 @@ namespace Game.Tests
 			Set(column, "TotalCountText", Under<Text>(column.gameObject));
 			Set(detail, "m_MaterialColumList", new List<CharaUpGradeItemColum> { column });
 			Set(detail, "m_CharacterLevelUpAnimation", levelUp);
-			var message = Window<CUICmnMessageWin>("message");
+			var message = Window(new GameObject("message"));
 			foreach (var (f, v) in new (string, object)[] { ("ReinforceWindow", reinforce), ("m_CmnMessageWin", message), ("DetailWindow", detail) }) Set(manager, f, v);
 			go.SetActive(true);
 			// what the detail window holds after two chips are added: the chosen chips, their exp and medal cost
@@ -200,7 +128,7 @@ namespace Game.Tests
 			Choose();
 			manager.OnClickDecideButton();
 			RunUntil(() => levelUp.gameObject.activeSelf);
-			var sent = Sent(server, new PBCharacterReinforce());
+			var sent = Sent(server.Requests.Last(), new PBCharacterReinforce());
 			Assert.Equal((int)ECharacter.PC_Yuzuki, sent.CharacterId);
 			Assert.Equal((Chip, 2), (sent.Materials.Single().ChipId, sent.Materials.Single().Num));
 			var upgraded = new CUICharacterUpgradeScrollData(user.GetCharacterData(Chara));

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Pb;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -22,11 +22,6 @@ namespace Game.Tests
 			info.OnWeaponDecomposeButtonClick();
 			RunUntil(() => SceneManager.GetActiveScene().name == "WeaponDecompose");
 		}
-
-		static void Set(object target, string field, object value) =>
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-
-		static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
 
 		[Fact]
 		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
@@ -118,8 +113,6 @@ namespace Game.Tests
 			var forms = server.Requests.ToArray();
 			Assert.Equal(77, PBGlobalBoard.Deserialize(Convert.FromHexString(forms[1]["send2"]), new PBGlobalBoard()).TopicId);
 		}
-
-		static void Click(Button b) => b.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
 
 		[Fact]
 		public void TreasureBox_ReceiveAddsTheRewardsAndClearsTheOpeningFlag()

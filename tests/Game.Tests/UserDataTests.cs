@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Pb;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -23,8 +24,6 @@ namespace Game.Tests
 			CSaveDataManager.Instance.StartCoroutine(Then(sync, () => done = true));
 			RunUntil(() => done, 400);
 		}
-
-		static IEnumerator Then(IEnumerator e, Action a) { yield return e; a(); }
 
 		static int WeaponCount(CUserData ud)
 		{
