@@ -113,9 +113,9 @@ public class PhotonView : Photon.MonoBehaviour
 		var info = new PhotonMessageInfo(i_Sender, 0, this);
 		foreach (var mb in GetComponents<UnityEngine.MonoBehaviour>()) {
 			if (mb == null) { continue; }
-			foreach (var m in RpcMethods(mb.GetType())) {
+			foreach (var m in RpcMethods.Of(mb.GetType(), typeof(PunRPCAttribute))) {
 				if (m.Name != i_Method) { continue; }
-				var call = FitArgs(m.GetParameters(), i_Args, info);
+				var call = RpcMethods.FitArgs(m.GetParameters(), i_Args, info);
 				if (call == null) { continue; }
 				receivers++;
 				try { m.Invoke(mb, call); }
@@ -125,44 +125,6 @@ public class PhotonView : Photon.MonoBehaviour
 		if (receivers == 0) {
 			Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + i_Method + "\" marked with the [PunRPC](C#) or @PunRPC(JS) property! Args: " + string.Join(", ", i_Args.Select(a => a == null ? "null" : a.GetType().Name)));
 		}
-	}
-
-	static readonly Dictionary<Type, List<MethodInfo>> s_RpcMethods = new Dictionary<Type, List<MethodInfo>>();
-
-	// [PunRPC] methods of the type and its bases (an override counts once)
-	static List<MethodInfo> RpcMethods(Type i_Type)
-	{
-		List<MethodInfo> list;
-		if (s_RpcMethods.TryGetValue(i_Type, out list)) { return list; }
-		list = new List<MethodInfo>();
-		var seen = new HashSet<MethodInfo>();
-		for (var t = i_Type; t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType) {
-			foreach (var m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (seen.Add(m.GetBaseDefinition()) && m.IsDefined(typeof(PunRPCAttribute), true)) { list.Add(m); }
-			}
-		}
-		return s_RpcMethods[i_Type] = list;
-	}
-
-	// the call's arguments when they fit the parameters, with an optional trailing PhotonMessageInfo; else null
-	static object[] FitArgs(ParameterInfo[] i_Params, object[] i_Args, PhotonMessageInfo i_Info)
-	{
-		int n = i_Args.Length;
-		bool withInfo = i_Params.Length == n + 1 && i_Params[n].ParameterType == typeof(PhotonMessageInfo);
-		if (i_Params.Length != n && !withInfo) { return null; }
-		var call = new object[i_Params.Length];
-		for (int i = 0; i < n; i++) {
-			object a = i_Args[i];
-			Type t = i_Params[i].ParameterType;
-			if (a != null && !t.IsInstanceOfType(a)) {
-				Type at = a.GetType();
-				if (!(t.IsEnum || at.IsEnum) || (t.IsEnum ? Enum.GetUnderlyingType(t) : t) != (at.IsEnum ? Enum.GetUnderlyingType(at) : at)) { return null; }
-				a = t.IsEnum ? Enum.ToObject(t, a) : Convert.ChangeType(a, t);
-			}
-			call[i] = a;
-		}
-		if (withInfo) { call[n] = i_Info; }
-		return call;
 	}
 
 	public override string ToString()

@@ -57,7 +57,6 @@ namespace UnityEngine
 	public sealed class NetworkView : Behaviour
 	{
 		static readonly Dictionary<NetworkViewID, NetworkView> s_Views = new Dictionary<NetworkViewID, NetworkView>();
-		static readonly Dictionary<Type, List<MethodInfo>> s_RpcMethods = new Dictionary<Type, List<MethodInfo>>();
 		NetworkViewID m_ViewID;
 		bool m_Awake;
 
@@ -109,9 +108,9 @@ namespace UnityEngine
 			var info = new NetworkMessageInfo(Network.player, Time.realtimeSinceStartup, this);
 			foreach (var mb in GetComponents<MonoBehaviour>()) {
 				if (mb == null) { continue; }
-				foreach (var m in RpcMethods(mb.GetType())) {
+				foreach (var m in RpcMethods.Of(mb.GetType(), typeof(RPCAttribute))) {
 					if (m.Name != i_Name) { continue; }
-					var call = FitArgs(m.GetParameters(), i_Args, info);
+					var call = RpcMethods.FitArgs(m.GetParameters(), i_Args, info);
 					if (call == null) { continue; }
 					found = true;
 					try { m.Invoke(mb, call); }
@@ -119,42 +118,6 @@ namespace UnityEngine
 				}
 			}
 			if (!found) { Debug.LogError("RPC call failed because the function '" + i_Name + "' does not exist in any script attached to'" + gameObject.name + "'"); }
-		}
-
-		// [RPC] methods of the type and its bases (an override counts once)
-		static List<MethodInfo> RpcMethods(Type i_Type)
-		{
-			List<MethodInfo> list;
-			if (s_RpcMethods.TryGetValue(i_Type, out list)) { return list; }
-			list = new List<MethodInfo>();
-			var seen = new HashSet<MethodInfo>();
-			for (var t = i_Type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				foreach (var m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-					if (seen.Add(m.GetBaseDefinition()) && m.IsDefined(typeof(RPCAttribute), true)) { list.Add(m); }
-				}
-			}
-			return s_RpcMethods[i_Type] = list;
-		}
-
-		// the call's arguments when they fit the parameters, with an optional trailing NetworkMessageInfo; else null
-		static object[] FitArgs(ParameterInfo[] i_Params, object[] i_Args, NetworkMessageInfo i_Info)
-		{
-			int n = i_Args.Length;
-			bool withInfo = i_Params.Length == n + 1 && i_Params[n].ParameterType == typeof(NetworkMessageInfo);
-			if (i_Params.Length != n && !withInfo) { return null; }
-			var call = new object[i_Params.Length];
-			for (int i = 0; i < n; i++) {
-				object a = i_Args[i];
-				Type t = i_Params[i].ParameterType;
-				if (a != null && !t.IsInstanceOfType(a)) {
-					Type at = a.GetType();
-					if (!(t.IsEnum || at.IsEnum) || (t.IsEnum ? Enum.GetUnderlyingType(t) : t) != (at.IsEnum ? Enum.GetUnderlyingType(at) : at)) { return null; }
-					a = t.IsEnum ? Enum.ToObject(t, a) : Convert.ChangeType(a, t);
-				}
-				call[i] = a;
-			}
-			if (withInfo) { call[n] = i_Info; }
-			return call;
 		}
 	}
 
