@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pb;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.TestTree;
+
+namespace Game.Tests
+{
+	public class ReceivingClanJobTests : EngineTest
+	{
+		public ReceivingClanJobTests() => Screens();
+
+		// the active rows a list holds, by the text the row's component keeps in field
+		static string[] Rows<T>(Transform list, string field) where T : Component =>
+			list.Cast<Transform>().Where(t => t && t.gameObject.activeSelf && t.GetComponent<T>()).Select(t => Get<Text>(t.GetComponent<T>(), field).text).ToArray();
+
+		// a row template under parent (inactive), with a Text in each named field
+		static GameObject Template<T>(Transform parent, params string[] texts) where T : Component
+		{
+			var row = new GameObject("template", typeof(RectTransform));
+			row.transform.SetParent(parent);
+			row.SetActive(false);
+			var c = row.AddComponent<T>();
+			foreach (string f in texts) Set(c, f, Under<Text>(row, f));
+			return row;
+		}
+
+		// TEMP (until the host's table holds the screen's serialized references): a scroll as the screen's prefab holds it, its row template and item view
+		static CScrollEx Scroll<TView, TRow>(CUIReceivingBox ui, string name, out Transform list) where TView : CUIReceivingBoxScrollExItemView where TRow : CUIListItem_ReceivingLogData
+		{
+			var content = new GameObject(name, typeof(RectTransform));
+			content.transform.SetParent(Under<ScrollRect>(ui.gameObject).transform);
+			content.SetActive(false);
+			var scroll = content.AddComponent<CScrollEx>();
+			scroll.enabled = false;
+			Set(content.AddComponent<TView>(), "m_UI", ui);
+			var row = Template<TRow>(content.transform, "m_TitleText");
+			if (row.GetComponent<TRow>() is CUIListItem_ReceivingData item) { Set(item, "m_UI", ui); Set(item, "RecieveButton", Under<Button>(row)); }
+			Set(scroll, "m_ScrollItemBase", row.GetComponent<RectTransform>());
+			content.SetActive(true);
+			list = content.transform;
+			return scroll;
+		}
+
+		[Fact]
+		public void ReceivingBox_ListsTheServersBox_ReceivesTheSelectedRows_WarnsOfTheCapTheServerRefuses_AndTheLogTabShowsTheHistory()
+		{
+			using var server = new LocalGameServer()
+				.Reply(new PBReceiveItemBoxListResp { status = PBReceiveItemBoxListResp.Status.SUCCESS, TotalItemNum = 2, ReceiveItemList = new List<PBReceiveItemBoxListResp.ReceiveItem> {
+					new PBReceiveItemBoxListResp.ReceiveItem { Id = 11, Name = "medals", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 300, ExpireDate = -1, Description = "" },
+					new PBReceiveItemBoxListResp.ReceiveItem { Id = 12, Name = "gold", ItemType = (int)ItemType.ITEM_TYPE_GIFT_GOLD, Num = 500, ExpireDate = -1, Description = "" } } })
+				.Reply(new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> {
+					new PBGetReceiveItemResp.ReceiveItem { ItemId = 11, Status = PBGetReceiveItemResp.Status.SUCCESS },
+					new PBGetReceiveItemResp.ReceiveItem { ItemId = 12, Status = PBGetReceiveItemResp.Status.SAVE_ERROR } } })
+				.Reply(new PBReceiveItemHistoryListResp { status = PBReceiveItemHistoryListResp.Status.SUCCESS, TotalItemNum = 1, ReceiveHistoryItemList = new List<PBReceiveItemHistoryListResp.ReceiveHistoryItem> {
+					new PBReceiveItemHistoryListResp.ReceiveHistoryItem { Name = "bonus", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 10, Description = "", ReceiveDate = DateTime.UtcNow.Ticks } } });
+			uint medals = User.GMoney;
+			CUIReceivingBox ui = null;
+			CUICmnMessageWin win = null;
+			Transform box = null, log = null;
+			SceneManager.sceneLoaded += (s, m) =>
+			{
+				// TEMP (until the host's table holds them): the screen's message window and its two scrolls
+				ui = UnityEngine.Object.FindObjectOfType<CUIReceivingBox>();
+				Set(ui, "m_CmnMessageWin", win = Window(Child(ui.gameObject, "msg")));
+				Set(ui, "m_BoxScrollEx", Scroll<CUIReceivingBoxScrollExItemView, CUIListItem_ReceivingData>(ui, "box", out box));
+				Set(ui, "m_LogScrollEx", Scroll<CUIReceivingBoxScrollEx_GetLogItemView, CUIListItem_ReceivingLogData>(ui, "log", out log));
+			};
+
+			SceneManager.LoadScene("ReceivingBox");
+			RunUntil(() => box != null && Rows<CUIListItem_ReceivingData>(box, "m_TitleText").Length == 2);
+			Assert.Equal(new[] { "medals", "gold" }, Rows<CUIListItem_ReceivingData>(box, "m_TitleText"));
+
+			foreach (Transform row in box.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList()) Click(Get<Button>(row.GetComponent<CUIListItem_ReceivingData>(), "RecieveButton"));
+			ui.OnClick_Receive();
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal(("所持上限", "所持Goldの上限を超えるため受け取れません。"), (win.TitleText, Message(win)));
+			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").SequenceEqual(new[] { "gold" }));
+			Assert.Equal(medals + 300, User.GMoney);
+			Assert.Equal(new[] { 11L, 12L }, Sent(server.Requests.ElementAt(1), new PBGetReceiveItem()).ItemIdList.OrderBy(i => i));
+
+			ui.OnClick_LogTab();
+			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "bonus" }));
+			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBGetReceiveItem().CmdNo, new PBReceiveItemHistoryList().CmdNo }, Commands(server));
+		}
+
+		[Fact]
+		public void Clan_OpensOnTheOwnClanWithItsMembersAndApplications_AndAReloadWithoutAClanShowsTheInvitations()
+		{
+			uint myClan = new PBMyClan().CmdNo;
+			using var server = new LocalGameServer()
+				.ReplyTo(myClan, new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "hoot", MaxMemberNum = 10, place = PBMyClanResp.Place.TOKYO, BgEmblemPath = "", MainEmblemPath = "", Message = "",
+					Emblem = new PBMyClanResp.ClanEmblem { MainEmblemId = 5, BgEmblemId = 2 }, Members = new List<PBMyClanResp.Member> {
+						new PBMyClanResp.Member { PlayerId = 1, Name = "Me", Level = 7, GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER },
+						new PBMyClanResp.Member { PlayerId = 2, Name = "Ann", Level = 3, GreetingFlg = 0, position = PBMyClanResp.Member.Position.NORMAL } } })
+				.ReplyTo(new PBClanApplyLog().CmdNo, new PBClanApplyLogResp { status = PBClanApplyLogResp.Status.SUCCESS, ApplyLogs = new List<PBClanApplyLogResp.ApplyLog> {
+					new PBClanApplyLogResp.ApplyLog { PlayerId = 21, PlayerName = "Bob", Level = 4, SendDate = DateTime.UtcNow.Ticks } } })
+				.ReplyTo(myClan, new PBMyClanResp { status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED, Name = "", Motto = "", BgEmblemPath = "", MainEmblemPath = "", Message = "" })
+				.ReplyTo(new PBClanInviteLog().CmdNo, new PBClanInviteLogResp { status = PBClanInviteLogResp.Status.SUCCESS, InviteLogs = new List<PBClanInviteLogResp.InviteLog> {
+					new PBClanInviteLogResp.InviteLog { ClanId = 8, ClanName = "Hawks", MemberNum = 3, MaxMemberNum = 5, Motto = "fly", LimitDate = DateTime.UtcNow.AddDays(1).Ticks } } });
+			CClan_Root root = null;
+			Text members = null;
+			Transform memberRows = null, applyRows = null, invitedRows = null;
+			CClan_Belong belong = null;
+			SceneManager.sceneLoaded += (s, m) =>
+			{
+				// TEMP (until the host's table holds them): the own-clan page (members, applications) and the invitation page
+				root = UnityEngine.Object.FindObjectOfType<CClan_Root>();
+				var go = root.gameObject;
+				belong = Under<CClan_Belong>(go, "belong");
+				var my = Under<CClan_MyClan>(belong.gameObject, "myclan");
+				var unit = Template<CClan_MemberUnit>(my.transform, "m_PlayerName", "mLeaderText");
+				Set(unit.GetComponent<CClan_MemberUnit>(), "m_GreetButton", Under<CClan_ButtonToggle>(unit));
+				foreach (var (f, v) in new (string, object)[] { ("m_ClanName", Under<Text>(my.gameObject)), ("m_ListUnit", unit), ("m_TreeRoot", memberRows = Child(my.gameObject, "rows").transform) }) Set(my, f, v);
+				var confirm = Under<CClan_Confirm>(belong.gameObject, "confirm");
+				foreach (var (f, v) in new (string, object)[] { ("m_ListUnit", Template<CClan_ConfirmUnit>(confirm.transform, "m_PlayerName")), ("m_TreeRoot", applyRows = Child(confirm.gameObject, "rows").transform),
+					("m_Members", members = Under<Text>(confirm.gameObject)), ("m_NumberField", Child(confirm.gameObject, "badge")) }) Set(confirm, f, v);
+				foreach (var (f, v) in new (string, object)[] { ("m_BaseFrame", my), ("m_ApprovePop", confirm), ("m_RankingButton", Under<Button>(belong.gameObject)) }) Set(belong, f, v);
+				var invited = Under<CClan_ClanInvited>(go, "invited");
+				Set(invited, "m_ListUnit", Template<CClan_InvitedUnit>(invited.transform, "m_ClanName"));
+				Set(invited, "m_TreeRoot", invitedRows = Child(invited.gameObject, "rows").transform);
+				Set(root, "m_Belong", belong);
+				Set(root, "m_Invited", invited);
+			};
+
+			SceneManager.LoadScene("Clan");
+			RunUntil(() => applyRows != null && Rows<CClan_ConfirmUnit>(applyRows, "m_PlayerName").Length == 1);
+			Assert.Equal(new[] { "Me", "Ann" }, Rows<CClan_MemberUnit>(memberRows, "m_PlayerName"));
+			Assert.Equal(new[] { "リーダー", "" }, Rows<CClan_MemberUnit>(memberRows, "mLeaderText"));
+			Assert.True(belong.IsOwnerLeader);
+			Assert.Equal("クランメンバー（2／10）", members.text);
+			Assert.Equal("Bob", Rows<CClan_ConfirmUnit>(applyRows, "m_PlayerName").Single());
+			Assert.Equal("Owls", Get<Text>(Get<CClan_MyClan>(belong, "m_BaseFrame"), "m_ClanName").text);
+
+			root.ReloadClanInformation();
+			RunUntil(() => Rows<CClan_InvitedUnit>(invitedRows, "m_ClanName").Length == 1);
+			Assert.Equal("Hawks", Rows<CClan_InvitedUnit>(invitedRows, "m_ClanName").Single());
+			Assert.False(root.BelongClan());
+		}
+	}
+}
