@@ -1,6 +1,7 @@
 // The host's scene table: the game's objects on each scene's root and on each prefab the code loads.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ namespace Host
 {
 	public static partial class SceneTable
 	{
-		// scene name -> the game's components on its root objects (its AGameInfo and its screen class)
+		// scene name -> the game's components on its root objects (its AGameInfo and its screen class), one string a root
 		public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
 		{
 			{ "Startup", new[] { "CGameInfo_Startup" } },
@@ -70,10 +71,46 @@ namespace Host
 			{ "Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" } },
 		};
 
-		static List<Type> Components(Assembly game, string[] names)
+		// Extension point: a host file adds its screens' entries without editing this one. In `partial class
+		// SceneTable` (or any host class) it declares a static method marked [SceneTable.Entries]; Register() runs
+		// each such method once, before it fills the engine's table. The method calls
+		//   Scene(name, roots, build)   a scene: each root string names the components on one root object ("A+B" puts
+		//                               two on one), build (optional) adds what the code finds by name or needs set
+		//   Prefab(path, components, build)   likewise a prefab that the code loads by path
+		// Entries of the same name add their builds to what is there. Each build runs before the blank rule
+		// (Blanks.Fill), which then fills every serialized reference left null, and before Awake.
+		[AttributeUsage(AttributeTargets.Method)]
+		public sealed class EntriesAttribute : Attribute { }
+
+		static readonly Dictionary<string, Action<GameObject[]>> s_sceneBuilds = new Dictionary<string, Action<GameObject[]>>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, Action<GameObject>> s_prefabBuilds = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
+		static bool s_extended;
+
+		public static void Scene(string name, string[] roots, Action<GameObject[]> build = null)
+		{
+			if (roots != null) Scenes[name] = roots;
+			if (build != null) s_sceneBuilds[name] = s_sceneBuilds.TryGetValue(name, out var b) ? b + build : build;
+		}
+
+		public static void Prefab(string path, string[] components, Action<GameObject> build = null)
+		{
+			if (components != null) Prefabs[path] = components;
+			if (build != null) s_prefabBuilds[path] = s_prefabBuilds.TryGetValue(path, out var b) ? b + build : build;
+		}
+
+		static void Extend()
+		{
+			if (s_extended) return;
+			s_extended = true;
+			foreach (var t in typeof(SceneTable).Assembly.GetTypes())
+				foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (m.IsDefined(typeof(EntriesAttribute), false)) m.Invoke(null, null);
+		}
+
+		static List<Type> Components(Assembly game, string names)
 		{
 			var types = new List<Type>();
-			foreach (string name in names)
+			foreach (string name in names.Split('+', StringSplitOptions.RemoveEmptyEntries))
 			{
 				Type t = game.GetType(name);
 				if (t == null || t.IsAbstract || !typeof(Component).IsAssignableFrom(t)) return null;
@@ -82,28 +119,47 @@ namespace Host
 			return types;
 		}
 
+		// builds a tree inactive, as a scene file is read before Awake: its components, the explicit build, the
+		// blanks; then activates it
+		static GameObject[] Build(List<List<Type>> roots, Action<GameObject[]> build)
+		{
+			var gos = new GameObject[roots.Count];
+			for (int i = 0; i < roots.Count; i++)
+			{
+				gos[i] = new GameObject(roots[i].Count > 0 ? roots[i][0].Name : "Root");
+				gos[i].SetActive(false);
+				roots[i].ForEach(t => gos[i].AddComponent(t));
+			}
+			build?.Invoke(gos);
+			foreach (var go in gos) Blanks.Fill(go);
+			foreach (var go in gos) go.SetActive(true);
+			return gos;
+		}
+
 		// fills the engine's scene table with the scenes whose classes build; returns the names left out
 		public static List<string> Register()
 		{
+			Extend();
 			var left = new List<string>();
 			var game = typeof(CSerializeUtility).Assembly;
 			foreach (var prefab in Prefabs)
 			{
-				var types = Components(game, prefab.Value);
+				var types = Components(game, string.Join("+", prefab.Value));
 				if (types == null) { left.Add(prefab.Key); continue; }
-				EngineHost.RegisterPrefab(prefab.Key, root => types.ForEach(t => root.AddComponent(t)));
+				s_prefabBuilds.TryGetValue(prefab.Key, out var build);
+				EngineHost.RegisterPrefab(prefab.Key, root =>
+				{
+					types.ForEach(t => root.AddComponent(t));
+					build?.Invoke(root);
+					Blanks.Fill(root);
+				});
 			}
 			foreach (var scene in Scenes)
 			{
-				var types = Components(game, scene.Value);
-				if (types == null) { left.Add(scene.Key); continue; }
-				EngineHost.RegisterScene(scene.Key, () =>
-				{
-					foreach (Type t in types)
-					{
-						new GameObject(t.Name).AddComponent(t);
-					}
-				});
+				var roots = scene.Value.Select(r => Components(game, r)).ToList();
+				if (roots.Contains(null)) { left.Add(scene.Key); continue; }
+				s_sceneBuilds.TryGetValue(scene.Key, out var build);
+				EngineHost.RegisterScene(scene.Key, () => Build(roots, build));
 			}
 			return left;
 		}

@@ -1,0 +1,112 @@
+// The table's one rule for what a scene or prefab file would hold beyond what the table names: every serialized
+// reference that nothing set gets a blank of its type, before Awake, as a deserialized scene leaves none unset.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Blanks
+	{
+		// how deep blanks get blanks of their own
+		const int kDepth = 3;
+		const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		static readonly Assembly s_game = typeof(CSerializeUtility).Assembly;
+		// a field of an abstract type gets the plainest concrete one
+		static readonly Dictionary<Type, Type> s_concrete = new Dictionary<Type, Type>
+		{
+			{ typeof(Component), typeof(Transform) },
+			{ typeof(UnityEngine.UI.Graphic), typeof(UnityEngine.UI.Image) }, { typeof(UnityEngine.UI.MaskableGraphic), typeof(UnityEngine.UI.Image) },
+			{ typeof(UnityEngine.UI.Selectable), typeof(UnityEngine.UI.Button) }, { typeof(Renderer), typeof(MeshRenderer) },
+			{ typeof(Collider), typeof(BoxCollider) },
+		};
+
+		// fills the serialized references of every component in the tree under root; the game's own
+		// components only (the engine's components keep what the engine gives them)
+		public static void Fill(GameObject root) => Fill(root, 0);
+
+		static void Fill(GameObject root, int depth)
+		{
+			foreach (var c in root.GetComponentsInChildren<Component>(true).ToArray()) FillFields(c, c.gameObject, depth);
+		}
+
+		static void FillFields(object o, GameObject owner, int depth)
+		{
+			for (var t = o.GetType(); t != null && t.Assembly == s_game; t = t.BaseType)
+				foreach (var f in t.GetFields(kFields))
+				{
+					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+					if (!(f.GetValue(o) is null)) continue;
+					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
+					if (v != null) f.SetValue(o, v);
+				}
+		}
+
+		// the object's name for a field: m_StartButton, mStartButton, _StartButton -> StartButton
+		static string Name(string field)
+		{
+			if (field.StartsWith("m_")) return field.Substring(2);
+			if (field.Length > 1 && field[0] == 'm' && char.IsUpper(field[1])) return field.Substring(1);
+			return field.TrimStart('_');
+		}
+
+		static object Blank(Type type, string name, GameObject owner, int depth)
+		{
+			if (type == typeof(string)) return "";
+			if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+			if (typeof(ScriptableObject).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract || depth >= kDepth) return null;
+				var so = ScriptableObject.CreateInstance(type);
+				so.name = name;
+				FillFields(so, null, depth + 1);
+				return so;
+			}
+			if (type == typeof(GameObject)) return owner != null && depth < kDepth ? Child(owner, name, IsUi(owner, type)).gameObject : null;
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract && !s_concrete.TryGetValue(type, out type)) return null;
+				if (owner == null || depth >= kDepth) return null;
+				var go = Child(owner, name, IsUi(owner, type)).gameObject;
+				var c = go.GetComponent(type) ?? go.AddComponent(type);
+				Fill(go, depth + 1);
+				return c;
+			}
+			// a serializable class of the game's: a deserialized scene holds one, with its own fields
+			if (type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
+				&& !typeof(IDictionary).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			{
+				var o = Activator.CreateInstance(type);
+				FillFields(o, owner, depth + 1);
+				return o;
+			}
+			return null;
+		}
+
+		static bool IsUi(GameObject owner, Type type) =>
+			owner.transform is RectTransform || typeof(RectTransform).IsAssignableFrom(type) || typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type)
+			|| type == typeof(Canvas) || type == typeof(CanvasGroup) || type.Name.StartsWith("CUI");
+
+		// a child object named name (a path "a/b" makes the missing steps), with a RectTransform when ui
+		public static Transform Child(GameObject parent, string name, bool ui = true)
+		{
+			Transform t = parent.transform;
+			foreach (string step in name.Split('/'))
+			{
+				Transform next = t.Find(step);
+				if (next == null)
+				{
+					var go = ui ? new GameObject(step, typeof(RectTransform)) : new GameObject(step);
+					go.transform.SetParent(t, false);
+					next = go.transform;
+				}
+				t = next;
+			}
+			return t;
+		}
+	}
+}

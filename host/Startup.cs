@@ -1,0 +1,44 @@
+// The table's Startup: the managers whose inspector fields the code reads, on their own roots beside CGameInfo_Startup.
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		// the managers that a scene file would hold with their settings; CMonoSingleton.Instance finds these
+		static readonly Type[] s_managers = { typeof(CResourceManager), typeof(CWebSocketManager), typeof(CAdxManager), typeof(CWebRequestManager) };
+
+		[Entries]
+		static void StartupEntries() => Scene("Startup", null, roots => Managers());
+
+		// the managers in the scene being built (or the active one), their settings set and the rest blank
+		public static void Managers()
+		{
+			var roots = new System.Collections.Generic.List<System.Collections.Generic.List<Type>>();
+			foreach (Type t in s_managers) roots.Add(new System.Collections.Generic.List<Type> { t });
+			Build(roots, gos => Set(gos[1].GetComponent<CWebSocketManager>(), "m_NetworkSettings", NetworkSettings()));
+		}
+
+		// the master server is this machine (MASTER_SERVER_IP), on the game server's port
+		static CSO_NetworkSettings NetworkSettings()
+		{
+			var s = ScriptableObject.CreateInstance<CSO_NetworkSettings>();
+			s.name = "NetworkSettings";
+			s.MasterServerIP = Environment.GetEnvironmentVariable("MASTER_SERVER_IP") ?? "127.0.0.1";
+			if (Uri.TryCreate(Environment.GetEnvironmentVariable("GAME_SERVER_URL"), UriKind.Absolute, out Uri url)) s.MasterServerPort = url.Port.ToString();
+			return s;
+		}
+
+		// a serialized field by name, also private and inherited
+		public static void Set(object o, string field, object value)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(o, value); return; }
+			}
+			throw new MissingFieldException(o.GetType().Name, field);
+		}
+	}
+}
