@@ -24,13 +24,24 @@ namespace Host
 			{ typeof(Collider), typeof(BoxCollider) },
 		};
 
+		// explicit shapes: what a component of a type (or of a type derived from it) holds beyond blanks, such as
+		// the children its code finds or the items of an array; a shape sets its fields before the rule fills the rest
+		static readonly Dictionary<Type, Action<Component>> s_shapes = new Dictionary<Type, Action<Component>>();
+		public static void Shape<T>(Action<T> shape) where T : Component => s_shapes[typeof(T)] = c => shape((T)c);
+
 		// fills the serialized references of every component in the tree under root; the game's own
 		// components only (the engine's components keep what the engine gives them)
 		public static void Fill(GameObject root) => Fill(root, 0);
 
 		static void Fill(GameObject root, int depth)
 		{
-			foreach (var c in root.GetComponentsInChildren<Component>(true).ToArray()) FillFields(c, c.gameObject, depth);
+			foreach (var c in root.GetComponentsInChildren<Component>(true).ToArray())
+			{
+				var chain = new List<Type>();
+				for (var t = c.GetType(); t != null && t.Assembly == s_game; t = t.BaseType) chain.Insert(0, t);
+				foreach (var t in chain) if (s_shapes.TryGetValue(t, out var shape)) shape(c);
+				FillFields(c, c.gameObject, depth);
+			}
 		}
 
 		static void FillFields(object o, GameObject owner, int depth)
@@ -87,9 +98,31 @@ namespace Host
 			return null;
 		}
 
-		static bool IsUi(GameObject owner, Type type) =>
-			owner.transform is RectTransform || typeof(RectTransform).IsAssignableFrom(type) || typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type)
-			|| type == typeof(Canvas) || type == typeof(CanvasGroup) || type.Name.StartsWith("CUI");
+		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
+		public static bool IsUi(Type type) =>
+			typeof(RectTransform).IsAssignableFrom(type) || typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type)
+			|| type == typeof(Canvas) || type == typeof(CanvasGroup) || type.Name.StartsWith("CUI") || typeof(AUIMessageWin).IsAssignableFrom(type);
+
+		// a child at path holding T
+		public static T Add<T>(GameObject parent, string path) where T : Component
+		{
+			var go = Child(parent, path, true).gameObject;
+			return go.GetComponent<T>() ?? go.AddComponent<T>();
+		}
+
+		// a serialized field by name, also private and inherited
+		public static FieldInfo Field(Type type, string name)
+		{
+			for (var t = type; t != null; t = t.BaseType)
+				if (t.GetField(name, kFields) is FieldInfo f) return f;
+			throw new MissingFieldException(type.Name, name);
+		}
+		public static void Set(object o, string field, object value) => Field(o.GetType(), field).SetValue(o, value);
+		public static void SetIfNull(object o, string field, object value)
+		{
+			var f = Field(o.GetType(), field);
+			if (f.GetValue(o) is null) f.SetValue(o, value);
+		}
 
 		// a child object named name (a path "a/b" makes the missing steps), with a RectTransform when ui
 		public static Transform Child(GameObject parent, string name, bool ui = true)

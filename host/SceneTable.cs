@@ -66,10 +66,7 @@ namespace Host
 		};
 
 		// prefab path -> the game's components on its root
-		public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
-		{
-			{ "Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" } },
-		};
+		public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
 
 		// Extension point: a host file adds its screens' entries without editing this one. In `partial class
 		// SceneTable` (or any host class) it declares a static method marked [SceneTable.Entries]; Register() runs
@@ -128,6 +125,7 @@ namespace Host
 			{
 				gos[i] = new GameObject(roots[i].Count > 0 ? roots[i][0].Name : "Root");
 				gos[i].SetActive(false);
+				if (roots[i].Any(Blanks.IsUi)) gos[i].AddComponent<RectTransform>();
 				roots[i].ForEach(t => gos[i].AddComponent(t));
 			}
 			build?.Invoke(gos);
@@ -149,6 +147,7 @@ namespace Host
 				s_prefabBuilds.TryGetValue(prefab.Key, out var build);
 				EngineHost.RegisterPrefab(prefab.Key, root =>
 				{
+					if (types.Any(Blanks.IsUi)) root.AddComponent<RectTransform>();
 					types.ForEach(t => root.AddComponent(t));
 					build?.Invoke(root);
 					Blanks.Fill(root);

@@ -17,7 +17,7 @@ namespace Host
 		{
 			var roots = new System.Collections.Generic.List<System.Collections.Generic.List<Type>>();
 			foreach (Type t in s_managers) roots.Add(new System.Collections.Generic.List<Type> { t });
-			Build(roots, gos => Set(gos[1].GetComponent<CWebSocketManager>(), "m_NetworkSettings", NetworkSettings()));
+			Build(roots, gos => Blanks.Set(gos[1].GetComponent<CWebSocketManager>(), "m_NetworkSettings", NetworkSettings()));
 		}
 
 		// the master server is this machine (MASTER_SERVER_IP), on the game server's port
@@ -28,17 +28,6 @@ namespace Host
 			s.MasterServerIP = Environment.GetEnvironmentVariable("MASTER_SERVER_IP") ?? "127.0.0.1";
 			if (Uri.TryCreate(Environment.GetEnvironmentVariable("GAME_SERVER_URL"), UriKind.Absolute, out Uri url)) s.MasterServerPort = url.Port.ToString();
 			return s;
-		}
-
-		// a serialized field by name, also private and inherited
-		public static void Set(object o, string field, object value)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, value); return; }
-			}
-			throw new MissingFieldException(o.GetType().Name, field);
 		}
 	}
 }

@@ -1,0 +1,41 @@
+// The table's common prefabs (the static canvas, its message windows, the login bonus window) and the shape of a
+// message window wherever the blank rule makes one.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void CommonPrefabs()
+		{
+			Prefab("Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" });
+			foreach (string win in new[] { "Prefabs/UI/Common/CmnMessageWinNew", "Prefabs/UI/Common/CmnRetryWindow", "Prefabs/UI/Common/MaintenanceWin" })
+				Prefab(win, new[] { "CUICmnMessageWin" });
+			// the day column that InitUIColum copies 31 times
+			Prefab("Prefabs/UI/OutGame/LoginBonusWindow", new[] { "LoginBonusManager" },
+				root => Blanks.Set(root.GetComponent<LoginBonusManager>(), "BaseColum", Blanks.Add<LoginBonusItemColum>(root, "BaseColum").gameObject));
+			Blanks.Shape<AUIMessageWin>(MessageLines);
+			Blanks.Shape<CUICmnMessageWin>(ButtonSets);
+		}
+
+		// a message window's lines of text, each under its own parent (SetMessageTextActive may hide the parent)
+		static void MessageLines(AUIMessageWin w)
+		{
+			Blanks.SetIfNull(w, "m_aMessageTexts", new[] { Blanks.Add<Text>(w.gameObject, "Message0/Text"), Blanks.Add<Text>(w.gameObject, "Message1/Text"), Blanks.Add<Text>(w.gameObject, "Message2/Text") });
+		}
+
+		// the button sets, each button under the root that ButtonSet shows
+		static void ButtonSets(CUICmnMessageWin w)
+		{
+			GameObject go = w.gameObject;
+			Blanks.SetIfNull(w, "m_ButtonSetA_Root", Blanks.Child(go, "ButtonSetA").gameObject);
+			Blanks.SetIfNull(w, "m_ButtonSetA_OkButton", Blanks.Add<Button>(go, "ButtonSetA/OkButton"));
+			Blanks.SetIfNull(w, "m_ButtonSetB_Root", Blanks.Child(go, "ButtonSetB").gameObject);
+			Blanks.SetIfNull(w, "m_ButtonSetB_OkButton", Blanks.Add<Button>(go, "ButtonSetB/OkButton"));
+			Blanks.SetIfNull(w, "m_ButtonSetB_CancelButton", Blanks.Add<Button>(go, "ButtonSetB/CancelButton"));
+			Blanks.SetIfNull(w, "m_ButtonSetC_Root", Blanks.Child(go, "ButtonSetC").gameObject);
+		}
+	}
+}
