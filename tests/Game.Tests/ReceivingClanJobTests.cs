@@ -66,7 +66,7 @@ namespace Game.Tests
 			{
 				// TEMP (until the host's table holds them): the screen's message window and its two scrolls
 				ui = UnityEngine.Object.FindObjectOfType<CUIReceivingBox>();
-				Set(ui, "m_CmnMessageWin", win = Window(Child(ui.gameObject, "msg")));
+				win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
 				Set(ui, "m_BoxScrollEx", Scroll<CUIReceivingBoxScrollExItemView, CUIListItem_ReceivingData>(ui, "box", out box));
 				Set(ui, "m_LogScrollEx", Scroll<CUIReceivingBoxScrollEx_GetLogItemView, CUIListItem_ReceivingLogData>(ui, "log", out log));
 			};
