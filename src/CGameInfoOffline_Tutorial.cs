@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// オフラインのチュートリアル戦
+// オフラインのチュートリアル戦: 訓練用ボットを倒せば勝ち、インゲームのチュートリアルを終えてホームへ
 public class CGameInfoOffline_Tutorial : AGameInfoOffline_SingleGame
 {
 	// チュートリアルのルールを設定し、読み込むシーン(フィールド、チュートリアルのシステム)を返す
@@ -19,5 +19,48 @@ public class CGameInfoOffline_Tutorial : AGameInfoOffline_SingleGame
 			GameDef.GetGameFieldSceneName(gameSettings.gameFieldId),
 			GameDef.GetGameModeSceneName(EGameMode.Tutorial, false),
 		};
+	}
+
+	// チュートリアル用のコントローラ(プレイヤー、訓練用ボット)
+	protected override System.Type GetPlayerPawnControllerClass(bool i_bBot)
+	{
+		return i_bBot ? typeof(CBotController_Tutorial) : typeof(CPlayerController_Tutorial);
+	}
+
+	// 敵チームのプレイヤーが一人も生き残っていなければ味方の勝ち
+	public override EBattleResult GetBattleResult(int i_TeamID)
+	{
+		bool bEnemyAlive = false;
+		foreach(var o in SceneObjects) {
+			var p = o as CPlayerPawn;
+			if(!p.IsNull() && !CheckPlayerFriendPawn(p) && p.AliveState != EAliveState.Off && p.AliveState != EAliveState.Dead) {
+				bEnemyAlive = true;
+			}
+		}
+		return ((i_TeamID == SingleGameRuleExtraData.FriendTeamID) != bEnemyAlive) ? EBattleResult.Win : EBattleResult.Lose;
+	}
+
+	protected override void ScoreKill(ITakeDamageObject i_Killed, ref SDamageInfo i_Info)
+	{
+		base.ScoreKill(i_Killed, ref i_Info);
+		if(IsMatchInProgress && GetBattleResult(SingleGameRuleExtraData.FriendTeamID) == EBattleResult.Win) {
+			m_bMatchEnd = true;
+		}
+	}
+
+	// 勝てばインゲームのチュートリアルを終えたことにする(サーバーにも送る)
+	protected override void OnBeforeSave()
+	{
+		if(GetBattleResult(SingleGameRuleExtraData.FriendTeamID) != EBattleResult.Win) { return; }
+		var userData = CMonoSingleton<CSaveDataManager>.Instance.UserData;
+		var tutorialData = new CUserTutorialData(userData.GetTutorialData());
+		tutorialData.SetFinish(ETutorialStep.InGame, true);
+		userData.SetTutorialData(tutorialData);
+	}
+
+	// 結果画面を経ずにホームへ
+	protected override List<string> SetupNextLoadScene()
+	{
+		return new List<string>() { "home" };
 	}
 }

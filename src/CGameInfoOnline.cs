@@ -24,13 +24,67 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 		ForceGotoHome();
 	}
 
+	// マスターが抜けた: 新しいマスターがゲーム情報を配り直す(抜けたマスターのバッファは消える)
 	public virtual void OnMasterClientSwitched(PhotonPlayer i_NewMasterClient)
 	{
+		if(CMonoSingleton<CNetworkManager>.Instance.IsServer) {
+			GRI.BroadcastAllValuesToClients(ENetTargets.OthersBuffered);
+		}
 	}
+
+	// オンライン対戦(結果画面の「もう一度対戦」はこれを見る)
+	public override bool IsOnlineGame { get { return true; } }
 
 	//----------------------------------------------------------------
 	// ログインの流れ(派生クラスで待ち方を決める)
 	//----------------------------------------------------------------
+	// ネットワークの状態はマッチングが用意したまま使う。デバッグメニューからは自分だけのオフラインルームに自分とルールのボットを置く
+	protected override IEnumerator LoginCoroutine()
+	{
+		if(!DEBUG_MENU_TEST) { yield break; }
+		DEBUG_MENU_TEST = false;
+		var netMan = CMonoSingleton<CNetworkManager>.Instance;
+		netMan.OfflineMode = true;
+		netMan.InstantiateMyUserReplicationInfo();
+		netMan.GetMyUserReplicationInfo().SetTeamId(ENetTargets.All, 0, 0);
+		var db = CMonoSingleton<CResourceManager>.Instance.DB;
+		var ruleDef = db.GetGameRuleDefByGameSettings(CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings);
+		for(int iTeam = 0; iTeam < 2; ++iTeam) {
+			int first = (iTeam == 0) ? 1 : 0;
+			int count = Mathf.Min(ruleDef.GameRuleData.GetBotPlayerReserveCount(iTeam) + first, ruleDef.GameRuleData.GetMaxPlayerCount(iTeam));
+			for(int i = first; i < count; ++i) {
+				SUserId botUserId = netMan.InstantiateBotUserReplicationInfo(db.GetBotDefRandom(ruleDef, iTeam), 0);
+				netMan.FindCachedURI(botUserId, true).SetTeamId(ENetTargets.All, iTeam, i);
+			}
+		}
+	}
+
+	// ログイン後、他プレイヤーのログイン(サーバーがルール・ベースマップ・時間・スコアを配る)を待ち、全員のポーンが揃ってから試合を始める
+	protected override IEnumerator GameProcessCoroutine()
+	{
+		yield return StartCoroutine(WaitForOtherPlayersLogin());
+
+		yield return StartCoroutine(SetupStaticScene(GRI.GRD.GetBaseMapId(CTeamId.k0), GRI.GRD.GetBaseMapId(CTeamId.k1)));
+		yield return StartCoroutine(InstantiateFieldObjects());
+		yield return StartCoroutine(SetupSceneCoroutine());
+		yield return StartCoroutine(SetupCharactersCoroutine());
+		yield return StartCoroutine(WaitForPlayers());
+
+		SingletonBase<ReplicationDataCache>.Instance.SetLocalPawnReplicationData(LocalPlayerController.Pawn.PRI.PRD);
+		yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeIn(0.5f);
+		WorldEffect.instance.ActivateEffect();
+		yield return StartCoroutine(WaitForMatchCoroutine());
+		CUIInGameHud.Current.UITop.RegisterAllPlayer();
+		StartMatch();
+
+		yield return StartCoroutine(MatchInProgressCoroutine());
+
+		EndMatch();
+		yield return StartCoroutine(ReadyToGameEndCoroutine());
+		yield return StartCoroutine(WaitForGameEndCoroutine());
+		GameDef.IsInGame = false;
+	}
+
 	protected virtual IEnumerator WaitForOtherPlayersLogin()
 	{
 		yield break;
@@ -44,12 +98,32 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 	//----------------------------------------------------------------
 	// 結果画面・アイテム
 	//----------------------------------------------------------------
+	// もう一度: 対戦はマッチングへ、協力は部屋へ戻る
 	public virtual void OnClickResultToMatching()
 	{
+		OnSceneLoad();
+		CMonoSingleton<CSystemManager>.Instance.LoadScenes(new List<string>() { IsCoopGame ? "MatchingScene" : "Matching" });
 	}
 
+	// 戦闘中に使ったブーストアイテムを自分のユーザー複製データに記録し、同期するなら他の端末にも伝える
 	public virtual void UseItem(int i_ItemId, int i_Count, bool i_bSync)
 	{
+		var urd = CMonoSingleton<CNetworkManager>.Instance.GetMyUserReplicationData();
+		RPC_UseItem(urd.UserId.ToString(), i_ItemId, i_Count);
+		if(i_bSync) {
+			NetworkView.RPC("RPC_UseItem", ENetTargets.Others, false, urd.UserId.ToString(), i_ItemId, i_Count);
+		}
+	}
+
+	[PunRPC]
+	[RPC]
+	protected void RPC_UseItem(string i_UserIdStr, int i_ItemId, int i_Count)
+	{
+		var userId = new SUserId(i_UserIdStr);
+		var urd = CMonoSingleton<CNetworkManager>.Instance.FindCachedURD(ref userId, false);
+		for(int i = 0; i < i_Count; ++i) {
+			urd.UsedBoostItems.Add(i_ItemId);
+		}
 	}
 
 	//----------------------------------------------------------------

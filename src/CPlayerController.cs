@@ -41,9 +41,11 @@ public class CPlayerController : APlayerPawnController
 	public CCameraModifier_Animation CameraModifier_DashAnim { get; protected set; }
 
 	/// <summary>
-	/// Set when an enemy rocket laser points at this player; the HUD clears it after the alert.
+	/// Set when an enemy rocket laser points at this player (each frame it does); Update shows the
+	/// HUD's alert while it comes and clears it.
 	/// </summary>
 	public bool IsNeedShowRocketAlert { get; set; }
+	private bool m_bRocketAlertShown = false;
 
 	protected override void Awake()
 	{
@@ -78,6 +80,11 @@ public class CPlayerController : APlayerPawnController
 		if (0f < m_RespawnWaitTime) {
 			m_RespawnWaitTime = Mathf.Max(0f, m_RespawnWaitTime - Time.deltaTime);
 		}
+		if (IsNeedShowRocketAlert != m_bRocketAlertShown && CUIInGameHud.Current != null) {
+			CUIInGameHud.Current.ShowGrenadeAlert(IsNeedShowRocketAlert);
+			m_bRocketAlertShown = IsNeedShowRocketAlert;
+		}
+		IsNeedShowRocketAlert = false;
 	}
 
 	/// <summary>
@@ -141,6 +148,9 @@ public class CPlayerController : APlayerPawnController
 		m_ClassActionInterval = (PlayerPawn != null && PlayerPawn.CharacterDef != null) ? Mathf.Max(0f, PlayerPawn.ClassCoolTime) : 0f;
 		m_ClassActionIntervalRemain = 0f;
 		m_RespawnWaitTime = 0f;
+		if (m_CameraCtrl != null) {
+			m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+		}
 	}
 
 	public override void OnClassActionExecuted()
@@ -252,7 +262,8 @@ public class CPlayerController : APlayerPawnController
 	}
 
 	/// <summary>
-	/// Plays the die action, then waits for the respawn (the game info restarts the pawn).
+	/// Plays the die action, turns the camera to the killer, then waits for the respawn (the game
+	/// info restarts the pawn).
 	/// </summary>
 	protected virtual IEnumerator State_Die(EDamageAttr i_eDamageAttrs, APawn i_KillerPawn, GameObject i_DamageCauser)
 	{
@@ -267,6 +278,13 @@ public class CPlayerController : APlayerPawnController
 				yield return null;
 			}
 			PlayerPawn.StopAction(ENetTargets.All);
+		}
+
+		if (m_CameraCtrl != null) {
+			CCameraMode_KillerLookAt camMode = m_CameraCtrl.GetCameraMode(CamModeId_KilledView) as CCameraMode_KillerLookAt;
+			camMode.ResetCamera(i_KillerPawn);
+			camMode.victimPawn = PlayerPawn;
+			m_CameraCtrl.ChangeCameraMode(CamModeId_KilledView);
 		}
 
 		while (true) {

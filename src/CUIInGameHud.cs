@@ -196,13 +196,14 @@ public class CUIInGameHud : CMonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Sets the HUD up for a single-game rule: the start cut-in text and the clear-target counter.
+	/// Sets the HUD up for a single-game rule: the start cut-in text and the clear-target counter
+	/// (Defense has no target to count).
 	/// </summary>
 	public void SetupUI_WithSingleGameRule(ESingleGameRule i_eRule, string i_ReadyGoText)
 	{
 		SetCutInAnimText(i_ReadyGoText);
 		if (m_UIClearTargetInfo != null) {
-			m_UIClearTargetInfo.gameObject.SetActive(true);
+			m_UIClearTargetInfo.gameObject.SetActive(i_eRule != ESingleGameRule.Defense);
 		}
 	}
 
