@@ -1,5 +1,5 @@
 // The start: plays the engine's part and no more. It loads the first scene (Startup) and runs frames until
-// Application.Quit, the engine log going to the console.
+// Application.Quit, the engine log going to the console. It starts the game server's stand-in first.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,8 +16,20 @@ namespace Host
 			{
 				Console.WriteLine("host: scenes and prefabs left out (their classes do not build): " + string.Join(", ", left));
 			}
+			// the game server's stand-in, unless GAME_SERVER_URL names another server
+			if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", new Server.GameServer(Application.persistentDataPath) { Log = Console.Out }.Url);
+			}
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
-			int frames = EngineHost.Run(maxFrames);
+			// frames keep to real time, as the game's timeouts (realtimeSinceStartup) wait for the server in real time
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			int frames = 0;
+			for (; frames < maxFrames && !EngineHost.QuitRequested; frames++)
+			{
+				EngineHost.Step();
+				System.Threading.Thread.Sleep(Math.Max(0, (int)(Time.realtimeSinceStartup * 1000 - clock.ElapsedMilliseconds)));
+			}
 			Console.WriteLine("host: stopped after " + frames + " frames" + (EngineHost.QuitRequested ? " (Application.Quit)" : ""));
 			return 0;
 		}

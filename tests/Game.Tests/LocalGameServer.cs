@@ -1,36 +1,25 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
-using System.Web;
 using Pb;
+using UnityEngine;
 
 namespace Game.Tests
 {
-	// A game server on 127.0.0.1 for the tests: GAME_SERVER_URL points the client at it; it answers the posts in turn
-	// with the queued replies (none left: the connection is dropped), framed as the client reads them (4-byte little-endian command number, protobuf body)
-	public sealed class LocalGameServer : IDisposable
+	// The game server's stand-in for the tests, on the test's data folder; GAME_SERVER_URL points the client at it. Queued replies
+	// come first: those for a command number, then those in turn; with none left the stand-in answers if plain, else the connection is dropped
+	public sealed class LocalGameServer : Server.GameServer
 	{
-		readonly HttpListener m_Listener = new HttpListener();
 		readonly ConcurrentQueue<byte[]> m_Replies = new ConcurrentQueue<byte[]>();
 		readonly ConcurrentDictionary<uint, ConcurrentQueue<byte[]>> m_RepliesTo = new ConcurrentDictionary<uint, ConcurrentQueue<byte[]>>();
 		public readonly ConcurrentQueue<NameValueCollection> Requests = new ConcurrentQueue<NameValueCollection>();
-		public readonly string Url;
+		readonly bool m_Plain;
 
-		public LocalGameServer()
+		public LocalGameServer(bool i_Plain = false) : base(Application.persistentDataPath)
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
-			m_Listener.Prefixes.Add(Url);
-			m_Listener.Start();
+			m_Plain = i_Plain;
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
-			Task.Run(Serve);
 		}
 
 		public LocalGameServer Reply(PBBase i_Reply) => Reply(i_Reply.CmdNo, i_Reply);
@@ -50,33 +39,19 @@ namespace Game.Tests
 			return this;
 		}
 
-		// the command number of a request, from its hex-encoded PBBaseInfo header
-		public static uint CommandOf(NameValueCollection i_Form) => (uint)PBBaseInfo.Deserialize(Convert.FromHexString(i_Form["send"])).commandNo;
-
-		async Task Serve()
+		protected override byte[] Answer(NameValueCollection i_Form)
 		{
-			try
-			{
-				while (true)
-				{
-					var c = await m_Listener.GetContextAsync();
-					var form = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
-					Requests.Enqueue(form);
-					byte[] frame = null;
-					bool found = form["send"] != null && m_RepliesTo.TryGetValue(CommandOf(form), out var to) && to.TryDequeue(out frame);
-					if (!found && !m_Replies.TryDequeue(out frame)) { c.Response.Abort(); continue; }
-					if (frame == null) continue;
-					c.Response.OutputStream.Write(frame, 0, frame.Length);
-					c.Response.Close();
-				}
-			}
-			catch (Exception) { }
+			Requests.Enqueue(i_Form);
+			byte[] frame = null;
+			bool found = i_Form["send"] != null && m_RepliesTo.TryGetValue(CommandOf(i_Form), out var to) && to.TryDequeue(out frame);
+			if (found || m_Replies.TryDequeue(out frame)) return frame ?? Held;
+			return m_Plain ? base.Answer(i_Form) : null;
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-			m_Listener.Close();
+			base.Dispose();
 		}
 	}
 }

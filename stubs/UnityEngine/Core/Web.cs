@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW, WWWForm, UnityWebRequest (real HTTP through HttpClient) and AssetBundle (loads fail cleanly)
+// Stand-in for the Unity engine: WWW, WWWForm, UnityWebRequest (real HTTP through HttpClient) and AssetBundle (a downloaded manifest opens; other loads fail cleanly)
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -333,7 +333,7 @@ namespace UnityEngine
 		public Texture2D texture { get { var t = new Texture2D(2, 2); if (!t.LoadImage(bytes)) t = new Texture2D(8, 8); return t; } }
 		public Texture2D textureNonReadable => texture;
 		public void LoadImageIntoTexture(Texture2D tex) { if (tex != null) tex.LoadImage(bytes); }
-		public AssetBundle assetBundle { get { if (isDone && m_fixedError == null) Debug.LogError("The AssetBundle '" + url + "' can't be loaded because it is not a valid AssetBundle."); return null; } }
+		public AssetBundle assetBundle { get { var b = isDone && m_fixedError == null ? AssetBundle.Manifest(bytes) : null; if (b == null && isDone && m_fixedError == null) Debug.LogError("The AssetBundle '" + url + "' can't be loaded because it is not a valid AssetBundle."); return b; } }
 		public AudioClip GetAudioClip() => AudioClip.Create(url, 0, 1, 44100, false);
 		public AudioClip GetAudioClip(bool threeD) => GetAudioClip();
 		public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip();
@@ -354,9 +354,16 @@ namespace UnityEngine
 		internal AssetBundleCreateRequest() { Complete(); }
 	}
 
-	// no bundle can be opened here: every load gives null, as the engine does for a missing file
+	// the only bundle that opens here is a manifest (a text: "AssetBundleManifest", then the bundle names a line each);
+	// every other load gives null, as the engine does for a missing file
 	public class AssetBundle : Object
 	{
+		string[] m_Bundles;
+		internal static AssetBundle Manifest(byte[] data)
+		{
+			var lines = Encoding.UTF8.GetString(data).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+			return lines.Length > 0 && lines[0] == "AssetBundleManifest" ? new AssetBundle { m_Bundles = lines.Skip(1).ToArray() } : null;
+		}
 		public bool isStreamedSceneAssetBundle => false;
 		static AssetBundle Fail(string what) { Debug.LogError("Unable to open archive file: " + what); return null; }
 		public static AssetBundle LoadFromFile(string path) => Fail(path);
@@ -372,7 +379,7 @@ namespace UnityEngine
 		public static void UnloadAllAssetBundles(bool unloadAllObjects) { }
 		public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => new AssetBundle[0];
 		public bool Contains(string name) => false;
-		public Object LoadAsset(string name) => null;
+		public Object LoadAsset(string name) => m_Bundles != null && name == "assetbundlemanifest" ? new AssetBundleManifest { m_Bundles = m_Bundles } : null;
 		public Object LoadAsset(string name, Type type) => null;
 		public T LoadAsset<T>(string name) where T : Object => null;
 		public AssetBundleRequest LoadAssetAsync(string name) => new AssetBundleRequest();
@@ -391,7 +398,8 @@ namespace UnityEngine
 
 	public class AssetBundleManifest : Object
 	{
-		public string[] GetAllAssetBundles() => new string[0];
+		internal string[] m_Bundles = new string[0];
+		public string[] GetAllAssetBundles() => m_Bundles;
 		public string[] GetAllAssetBundlesWithVariant() => new string[0];
 		public Hash128 GetAssetBundleHash(string assetBundleName) => default;
 		public string[] GetDirectDependencies(string assetBundleName) => new string[0];

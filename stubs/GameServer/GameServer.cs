@@ -1,0 +1,276 @@
+// Stand-in for the game's server, plain: on 127.0.0.1 at a free port it answers the posts of CWebRequestManager.Send
+// (form fields send = hex PBBaseInfo, send2 = hex request, send3 = HMAC, not checked) and the binary frames of the websocket
+// that CWebSocketManager opens, framed as the client reads them (4-byte little-endian command number, protobuf body).
+// Each request gets the reply its caller casts to (the class of command + 1, named ...Resp) with the success status and
+// the values of the request where the reply has the same fields; a command it does not know gets PBErrorOnServer.
+// It keeps one player in GameServer.json under the data folder, filled only from what the client sent, and answers the
+// asset host's download steps (bundle manifest, sound, movie) with nothing to download. No prices, draws, drops,
+// rankings or matchmaking of its own: every value comes from a request or from its clock.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+using System.Web;
+using Pb;
+
+namespace Server
+{
+	public class GameServer : IDisposable
+	{
+		// the one started last: the host points the client's HTTP and websocket addresses at it
+		public static GameServer Current { get; private set; }
+		// a frame meaning: hold the request and never answer it
+		protected static readonly byte[] Held = new byte[0];
+		// reply fields that carry a kept value under another name
+		static readonly Dictionary<string, string> s_Alias = new Dictionary<string, string> { { "PlayerName", "Name" }, { "CurrentStatus", "TutorialStatus" } };
+
+		public readonly string Url;
+		public readonly int Port;
+		// where each answered command is written (the host's console), or nowhere
+		public TextWriter Log;
+		readonly HttpListener m_Listener = new HttpListener();
+		readonly ConcurrentDictionary<WebSocket, bool> m_Sockets = new ConcurrentDictionary<WebSocket, bool>();
+		readonly string m_File;
+		// the player: the values the client sent, by the name of the reply field that gives them back
+		readonly Dictionary<string, string> m_Player;
+
+		public GameServer(string i_DataPath)
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Url = "http://127.0.0.1:" + Port + "/";
+			m_File = Path.Combine(i_DataPath, "GameServer.json");
+			m_Player = File.Exists(m_File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(m_File)) : new Dictionary<string, string>();
+			// the command table is built before the first request waits on it
+			CProtoBufUtility.GetType(0, out _);
+			m_Listener.Prefixes.Add(Url);
+			m_Listener.Start();
+			Current = this;
+			Task.Run(Serve);
+		}
+
+		// the command number of a post, from its hex-encoded PBBaseInfo header
+		public static uint CommandOf(NameValueCollection i_Form) => (uint)PBBaseInfo.Deserialize(Convert.FromHexString(i_Form["send"])).commandNo;
+
+		async Task Serve()
+		{
+			try
+			{
+				while (true)
+				{
+					var c = await m_Listener.GetContextAsync();
+					_ = Task.Run(() => Handle(c));
+				}
+			}
+			catch (Exception) { }
+		}
+
+		async Task Handle(HttpListenerContext c)
+		{
+			try
+			{
+				if (c.Request.IsWebSocketRequest)
+				{
+					await Socket((await c.AcceptWebSocketAsync(null)).WebSocket);
+					return;
+				}
+				byte[] frame;
+				if (c.Request.HttpMethod == "POST")
+				{
+					frame = Answer(HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd()));
+					if (frame == null) { c.Response.Abort(); return; }
+					if (frame == Held) return;
+				}
+				else
+				{
+					// the asset host: a manifest naming no bundle; sound and movie files are empty
+					string path = c.Request.Url.AbsolutePath;
+					frame = path.StartsWith("/AssetBundles/") ? Encoding.UTF8.GetBytes("AssetBundleManifest\n") : new byte[0];
+					if (!path.StartsWith("/AssetBundles/") && !path.StartsWith("/Sound/") && !path.StartsWith("/Movie/")) c.Response.StatusCode = 404;
+				}
+				c.Response.OutputStream.Write(frame, 0, frame.Length);
+				c.Response.Close();
+			}
+			catch (Exception) { }
+		}
+
+		// a websocket: each binary frame is answered as a post
+		async Task Socket(WebSocket i_Socket)
+		{
+			m_Sockets[i_Socket] = true;
+			var buf = new byte[64 * 1024];
+			var msg = new MemoryStream();
+			try
+			{
+				for (var r = await i_Socket.ReceiveAsync(buf, default); r.MessageType != WebSocketMessageType.Close; r = await i_Socket.ReceiveAsync(buf, default))
+				{
+					msg.Write(buf, 0, r.Count);
+					if (!r.EndOfMessage) continue;
+					byte[] data = msg.ToArray();
+					msg.SetLength(0);
+					if (data.Length >= 4) Push(i_Socket, Frame(Answer(BitConverter.ToUInt32(data, 0), data[4..])));
+				}
+				await i_Socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", default);
+			}
+			catch (Exception) { }
+			m_Sockets.TryRemove(i_Socket, out _);
+			i_Socket.Dispose();
+		}
+
+		static void Push(WebSocket i_Socket, byte[] i_Frame)
+		{
+			try { lock (i_Socket) i_Socket.SendAsync(i_Frame, WebSocketMessageType.Binary, true, default).Wait(1000); }
+			catch (Exception) { }
+		}
+
+		static byte[] Frame(PBBase i_Reply) => BitConverter.GetBytes(i_Reply.CmdNo).Concat(i_Reply.Serializer()).ToArray();
+
+		// the whole answer to a post; a derived server may drop it (null) or hold it (Held)
+		protected virtual byte[] Answer(NameValueCollection i_Form)
+		{
+			PBBase reply = Answer(CommandOf(i_Form), Convert.FromHexString(i_Form["send2"] ?? ""));
+			// the sockets learn the player as the game start and register posts do
+			if (reply is PBGameStartResp || reply is PBPlayerRegisterResp)
+			{
+				foreach (var ws in m_Sockets.Keys) Push(ws, Frame(reply));
+			}
+			return Frame(reply);
+		}
+
+		PBBase Answer(uint i_CmdNo, byte[] i_Body)
+		{
+			PBBase reply;
+			lock (m_Player)
+			{
+				reply = Reply(i_CmdNo, i_Body);
+			}
+			Log?.WriteLine("game server: " + i_CmdNo + " answered with " + reply.CmdNo + " " + reply.GetType().Name);
+			return reply;
+		}
+
+		PBBase Reply(uint i_CmdNo, byte[] i_Body)
+		{
+			PBBase request = null, reply = null;
+			Type type;
+			if (CProtoBufUtility.GetType(i_CmdNo, out type) && CProtoBufUtility.GetType(i_CmdNo + 1, out var replyType) && replyType.Name.EndsWith("Resp"))
+			{
+				try
+				{
+					request = (PBBase)((PBBase)Activator.CreateInstance(type)).Deserializer(i_Body);
+					reply = (PBBase)Activator.CreateInstance(replyType);
+				}
+				catch (Exception) { }
+			}
+			if (reply == null)
+			{
+				return new PBErrorOnServer { RequestedCommandNo = i_CmdNo, Reason = "unknown command" };
+			}
+			Keep(request);
+			Fill(reply, request);
+			switch (reply)
+			{
+			case PBDispatchResp r:
+				r.WebRequestHostDomain = Url;
+				r.AssetBundleDomain = Url.TrimEnd('/');
+				break;
+			case PBTimeSyncResp r:
+				r.NowTime = DateTime.UtcNow.Ticks;
+				break;
+			case PBGameStartResp r:
+				r.status = m_Player.ContainsKey("PlayerId") ? PBGameStartResp.Status.NORMAL : PBGameStartResp.Status.UNREGISTERED;
+				r.Uiid = m_Player["Uiid"];
+				break;
+			case PBPlayerInfoResp r:
+				// read without a check for null
+				r.StoryBattle = new PBPlayerInfoResp.StoryHistory();
+				r.MultiBattle = new PBPlayerInfoResp.BattleHistory();
+				break;
+			}
+			// a required string left empty is sent as ""
+			for (int i = 0; i < 8; i++)
+			{
+				try
+				{
+					reply.Serializer();
+					break;
+				}
+				catch (ArgumentNullException e) { reply.GetType().GetProperty(e.ParamName)?.SetValue(reply, ""); }
+			}
+			return reply;
+		}
+
+		// the player's state, from what the client sent: identity, name, tutorial step, comment and customise values
+		void Keep(PBBase i_Request)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			switch (i_Request)
+			{
+			case PBGameStart q:
+				if (!m_Player.ContainsKey("Uiid")) m_Player["Uiid"] = string.IsNullOrEmpty(q.Uiid) ? DateTime.UtcNow.Ticks.ToString("x") : q.Uiid;
+				break;
+			case PBPlayerRegister q:
+				if (!m_Player.ContainsKey("PlayerId")) { m_Player["PlayerId"] = (now % int.MaxValue).ToString(); m_Player["FirstConnectDate"] = DateTime.UtcNow.Ticks.ToString(); }
+				m_Player["Name"] = q.Name;
+				break;
+			case PBNameChange q:
+				m_Player["Name"] = q.ChangeName;
+				break;
+			case PBUpdateTutorial q:
+				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one
+				if (q.TutorialStatus > Kept("TutorialStatus")) m_Player["TutorialStatus"] = q.TutorialStatus.ToString();
+				break;
+			case PBSetIntroduction _:
+			case var _ when i_Request.GetType().Name.StartsWith("PBCustomize"):
+				foreach (var p in i_Request.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player[p.Name] = Convert.ToString(p.GetValue(i_Request), CultureInfo.InvariantCulture);
+				break;
+			default:
+				return;
+			}
+			File.WriteAllText(m_File, JsonSerializer.Serialize(m_Player));
+		}
+
+		int Kept(string i_Name) => m_Player.TryGetValue(i_Name, out var v) ? int.Parse(v) : 0;
+
+		static bool IsScalar(Type i_Type) => i_Type.IsPrimitive || i_Type.IsEnum || i_Type == typeof(string);
+
+		// success status, else the request's same-named value, else the player's kept value
+		void Fill(PBBase i_Reply, PBBase i_Request)
+		{
+			foreach (var p in i_Reply.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+			{
+				string success = p.PropertyType.IsEnum ? Enum.GetNames(p.PropertyType).FirstOrDefault(n => n == "SUCCESS" || n == "SUCCEEDED" || n == "FOUND" || n.EndsWith("_SUCCESS")) : null;
+				var same = i_Request.GetType().GetProperty(p.Name);
+				if (success != null)
+				{
+					p.SetValue(i_Reply, Enum.Parse(p.PropertyType, success));
+				}
+				else if (same != null && same.PropertyType == p.PropertyType)
+				{
+					p.SetValue(i_Reply, same.GetValue(i_Request));
+				}
+				else if (IsScalar(p.PropertyType) && m_Player.TryGetValue(s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name, out var kept))
+				{
+					p.SetValue(i_Reply, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, kept) : Convert.ChangeType(kept, p.PropertyType, CultureInfo.InvariantCulture));
+				}
+			}
+		}
+
+		public virtual void Dispose()
+		{
+			if (Current == this) Current = null;
+			m_Listener.Close();
+			foreach (var ws in m_Sockets.Keys) ws.Abort();
+		}
+	}
+}
