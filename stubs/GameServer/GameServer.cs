@@ -172,7 +172,7 @@ namespace Server
 				}
 				catch (Exception) { }
 			}
-			if (reply == null)
+			if (request == null || reply == null)
 			{
 				return new PBErrorOnServer { RequestedCommandNo = i_CmdNo, Reason = "unknown command" };
 			}
