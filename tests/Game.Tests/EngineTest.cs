@@ -43,14 +43,24 @@ namespace Game.Tests
 			typeof(AUIMessageWin).GetMethod("OnButtonClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(w, new object[] { buttonId });
 		}
 
-		// a master-data def in the temporary resources folder the engine loads from
-		protected void Def(string folder, string json, string name = "def")
+		// a file in a temporary copy of the shipped resources folder, which the engine then loads from
+		protected void Resource(string path, string text)
 		{
-			string res = Path.Combine(m_DataPath, "Resources"), dir = Path.Combine(res, "ScriptableObjects", folder);
-			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, name + ".json"), "{\"m_Def\":" + json + "}");
+			string res = Path.Combine(m_DataPath, "Resources");
+			if (!Directory.Exists(res))
+				foreach (var f in Directory.GetFiles(Resources.RootPath, "*", SearchOption.AllDirectories))
+				{
+					string copy = Path.Combine(res, Path.GetRelativePath(Resources.RootPath, f));
+					Directory.CreateDirectory(Path.GetDirectoryName(copy));
+					File.Copy(f, copy);
+				}
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(res, path)));
+			File.WriteAllText(Path.Combine(res, path), text);
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", res);
 		}
+
+		// a master-data def beside the shipped ones (a shipped file of the same name is replaced)
+		protected void Def(string folder, string json, string name = "def") => Resource("ScriptableObjects/" + folder + "/" + name + ".json", "{\"m_Def\":" + json + "}");
 
 		public virtual void Dispose()
 		{

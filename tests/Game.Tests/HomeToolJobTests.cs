@@ -21,14 +21,9 @@ namespace Game.Tests
 			return d;
 		}
 
-		// master data in a temporary resources folder, the scene table and the static canvas with its message window
+		// the scene table and the static canvas with its message window
 		public HomeToolJobTests()
 		{
-			Def("BoostItemDef", "{\"id\":2,\"name\":\"Boost\"}", "boost");
-			Def("ClothesDef", "{\"id\":301,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_summer\"}", "summer");
-			Def("ClothesDef", "{\"id\":302,\"eEquippableChara\":" + (int)ECharacter.PC_Yuzuki + ",\"eventModelResPath\":\"Event/yuzuki_winter\"}", "winter");
-			Def("ClothesDef", "{\"id\":303,\"eEquippableChara\":" + (int)ECharacter.PC_Saki + ",\"eventModelResPath\":\"Event/saki_summer\"}", "other");
-			Def("GameRuleDef", "{\"id\":7001,\"name\":\"Anni\",\"gameRuleData\":{\"eGameMode\":" + (int)EGameMode.Annihilation + "}}", "rule");
 			Screens();
 		}
 
@@ -106,7 +101,7 @@ namespace Game.Tests
 			box.GetScrollItemData(0, out var a, out var b);
 			box.GetScrollItemData(1, out var c, out var d);
 			Assert.Equal(new[] { 999, 999, 2 }, new[] { a.HaveNum, b.HaveNum, c.HaveNum });
-			Assert.Equal("Boost", c.Name);
+			Assert.Equal("Energy", c.Name);
 			Assert.Null(d);
 		}
 
@@ -198,8 +193,8 @@ namespace Game.Tests
 			EngineHost.Step();
 			Assert.Same(evc, EventCharacterSceneManager.instance);
 			Assert.Equal(new[] { "Yuzuki" }, evc.characterDictionary.Keys);
-			Assert.Equal(new[] { 301, 302 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, string.Empty).Select(c => c.m_Def.Id).OrderBy(i => i));
-			Assert.Equal(new[] { 302 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, "winter").Select(c => c.m_Def.Id));
+			Assert.Equal(new[] { 201, 202 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, string.Empty).Select(c => c.m_Def.Id).OrderBy(i => i));
+			Assert.Equal(new[] { 202 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, "Bottoms").Select(c => c.m_Def.Id));
 			Assert.Null(evc.cloneCharacter("Saki"));
 		}
 
@@ -218,7 +213,7 @@ namespace Game.Tests
 				var settings = Get<object>(ui, "m_GameSettings");
 				rules = new DebugMenu.CDropdown(Drop(uiGo, "Rules"));
 				rules.AddItem("未設定", 0);
-				rules.AddItem("Anni", 7001);
+				rules.AddItem("Annihilation", 100000002);
 				var stories = new DebugMenu.CDropdown(Drop(uiGo, "Stories"));
 				stories.AddItem("未設定", 0);
 				Set(settings, "ddGameRuleID", rules);
@@ -236,7 +231,7 @@ namespace Game.Tests
 			rules.DropdownRef.value = 1;
 			start(CUIDebugBattleMenu.ENetType.Offline, custom);
 			RunUntil(() => Active == "GameField_Stage01" && SceneManager.GetSceneByName("Proto_GameSystem_OnlineAnnihilation").isLoaded);
-			Assert.Equal((true, 7001, 0), (game.isTestMode, game.gameRuleId, game.storyId));
+			Assert.Equal((true, 100000002, 0), (game.isTestMode, game.gameRuleId, game.storyId));
 			Assert.True(CGameInfoOnline.DEBUG_MENU_TEST);
 			CGameInfoOnline.DEBUG_MENU_TEST = false;
 		}

@@ -22,6 +22,14 @@ namespace Game.Tests
 
 			RunUntil(() => server.Requests.TryPeek(out var form) && LocalGameServer.CommandOf(form) == new Pb.PBDispatch().CmdNo);
 			Assert.Contains(log, m => m.StartsWith("Send Request = <PBDispatch>"));
+
+			// the master data that ships with the program, read at the start with no test-written defs
+			var db = CResourceManager.Instance.DB;
+			Assert.Equal("Tohka", db.GetCharacterDef(db.CharacterTypeToId(ECharacter.PC_Tohka)).Name);
+			Assert.NotNull(db.GetWeaponDef(db.GetCharacterDef(1).GetPresetWeaponId(CPlayerPawn.EWeaponSlot.Slot0)));
+			Assert.Equal(EGameMode.AllOutWar, db.GetGameRuleDef(CGameRuleDef.DefaultId).GameRuleData.GameMode);
+			Assert.NotNull(db.GetGameRuleDef(db.GetDef<CStoryDef>(1).InGameSettings.GameRuleId));
+			Assert.NotNull(CResourceManager.Instance.Load(db.GetDef<CStoryDef>(1).ScriptResPath) as TextAsset);
 		}
 	}
 }

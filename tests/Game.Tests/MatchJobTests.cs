@@ -26,10 +26,9 @@ namespace Game.Tests
 			return part;
 		}
 
-		// a story costing 10 stamina, and the map settings the save data manager reads
+		// the map settings the save data manager reads
 		public MatchJobTests()
 		{
-			Def("StoryDef", "{\"id\":5,\"storyType\":1,\"name\":\"S5\",\"stamina\":10,\"botAddStamina\":5,\"inGameSettings\":{\"gameRuleId\":7001}}", "s5");
 			LeaveNetwork();
 			Screens();
 		}
@@ -76,8 +75,9 @@ namespace Game.Tests
 		[Fact]
 		public void MatchingRoom_AStoryStartNeedsTheStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
 		{
-			Rule(EGameMode.Annihilation);
-			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 5;
+			// the first shipped story: 10 stamina, 5 more a bot, its Annihilation rule
+			Rule(EGameMode.Annihilation, 100000002);
+			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
 			var uri = InRoom();
 			var room = Networked<Room>(r =>
 			{

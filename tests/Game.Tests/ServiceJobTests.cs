@@ -17,24 +17,6 @@ namespace Game.Tests
 	public class ServiceJobTests : EngineTest
 	{
 		[Fact]
-		public void MasterData_ResourceManagerServesTheDefsOfItsResourcesFolder()
-		{
-			Def("WeaponDef", "{\"id\":170000000,\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}", "rifle");
-			Def("WeaponDef", "{\"id\":134217728,\"eWeaponType\":" + (int)EWeaponType.HandGrenade + ",\"name\":\"Grenade\"}", "grenade");
-			Def("CharaDef", "{\"id\":2,\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + "}", "yuzuki");
-			Def("ChatMsgDef", "{\"id\":5,\"message\":\"Go!\"}", "go");
-			var db = CResourceManager.Instance.DB;
-			Assert.Equal("Rifle", db.GetWeaponDef(170000000).Name);
-			Assert.Equal(EWeaponType.HandGrenade, db.GetWeaponDef(134217728).WeaponType);
-			var equippable = new List<int>();
-			db.ForEachEquippableWeaponDef(d => { equippable.Add(d.Id); return true; });
-			Assert.Equal(new[] { 170000000 }, equippable);
-			Assert.Equal(2, db.CharacterTypeToId(ECharacter.PC_Yuzuki));
-			Assert.Equal("Go!", db.GetChatMessageDef(5).Message);
-			Assert.Null(db.GetWeaponDef(1));
-		}
-
-		[Fact]
 		public void AssetBundles_AFailedDownloadAsksToRetry_RetryLoadsAgain_CancelGoesBackToTitle()
 		{
 			using var server = new LocalGameServer();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pb;
@@ -13,14 +12,6 @@ namespace Game.Tests
 {
 	public class SocialJobTests : EngineTest
 	{
-		// writes the files into a temporary resources folder that the engine stand-in loads from
-		void WriteResources(params (string path, string text)[] files)
-		{
-			string root = Path.Combine(m_DataPath, "Resources");
-			foreach (var (path, text) in files) { Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path))); File.WriteAllText(Path.Combine(root, path), text); }
-			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", root);
-		}
-
 		[Fact]
 		public void ReceiveBox_ListsTheGifts_PickUpPaysTheGold_AndTheExpiredOneIsRefused()
 		{
@@ -108,7 +99,6 @@ namespace Game.Tests
 		[Fact]
 		public void Adventure_PlaysTheScriptLineByLine_WithDefinedNames_ThenEnds()
 		{
-			WriteResources(("Text/Define.txt", "HERO:Aki;\n; names\n"), ("Text/Story1.txt", "TextMode:Talk=On;\n@[HERO];\n0:Hello [HERO];\n; a comment\n@Bob;\n0:Bye;\n"));
 			typeof(CUIAdventure).GetField("s_DefineTextAsset", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			var go = new GameObject("scenario");
 			go.SetActive(false);
@@ -125,11 +115,11 @@ namespace Game.Tests
 			EngineHost.Step();
 
 			adv.UpdateScript();
-			Assert.Equal(new[] { "Aki: Hello Aki" }, lines);
+			Assert.Equal(new[] { "Tohka: Training starts now." }, lines);
 			Assert.False(adv.IsEndScript);
 			adv.NextText();
 			adv.UpdateScript();
-			Assert.Equal("Bob: Bye", lines.Last());
+			Assert.Equal("Yuzuki: Ready when you are, Tohka.", lines.Last());
 			adv.NextText();
 			adv.UpdateScript();
 			Assert.True(adv.IsEndScript);
@@ -139,20 +129,18 @@ namespace Game.Tests
 		[Fact]
 		public void StorySelect_BattleStartSetsTheStory_AndGoesToTheScenarioScene()
 		{
-			WriteResources(("ScriptableObjects/StoryDef/s5.json", "{\"m_Def\":{\"id\":5,\"storyType\":1,\"pageNo\":1,\"name\":\"S5\",\"scriptResPath\":\"Text/Story5\"}}"),
-				("Text/Story5.txt", "0:Go;\n"), ("Text/Define.txt", ""));
 			CMonoSingleton<CAdxManager>.Instance.StreaminAssetFiles = new List<string>();
 			Host.SceneTable.Register();
 			UnityEngine.SceneManagement.SceneManager.LoadScene("StorySelect");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>() != null);
 			var panel = Make<SelectStoryDetailPanel>();
-			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(5));
+			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(1));
 
 			UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>().OnClickBattleStart(panel);
 			RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "scenario");
 
-			Assert.Equal(5, CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings.storyId);
-			Assert.Equal(5, CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Main));
+			Assert.Equal(1, CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings.storyId);
+			Assert.Equal(1, CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Main));
 		}
 
 		[Fact]

@@ -10,12 +10,9 @@ namespace Game.Tests
 {
 	public class TitleHomeJobTests : EngineTest
 	{
-		// the scene table, a few data definitions, and the inspector references the resource manager, sound and static canvas prefabs set
+		// the scene table, and the inspector references the resource manager, sound and static canvas prefabs set
 		public TitleHomeJobTests()
 		{
-			Def("CommonParametersDef", "{\"staminaItemRecoverValue\":10,\"staminaOneRecoverSec\":300}");
-			Def("ShopItemDef", "{\"id\":50002,\"cellingPriceRMoney\":100}");
-			Def("BoostItemDef", "{\"id\":2}");
 			Screens();
 		}
 

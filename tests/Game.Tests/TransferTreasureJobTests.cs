@@ -17,11 +17,9 @@ namespace Game.Tests
 
 		static T Send<T>(LocalGameServer s, int i) where T : PBBase, new() => (T)new T().Deserializer(Convert.FromHexString(s.Requests.ElementAt(i)["send2"]));
 
-		// master data in a temporary resources folder, the scene table and the static canvas with its message window
+		// the scene table and the static canvas with its message window
 		public TransferTreasureJobTests()
 		{
-			Def("ClothesDef", "{\"id\":301,\"name\":\"Summer\",\"picResPath\":\"pic\",\"tradeInPriceGMoney\":40}");
-			Def("BoostItemDef", "{\"id\":77,\"name\":\"Key\",\"iconResPath\":\"key\",\"effectList\":[{\"eEffect\":" + (int)EBoostEffect.TreasureOpen + "}]}");
 			Screens();
 		}
 
@@ -82,7 +80,7 @@ namespace Game.Tests
 			Assert.Equal(("ABCD1234EFGH", "PW12", CWebRequestManager.Instance.GetUIID()), (sent.MigrationCode, sent.Password, sent.Uiid));
 		}
 
-		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 77 } };
+		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 7 } };
 
 		// the treasure popups with the inspector references the handlers use
 		static TreasureOpenWindowController Treasure(out CUICmnMessageWin win)
@@ -183,7 +181,7 @@ namespace Game.Tests
 			User.RGiftMoney = 30;
 			User.RBuyMoney = 100;
 			uint medals = User.GMoney;
-			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 77, count = 0 });
+			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 7, count = 0 });
 			ctrl.OpenFromTreasureMenu(Box, false);
 			ctrl.OnClickSpeedOpenButton();
 			RunUntil(() => gold.WindowState == AUIMessageWin.EWindowState.Opened);
@@ -195,16 +193,16 @@ namespace Game.Tests
 			// 50 Gold: the 30 gifted first, then 20 of the 100 bought
 			Assert.Equal((0u, 80u, medals + 10), (User.RGiftMoney, User.RBuyMoney, User.GMoney));
 
-			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 77, count = 2 });
+			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 7, count = 2 });
 			ctrl.OpenFromTreasureMenu(Box, false);
 			ctrl.OnClickSpeedOpenButton();
 			RunUntil(() => keyList.m_NodeBaseList != null && keyList.m_NodeBaseList.Count == 1 && keyList.m_NodeBaseList[0].CacheData != null);
 			keys.OnClickKeyNode((TreasureOpenKeyListNode)keyList.m_NodeBaseList[0]);
 			RunUntil(() => Shows(keyWin, "開封確認"));
 			Click(Ok(keyWin));
-			RunUntil(() => User.GetBoostItemData(77).Count == 1);
+			RunUntil(() => User.GetBoostItemData(7).Count == 1);
 			var keyed = Sent(1);
-			Assert.Equal((false, 77), (keyed.UseGold, keyed.KeyId));
+			Assert.Equal((false, 7), (keyed.UseGold, keyed.KeyId));
 			Assert.Equal((0u, 80u), (User.RGiftMoney, User.RBuyMoney));
 		}
 
@@ -224,17 +222,17 @@ namespace Game.Tests
 			foreach (var f in new[] { "m_ClothesNameText", "m_CharacterNameText" }) Set(data, f, Child(go, f).AddComponent<Text>());
 			Set(data, "m_SellPriceText", Child(Child(go, "price"), "text").AddComponent<Text>());
 			foreach (var f in new[] { "m_CloseButton", "m_SellButton" }) Set(data, f, Child(go, f).AddComponent<Button>());
-			User.SetClothesData(new CUserClothesData { clothesId = 301, count = 1 });
+			User.SetClothesData(new CUserClothesData { clothesId = 101, count = 1 });
 			uint medals = User.GMoney;
 			var sold = new List<bool>();
 
 			foreach (var expected in new[] { false, true })
 			{
-				data.Set(CResourceManager.Instance.DB.GetClothesDef(301), 0, buy, sold.Add);
+				data.Set(CResourceManager.Instance.DB.GetClothesDef(101), 0, buy, sold.Add);
 				data.Open();
 				data.OnClick_SellButton();
 				RunUntil(() => Shows(win, "売却確認"));
-				Assert.StartsWith("Summerを売却します。", Message(win));
+				Assert.StartsWith("TohkaTopsを売却します。", Message(win));
 				Click(Ok(win));
 				if (!expected)
 				{
@@ -244,13 +242,13 @@ namespace Game.Tests
 				}
 				RunUntil(() => sold.Count == (expected ? 2 : 1));
 				Assert.Equal(expected, sold.Last());
-				Assert.Equal(expected, User.GetClothesData(301) == null);
+				Assert.Equal(expected, User.GetClothesData(101) == null);
 			}
-			Assert.Null(User.GetClothesData(301));
+			Assert.Null(User.GetClothesData(101));
 			Assert.Equal(medals + 40, User.GMoney);
 			Assert.False(buyGo.activeSelf || go.activeSelf);
 			var item = Send<PBSellItem>(server, 1).SellItems.Single();
-			Assert.Equal(((int)ERewardItemType.COSTUME, 301, 1), (item.SellType, item.SellItemId, item.Num));
+			Assert.Equal(((int)ERewardItemType.COSTUME, 101, 1), (item.SellType, item.SellItemId, item.Num));
 		}
 	}
 }

@@ -15,12 +15,11 @@ namespace Game.Tests
 	{
 		const int Rifle = 170000002, Scrap = 901;
 
-		// master data as the Resources folder holds it: an R2 rifle with four levels and a material of 25 medals a rarity step
+		// an R2 rifle with four levels, beside the shipped scrap material of 25 medals a rarity step
 		public UpgradeClanJobTests()
 		{
 			string perf = "{\"normalStrengthParams\":{\"damageToHuman\":100,\"maxMagazineAmmoCount\":30}}";
 			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"eRarety\":2,\"name\":\"Rifle\",\"perfParamsList\":[" + string.Join(",", Enumerable.Repeat(perf, 4)) + "]}");
-			Def("MaterialDef", "{\"id\":" + Scrap + ",\"name\":\"Scrap\",\"reinforcePoint\":10,\"eRarety\":1,\"baseReinforceGMoney\":25,\"reinforceSuccessUpList\":[]}");
 			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
 		}
 

@@ -11,17 +11,8 @@ namespace Game.Tests
 {
 	public class UpgradeJobTests : EngineTest
 	{
-		const int Rifle = 170000001, Chip = 700, Scrap = 900, Chara = 3;
-
-		// master data as the Resources folder holds it: a weapon, a material, a chip, a character with three levels and the player levels
-		public UpgradeJobTests()
-		{
-			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"name\":\"Rifle\"}");
-			Def("MaterialDef", "{\"id\":" + Scrap + ",\"name\":\"Scrap\",\"reinforcePoint\":10}");
-			Def("ChipDef", "{\"id\":" + Chip + ",\"name\":\"Chip\",\"reinforcePoint\":60,\"reinforcePriceGMoney\":50}");
-			Def("CharaDef", "{\"id\":" + Chara + ",\"eCharaType\":" + (int)ECharacter.PC_Yuzuki + ",\"firstName\":\"Yuzuki\",\"perfParamsList\":[{\"necessaryExp\":0},{\"necessaryExp\":100},{\"necessaryExp\":300}]}");
-			Def("PlayerLevelDef", "{\"id\":1,\"levelDataList\":[{\"necessaryExp\":10},{\"necessaryExp\":20},{\"necessaryExp\":30},{\"necessaryExp\":40}]}");
-		}
+		// the shipped master data: the rifle, the scrap material, the chip and Yuzuki with three levels
+		const int Rifle = 16777472, Chip = 16777232, Scrap = 901, Chara = 2;
 
 		[Fact]
 		public void WeaponDecompose_RefusesAnEquippedWeapon_RemovesTheWeaponAndAddsTheMaterials_KeepsItWhenTheServerRefuses()
@@ -87,7 +78,7 @@ namespace Game.Tests
 				.Reply(new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.SUCCESS, ReinforceExp = 120 })
 				.Reply(new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.FAILURE });
 			var user = CSaveDataManager.Instance.UserData;
-			user.Exp = 25;
+			user.Exp = 300; // player level 2, the cap of the character level
 			user.GMoney = 1000;
 			user.SetCharacterData(new CUserCharacterData { characterId = Chara });
 			user.SetChipData(new CUserChipData { chipId = Chip, count = 5 });

@@ -47,13 +47,13 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// folder named by UNITY_RESOURCES_PATH, else "Resources" in the current directory
+		// folder named by UNITY_RESOURCES_PATH, else the shipped "Resources" beside the program
 		public static string RootPath
 		{
 			get
 			{
 				var env = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
-				return !string.IsNullOrEmpty(env) ? env : Path.Combine(Directory.GetCurrentDirectory(), "Resources");
+				return !string.IsNullOrEmpty(env) ? env : Path.Combine(AppContext.BaseDirectory, "Resources");
 			}
 		}
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
@@ -90,7 +90,15 @@ namespace UnityEngine
 			else if (typeof(Sprite).IsAssignableFrom(type)) { var t = new Texture2D(2, 2); t.LoadImage(File.ReadAllBytes(file)); o = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f)); o.name = n; }
 			else if (typeof(AudioClip).IsAssignableFrom(type)) { o = AudioClip.Create(n, 0, 1, 44100, false); }
 			else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract && file.EndsWith(".json", StringComparison.OrdinalIgnoreCase))
-			{ var so = ScriptableObject.CreateInstance(type); JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so); so.name = n; o = so; }
+			{
+				// as a saved asset: of the class its "m_Script" names (else the one asked for), every serialized field present, then the file's values
+				string json = File.ReadAllText(file);
+				var script = (JsonNode.Parse(json) as JsonObject)?["m_Script"]?.GetValue<string>();
+				var t = script == null ? type : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script, false)).FirstOrDefault(x => x != null);
+				if (t == null || !type.IsAssignableFrom(t)) return null;
+				var so = ScriptableObject.CreateInstance(t); JsonUtility.FromJsonOverwrite(JsonUtility.ToJson(so), so);
+				JsonUtility.FromJsonOverwrite(json, so); so.name = n; o = so;
+			}
 			else return null;
 			s_cache[file + "|" + type.Name] = o;
 			return o;
