@@ -128,13 +128,11 @@ namespace Game.Tests
 		[Fact]
 		public void Chat_BannedWordsAreStarredBeforeDelivery()
 		{
-			var so = ScriptableObject.CreateInstance<CSO_BannedWordDef>();
-			so.m_Def = new CBannedWordDef { wordList = new List<CBannedWordDef._String> { new CBannedWordDef._String { word = "baka" } } };
-			CResourceManager.Instance.DB.SetupBannedWordDefTableBySOList(new[] { so }, DateTime.Now);
+			// the shipped NG word
 			CNetworkManager.Instance.InstantiateMyUserReplicationInfo();
 			var g = Make<Chat>();
-			Assert.True(g.BroadcastChatMessage("baka, you baka!"));
-			Assert.Equal("****, you ****!", g.m_Heard);
+			Assert.True(g.BroadcastChatMessage("ngword, you ngword!"));
+			Assert.Equal("******, you ******!", g.m_Heard);
 		}
 
 		[Fact]
