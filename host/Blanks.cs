@@ -29,9 +29,17 @@ namespace Host
 		static readonly Dictionary<Type, Action<Component>> s_shapes = new Dictionary<Type, Action<Component>>();
 		public static void Shape<T>(Action<T> shape) where T : Component => s_shapes[typeof(T)] = c => shape((T)c);
 
-		// fills the serialized references of every component in the tree under root; the game's own
+		// the roots being filled: a reference to a game class that one of them holds is to that one, as in a scene file
+		static GameObject[] s_roots;
+
+		// fills the serialized references of every component in the trees under roots; the game's own
 		// components only (the engine's components keep what the engine gives them)
-		public static void Fill(GameObject root) => Fill(root, 0);
+		public static void Fill(params GameObject[] roots)
+		{
+			s_roots = roots;
+			try { foreach (var root in roots) Fill(root, 0); }
+			finally { s_roots = null; }
+		}
 
 		static void Fill(GameObject root, int depth)
 		{
@@ -80,11 +88,15 @@ namespace Host
 			if (type == typeof(GameObject)) return owner != null && depth < kDepth ? Child(owner, name, IsUi(owner, type)).gameObject : null;
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				var root = type.Assembly == s_game ? s_roots?.Select(r => r.GetComponent(type)).FirstOrDefault(c => c != null) : null;
+				if (root != null) return root;
 				if (type.IsAbstract && !s_concrete.TryGetValue(type, out type)) return null;
 				if (owner == null || depth >= kDepth) return null;
 				var go = Child(owner, name, IsUi(owner, type)).gameObject;
 				var c = go.GetComponent(type) ?? go.AddComponent(type);
 				Fill(go, depth + 1);
+				// a message window starts hidden; its Open shows it
+				if (c is AUIMessageWin) go.SetActive(false);
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields

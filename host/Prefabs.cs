@@ -10,7 +10,18 @@ namespace Host
 		[Entries]
 		static void CommonPrefabs()
 		{
-			Prefab("Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" });
+			// a canvas above the scenes', whose fade layers cover the screen while they show
+			Prefab("Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" }, root =>
+			{
+				root.AddComponent<Canvas>().sortingOrder = 100;
+				var canvas = root.GetComponent<CUIStaticCanvas>();
+				Blanks.Set(canvas, "m_blackLayer", Cover(root, "blackLayer"));
+				Blanks.Set(canvas, "m_NowLoadingCanvasGroup", Cover(root, "NowLoadingCanvasGroup"));
+				// the gold list opens itself (OpenList)
+				var gold = Blanks.Add<ShopGoldListPanel>(root, "GoldPanel");
+				gold.gameObject.SetActive(false);
+				Blanks.Set(canvas, "GoldPanel", gold);
+			});
 			foreach (string win in new[] { "Prefabs/UI/Common/CmnMessageWinNew", "Prefabs/UI/Common/CmnRetryWindow", "Prefabs/UI/Common/MaintenanceWin" })
 				Prefab(win, new[] { "CUICmnMessageWin" });
 			// the day column that InitUIColum copies 31 times
@@ -18,6 +29,15 @@ namespace Host
 				root => Blanks.Set(root.GetComponent<LoginBonusManager>(), "BaseColum", Blanks.Add<LoginBonusItemColum>(root, "BaseColum").gameObject));
 			Blanks.Shape<AUIMessageWin>(MessageLines);
 			Blanks.Shape<CUICmnMessageWin>(ButtonSets);
+		}
+
+		// a layer stretched over the whole canvas, with its image
+		static CanvasGroup Cover(GameObject root, string name)
+		{
+			var image = Blanks.Add<Image>(root, name);
+			var rt = (RectTransform)image.transform;
+			rt.anchorMin = Vector2.zero; rt.anchorMax = Vector2.one; rt.sizeDelta = Vector2.zero;
+			return image.gameObject.AddComponent<CanvasGroup>();
 		}
 
 		// a message window's lines of text, each under its own parent (SetMessageTextActive may hide the parent)

@@ -1,5 +1,5 @@
 // The start: plays the engine's part and no more. It loads the first scene (Startup) and runs frames until
-// Application.Quit, the engine log going to the console.
+// Application.Quit, the engine log going to the console, and takes the user's typed presses between frames.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,7 +17,7 @@ namespace Host
 				Console.WriteLine("host: scenes and prefabs left out (their classes do not build): " + string.Join(", ", left));
 			}
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
-			int frames = EngineHost.Run(maxFrames);
+			int frames = Presses.Run(maxFrames, args.Length > 0);
 			Console.WriteLine("host: stopped after " + frames + " frames" + (EngineHost.QuitRequested ? " (Application.Quit)" : ""));
 			return 0;
 		}

@@ -129,7 +129,7 @@ namespace Host
 				roots[i].ForEach(t => gos[i].AddComponent(t));
 			}
 			build?.Invoke(gos);
-			foreach (var go in gos) Blanks.Fill(go);
+			Blanks.Fill(gos);
 			foreach (var go in gos) go.SetActive(true);
 			return gos;
 		}

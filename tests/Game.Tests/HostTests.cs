@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pb;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -7,21 +10,49 @@ namespace Game.Tests
 {
 	public class HostTests : EngineTest
 	{
+		readonly List<string> m_Exceptions = new List<string>();
+
+		public HostTests()
+		{
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) m_Exceptions.Add(msg); };
+			Host.SceneTable.Register();
+		}
+
 		[Fact]
-		public void Startup_LeadsToTitle_AndTitleSendsItsFirstRequestToTheGameServer()
+		public void Startup_LeadsToTitle_WithNothingMissing_AndTitleSendsItsFirstRequestToTheGameServer()
 		{
 			using var server = new LocalGameServer();
-			var log = new System.Collections.Generic.List<string>();
+			var log = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
-			Host.SceneTable.Register();
 
 			SceneManager.LoadScene("Startup");
 			RunUntil(() => SceneManager.GetActiveScene().name == "Title");
 			Assert.Contains(">>> Startup Awake <<<", log);
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<CGameInfo_Title>());
 
-			RunUntil(() => server.Requests.TryPeek(out var form) && LocalGameServer.CommandOf(form) == new Pb.PBDispatch().CmdNo);
+			RunUntil(() => server.Requests.TryPeek(out var form) && LocalGameServer.CommandOf(form) == new PBDispatch().CmdNo);
 			Assert.Contains(log, m => m.StartsWith("Send Request = <PBDispatch>"));
+			Assert.Empty(m_Exceptions);
+		}
+
+		[Fact]
+		public void TypedLines_ListTheControls_PressStart_TypeAName_AndPressOk_ReachThePrologue()
+		{
+			using var server = new LocalGameServer();
+			server.Reply(new PBDispatchResp { WebRequestHostDomain = server.Url, InfomationUrl = "", AssetBundleDomain = "" }).Reply(new PBTimeSyncResp())
+				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.UNREGISTERED, Uiid = "u", PlayerId = 7 })
+				.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.SUCCESS, PlayerId = 7, Name = "Bob" });
+			SceneManager.LoadScene("Startup");
+			RunUntil(() => Host.Presses.Handle("").Contains("StartButton"), 900);
+			Assert.Equal("unknown name Nope; an empty line lists what can be used", Host.Presses.Handle("press Nope"));
+			Assert.Equal("pressed CGameInfo_Title/TitleRoot/StartButton", Host.Presses.Handle("press StartButton"));
+
+			RunUntil(() => Host.Presses.Handle("") == "press: OkButton\ntype: InputField\nset: ", 900);
+			Assert.Equal("typed CUILogin/InputField", Host.Presses.Handle("type InputField Bob"));
+			Assert.StartsWith("pressed ", Host.Presses.Handle("press OkButton"));
+			RunUntil(() => SceneManager.GetActiveScene().name == "Prologue", 900);
+			Assert.Equal("Bob", PBPlayerRegister.Deserialize(Convert.FromHexString(server.Requests.Last()["send2"])).Name);
+			Assert.Empty(m_Exceptions);
 		}
 	}
 }

@@ -1,0 +1,160 @@
+// The user's input: typed lines, read between frames, as the engine's presses on the screen's controls.
+//   press NAME         clicks the active, interactable Button or Toggle whose object is NAME (or ends with the path NAME)
+//   type NAME TEXT     fills an InputField and ends its edit
+//   set NAME VALUE     moves a Slider, or picks a Dropdown entry (by its index or its text)
+//   (empty line)       lists what can be pressed, typed or set now
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Presses
+	{
+		static readonly ConcurrentQueue<string> s_lines = new ConcurrentQueue<string>();
+		static volatile bool s_inputOpen;
+
+		// runs frames until Application.Quit or maxFrames, taking the typed lines between frames; frames keep the
+		// real pace (60 a second) while lines can come, or when no frame count was given
+		public static int Run(int maxFrames, bool counted)
+		{
+			s_inputOpen = true;
+			new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null) s_lines.Enqueue(line);
+				s_inputOpen = false;
+			}) { IsBackground = true }.Start();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			int n = 0;
+			while (n < maxFrames && !EngineHost.QuitRequested)
+			{
+				while (s_lines.TryDequeue(out string line)) Console.WriteLine(Handle(line));
+				EngineHost.Step();
+				n++;
+				if (s_inputOpen || !counted)
+				{
+					int wait = (int)(n * 1000 * EngineHost.FrameStep - clock.ElapsedMilliseconds);
+					if (wait > 0) Thread.Sleep(wait);
+				}
+			}
+			return n;
+		}
+
+		// one typed line; the answer to show
+		public static string Handle(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0) return List();
+			string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			string verb = parts[0], name = parts.Length > 1 ? parts[1] : null, value = parts.Length > 2 ? parts[2] : "";
+			if (name == null) return "say: press NAME, type NAME TEXT, set NAME VALUE, or an empty line for the list";
+			switch (verb)
+			{
+			case "press":
+				return Find<Selectable>(name, s => s is Button || s is Toggle, out var p, out string why) ? Press(p) : why;
+			case "type":
+				if (!Find<InputField>(name, null, out var field, out why)) return why;
+				field.text = value;
+				field.onEndEdit.Invoke(field.text);
+				return "typed " + Path(field.transform);
+			case "set":
+				if (!Find<Selectable>(name, s => s is Slider || s is Dropdown, out var c, out why)) return why;
+				return c is Slider slider ? SetSlider(slider, value) : Pick((Dropdown)c, value);
+			default:
+				return "unknown command " + verb + ": say press, type or set";
+			}
+		}
+
+		static string Press(Selectable s)
+		{
+			var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+			foreach (var h in s.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
+			foreach (var h in s.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
+			foreach (var h in s.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+			return "pressed " + Path(s.transform) + (s is Toggle t ? (t.isOn ? " (on)" : " (off)") : "");
+		}
+
+		static string SetSlider(Slider s, string value)
+		{
+			if (!float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v)) return "not a number: " + value;
+			s.value = v;
+			return "set " + Path(s.transform) + " to " + s.value;
+		}
+
+		static string Pick(Dropdown d, string value)
+		{
+			int i = d.options.FindIndex(o => o.text == value);
+			if (i < 0 && !int.TryParse(value, out i)) return "no entry " + value + "; entries: " + string.Join(", ", d.options.Select(o => o.text));
+			d.value = i;
+			return "set " + Path(d.transform) + " to " + d.value;
+		}
+
+		// the usable controls of type T (the active, interactable ones) named name, or whose path ends with name
+		static bool Find<T>(string name, Func<T, bool> kind, out T found, out string why) where T : Selectable
+		{
+			found = null;
+			var named = All<T>(true).Where(c => (kind == null || kind(c)) && Named(c.transform, name)).ToList();
+			var usable = named.Where(Usable).ToList();
+			if (usable.Count == 1) { found = usable[0]; why = null; return true; }
+			if (usable.Count > 1) why = name + " names " + usable.Count + " controls; say one of: " + string.Join(", ", usable.Select(c => Path(c.transform)));
+			else if (named.Count > 0) why = name + " can't be used now (hidden or not interactable)";
+			else why = "unknown name " + name + "; an empty line lists what can be used";
+			return false;
+		}
+
+		static bool Usable(Selectable c) => c.isActiveAndEnabled && c.IsInteractable() && !Covered(c.transform);
+
+		// the engine's raycast as far as the screens need it: a control is hidden under a showing graphic that
+		// covers the whole of a canvas sorted above the control's own (a fade layer)
+		static bool Covered(Transform control)
+		{
+			int order = Order(control);
+			return All<Graphic>(false).Any(g => g.raycastTarget && Order(g.transform) > order && Covers(g.transform));
+		}
+
+		static int Order(Transform t)
+		{
+			var canvas = t.GetComponentInParent<Canvas>();
+			return canvas != null ? canvas.sortingOrder : 0;
+		}
+
+		static bool Covers(Transform t)
+		{
+			for (; t != null && t.GetComponent<Canvas>() == null; t = t.parent)
+			{
+				var group = t.GetComponent<CanvasGroup>();
+				if (group != null && group.enabled && !group.blocksRaycasts) return false;
+				if (!(t is RectTransform r) || r.anchorMin != Vector2.zero || r.anchorMax != Vector2.one || r.sizeDelta != Vector2.zero) return false;
+			}
+			return t != null;
+		}
+
+		static IEnumerable<T> All<T>(bool includeInactive) where T : Component => UnityEngine.Object.FindObjectsOfType<T>(includeInactive);
+
+		static bool Named(Transform t, string name)
+		{
+			string path = Path(t);
+			return t.name == name || path == name || path.EndsWith("/" + name);
+		}
+
+		static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+		// what can be used now: each control by its name, or by its path where names repeat
+		static string List()
+		{
+			var usable = All<Selectable>(false).Where(Usable).ToList();
+			string Names(Func<Selectable, bool> kind)
+			{
+				var l = usable.Where(kind).ToList();
+				return string.Join(", ", l.Select(c => usable.Count(o => o.name == c.name) > 1 ? Path(c.transform) : c.name).Distinct());
+			}
+			return "press: " + Names(c => c is Button || c is Toggle) + "\ntype: " + Names(c => c is InputField) + "\nset: " + Names(c => c is Slider || c is Dropdown);
+		}
+	}
+}
