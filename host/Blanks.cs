@@ -36,6 +36,7 @@ namespace Host
 		// components only (the engine's components keep what the engine gives them)
 		public static void Fill(params GameObject[] roots)
 		{
+			SceneTable.Extend();
 			s_roots = roots;
 			try { foreach (var root in roots) Fill(root, 0); }
 			finally { s_roots = null; }

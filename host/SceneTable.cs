@@ -95,7 +95,7 @@ namespace Host
 			if (build != null) s_prefabBuilds[path] = s_prefabBuilds.TryGetValue(path, out var b) ? b + build : build;
 		}
 
-		static void Extend()
+		internal static void Extend()
 		{
 			if (s_extended) return;
 			s_extended = true;

@@ -6,8 +6,9 @@ namespace Host
 {
 	public static partial class SceneTable
 	{
-		// the managers that a scene file would hold with their settings; CMonoSingleton.Instance finds these
-		static readonly Type[] s_managers = { typeof(CResourceManager), typeof(CWebSocketManager), typeof(CAdxManager), typeof(CWebRequestManager) };
+		// the managers that a scene file would hold with their settings; CMonoSingleton.Instance finds these (CWebRequestManager's
+		// inspector fields hold their defaults, so Instance makes it as the scene would)
+		static readonly Type[] s_managers = { typeof(CResourceManager), typeof(CWebSocketManager), typeof(CAdxManager) };
 
 		[Entries]
 		static void StartupEntries() => Scene("Startup", null, roots => Managers());

@@ -1,4 +1,5 @@
-// The table's entries for Title: what sits under what, where the code shows a root and expects its children to follow.
+// The table's entries for Title and Login: what sits under what, where the code shows or hides a parent and expects its
+// children to follow.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,6 +23,16 @@ namespace Host
 				Blanks.Set(title, "m_TitleImage2", Blanks.Child(root, "TitleImage2").gameObject);
 				Blanks.Set(title, "mStartButton", Blanks.Add<Button>(root, "StartButton"));
 				Blanks.Set(title, "m_DataConvertInputButton", Blanks.Add<Button>(root, "DataConvertInputButton"));
+			});
+			// the name window under a hidden parent of its own, which CUILogin shows (and hides while the error shows); the name
+			// field in the window
+			Scene("Login", null, roots =>
+			{
+				var hud = roots[1].GetComponent<CUILogin>();
+				var input = Blanks.Add<CUICmnMessageWin>(hud.gameObject, "InputRoot/CmnWndInput");
+				Blanks.Set(hud, "m_CmnWndInput", input);
+				Blanks.Set(hud, "m_InputField", Blanks.Add<InputField>(input.gameObject, "InputField"));
+				input.transform.parent.gameObject.SetActive(false);
 			});
 		}
 	}

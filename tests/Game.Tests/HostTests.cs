@@ -48,7 +48,7 @@ namespace Game.Tests
 			Assert.Equal("pressed CGameInfo_Title/TitleRoot/StartButton", Host.Presses.Handle("press StartButton"));
 
 			RunUntil(() => Host.Presses.Handle("") == "press: OkButton\ntype: InputField\nset: ", 900);
-			Assert.Equal("typed CUILogin/InputField", Host.Presses.Handle("type InputField Bob"));
+			Assert.Equal("typed CUILogin/InputRoot/CmnWndInput/InputField", Host.Presses.Handle("type InputField Bob"));
 			Assert.StartsWith("pressed ", Host.Presses.Handle("press OkButton"));
 			RunUntil(() => SceneManager.GetActiveScene().name == "Prologue", 900);
 			Assert.Equal("Bob", PBPlayerRegister.Deserialize(Convert.FromHexString(server.Requests.Last()["send2"])).Name);

@@ -39,24 +39,15 @@ namespace Game.Tests
 
 		public static void Click(Button b) => b.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
 
-		// a message window as its prefab holds it: title, two message lines, button sets A (Ok) and B (Ok/Cancel) for CUICmnMessageWin
+		// a message window as the host's table makes one (its lines and button sets), on a screen a test builds
 		public static T Window<T>(GameObject go, Action<T> more = null) where T : AUIMessageWin
 		{
 			bool active = go.activeSelf;
 			go.SetActive(false);
 			if (!go.GetComponent<RectTransform>()) go.AddComponent<RectTransform>();
 			var w = go.AddComponent<T>();
-			Set(w, "m_TitleText", Under<Text>(go, "Title"));
-			Set(w, "m_aMessageTexts", new[] { Under<Text>(go, "Msg0"), Under<Text>(go, "Msg1") });
-			if (w is CUICmnMessageWin)
-			{
-				GameObject a = Child(go, "SetA"), b = Child(go, "SetB");
-				Set(w, "m_ButtonSetA_Root", a); Set(w, "m_ButtonSetB_Root", b);
-				Set(w, "m_ButtonSetA_OkButton", Under<Button>(a, "Ok"));
-				Set(w, "m_ButtonSetB_OkButton", Under<Button>(b, "Ok"));
-				Set(w, "m_ButtonSetB_CancelButton", Under<Button>(b, "Cancel"));
-			}
 			more?.Invoke(w);
+			Host.Blanks.Fill(go);
 			go.SetActive(active);
 			return w;
 		}
@@ -65,28 +56,11 @@ namespace Game.Tests
 		public static Button Ok(CUICmnMessageWin w) => Get<Button>(w, w.ButtonSet == CUICmnMessageWin.EButtonSet.Ok ? "m_ButtonSetA_OkButton" : "m_ButtonSetB_OkButton");
 		public static string Message(AUIMessageWin w, int i = 0) => Get<Text[]>(w, "m_aMessageTexts")[i].text;
 
-		// what the screens load: the resource manager (no maps), the scene table, no sound files, the static canvas and its message window
+		// what the screens load: the host's table (scenes, prefabs) and Startup's managers
 		public static void Screens()
 		{
-			var rm = new GameObject("CResourceManager");
-			rm.SetActive(false);
-			var map = ScriptableObject.CreateInstance<CSO_MapEditorSettings>();
-			map.DefaultMap = new string[0];
-			Set(rm.AddComponent<CResourceManager>(), "m_soMapEditorSettings", map);
-			rm.SetActive(true);
 			Host.SceneTable.Register();
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnMessageWinNew", root => Window(root));
-			EngineHost.RegisterPrefab("Prefabs/Base/StaticCanvas", root =>
-			{
-				var c = root.AddComponent<CUIStaticCanvas>();
-				Set(c, "m_CountUpTxt", Under<Text>(root, "Count"));
-				Set(c, "m_Tips", Under<CUITips>(root, "Tips"));
-				Set(c, "m_blackLayer", Under<CanvasGroup>(root, "Black"));
-				Set(c, "m_NowLoadingCanvasGroup", Under<CanvasGroup>(root, "Loading"));
-				Set(c, "m_MiddleRootRT", Under<RectTransform>(root, "Middle"));
-				Set(c, "DebugObjects", new List<GameObject>());
-			});
+			Host.SceneTable.Managers();
 		}
 
 		// Photon keeps static state; a CNetworkManager made again by CNetworkView.OnDestroy inside EngineHost.Reset outlives it

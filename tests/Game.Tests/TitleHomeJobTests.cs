@@ -22,27 +22,15 @@ namespace Game.Tests
 		CGameInfo_Title m_Title;
 		Button m_Start;
 
-		void RegisterTitle()
-		{
-			EngineHost.RegisterScene("Title", () =>
-			{
-				var go = new GameObject("Title");
-				go.SetActive(false);
-				m_Title = go.AddComponent<CGameInfo_Title>();
-				foreach (var f in new[] { "m_LogoDonuts", "m_TitleRoot", "m_TitleImage", "m_TitleImage2" }) Set(m_Title, f, Child(go, f));
-				Set(m_Title, "mStartButton", m_Start = Child(go, "Start").AddComponent<Button>());
-				go.SetActive(true);
-			});
-		}
-
 		static PBDispatchResp Dispatch(LocalGameServer s) => new PBDispatchResp { WebRequestHostDomain = s.Url, InfomationUrl = "http://127.0.0.1/info", AssetBundleDomain = "http://127.0.0.1/ab" };
 
 		// the title is on screen (logo shown, fade-in done) and waits for Start
 		void ReachTitleScreen()
 		{
 			SceneManager.LoadScene("Title");
-			RunUntil(() => m_Title != null && m_Title.transform.Find("m_TitleRoot").gameObject.activeSelf
-				&& !CUIManager.Instance.StaticCanvas.transform.Find("Black").gameObject.activeSelf, 900);
+			RunUntil(() => (m_Title = Object.FindObjectOfType<CGameInfo_Title>()) != null && Get<GameObject>(m_Title, "m_TitleRoot").activeSelf
+				&& !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_blackLayer").gameObject.activeSelf, 900);
+			m_Start = Get<Button>(m_Title, "mStartButton");
 		}
 
 		[Fact]
@@ -51,7 +39,6 @@ namespace Game.Tests
 			using var server = new LocalGameServer();
 			server.Reply(Dispatch(server)).Reply(new PBTimeSyncResp { NowTime = System.DateTime.UtcNow.Ticks })
 				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.UNREGISTERED, Uiid = "uiid-new", PlayerId = 7, Name = "" });
-			RegisterTitle();
 			ReachTitleScreen();
 			var web = CWebRequestManager.Instance;
 			Assert.Equal(server.Url, web.URL);
@@ -71,7 +58,6 @@ namespace Game.Tests
 			server.Reply(Dispatch(server)).Reply(new PBTimeSyncResp()).Reply(new PBErrorOnServer { Reason = "db", Detail = "down" })
 				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.NORMAL, PlayerId = 8, Name = "Ann" })
 				.Reply(new PBUpdateTutorialResp { status = PBUpdateTutorialResp.Status.SUCCESS, CurrentStatus = (int)ETutorialStep.NameInput });
-			RegisterTitle();
 			ReachTitleScreen();
 			Click(m_Start);
 			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
@@ -93,25 +79,11 @@ namespace Game.Tests
 			using var server = new LocalGameServer();
 			server.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.ERROR_NAME_DUPLICATE })
 				.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.SUCCESS, PlayerId = 9, Name = "Bob" });
-			CUICmnMessageWin input = null, error = null;
-			InputField field = null;
-			EngineHost.RegisterScene("Login", () =>
-			{
-				var windows = new GameObject("Windows");
-				input = Window(Child(Child(windows, "InputRoot"), "Input"));
-				error = Window(Child(windows, "Error"));
-				var go = new GameObject("Login");
-				go.SetActive(false);
-				var login = go.AddComponent<CGameInfo_Login>();
-				var hud = go.AddComponent<CUILogin>();
-				Set(login, "m_HUD", hud);
-				Set(hud, "m_InputField", field = Child(go, "Name").AddComponent<InputField>());
-				Set(hud, "m_CmnWndInput", input);
-				Set(hud, "m_CmnWndError", error);
-				Set(hud, "WarningText", Child(go, "Warning"));
-				go.SetActive(true);
-			});
 			SceneManager.LoadScene("Login");
+			RunUntil(() => Object.FindObjectOfType<CUILogin>() != null);
+			var hud = Object.FindObjectOfType<CUILogin>();
+			CUICmnMessageWin input = Get<CUICmnMessageWin>(hud, "m_CmnWndInput"), error = Get<CUICmnMessageWin>(hud, "m_CmnWndError");
+			InputField field = Get<InputField>(hud, "m_InputField");
 			RunUntil(() => input != null && input.WindowState == AUIMessageWin.EWindowState.Opened);
 
 			Click(Ok(input));
@@ -139,17 +111,8 @@ namespace Game.Tests
 		{
 			using var server = new LocalGameServer();
 			CGameInfo_Prologue prologue = null;
-			EngineHost.RegisterScene("Prologue", () =>
-			{
-				var go = new GameObject("Prologue");
-				go.SetActive(false);
-				prologue = go.AddComponent<CGameInfo_Prologue>();
-				Set(prologue, "m_LoadingGauge", Child(go, "Gauge").AddComponent<CUILoadingGauge>());
-				Set(prologue, "TapStart", Child(go, "TapStart"));
-				go.SetActive(true);
-			});
 			SceneManager.LoadScene("Prologue");
-			RunUntil(() => prologue != null);
+			RunUntil(() => (prologue = Object.FindObjectOfType<CGameInfo_Prologue>()) != null);
 			EngineHost.Run(30);
 			prologue.OnSkipButtonClick();
 			RunUntil(() => SceneManager.GetActiveScene().name == "GameField_Stage01");
