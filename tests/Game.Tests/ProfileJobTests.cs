@@ -126,7 +126,7 @@ namespace Game.Tests
 				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.SUCCESS, UpdateTime = "01/01 12:00",
 					RankRankingDataList = new List<PBRankRankingResp.RankRankingData> { Row(7, "Top", 1, 1), Row(me, "Me", 3, 5) } })
 				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.FAILURE });
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			Host.SceneTable.Managers();
 			Set(new GameObject("Icons").AddComponent<IconPool>(), "PlayerRankIconList", Enumerable.Repeat<Sprite>(null, 9).ToList());
 			var go = new GameObject("RankRankingWindow", typeof(RectTransform));
 			go.SetActive(false);

@@ -39,7 +39,6 @@ namespace Game.Tests
 		{
 			using var server = new LocalGameServer();
 			Host.SceneTable.Register();
-			EngineHost.RegisterPrefab("Prefabs/UI/Common/CmnRetryWindow", root => { root.AddComponent<RectTransform>(); root.AddComponent<CUICmnMessageWin>(); });
 			var resources = CResourceManager.Instance;
 			resources.SetAssetBundleIP("file://" + m_DataPath);
 			CAssetBundleManager.Instance.LoadAssetBundleManifest();

@@ -141,7 +141,7 @@ namespace Game.Tests
 		{
 			WriteResources(("ScriptableObjects/StoryDef/s5.json", "{\"m_Def\":{\"id\":5,\"storyType\":1,\"pageNo\":1,\"name\":\"S5\",\"scriptResPath\":\"Text/Story5\"}}"),
 				("Text/Story5.txt", "0:Go;\n"), ("Text/Define.txt", ""));
-			CMonoSingleton<CAdxManager>.Instance.StreaminAssetFiles = new List<string>();
+			Host.SceneTable.Managers();
 			Host.SceneTable.Register();
 			UnityEngine.SceneManagement.SceneManager.LoadScene("StorySelect");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>() != null);

@@ -21,7 +21,7 @@ namespace Game.Tests
 			string perf = "{\"normalStrengthParams\":{\"damageToHuman\":100,\"maxMagazineAmmoCount\":30}}";
 			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"eRarety\":2,\"name\":\"Rifle\",\"perfParamsList\":[" + string.Join(",", Enumerable.Repeat(perf, 4)) + "]}");
 			Def("MaterialDef", "{\"id\":" + Scrap + ",\"name\":\"Scrap\",\"reinforcePoint\":10,\"eRarety\":1,\"baseReinforceGMoney\":25,\"reinforceSuccessUpList\":[]}");
-			CAdxManager.Instance.StreaminAssetFiles = new List<string>();
+			Host.SceneTable.Managers();
 		}
 
 		public override void Dispose()
