@@ -129,7 +129,7 @@ namespace Game.Tests
 		[Fact]
 		public void StorySelect_BattleStartSetsTheStory_AndGoesToTheScenarioScene()
 		{
-			CMonoSingleton<CAdxManager>.Instance.StreaminAssetFiles = new List<string>();
+			Host.SceneTable.Managers();
 			Host.SceneTable.Register();
 			UnityEngine.SceneManagement.SceneManager.LoadScene("StorySelect");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>() != null);
