@@ -50,7 +50,8 @@ namespace Host
 				foreach (var f in t.GetFields(kFields))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-					if (!(f.GetValue(o) is null)) continue;
+					// a serializable class that the code made holds what the scene file gives its fields
+					if (f.GetValue(o) is object made) { if (Serialized(made.GetType()) && depth < kDepth) FillFields(made, owner, depth + 1); continue; }
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
 				}
@@ -84,12 +85,13 @@ namespace Host
 				if (owner == null || depth >= kDepth) return null;
 				var go = Child(owner, name, IsUi(owner, type)).gameObject;
 				var c = go.GetComponent(type) ?? go.AddComponent(type);
+				// a dropdown as the engine makes one shows its choice in a label
+				if (c is UnityEngine.UI.Dropdown d && d.captionText == null) d.captionText = Add<UnityEngine.UI.Text>(go, "Label");
 				Fill(go, depth + 1);
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields
-			if (type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
-				&& !typeof(IDictionary).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			if (Serialized(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
 			{
 				var o = Activator.CreateInstance(type);
 				FillFields(o, owner, depth + 1);
@@ -97,6 +99,8 @@ namespace Host
 			}
 			return null;
 		}
+
+		static bool Serialized(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type);
 
 		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
 		public static bool IsUi(Type type) =>

@@ -234,7 +234,8 @@ namespace UnityEngine
 		public void SetLookAtWeight(float weight, float bodyWeight, float headWeight) { }
 		public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight) { }
 		public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) { }
-		public Transform GetBoneTransform(HumanBodyBones id) => null;
+		// a humanoid's bone: the object under the model named after it
+		public Transform GetBoneTransform(HumanBodyBones id) => System.Linq.Enumerable.FirstOrDefault(GetComponentsInChildren<Transform>(true), t => t.name == id.ToString());
 		public void Rebind() { m_layers.Clear(); }
 		public void Update(float deltaTime) { }
 		public void StartPlayback() { }

@@ -1,0 +1,80 @@
+// The table's tool screens: options, treasure box, the upgrade room and its screens, item box, character custom,
+// data transfer, and DebugHome's tools. What the code needs beyond the blank rule: the objects it finds on its
+// own roots or under a scroll view, the item templates it copies, and the blanks deeper than the rule goes.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameTools()
+		{
+			// the treasure list on its own root; its open windows sit near enough to the root that the rule fills them
+			Scene("TreasureBox", null, roots =>
+			{
+				var list = roots[1].GetComponent<TreasureBoxList>();
+				Blanks.Set(roots[0].GetComponent<CGameInfo_TreasureBox>(), "m_TreasureBoxList", list);
+				Blanks.Set(list, "treasureOpenWindowController", Blanks.Add<TreasureOpenWindowController>(roots[1], "OpenWindow"));
+			});
+			// the reinforce window's first child is its confirm dialogue
+			Blanks.Shape<CharaReinforceWindow>(w => Blanks.SetIfNull(w, "upgradeConfirmWindow", Blanks.Child(w.gameObject, "ConfirmWindow/Dialogue").parent.gameObject));
+			// each list copies its item
+			Scene("CharaAnimCheck", null, roots =>
+			{
+				foreach (string f in new[] { "m_UICharacterList", "m_UIPCCharacterList", "m_UIExpressionList", "m_UIPostureList", "m_UIPCPostureList" })
+				{
+					var list = Blanks.Add<CUIItemList_CharaAnimCheck>(roots[0], f.Substring(2));
+					Blanks.Set(roots[0].GetComponent<CUICharaAnimCheck>(), f, list);
+					Blanks.Set(list, "m_ItemPrefab", Blanks.Add<CUIListItem_CharaAnimCheck>(list.gameObject, "Item").gameObject);
+				}
+			});
+			// the camera is on the viewer's object; the model's head is the bone it follows
+			Scene("characterView", null, roots =>
+			{
+				roots[1].AddComponent<Camera>();
+				var model = Blanks.Add<Animator>(roots[1], "Model");
+				Blanks.Child(model.gameObject, "Head", false);
+				roots[1].GetComponent<CCharacterViewCamera>().m_anime = model;
+			});
+			// one root; the cue list's scroll, the volume sliders with their value and mute texts, the 3D position
+			// window's two sliders, the display mode toggles with one on
+			Scene("SoundTest", new[] { "CGameInfo_SoundTest+CUISoundTest" }, roots =>
+			{
+				GameObject go = roots[0];
+				var ui = go.GetComponent<CUISoundTest>();
+				Blanks.Set(go.GetComponent<CGameInfo_SoundTest>(), "m_UI", ui);
+				Blanks.Add<Camera>(go, "Camera").gameObject.tag = "MainCamera";
+				Blanks.Add<CScrollEx>(go, "Scroll/Content");
+				var parents = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					parents[i] = Blanks.Add<Slider>(go, "Volumes/Vol" + i + "/Slider").transform.parent.gameObject;
+					Blanks.Add<Text>(parents[i], "Text_Value");
+					Blanks.Add<Text>(parents[i], "Text_Mute");
+				}
+				Blanks.Set(ui, "m_sliderParentList", parents);
+				foreach (var dir in new[] { Slider.Direction.LeftToRight, Slider.Direction.BottomToTop })
+				{
+					var s = Blanks.Add<Slider>(go, "3d/" + dir);
+					s.direction = dir;
+					Blanks.Add<Image>(s.gameObject, "Handle");
+				}
+				Blanks.Add<Image>(go, "3d/SoundPosImage");
+				Blanks.Set(ui, "m_3dOpionWindow", go.transform.Find("3d").gameObject);
+				Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1").isOn = true;
+				Blanks.Set(ui, "m_dispModeToggleGroup", go.transform.Find("Disp").GetComponent<ToggleGroup>());
+			});
+			// a scroll finds its ScrollRect above it
+			Blanks.Shape<CScrollEx>(s => Viewed(s));
+			Blanks.Shape<CInfiniteScrollEx>(s => Viewed(s));
+		}
+
+		// the scroll view that a scroll's content sits in
+		static void Viewed(Component content)
+		{
+			if (content.GetComponentInParent<ScrollRect>() == null && content.transform.parent != null) content.transform.parent.gameObject.AddComponent<ScrollRect>();
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.TestTree;
+
+namespace Game.Tests
+{
+	// The tool screens as the host's table holds them: each opens from home with no exception and goes back
+	public class ToolScreensTests : EngineTest
+	{
+		static string Active => SceneManager.GetActiveScene().name;
+
+		// Startup to Title, then the scenes loaded as the game loads them, noting what goes wrong in each
+		static List<string> Open(params string[] scenes)
+		{
+			var faults = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) faults.Add(Active + ": " + msg); };
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("Startup");
+			RunUntil(() => Active == "Title");
+			foreach (string scene in scenes)
+			{
+				CSystemManager.Instance.LoadScenes(new List<string> { scene });
+				RunUntil(() => Active == scene && AGameInfo.Current != null && AGameInfo.Current.IsMatchInProgress);
+			}
+			return faults;
+		}
+
+		// the button that a screen's game info holds, or the device's back key
+		static void Back(string button)
+		{
+			if (button == null) BackHistoryManager.Instance.InvokeAction();
+			else Click(Get<Button>(AGameInfo.Current, button));
+		}
+
+		[Theory]
+		[InlineData("Option", "m_HomeButton")]
+		[InlineData("TreasureBox", "m_BackButton")]
+		[InlineData("UpgradeRoom", "m_BackButton")]
+		[InlineData("ItemBox", null)]
+		public void Screen_OpensFromHome_AndGoesBackHome(string scene, string back)
+		{
+			using var server = new LocalGameServer();
+			var faults = Open("home", scene);
+			Back(back);
+			RunUntil(() => Active == "home");
+			Assert.DoesNotContain(faults, f => f.StartsWith(scene));
+		}
+	}
+}
