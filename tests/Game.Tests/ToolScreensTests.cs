@@ -49,5 +49,35 @@ namespace Game.Tests
 			RunUntil(() => Active == "home");
 			Assert.DoesNotContain(faults, f => f.StartsWith(scene));
 		}
+
+		[Fact]
+		public void CharacterViewer_OpensFromDebugHome_AndItsBackButtonReturns()
+		{
+			using var server = new LocalGameServer();
+			var faults = Open("DebugHome", "characterView");
+			Click(Get<Button>(AGameInfo.Current, "m_BackButton"));
+			RunUntil(() => Active == "DebugHome");
+			Assert.Empty(faults);
+		}
+
+		[Fact]
+		public void SoundTest_ListsTheCueSheets_AndExitSavesTheVolumesThenGoesToDebugHome()
+		{
+			using var server = new LocalGameServer();
+			var faults = Open("DebugHome", "SoundTest");
+			var ui = CUISoundTest.Current;
+			var sheets = Get<Dropdown>(ui, "m_CueSheetDropDown");
+			Assert.Equal(23, sheets.options.Count);
+			Assert.Equal("0, " + CAdxManager.Instance.GetDefineCueSheetName(0), sheets.captionText.text);
+
+			var bgm = Get<GameObject[]>(ui, "m_sliderParentList")[0].GetComponentInChildren<Slider>(true);
+			bgm.normalizedValue = 0.3f;
+			ui.OnValueChange_Slider(bgm);
+			Assert.Equal(0.3f, CAdxManager.Instance.BGMVol, 3);
+			((CGameInfo_SoundTest)AGameInfo.Current).OnExitButtonClick();
+			RunUntil(() => Active == "DebugHome");
+			Assert.Equal(0.3f, CSaveDataManager.Instance.UserData.ConfigData.BgmVolume, 3);
+			Assert.Empty(faults);
+		}
 	}
 }
