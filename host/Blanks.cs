@@ -12,7 +12,7 @@ namespace Host
 	public static class Blanks
 	{
 		// how deep blanks get blanks of their own
-		const int kDepth = 3;
+		const int kDepth = 5;
 		const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly s_game = typeof(CSerializeUtility).Assembly;
 		// a field of an abstract type gets the plainest concrete one

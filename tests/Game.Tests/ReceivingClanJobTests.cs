@@ -29,23 +29,6 @@ namespace Game.Tests
 			return row;
 		}
 
-		// TEMP (until the host's table holds the screen's serialized references): a scroll as the screen's prefab holds it, its row template and item view
-		static CScrollEx Scroll<TView, TRow>(CUIReceivingBox ui, string name, out Transform list) where TView : CUIReceivingBoxScrollExItemView where TRow : CUIListItem_ReceivingLogData
-		{
-			var content = new GameObject(name, typeof(RectTransform));
-			content.transform.SetParent(Under<ScrollRect>(ui.gameObject).transform);
-			content.SetActive(false);
-			var scroll = content.AddComponent<CScrollEx>();
-			scroll.enabled = false;
-			Set(content.AddComponent<TView>(), "m_UI", ui);
-			var row = Template<TRow>(content.transform, "m_TitleText");
-			if (row.GetComponent<TRow>() is CUIListItem_ReceivingData item) { Set(item, "m_UI", ui); Set(item, "RecieveButton", Under<Button>(row)); }
-			Set(scroll, "m_ScrollItemBase", row.GetComponent<RectTransform>());
-			content.SetActive(true);
-			list = content.transform;
-			return scroll;
-		}
-
 		[Fact]
 		public void ReceivingBox_ListsTheServersBox_ReceivesTheSelectedRows_WarnsOfTheCapTheServerRefuses_AndTheLogTabShowsTheHistory()
 		{
@@ -59,20 +42,15 @@ namespace Game.Tests
 				.Reply(new PBReceiveItemHistoryListResp { status = PBReceiveItemHistoryListResp.Status.SUCCESS, TotalItemNum = 1, ReceiveHistoryItemList = new List<PBReceiveItemHistoryListResp.ReceiveHistoryItem> {
 					new PBReceiveItemHistoryListResp.ReceiveHistoryItem { Name = "bonus", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 10, Description = "", ReceiveDate = DateTime.UtcNow.Ticks } } });
 			uint medals = User.GMoney;
-			CUIReceivingBox ui = null;
-			CUICmnMessageWin win = null;
-			Transform box = null, log = null;
-			SceneManager.sceneLoaded += (s, m) =>
-			{
-				// TEMP (until the host's table holds them): the screen's message window and its two scrolls
-				ui = UnityEngine.Object.FindObjectOfType<CUIReceivingBox>();
-				win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
-				Set(ui, "m_BoxScrollEx", Scroll<CUIReceivingBoxScrollExItemView, CUIListItem_ReceivingData>(ui, "box", out box));
-				Set(ui, "m_LogScrollEx", Scroll<CUIReceivingBoxScrollEx_GetLogItemView, CUIListItem_ReceivingLogData>(ui, "log", out log));
-			};
+			// the screen's funds panel syncs the player's funds as it opens
+			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = (int)medals });
 
 			SceneManager.LoadScene("ReceivingBox");
-			RunUntil(() => box != null && Rows<CUIListItem_ReceivingData>(box, "m_TitleText").Length == 2);
+			EngineHost.Step();
+			var ui = UnityEngine.Object.FindObjectOfType<CUIReceivingBox>();
+			var win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
+			Transform box = Get<CScrollEx>(ui, "m_BoxScrollEx").transform, log = Get<CScrollEx>(ui, "m_LogScrollEx").transform;
+			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").Length == 2);
 			Assert.Equal(new[] { "medals", "gold" }, Rows<CUIListItem_ReceivingData>(box, "m_TitleText"));
 
 			foreach (Transform row in box.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList()) Click(Get<Button>(row.GetComponent<CUIListItem_ReceivingData>(), "RecieveButton"));
@@ -81,11 +59,11 @@ namespace Game.Tests
 			Assert.Equal(("所持上限", "所持Goldの上限を超えるため受け取れません。"), (win.TitleText, Message(win)));
 			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").SequenceEqual(new[] { "gold" }));
 			Assert.Equal(medals + 300, User.GMoney);
-			Assert.Equal(new[] { 11L, 12L }, Sent(server.Requests.ElementAt(1), new PBGetReceiveItem()).ItemIdList.OrderBy(i => i));
+			Assert.Equal(new[] { 11L, 12L }, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBGetReceiveItem().CmdNo), new PBGetReceiveItem()).ItemIdList.OrderBy(i => i));
 
 			ui.OnClick_LogTab();
 			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "bonus" }));
-			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBGetReceiveItem().CmdNo, new PBReceiveItemHistoryList().CmdNo }, Commands(server));
+			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBPlayerInfoLW().CmdNo, new PBGetReceiveItem().CmdNo, new PBReceiveItemHistoryList().CmdNo }, Commands(server));
 		}
 
 		[Fact]
