@@ -17,6 +17,17 @@ namespace Host
 			Blanks.Shape<ShopGoldListPanel>(p => Blanks.SetIfNull(p, "listController", Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content")));
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));
 
+			// home's canvas holds the funds panel that the home's sync refreshes (Main_Canvas/FundagePanel)
+			Scene("home", null, roots =>
+			{
+				var home = roots[1].GetComponent<CUIHome>();
+				MainCanvas(roots[1]);
+				Blanks.Set(roots[0].GetComponent<CGameInfo_Home>(), "m_Home", home);
+				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "m_Home", home);
+				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "home", home);
+			});
+			// the gacha's canvas executes a drawing (CGameInfo_Gacha finds it by name)
+			Scene("Gacha_Simple", new[] { "CGameInfo_Gacha", "CGacha_Root+CGacha_Execute" }, roots => roots[1].name = "Main_Canvas");
 			Scene("ReceivingBox", null, roots =>
 			{
 				var ui = roots[1].GetComponent<CUIReceivingBox>();
@@ -30,14 +41,52 @@ namespace Host
 				var tabs = Blanks.Field(typeof(CUIPurchaseHistoryDetail), "m_TabList").GetValue(detail) as System.Collections.Generic.List<CUIPurchaseHistoryDetail.CTab>;
 				foreach (CUIPurchaseHistoryDetail.ETabTypes kind in System.Enum.GetValues(typeof(CUIPurchaseHistoryDetail.ETabTypes)))
 				{
-					GameObject go = Blanks.Child(roots[1], "Tab" + kind).gameObject;
-					var tab = new CUIPurchaseHistoryDetail.CTab { m_TabButton = Blanks.Add<Button>(go, "Button"), m_On = Blanks.Child(go, "On").gameObject, m_Off = Blanks.Child(go, "Off").gameObject, m_Page = Blanks.Child(go, "Page").gameObject };
-					Blanks.Set(tab, "m_NoneItemText", Blanks.Child(go, "None").gameObject);
+					var tab = Tab<CUIPurchaseHistoryDetail.CTab>(roots[1], "Tab" + kind);
+					Blanks.Set(tab, "m_NoneItemText", Blanks.Child(tab.m_TabButton.transform.parent.gameObject, "None").gameObject);
 					Blanks.Set(tab, "m_Kind", kind);
 					ScrollEx<CUIPurchaseHistoryDetailScrollExItemView, CUIPurchaseHistoryDetailItem>(tab.m_Page, "Scroll", detail, true).GetComponent<CUIPurchaseHistoryDetailScrollExItemView>().Kind = kind;
 					tabs.Add(tab);
 				}
 			});
+			// the shop's tabs in the order of ETabTypes, the clothes page with its column
+			Scene("ShopDev", null, roots =>
+			{
+				Blanks.Set(roots[0].GetComponent<CGameInfo_Shop>(), "m_UIFundagePanel", MainCanvas(roots[2]));
+				var tabs = Blanks.Field(typeof(CUIShopManager), "m_TabList").GetValue(roots[2].GetComponent<CUIShopManager>()) as System.Collections.Generic.List<CUIShopManager.CTab>;
+				foreach (CUIShopManager.ETabTypes kind in System.Enum.GetValues(typeof(CUIShopManager.ETabTypes)))
+					tabs.Add(Tab<CUIShopManager.CTab>(roots[2], "Tab" + kind));
+				tabs[(int)CUIShopManager.ETabTypes.CLOTHES].m_Page.AddComponent<CUIShopColumnClothes>();
+			});
+			Blanks.Shape<AUIItemList_Shop>(OnOffTabs);
+		}
+
+		// a screen's canvas, found by name, with the funds panel that a purchase refreshes
+		static CUIFundagePanel MainCanvas(GameObject root)
+		{
+			root.name = "Main_Canvas";
+			return Blanks.Add<CUIFundagePanel>(root, "FundagePanel");
+		}
+
+		// a tab: its button, the On and Off looks and its page
+		static T Tab<T>(GameObject parent, string name) where T : CUI_NewItemBox.CTabBasic, new()
+		{
+			GameObject go = Blanks.Child(parent, name).gameObject;
+			return new T { m_TabButton = Blanks.Add<Button>(go, "Button"), m_On = Blanks.Child(go, "On").gameObject, m_Off = Blanks.Child(go, "Off").gameObject, m_Page = Blanks.Child(go, "Page").gameObject };
+		}
+
+		// the tab buttons (m_Tab...Button) of an item list: CUIItemList_ButtonOnOffController finds their On and Off
+		// images, Text and im_tab by name
+		static void OnOffTabs(Component list)
+		{
+			for (var t = list.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					if (f.FieldType == typeof(Button) && f.Name.StartsWith("m_Tab") && f.GetValue(list) == null)
+					{
+						var b = Blanks.Add<Button>(list.gameObject, f.Name.Substring(2));
+						foreach (string image in new[] { "On", "Off", "im_tab" }) Blanks.Add<Image>(b.gameObject, image);
+						Blanks.Add<Text>(b.gameObject, "Text");
+						f.SetValue(list, b);
+					}
 		}
 
 		// a scroll view: a ScrollRect with its Mask
