@@ -1,4 +1,4 @@
-// The table's entries for Title and Login: what sits under what, where the code shows or hides a parent and expects its
+// The table's entries for Title, Login and Prologue: what sits under what, where the code shows or hides a parent and expects its
 // children to follow.
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +33,14 @@ namespace Host
 				Blanks.Set(hud, "m_CmnWndInput", input);
 				Blanks.Set(hud, "m_InputField", Blanks.Add<InputField>(input.gameObject, "InputField"));
 				input.transform.parent.gameObject.SetActive(false);
+			});
+			// the tap to start after the prologue's download: a button that skips to the tutorial
+			Scene("Prologue", null, roots =>
+			{
+				var prologue = roots[0].GetComponent<CGameInfo_Prologue>();
+				var tap = Blanks.Add<Button>(prologue.gameObject, "TapStart");
+				tap.onClick.AddListener(prologue.OnSkipButtonClick);
+				Blanks.Set(prologue, "TapStart", tap.gameObject);
 			});
 		}
 	}

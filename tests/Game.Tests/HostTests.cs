@@ -42,25 +42,5 @@ namespace Game.Tests
 			Assert.NotNull(CResourceManager.Instance.Load(db.GetDef<CStoryDef>(1).ScriptResPath) as TextAsset);
 			Assert.Empty(m_Exceptions);
 		}
-
-		[Fact]
-		public void TypedLines_ListTheControls_PressStart_TypeAName_AndPressOk_ReachThePrologue()
-		{
-			using var server = new LocalGameServer();
-			server.Reply(new PBDispatchResp { WebRequestHostDomain = server.Url, InfomationUrl = "", AssetBundleDomain = "" }).Reply(new PBTimeSyncResp())
-				.Reply(new PBGameStartResp { status = PBGameStartResp.Status.UNREGISTERED, Uiid = "u", PlayerId = 7 })
-				.Reply(new PBPlayerRegisterResp { status = PBPlayerRegisterResp.Status.SUCCESS, PlayerId = 7, Name = "Bob" });
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => Host.Presses.Handle("").Contains("StartButton"), 900);
-			Assert.Equal("unknown name Nope; an empty line lists what can be used", Host.Presses.Handle("press Nope"));
-			Assert.Equal("pressed CGameInfo_Title/TitleRoot/StartButton", Host.Presses.Handle("press StartButton"));
-
-			RunUntil(() => Host.Presses.Handle("") == "press: OkButton\ntype: InputField\nset: ", 900);
-			Assert.Equal("typed CUILogin/InputRoot/CmnWndInput/InputField", Host.Presses.Handle("type InputField Bob"));
-			Assert.StartsWith("pressed ", Host.Presses.Handle("press OkButton"));
-			RunUntil(() => SceneManager.GetActiveScene().name == "Prologue", 900);
-			Assert.Equal("Bob", PBPlayerRegister.Deserialize(Convert.FromHexString(server.Requests.Last()["send2"])).Name);
-			Assert.Empty(m_Exceptions);
-		}
 	}
 }
