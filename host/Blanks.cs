@@ -50,7 +50,10 @@ namespace Host
 				foreach (var f in t.GetFields(kFields))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-					if (!(f.GetValue(o) is null)) continue;
+					object cur = f.GetValue(o);
+					// a serializable class the code made itself gets its fields as a deserialized one would
+					if (false && cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);
+					if (!(cur is null)) continue;
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
 				}
@@ -88,15 +91,20 @@ namespace Host
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields
-			if (type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
-				&& !typeof(IDictionary).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			if (IsSerializable(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
 			{
 				var o = Activator.CreateInstance(type);
-				FillFields(o, owner, depth + 1);
+				FillFields(o, Group(owner, name), depth + 1);
 				return o;
 			}
 			return null;
 		}
+
+		// a serializable class's objects under a child named for its field, so that two of them share none
+		static GameObject Group(GameObject owner, string name) => owner != null ? Child(owner, name, owner.transform is RectTransform).gameObject : null;
+
+		static bool IsSerializable(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+			&& !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type);
 
 		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
 		public static bool IsUi(Type type) =>

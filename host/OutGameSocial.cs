@@ -1,0 +1,67 @@
+// The table's social and play screens reached from home: clan, story select and its scenario, party list,
+// matching rooms, my page, missions; what their code finds by name or needs beyond the blank rule.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameSocial()
+		{
+			// ReloadClanRoot finds the clan canvas by this name
+			Scene("Clan", null, roots => roots[1].name = "main_Canvas");
+			// CGameInfo_Adventure takes the script player and the log from its own object
+			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
+			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them
+			foreach (var room in new[] { ("Matching", "CGameInfo_MatchingRoom"), ("MatchingScene", "CGameInfo_MatchingRoomCoop"), ("Matching_CreateParty", "CGameInfo_MatchingRoomCreateParty") })
+				Scene(room.Item1, new[] { "IconPool", room.Item2, "CUIMR_SelectMap+UnityEngine.UI.CustomForcusScrollRect", "CUIMatchingRoom" }, MatchingRoom);
+			// the scene's icons, one for each class and weapon type (the art is left out)
+			Blanks.Shape<IconPool>(pool =>
+			{
+				Blanks.Set(pool, "classIconList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "classIconDetailsList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
+			});
+			// the panel and the wait window that a matching room makes from its prefabs
+			Prefab("FundagePanel", new[] { "CUIFundagePanel" });
+			Prefab("CmnMatchingWin", new[] { "CUIMatchingWaitWin" });
+		}
+
+		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
+		// its page dots), the boost item list's buy window, the character window; the prefabs it makes its panel and
+		// wait window from, and the canvas (with its FundageRoot) they go in
+		static void MatchingRoom(GameObject[] roots)
+		{
+			var ui = roots[1].GetComponent<CGameInfo_MatchingRoom>().m_UiMatchingRoom = roots[3].GetComponent<CUIMatchingRoom>();
+			// the order of the characters it lists: the playable ones
+			Blanks.Set(ui, "SortList", System.Enum.GetValues<ECharacter>().Where(c => c != ECharacter.Unknown && c != ECharacter.All).ToList());
+			var map = ui.SelectMap = roots[2].GetComponent<CUIMR_SelectMap>();
+			map.scrollRect = map.GetComponent<CustomForcusScrollRect>();
+			map.Content = Blanks.Add<GridLayoutGroup>(map.scrollRect.gameObject, "Content");
+			map.scrollRect.content = (RectTransform)map.Content.transform;
+			map.paginatedSelect = Blanks.Add<PaginatedSelect>(map.gameObject, "Pages");
+			map.paginatedSelect.dot = Blanks.Add<Image>(map.paginatedSelect.gameObject, "Dot").gameObject;
+			ui.BoostItemListPanel = Blanks.Add<MatchingBoostItemList>(ui.gameObject, "BoostItemList");
+			Blanks.Set(ui.BoostItemListPanel, "buyController", Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy"));
+			// the character window: a message window, its remove button and the template of its character items
+			object chara = Part(Part(ui, "m_SubWindows"), "m_SelectCharaParts");
+			Blanks.Set(chara, "m_Root", Blanks.Add<CUICmnMessageWin>(ui.gameObject, "SelectChara").gameObject);
+			Blanks.Set(chara, "m_ScrollItemRemove", Blanks.Add<Button>(ui.gameObject, "SelectChara/Remove").gameObject);
+			Blanks.Set(chara, "m_ScrollItemChara", Blanks.Add<CUIMatchingRoom_SelectCharaNode>(ui.gameObject, "SelectChara/List/Chara").gameObject);
+			Blanks.Child(Blanks.Add<Canvas>(ui.gameObject, "Canvas").gameObject, "FundageRoot");
+			Blanks.Set(ui, "m_FundatePanelPrefab", Resources.Load<GameObject>("FundagePanel"));
+			Blanks.Set(ui, "m_CmnMatchingWinPrefab", Resources.Load<GameObject>("CmnMatchingWin"));
+		}
+
+		// a serialized part of the game's own class (a private nested one too), made when still null
+		static object Part(object owner, string field)
+		{
+			var f = Blanks.Field(owner.GetType(), field);
+			if (f.GetValue(owner) == null) f.SetValue(owner, System.Activator.CreateInstance(f.FieldType, true));
+			return f.GetValue(owner);
+		}
+	}
+}
