@@ -29,6 +29,9 @@ namespace Host
 		static readonly Dictionary<Type, Action<Component>> s_shapes = new Dictionary<Type, Action<Component>>();
 		public static void Shape<T>(Action<T> shape) where T : Component => s_shapes[typeof(T)] = c => shape((T)c);
 
+		// the roots of the scene being built, while the table fills them
+		public static GameObject[] Scene;
+
 		// fills the serialized references of every component in the tree under root; the game's own
 		// components only (the engine's components keep what the engine gives them)
 		public static void Fill(GameObject root) => Fill(root, 0);
@@ -52,7 +55,7 @@ namespace Host
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
 					object cur = f.GetValue(o);
 					// a serializable class the code made itself gets its fields as a deserialized one would
-					if (false && cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);
+					if (cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);
 					if (!(cur is null)) continue;
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
@@ -84,6 +87,9 @@ namespace Host
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract && !s_concrete.TryGetValue(type, out type)) return null;
+				// the game's component that a root of the scene holds: that one, as the scene file links it
+				var onRoot = type.Assembly == s_game ? Scene?.Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) : null;
+				if (onRoot != null) return onRoot;
 				if (owner == null || depth >= kDepth) return null;
 				var go = Child(owner, name, IsUi(owner, type)).gameObject;
 				var c = go.GetComponent(type) ?? go.AddComponent(type);

@@ -11,8 +11,7 @@ namespace Host
 		[Entries]
 		static void OutGameSocial()
 		{
-			// ReloadClanRoot finds the clan canvas by this name
-			Scene("Clan", null, roots => roots[1].name = "main_Canvas");
+			Scene("Clan", null, Clan);
 			// CGameInfo_Adventure takes the script player and the log from its own object
 			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them
@@ -30,12 +29,51 @@ namespace Host
 			Prefab("CmnMatchingWin", new[] { "CUIMatchingWaitWin" });
 		}
 
+		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
+		// greetings, edit) while in a clan, else the invitations and the clan search; each list's row template
+		static void Clan(GameObject[] roots)
+		{
+			roots[1].name = "main_Canvas";
+			var root = roots[1].GetComponent<CClan_Root>();
+			var belong = Frame<CClan_Belong>(root, "m_Belong", "BelongRoot/Belong");
+			Blanks.Set(root, "m_BelongRoot", belong.transform.parent.gameObject);
+			var my = Frame<CClan_MyClan>(belong, "m_BaseFrame", "MyClan");
+			Frame<CClan_MainInformationView>(my, "m_InformationView", "Information");
+			Row<CClan_MemberUnit>(my);
+			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
+			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
+			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
+			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
+			Row<CClan_InvitedUnit>(invited);
+			var search = Blanks.Add<CClan_ClanSearchControl>(invited.transform.parent.gameObject, "Search");
+			var list = Frame<CClan_SearchList>(search, "m_SearchList", "List");
+			Blanks.Set(list, "m_SearchControl", search);
+			Row<CClan_SearchUnit>(list);
+		}
+
+		// a frame of the given kind where the field names only the base
+		static T Frame<T>(Component owner, string field, string path) where T : Component
+		{
+			var frame = Blanks.Add<T>(owner.gameObject, path);
+			Blanks.Set(owner, field, frame);
+			return frame;
+		}
+
+		// a list's row template (m_ListUnit), inactive, holding the row's component
+		static void Row<T>(Component list) where T : Component
+		{
+			var row = Blanks.Add<T>(list.gameObject, "ListUnit").gameObject;
+			row.SetActive(false);
+			Blanks.Set(list, "m_ListUnit", row);
+		}
+
 		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
 		// its page dots), the boost item list's buy window, the character window; the prefabs it makes its panel and
 		// wait window from, and the canvas (with its FundageRoot) they go in
 		static void MatchingRoom(GameObject[] roots)
 		{
-			var ui = roots[1].GetComponent<CGameInfo_MatchingRoom>().m_UiMatchingRoom = roots[3].GetComponent<CUIMatchingRoom>();
+			var ui = roots[3].GetComponent<CUIMatchingRoom>();
 			// the order of the characters it lists: the playable ones
 			Blanks.Set(ui, "SortList", System.Enum.GetValues<ECharacter>().Where(c => c != ECharacter.Unknown && c != ECharacter.All).ToList());
 			var map = ui.SelectMap = roots[2].GetComponent<CUIMR_SelectMap>();

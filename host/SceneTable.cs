@@ -129,7 +129,9 @@ namespace Host
 				roots[i].ForEach(t => gos[i].AddComponent(t));
 			}
 			build?.Invoke(gos);
+			Blanks.Scene = gos;
 			foreach (var go in gos) Blanks.Fill(go);
+			Blanks.Scene = null;
 			foreach (var go in gos) go.SetActive(true);
 			return gos;
 		}

@@ -108,23 +108,14 @@ namespace Game.Tests
 			CClan_Belong belong = null;
 			SceneManager.sceneLoaded += (s, m) =>
 			{
-				// TEMP (until the host's table holds them): the own-clan page (members, applications) and the invitation page
+				// the host's own-clan page (members, applications) and invitation page
 				root = UnityEngine.Object.FindObjectOfType<CClan_Root>();
-				var go = root.gameObject;
-				belong = Under<CClan_Belong>(go, "belong");
-				var my = Under<CClan_MyClan>(belong.gameObject, "myclan");
-				var unit = Template<CClan_MemberUnit>(my.transform, "m_PlayerName", "mLeaderText");
-				Set(unit.GetComponent<CClan_MemberUnit>(), "m_GreetButton", Under<CClan_ButtonToggle>(unit));
-				foreach (var (f, v) in new (string, object)[] { ("m_ClanName", Under<Text>(my.gameObject)), ("m_ListUnit", unit), ("m_TreeRoot", memberRows = Child(my.gameObject, "rows").transform) }) Set(my, f, v);
-				var confirm = Under<CClan_Confirm>(belong.gameObject, "confirm");
-				foreach (var (f, v) in new (string, object)[] { ("m_ListUnit", Template<CClan_ConfirmUnit>(confirm.transform, "m_PlayerName")), ("m_TreeRoot", applyRows = Child(confirm.gameObject, "rows").transform),
-					("m_Members", members = Under<Text>(confirm.gameObject)), ("m_NumberField", Child(confirm.gameObject, "badge")) }) Set(confirm, f, v);
-				foreach (var (f, v) in new (string, object)[] { ("m_BaseFrame", my), ("m_ApprovePop", confirm), ("m_RankingButton", Under<Button>(belong.gameObject)) }) Set(belong, f, v);
-				var invited = Under<CClan_ClanInvited>(go, "invited");
-				Set(invited, "m_ListUnit", Template<CClan_InvitedUnit>(invited.transform, "m_ClanName"));
-				Set(invited, "m_TreeRoot", invitedRows = Child(invited.gameObject, "rows").transform);
-				Set(root, "m_Belong", belong);
-				Set(root, "m_Invited", invited);
+				belong = Get<CClan_Belong>(root, "m_Belong");
+				memberRows = Get<Transform>(Get<CClan_MyClan>(belong, "m_BaseFrame"), "m_TreeRoot");
+				var confirm = Get<CClan_Confirm>(belong, "m_ApprovePop");
+				applyRows = Get<Transform>(confirm, "m_TreeRoot");
+				members = Get<Text>(confirm, "m_Members");
+				invitedRows = Get<Transform>(Get<CClan_ClanInvited>(root, "m_Invited"), "m_TreeRoot");
 			};
 
 			SceneManager.LoadScene("Clan");

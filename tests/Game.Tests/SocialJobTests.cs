@@ -147,34 +147,27 @@ namespace Game.Tests
 		public void Clan_KeywordSearchListsTheClans_AndJoinAsksForTheChosenOne()
 		{
 			using var server = new LocalGameServer()
-				.Reply(new PBClanSearchResp { status = PBClanSearchResp.Status.SUCCESS, ClanList = new List<PBClanSearchResp.Clan> {
+				.ReplyTo(new PBMyClan().CmdNo, new PBMyClanResp { status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED, Name = "", Motto = "", BgEmblemPath = "", MainEmblemPath = "", Message = "" })
+				.ReplyTo(new PBClanInviteLog().CmdNo, new PBClanInviteLogResp { status = PBClanInviteLogResp.Status.SUCCESS })
+				.ReplyTo(new PBClanSearch().CmdNo, new PBClanSearchResp { status = PBClanSearchResp.Status.SUCCESS, ClanList = new List<PBClanSearchResp.Clan> {
 					new PBClanSearchResp.Clan { ClanId = 7, Name = "Owls", Motto = "hoot", MemberNum = 3, MemberMaxNum = 30, place = (PBClanSearchResp.Clan.Place)1, BgEmblemPath = "", MainEmblemPath = "" } } })
-				.Reply(new PBJoinClanResp { status = PBJoinClanResp.Status.SUCCESS });
-			var unit = new GameObject("unit");
-			unit.SetActive(false);
-			var unitScript = unit.AddComponent<CClan_SearchUnit>();
-			Set(unitScript, "clanName", Make<Text>());
-			Set(unitScript, "clanPoint", Make<Text>());
-			var list = Make<CClan_SearchList>();
-			Set(list, "m_ListUnit", unit);
-			Set(list, "m_TreeRoot", new GameObject("tree").transform);
-			Set(list, "m_EmptyList", new GameObject("empty"));
-			var search = Make<CClan_ClanSearchControl>();
-			var keyword = Make<InputField>();
-			keyword.text = "Ow";
-			Set(search, "m_KeywordField", keyword);
-			Set(search, "m_SerchWord", Make<Text>());
-			Set(search, "m_SearchList", list);
+				.ReplyTo(new PBJoinClan().CmdNo, new PBJoinClanResp { status = PBJoinClanResp.Status.SUCCESS });
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Clan");
+			RunUntil(() => server.Requests.Count == 2);
+			var search = UnityEngine.Object.FindObjectOfType<CClan_ClanSearchControl>();
+			var list = Get<CClan_SearchList>(search, "m_SearchList");
+			Get<InputField>(search, "m_KeywordField").text = "Ow";
 
 			search.OnSearch();
 			RunUntil(() => list.FindUnitFromTree(7) != null);
 			Assert.Equal("Owls", list.FindUnitFromTree(7).ClanName);
 			list.OnJoinClan(7);
-			RunUntil(() => server.Requests.Count == 2);
+			RunUntil(() => server.Requests.Count == 4);
 
-			var forms = server.Requests.ToArray();
-			Assert.Equal("Ow", PBClanSearch.Deserialize(Convert.FromHexString(forms[0]["send2"])).Keyword);
-			Assert.Equal(7, PBJoinClan.Deserialize(Convert.FromHexString(forms[1]["send2"])).ClanId);
+			Assert.Equal("Ow", Sent(server.Requests.ElementAt(2), new PBClanSearch()).Keyword);
+			Assert.Equal(7, Sent(server.Requests.ElementAt(3), new PBJoinClan()).ClanId);
 		}
 	}
 }
