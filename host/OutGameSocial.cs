@@ -12,6 +12,22 @@ namespace Host
 		static void OutGameSocial()
 		{
 			Scene("Clan", null, Clan);
+			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
+			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
+			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
+			Scene("Mission_d", new[] { "CUIMissions", "CUIFundagePanel" }, roots =>
+			{
+				// the missions' list: a scroll view whose content holds the controller and its item template
+				var list = Blanks.Add<CUIMissionScrollController>(Blanks.Add<ScrollRect>(roots[0], "Scroll").gameObject, "Content");
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)Blanks.Add<CUIMissionScrollNode>(list.gameObject, "Item").transform;
+				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_ScrollController", list);
+			});
+			Blanks.Shape<CUIFundagePanel>(panel =>
+			{
+				Blanks.SetIfNull(panel, "m_HomeButton", Blanks.Add<TemplateButtonController>(panel.gameObject, "HomeButton"));
+				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
+				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
+			});
 			// CGameInfo_Adventure takes the script player and the log from its own object
 			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Linq;
+using Pb;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.TestTree;
+
+namespace Game.Tests
+{
+	// The social and play screens reached from home, as the host's table and the shipped data hold them, with the
+	// game server's stand-in: each opens with no exception and goes back home
+	public class SocialScreensTests : EngineTest
+	{
+		readonly LocalGameServer m_Server = new LocalGameServer(true);
+		readonly List<string> m_Exceptions = new List<string>();
+		string m_Screen;
+
+		public SocialScreensTests()
+		{
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			// the exceptions while a screen of these runs (home is not one of them)
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception && SceneManager.GetActiveScene().name == m_Screen) m_Exceptions.Add(msg + trace); };
+			var user = User;
+			user.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			user.PlayCharacterId = 1;
+		}
+
+		public override void Dispose()
+		{
+			m_Server.Dispose();
+			base.Dispose();
+		}
+
+		T Open<T>(string scene) where T : Component
+		{
+			m_Screen = scene;
+			SceneManager.LoadScene(scene);
+			RunUntil(() => Object.FindObjectOfType<T>() != null);
+			return Object.FindObjectOfType<T>();
+		}
+
+		// a press on the object: its button and every other click handler on it, as the event system sends it
+		static void Press(Component c)
+		{
+			foreach (var h in c.GetComponents<Component>().OfType<IPointerClickHandler>().ToList()) h.OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
+		}
+
+		void GoesHome(Component button)
+		{
+			Press(button);
+			RunUntil(() => SceneManager.GetActiveScene().name == "home");
+			Assert.True(m_Exceptions.Count == 0, string.Join("\n", m_Exceptions));
+		}
+
+		static Component HomeButton(CUIFundagePanel panel) => Get<Component>(panel, "m_HomeButton");
+
+		[Fact]
+		public void Clan_OpensAndItsHomeButtonGoesHome()
+		{
+			var clan = Open<CGameInfo_Clan>("Clan");
+			RunUntil(() => Commands(m_Server).Contains(new PBMyClan().CmdNo));
+			GoesHome(Get<Button>(clan, "m_HomeButton"));
+		}
+
+		[Fact]
+		public void StorySelect_OpensAndThePanelsHomeButtonGoesHome()
+		{
+			Open<CUIStorySelect>("StorySelect");
+			RunUntil(() => Object.FindObjectOfType<CUIFundagePanel>() != null);
+			EngineHost.Step();
+			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
+		}
+
+		[Fact]
+		public void PartyList_OpensAndThePanelsHomeButtonGoesHome()
+		{
+			var party = Open<CGameInfo_PartyList>("PartyList");
+			EngineHost.Step();
+			GoesHome(HomeButton(Get<CUIFundagePanel>(party, "m_UIFundagePanel")));
+		}
+
+		[Fact]
+		public void Cooperation_OpensAndThePanelsHomeButtonGoesHome()
+		{
+			var coop = Open<CGameInfo_Cooperation>("Cooperation");
+			EngineHost.Step();
+			GoesHome(HomeButton(Get<CUIFundagePanel>(coop, "m_UIFundagePanel")));
+		}
+
+		[Theory]
+		[InlineData("Matching")]
+		[InlineData("MatchingScene")]
+		[InlineData("Matching_CreateParty")]
+		public void MatchingRoom_OpensWithThePlayersCharacter_AndExitGoesHome(string scene)
+		{
+			var room = Open<CUIMatchingRoom>(scene);
+			EngineHost.Step();
+			GoesHome(Get<Button>(Get<object>(room, "m_Buttons"), "m_Exit"));
+		}
+
+		[Fact]
+		public void MyPage_ShowsThePlayersPage_AndThePanelsHomeButtonGoesHome()
+		{
+			var page = Open<CUI_MyPage>("mypage");
+			RunUntil(() => Commands(m_Server).Length > 0 && page.gameObject.activeSelf);
+			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
+		}
+
+		[Fact]
+		public void Missions_ShowTheServersMissions_AndThePanelsHomeButtonGoesHome()
+		{
+			Open<CUIMissions>("Mission_d");
+			RunUntil(CUIMissions.HasNetData);
+			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
+		}
+	}
+}
