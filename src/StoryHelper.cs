@@ -32,7 +32,11 @@ public static class StoryHelper
 	{
 		if( i_StoryDef == null ) return;
 
-		CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings.storyId = i_StoryDef.Id;
+		// the story's rule and map, which the scenario's download and the matching room read
+		var gameSettings = CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings;
+		gameSettings.storyId = i_StoryDef.Id;
+		gameSettings.gameRuleId = i_StoryDef.InGameSettings.GameRuleId;
+		gameSettings.baseMapIdTeam0 = i_StoryDef.InGameSettings.PlayerMapID;
 		CMonoSingleton<CSaveDataManager>.Instance.UserData.SetLastPlayStoryId( i_StoryDef.Id, i_StoryDef.StoryType );
 
 		CGameInfo_Adventure.SetStoryDef( i_StoryDef );

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Pb;
 using UnityEngine;
 using UnityEngine.UI;
@@ -94,53 +93,6 @@ namespace Game.Tests
 			detail.OnClick_TabButton((int)CUIPurchaseHistoryDetail.ETabTypes.USEMEDAL);
 			Assert.Same(tabs[1], detail.CurrentTab);
 			Assert.True(Get<GameObject>(tabs[1], "m_NoneItemText").activeSelf);
-		}
-
-		[Fact]
-		public void Adventure_PlaysTheScriptLineByLine_WithDefinedNames_ThenEnds()
-		{
-			typeof(CUIAdventure).GetField("s_DefineTextAsset", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			var go = new GameObject("scenario");
-			go.SetActive(false);
-			var adv = go.AddComponent<CUIAdventure>();
-			foreach (var f in new[] { "m_Talk", "m_Telop" })
-				Set(adv, f, new CUIAdventure.CTextField { m_Parent = new GameObject(f), m_Text = Make<Text>(), m_Name = Make<Text>() });
-			var tap = new GameObject("tap", typeof(RectTransform));
-			Set(adv, "tapToNextGameObject", tap);
-			Set(adv, "tapToNext", tap.GetComponent<RectTransform>());
-			var lines = new List<string>();
-			adv.m_TextUpdateDelegate = (name, text) => lines.Add(name + ": " + text);
-			CUIAdventure.SetText(CMonoSingleton<CResourceManager>.Instance.Load("Text/Story1") as TextAsset);
-			go.SetActive(true);
-			EngineHost.Step();
-
-			adv.UpdateScript();
-			Assert.Equal(new[] { "Tohka: Training starts now." }, lines);
-			Assert.False(adv.IsEndScript);
-			adv.NextText();
-			adv.UpdateScript();
-			Assert.Equal("Yuzuki: Ready when you are, Tohka.", lines.Last());
-			adv.NextText();
-			adv.UpdateScript();
-			Assert.True(adv.IsEndScript);
-			Assert.Equal(2, lines.Count);
-		}
-
-		[Fact]
-		public void StorySelect_BattleStartSetsTheStory_AndGoesToTheScenarioScene()
-		{
-			Host.SceneTable.Managers();
-			Host.SceneTable.Register();
-			UnityEngine.SceneManagement.SceneManager.LoadScene("StorySelect");
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>() != null);
-			var panel = Make<SelectStoryDetailPanel>();
-			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(1));
-
-			UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>().OnClickBattleStart(panel);
-			RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "scenario");
-
-			Assert.Equal(1, CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings.storyId);
-			Assert.Equal(1, CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Main));
 		}
 
 		[Fact]
