@@ -28,6 +28,16 @@ namespace Host
 				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
 				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
 			});
+			// my page's name and comment fields, with the placeholders whose text the page sets
+			Blanks.Shape<CUI_MyPage>(page =>
+			{
+				foreach (var f in new[] { "m_NameInputField", "m_CommentInputField" })
+				{
+					Blanks.SetIfNull(page, f, Blanks.Add<InputField>(page.gameObject, f));
+					var input = (InputField)Blanks.Field(typeof(CUI_MyPage), f).GetValue(page);
+					input.placeholder ??= Blanks.Add<Text>(input.gameObject, "Placeholder");
+				}
+			});
 			// CGameInfo_Adventure takes the script player and the log from its own object
 			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them

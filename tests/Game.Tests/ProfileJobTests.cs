@@ -31,8 +31,8 @@ namespace Game.Tests
 			return content.AddComponent<T>();
 		}
 
-		// the my-page panel with its texts; the own page also gets the edit buttons, edit windows and input fields
-		static CUI_MyPage MyPage(GameObject go, bool mine)
+		// the my-page panel with its texts
+		static CUI_MyPage MyPage(GameObject go)
 		{
 			bool active = go.activeSelf;
 			go.SetActive(false);
@@ -46,19 +46,6 @@ namespace Game.Tests
 				var list = new MyapegeTextList();
 				foreach (var f in typeof(MyapegeTextList).GetFields()) f.SetValue(list, Child(go, h + f.Name).AddComponent<Text>());
 				Set(page, h, list);
-			}
-			if (mine)
-			{
-				Set(page, "m_DispMyInfoFlag", true);
-				foreach (var f in new[] { "m_Btn_NameEdit", "m_Btn_CommentEdit" }) Set(page, f, Child(go, f).AddComponent<Button>());
-				Set(page, "NameEditDecideButton", Child(go, "Decide").AddComponent<TemplateButtonController>());
-				foreach (var f in new[] { "m_NameEditParent", "m_CommentEditParent", "m_ErrorWindow" }) Set(page, f, Window(Child(go, f)));
-				foreach (var f in new[] { "m_NameInputField", "m_CommentInputField" })
-				{
-					var input = Child(go, f).AddComponent<InputField>();
-					input.placeholder = Child(input.gameObject, "Placeholder").AddComponent<Text>();
-					Set(page, f, input);
-				}
 			}
 			go.SetActive(active);
 			return page;
@@ -85,7 +72,7 @@ namespace Game.Tests
 					Players = new List<PBPlayerRankingResp.Player> { Ranked(101, "Ace", "Owls"), Ranked(102, "Bo", ""), Ranked(103, "Cy", "") } })
 				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ace", "Owls", "hi", 4, 9))
 				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.FAILURE, "", null, null, 0, 0));
-			EngineHost.RegisterPrefab("Prefabs/UI/OutGame/MyPage_CranPop", root => MyPage(root, false));
+			EngineHost.RegisterPrefab("Prefabs/UI/OutGame/MyPage_CranPop", root => MyPage(root));
 			var go = new GameObject("PlayerRanking", typeof(RectTransform));
 			go.SetActive(false);
 			var ranking = go.AddComponent<PlayerRanking>();
@@ -195,17 +182,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MyPage_ShowsTheSavedProfile_ARenameRefusedForGoldKeepsTheName_ThenRenameAndCommentEditReachTheSaveData()
+		public void MyPage_ShowsTheServersProfile_ARenameRefusedForGoldKeepsTheName_ThenRenameAndCommentEditReachTheSaveData()
 		{
-			using var server = new LocalGameServer()
+			using var server = new LocalGameServer(true)
+				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ann", "", "old", 0, 0))
 				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.ERROR_DONT_HAVE_ENOUGH_GOLD })
 				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.SUCCESS })
 				.ReplyTo(new PBSetIntroduction().CmdNo, new PBSetIntroductionResp { status = PBSetIntroductionResp.Status.SUCCESS });
+			Screens();
 			var user = CSaveDataManager.Instance.UserData;
 			user.UserName = "Ann";
-			user.PlayerComment = "old";
-			var page = MyPage(new GameObject("MyPage", typeof(RectTransform)), true);
-			EngineHost.Step();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("mypage");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUI_MyPage>()?.gameObject.activeSelf == true);
+			var page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>();
+			RunUntil(() => Get<Text>(page, "m_NameText").text != "---" && Get<Text>(page, "m_NameText").text != "");
 			var (nameText, commentText) = (Get<Text>(page, "m_NameText"), Get<Text>(page, "m_PlayerCommentText"));
 			Assert.Equal(("Ann", "old"), (nameText.text, commentText.text));
 
