@@ -100,6 +100,8 @@ namespace Host
 				var c = go.GetComponent(type) ?? go.AddComponent(type);
 				// a dropdown as the engine makes one shows its choice in a label
 				if (c is UnityEngine.UI.Dropdown d && d.captionText == null) d.captionText = Add<UnityEngine.UI.Text>(go, "Label");
+				// and an input field its placeholder
+				if (c is UnityEngine.UI.InputField f && f.placeholder == null) f.placeholder = Add<UnityEngine.UI.Text>(go, "Placeholder");
 				Fill(go, depth + 1);
 				// a message window starts hidden; its Open shows it
 				if (c is AUIMessageWin) go.SetActive(false);

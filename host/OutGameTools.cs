@@ -24,12 +24,20 @@ namespace Host
 			Scene("CharaAnimCheck", null, roots =>
 			{
 				foreach (string f in new[] { "m_UICharacterList", "m_UIPCCharacterList", "m_UIExpressionList", "m_UIPostureList", "m_UIPCPostureList" })
-				{
-					var list = Blanks.Add<CUIItemList_CharaAnimCheck>(roots[0], f.Substring(2));
-					Blanks.Set(roots[0].GetComponent<CUICharaAnimCheck>(), f, list);
-					Blanks.Set(list, "m_ItemPrefab", Blanks.Add<CUIListItem_CharaAnimCheck>(list.gameObject, "Item").gameObject);
-				}
+					AnimCheckList(roots[0].GetComponent<CUICharaAnimCheck>(), f);
 			});
+			Scene("EvcCustomTest", null, roots =>
+			{
+				foreach (string f in new[] { "m_UICharacterList", "m_UIClothesList" })
+					AnimCheckList(roots[1].GetComponent<CUIEvcCustomTest>(), f);
+			});
+			// the shipped characters' models for events, and their clothes' meshes
+			foreach (string chara in new[] { "Tohka", "Yuzuki" })
+			{
+				Prefab("Prefabs/Event/" + chara, new[] { "CEventPlayerPawn", "CNetworkView" }, root => root.AddComponent<PhotonView>());
+				Prefab("Prefabs/Event/" + chara + "Tops", new string[0]);
+				Prefab("Prefabs/Event/" + chara + "Bottoms", new string[0]);
+			}
 			// the camera is on the viewer's object; the model's head is the bone it follows
 			Scene("characterView", null, roots =>
 			{
@@ -66,9 +74,47 @@ namespace Host
 				Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1").isOn = true;
 				Blanks.Set(ui, "m_dispModeToggleGroup", go.transform.Find("Disp").GetComponent<ToggleGroup>());
 			});
+			// a screen's first-view guide reads its page as an adventure
+			Prefab("Prefabs/UI/Tutorial/Tutorial_AdvCanvas", new[] { "CUITutorialAdventure+CUIAdventure" });
+			// home's menu opens the character custom over home; home shows its character with the class icon, a
+			// title for each shipped character and the four weapon slots, and its background panel passes taps on
+			Scene("home", null, roots =>
+			{
+				Blanks.Set(Blanks.Add<Button>(roots[1], "Menu/CharacterCustom").gameObject.AddComponent<HomeSceneAddSceneButton>(), "targetScene", "CharacterCustom");
+				Blanks.Add<IconPool>(roots[1], "IconPool");
+				var chara = Blanks.Add<HomeSceneCharacterController>(roots[2], "characterController");
+				Blanks.Add<EventCharacterTapMotionController>(chara.gameObject, "backgroundPannel");
+				var details = Blanks.Add<HomeSceneCharacterDetails>(chara.gameObject, "characterPanelController");
+				var headers = new System.Collections.Generic.List<CharacterDetailsHeader>();
+				foreach (string name in new[] { "Tohka", "Yuzuki" })
+					headers.Add(new CharacterDetailsHeader { CharacterName = name, CharacterNameObject = Blanks.Child(details.gameObject, "Header" + name).gameObject });
+				Blanks.Set(details, "detailHeaderList", headers);
+				var panels = new System.Collections.Generic.List<WeaponPanelController>();
+				for (int i = 0; i < 4; i++) panels.Add(Blanks.Add<WeaponPanelController>(details.gameObject, "Weapon" + i));
+				Blanks.Set(details, "weaponPannelList", panels);
+			});
+			Scene("CharacterCustom", null, roots =>
+			{
+				var page = Blanks.Add<CUI_NewCharacterCustom_MenuWeapon>(roots[0], "WeaponPage");
+				var items = (System.Collections.Generic.List<CUI_HaveWeaponItem>)Blanks.Field(page.GetType(), "m_ItemList").GetValue(page);
+				for (int i = 0; i < 4; i++) items.Add(Blanks.Add<CUI_HaveWeaponItem>(page.gameObject, "Item" + i));
+			});
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
-			Blanks.Shape<CInfiniteScrollEx>(s => Viewed(s));
+			Blanks.Shape<CInfiniteScrollEx>(s =>
+			{
+				Viewed(s);
+				// a category tab strip (m_CategoryTabScrollEx) copies a simple item
+				if (s.name == "CategoryTabScrollEx") Blanks.Add<CInfiniteScrollExSimpleItem>(s.gameObject, "ItemBase");
+			});
+		}
+
+		// a list of the animation check's kind, on the screen's field, with the item it copies
+		static void AnimCheckList(Component ui, string field)
+		{
+			var list = Blanks.Add<CUIItemList_CharaAnimCheck>(ui.gameObject, field.Substring(2));
+			Blanks.Set(ui, field, list);
+			Blanks.Set(list, "m_ItemPrefab", Blanks.Add<CUIListItem_CharaAnimCheck>(list.gameObject, "Item").gameObject);
 		}
 
 		// the scroll view that a scroll's content sits in

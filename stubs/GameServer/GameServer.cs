@@ -195,6 +195,8 @@ namespace Server
 				// read without a check for null
 				r.StoryBattle = new PBPlayerInfoResp.StoryHistory();
 				r.MultiBattle = new PBPlayerInfoResp.BattleHistory();
+				// the character last reported, else the client's first own one
+				if (r.LastCharacterId == 0) r.LastCharacterId = CResourceManager.PresetCharacterIdList[0];
 				break;
 			}
 			// a required string left empty is sent as ""
@@ -210,7 +212,7 @@ namespace Server
 			return reply;
 		}
 
-		// the player's state, from what the client sent: identity, name, tutorial step, comment and customise values
+		// the player's state, from what the client sent: identity, name, tutorial step, last character, comment and customise values
 		void Keep(PBBase i_Request)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -225,6 +227,9 @@ namespace Server
 				break;
 			case PBNameChange q:
 				m_Player["Name"] = q.ChangeName;
+				break;
+			case PBLastCharacter q:
+				m_Player["LastCharacterId"] = q.CharacterId.ToString();
 				break;
 			case PBUpdateTutorial q:
 				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 using static Game.Tests.TestTree;
 
 namespace Game.Tests
@@ -27,6 +28,13 @@ namespace Game.Tests
 				RunUntil(() => Active == scene && AGameInfo.Current != null && AGameInfo.Current.IsMatchInProgress);
 			}
 			return faults;
+		}
+
+		// what a user types, once the control can be pressed
+		static void Press(string name)
+		{
+			RunUntil(() => Host.Presses.Handle("").Contains(name), 1800);
+			Host.Presses.Handle("press " + name);
 		}
 
 		// the button that a screen's game info holds, or the device's back key
@@ -57,6 +65,36 @@ namespace Game.Tests
 			var faults = Open("DebugHome", "characterView");
 			Click(Get<Button>(AGameInfo.Current, "m_BackButton"));
 			RunUntil(() => Active == "DebugHome");
+			Assert.Empty(faults);
+		}
+
+		[Fact]
+		public void EvcCustomTest_ShowsTheShippedCharacters_AndExitGoesToDebugHome()
+		{
+			using var server = new LocalGameServer();
+			var faults = Open("DebugHome", "EvcCustomTest");
+			((CGameInfo_EvcCustomTest)AGameInfo.Current).OnExitButtonClick();
+			RunUntil(() => Active == "DebugHome");
+			Assert.Empty(faults);
+		}
+
+		// a player past the tutorial (as the server's stand-in keeps it) starts at the title and goes home, whose menu opens
+		// the character custom over home with the play character that the server gave back; the back key closes it
+		[Fact]
+		public void CharacterCustom_OpensOverHomeWithThePlayCharacter_AndTheBackKeyClosesIt()
+		{
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u1\",\"PlayerId\":\"5\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			using var server = new LocalGameServer(true);
+			var faults = Open();
+			Press("StartButton");
+			RunUntil(() => Object.FindObjectOfType<CEventPlayerPawn>() != null, 1800);
+			faults.Clear();
+			Press("CharacterCustom");
+			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() is CUI_NewCharacterCustom_Menu m && m.isActiveAndEnabled);
+			EngineHost.Run(30);
+			Assert.Equal(1, User.PlayCharacterId);
+			BackHistoryManager.Instance.InvokeAction();
+			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() == null);
 			Assert.Empty(faults);
 		}
 
