@@ -99,6 +99,37 @@ namespace Host
 				var items = (System.Collections.Generic.List<CUI_HaveWeaponItem>)Blanks.Field(page.GetType(), "m_ItemList").GetValue(page);
 				for (int i = 0; i < 4; i++) items.Add(Blanks.Add<CUI_HaveWeaponItem>(page.gameObject, "Item" + i));
 			});
+			// the map editor: its info adds the controller once the HUD's scene is loaded; the field holds the main
+			// camera, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
+			Scene("Proto_GameSystem_MapEditor", new[] { "CMapEditorInfo" });
+			Scene("Proto_GameField_MapEditor", new[] { "" }, roots => Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera");
+			Scene("Proto_UI_MapEditor", new[] { "CUIMapEditorHud" }, roots =>
+			{
+				GameObject canvas = roots[0];
+				canvas.name = "BaseCanvas";
+				foreach (string list in new[] { "Category", "Object", "BaseMap" })
+					Blanks.Child(Blanks.Add<ScrollRect>(canvas, "BottomColumn/Category_Folder_alpha/bg_Window/ScrollView_" + list).gameObject, "Content");
+				foreach (string text in new[] { "BottomColumn/Category_Folder_alpha/txt_CategoryTitle", "BottomColumn/Category_Folder_alpha/txt_CategoryValue",
+					"BottomColumn/Category_Folder_alpha/txt_BaseMapTitle", "CostColumn/txt_CostMax", "CostColumn/txt_CostValue",
+					"Object_Info/txt_ObjName", "Object_Info/txt_ObjStat", "MapSelect/txt_MapNumber_Value" })
+					Blanks.Add<Text>(canvas, text);
+				foreach (string button in new[] { "btn_Home", "btn_MapRoll", "btn_MapPitch", "btn_ObjectControl/btn_ObjectSet", "btn_ObjectControl/btn_ObjectReturn",
+					"btn_ObjectControl/btn_ObjectDelete", "btn_ObjectControl/btn_ObjectRotate", "btn_ObjectFolder", "btn_BaseMaptFolder", "btn_Capture",
+					"BottomColumn/btn_Back", "BottomColumn/btn_BaseMapSet", "BottomColumn/btn_Close", "BottomColumn/Category_Folder_alpha/btn_WindowArrow_Left",
+					"BottomColumn/Category_Folder_alpha/btn_WindowArrow_Right", "MapSelect/btn_NextMap", "MapSelect/btn_PrevMap", "MapSelect/btn_Set_On",
+					"MapSelect/btn_Set_Off", "Basemap_Info/btn_OK", "Basemap_Info/btn_Cancel" })
+					Blanks.Add<Button>(canvas, button);
+				Blanks.Child(canvas, "FundagePanel");
+			});
+			Prefab("Prefabs/3DUI/AreaIndicator", new string[0], root => root.AddComponent<MeshRenderer>());
+			foreach (string name in new[] { "Category", "Object", "Basemap" })
+				Prefab("Prefabs/UI/MapEditor/Btn" + name, new string[0], root =>
+				{
+					root.AddComponent<RectTransform>();
+					root.AddComponent<Button>();
+					foreach (string text in new[] { "CategoryNameValue", "txt_CategoryNumberValue", "BaseMapNameValue" }) Blanks.Add<Text>(root, text);
+					Blanks.Add<Image>(root, "icon_ObjectCategory");
+				});
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
 			Blanks.Shape<CInfiniteScrollEx>(s =>

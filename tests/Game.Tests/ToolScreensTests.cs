@@ -98,6 +98,20 @@ namespace Game.Tests
 			Assert.Empty(faults);
 		}
 
+		// the debug menu is off in this build, so the editor's home button leads home
+		[Fact]
+		public void MapEditor_OpensFromDebugHome_AndItsHomeButtonGoesHome()
+		{
+			using var server = new LocalGameServer(true);
+			var faults = Open("DebugHome");
+			CGameInfo_DebugHome.Current.GotoMapEditor();
+			RunUntil(() => CMapEditorInfo.CurrentEditor != null && CMapEditorInfo.CurrentEditor.IsMatchInProgress, 1800);
+			EngineHost.Run(30);
+			Press("btn_Home");
+			RunUntil(() => Active == "home", 1800);
+			Assert.Empty(faults);
+		}
+
 		[Fact]
 		public void SoundTest_ListsTheCueSheets_AndExitSavesTheVolumesThenGoesToDebugHome()
 		{
