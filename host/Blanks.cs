@@ -29,6 +29,10 @@ namespace Host
 		static readonly Dictionary<Type, Action<Component>> s_shapes = new Dictionary<Type, Action<Component>>();
 		public static void Shape<T>(Action<T> shape) where T : Component => s_shapes[typeof(T)] = c => shape((T)c);
 
+		// fields of one component that its shape leaves empty, as a scene file leaves an inspector reference unset
+		static readonly HashSet<(object, string)> s_kept = new HashSet<(object, string)>();
+		public static void Keep(Component c, params string[] fields) { foreach (string f in fields) s_kept.Add((c, f)); }
+
 		// the roots being filled: a reference to a game class that one of them holds is to that one, as in a scene file
 		static GameObject[] s_roots;
 
@@ -58,7 +62,7 @@ namespace Host
 			for (var t = o.GetType(); t != null && t.Assembly == s_game; t = t.BaseType)
 				foreach (var f in t.GetFields(kFields))
 				{
-					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || s_kept.Contains((o, f.Name))) continue;
 					object cur = f.GetValue(o);
 					// a serializable class the code made itself gets its fields as a deserialized one would
 					if (cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);

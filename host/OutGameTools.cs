@@ -1,6 +1,7 @@
 // The table's tool screens: options, treasure box, the upgrade room and its screens, item box, character custom,
 // data transfer, and DebugHome's tools. What the code needs beyond the blank rule: the objects it finds on its
 // own roots or under a scroll view, the item templates it copies, and the blanks deeper than the rule goes.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -130,6 +131,25 @@ namespace Host
 					foreach (string text in new[] { "CategoryNameValue", "txt_CategoryNumberValue", "BaseMapNameValue" }) Blanks.Add<Text>(root, text);
 					Blanks.Add<Image>(root, "icon_ObjectCategory");
 				});
+			// a weapon list's row holds its plates, each a weapon item (of no character custom menu), under the scroll that
+			// the rule makes for m_ScrollEx
+			Blanks.Shape<CUI_NCC_WeaponMenu>(m =>
+			{
+				if (Blanks.Field(m.GetType(), "m_ScrollEx").GetValue(m) != null) return;
+				var row = Blanks.Add<CUI_NCC_ListItemParent>(m.gameObject, "ScrollEx/ScrollItemBase");
+				var plates = new[] { 0, 1 }.Select(i => Blanks.Add<CUI_NCC_WeaponItem>(row.gameObject, "Plate" + i)).ToArray();
+				foreach (var plate in plates) Blanks.Keep(plate, "m_MenuWeapon", "CustumeMeue");
+				Blanks.Set(row, "m_Items", plates.Select(p => p.gameObject).ToArray());
+			});
+			// the decompose list's weapon icons come from the scene's icon pool, which holds an entry for each class and weapon type
+			Scene("WeaponDecompose", null, roots => Blanks.Add<IconPool>(roots[1], "IconPool"));
+			Blanks.Shape<IconPool>(pool =>
+			{
+				var classes = System.Enum.GetValues(typeof(EClass)).Cast<EClass>();
+				Blanks.Set(pool, "classIconList", classes.Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "classIconDetailsList", classes.Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues(typeof(EWeaponType)).Cast<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
+			});
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
 			Blanks.Shape<CInfiniteScrollEx>(s =>
