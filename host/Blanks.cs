@@ -50,7 +50,10 @@ namespace Host
 				foreach (var f in t.GetFields(kFields))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-					if (!(f.GetValue(o) is null)) continue;
+					object cur = f.GetValue(o);
+					// a serializable class its initializer made is read from the scene like one the rule makes
+					if (cur != null && IsGameClass(cur.GetType()) && depth < kDepth) FillFields(cur, owner, depth + 1);
+					if (!(cur is null)) continue;
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
 				}
@@ -88,8 +91,7 @@ namespace Host
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields
-			if (type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
-				&& !typeof(IDictionary).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			if (IsGameClass(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
 			{
 				var o = Activator.CreateInstance(type);
 				FillFields(o, owner, depth + 1);
@@ -97,6 +99,9 @@ namespace Host
 			}
 			return null;
 		}
+
+		static bool IsGameClass(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract
+			&& !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type) && !typeof(UnityEngine.Object).IsAssignableFrom(type);
 
 		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
 		public static bool IsUi(Type type) =>

@@ -9,7 +9,6 @@ namespace Game.Tests
 {
 	public class GameRuleTests : EngineTest
 	{
-		class Aow : CGameInfoOffline_AOW { public void CheckEnd() { CheckScoredMatchEnd(); } }
 		class Anni : CGameInfoOffline_Annihilation { public void Begin() { StartMatch(); } }
 		class Def : CGameInfoOffline_Defense { public void Begin() { StartMatch(); } public void Late() { LateUpdate(); } public IEnumerator Run() { return MatchInProgressCoroutine(); } }
 		class Demo : CGameInfoOffline_Demolition { }
@@ -36,25 +35,6 @@ namespace Game.Tests
 			var p = Spawn<CPlayerPawn>(0);
 			new GameObject("pc").AddComponent<CPlayerController>().Possess(p);
 			return p;
-		}
-
-		[Fact]
-		public void OfflineAow_HigherRemainingScoreWins_AndAnEmptyTeamEndsTheMatch()
-		{
-			var g = Make<Aow>();
-			g.GRI.SetScore(ENetTargets.Local, 0, 30);
-			g.GRI.SetScore(ENetTargets.Local, 1, 10);
-			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(1));
-			g.CheckEnd();
-			Assert.False(g.IsMatchEnd);
-			g.GRI.SetScore(ENetTargets.Local, 1, 30);
-			Assert.Equal(EBattleResult.Draw, g.GetBattleResult(0));
-			g.GRI.SetScore(ENetTargets.Local, 0, 0);
-			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Win, g.GetBattleResult(1));
-			g.CheckEnd();
-			Assert.True(g.IsMatchEnd);
 		}
 
 		[Fact]

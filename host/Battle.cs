@@ -1,0 +1,109 @@
+// The table's battle: the in-game HUD scene, the fields, a base map scene for each shipped base map, the pawns,
+// weapons and field objects that the master data names (character models as blank placeholders), the ballistic
+// lines, and the dedicated server's network view.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void BattleEntries()
+		{
+			Scene("DebugBattleMenu", null, roots => Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui)));
+			Scene("UIInGameHud", new[] { "CUIInGameHud" });
+			// a field holds the world effect, its material as the field's art would set it
+			foreach (string field in new[] { "GameField_Stage01", "GameFieldDS" })
+				Scene(field, new[] { "WorldEffect" }, roots => Blanks.Set(roots[0].GetComponent<WorldEffect>(), "material", new Material(Shader.Find("WorldEffect"))));
+			Scene("BaseMapEnvironment", new string[0]);
+			foreach (var so in Resources.LoadAll<CSO_BaseMapDef>("ScriptableObjects/BaseMapDef"))
+			{
+				CBaseMapDef def = so.m_Def;
+				Scene(CBaseMapDef.BaseMapPrefix + def.Id, new[] { "StaticMap.CStaticMapData" }, roots => BaseMap(roots[0], def));
+			}
+			Prefab("Prefabs/Effects/BallisticLines", new[] { "CBallisticLineModelsController" });
+			// pawns, weapons and field objects are instantiated over the network: each has its views
+			foreach (string chara in new[] { "Prefabs/Character/Tohka", "Prefabs/Character/Yuzuki" })
+				Prefab(chara, new[] { "CPlayerPawn" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
+			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms" })
+				Prefab(model, new string[0]);
+			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
+				Prefab(gun, new[] { "CNetworkView+CInstantHitGun" }, root => root.AddComponent<PhotonView>());
+			Prefab("Prefabs/FieldObject/Headquarters", new[] { "CHeadquartersUnit" });
+			Prefab("Prefabs/FieldObject/SpawnPoint", new[] { "CSpawnPointUnit" }, root => Blanks.Add<CSpawnPoint>(root, "SpawnPoint"));
+			Prefab("Prefabs/UI/InGame/PlayerInfo", new[] { "CUIHudPlayerInfo" });
+			Prefab("Prefabs/UI/InGame/FieldObjectInfo", new[] { "CUIHudFieldObjectInfo" });
+			// what the HUD's parts find among their own components and children
+			Blanks.Shape<CUIInGameHud>(hud => Blanks.SetIfNull(hud, "m_SubCanvas", SubCanvas(hud.gameObject)));
+			Blanks.Shape<SpriteClock>(clock => Blanks.SetIfNull(clock, "numberSprites", new List<Sprite>(new Sprite[10])));
+			Blanks.Shape<CUIHudTop>(top => Blanks.Fill(Blanks.Add<SpriteClock>(top.gameObject, "Clock").gameObject));
+			Blanks.Shape<CUIHudWeaponSelect>(select => { if (!select.GetComponent<DragSelect>()) select.gameObject.AddComponent<DragSelect>(); });
+		}
+
+		// the debug battle menu's dropdowns with the caption each shows its choice in
+		static void MenuDropdowns(CUIDebugBattleMenu ui)
+		{
+			foreach (string group in new[] { "m_GameSettings", "m_PlayerSettings" })
+			{
+				object o = Blanks.Field(ui.GetType(), group).GetValue(ui);
+				foreach (var f in o.GetType().GetFields())
+				{
+					if (f.FieldType == typeof(Dropdown) && f.GetValue(o) == null) f.SetValue(o, Caption(ui, group + "/" + f.Name));
+					if (f.GetValue(o) is Dropdown[] list)
+						for (int i = 0; i < list.Length; i++) list[i] = list[i] ?? Caption(ui, group + "/" + f.Name + i);
+				}
+			}
+		}
+
+		static Dropdown Caption(CUIDebugBattleMenu ui, string path)
+		{
+			var dd = Blanks.Add<Dropdown>(ui.gameObject, path);
+			dd.captionText = Blanks.Add<Text>(dd.gameObject, "Label");
+			return dd;
+		}
+
+		// the HUD's sub canvas (a serialized class): its canvas and parts, and the info prefabs it copies per object
+		static CInGameHudSubCanvas SubCanvas(GameObject hud)
+		{
+			var sub = new CInGameHudSubCanvas();
+			Blanks.Set(sub, "m_Canvas", Blanks.Add<Canvas>(hud, "SubCanvas"));
+			Blanks.Set(sub, "m_UISnipeMarks", Blanks.Add<CUIHudSnipeMarks>(hud, "SubCanvas/SnipeMarks"));
+			Blanks.Set(sub, "m_UIHitEffects", Blanks.Add<CUIHudHitEffects>(hud, "SubCanvas/HitEffects"));
+			Blanks.Set(sub, "m_UIReticle", Blanks.Add<CUIHudReticle>(hud, "SubCanvas/Reticle"));
+			Blanks.Set(sub, "m_PlayerInfoPrefab", Resources.Load<GameObject>("Prefabs/UI/InGame/PlayerInfo"));
+			Blanks.Set(sub, "m_FieldObjInfoPrefab", Resources.Load<GameObject>("Prefabs/UI/InGame/FieldObjectInfo"));
+			Blanks.Fill(Blanks.Child(hud, "SubCanvas").gameObject);
+			return sub;
+		}
+
+		// a base map's half of the field as its def describes it: its scene name, size, headquarters or extra spawn
+		// points, and the field objects of its map data ("id:x,z" a line) as the map editor leaves them
+		static void BaseMap(GameObject root, CBaseMapDef def)
+		{
+			var data = root.GetComponent<StaticMap.CStaticMapData>();
+			Blanks.Set(data, "m_SceneName", CBaseMapDef.BaseMapPrefix + def.Id);
+			var info = Blanks.Add<CUserMapInfo>(root, "MapInfo");
+			info.mapSize = def.MapSize;
+			info.HasHeadQuarter = def.HasHeadquarter;
+			info.ExtraSpawnPoint = new List<SIVectorXZ>(def.ExtraSpawnPoint ?? new List<SIVectorXZ>());
+			Blanks.Set(data, "m_MapInfo", info);
+			var environment = ScriptableObject.CreateInstance<CSO_EnvironmentDef>();
+			Blanks.Set(environment, "m_BackgroundScene", "BaseMapEnvironment");
+			data.environment = environment;
+			var objs = (System.Collections.IList)Blanks.Field(data.GetType(), "m_StaticFieldObjList").GetValue(data);
+			Type staticObj = typeof(StaticMap.CStaticMapData).Assembly.GetType("StaticMap.CStaticFieldObject");
+			foreach (string line in (def.MapData ?? "").Split('\n', StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] idPos = line.Split(':'), xz = idPos[1].Split(',');
+				object o = RuntimeHelpers.GetUninitializedObject(staticObj);
+				var xzPos = new SIVectorXZ(int.Parse(xz[0]), int.Parse(xz[1]));
+				Blanks.Set(o, "m_ObjectData", new CUserMapInfo.SFieldObjectInfo(int.Parse(idPos[0]), xzPos, 0, EFieldRotation.None, null));
+				objs.Add(o);
+			}
+		}
+	}
+}
