@@ -16,6 +16,9 @@ namespace Host
 		{
 			Scene("DebugBattleMenu", null, roots => Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui)));
 			Scene("UIInGameHud", new[] { "CUIInGameHud" });
+			// the online modes' game info sends its RPCs through the scene's network view
+			foreach (string mode in new[] { "OnlineAnnihilation", "OnlineDemolition", "OnlineDefense", "OnlineWave", "BattleRoyal", "OnlineAOW", "OnlineInstant" })
+				Scene("Proto_GameSystem_" + mode, null, roots => NetworkViews(roots[0]));
 			// a field holds the world effect, its material as the field's art would set it
 			foreach (string field in new[] { "GameField_Stage01", "GameFieldDS" })
 				Scene(field, new[] { "WorldEffect" }, roots => Blanks.Set(roots[0].GetComponent<WorldEffect>(), "material", new Material(Shader.Find("WorldEffect"))));
@@ -40,7 +43,7 @@ namespace Host
 			// what the HUD's parts find among their own components and children
 			Blanks.Shape<CUIInGameHud>(hud => Blanks.SetIfNull(hud, "m_SubCanvas", SubCanvas(hud.gameObject)));
 			Blanks.Shape<SpriteClock>(clock => Blanks.SetIfNull(clock, "numberSprites", new List<Sprite>(new Sprite[10])));
-			Blanks.Shape<CUIHudTop>(top => Blanks.Fill(Blanks.Add<SpriteClock>(top.gameObject, "Clock").gameObject));
+			Blanks.Shape<CUIHudTop>(top => HudTop(top));
 			Blanks.Shape<CUIHudWeaponSelect>(select => { if (!select.GetComponent<DragSelect>()) select.gameObject.AddComponent<DragSelect>(); });
 		}
 
@@ -64,6 +67,27 @@ namespace Host
 			var dd = Blanks.Add<Dropdown>(ui.gameObject, path);
 			dd.captionText = Blanks.Add<Text>(dd.gameObject, "Label");
 			return dd;
+		}
+
+		static void NetworkViews(GameObject root)
+		{
+			root.AddComponent<PhotonView>();
+			root.AddComponent<CNetworkView>();
+		}
+
+		// the top bar: its clock, an icon a team member, one class icon a class
+		static void HudTop(CUIHudTop top)
+		{
+			Blanks.Fill(Blanks.Add<SpriteClock>(top.gameObject, "Clock").gameObject);
+			foreach (string team in new[] { "OwnerTeamIcon", "EnemyTeamIcon" })
+			{
+				var icons = new List<Image>();
+				for (int i = 0; i < 4; i++) icons.Add(Blanks.Add<Image>(top.gameObject, team + "Root/" + i));
+				Blanks.Set(top, team, icons);
+			}
+			var classes = new List<CUIHudTop.CharacterClassIcon>();
+			foreach (EClass c in Enum.GetValues(typeof(EClass))) classes.Add(new CUIHudTop.CharacterClassIcon { CharacerClass = c });
+			Blanks.Set(top, "classIconList", classes);
 		}
 
 		// the HUD's sub canvas (a serialized class): its canvas and parts, and the info prefabs it copies per object

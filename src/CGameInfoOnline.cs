@@ -90,8 +90,10 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 		yield break;
 	}
 
+	// 全員のポーンが揃ったらプレイヤーポーンの一覧を作る(バトルロイヤルと同じ)
 	protected virtual IEnumerator WaitForPlayers()
 	{
+		initPlayerPawnList();
 		yield break;
 	}
 

@@ -12,7 +12,8 @@ namespace Game.Tests
 	// host's table and the shipped data, pawns and bots spawned by the mode, the match ended by its rule, the result
 	public class BattleFlowTests : EngineTest
 	{
-		public BattleFlowTests() { LeaveNetwork(); }
+		// as in a new process: no pawn data cached from an earlier match
+		public BattleFlowTests() { LeaveNetwork(); ReplicationDataCache.Instance.ClearReplicationData(); }
 
 		public override void Dispose()
 		{
@@ -21,9 +22,11 @@ namespace Game.Tests
 		}
 
 		// the debug battle menu: the mode, its score and time limit typed in, the character's preset weapons, then start
-		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit)
+		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0)
 		{
-			Screens();
+			// the host's table and the managers that Startup holds
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
 			// the user's first character, as the server hands it over at login
 			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
 			SceneManager.LoadScene("DebugBattleMenu");
@@ -35,6 +38,11 @@ namespace Game.Tests
 			mode.value = mode.options.FindIndex(o => o.text == i_eMode.ToString());
 			Get<InputField>(game, "fieldMaxScore").text = i_MaxScore.ToString();
 			Get<InputField>(game, "fieldTimeLimit").text = i_TimeLimit.ToString();
+			if (i_RuleId != 0)
+			{
+				var rule = Get<Dropdown>(game, "dropdownGameRuleDefID");
+				rule.value = rule.options.FindIndex(o => o.text.EndsWith("id = " + i_RuleId));
+			}
 			Click(Get<Button>(game, "buttonNext"));
 			Click(Get<Button>(player, "buttonWeaponPreset"));
 			Click(Get<Button>(player, "buttonNext"));
@@ -71,6 +79,42 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));
 			ResultShows(EBattleResult.Win);
+		}
+	
+		[Fact]
+		public void Annihilation_KillingEveryEnemyWins()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
+			var g = Mode<CGameInfoOnline_Annihilation>();
+			foreach (var enemy in Pawns(1)) Kill(enemy);
+			RunUntil(() => g.IsMatchEnd);
+			ResultShows(EBattleResult.Win);
+		}
+	
+		[Fact]
+		public void Defense_SurvivingToTheTimeOutIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Defense, 1, 2, 100000004);
+			var g = Mode<CGameInfoOnline_Defense>();
+			Assert.NotEmpty(Pawns(1));
+			// the clock runs a second a frame to the time-out
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 600);
+			EngineHost.FrameStep = 1f / 60f;
+			ResultShows(EBattleResult.Victory);
+		}
+
+		[Fact]
+		public void Wave_ClearingEveryWaveIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Wave, 1, 180, 100000006);
+			var g = Mode<CGameInfoOnline_Wave>();
+			RunUntil(() => { foreach (var enemy in Pawns(1)) Kill(enemy); return g.IsMatchEnd; }, 3000);
+			Assert.True(g.waveHistory.Count > 1);
+			ResultShows(EBattleResult.Victory);
 		}
 	}
 }

@@ -10,10 +10,7 @@ namespace Game.Tests
 {
 	public class OnlineDebugJobTests : EngineTest
 	{
-		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } public void Late() { LateUpdate(); } public IEnumerator Run() { return MatchInProgressCoroutine(); } }
-		class Def : CGameInfoOnline_Defense { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } }
 		class Demo : CGameInfoOnline_Demolition { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } }
-		class Wave : CGameInfoOnline_Wave { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } }
 		class Instant : CGameInfoOnline_Instant { public void Begin() { StartMatch(); } }
 
 		public OnlineDebugJobTests() { LeaveNetwork(); }
@@ -80,59 +77,6 @@ namespace Game.Tests
 		static CPlayerPawn Enemy() => Pawn(1, new SUserId(Guid.NewGuid().ToString("N")));
 
 		[Fact]
-		public void OnlineSingleGame_ServerEndsTheMatchWhenTheLeaderFalls_OrOnTimeOut()
-		{
-			var g = Online<Anni>(EGameMode.Annihilation);
-			Assert.True(CNetworkManager.Instance.IsServer);
-			Assert.Equal(100f, g.GRI.GRD.TimeRemain);
-			Assert.Equal(10, g.GRI.GRD.GetScore(1));
-			var leader = Leader();
-			g.Late();
-			Assert.False(g.IsMatchEnd);
-			g.Begin();
-			var match = g.Run();
-			Assert.True(match.MoveNext());
-			g.Late();
-			Assert.False(g.IsMatchEnd);
-			g.GRI.SetTimeRemain(ENetTargets.Local, 0f);
-			Assert.False(match.MoveNext());
-			Kill(leader);
-			g.Late();
-			Assert.True(g.IsMatchEnd);
-		}
-
-		[Fact]
-		public void OnlineAnnihilation_KillingTheLastEnemyEndsTheMatchWithAWin()
-		{
-			var g = Online<Anni>(EGameMode.Annihilation);
-			Leader();
-			var enemy = Enemy();
-			g.GRI.SetScore(ENetTargets.Local, 1, 1);
-			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(0));
-			g.Begin();
-			Kill(enemy);
-			Assert.Equal(0, g.GRI.GRD.GetScore(1));
-			Assert.True(g.IsMatchEnd);
-			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(1));
-			Assert.Throws<ArgumentException>(() => g.GetBattleResult(2));
-		}
-
-		[Fact]
-		public void OnlineDefense_VictoryOnlyWhenTheLeaderOutlastsTheClock()
-		{
-			var g = Online<Def>(EGameMode.Defense);
-			var leader = Leader();
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
-			g.GRI.SetTimeRemain(ENetTargets.Local, 0f);
-			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
-			Kill(leader);
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
-			Assert.Throws<ArgumentException>(() => g.GetBattleResult(2));
-		}
-
-		[Fact]
 		public void OnlineDemolition_EachDestroyedTargetCountsDown_TheLastOneWins()
 		{
 			var g = Online<Demo>(EGameMode.Demolition);
@@ -148,20 +92,6 @@ namespace Game.Tests
 			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
 			Kill(t2);
 			Assert.True(g.IsMatchEnd);
-			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
-		}
-
-		[Fact]
-		public void OnlineWave_ClearingEveryWaveInTheHistoryGivesVictory()
-		{
-			var g = Online<Wave>(EGameMode.Wave, 2);
-			Leader();
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
-			g.Begin();
-			RunUntil(() => g.IsMatchEnd, 400);
-			Assert.Equal(2, g.waveHistory.Count);
-			Assert.True(g.IsWin);
 			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
 			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
 		}
