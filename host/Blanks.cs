@@ -12,7 +12,7 @@ namespace Host
 	public static class Blanks
 	{
 		// how deep blanks get blanks of their own
-		const int kDepth = 3;
+		const int kDepth = 5;
 		const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly s_game = typeof(CSerializeUtility).Assembly;
 		// a field of an abstract type gets the plainest concrete one
@@ -29,9 +29,18 @@ namespace Host
 		static readonly Dictionary<Type, Action<Component>> s_shapes = new Dictionary<Type, Action<Component>>();
 		public static void Shape<T>(Action<T> shape) where T : Component => s_shapes[typeof(T)] = c => shape((T)c);
 
-		// fills the serialized references of every component in the tree under root; the game's own
+		// the roots being filled: a reference to a game class that one of them holds is to that one, as in a scene file
+		static GameObject[] s_roots;
+
+		// fills the serialized references of every component in the trees under roots; the game's own
 		// components only (the engine's components keep what the engine gives them)
-		public static void Fill(GameObject root) => Fill(root, 0);
+		public static void Fill(params GameObject[] roots)
+		{
+			SceneTable.Extend();
+			s_roots = roots;
+			try { foreach (var root in roots) Fill(root, 0); }
+			finally { s_roots = null; }
+		}
 
 		static void Fill(GameObject root, int depth)
 		{
@@ -51,8 +60,8 @@ namespace Host
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
 					object cur = f.GetValue(o);
-					// a serializable class its initializer made is read from the scene like one the rule makes
-					if (cur != null && IsGameClass(cur.GetType()) && depth < kDepth) FillFields(cur, owner, depth + 1);
+					// a serializable class the code made itself gets its fields as a deserialized one would
+					if (cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);
 					if (!(cur is null)) continue;
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
@@ -83,25 +92,34 @@ namespace Host
 			if (type == typeof(GameObject)) return owner != null && depth < kDepth ? Child(owner, name, IsUi(owner, type)).gameObject : null;
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				var root = type.Assembly == s_game ? s_roots?.Select(r => r.GetComponent(type)).FirstOrDefault(c => c != null) : null;
+				if (root != null) return root;
 				if (type.IsAbstract && !s_concrete.TryGetValue(type, out type)) return null;
 				if (owner == null || depth >= kDepth) return null;
 				var go = Child(owner, name, IsUi(owner, type)).gameObject;
 				var c = go.GetComponent(type) ?? go.AddComponent(type);
+				// a dropdown as the engine makes one shows its choice in a label
+				if (c is UnityEngine.UI.Dropdown d && d.captionText == null) d.captionText = Add<UnityEngine.UI.Text>(go, "Label");
 				Fill(go, depth + 1);
+				// a message window starts hidden; its Open shows it
+				if (c is AUIMessageWin) go.SetActive(false);
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields
-			if (IsGameClass(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			if (IsSerializable(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
 			{
 				var o = Activator.CreateInstance(type);
-				FillFields(o, owner, depth + 1);
+				FillFields(o, Group(owner, name), depth + 1);
 				return o;
 			}
 			return null;
 		}
 
-		static bool IsGameClass(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract
-			&& !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type) && !typeof(UnityEngine.Object).IsAssignableFrom(type);
+		// a serializable class's objects under a child named for its field, so that two of them share none
+		static GameObject Group(GameObject owner, string name) => owner != null ? Child(owner, name, owner.transform is RectTransform).gameObject : null;
+
+		static bool IsSerializable(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+			&& !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type);
 
 		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
 		public static bool IsUi(Type type) =>

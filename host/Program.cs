@@ -1,5 +1,6 @@
 // The start: plays the engine's part and no more. It loads the first scene (Startup) and runs frames until
-// Application.Quit, the engine log going to the console. It starts the game server's stand-in first.
+// Application.Quit, the engine log going to the console. It starts the game server's stand-in first and takes
+// the user's typed presses between frames.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,14 +23,7 @@ namespace Host
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", new Server.GameServer(Application.persistentDataPath) { Log = Console.Out }.Url);
 			}
 			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
-			// frames keep to real time, as the game's timeouts (realtimeSinceStartup) wait for the server in real time
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			int frames = 0;
-			for (; frames < maxFrames && !EngineHost.QuitRequested; frames++)
-			{
-				EngineHost.Step();
-				System.Threading.Thread.Sleep(Math.Max(0, (int)(Time.realtimeSinceStartup * 1000 - clock.ElapsedMilliseconds)));
-			}
+			int frames = Presses.Run(maxFrames);
 			Console.WriteLine("host: stopped after " + frames + " frames" + (EngineHost.QuitRequested ? " (Application.Quit)" : ""));
 			return 0;
 		}
