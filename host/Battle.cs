@@ -16,6 +16,8 @@ namespace Host
 		{
 			Scene("DebugBattleMenu", null, roots => Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui)));
 			Scene("UIInGameHud", new[] { "CUIInGameHud" });
+			// the dedicated server's game info speaks through the engine's legacy network view
+			Scene("MatchingRoomDS", null, roots => roots[0].AddComponent<NetworkView>());
 			// the online modes' game info sends its RPCs through the scene's network view
 			foreach (string mode in new[] { "OnlineAnnihilation", "OnlineDemolition", "OnlineDefense", "OnlineWave", "BattleRoyal", "OnlineAOW", "OnlineInstant" })
 				Scene("Proto_GameSystem_" + mode, null, roots => NetworkViews(roots[0]));
@@ -47,7 +49,7 @@ namespace Host
 			Blanks.Shape<CUIHudWeaponSelect>(select => { if (!select.GetComponent<DragSelect>()) select.gameObject.AddComponent<DragSelect>(); });
 		}
 
-		// the debug battle menu's dropdowns with the caption each shows its choice in
+		// the debug battle menu's slot dropdowns (arrays its initializer leaves empty), each with its caption
 		static void MenuDropdowns(CUIDebugBattleMenu ui)
 		{
 			foreach (string group in new[] { "m_GameSettings", "m_PlayerSettings" })
@@ -55,7 +57,6 @@ namespace Host
 				object o = Blanks.Field(ui.GetType(), group).GetValue(ui);
 				foreach (var f in o.GetType().GetFields())
 				{
-					if (f.FieldType == typeof(Dropdown) && f.GetValue(o) == null) f.SetValue(o, Caption(ui, group + "/" + f.Name));
 					if (f.GetValue(o) is Dropdown[] list)
 						for (int i = 0; i < list.Length; i++) list[i] = list[i] ?? Caption(ui, group + "/" + f.Name + i);
 				}

@@ -140,21 +140,14 @@ namespace Game.Tests
 		[Fact]
 		public void DedicatedServer_LaunchesAServer_AndOpensTheLobbyWithTheRule()
 		{
-			Rule(EGameMode.Annihilation);
+			// the shipped annihilation rule
+			CSystemManager.Instance.GameConfig.m_GameSettings.gameRuleId = 100000002;
 			CGameInfo_MatchingRoomDS ds = null;
 			Host.SceneTable.Register();
-			EngineHost.RegisterScene("MatchingRoomDS", () =>
-			{
-				var ui = new GameObject("ui").AddComponent<CUIMatchingRoomDS>();
-				var go = new GameObject("ds");
-				go.AddComponent<NetworkView>();
-				ds = go.AddComponent<CGameInfo_MatchingRoomDS>();
-				typeof(CGameInfo_MatchingRoomDS).GetField("m_UI", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ds, ui);
-			});
 			using var server = new LocalGameServer();
 			CSystemManager.Instance.GameConfig.m_ServerSettings.bDedicatedServer = true;
 			SceneManager.LoadScene("Startup");
-			RunUntil(() => Network.isServer && ds.GRI_MR.GRD_MR.GetScore(1) == 10);
+			RunUntil(() => (ds = UnityEngine.Object.FindObjectOfType<CGameInfo_MatchingRoomDS>()) != null && Network.isServer && ds.GRI_MR.GRD_MR.GetScore(1) == 100);
 			Assert.Equal(ENetMode.DedicatedServer, CNetworkManager.Instance.NetMode);
 			Assert.True(CNetworkManager.Instance.IsUnityLegacy);
 			Assert.Equal(EMatchingRoomState.BeforeAutoOpen, ds.GRI_MR.GRD_MR.MatchingRoomState);
