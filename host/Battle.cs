@@ -39,6 +39,7 @@ namespace Host
 			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
 				Prefab(gun, new[] { "CNetworkView+CInstantHitGun" }, root => root.AddComponent<PhotonView>());
 			Prefab("Prefabs/FieldObject/Headquarters", new[] { "CHeadquartersUnit" });
+			Prefab("Prefabs/FieldObject/Mortar", new[] { "CMortarUnit" });
 			Prefab("Prefabs/FieldObject/SpawnPoint", new[] { "CSpawnPointUnit" }, root => Blanks.Add<CSpawnPoint>(root, "SpawnPoint"));
 			Prefab("Prefabs/UI/InGame/PlayerInfo", new[] { "CUIHudPlayerInfo" });
 			Prefab("Prefabs/UI/InGame/FieldObjectInfo", new[] { "CUIHudFieldObjectInfo" });

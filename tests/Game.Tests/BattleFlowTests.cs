@@ -22,7 +22,7 @@ namespace Game.Tests
 		}
 
 		// the debug battle menu: the mode, its score and time limit typed in, the character's preset weapons, then start
-		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0)
+		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0, string i_EnemyMap = null)
 		{
 			// the host's table and the managers that Startup holds
 			Host.SceneTable.Register();
@@ -38,6 +38,11 @@ namespace Game.Tests
 			mode.value = mode.options.FindIndex(o => o.text == i_eMode.ToString());
 			Get<InputField>(game, "fieldMaxScore").text = i_MaxScore.ToString();
 			Get<InputField>(game, "fieldTimeLimit").text = i_TimeLimit.ToString();
+			if (i_EnemyMap != null)
+			{
+				var map = Get<Dropdown>(game, "dropdownUseMapTeam1");
+				map.value = map.options.FindIndex(o => o.text == i_EnemyMap);
+			}
 			if (i_RuleId != 0)
 			{
 				var rule = Get<Dropdown>(game, "dropdownGameRuleDefID");
@@ -114,6 +119,19 @@ namespace Game.Tests
 			var g = Mode<CGameInfoOnline_Wave>();
 			RunUntil(() => { foreach (var enemy in Pawns(1)) Kill(enemy); return g.IsMatchEnd; }, 3000);
 			Assert.True(g.waveHistory.Count > 1);
+			ResultShows(EBattleResult.Victory);
+		}
+	
+		[Fact]
+		public void Demolition_DestroyingTheEnemyTargetIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 0, "BaseMapD");
+			var g = Mode<CGameInfoOnline_Demolition>();
+			var target = UnityEngine.Object.FindObjectsOfType<CMortarUnit>().Single(m => m.TeamId == 1);
+			Assert.Equal(1, g.GRI.GRD.GetScore(1));
+			Kill(target);
+			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Victory);
 		}
 	}

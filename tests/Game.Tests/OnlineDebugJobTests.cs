@@ -10,7 +10,6 @@ namespace Game.Tests
 {
 	public class OnlineDebugJobTests : EngineTest
 	{
-		class Demo : CGameInfoOnline_Demolition { public IEnumerator Login() { return WaitForOtherPlayersLogin(); } public void Begin() { StartMatch(); } }
 		class Instant : CGameInfoOnline_Instant { public void Begin() { StartMatch(); } }
 
 		public OnlineDebugJobTests() { LeaveNetwork(); }
@@ -75,26 +74,6 @@ namespace Game.Tests
 			return p;
 		}
 		static CPlayerPawn Enemy() => Pawn(1, new SUserId(Guid.NewGuid().ToString("N")));
-
-		[Fact]
-		public void OnlineDemolition_EachDestroyedTargetCountsDown_TheLastOneWins()
-		{
-			var g = Online<Demo>(EGameMode.Demolition);
-			Leader();
-			g.GRI.SetScore(ENetTargets.Local, 1, 2);
-			var t1 = new GameObject("t1").AddComponent<CMortarUnit>();
-			var t2 = new GameObject("t2").AddComponent<CMortarUnit>();
-			foreach (var t in new[] { t1, t2 }) { t.SetTeamId(ENetTargets.Local, 1); t.SpawnIn(); AGameInfo.RegisterSceneObjectOnCurrentScene(t); }
-			g.Begin();
-			Kill(t1);
-			Assert.Equal(1, g.GRI.GRD.GetScore(1));
-			Assert.False(g.IsMatchEnd);
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(0));
-			Kill(t2);
-			Assert.True(g.IsMatchEnd);
-			Assert.Equal(EBattleResult.Victory, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Defeat, g.GetBattleResult(1));
-		}
 
 		[Fact]
 		public void OnlineBattleRoyal_RankOneWins_RankZeroDraws_OthersLose()
