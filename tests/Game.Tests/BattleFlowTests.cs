@@ -134,5 +134,23 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Victory);
 		}
+	
+		[Fact]
+		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
+		{
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			SceneManager.LoadScene("Prologue");
+			CGameInfo_Prologue prologue = null;
+			RunUntil(() => (prologue = UnityEngine.Object.FindObjectOfType<CGameInfo_Prologue>()) != null && prologue.IsMatchInProgress);
+			prologue.OnSkipButtonClick();
+			var g = Mode<CGameInfoOffline_Tutorial>();
+			Assert.NotEmpty(Pawns(1));
+			foreach (var enemy in Pawns(1)) Kill(enemy);
+			RunUntil(() => g.IsMatchEnd);
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+			Assert.True(User.GetTutorialData().IsFinished(ETutorialStep.InGame));
+		}
 	}
 }
