@@ -13,6 +13,11 @@ namespace Host
 			Prefab("Prefabs/UI/Common/GoldListPanel", new[] { "ShopGoldListPanel" });
 			Prefab("Prefabs/UI/Tutorial/VideoManagerWindow", new[] { "MoviePlayWindow" });
 			Prefab("Prefabs/UI/OutGame/TutorialSelectWeaponWindow", new[] { "TutorialSelectWeaponWindow" });
+			// home shows the played character as an event pawn, its clothes as meshes of the same kind
+			foreach (var so in Resources.LoadAll<CSO_CharacterDef>("ScriptableObjects/CharaDef"))
+				Prefab(so.m_Def.eventModelResPath, new[] { "CNetworkView+CEventPlayerPawn" });
+			foreach (var so in Resources.LoadAll<CSO_ClothesDef>("ScriptableObjects/ClothesDef"))
+				Prefab(so.m_Def.eventModelResPath, new string[0]);
 			// a scroll controller measures the Mask above it
 			Blanks.Shape<ShopGoldListPanel>(p => Blanks.SetIfNull(p, "listController", Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content")));
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));
@@ -22,6 +27,7 @@ namespace Host
 			{
 				var home = roots[1].GetComponent<CUIHome>();
 				MainCanvas(roots[1]);
+				HomeButtons(home, roots[2].GetComponent<HomeSceneManager>());
 				Blanks.Set(roots[0].GetComponent<CGameInfo_Home>(), "m_Home", home);
 				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "m_Home", home);
 				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "home", home);
@@ -58,6 +64,44 @@ namespace Host
 				tabs[(int)CUIShopManager.ETabTypes.CLOTHES].m_Page.AddComponent<CUIShopColumnClothes>();
 			});
 			Blanks.Shape<AUIItemList_Shop>(OnOffTabs);
+		}
+
+		// home's buttons: the main and side menus' and the sub menu's each load their screen (the side menu's parts
+		// each under its own child); Equip and Information have their code's own listeners
+		static void HomeButtons(CUIHome home, HomeSceneManager manager)
+		{
+			const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			object Part(object o, string field)
+			{
+				var f = Blanks.Field(o.GetType(), field);
+				var part = System.Activator.CreateInstance(f.FieldType, true);
+				f.SetValue(o, part);
+				return part;
+			}
+			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
+			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan"), ("WeaponUpgrade", "UpgradeRoom") })
+				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
+			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
+				Blanks.Set(Part(side, "m_" + name), "m_Button", SceneButton(home.gameObject, "SideMenu/" + name, scene));
+			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;
+			Blanks.Set(manager, "menuPanel", menu);
+			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("Gacha", "Gacha_Simple"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })
+				SceneButton(menu, name, scene);
+			menu.SetActive(false);
+		}
+
+		// a button that loads its scene in place of home (HomeSceneAddSceneButton), or a plain one
+		static UnityEngine.UI.Button SceneButton(GameObject parent, string path, string scene)
+		{
+			var b = Blanks.Add<Button>(parent, path);
+			if (scene != null)
+			{
+				var load = b.gameObject.AddComponent<HomeSceneAddSceneButton>();
+				Blanks.Set(load, "targetScene", scene);
+				Blanks.Set(load, "title", "");
+				Blanks.Set(load, "useAdditive", false);
+			}
+			return b;
 		}
 
 		// a screen's canvas, found by name, with the funds panel that a purchase refreshes

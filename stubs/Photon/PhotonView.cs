@@ -54,8 +54,9 @@ public class PhotonStream
 
 public class PhotonView : Photon.MonoBehaviour
 {
-	int m_ViewID;
-	internal int m_InstantiationId;
+	// serialized as in PUN, so a copy made while instantiating wakes with the ids
+	[SerializeField] int m_ViewID;
+	[SerializeField] internal int m_InstantiationId;
 	object[] m_InstantiationData;
 	bool m_DidAwake;
 	public List<Component> ObservedComponents = new List<Component>();
