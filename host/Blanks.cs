@@ -59,8 +59,10 @@ namespace Host
 				foreach (var f in t.GetFields(kFields))
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-					// a serializable class that the code made holds what the scene file gives its fields
-					if (f.GetValue(o) is object made) { if (Serialized(made.GetType()) && depth < kDepth) FillFields(made, owner, depth + 1); continue; }
+					object cur = f.GetValue(o);
+					// a serializable class the code made itself gets its fields as a deserialized one would
+					if (cur != null && IsSerializable(cur.GetType()) && depth < kDepth) FillFields(cur, Group(owner, Name(f.Name)), depth + 1);
+					if (!(cur is null)) continue;
 					var v = Blank(f.FieldType, Name(f.Name), owner, depth);
 					if (v != null) f.SetValue(o, v);
 				}
@@ -104,16 +106,20 @@ namespace Host
 				return c;
 			}
 			// a serializable class of the game's: a deserialized scene holds one, with its own fields
-			if (Serialized(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
+			if (IsSerializable(type) && type.GetConstructor(Type.EmptyTypes) != null && depth < kDepth)
 			{
 				var o = Activator.CreateInstance(type);
-				FillFields(o, owner, depth + 1);
+				FillFields(o, Group(owner, name), depth + 1);
 				return o;
 			}
 			return null;
 		}
 
-		static bool Serialized(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type);
+		// a serializable class's objects under a child named for its field, so that two of them share none
+		static GameObject Group(GameObject owner, string name) => owner != null ? Child(owner, name, owner.transform is RectTransform).gameObject : null;
+
+		static bool IsSerializable(Type type) => type.IsClass && type.Assembly == s_game && type.IsSerializable && !type.IsAbstract && !typeof(UnityEngine.Object).IsAssignableFrom(type)
+			&& !typeof(Delegate).IsAssignableFrom(type) && !typeof(IDictionary).IsAssignableFrom(type);
 
 		static bool IsUi(GameObject owner, Type type) => owner.transform is RectTransform || IsUi(type);
 		public static bool IsUi(Type type) =>

@@ -1,0 +1,121 @@
+// The table's social and play screens reached from home: clan, story select and its scenario, party list,
+// matching rooms, my page, missions; what their code finds by name or needs beyond the blank rule.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameSocial()
+		{
+			Scene("Clan", null, Clan);
+			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
+			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
+			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
+			Scene("Mission_d", new[] { "CUIMissions", "CUIFundagePanel" }, roots =>
+			{
+				// the missions' list: a scroll view whose content holds the controller and its item template
+				var list = Blanks.Add<CUIMissionScrollController>(Blanks.Add<ScrollRect>(roots[0], "Scroll").gameObject, "Content");
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)Blanks.Add<CUIMissionScrollNode>(list.gameObject, "Item").transform;
+				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_ScrollController", list);
+			});
+			Blanks.Shape<CUIFundagePanel>(panel =>
+			{
+				Blanks.SetIfNull(panel, "m_HomeButton", Blanks.Add<TemplateButtonController>(panel.gameObject, "HomeButton"));
+				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
+				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
+			});
+			// CGameInfo_Adventure takes the script player and the log from its own object
+			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
+			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them
+			foreach (var room in new[] { ("Matching", "CGameInfo_MatchingRoom"), ("MatchingScene", "CGameInfo_MatchingRoomCoop"), ("Matching_CreateParty", "CGameInfo_MatchingRoomCreateParty") })
+				Scene(room.Item1, new[] { "IconPool", room.Item2, "CUIMR_SelectMap+UnityEngine.UI.CustomForcusScrollRect", "CUIMatchingRoom" }, MatchingRoom);
+			// the scene's icons, one for each class and weapon type (the art is left out)
+			Blanks.Shape<IconPool>(pool =>
+			{
+				Blanks.Set(pool, "classIconList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "classIconDetailsList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
+				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
+			});
+			// the panel and the wait window that a matching room makes from its prefabs
+			Prefab("FundagePanel", new[] { "CUIFundagePanel" });
+			Prefab("CmnMatchingWin", new[] { "CUIMatchingWaitWin" });
+		}
+
+		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
+		// greetings, edit) while in a clan, else the invitations and the clan search; each list's row template
+		static void Clan(GameObject[] roots)
+		{
+			roots[1].name = "main_Canvas";
+			var root = roots[1].GetComponent<CClan_Root>();
+			var belong = Frame<CClan_Belong>(root, "m_Belong", "BelongRoot/Belong");
+			Blanks.Set(root, "m_BelongRoot", belong.transform.parent.gameObject);
+			var my = Frame<CClan_MyClan>(belong, "m_BaseFrame", "MyClan");
+			Frame<CClan_MainInformationView>(my, "m_InformationView", "Information");
+			Row<CClan_MemberUnit>(my);
+			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
+			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
+			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
+			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
+			Row<CClan_InvitedUnit>(invited);
+			var search = Blanks.Add<CClan_ClanSearchControl>(invited.transform.parent.gameObject, "Search");
+			var list = Frame<CClan_SearchList>(search, "m_SearchList", "List");
+			Blanks.Set(list, "m_SearchControl", search);
+			Row<CClan_SearchUnit>(list);
+		}
+
+		// a frame of the given kind where the field names only the base
+		static T Frame<T>(Component owner, string field, string path) where T : Component
+		{
+			var frame = Blanks.Add<T>(owner.gameObject, path);
+			Blanks.Set(owner, field, frame);
+			return frame;
+		}
+
+		// a list's row template (m_ListUnit), inactive, holding the row's component
+		static void Row<T>(Component list) where T : Component
+		{
+			var row = Blanks.Add<T>(list.gameObject, "ListUnit").gameObject;
+			row.SetActive(false);
+			Blanks.Set(list, "m_ListUnit", row);
+		}
+
+		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
+		// its page dots), the boost item list's buy window, the character window; the prefabs it makes its panel and
+		// wait window from, and the canvas (with its FundageRoot) they go in
+		static void MatchingRoom(GameObject[] roots)
+		{
+			var ui = roots[3].GetComponent<CUIMatchingRoom>();
+			// the order of the characters it lists: the playable ones
+			Blanks.Set(ui, "SortList", System.Enum.GetValues<ECharacter>().Where(c => c != ECharacter.Unknown && c != ECharacter.All).ToList());
+			var map = ui.SelectMap = roots[2].GetComponent<CUIMR_SelectMap>();
+			map.scrollRect = map.GetComponent<CustomForcusScrollRect>();
+			map.Content = Blanks.Add<GridLayoutGroup>(map.scrollRect.gameObject, "Content");
+			map.scrollRect.content = (RectTransform)map.Content.transform;
+			map.paginatedSelect = Blanks.Add<PaginatedSelect>(map.gameObject, "Pages");
+			map.paginatedSelect.dot = Blanks.Add<Image>(map.paginatedSelect.gameObject, "Dot").gameObject;
+			ui.BoostItemListPanel = Blanks.Add<MatchingBoostItemList>(ui.gameObject, "BoostItemList");
+			Blanks.Set(ui.BoostItemListPanel, "buyController", Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy"));
+			// the character window: a message window, its remove button and the template of its character items
+			object chara = Part(Part(ui, "m_SubWindows"), "m_SelectCharaParts");
+			Blanks.Set(chara, "m_Root", Blanks.Add<CUICmnMessageWin>(ui.gameObject, "SelectChara").gameObject);
+			Blanks.Set(chara, "m_ScrollItemRemove", Blanks.Add<Button>(ui.gameObject, "SelectChara/Remove").gameObject);
+			Blanks.Set(chara, "m_ScrollItemChara", Blanks.Add<CUIMatchingRoom_SelectCharaNode>(ui.gameObject, "SelectChara/List/Chara").gameObject);
+			Blanks.Child(Blanks.Add<Canvas>(ui.gameObject, "Canvas").gameObject, "FundageRoot");
+			Blanks.Set(ui, "m_FundatePanelPrefab", Resources.Load<GameObject>("FundagePanel"));
+			Blanks.Set(ui, "m_CmnMatchingWinPrefab", Resources.Load<GameObject>("CmnMatchingWin"));
+		}
+
+		// a serialized part of the game's own class (a private nested one too), made when still null
+		static object Part(object owner, string field)
+		{
+			var f = Blanks.Field(owner.GetType(), field);
+			if (f.GetValue(owner) == null) f.SetValue(owner, System.Activator.CreateInstance(f.FieldType, true));
+			return f.GetValue(owner);
+		}
+	}
+}
