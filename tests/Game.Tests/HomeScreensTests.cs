@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
@@ -11,33 +11,39 @@ namespace Game.Tests
 	{
 		static string Active => SceneManager.GetActiveScene().name;
 
-		static T Opened<T>(string scene) where T : AGameInfo
+		// what a user types, once the control is there to take it
+		static void Line(string i_Line, string i_Name)
 		{
-			RunUntil(() => Active == scene && UnityEngine.Object.FindObjectOfType<T>() is T info && info.IsMatchInProgress, 900);
-			return UnityEngine.Object.FindObjectOfType<T>();
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
+			Assert.StartsWith("pressed", Host.Presses.Handle(i_Line));
+		}
+
+		static void Opened<T>(string scene) where T : AGameInfo
+		{
+			RunUntil(() => Active == scene && UnityEngine.Object.FindObjectOfType<T>() is T info && info.IsMatchInProgress, 1800);
 		}
 
 		[Fact]
-		public void Home_OfAPlayerPastTheTutorial_OpensTheShopGachaBoxAndHistoryScreens_AndEachGoesBackHome()
+		public void APlayerPastTheTutorial_GoesFromTitleHome_AndThroughHomesButtonsToTheShopGachaBoxAndHistoryScreens_AndBack()
 		{
+			// the stand-in's stored player: registered, the tutorial done
+			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
 			using var server = new LocalGameServer(true);
 			var errors = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg); };
 			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			((CUserTutorialData)User.GetTutorialData()).SetFinish(ETutorialStep.Complete, false);
-			SceneManager.LoadScene("home");
-			var screens = new (CGameInfo_Home.ENextScene, string, Action)[] {
-				(CGameInfo_Home.ENextScene.Shop, "ShopDev", () => Opened<CGameInfo_Shop>("ShopDev").GoHome()),
-				(CGameInfo_Home.ENextScene.Gacha, "Gacha_Simple", () => Opened<CGameInfo_Gacha>("Gacha_Simple").OnBackScene()),
-				(CGameInfo_Home.ENextScene.ReceivingBox, "ReceivingBox", () => Get<Action>(Get<CUIFundagePanel>(Opened<CGameInfo_ReceivingBox>("ReceivingBox"), "m_UIFundagePanel"), "m_OnHomeClick")()),
-				(CGameInfo_Home.ENextScene.PurchaceHistory, "Purchase_history", () => Get<Action>(Get<CUIFundagePanel>(Opened<CGameInfo_PurchaseHistory>("Purchase_history"), "m_UIFundagePanel"), "m_OnHomeClick")()) };
-			foreach (var (next, scene, back) in screens)
+			SceneManager.LoadScene("Startup");
+			Line("press StartButton", "StartButton");
+			foreach (var (menu, button, scene) in new[] { ("SubMenu", "Shop", "ShopDev"), ("SubMenu", "Gacha", "Gacha_Simple"), (null, "ReceivingBox", "ReceivingBox"), ("SubMenu", "PurchaseHistory", "Purchase_history") })
 			{
-				Opened<CGameInfo_Home>("home").GotoNextScene(next);
-				back();
 				Opened<CGameInfo_Home>("home");
+				if (menu != null) Line("press " + menu, menu);
+				Line("press " + button, button);
+				RunUntil(() => Active == scene, 900);
+				Line("press HomeButton", "HomeButton");
 			}
+			Opened<CGameInfo_Home>("home");
+			Assert.Equal("Ann", CSaveDataManager.Instance.UserData.UserName);
 			Assert.Empty(errors);
 		}
 	}
