@@ -13,6 +13,8 @@ namespace Host
 			Prefab("Prefabs/UI/Common/GoldListPanel", new[] { "ShopGoldListPanel" });
 			Prefab("Prefabs/UI/Tutorial/VideoManagerWindow", new[] { "MoviePlayWindow" });
 			Prefab("Prefabs/UI/OutGame/TutorialSelectWeaponWindow", new[] { "TutorialSelectWeaponWindow" });
+			// the first-view guide that a screen shows a player who has not seen it
+			Prefab("Prefabs/UI/Tutorial/Tutorial_AdvCanvas", new[] { "CUITutorialAdventure+CUIAdventure" });
 			// home shows the played character as an event pawn, its clothes as meshes of the same kind
 			foreach (var so in Resources.LoadAll<CSO_CharacterDef>("ScriptableObjects/CharaDef"))
 				Prefab(so.m_Def.eventModelResPath, new[] { "CNetworkView+CEventPlayerPawn" });
