@@ -100,6 +100,8 @@ namespace Host
 		static void MatchingRoom(GameObject[] roots)
 		{
 			var ui = roots[3].GetComponent<CUIMatchingRoom>();
+			// the sortie voices that it picks one of as the battle starts
+			Blanks.Set(roots[1].GetComponent<CGameInfo_MatchingRoom>(), "sortieVoiceIDList", new System.Collections.Generic.List<int> { 1 });
 			// the order of the characters it lists: the playable ones
 			Blanks.Set(ui, "SortList", System.Enum.GetValues<ECharacter>().Where(c => c != ECharacter.Unknown && c != ECharacter.All).ToList());
 			var map = ui.SelectMap = roots[2].GetComponent<CUIMR_SelectMap>();

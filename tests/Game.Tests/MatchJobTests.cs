@@ -14,6 +14,7 @@ namespace Game.Tests
 {
 	public class MatchJobTests : EngineTest
 	{
+		// the room without its scene: the stand-in reaches no master server, which the scene's room waits for
 		class Room : CGameInfo_MatchingRoom { public IEnumerator Run() => MatchInProgressCoroutine(); public List<string> Next() => SetupNextLoadScene(); }
 		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
 
@@ -39,11 +40,9 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		static void Rule(EGameMode mode, int id = 7001)
+		// a shipped game rule for the next battle
+		static void Rule(int id)
 		{
-			var so = ScriptableObject.CreateInstance<CSO_GameRuleDef>();
-			so.m_Def = new CGameRuleDef { id = id, gameRuleData = new CGameRuleData { eGameMode = mode, maxScore = 10, timeLimit = 100f, maxPlayerCountTeam0 = 1, maxPlayerCountTeam1 = 1 } };
-			CResourceManager.Instance.DB.SetupGameRuleDefTableBySOList(new[] { so }, DateTime.Now);
 			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
 			settings.storyId = 0;
 			settings.gameRuleId = id;
@@ -76,7 +75,7 @@ namespace Game.Tests
 		public void MatchingRoom_AStoryStartNeedsTheStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
 		{
 			// the first shipped story: 10 stamina, 5 more a bot, its Annihilation rule
-			Rule(EGameMode.Annihilation, 100000002);
+			Rule(100000002);
 			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
 			var uri = InRoom();
 			var room = Networked<Room>(r =>
@@ -107,7 +106,8 @@ namespace Game.Tests
 		[Fact]
 		public void Result_AWonBattleGoesBackHome_WithTheRewardsTheServerGave()
 		{
-			Rule(EGameMode.Annihilation);
+			Rule(100000002);
+			CSaveDataManager.Instance.UserData.PlayCharacterId = 1;
 			var uri = InRoom();
 			var g = Networked<Anni>();
 			var login = g.Login();
@@ -127,9 +127,6 @@ namespace Game.Tests
 			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 5 });
 
 			ReplicationDataCache.Instance.SetLocalPawnReplicationData(g.LocalPlayerController.Pawn.PRI.PRD);
-			var chara = ScriptableObject.CreateInstance<CSO_CharacterDef>();
-			chara.m_Def = new CCharacterDef { id = uri.URD.InstantiateData.CharacterId };
-			CResourceManager.Instance.DB.SetupCharacterDefTableBySOList(new[] { chara }, DateTime.Now);
 			g.Result();
 			var result = CBattleResult.Instance;
 			Assert.Equal("home", result.backScene);
@@ -151,14 +148,19 @@ namespace Game.Tests
 		[Fact]
 		public void Rematch_TheFirstToContinueGetsARoomFromTheServer_JoinsIt_AndOpensTheMatchingScene()
 		{
-			using var server = new LocalGameServer().Reply(new PBDedicatedServerResp { status = PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345", RoomNumberTeam1 = "54321" });
-			EngineHost.RegisterScene("MatchingScene", () => new GameObject("matching"));
-			Rule(EGameMode.Annihilation);
+			using var server = new LocalGameServer(true).Reply(new PBDedicatedServerResp { status = PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345", RoomNumberTeam1 = "54321" });
+			// a continue after the first shipped story
+			Rule(100000002);
+			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
 			InRoom(1);
+			string room = null;
+			SceneManager.sceneLoaded += (s, m) => room ??= PhotonNetwork.room?.name;
 			var cb = Networked<ContinueBattle>();
 			cb.DoContinueBattle();
-			RunUntil(() => SceneManager.GetActiveScene().name == "MatchingScene");
-			Assert.Equal("42", PhotonNetwork.room.name);
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_MatchingRoomCoop>() != null);
+			Assert.Equal("42", room);
 			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
 			var me = CSaveDataManager.Instance.UserData.UserId;
 			var urd = CNetworkManager.Instance.GetCachedHumanURD(ref me);
@@ -201,13 +203,7 @@ namespace Game.Tests
 		[Fact]
 		public void BattleRoyal_GoToGameRpcLoadsTheBattleRoyalSceneWhileInTheRoom()
 		{
-			Rule(EGameMode.BattleRoyal, 8001);
-			var def = ScriptableObject.CreateInstance<CSO_BattleRoyalDef>();
-			def.gameRuleList = new List<CSO_BattleRoyalDef.GameRuleList> { new CSO_BattleRoyalDef.GameRuleList { GameRuleId = 8001, openDate = DateTime.UtcNow.AddDays(-1).Ticks, closeDate = DateTime.UtcNow.AddDays(1).Ticks } };
-			def.mapList = new List<CSO_BattleRoyalDef.MapList>();
-			typeof(CSO_BattleRoyalDef).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, def);
-			string loaded = null;
-			EngineHost.RegisterScene("Proto_GameSystem_BattleRoyal", () => loaded = "Proto_GameSystem_BattleRoyal");
+			Rule(100000007);
 			InRoom();
 			var br = Networked<CBattleRoyalMatching>(m =>
 			{
@@ -218,7 +214,7 @@ namespace Game.Tests
 				m.UI.Buttons = new CUIBattleRoyalMatching.MyButtons { Ready = Child(ui, "Ready").AddComponent<Button>(), CancelMatching = Child(ui, "Cancel").AddComponent<TemplateButtonController>() };
 			});
 			br.GetComponent<PhotonView>().RPC("RPC_GoToGame", PhotonTargets.AllBufferedViaServer);
-			RunUntil(() => loaded != null);
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfoOnline_BattleRoyal>() != null);
 			Assert.Equal("Proto_GameSystem_BattleRoyal", SceneManager.GetActiveScene().name);
 		}
 	}
