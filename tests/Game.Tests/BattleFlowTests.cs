@@ -80,6 +80,10 @@ namespace Game.Tests
 			Assert.NotEmpty(Pawns(0));
 			var enemy = Pawns(1).First();
 			Assert.True(enemy.PRI.PRD.IsBot);
+			// a hit lowers the bot's health, then a killing blow scores
+			var hit = new SDamageInfo { damage = 30f, eDamageAttrs = EDamageAttr.Bullet };
+			enemy.TakeDamage(ref hit);
+			Assert.Equal(enemy.MaxHealth - 30f, enemy.Health);
 			Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));

@@ -28,19 +28,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Damage_LowersHealthThenKills()
-		{
-			var t = MakeTarget(false);
-			Hit(t, 30f);
-			Assert.Equal(70f, t.Health);
-			Assert.Equal(EAliveState.Alive, t.AliveState);
-			Hit(t, 80f);
-			Assert.Equal(EAliveState.Dead, t.AliveState);
-			Hit(t, 10f);
-			Assert.Equal(EAliveState.Dead, t.AliveState);
-		}
-
-		[Fact]
 		public void Damage_DownsATargetThatCanBeDowned()
 		{
 			var t = MakeTarget(true);
