@@ -14,7 +14,6 @@ namespace Host
 		[Entries]
 		static void BattleEntries()
 		{
-			Scene("DebugBattleMenu", null, roots => Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui)));
 			Scene("UIInGameHud", new[] { "CUIInGameHud" });
 			// the dedicated server's game info speaks through the engine's legacy network view
 			Scene("MatchingRoomDS", null, roots => roots[0].AddComponent<NetworkView>());
@@ -47,6 +46,7 @@ namespace Host
 			Blanks.Shape<CUIInGameHud>(hud => Blanks.SetIfNull(hud, "m_SubCanvas", SubCanvas(hud.gameObject)));
 			Blanks.Shape<SpriteClock>(clock => Blanks.SetIfNull(clock, "numberSprites", new List<Sprite>(new Sprite[10])));
 			Blanks.Shape<CUIHudTop>(top => HudTop(top));
+			Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui));
 			Blanks.Shape<CUIHudWeaponSelect>(select => { if (!select.GetComponent<DragSelect>()) select.gameObject.AddComponent<DragSelect>(); });
 		}
 
