@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Pb;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.TestTree;
@@ -17,46 +18,40 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponDecompose_RefusesAnEquippedWeapon_RemovesTheWeaponAndAddsTheMaterials_KeepsItWhenTheServerRefuses()
 		{
+			uint decompose = new PBWeaponDecompose().CmdNo;
 			using var server = new LocalGameServer()
-				.Reply(new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.SUCCESS, DecompItems = new List<PBWeaponDecomposeResp.DecompItem> { new PBWeaponDecomposeResp.DecompItem { ItemId = Scrap, Num = 4 } } })
-				.Reply(new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.ERROR_NOT_DECOMPOSE });
+				.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.SUCCESS, DecompItems = new List<PBWeaponDecomposeResp.DecompItem> { new PBWeaponDecomposeResp.DecompItem { ItemId = Scrap, Num = 4 } } })
+				.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.ERROR_NOT_DECOMPOSE });
+			int Decomposes() => server.Requests.Count(r => LocalGameServer.CommandOf(r) == decompose);
 			var user = CSaveDataManager.Instance.UserData;
 			foreach (long id in new long[] { 11, 12, 13 }) user.SetWeaponData(new CUserWeaponData { belongingId = id, weaponId = Rifle }, true);
 			var chara = new CUserCharacterData { characterId = Chara };
 			chara.weaponSlotTable[0] = 11;
 			user.SetCharacterData(chara);
 			user.SetMaterialData(new CUserMaterialData { materialId = Scrap, count = 1 });
-			new GameObject("icons").AddComponent<IconPool>();
-
-			var go = new GameObject("WeaponDecomposeWindow");
-			go.SetActive(false);
-			var window = go.AddComponent<WeaponDecomposeWindow>();
-			CUICmnMessageWin message = Window(new GameObject("message")), alert = Window(new GameObject("alert"));
-			var result = Window<CUIWeaponDecomposeWin>(new GameObject("result"), w =>
-			{
-				var item = Under<RectTransform>(w.gameObject, "Item");
-				Set(item.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", item.gameObject.AddComponent<Image>());
-				Set(w, "m_ItemBase", item);
-				Set(w, "m_ListParent", Under<RectTransform>(w.gameObject, "List"));
-				Set(w, "CloseButton", Under<Button>(w.gameObject, "Close"));
-			});
-			var tapLock = new GameObject("TapLock");
-			foreach (var (f, v) in new (string, object)[] { ("m_CmnMessageWin", message), ("alertWindow", alert), ("m_DecomposeWin", result), ("TapLock", tapLock) }) Set(window, f, v);
-			go.SetActive(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			// the window opens over home, which holds the icons
+			SceneManager.LoadScene("home");
+			RunUntil(() => IconPool.instance != null);
+			var window = WeaponDecomposeWindow.GetInstance(null);
+			CUICmnMessageWin message = Get<CUICmnMessageWin>(window, "m_CmnMessageWin"), alert = Get<CUICmnMessageWin>(window, "alertWindow");
+			var result = Get<CUIWeaponDecomposeWin>(window, "m_DecomposeWin");
+			var tapLock = Get<GameObject>(window, "TapLock");
 			void Select(long id) => Set(window, "nowSelectWeaponData", user.GetWeaponData(id));
 
 			Select(11);
 			window.OnClickDecomposeButton();
 			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("装備中の武器は分解できません。", Message(message));
-			Assert.Empty(server.Requests);
+			Assert.Equal(0, Decomposes());
 			PressOk(message);
 
 			Select(12);
 			window.OnClickDecomposeButton();
 			PressOk(alert);
 			RunUntil(() => user.GetWeaponData(12) == null);
-			Assert.Equal(12, Sent(server.Requests.Last(), new PBWeaponDecompose()).WeaponId);
+			Assert.Equal(12, Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == decompose), new PBWeaponDecompose()).WeaponId);
 			Assert.Equal(5, user.GetMaterialData(Scrap).Count);
 			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.False(tapLock.activeSelf);
@@ -65,7 +60,7 @@ namespace Game.Tests
 			Select(13);
 			window.OnClickDecomposeButton();
 			PressOk(alert);
-			RunUntil(() => server.Requests.Count == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
+			RunUntil(() => Decomposes() == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("Rifleの分解に失敗しました。", Message(message));
 			Assert.NotNull(user.GetWeaponData(13));
 			Assert.Equal(5, user.GetMaterialData(Scrap).Count);
@@ -74,40 +69,24 @@ namespace Game.Tests
 		[Fact]
 		public void CharacterUpgrade_SpendsChipsAndMedalsForTheServersExp_AndARefusalChangesNothing()
 		{
+			uint reinforce = new PBCharacterReinforce().CmdNo;
 			using var server = new LocalGameServer()
-				.Reply(new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.SUCCESS, ReinforceExp = 120 })
-				.Reply(new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.FAILURE });
+				.ReplyTo(reinforce, new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.SUCCESS, ReinforceExp = 120 })
+				.ReplyTo(reinforce, new PBCharacterReinforceResp { status = PBCharacterReinforceResp.Status.FAILURE });
 			var user = CSaveDataManager.Instance.UserData;
 			user.Exp = 300; // player level 2, the cap of the character level
 			user.GMoney = 1000;
 			user.SetCharacterData(new CUserCharacterData { characterId = Chara });
 			user.SetChipData(new CUserChipData { chipId = Chip, count = 5 });
-			var funds = new GameObject("funds");
-			funds.SetActive(false);
-			CUIFundagePanel.instance = funds.AddComponent<CUIFundagePanel>();
-			var medals = Under<Text>(funds, "Medals");
-			foreach (var (f, v) in new (string, object)[] { ("m_GMoneyText", medals), ("PlayerName", Under<Text>(funds)), ("staminaGaugeFill", Under<Image>(funds)) }) Set(CUIFundagePanel.instance, f, v);
-
-			var go = new GameObject("CharacterUpgradeWindow");
-			go.SetActive(false);
-			var manager = go.AddComponent<CUICharacterUpgradeManager>();
-			var reinforce = Under<CharaReinforceWindow>(go);
-			var confirm = new GameObject("Confirm");
-			confirm.transform.SetParent(reinforce.transform);
-			Under<RectTransform>(confirm, "Dialogue");
-			Set(reinforce, "upgradeConfirmWindow", confirm);
-			var detail = Under<CUICharacterUpgradeDetailWindow>(go);
-			var levelUp = Under<CUICharacterLevelUpAnimation>(go);
-			Set(levelUp, "m_Animator", levelUp.gameObject.AddComponent<Animator>());
-			levelUp.gameObject.SetActive(false);
-			var column = Under<CharaUpGradeItemColum>(detail.gameObject);
-			column.gameObject.SetActive(false);
-			Set(column, "TotalCountText", Under<Text>(column.gameObject));
-			Set(detail, "m_MaterialColumList", new List<CharaUpGradeItemColum> { column });
-			Set(detail, "m_CharacterLevelUpAnimation", levelUp);
-			var message = Window(new GameObject("message"));
-			foreach (var (f, v) in new (string, object)[] { ("ReinforceWindow", reinforce), ("m_CmnMessageWin", message), ("DetailWindow", detail) }) Set(manager, f, v);
-			go.SetActive(true);
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("CharacterUpgrade");
+			RunUntil(() => AGameInfo.Current is CGameInfo_CharacterUpgrade info && info.IsMatchInProgress);
+			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
+			var detail = Get<CUICharacterUpgradeDetailWindow>(manager, "DetailWindow");
+			var column = detail.GetMaterialList().Single();
+			var levelUp = Get<CUICharacterLevelUpAnimation>(detail, "m_CharacterLevelUpAnimation");
+			var message = Get<CUICmnMessageWin>(manager, "m_CmnMessageWin");
+			var medals = Get<Text>(CUIFundagePanel.instance, "m_GMoneyText");
 			// what the detail window holds after two chips are added: the chosen chips, their exp and medal cost
 			void Choose()
 			{
@@ -118,8 +97,8 @@ namespace Game.Tests
 
 			Choose();
 			manager.OnClickDecideButton();
-			RunUntil(() => levelUp.gameObject.activeSelf);
-			var sent = Sent(server.Requests.Last(), new PBCharacterReinforce());
+			RunUntil(() => user.GetChipData(Chip).Count == 3 && levelUp.gameObject.activeSelf);
+			var sent = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == reinforce), new PBCharacterReinforce());
 			Assert.Equal((int)ECharacter.PC_Yuzuki, sent.CharacterId);
 			Assert.Equal((Chip, 2), (sent.Materials.Single().ChipId, sent.Materials.Single().Num));
 			var upgraded = new CUICharacterUpgradeScrollData(user.GetCharacterData(Chara));
@@ -130,7 +109,7 @@ namespace Game.Tests
 
 			Choose();
 			manager.OnClickDecideButton();
-			RunUntil(() => server.Requests.Count == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
+			RunUntil(() => server.Requests.Count(r => LocalGameServer.CommandOf(r) == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
 			Assert.Equal((120u, 3, 900u), (user.GetCharacterData(Chara).Exp, user.GetChipData(Chip).Count, user.GMoney));
 		}
