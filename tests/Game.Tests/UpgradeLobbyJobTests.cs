@@ -46,22 +46,25 @@ namespace Game.Tests
 		[Fact]
 		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
 		{
-			using var server = new LocalGameServer().Reply(new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
-			var info = Make<CGameInfo_DataConvert>();
-			InputField pass = Make<InputField>(), again = Make<InputField>();
-			var code = Make<Text>();
-			Set(info, "m_PasswordField", pass); Set(info, "m_PasswordResnter", again); Set(info, "m_CodeText", code);
+			uint generate = new PBMigrationCodeGenerate().CmdNo;
+			using var server = new LocalGameServer().ReplyTo(generate, new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("DataConvert");
+			CGameInfo_DataConvert info = null;
+			RunUntil(() => (info = UnityEngine.Object.FindObjectOfType<CGameInfo_DataConvert>()) != null && info.IsMatchInProgress);
+			InputField pass = Get<InputField>(info, "m_PasswordField"), again = Get<InputField>(info, "m_PasswordResnter");
+			var code = Get<Text>(info, "m_CodeText");
 			foreach (var (p, a) in new[] { ("short7x", "short7x"), ("thirteen13131", "thirteen13131"), ("password1", "password2") })
 			{
 				pass.text = p; again.text = a;
 				info.OnGenerate();
 			}
 			EngineHost.Run(5);
-			Assert.Empty(server.Requests);
+			Assert.DoesNotContain(server.Requests, r => LocalGameServer.CommandOf(r) == generate);
 			pass.text = again.text = "password1";
 			info.OnGenerate();
 			RunUntil(() => code.text == "ABCD1234EFGH");
-			Assert.True(server.Requests.TryDequeue(out var form));
+			var form = server.Requests.Single(r => LocalGameServer.CommandOf(r) == generate);
 			Assert.Equal("password1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
 		}
 
@@ -117,27 +120,24 @@ namespace Game.Tests
 		[Fact]
 		public void TreasureBox_ReceiveAddsTheRewardsAndClearsTheOpeningFlag()
 		{
+			uint receipt = new PBTreasureOpenReceipt().CmdNo;
 			using var server = new LocalGameServer()
-				.Reply(new PBTreasureOpenReceiptResp { status = PBTreasureOpenReceiptResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureOpenReceiptResp.ReceiveItem> { new PBTreasureOpenReceiptResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 300 } } });
+				.ReplyTo(receipt, new PBTreasureOpenReceiptResp { status = PBTreasureOpenReceiptResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureOpenReceiptResp.ReceiveItem> { new PBTreasureOpenReceiptResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 300 } } });
 			var user = CMonoSingleton<CSaveDataManager>.Instance.UserData;
 			user.SetTreasureBoxOpen(true);
 			uint medals = user.GMoney;
-			var ctrl = Make<TreasureOpenWindowController>();
-			var result = Make<TreasureOpenResultWin>();
-			var node = new GameObject("item").AddComponent<RectTransform>();
-			Set(node.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", node.gameObject.AddComponent<Image>());
-			Set(result, "m_ItemBase", node);
-			Set(result, "m_ListParent", new GameObject("list").AddComponent<RectTransform>());
-			Set(ctrl, "treasureOpenResult", result);
-			Set(ctrl, "treasureBoxOpenWin", Make<TreasureBoxOpenWin>());
-			Set(ctrl, "cmnMessageWin", Make<CUICmnMessageWin>());
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("TreasureBox");
+			RunUntil(() => AGameInfo.Current is CGameInfo_TreasureBox info && info.IsMatchInProgress);
+			var ctrl = Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController");
+			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
 			bool changed = false;
 			ctrl.OpenFromTreasureMenu(new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", Status = PBTreasureListResp.TreasureBox.BoxStatus.OPENED }, false, c => changed = c);
 			ctrl.OnClickRecieveButton();
 			RunUntil(() => result.WindowState != AUIMessageWin.EWindowState.Closed);
 			Assert.Equal(medals + 300, user.GMoney);
 			Assert.False(user.EnableNowOpenTreasureBox());
-			Assert.Equal(9, PBTreasureOpenReceipt.Deserialize(Convert.FromHexString(server.Requests.First()["send2"]), new PBTreasureOpenReceipt()).Id);
+			Assert.Equal(9, PBTreasureOpenReceipt.Deserialize(Convert.FromHexString(server.Requests.First(r => LocalGameServer.CommandOf(r) == receipt)["send2"]), new PBTreasureOpenReceipt()).Id);
 			BackHistoryManager.Instance.InvokeAction();
 			RunUntil(() => changed);
 		}
