@@ -26,35 +26,17 @@ namespace Game.Tests
 		[Fact]
 		public void DataConvert_Input_RefusedCodeShowsTheMessageAndClearsTheFields_AcceptedCodeReturnsToTheTitle()
 		{
-			using var server = new LocalGameServer();
-			server.Reply(new PBMigrationResp { status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE })
-				.Reply(new PBMigrationResp { status = PBMigrationResp.Status.SUCCESS });
-			CUICmnMessageWin win = null;
-			InputField code = null, pass = null;
-			Button enter = null;
-			bool titleLoaded = false;
-			EngineHost.RegisterScene("DataConvert_Input", () =>
-			{
-				var go = new GameObject("DataConvert_Input");
-				go.SetActive(false);
-				go.AddComponent<CGameInfo_DataConvert_Input>();
-				var ui = go.AddComponent<CUIDataConvert_Input>();
-				Set(ui, "m_UICmnMsgWin", win = Window(Child(go, "Msg")));
-				Set(ui, "m_BackButton", Child(go, "Back").AddComponent<Button>());
-				Set(ui, "m_EnterButton", enter = Child(go, "Enter").AddComponent<Button>());
-				foreach (var (f, name) in new[] { ("m_CodeInput", "Code"), ("m_PassInput", "Pass") })
-				{
-					var parts = Activator.CreateInstance(typeof(CUIDataConvert_Input).GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
-					var field = Child(go, name).AddComponent<InputField>();
-					parts.GetType().GetField("m_InputText").SetValue(parts, field);
-					Set(ui, f, parts);
-					if (name == "Code") code = field; else pass = field;
-				}
-				go.SetActive(true);
-			});
-			EngineHost.RegisterScene("Title", () => { titleLoaded = true; new GameObject("Title"); });
+			uint migrate = new PBMigration().CmdNo;
+			using var server = new LocalGameServer().ReplyTo(migrate, new PBMigrationResp { status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE })
+				.ReplyTo(migrate, new PBMigrationResp { status = PBMigrationResp.Status.SUCCESS });
 			SceneManager.LoadScene("DataConvert_Input");
 			RunUntil(() => AGameInfo.Current is CGameInfo_DataConvert_Input g && g.IsMatchInProgress);
+			var ui = UnityEngine.Object.FindObjectOfType<CUIDataConvert_Input>();
+			var win = Get<CUICmnMessageWin>(ui, "m_UICmnMsgWin");
+			var enter = Get<Button>(ui, "m_EnterButton");
+			InputField code = Get<InputField>(Get<object>(ui, "m_CodeInput"), "m_InputText"), pass = Get<InputField>(Get<object>(ui, "m_PassInput"), "m_InputText");
+			bool titleLoaded = false;
+			SceneManager.sceneLoaded += (scene, mode) => titleLoaded |= string.Equals(scene.name, "title", StringComparison.OrdinalIgnoreCase);
 
 			code.text = "abcd1234efgh";
 			pass.text = "pw1";
@@ -76,27 +58,27 @@ namespace Game.Tests
 			Assert.False(titleLoaded);
 			Click(Ok(done));
 			RunUntil(() => titleLoaded && string.Equals(SceneManager.GetActiveScene().name, "title", StringComparison.OrdinalIgnoreCase));
-			var sent = Send<PBMigration>(server, 1);
+			var sent = PBMigration.Deserialize(Convert.FromHexString(server.Requests.Last(r => LocalGameServer.CommandOf(r) == migrate)["send2"]));
 			Assert.Equal(("ABCD1234EFGH", "PW12", CWebRequestManager.Instance.GetUIID()), (sent.MigrationCode, sent.Password, sent.Uiid));
 		}
 
 		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 7 } };
 
-		// the treasure popups with the inspector references the handlers use
+		// the treasure box screen's open window, as the list opens it
 		static TreasureOpenWindowController Treasure(out CUICmnMessageWin win)
 		{
-			var go = new GameObject("treasure");
-			var ctrl = go.AddComponent<TreasureOpenWindowController>();
-			Set(ctrl, "treasureBoxOpenWin", Child(go, "open").AddComponent<TreasureBoxOpenWin>());
-			Set(ctrl, "cmnMessageWin", win = Window(Child(go, "msg")));
+			SceneManager.LoadScene("TreasureBox");
+			RunUntil(() => AGameInfo.Current is CGameInfo_TreasureBox info && info.IsMatchInProgress);
+			var ctrl = Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController");
+			win = Get<CUICmnMessageWin>(ctrl, "cmnMessageWin");
 			return ctrl;
 		}
 
 		[Fact]
 		public void TreasureBox_StartIsRefusedWhileAnotherOpens_StartSendsTheBox_DestroyReportsFailureAndSuccess()
 		{
-			uint destroy = new PBTreasureDestruction().CmdNo;
-			using var server = new LocalGameServer().ReplyTo(new PBTreasureOpen().CmdNo, new PBTreasureOpenResp { status = PBTreasureOpenResp.Status.SUCCESS })
+			uint destroy = new PBTreasureDestruction().CmdNo, open = new PBTreasureOpen().CmdNo;
+			using var server = new LocalGameServer().ReplyTo(open, new PBTreasureOpenResp { status = PBTreasureOpenResp.Status.SUCCESS })
 				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.FAILURE })
 				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.SUCCESS });
 			var ctrl = Treasure(out var win);
@@ -112,13 +94,13 @@ namespace Game.Tests
 			ctrl.OpenFromTreasureMenu(Box, true, changed.Add);
 			ctrl.OnClickOpenStartButton();
 			Answer("開封失敗");
-			Assert.Empty(server.Requests);
+			Assert.DoesNotContain(server.Requests, r => LocalGameServer.CommandOf(r) == open);
 
 			ctrl.OpenFromTreasureMenu(Box, false, changed.Add);
 			ctrl.OnClickOpenStartButton();
 			Answer("開封開始");
 			Assert.Equal("boxの開封を開始しました。", Message(win));
-			Assert.Equal(9, Send<PBTreasureOpen>(server, 0).Id);
+			Assert.Equal(9, PBTreasureOpen.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == open)["send2"])).Id);
 
 			ctrl.OnClickDeleteButton();
 			Answer("通信エラー");
@@ -139,12 +121,7 @@ namespace Game.Tests
 			PBTreasureSpeedOpen Sent(int i) => PBTreasureSpeedOpen.Deserialize(Convert.FromHexString(server.Requests.Where(r => LocalGameServer.CommandOf(r) == speed).ElementAt(i)["send2"]));
 			var ctrl = Treasure(out var win);
 			var go = ctrl.gameObject;
-			var result = Child(go, "result").AddComponent<TreasureOpenResultWin>();
-			var node = new GameObject("item").AddComponent<RectTransform>();
-			Set(node.gameObject.AddComponent<CUIWeaponDecomposeNode>(), "icon", node.gameObject.AddComponent<Image>());
-			Set(result, "m_ItemBase", node);
-			Set(result, "m_ListParent", Child(go, "list").AddComponent<RectTransform>());
-			Set(ctrl, "treasureOpenResult", result);
+			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
 			var goldGo = Child(go, "gold");
 			goldGo.SetActive(false);
 			var gold = goldGo.AddComponent<TreasureGoldOpenWindow>();
