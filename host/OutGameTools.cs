@@ -32,13 +32,6 @@ namespace Host
 				foreach (string f in new[] { "m_UICharacterList", "m_UIClothesList" })
 					AnimCheckList(roots[1].GetComponent<CUIEvcCustomTest>(), f);
 			});
-			// the shipped characters' models for events, and their clothes' meshes
-			foreach (string chara in new[] { "Tohka", "Yuzuki" })
-			{
-				Prefab("Prefabs/Event/" + chara, new[] { "CEventPlayerPawn", "CNetworkView" }, root => root.AddComponent<PhotonView>());
-				Prefab("Prefabs/Event/" + chara + "Tops", new string[0]);
-				Prefab("Prefabs/Event/" + chara + "Bottoms", new string[0]);
-			}
 			// the camera is on the viewer's object; the model's head is the bone it follows
 			Scene("characterView", null, roots =>
 			{
@@ -75,8 +68,6 @@ namespace Host
 				Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1").isOn = true;
 				Blanks.Set(ui, "m_dispModeToggleGroup", go.transform.Find("Disp").GetComponent<ToggleGroup>());
 			});
-			// a screen's first-view guide reads its page as an adventure
-			Prefab("Prefabs/UI/Tutorial/Tutorial_AdvCanvas", new[] { "CUITutorialAdventure+CUIAdventure" });
 			// home's menu opens the character custom over home; home shows its character with the class icon, a
 			// title for each shipped character and the four weapon slots, and its background panel passes taps on
 			Scene("home", null, roots =>

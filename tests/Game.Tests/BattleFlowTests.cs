@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.TestTree;
+
+namespace Game.Tests
+{
+	// Battles as the program starts them: the debug battle menu's offline start, the field and mode scenes from the
+	// host's table and the shipped data, pawns and bots spawned by the mode, the match ended by its rule, the result
+	public class BattleFlowTests : EngineTest
+	{
+		// as in a new process: no pawn data cached from an earlier match
+		public BattleFlowTests() { LeaveNetwork(); ReplicationDataCache.Instance.ClearReplicationData(); }
+
+		public override void Dispose()
+		{
+			LeaveNetwork();
+			base.Dispose();
+		}
+
+		// the debug battle menu: the mode, its score and time limit typed in, the character's preset weapons, then start
+		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0, string i_EnemyMap = null)
+		{
+			// the host's table and the managers that Startup holds
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			// the user's first character, as the server hands it over at login
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			SceneManager.LoadScene("DebugBattleMenu");
+			CGameInfo_DebugBattleMenu menu = null;
+			RunUntil(() => (menu = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugBattleMenu>()) != null && menu.IsMatchInProgress);
+			var ui = UnityEngine.Object.FindObjectOfType<CUIDebugBattleMenu>();
+			object game = Get<object>(ui, "m_GameSettings"), player = Get<object>(ui, "m_PlayerSettings");
+			var mode = Get<Dropdown>(game, "dropdownGameMode");
+			mode.value = mode.options.FindIndex(o => o.text == i_eMode.ToString());
+			Get<InputField>(game, "fieldMaxScore").text = i_MaxScore.ToString();
+			Get<InputField>(game, "fieldTimeLimit").text = i_TimeLimit.ToString();
+			if (i_EnemyMap != null)
+			{
+				var map = Get<Dropdown>(game, "dropdownUseMapTeam1");
+				map.value = map.options.FindIndex(o => o.text == i_EnemyMap);
+			}
+			if (i_RuleId != 0)
+			{
+				var rule = Get<Dropdown>(game, "dropdownGameRuleDefID");
+				rule.value = rule.options.FindIndex(o => o.text.EndsWith("id = " + i_RuleId));
+			}
+			Click(Get<Button>(game, "buttonNext"));
+			Click(Get<Button>(player, "buttonWeaponPreset"));
+			Click(Get<Button>(player, "buttonNext"));
+		}
+
+		static T Mode<T>() where T : AGameInfoInGame
+		{
+			T g = null;
+			RunUntil(() => (g = UnityEngine.Object.FindObjectOfType<T>()) != null && g.IsMatchInProgress, 1200);
+			return g;
+		}
+
+		static string[] Scenes() => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
+
+		static CPlayerPawn[] Pawns(int i_TeamId) => UnityEngine.Object.FindObjectsOfType<CPlayerPawn>().Where(p => p.TeamId == i_TeamId && p.AliveState == EAliveState.Alive).ToArray();
+
+		static void ResultShows(EBattleResult i_eResult)
+		{
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			Assert.Equal(i_eResult, CBattleResult.Instance.localResult);
+		}
+
+		[Fact]
+		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWin()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.AllOutWar, 1, 180);
+			var g = Mode<CGameInfo_MapTest>();
+			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_MapTest" }, Scenes().Where(n => n.StartsWith("Proto") || n.StartsWith("GameField")));
+			Assert.NotEmpty(Pawns(0));
+			var enemy = Pawns(1).First();
+			Assert.True(enemy.PRI.PRD.IsBot);
+			// a hit lowers the bot's health, then a killing blow scores
+			var hit = new SDamageInfo { damage = 30f, eDamageAttrs = EDamageAttr.Bullet };
+			enemy.TakeDamage(ref hit);
+			Assert.Equal(enemy.MaxHealth - 30f, enemy.Health);
+			Kill(enemy);
+			RunUntil(() => g.IsMatchEnd);
+			Assert.Equal(0, g.GRI.GRD.GetScore(1));
+			ResultShows(EBattleResult.Win);
+		}
+	
+		[Fact]
+		public void Annihilation_KillingEveryEnemyWins()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
+			var g = Mode<CGameInfoOnline_Annihilation>();
+			foreach (var enemy in Pawns(1)) Kill(enemy);
+			RunUntil(() => g.IsMatchEnd);
+			ResultShows(EBattleResult.Win);
+		}
+	
+		[Fact]
+		public void Defense_SurvivingToTheTimeOutIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Defense, 1, 2, 100000004);
+			var g = Mode<CGameInfoOnline_Defense>();
+			Assert.NotEmpty(Pawns(1));
+			// the clock runs a second a frame to the time-out
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 600);
+			EngineHost.FrameStep = 1f / 60f;
+			ResultShows(EBattleResult.Victory);
+		}
+
+		[Fact]
+		public void Wave_ClearingEveryWaveIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Wave, 1, 180, 100000006);
+			var g = Mode<CGameInfoOnline_Wave>();
+			RunUntil(() => { foreach (var enemy in Pawns(1)) Kill(enemy); return g.IsMatchEnd; }, 3000);
+			Assert.True(g.waveHistory.Count > 1);
+			ResultShows(EBattleResult.Victory);
+		}
+	
+		[Fact]
+		public void Demolition_DestroyingTheEnemyTargetIsAVictory()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 0, "BaseMapD");
+			var g = Mode<CGameInfoOnline_Demolition>();
+			var target = UnityEngine.Object.FindObjectsOfType<CMortarUnit>().Single(m => m.TeamId == 1);
+			Assert.Equal(1, g.GRI.GRD.GetScore(1));
+			Kill(target);
+			RunUntil(() => g.IsMatchEnd);
+			ResultShows(EBattleResult.Victory);
+		}
+	
+		[Fact]
+		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
+		{
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			SceneManager.LoadScene("Prologue");
+			CGameInfo_Prologue prologue = null;
+			RunUntil(() => (prologue = UnityEngine.Object.FindObjectOfType<CGameInfo_Prologue>()) != null && prologue.IsMatchInProgress);
+			prologue.OnSkipButtonClick();
+			var g = Mode<CGameInfoOffline_Tutorial>();
+			Assert.NotEmpty(Pawns(1));
+			foreach (var enemy in Pawns(1)) Kill(enemy);
+			RunUntil(() => g.IsMatchEnd);
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+			Assert.True(User.GetTutorialData().IsFinished(ETutorialStep.InGame));
+		}
+	}
+}
