@@ -132,15 +132,8 @@ namespace Host
 				foreach (var plate in plates) Blanks.Keep(plate, "m_MenuWeapon", "CustumeMeue");
 				Blanks.Set(row, "m_Items", plates.Select(p => p.gameObject).ToArray());
 			});
-			// the decompose list's weapon icons come from the scene's icon pool, which holds an entry for each class and weapon type
+			// the decompose list's weapon icons come from the scene's icon pool
 			Scene("WeaponDecompose", null, roots => Blanks.Add<IconPool>(roots[1], "IconPool"));
-			Blanks.Shape<IconPool>(pool =>
-			{
-				var classes = System.Enum.GetValues(typeof(EClass)).Cast<EClass>();
-				Blanks.Set(pool, "classIconList", classes.Select(c => new ClassIcon { characterClass = c }).ToList());
-				Blanks.Set(pool, "classIconDetailsList", classes.Select(c => new ClassIcon { characterClass = c }).ToList());
-				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues(typeof(EWeaponType)).Cast<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
-			});
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
 			Blanks.Shape<CInfiniteScrollEx>(s =>
