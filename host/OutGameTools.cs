@@ -93,7 +93,6 @@ namespace Host
 			});
 			// the map editor: its info adds the controller once the HUD's scene is loaded; the field holds the main
 			// camera, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
-			Scene("Proto_GameSystem_MapEditor", new[] { "CMapEditorInfo" });
 			Scene("Proto_GameField_MapEditor", new[] { "" }, roots => Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera");
 			Scene("Proto_UI_MapEditor", new[] { "CUIMapEditorHud" }, roots =>
 			{

@@ -58,7 +58,7 @@ namespace Host
 			{ "DebugHome", new[] { "CGameInfo_DebugHome", "CUIDebugHome" } },
 			{ "DebugBattleMenu", new[] { "CGameInfo_DebugBattleMenu", "CUIDebugBattleMenu" } },
 			{ "Proto_GameField_MapEditor", new string[0] },
-			{ "Proto_GameSystem_MapEditor", new[] { "CMapEditorInfo", "CMapEditorController", "CUIMapEditorHud" } },
+			{ "Proto_GameSystem_MapEditor", new[] { "CMapEditorInfo" } },
 			{ "CharaAnimCheck", new[] { "CUICharaAnimCheck" } },
 			{ "characterView", new[] { "CGameInfo_CharacterView", "CCharacterViewCamera" } },
 			{ "SoundTest", new[] { "CGameInfo_SoundTest", "CUISoundTest" } },
