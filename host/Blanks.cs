@@ -41,9 +41,11 @@ namespace Host
 		public static void Fill(params GameObject[] roots)
 		{
 			SceneTable.Extend();
+			// a shape may fill a part of its own (nested): the outer roots stay
+			var outer = s_roots;
 			s_roots = roots;
 			try { foreach (var root in roots) Fill(root, 0); }
-			finally { s_roots = null; }
+			finally { s_roots = outer; }
 		}
 
 		static void Fill(GameObject root, int depth)

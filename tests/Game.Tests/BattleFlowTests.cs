@@ -70,6 +70,18 @@ namespace Game.Tests
 			Assert.Equal(i_eResult, CBattleResult.Instance.localResult);
 		}
 
+		// the result's flow: its confirm button steps past the ranking and the rewards, then the final state's back
+		// button leaves for the battle's back scene
+		static void GoesBack()
+		{
+			var flow = UnityEngine.Object.FindObjectOfType<ResultSceneFlowController>();
+			var confirm = Get<TemplateButtonController>(flow, "confirmButton");
+			var back = Get<System.Collections.Generic.List<GameObject>>(flow, "storyHostFinalState")[0];
+			RunUntil(() => { if (confirm.gameObject.activeInHierarchy) Click(confirm); return back.activeInHierarchy; }, 1200);
+			Click(back.GetComponent<Button>());
+			RunUntil(() => SceneManager.GetActiveScene().name == CBattleResult.Instance.backScene, 1200);
+		}
+
 		[Fact]
 		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWin()
 		{
@@ -99,6 +111,7 @@ namespace Game.Tests
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Win);
+			GoesBack();
 		}
 	
 		[Fact]
@@ -113,6 +126,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd, 600);
 			EngineHost.FrameStep = 1f / 60f;
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 
 		[Fact]
@@ -124,6 +138,7 @@ namespace Game.Tests
 			RunUntil(() => { foreach (var enemy in Pawns(1)) Kill(enemy); return g.IsMatchEnd; }, 3000);
 			Assert.True(g.waveHistory.Count > 1);
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 	
 		[Fact]
@@ -137,6 +152,7 @@ namespace Game.Tests
 			Kill(target);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 	
 		[Fact]

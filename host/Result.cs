@@ -1,0 +1,52 @@
+// The table's result screen: the icons and the funds panel whose rank the flow sets, the rows that its lists
+// copy (a reward panel, a character's weapon wear with a status a weapon slot, a ranking strip), and the back
+// button that each final state shows, which leaves through the manager for the battle's back scene.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void ResultEntries()
+		{
+			// the flow plays the intro of the characters that the manager stands by: one character controller
+			Scene("result", new[] { "IconPool", "CUIResult", "ResultSceneManager", "CUIFundagePanel" }, roots =>
+			{
+				var manager = roots[2].GetComponent<ResultSceneManager>();
+				var flow = Blanks.Add<ResultSceneFlowController>(roots[2], "Flow");
+				var characters = Blanks.Add<ResultCharacterController>(roots[2], "Characters");
+				Blanks.Set(manager, "resultFlow", flow);
+				Blanks.Set(manager, "characterController", characters);
+				Blanks.Set(flow, "characterController", characters);
+			});
+			Blanks.Shape<ResultSceneFlowController>(flow =>
+			{
+				var back = Blanks.Add<Button>(flow.gameObject, "BackButton");
+				back.onClick.AddListener(() => ResultSceneManager.Instance.MoveToScene(CBattleResult.Instance.backScene));
+				back.gameObject.SetActive(false);
+				foreach (string state in new[] { "multiPlayFinalState", "storyHostFinalState", "storyGuestFinalState" })
+					Blanks.SetIfNull(flow, state, new List<GameObject> { back.gameObject });
+			});
+			Blanks.Shape<ReultAchievementController>(c => Blanks.SetIfNull(c, "pannelModel", Model<ResultAchievementPannelController>(c.gameObject, "PannelModel")));
+			Blanks.Shape<ResultMaintenanceController>(c => Blanks.SetIfNull(c, "WeaponDeteriorationDetailModel", Model<WeaponDeteriorationDetail>(c.gameObject, "DetailModel")));
+			Blanks.Shape<ResultRankingController>(c => Blanks.SetIfNull(c, "resultPlayerRankingPannel", Model<ResultRankingPannel>(c.gameObject, "RankingPannel")));
+			Blanks.Shape<WeaponDeteriorationDetail>(d =>
+			{
+				var slots = new List<WeaponDamageStatus>();
+				for (int i = 0; i < CUserCharacterData.MaxWeaponSlotCount; i++) slots.Add(Blanks.Add<WeaponDamageStatus>(d.gameObject, "Slot" + i));
+				Blanks.SetIfNull(d, "statusList", slots);
+			});
+		}
+
+		// a model that the code copies: a filled child holding T
+		static GameObject Model<T>(GameObject parent, string name) where T : Component
+		{
+			var go = Blanks.Add<T>(parent, name).gameObject;
+			Blanks.Fill(go);
+			return go;
+		}
+	}
+}
