@@ -62,6 +62,19 @@ namespace Game.Tests
 		// a master-data def beside the shipped ones (a shipped file of the same name is replaced)
 		protected void Def(string folder, string json, string name = "def") => Resource("ScriptableObjects/" + folder + "/" + name + ".json", "{\"m_Def\":" + json + "}");
 
+		// a player whom the server's stand-in keeps as registered, the tutorial done (write before the stand-in starts)
+		protected void PastTheTutorial() => File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+
+		// the program's way home: Startup, Title's Start pressed, home opened
+		protected static void TitleToHome()
+		{
+			Host.SceneTable.Register();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
+			RunUntil(() => Host.Presses.Handle("").Contains("StartButton"), 1800);
+			Host.Presses.Handle("press StartButton");
+			RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "home" && AGameInfo.Current is CGameInfo_Home home && home.IsMatchInProgress, 1800);
+		}
+
 		public virtual void Dispose()
 		{
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);

@@ -49,22 +49,13 @@ namespace Game.Tests
 		[Fact]
 		public void HomeSync_AFailedHomeRequestShowsTheErrorAndReturnsToTitle()
 		{
-			using var server = new LocalGameServer().Reply(new PBPlayerInfoHomeResp { status = PBPlayerInfoHomeResp.Status.FAILURE });
-			var go = new GameObject("home");
-			go.SetActive(false);
-			var home = go.AddComponent<HomeSceneManager>();
-			var ui = Under<CUIHome>(go, "ui");
-			var info = Under<HomeInformationController>(go, "info");
-			Set(info, "trans", info.gameObject.AddComponent<RectTransform>());
-			Set(info, "message", Under<Text>(info.gameObject, "text"));
-			Set(ui, "homeInformation", info);
-			Set(home, "m_Home", ui);
-			var sync = (IEnumerator)typeof(HomeSceneManager).GetMethod("HomeInfoSync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(home, new object[] { null });
-			CSaveDataManager.Instance.StartCoroutine(sync);
+			PastTheTutorial();
+			using var server = new LocalGameServer(true).ReplyTo(new PBPlayerInfoHome().CmdNo, new PBPlayerInfoHomeResp { status = PBPlayerInfoHomeResp.Status.FAILURE });
+			TitleToHome();
 			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("通信エラー", win.TitleText);
-			Assert.Equal(new[] { new PBPlayerInfoHome().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
+			Assert.Equal(new PBPlayerInfoHome().CmdNo, Commands(server).Last());
 			Click(Get<Button>(win, "m_ButtonSetA_OkButton"));
 			RunUntil(() => Active == "Title");
 		}
@@ -72,12 +63,11 @@ namespace Game.Tests
 		[Fact]
 		public void HomeNavigation_TheChosenButtonLoadsItsScreen()
 		{
-			using var server = new LocalGameServer();
-			CSaveDataManager.Instance.DbgUserDBAccess = false;
-			var home = Scene<CGameInfo_Home>("home");
-			home.GotoNextScene(CGameInfo_Home.ENextScene.ItemBox);
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			((CGameInfo_Home)AGameInfo.Current).GotoNextScene(CGameInfo_Home.ENextScene.ItemBox);
 			RunUntil(() => Active == "ItemBox");
-			Assert.Empty(server.Requests);
 		}
 
 		[Fact]

@@ -74,21 +74,14 @@ namespace Game.Tests
 			[Fact]
 		public void Iap_HomeRegistersTheShopProducts_APurchaseStaysUnpaid_APaidOneIsResentUntilTheServerBooksIt()
 		{
-			using var server = new LocalGameServer()
-				.Reply(new PBShopListResp { PaidItems = new List<PBShopListResp.PaidItem> { new PBShopListResp.PaidItem { Name = "120 gold", ProductId = "gold_120", Value = 120 } } })
-				.Reply(new PBPaymentStartResp { status = PBPaymentStartResp.Status.FAILURE })
-				.Reply(new PBPaymentStartResp { status = PBPaymentStartResp.Status.SUCCESS })
-				.Reply(new PBPlayerInfoLWResp { BuyGold = 500 });
-			var homeGo = new GameObject("home");
-			homeGo.SetActive(false);
-			var home = homeGo.AddComponent<HomeSceneManager>();
-			CUIFundagePanel.instance = new GameObject("funds").AddComponent<CUIFundagePanel>();
+			PastTheTutorial();
+			var list = new PBShopListResp { PaidItems = new List<PBShopListResp.PaidItem> { new PBShopListResp.PaidItem { Name = "120 gold", ProductId = "gold_120", Value = 120 } } };
+			using var server = new LocalGameServer(true).ReplyTo(new PBShopList().CmdNo, list)
+				.ReplyTo(new PBPaymentStart().CmdNo, new PBPaymentStartResp { status = PBPaymentStartResp.Status.FAILURE })
+				.ReplyTo(new PBPaymentStart().CmdNo, new PBPaymentStartResp { status = PBPaymentStartResp.Status.SUCCESS });
+			TitleToHome();
 			var purchaser = Purchaser.Instance;
-			var iapInit = typeof(HomeSceneManager).GetMethod("IAPInitCroutine", BindingFlags.Instance | BindingFlags.NonPublic);
-			bool homeDone = false;
-			purchaser.StartCoroutine(Then((IEnumerator)iapInit.Invoke(home, null), () => homeDone = true));
-			RunUntil(() => homeDone);
-
+			RunUntil(() => Commands(server).Contains(new PBPlayerInfoHome().CmdNo));
 			Product paid = null;
 			PurchaseFailureReason? failure = null;
 			Assert.Equal(Purchaser.PurchaseResult.ProductNotFound, purchaser.BuyProductID("gold_999", p => paid = p, (p, r) => failure = r));
@@ -107,11 +100,12 @@ namespace Game.Tests
 			Assert.Equal(PBPaymentStartResp.Status.FAILURE, booked);
 			Assert.Equal(new[] { paid }, purchaser.GetPendingProducts());
 
-			homeDone = false;
-			purchaser.StartCoroutine(Then((IEnumerator)iapInit.Invoke(home, null), () => homeDone = true));
-			RunUntil(() => homeDone && CSaveDataManager.Instance.UserData.RBuyMoney == 500);
-			Assert.Empty(purchaser.GetPendingProducts());
-			Assert.Equal(new[] { new PBShopList().CmdNo, new PBPaymentStart().CmdNo, new PBPaymentStart().CmdNo, new PBPlayerInfoLW().CmdNo }, Commands(server));
+			// back home: its funds panel syncs as it starts and again once the pending purchase is booked
+			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { BuyGold = 500 }).ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { BuyGold = 500 });
+			CSystemManager.Instance.LoadScenes(new List<string> { "home" });
+			RunUntil(() => purchaser.GetPendingProducts().Length == 0 && CSaveDataManager.Instance.UserData.RBuyMoney == 500, 1800);
+			var iap = new[] { new PBShopList().CmdNo, new PBPaymentStart().CmdNo };
+			Assert.Equal(new[] { iap[0], iap[1], iap[1] }, Commands(server).Where(iap.Contains));
 			var receipts = server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBPaymentStart().CmdNo)
 				.Select(f => PBPaymentStart.Deserialize(Convert.FromHexString(f["send2"]), new PBPaymentStart()).Receipt).ToArray();
 			Assert.Equal(receipts[0], receipts[1]);

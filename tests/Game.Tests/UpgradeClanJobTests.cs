@@ -29,34 +29,24 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// the home scene's state machine as the weapon screen steps it: animators, title, character and the two movers
-		static void Home()
-		{
-			var go = new GameObject("home");
-			go.SetActive(false);
-			var home = HomeSceneManager.instance = go.AddComponent<HomeSceneManager>();
-			HomeSceneState State() { var s = new HomeSceneState { characterVisible = false }; Set(s, "showComponentList", new List<HomeSceneComponent>()); return s; }
-			var chara = Under<HomeSceneCharacterController>(go);
-			Set(chara, "transparent", Under<CharacterDisappearEffect>(go));
-			var movers = new GameObject("movers");
-			foreach (var (f, v) in new (string, object)[] { ("_gacha", State()), ("animator", Under<Animator>(go)), ("characterDetailsAnimator", Under<Animator>(go)), ("HomeSceneBGPannel", Under<Animator>(go)),
-				("headerTitle", Under<HeaderTitle>(go)), ("characterController", chara), ("characterPositionController", Under<MoveToTargetController>(movers)), ("ringPositionController", Under<MoveToTargetController>(movers)) }) Set(home, f, v);
-			EngineHost.Step();
-			home.TryChangeState(State(), true);
-		}
-
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
-			using var server = new LocalGameServer()
-				.Reply(new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 3, Fatigue = 5,
+			PastTheTutorial();
+			uint reinforce = new PBWeaponReinforce().CmdNo;
+			using var server = new LocalGameServer(true)
+				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 3, Fatigue = 5,
 					WeaponReinforceParam = new PBWeaponReinforceResp.WeaponReinforceParam { DamageToHuman = 12, MaxMagazineAmmoCount = 4 } } })
-				.Reply(new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.ERROR_MATERIAL_FAILED });
+				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.ERROR_MATERIAL_FAILED });
+			// the weapon screen steps home's state machine: home as the program opens it, its syncs done
+			TitleToHome();
+			RunUntil(() => Commands(server).Contains(new PBPlayerInfoHome().CmdNo));
+			// the funds panel syncs after the upgrade: the server has booked the same cost
+			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = 800 });
 			var user = CSaveDataManager.Instance.UserData;
 			user.GMoney = 1000;
 			user.SetWeaponData(new CUserWeaponData { belongingId = 31, weaponId = Rifle }, true);
 			user.SetMaterialData(new CUserMaterialData { materialId = Scrap, count = 10 });
-			Home();
 
 			var go = new GameObject("WeaponUpgrade");
 			go.SetActive(false);
@@ -88,7 +78,7 @@ namespace Game.Tests
 			PressOk(confirm);
 			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("武器強化が成功しました", result.TitleText);
-			var sent = Sent(server.Requests.Single(), new PBWeaponReinforce());
+			var sent = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == reinforce), new PBWeaponReinforce());
 			Assert.Equal(31, sent.WeaponId);
 			Assert.Equal((Scrap, 3), (sent.NecessaryMaterials.Single().MaterialId, sent.NecessaryMaterials.Single().Num));
 			Assert.Equal((Scrap, 1), (sent.AdditionalMaterials.Single().MaterialId, sent.AdditionalMaterials.Single().Num));
@@ -98,7 +88,7 @@ namespace Game.Tests
 
 			screen.OnClick_DecideButton();
 			PressOk(confirm);
-			RunUntil(() => server.Requests.Count == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
+			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
 			Assert.Equal((2, 6, 800u), (user.GetWeaponData(31).Level, user.GetMaterialData(Scrap).Count, user.GMoney));
 		}
