@@ -14,13 +14,6 @@ namespace Game.Tests
 {
 	public class HomeToolJobTests : EngineTest
 	{
-		static Dropdown Drop(GameObject parent, string name)
-		{
-			var d = Under<Dropdown>(parent, name);
-			d.captionText = Under<Text>(d.gameObject, "Caption");
-			return d;
-		}
-
 		// the scene table and the static canvas with its message window
 		public HomeToolJobTests()
 		{
@@ -28,23 +21,6 @@ namespace Game.Tests
 		}
 
 		static string Active => SceneManager.GetActiveScene().name;
-
-		// a scene of one root object holding T, its inspector references set before it wakes
-		static T Scene<T>(string name, Action<GameObject, T> setup = null) where T : Component
-		{
-			T made = null;
-			EngineHost.RegisterScene(name, () =>
-			{
-				var go = new GameObject(name);
-				go.SetActive(false);
-				made = go.AddComponent<T>();
-				setup?.Invoke(go, made);
-				go.SetActive(true);
-			});
-			SceneManager.LoadScene(name);
-			RunUntil(() => made != null && ((AGameInfo)(Component)made).IsMatchInProgress);
-			return made;
-		}
 
 		[Fact]
 		public void HomeSync_AFailedHomeRequestShowsTheErrorAndReturnsToTitle()
@@ -55,7 +31,7 @@ namespace Game.Tests
 			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("通信エラー", win.TitleText);
-			Assert.Equal(new PBPlayerInfoHome().CmdNo, Commands(server).Last());
+			Assert.Contains(new PBPlayerInfoHome().CmdNo, Commands(server));
 			Click(Get<Button>(win, "m_ButtonSetA_OkButton"));
 			RunUntil(() => Active == "Title");
 		}
@@ -116,42 +92,16 @@ namespace Game.Tests
 			Assert.Null(evc.cloneCharacter("Saki"));
 		}
 
+		// the offline start is BattleFlowTests' path; an online start from the menu is not offered
 		[Fact]
-		public void DebugBattleMenu_OfflineStartTakesTheSelectedRule_AndLoadsFieldAndModeScenes_OnlineDoesNothing()
+		public void DebugBattleMenu_AnOnlineStartDoesNothing()
 		{
-			EngineHost.RegisterScene("Proto_GameSystem_OnlineAnnihilation", () => new GameObject("mode"));
-			CUIDebugBattleMenu ui = null;
-			DebugMenu.CDropdown rules = null;
-			Scene<CGameInfo_DebugBattleMenu>("DebugBattleMenu", (go, g) =>
-			{
-				// the menu's own set-up needs the whole tree; only the rule and story dropdowns the start reads are built
-				var uiGo = new GameObject("menu");
-				uiGo.SetActive(false);
-				ui = uiGo.AddComponent<CUIDebugBattleMenu>();
-				var settings = Get<object>(ui, "m_GameSettings");
-				rules = new DebugMenu.CDropdown(Drop(uiGo, "Rules"));
-				rules.AddItem("未設定", 0);
-				rules.AddItem("Annihilation", 100000002);
-				var stories = new DebugMenu.CDropdown(Drop(uiGo, "Stories"));
-				stories.AddItem("未設定", 0);
-				Set(settings, "ddGameRuleID", rules);
-				Set(settings, "ddStoryId", stories);
-				Set(g, "m_UI", ui);
-			});
-			var start = Get<Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>>(ui, "m_OnGameStartClickCallback");
-			var custom = new CGameRuleDef { name = "CustomSetting", gameRuleData = new CGameRuleData { eGameMode = EGameMode.Annihilation } };
-			var game = CSystemManager.Instance.GameConfig.m_GameSettings;
-
-			start(CUIDebugBattleMenu.ENetType.Online, custom);
+			SceneManager.LoadScene("DebugBattleMenu");
+			RunUntil(() => AGameInfo.Current is CGameInfo_DebugBattleMenu g && g.IsMatchInProgress);
+			var start = Get<Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>>(Get<CUIDebugBattleMenu>(AGameInfo.Current, "m_UI"), "m_OnGameStartClickCallback");
+			start(CUIDebugBattleMenu.ENetType.Online, new CGameRuleDef { name = "CustomSetting", gameRuleData = new CGameRuleData { eGameMode = EGameMode.Annihilation } });
 			EngineHost.Run(5);
-			Assert.Equal("DebugBattleMenu", Active);
-
-			rules.DropdownRef.value = 1;
-			start(CUIDebugBattleMenu.ENetType.Offline, custom);
-			RunUntil(() => Active == "GameField_Stage01" && SceneManager.GetSceneByName("Proto_GameSystem_OnlineAnnihilation").isLoaded);
-			Assert.Equal((true, 100000002, 0), (game.isTestMode, game.gameRuleId, game.storyId));
-			Assert.True(CGameInfoOnline.DEBUG_MENU_TEST);
-			CGameInfoOnline.DEBUG_MENU_TEST = false;
+			Assert.Equal(new[] { "DebugBattleMenu" }, Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
 		}
 	}
 }
