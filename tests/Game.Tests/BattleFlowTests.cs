@@ -145,7 +145,7 @@ namespace Game.Tests
 		public void Demolition_DestroyingTheEnemyTargetIsAVictory()
 		{
 			using var server = new LocalGameServer(true);
-			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 0, "BaseMapD");
+			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 100000003, "BaseMapD");
 			var g = Mode<CGameInfoOnline_Demolition>();
 			var target = UnityEngine.Object.FindObjectsOfType<CMortarUnit>().Single(m => m.TeamId == 1);
 			Assert.Equal(1, g.GRI.GRD.GetScore(1));
