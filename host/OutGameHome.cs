@@ -69,7 +69,7 @@ namespace Host
 		}
 
 		// home's buttons: the main and side menus' and the sub menu's each load their screen (the side menu's parts
-		// each under its own child); Equip and Information have their code's own listeners
+		// each under its own child); Information has its code's own listener
 		static void HomeButtons(CUIHome home, HomeSceneManager manager)
 		{
 			const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
@@ -83,6 +83,14 @@ namespace Host
 			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
 			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan"), ("WeaponUpgrade", "UpgradeRoom") })
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
+			// Equip opens the character custom over home, in a state that shows the home button
+			var equip = SceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom");
+			Blanks.Set(equip.GetComponent<HomeSceneAddSceneButton>(), "useAdditive", true);
+			var state = new HomeSceneState();
+			state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
+			state.SetShowComponentList(HomeSceneComponent.HomeButton);
+			Blanks.Set(equip.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
+			Blanks.Set(main, "m_Equip", equip);
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
 				Blanks.Set(Part(side, "m_" + name), "m_Button", SceneButton(home.gameObject, "SideMenu/" + name, scene));
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;

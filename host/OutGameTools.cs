@@ -67,11 +67,10 @@ namespace Host
 				Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1").isOn = true;
 				Blanks.Set(ui, "m_dispModeToggleGroup", go.transform.Find("Disp").GetComponent<ToggleGroup>());
 			});
-			// home's menu opens the character custom over home; home shows its character with the class icon, a
-			// title for each shipped character and the four weapon slots, and its background panel passes taps on
+			// home shows its character with the class icon, a title for each shipped character and the four weapon slots,
+			// and its background panel passes taps on
 			Scene("home", null, roots =>
 			{
-				Blanks.Set(Blanks.Add<Button>(roots[1], "Menu/CharacterCustom").gameObject.AddComponent<HomeSceneAddSceneButton>(), "targetScene", "CharacterCustom");
 				Blanks.Add<IconPool>(roots[1], "IconPool");
 				var chara = Blanks.Add<HomeSceneCharacterController>(roots[2], "characterController");
 				Blanks.Add<EventCharacterTapMotionController>(chara.gameObject, "backgroundPannel");
@@ -90,6 +89,24 @@ namespace Host
 				var items = (System.Collections.Generic.List<CUI_HaveWeaponItem>)Blanks.Field(page.GetType(), "m_ItemList").GetValue(page);
 				for (int i = 0; i < 4; i++) items.Add(Blanks.Add<CUI_HaveWeaponItem>(page.gameObject, "Item" + i));
 			});
+			// the item box: a tab a category, in the order of ETabTypes, each page with its list; the funds panel whose home
+			// button goes home, and which a sale refreshes
+			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox+CUIFundagePanel" }, roots =>
+			{
+				var panel = roots[1].GetComponent<CUIFundagePanel>();
+				var tabs = (System.Collections.Generic.List<CUI_NewItemBox.CTab>)Blanks.Field(typeof(CUI_NewItemBox), "m_TabList").GetValue(roots[1].GetComponent<CUI_NewItemBox>());
+				foreach (var page in new[] { typeof(CUI_NewItemBoxWeapon), typeof(CUI_NewItemBoxCostume), typeof(CUI_NewItemBoxBaseMap), typeof(CUI_NewItemBoxMaterial), typeof(CUI_NewItemBoxBooster), typeof(CUI_NewItemBoxRadioChat) })
+				{
+					var tab = Tab<CUI_NewItemBox.CTab>(roots[1], page.Name.Substring(14));
+					var list = tab.m_Page.AddComponent(page);
+					page.GetField("m_CUIFundagePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(list, panel);
+					tabs.Add(tab);
+				}
+			});
+			// data transfer: the button that makes the code from the two password fields, and the funds panel whose home
+			// button goes home
+			Scene("DataConvert", new[] { "CGameInfo_DataConvert+CUIFundagePanel" }, roots =>
+				Blanks.Add<Button>(roots[0], "GenerateButton").onClick.AddListener(roots[0].GetComponent<CGameInfo_DataConvert>().OnGenerate));
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
 			Blanks.Shape<CInfiniteScrollEx>(s =>

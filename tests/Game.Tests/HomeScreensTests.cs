@@ -24,7 +24,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void APlayerPastTheTutorial_GoesFromTitleHome_AndThroughHomesButtonsToTheShopGachaBoxAndHistoryScreens_AndBack()
+		public void APlayerPastTheTutorial_GoesFromTitleHome_AndThroughHomesButtonsToEachScreen_AndBack()
 		{
 			// the stand-in's stored player: registered, the tutorial done
 			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
@@ -34,13 +34,16 @@ namespace Game.Tests
 			Host.SceneTable.Register();
 			SceneManager.LoadScene("Startup");
 			Line("press StartButton", "StartButton");
-			foreach (var (menu, button, scene) in new[] { ("SubMenu", "Shop", "ShopDev"), ("SubMenu", "Gacha", "Gacha_Simple"), (null, "ReceivingBox", "ReceivingBox"), ("SubMenu", "PurchaseHistory", "Purchase_history") })
+			// each screen loaded in place of home, or over it (the character custom)
+			foreach (var (menu, button, scene) in new[] { ("SubMenu", "Shop", "ShopDev"), ("SubMenu", "Gacha", "Gacha_Simple"), (null, "ReceivingBox", "ReceivingBox"), ("SubMenu", "PurchaseHistory", "Purchase_history"),
+				(null, "Matching", "Matching"), ("SubMenu", "ItemBox", "ItemBox"), ("SubMenu", "Option", "Option"), ("SubMenu", "DataConvert", "DataConvert"), (null, "Equip", "CharacterCustom") })
 			{
 				Opened<CGameInfo_Home>("home");
 				if (menu != null) Line("press " + menu, menu);
 				Line("press " + button, button);
-				RunUntil(() => Active == scene, 900);
+				RunUntil(() => SceneManager.GetSceneByName(scene).isLoaded, 900);
 				Line("press HomeButton", "HomeButton");
+				RunUntil(() => !SceneManager.GetSceneByName(scene).isLoaded, 900);
 			}
 			Opened<CGameInfo_Home>("home");
 			Assert.Equal("Ann", CSaveDataManager.Instance.UserData.UserName);

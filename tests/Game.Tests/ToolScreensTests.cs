@@ -89,7 +89,7 @@ namespace Game.Tests
 			Press("StartButton");
 			RunUntil(() => Object.FindObjectOfType<CEventPlayerPawn>() != null, 1800);
 			faults.Clear();
-			Press("CharacterCustom");
+			Press("Equip");
 			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() is CUI_NewCharacterCustom_Menu m && m.isActiveAndEnabled);
 			EngineHost.Run(30);
 			Assert.Equal(1, User.PlayCharacterId);
