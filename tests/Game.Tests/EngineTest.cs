@@ -18,8 +18,9 @@ namespace Game.Tests
 			Directory.CreateDirectory(m_DataPath);
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath);
 			EngineHost.Reset();
-			// as in a new process: the server clock offset that a time sync leaves behind
+			// as in a new process: the server clock offset that a time sync leaves behind, the shop's products loaded
 			typeof(CWebRequestManager).GetField("ServerDiff", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, TimeSpan.Zero);
+			SingletonBase<ShopDataManager>.Instance = null;
 		}
 
 		protected static void RunUntil(Func<bool> done, int maxFrames = 600)
