@@ -33,6 +33,12 @@ namespace Host
 				Blanks.Set(roots[0].GetComponent<CGameInfo_Home>(), "m_Home", home);
 				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "m_Home", home);
 				Blanks.Set(roots[2].GetComponent<HomeSceneManager>(), "home", home);
+				// home dozes after a while without input; a tap on its wake panel wakes it
+				var sleep = Blanks.Add<HomeSceneSleepController>(roots[2], "SleepController");
+				var wake = Blanks.Add<Button>(sleep.gameObject, "ForceWakePanel");
+				wake.onClick.AddListener(sleep.Wake);
+				wake.gameObject.SetActive(false);
+				Blanks.Set(sleep, "ForceWakePanelRoot", wake.gameObject);
 			});
 			// the gacha's canvas executes a drawing (CGameInfo_Gacha finds it by name)
 			Scene("Gacha_Simple", new[] { "CGameInfo_Gacha", "CGacha_Root+CGacha_Execute" }, roots => roots[1].name = "Main_Canvas");
