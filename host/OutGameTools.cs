@@ -1,6 +1,7 @@
 // The table's tool screens: options, treasure box, the upgrade room and its screens, item box, character custom,
 // data transfer, and DebugHome's tools. What the code needs beyond the blank rule: the objects it finds on its
 // own roots or under a scroll view, the item templates it copies, and the blanks deeper than the rule goes.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -107,6 +108,48 @@ namespace Host
 			// button goes home
 			Scene("DataConvert", new[] { "CGameInfo_DataConvert+CUIFundagePanel" }, roots =>
 				Blanks.Add<Button>(roots[0], "GenerateButton").onClick.AddListener(roots[0].GetComponent<CGameInfo_DataConvert>().OnGenerate));
+			// the map editor: its info adds the controller once the HUD's scene is loaded; the field holds the main
+			// camera, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
+			Scene("Proto_GameField_MapEditor", new[] { "" }, roots => Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera");
+			Scene("Proto_UI_MapEditor", new[] { "CUIMapEditorHud" }, roots =>
+			{
+				GameObject canvas = roots[0];
+				canvas.name = "BaseCanvas";
+				foreach (string list in new[] { "Category", "Object", "BaseMap" })
+					Blanks.Child(Blanks.Add<ScrollRect>(canvas, "BottomColumn/Category_Folder_alpha/bg_Window/ScrollView_" + list).gameObject, "Content");
+				foreach (string text in new[] { "BottomColumn/Category_Folder_alpha/txt_CategoryTitle", "BottomColumn/Category_Folder_alpha/txt_CategoryValue",
+					"BottomColumn/Category_Folder_alpha/txt_BaseMapTitle", "CostColumn/txt_CostMax", "CostColumn/txt_CostValue",
+					"Object_Info/txt_ObjName", "Object_Info/txt_ObjStat", "MapSelect/txt_MapNumber_Value" })
+					Blanks.Add<Text>(canvas, text);
+				foreach (string button in new[] { "btn_Home", "btn_MapRoll", "btn_MapPitch", "btn_ObjectControl/btn_ObjectSet", "btn_ObjectControl/btn_ObjectReturn",
+					"btn_ObjectControl/btn_ObjectDelete", "btn_ObjectControl/btn_ObjectRotate", "btn_ObjectFolder", "btn_BaseMaptFolder", "btn_Capture",
+					"BottomColumn/btn_Back", "BottomColumn/btn_BaseMapSet", "BottomColumn/btn_Close", "BottomColumn/Category_Folder_alpha/btn_WindowArrow_Left",
+					"BottomColumn/Category_Folder_alpha/btn_WindowArrow_Right", "MapSelect/btn_NextMap", "MapSelect/btn_PrevMap", "MapSelect/btn_Set_On",
+					"MapSelect/btn_Set_Off", "Basemap_Info/btn_OK", "Basemap_Info/btn_Cancel" })
+					Blanks.Add<Button>(canvas, button);
+				Blanks.Child(canvas, "FundagePanel");
+			});
+			Prefab("Prefabs/3DUI/AreaIndicator", new string[0], root => root.AddComponent<MeshRenderer>());
+			foreach (string name in new[] { "Category", "Object", "Basemap" })
+				Prefab("Prefabs/UI/MapEditor/Btn" + name, new string[0], root =>
+				{
+					root.AddComponent<RectTransform>();
+					root.AddComponent<Button>();
+					foreach (string text in new[] { "CategoryNameValue", "txt_CategoryNumberValue", "BaseMapNameValue" }) Blanks.Add<Text>(root, text);
+					Blanks.Add<Image>(root, "icon_ObjectCategory");
+				});
+			// a weapon list's row holds its plates, each a weapon item (of no character custom menu), under the scroll that
+			// the rule makes for m_ScrollEx
+			Blanks.Shape<CUI_NCC_WeaponMenu>(m =>
+			{
+				if (Blanks.Field(m.GetType(), "m_ScrollEx").GetValue(m) != null) return;
+				var row = Blanks.Add<CUI_NCC_ListItemParent>(m.gameObject, "ScrollEx/ScrollItemBase");
+				var plates = new[] { 0, 1 }.Select(i => Blanks.Add<CUI_NCC_WeaponItem>(row.gameObject, "Plate" + i)).ToArray();
+				foreach (var plate in plates) Blanks.Keep(plate, "m_MenuWeapon", "CustumeMeue");
+				Blanks.Set(row, "m_Items", plates.Select(p => p.gameObject).ToArray());
+			});
+			// the decompose list's weapon icons come from the scene's icon pool
+			Scene("WeaponDecompose", null, roots => Blanks.Add<IconPool>(roots[1], "IconPool"));
 			// a scroll finds its ScrollRect above it
 			Blanks.Shape<CScrollEx>(s => Viewed(s));
 			Blanks.Shape<CInfiniteScrollEx>(s =>
