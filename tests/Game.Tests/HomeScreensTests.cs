@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -26,7 +25,7 @@ namespace Game.Tests
 		// the stand-in with its stored player: registered, the tutorial done
 		LocalGameServer StoredPlayer()
 		{
-			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			PastTheTutorial();
 			return new LocalGameServer(true);
 		}
 

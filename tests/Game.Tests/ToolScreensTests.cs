@@ -63,7 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponDecompose_ListsThePlayersWeapons_AndItsBackButtonGoesHome()
 		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u1\",\"PlayerId\":\"5\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			PastTheTutorial();
 			using var server = new LocalGameServer(true);
 			var faults = Open();
 			Press("StartButton");
@@ -104,7 +104,7 @@ namespace Game.Tests
 		[Fact]
 		public void CharacterCustom_OpensOverHomeWithThePlayCharacter_AndTheBackKeyClosesIt()
 		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u1\",\"PlayerId\":\"5\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			PastTheTutorial();
 			using var server = new LocalGameServer(true);
 			var faults = Open();
 			Press("StartButton");
