@@ -63,7 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponDecompose_ListsThePlayersWeapons_AndItsBackButtonGoesHome()
 		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u1\",\"PlayerId\":\"5\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			PastTheTutorial();
 			using var server = new LocalGameServer(true);
 			var faults = Open();
 			Press("StartButton");
@@ -104,13 +104,13 @@ namespace Game.Tests
 		[Fact]
 		public void CharacterCustom_OpensOverHomeWithThePlayCharacter_AndTheBackKeyClosesIt()
 		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u1\",\"PlayerId\":\"5\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			PastTheTutorial();
 			using var server = new LocalGameServer(true);
 			var faults = Open();
 			Press("StartButton");
 			RunUntil(() => Object.FindObjectOfType<CEventPlayerPawn>() != null, 1800);
 			faults.Clear();
-			Press("CharacterCustom");
+			Press("Equip");
 			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() is CUI_NewCharacterCustom_Menu m && m.isActiveAndEnabled);
 			EngineHost.Run(30);
 			Assert.Equal(1, User.PlayCharacterId);
