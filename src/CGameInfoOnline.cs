@@ -48,7 +48,12 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 		netMan.InstantiateMyUserReplicationInfo();
 		netMan.GetMyUserReplicationInfo().SetTeamId(ENetTargets.All, 0, 0);
 		var db = CMonoSingleton<CResourceManager>.Instance.DB;
-		var ruleDef = db.GetGameRuleDefByGameSettings(CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings);
+		var gameSettings = CMonoSingleton<CSystemManager>.Instance.GameConfig.m_GameSettings;
+		var ruleDef = db.GetGameRuleDefByGameSettings(gameSettings);
+		// ルームにルールとベースマップを載せる(マッチングのルームと同じ。バトルロイヤルはここから読む)
+		PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { CNetworkManager.KEY_RULEID, ruleDef.Id } });
+		PhotonNetwork.room.SetMapIdTeam0(gameSettings.baseMapIdTeam0);
+		PhotonNetwork.room.SetMapIdTeam1(gameSettings.baseMapIdTeam1);
 		for(int iTeam = 0; iTeam < 2; ++iTeam) {
 			int first = (iTeam == 0) ? 1 : 0;
 			int count = Mathf.Min(ruleDef.GameRuleData.GetBotPlayerReserveCount(iTeam) + first, ruleDef.GameRuleData.GetMaxPlayerCount(iTeam));

@@ -156,6 +156,21 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void BattleRoyal_ReadsItsRuleAndMapsFromTheRoom_AndALoneHumanOutsideTheEditorIsANetworkErrorThatGoesHome()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.BattleRoyal, 1, 180, 100000007);
+			CGameInfoOnline_BattleRoyal g = null;
+			RunUntil(() => (g = UnityEngine.Object.FindObjectOfType<CGameInfoOnline_BattleRoyal>()) != null && g.GRI.GRD.IsInitDataBattleRoyal, 1200);
+			Assert.Equal(EGameMode.BattleRoyal, g.GRI.GRD.GameRuleData.GameMode);
+			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
+			Assert.Equal(new[] { settings.baseMapIdTeam0, settings.baseMapIdTeam1 }, new[] { g.GRI.GRD.GetBaseMapId(0), g.GRI.GRD.GetBaseMapId(1) });
+			// the code lets a lone human play only in the editor
+			PressOk(CUIManager.Instance.StaticCanvas.CmnMessageWinRef);
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+		}
+
+		[Fact]
 		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);
