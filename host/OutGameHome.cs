@@ -21,7 +21,17 @@ namespace Host
 			foreach (var so in Resources.LoadAll<CSO_ClothesDef>("ScriptableObjects/ClothesDef"))
 				Prefab(so.m_Def.eventModelResPath, new string[0]);
 			// a scroll controller measures the Mask above it
-			Blanks.Shape<ShopGoldListPanel>(p => Blanks.SetIfNull(p, "listController", Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content")));
+			Blanks.Shape<ShopGoldListPanel>(p =>
+			{
+				var list = Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content");
+				Blanks.SetIfNull(p, "listController", list);
+				// the row template: made after the rule's pass over the panel, so its texts are set here
+				if (list.GetComponent<InfiniteScroll>().itemBase != null) return;
+				var node = Blanks.Add<ShopGoldListNode>(list.gameObject, "Item");
+				foreach (string f in new[] { "Name", "ValueText", "DescriptionText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
+				Blanks.Set(node, "Icon", Blanks.Add<Image>(node.gameObject, "Icon"));
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
+			});
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));
 
 			// home's canvas holds the funds panel that the home's sync refreshes (Main_Canvas/FundagePanel)
