@@ -1,6 +1,7 @@
 // The table's shop windows beyond the home entries: the repair window that the upgrade room loads by path, the
-// gold list's row template.
+// treasure key list's scroll with its row template, the item box's tab pages.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -10,6 +11,39 @@ namespace Host
 		static void OutGameShop()
 		{
 			Prefab("Prefabs/UI/OutGame/WeaponRepairWindow", new[] { "WeaponRepairWindow" }, root => root.AddComponent<RectTransform>());
+			// the row template is made after the rule's pass over the window, so its parts are set here
+			Blanks.Shape<TreasureOpenKeySelectWin>(w =>
+			{
+				var list = Blanks.Add<TreasureOpenKeyListController>(ScrollView(w.gameObject, "List"), "Content");
+				Blanks.SetIfNull(w, "keyListController", list);
+				var node = Blanks.Add<TreasureOpenKeyListNode>(list.gameObject, "Item");
+				foreach (string f in new[] { "m_TitleText", "m_CountText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
+				Blanks.Set(node, "m_ItemIcon", Blanks.Add<Image>(node.gameObject, "Icon"));
+				Blanks.Set(node, "m_Button", Blanks.Add<Button>(node.gameObject, "Button"));
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
+			});
+			// the item box: a tab a kind of item, in the order of ETabTypes, each page its list of that kind; the icons its plates show
+			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox", "IconPool" }, roots =>
+			{
+				var tabs = Blanks.Field(typeof(CUI_NewItemBox), "m_TabList").GetValue(roots[1].GetComponent<CUI_NewItemBox>()) as System.Collections.Generic.List<CUI_NewItemBox.CTab>;
+				var pages = new[] { typeof(CUI_NewItemBoxWeapon), typeof(CUI_NewItemBoxCostume), typeof(CUI_NewItemBoxBaseMap), typeof(CUI_NewItemBoxMaterial), typeof(CUI_NewItemBoxBooster), typeof(CUI_NewItemBoxRadioChat) };
+				foreach (CUI_NewItemBox.ETabTypes kind in System.Enum.GetValues(typeof(CUI_NewItemBox.ETabTypes)))
+				{
+					var tab = Tab<CUI_NewItemBox.CTab>(roots[1], "Tab" + kind);
+					tab.m_Page.AddComponent(pages[(int)kind]);
+					tabs.Add(tab);
+				}
+				// the costume page's list, enabled by the page once it holds its item view: a row of two costume plates
+				var costume = tabs[(int)CUI_NewItemBox.ETabTypes.CLOTHES].m_Page.GetComponent<CUI_NewItemBoxCostume>();
+				var scroll = Blanks.Add<CScrollEx>(ScrollView(costume.gameObject, "Scroll"), "Content");
+				scroll.enabled = false;
+				var row = Blanks.Child(scroll.gameObject, "Item");
+				for (int i = 0; i < 2; i++) Blanks.Add<CUI_NCC_CostumeItem>(row.gameObject, "Plate" + i);
+				Blanks.Set(scroll, "m_ScrollItemBase", (RectTransform)row);
+				Blanks.Set(costume, "m_ScrollEx", scroll);
+			});
+			// the sale price's text under the part that the window shows or hides
+			Blanks.Shape<CUI_CostumeDataWindow>(w => Blanks.SetIfNull(w, "m_SellPriceText", Blanks.Add<Text>(w.gameObject, "SellPrice/Text")));
 		}
 	}
 }

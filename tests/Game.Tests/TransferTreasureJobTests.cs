@@ -120,40 +120,11 @@ namespace Game.Tests
 				.ReplyTo(speed, new PBTreasureSpeedOpenResp { status = PBTreasureSpeedOpenResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureSpeedOpenResp.ReceiveItem>() });
 			PBTreasureSpeedOpen Sent(int i) => PBTreasureSpeedOpen.Deserialize(Convert.FromHexString(server.Requests.Where(r => LocalGameServer.CommandOf(r) == speed).ElementAt(i)["send2"]));
 			var ctrl = Treasure(out var win);
-			var go = ctrl.gameObject;
 			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
-			var goldGo = Child(go, "gold");
-			goldGo.SetActive(false);
-			var gold = goldGo.AddComponent<TreasureGoldOpenWindow>();
-			Set(gold, "m_aMessageTexts", new[] { Child(goldGo, "Msg").AddComponent<Text>(), Child(goldGo, "Msg2").AddComponent<Text>() });
-			foreach (var f in new[] { "OKObject", "NGObject" }) Set(gold, f, Child(goldGo, f));
-			Set(gold, "icon", Child(goldGo, "icon").AddComponent<Image>());
-			Set(gold, "GoShopButton", Child(goldGo, "shop").AddComponent<Button>());
-			Set(ctrl, "treasureGoldOpenWin", gold);
-			var keyGo = Child(go, "keys");
-			keyGo.SetActive(false);
-			var keys = keyGo.AddComponent<TreasureOpenKeySelectWin>();
-			var keyWin = Window(Child(go, "keyMsg"));
-			Set(keys, "CloseButton", Child(keyGo, "close").AddComponent<Button>());
-			Set(keys, "m_CmnMessageWin", keyWin);
-			var view = Child(keyGo, "view");
-			view.AddComponent<RectTransform>();
-			view.AddComponent<ScrollRect>();
-			var listGo = Child(view, "content");
-			listGo.AddComponent<RectTransform>();
-			var scroll = listGo.AddComponent<InfiniteScroll>();
-			var keyNode = new GameObject("keyNode").AddComponent<RectTransform>();
-			keyNode.sizeDelta = new Vector2(100, 100);
-			var kn = keyNode.gameObject.AddComponent<TreasureOpenKeyListNode>();
-			foreach (var f in new[] { "m_TitleText", "m_CountText" }) Set(kn, f, Child(keyNode.gameObject, f).AddComponent<Text>());
-			Set(kn, "m_ItemIcon", Child(keyNode.gameObject, "icon").AddComponent<Image>());
-			Set(kn, "m_Button", Child(keyNode.gameObject, "button").AddComponent<Button>());
-			scroll.itemBase = keyNode;
-			scroll.instantateItemCount = 1;
-			var keyList = listGo.AddComponent<TreasureOpenKeyListController>();
-			Set(keys, "keyListController", keyList);
-			Set(ctrl, "treasureOpenKeySelect", keys);
-			keyGo.SetActive(true);
+			var gold = Get<TreasureGoldOpenWindow>(ctrl, "treasureGoldOpenWin");
+			var keys = Get<TreasureOpenKeySelectWin>(ctrl, "treasureOpenKeySelect");
+			var keyWin = Get<CUICmnMessageWin>(keys, "m_CmnMessageWin");
+			var keyList = Get<TreasureOpenKeyListController>(keys, "keyListController");
 
 			User.RGiftMoney = 30;
 			User.RBuyMoney = 100;
@@ -173,8 +144,8 @@ namespace Game.Tests
 			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 7, count = 2 });
 			ctrl.OpenFromTreasureMenu(Box, false);
 			ctrl.OnClickSpeedOpenButton();
-			RunUntil(() => keyList.m_NodeBaseList != null && keyList.m_NodeBaseList.Count == 1 && keyList.m_NodeBaseList[0].CacheData != null);
-			keys.OnClickKeyNode((TreasureOpenKeyListNode)keyList.m_NodeBaseList[0]);
+			RunUntil(() => keyList.m_NodeBaseList != null && keyList.m_NodeBaseList.Any(n => n.CacheData != null));
+			keys.OnClickKeyNode((TreasureOpenKeyListNode)keyList.m_NodeBaseList.Single(n => n.CacheData != null));
 			RunUntil(() => Shows(keyWin, "開封確認"));
 			Click(Ok(keyWin));
 			RunUntil(() => User.GetBoostItemData(7).Count == 1);
@@ -186,19 +157,18 @@ namespace Game.Tests
 		[Fact]
 		public void ItemBox_CostumeSell_ConfirmSendsTheSale_SuccessRemovesTheCostumeAndAddsMedals_RefusalKeepsIt()
 		{
-			using var server = new LocalGameServer().Reply(new PBSellItemResp { status = PBSellItemResp.Status.ERROR_CANNOT_SELL_ITEM })
-				.Reply(new PBSellItemResp { status = PBSellItemResp.Status.SUCCESS });
-			var buyGo = new GameObject("buy");
-			var buy = buyGo.AddComponent<CUIBuyWindowController>();
-			var win = Window(Child(buyGo, "msg"));
-			Set(buy, "m_CmnMessageWin", win);
-			var go = new GameObject("costumeWindow");
-			go.SetActive(false);
-			var data = go.AddComponent<CUI_CostumeDataWindow>();
-			Set(data, "m_ClothesImage", Child(go, "img").AddComponent<Image>());
-			foreach (var f in new[] { "m_ClothesNameText", "m_CharacterNameText" }) Set(data, f, Child(go, f).AddComponent<Text>());
-			Set(data, "m_SellPriceText", Child(Child(go, "price"), "text").AddComponent<Text>());
-			foreach (var f in new[] { "m_CloseButton", "m_SellButton" }) Set(data, f, Child(go, f).AddComponent<Button>());
+			uint sell = new PBSellItem().CmdNo;
+			using var server = new LocalGameServer(true).ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.ERROR_CANNOT_SELL_ITEM })
+				.ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.SUCCESS });
+			// the item box's costume page (it lists the costumes of the player's characters), with its data window and buy window
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			SceneManager.LoadScene("ItemBox");
+			RunUntil(() => AGameInfo.Current is CGameInfo_NewItemBox info && info.IsMatchInProgress);
+			UnityEngine.Object.FindObjectOfType<CUI_NewItemBox>().OnClick_TabButton(CUI_NewItemBox.ETabTypes.CLOTHES);
+			var page = UnityEngine.Object.FindObjectOfType<CUI_NewItemBoxCostume>();
+			var data = Get<CUI_CostumeDataWindow>(page, "m_CostumeDataWindow");
+			var buy = Get<CUIBuyWindowController>(page, "m_CUIBuyWindowController");
+			var win = Get<CUICmnMessageWin>(buy, "m_CmnMessageWin");
 			User.SetClothesData(new CUserClothesData { clothesId = 101, count = 1 });
 			uint medals = User.GMoney;
 			var sold = new List<bool>();
@@ -223,8 +193,8 @@ namespace Game.Tests
 			}
 			Assert.Null(User.GetClothesData(101));
 			Assert.Equal(medals + 40, User.GMoney);
-			Assert.False(buyGo.activeSelf || go.activeSelf);
-			var item = Send<PBSellItem>(server, 1).SellItems.Single();
+			Assert.False(buy.gameObject.activeSelf || data.gameObject.activeSelf);
+			var item = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == sell), new PBSellItem()).SellItems.Single();
 			Assert.Equal(((int)ERewardItemType.COSTUME, 101, 1), (item.SellType, item.SellItemId, item.Num));
 		}
 	}
