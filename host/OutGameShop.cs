@@ -1,5 +1,5 @@
 // The table's shop windows beyond the home entries: the repair window that the upgrade room loads by path, the
-// treasure key list's scroll with its row template, the item box's tab pages.
+// treasure key list's scroll with its row template, the item box's tab pages, the option screen's controls.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -42,8 +42,32 @@ namespace Host
 				Blanks.Set(scroll, "m_ScrollItemBase", (RectTransform)row);
 				Blanks.Set(costume, "m_ScrollEx", scroll);
 			});
+			// the options: a slider each for the sensitivity (in percent, up to twice) and the volumes, On and Off for
+			// each mute, wired as the scene's events: a change saves the config
+			Scene("Option", null, roots =>
+			{
+				OptionSlider(Blanks.Add<COption_Sentensitivity>(roots[1], "Sensitivity"), 200);
+				foreach (COption_VolumeBase volume in new COption_VolumeBase[] { Blanks.Add<COption_VolumeBGM>(roots[1], "BGM"), Blanks.Add<COption_VolumeSE>(roots[1], "SE"), Blanks.Add<COption_VolumeVoice>(roots[1], "Voice") })
+				{
+					OptionSlider(volume, 100);
+					Toggle on = Blanks.Add<Toggle>(volume.gameObject, "On"), off = Blanks.Add<Toggle>(volume.gameObject, "Off");
+					Blanks.Set(volume, "m_OnObject", on);
+					Blanks.Set(volume, "m_OffObject", off);
+					on.onValueChanged.AddListener(_ => volume.OnChangeOn(on));
+					off.onValueChanged.AddListener(_ => volume.OnChangeOff(off));
+				}
+			});
 			// the sale price's text under the part that the window shows or hides
 			Blanks.Shape<CUI_CostumeDataWindow>(w => Blanks.SetIfNull(w, "m_SellPriceText", Blanks.Add<Text>(w.gameObject, "SellPrice/Text")));
+		}
+
+		static void OptionSlider(Component option, float max)
+		{
+			var slider = Blanks.Add<Slider>(option.gameObject, "Slider");
+			slider.maxValue = max;
+			Blanks.Set(option, "m_Slider", slider);
+			var change = option.GetType().GetMethod("OnSentensitivityChange");
+			slider.onValueChanged.AddListener(_ => change.Invoke(option, new object[] { slider }));
 		}
 	}
 }

@@ -15,8 +15,6 @@ namespace Game.Tests
 	{
 		static bool Shows(CUICmnMessageWin w, string title) => w.WindowState == AUIMessageWin.EWindowState.Opened && w.TitleText == title;
 
-		static T Send<T>(LocalGameServer s, int i) where T : PBBase, new() => (T)new T().Deserializer(Convert.FromHexString(s.Requests.ElementAt(i)["send2"]));
-
 		// the scene table and the static canvas with its message window
 		public TransferTreasureJobTests()
 		{

@@ -26,17 +26,13 @@ namespace Game.Tests
 		[Fact]
 		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
 		{
-			var slider = Make<Slider>();
-			slider.maxValue = 200;
-			var sens = Make<COption_Sentensitivity>();
-			var bgm = Make<COption_VolumeBGM>();
-			slider.value = 125;
-			sens.OnSentensitivityChange(slider);
-			slider.value = 40;
-			bgm.OnSentensitivityChange(slider);
-			var off = Make<Toggle>();
-			off.isOn = true;
-			bgm.OnChangeOff(off);
+			Screens();
+			SceneManager.LoadScene("Option");
+			RunUntil(() => AGameInfo.Current is CGameInfo_Option info && info.IsMatchInProgress);
+			var bgm = UnityEngine.Object.FindObjectOfType<COption_VolumeBGM>();
+			Get<Slider>(UnityEngine.Object.FindObjectOfType<COption_Sentensitivity>(), "m_Slider").value = 125;
+			Get<Slider>(bgm, "m_Slider").value = 40;
+			Get<Toggle>(bgm, "m_OffObject").isOn = true;
 
 			EngineHost.Reset();
 			var config = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
@@ -71,17 +67,21 @@ namespace Game.Tests
 		[Fact]
 		public void Review_SatisfiedReviewSendsTheResultAndOpensTheStore()
 		{
-			using var server = new LocalGameServer().Reply(new PBReviewResultResp());
+			uint review = new PBReviewResult().CmdNo;
+			using var server = new LocalGameServer(true);
 			var log = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
-			var win = Make<ReviewWindow>();
+			// home opens its review window when the server asks for a review
+			Screens();
+			SceneManager.LoadScene("home");
+			RunUntil(() => AGameInfo.Current is CGameInfo_Home info && info.IsMatchInProgress);
+			var home = UnityEngine.Object.FindObjectOfType<CUIHome>();
 			bool closed = false;
-			win.SetCloseAction(() => closed = true);
-			win.OnClickReviewButton();
-			RunUntil(() => closed && server.Requests.Count == 1);
+			home.OpenReviewPopup(() => closed = true);
+			Get<ReviewWindow>(home, "reviewWindow").OnClickReviewButton();
+			RunUntil(() => closed && server.Requests.Any(r => LocalGameServer.CommandOf(r) == review));
 			Assert.Contains(log, m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id="));
-			server.Requests.TryDequeue(out var form);
-			Assert.Equal(PBReviewResult.Result.SATISFIED_REVIEW, PBReviewResult.Deserialize(Convert.FromHexString(form["send2"]), new PBReviewResult()).result);
+			Assert.Equal(PBReviewResult.Result.SATISFIED_REVIEW, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == review), new PBReviewResult()).result);
 		}
 
 		[Fact]
