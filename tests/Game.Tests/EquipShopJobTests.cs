@@ -7,6 +7,8 @@ using Pb;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.TestTree;
 
@@ -39,9 +41,10 @@ namespace Game.Tests
 			user.weaponSlotTable[2] = 3;
 			User.SetCharacterData(user);
 			User.PlayCharacterId = Chara;
-			// the custom screen opens over home
-			Open<CUIHome>("home");
-			SceneManager.LoadScene("CharacterCustom", LoadSceneMode.Additive);
+			// home's Equip opens the custom screen over home
+			var home = Open<CUIHome>("home");
+			var equip = Get<Button>(Get<object>(Get<object>(home, "m_Buttons"), "m_MainMenu"), "m_Equip");
+			equip.GetComponent<HomeSceneAddSceneButton>().OnPointerClick(new PointerEventData(null) { button = PointerEventData.InputButton.Left });
 			CUI_NewCharacterCustom_Menu menu = null;
 			RunUntil(() => (menu = UnityEngine.Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>()) != null);
 			EngineHost.Step();
