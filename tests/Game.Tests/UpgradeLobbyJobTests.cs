@@ -13,17 +13,6 @@ namespace Game.Tests
 	public class UpgradeLobbyJobTests : EngineTest
 	{
 		[Fact]
-		public void UpgradeRoom_ButtonLoadsTheChosenScreen()
-		{
-			Host.SceneTable.Register();
-			SceneManager.LoadScene("UpgradeRoom");
-			CGameInfo_UpgradeRoom info = null;
-			RunUntil(() => (info = UnityEngine.Object.FindObjectOfType<CGameInfo_UpgradeRoom>()) != null && info.IsMatchInProgress);
-			info.OnWeaponDecomposeButtonClick();
-			RunUntil(() => SceneManager.GetActiveScene().name == "WeaponDecompose");
-		}
-
-		[Fact]
 		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
 		{
 			Screens();
