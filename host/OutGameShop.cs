@@ -1,0 +1,73 @@
+// The table's shop windows beyond the home entries: the repair window that the upgrade room loads by path, the
+// treasure key list's scroll with its row template, the item box's tab pages, the option screen's controls.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameShop()
+		{
+			Prefab("Prefabs/UI/OutGame/WeaponRepairWindow", new[] { "WeaponRepairWindow" }, root => root.AddComponent<RectTransform>());
+			// the row template is made after the rule's pass over the window, so its parts are set here
+			Blanks.Shape<TreasureOpenKeySelectWin>(w =>
+			{
+				var list = Blanks.Add<TreasureOpenKeyListController>(ScrollView(w.gameObject, "List"), "Content");
+				Blanks.SetIfNull(w, "keyListController", list);
+				var node = Blanks.Add<TreasureOpenKeyListNode>(list.gameObject, "Item");
+				foreach (string f in new[] { "m_TitleText", "m_CountText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
+				Blanks.Set(node, "m_ItemIcon", Blanks.Add<Image>(node.gameObject, "Icon"));
+				Blanks.Set(node, "m_Button", Blanks.Add<Button>(node.gameObject, "Button"));
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
+			});
+			// the item box: a tab a kind of item, in the order of ETabTypes, each page its list of that kind; the icons its plates show
+			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox", "IconPool" }, roots =>
+			{
+				var tabs = Blanks.Field(typeof(CUI_NewItemBox), "m_TabList").GetValue(roots[1].GetComponent<CUI_NewItemBox>()) as System.Collections.Generic.List<CUI_NewItemBox.CTab>;
+				var pages = new[] { typeof(CUI_NewItemBoxWeapon), typeof(CUI_NewItemBoxCostume), typeof(CUI_NewItemBoxBaseMap), typeof(CUI_NewItemBoxMaterial), typeof(CUI_NewItemBoxBooster), typeof(CUI_NewItemBoxRadioChat) };
+				foreach (CUI_NewItemBox.ETabTypes kind in System.Enum.GetValues(typeof(CUI_NewItemBox.ETabTypes)))
+				{
+					var tab = Tab<CUI_NewItemBox.CTab>(roots[1], "Tab" + kind);
+					tab.m_Page.AddComponent(pages[(int)kind]);
+					tabs.Add(tab);
+				}
+				// the costume page's list, enabled by the page once it holds its item view: a row of two costume plates
+				var costume = tabs[(int)CUI_NewItemBox.ETabTypes.CLOTHES].m_Page.GetComponent<CUI_NewItemBoxCostume>();
+				var scroll = Blanks.Add<CScrollEx>(ScrollView(costume.gameObject, "Scroll"), "Content");
+				scroll.enabled = false;
+				var row = Blanks.Child(scroll.gameObject, "Item");
+				for (int i = 0; i < 2; i++) Blanks.Add<CUI_NCC_CostumeItem>(row.gameObject, "Plate" + i);
+				Blanks.Set(scroll, "m_ScrollItemBase", (RectTransform)row);
+				Blanks.Set(costume, "m_ScrollEx", scroll);
+			});
+			// the options: a slider each for the sensitivity (in percent, up to twice) and the volumes, On and Off for
+			// each mute, wired as the scene's events: a change saves the config
+			Scene("Option", null, roots =>
+			{
+				OptionSlider(Blanks.Add<COption_Sentensitivity>(roots[1], "Sensitivity"), 200);
+				foreach (COption_VolumeBase volume in new COption_VolumeBase[] { Blanks.Add<COption_VolumeBGM>(roots[1], "BGM"), Blanks.Add<COption_VolumeSE>(roots[1], "SE"), Blanks.Add<COption_VolumeVoice>(roots[1], "Voice") })
+				{
+					OptionSlider(volume, 100);
+					Toggle on = Blanks.Add<Toggle>(volume.gameObject, "On"), off = Blanks.Add<Toggle>(volume.gameObject, "Off");
+					Blanks.Set(volume, "m_OnObject", on);
+					Blanks.Set(volume, "m_OffObject", off);
+					on.onValueChanged.AddListener(_ => volume.OnChangeOn(on));
+					off.onValueChanged.AddListener(_ => volume.OnChangeOff(off));
+				}
+			});
+			// the sale price's text under the part that the window shows or hides
+			Blanks.Shape<CUI_CostumeDataWindow>(w => Blanks.SetIfNull(w, "m_SellPriceText", Blanks.Add<Text>(w.gameObject, "SellPrice/Text")));
+		}
+
+		static void OptionSlider(Component option, float max)
+		{
+			var slider = Blanks.Add<Slider>(option.gameObject, "Slider");
+			slider.maxValue = max;
+			Blanks.Set(option, "m_Slider", slider);
+			var change = option.GetType().GetMethod("OnSentensitivityChange");
+			slider.onValueChanged.AddListener(_ => change.Invoke(option, new object[] { slider }));
+		}
+	}
+}
