@@ -22,15 +22,18 @@ namespace Host
 				Blanks.Set(node, "m_Button", Blanks.Add<Button>(node.gameObject, "Button"));
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
 			});
-			// the item box: a tab a kind of item, in the order of ETabTypes, each page its list of that kind; the icons its plates show
-			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox", "IconPool" }, roots =>
+			// the item box: a tab a kind of item, in the order of ETabTypes, each page its list of that kind; the icons its plates
+			// show; the funds panel whose home button goes home, and which a sale refreshes
+			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox+CUIFundagePanel", "IconPool" }, roots =>
 			{
+				var panel = roots[1].GetComponent<CUIFundagePanel>();
 				var tabs = Blanks.Field(typeof(CUI_NewItemBox), "m_TabList").GetValue(roots[1].GetComponent<CUI_NewItemBox>()) as System.Collections.Generic.List<CUI_NewItemBox.CTab>;
 				var pages = new[] { typeof(CUI_NewItemBoxWeapon), typeof(CUI_NewItemBoxCostume), typeof(CUI_NewItemBoxBaseMap), typeof(CUI_NewItemBoxMaterial), typeof(CUI_NewItemBoxBooster), typeof(CUI_NewItemBoxRadioChat) };
 				foreach (CUI_NewItemBox.ETabTypes kind in System.Enum.GetValues(typeof(CUI_NewItemBox.ETabTypes)))
 				{
 					var tab = Tab<CUI_NewItemBox.CTab>(roots[1], "Tab" + kind);
-					tab.m_Page.AddComponent(pages[(int)kind]);
+					var list = tab.m_Page.AddComponent(pages[(int)kind]);
+					pages[(int)kind].GetField("m_CUIFundagePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(list, panel);
 					tabs.Add(tab);
 				}
 				// the costume page's list, enabled by the page once it holds its item view: a row of two costume plates

@@ -90,20 +90,6 @@ namespace Host
 				var items = (System.Collections.Generic.List<CUI_HaveWeaponItem>)Blanks.Field(page.GetType(), "m_ItemList").GetValue(page);
 				for (int i = 0; i < 4; i++) items.Add(Blanks.Add<CUI_HaveWeaponItem>(page.gameObject, "Item" + i));
 			});
-			// the item box: a tab a category, in the order of ETabTypes, each page with its list; the funds panel whose home
-			// button goes home, and which a sale refreshes
-			Scene("ItemBox", new[] { "CGameInfo_NewItemBox", "CUI_NewItemBox+CUIFundagePanel" }, roots =>
-			{
-				var panel = roots[1].GetComponent<CUIFundagePanel>();
-				var tabs = (System.Collections.Generic.List<CUI_NewItemBox.CTab>)Blanks.Field(typeof(CUI_NewItemBox), "m_TabList").GetValue(roots[1].GetComponent<CUI_NewItemBox>());
-				foreach (var page in new[] { typeof(CUI_NewItemBoxWeapon), typeof(CUI_NewItemBoxCostume), typeof(CUI_NewItemBoxBaseMap), typeof(CUI_NewItemBoxMaterial), typeof(CUI_NewItemBoxBooster), typeof(CUI_NewItemBoxRadioChat) })
-				{
-					var tab = Tab<CUI_NewItemBox.CTab>(roots[1], page.Name.Substring(14));
-					var list = tab.m_Page.AddComponent(page);
-					page.GetField("m_CUIFundagePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(list, panel);
-					tabs.Add(tab);
-				}
-			});
 			// data transfer: the button that makes the code from the two password fields, and the funds panel whose home
 			// button goes home
 			Scene("DataConvert", new[] { "CGameInfo_DataConvert+CUIFundagePanel" }, roots =>
