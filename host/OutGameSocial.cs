@@ -43,12 +43,14 @@ namespace Host
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them
 			foreach (var room in new[] { ("Matching", "CGameInfo_MatchingRoom"), ("MatchingScene", "CGameInfo_MatchingRoomCoop"), ("Matching_CreateParty", "CGameInfo_MatchingRoomCreateParty") })
 				Scene(room.Item1, new[] { "IconPool", room.Item2, "CUIMR_SelectMap+UnityEngine.UI.CustomForcusScrollRect", "CUIMatchingRoom" }, MatchingRoom);
-			// the scene's icons, one for each class and weapon type (the art is left out)
+			// the scene's icons, one for each class, weapon type and player rank (the art is left out)
 			Blanks.Shape<IconPool>(pool =>
 			{
 				Blanks.Set(pool, "classIconList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
 				Blanks.Set(pool, "classIconDetailsList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
 				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
+				// a player rank's icon, ranks 0 to 8
+				Blanks.Set(pool, "PlayerRankIconList", Enumerable.Repeat<Sprite>(null, 9).ToList());
 			});
 			// the panel and the wait window that a matching room makes from its prefabs
 			Prefab("FundagePanel", new[] { "CUIFundagePanel" });
@@ -56,7 +58,7 @@ namespace Host
 		}
 
 		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
-		// greetings, edit) while in a clan, else the invitations and the clan search; each list's row template
+		// greetings, edit, ranking) while in a clan, else the invitations and the clan search; each list's row template
 		static void Clan(GameObject[] roots)
 		{
 			roots[1].name = "main_Canvas";
@@ -69,6 +71,14 @@ namespace Host
 			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
 			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
 			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			// the clan ranking that the own clan's ranking button opens: the clans and the banners
+			var ranking = Blanks.Add<ClanRankingRecordFrame>(roots[1], "Ranking");
+			ranking.gameObject.SetActive(false);
+			Blanks.Set(ranking, "m_RankingContoroller", Blanks.Add<ClanRankingRecordContoroller>(ScrollView(ranking.gameObject, "List"), "Content"));
+			Blanks.Set(ranking, "m_BannerContoroller", Blanks.Add<BannerScrollController>(ScrollView(ranking.gameObject, "Banners"), "Content"));
+			var rankingButton = Blanks.Add<Button>(belong.gameObject, "RankingButton");
+			rankingButton.onClick.AddListener(ranking.Open);
+			Blanks.Set(belong, "m_RankingButton", rankingButton);
 			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
 			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
 			Row<CClan_InvitedUnit>(invited);

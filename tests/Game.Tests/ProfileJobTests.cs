@@ -31,26 +31,6 @@ namespace Game.Tests
 			return content.AddComponent<T>();
 		}
 
-		// the my-page panel with its texts
-		static CUI_MyPage MyPage(GameObject go)
-		{
-			bool active = go.activeSelf;
-			go.SetActive(false);
-			var page = go.AddComponent<CUI_MyPage>();
-			foreach (var f in new[] { "m_NameText", "m_LevelText", "m_ExpText", "m_NextExpText", "m_CuranText", "m_PlayerCommentText" }) Set(page, f, Child(go, f).AddComponent<Text>());
-			var rank = Child(go, "Rank").AddComponent<PlayerRankImage>();
-			Set(rank, "TargetImage", Child(go, "RankImage").AddComponent<Image>());
-			Set(page, "m_RankImage", rank);
-			foreach (var h in new[] { "storyHistory", "multiHistory" })
-			{
-				var list = new MyapegeTextList();
-				foreach (var f in typeof(MyapegeTextList).GetFields()) f.SetValue(list, Child(go, h + f.Name).AddComponent<Text>());
-				Set(page, h, list);
-			}
-			go.SetActive(active);
-			return page;
-		}
-
 		public override void Dispose()
 		{
 			HomeSceneManager.instance = null;
@@ -67,75 +47,74 @@ namespace Game.Tests
 		[Fact]
 		public void PlayerRanking_OpenRanksThePlayersInServerOrder_Rank1ShowsTheirPage_AFailedLookupClosesTheRanking()
 		{
-			using var server = new LocalGameServer()
+			// my own page's lookup, then the ranking's
+			using var server = new LocalGameServer(true)
+				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Me", "", "", 0, 0))
 				.ReplyTo(new PBPlayerRanking().CmdNo, new PBPlayerRankingResp { status = PBPlayerRankingResp.Status.SUCCESS,
 					Players = new List<PBPlayerRankingResp.Player> { Ranked(101, "Ace", "Owls"), Ranked(102, "Bo", ""), Ranked(103, "Cy", "") } })
 				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ace", "Owls", "hi", 4, 9))
 				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.FAILURE, "", null, null, 0, 0));
-			EngineHost.RegisterPrefab("Prefabs/UI/OutGame/MyPage_CranPop", root => MyPage(root));
-			var go = new GameObject("PlayerRanking", typeof(RectTransform));
-			go.SetActive(false);
-			var ranking = go.AddComponent<PlayerRanking>();
-			var list = ScrollList<PlayerRankingScrollController>(go);
-			Set(ranking, "m_RankingContoroller", list);
-			var win = Window(new GameObject("CommonWindow", typeof(RectTransform)));
-			Set(ranking, "m_CommonWindow", win);
+			Screens();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("mypage");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUI_MyPage>() is CUI_MyPage p && Get<Text>(p, "m_NameText").text == "Me");
+			var page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>();
+			var ranking = Get<PlayerRanking>(page, "playerRanking");
+			var (list, win) = (Get<PlayerRankingScrollController>(ranking, "m_RankingContoroller"), Get<CUICmnMessageWin>(ranking, "m_CommonWindow"));
 
-			ranking.Open();
+			Click(Get<Button>(page, "rankingButton"));
 			RunUntil(() => Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList")?.Count == 3);
 			Assert.Equal(new[] { (1, 101L, "Ace", "Owls"), (2, 102L, "Bo", ""), (3, 103L, "Cy", "") },
 				Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList").Select(n => (n.Rank, n.PlayerId, n.PlayerName, n.ClanName)));
 
 			ranking.Rank1InfoOpen();
-			CUI_MyPage page = null;
-			RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>()) != null && Get<Text>(page, "m_NameText").text == "Ace");
-			Assert.Equal(("Owls", "hi", "4戦", "9"), (Get<Text>(page, "m_CuranText").text, Get<Text>(page, "m_PlayerCommentText").text,
-				Get<MyapegeTextList>(page, "multiHistory").WinCntText.text, Get<MyapegeTextList>(page, "multiHistory").KillText.text));
+			CUI_MyPage pop = null;
+			RunUntil(() => (pop = UnityEngine.Object.FindObjectsOfType<CUI_MyPage>().FirstOrDefault(p => p != page)) != null && Get<Text>(pop, "m_NameText").text == "Ace");
+			Assert.Equal(("Owls", "hi", "4戦", "9"), (Get<Text>(pop, "m_CuranText").text, Get<Text>(pop, "m_PlayerCommentText").text,
+				Get<MyapegeTextList>(pop, "multiHistory").WinCntText.text, Get<MyapegeTextList>(pop, "multiHistory").KillText.text));
 
 			ranking.Rank2InfoOpen();
 			RunUntil(() => Opened(win));
 			Assert.Equal("プレイヤーデータの取得に失敗しました", Message(win));
 			Click(Ok(win));
-			RunUntil(() => !go.activeSelf);
+			RunUntil(() => !ranking.gameObject.activeSelf);
 			Assert.Equal(new[] { 101L, 102L }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBPlayerInfo().CmdNo)
-				.Select(f => PBPlayerInfo.Deserialize(Convert.FromHexString(f["send2"])).PlayerId));
+				.Select(f => PBPlayerInfo.Deserialize(Convert.FromHexString(f["send2"])).PlayerId).Skip(1));
 		}
+
+		// the screens, with a player past the tutorial in the save data and as the game server's stand-in keeps it
+		LocalGameServer PastTheTutorial()
+		{
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+			var server = new LocalGameServer(true);
+			Screens();
+			var done = new CUserTutorialData();
+			done.SetFinish(ETutorialStep.Complete, false);
+			CSaveDataManager.Instance.UserData.SetTutorialData(done);
+			return server;
+		}
+
+		// home, started, at its top state
+		static bool AtHomeTop() => HomeSceneManager.instance is HomeSceneManager m && Get<Stack<HomeSceneState>>(m, "stateStack")?.Count > 0 && m.IsInitialState();
 
 		static PBRankRankingResp.RankRankingData Row(long id, string name, int rank, int prev) => new PBRankRankingResp.RankRankingData { PlayerId = id, PlayerName = name, RankRanking = rank, PreRankRanking = prev, ClanName = "" };
 
 		[Fact]
 		public void RankRanking_OpenFetchesTheSelfListAndShowsMyRankAndChange_AFailedTop10EmptiesTheList()
 		{
-			var user = CSaveDataManager.Instance.UserData;
-			user.UserId = CNetworkManager.CreateUserId(42);
-			long me = CNetworkManager.GetLongUserId(user.UserId);
-			using var server = new LocalGameServer()
-				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.SUCCESS, UpdateTime = "01/01 12:00",
+			using var server = PastTheTutorial();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("home");
+			RunUntil(AtHomeTop, 1800);
+			long me = CNetworkManager.GetLongUserId(CSaveDataManager.Instance.UserData.UserId);
+			server.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.SUCCESS, UpdateTime = "01/01 12:00",
 					RankRankingDataList = new List<PBRankRankingResp.RankRankingData> { Row(7, "Top", 1, 1), Row(me, "Me", 3, 5) } })
 				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.FAILURE });
-			Host.SceneTable.Managers();
-			Set(new GameObject("Icons").AddComponent<IconPool>(), "PlayerRankIconList", Enumerable.Repeat<Sprite>(null, 9).ToList());
-			var go = new GameObject("RankRankingWindow", typeof(RectTransform));
-			go.SetActive(false);
-			var window = go.AddComponent<RankRankingWindow>();
-			Set(window, "windowTransform", go.GetComponent<RectTransform>());
-			Set(window, "windowCanvasGroup", go.AddComponent<CanvasGroup>());
-			foreach (var f in new[] { "titleRankIcon", "infoRankIcon", "rankingDiffImg" }) Set(window, f, Child(go, f).AddComponent<Image>());
-			foreach (var f in new[] { "updateTimeText", "currentRankingtText", "rankingDiffText", "currentRatingText", "gRankText", "noRankingDataText" }) Set(window, f, Child(go, f).AddComponent<Text>());
-			foreach (var f in new[] { "sRankRankingButton", "selfRankingButton", "aboutRankingButton" }) Set(window, f, Child(go, f).AddComponent<TemplateButtonController>());
-			foreach (var f in new[] { "aboutRankingView", "rankingView" }) Set(window, f, Child(go, f));
-			var (self, top10) = (Child(go, "Self").AddComponent<Toggle>(), Child(go, "Top10").AddComponent<Toggle>());
-			Set(window, "selfRankingTab", self); Set(window, "top10RankingTab", top10);
-			var win = Window(new GameObject("MessageWindow", typeof(RectTransform)));
-			Set(window, "cmnMessageWin", win);
-			var manager = new GameObject("RankRanking").AddComponent<RankRankingManager>();
-			var list = ScrollList<RankRankingEntryListController>(go);
-			Set(manager, "rankRankingWindow", window); Set(manager, "listController", list);
-			self.onValueChanged.AddListener(_ => manager.OnClickSelfTab());
-			top10.onValueChanged.AddListener(_ => manager.OnClickTop10Tab());
+			var manager = Get<RankRankingManager>(HomeSceneManager.instance, "rankRankingWindowManager");
+			var (window, list) = (Get<RankRankingWindow>(manager, "rankRankingWindow"), Get<RankRankingEntryListController>(manager, "listController"));
+			var (win, top10) = (Get<CUICmnMessageWin>(window, "cmnMessageWin"), Get<Toggle>(window, "top10RankingTab"));
 			var (rankText, diffText, timeText) = (Get<Text>(window, "currentRankingtText"), Get<Text>(window, "rankingDiffText"), Get<Text>(window, "updateTimeText"));
 
-			manager.OpenRankRanking();
+			// the funds panel's rank button
+			UnityEngine.Object.FindObjectOfType<CUIFundagePanel>().OpenPlayerRankWindow();
 			RunUntil(() => rankText.text == "3");
 			Assert.Equal(new[] { "Top", "Me" }, Get<List<RankRankingEntryData>>(list, "m_DataList").Select(e => e.PlayerName));
 			Assert.Equal(("2", "01/01 12:00"), (diffText.text, timeText.text));
@@ -147,7 +126,7 @@ namespace Game.Tests
 			RunUntil(() => Get<List<RankRankingEntryData>>(list, "m_DataList").Count == 0);
 			Assert.False(timeText.gameObject.activeSelf);
 			Assert.Equal(new[] { PBRankRanking.RankingListType.SELF, PBRankRanking.RankingListType.TOP_TEN },
-				server.Requests.Select(f => PBRankRanking.Deserialize(Convert.FromHexString(f["send2"])).ranking_list_type));
+				server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBRankRanking().CmdNo).Select(f => PBRankRanking.Deserialize(Convert.FromHexString(f["send2"])).ranking_list_type));
 		}
 
 		static PBClanRankingRecResp.Clan Clan(string name, int points) => new PBClanRankingRecResp.Clan { Name = name, Motto = "", ClanPoint = points, BgEmblemPath = "", MainEmblemPath = "",
@@ -156,26 +135,28 @@ namespace Game.Tests
 		[Fact]
 		public void ClanRanking_OpenListsTheBannersAndTheClansInServerOrder_AFailureSaysSo()
 		{
-			using var server = new LocalGameServer()
+			using var server = new LocalGameServer(true)
 				.ReplyTo(new PBClanRankingRec().CmdNo, new PBClanRankingRecResp { status = PBClanRankingRecResp.Status.SUCCESS, StartYMDHMS = "", EndYMDHMS = "",
 					Banner = new List<PBClanRankingRecResp.BannerData> { new PBClanRankingRecResp.BannerData { RankingId = 3, ImagePass = "b3" } },
 					Clans = new List<PBClanRankingRecResp.Clan> { Clan("Owls", 900), Clan("Cats", 500) } })
 				.ReplyTo(new PBClanRankingRec().CmdNo, new PBClanRankingRecResp { status = PBClanRankingRecResp.Status.FAILURE, StartYMDHMS = "", EndYMDHMS = "" });
-			var go = new GameObject("ClanRanking", typeof(RectTransform));
-			go.SetActive(false);
-			var frame = go.AddComponent<ClanRankingRecordFrame>();
-			var (clans, banners) = (ScrollList<ClanRankingRecordContoroller>(go), ScrollList<BannerScrollController>(go));
-			Set(frame, "m_RankingContoroller", clans); Set(frame, "m_BannerContoroller", banners);
-			var win = Window(new GameObject("CommonWindow", typeof(RectTransform)));
-			Set(frame, "m_CommonWindow", win);
+			// the own clan's page
+			server.ReplyTo(new PBMyClan().CmdNo, new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "", MaxMemberNum = 10, BgEmblemPath = "", MainEmblemPath = "", Message = "",
+				Emblem = new PBMyClanResp.ClanEmblem(), Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = 1, Name = "Me", position = PBMyClanResp.Member.Position.LEADER } } });
+			Screens();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Clan");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CClan_Belong>()?.gameObject.activeInHierarchy == true);
+			var belong = UnityEngine.Object.FindObjectOfType<CClan_Belong>();
+			var frame = UnityEngine.Object.FindObjectsOfType<ClanRankingRecordFrame>(true).Single();
+			var (clans, banners, win) = (Get<ClanRankingRecordContoroller>(frame, "m_RankingContoroller"), Get<BannerScrollController>(frame, "m_BannerContoroller"), Get<CUICmnMessageWin>(frame, "m_CommonWindow"));
 
-			frame.Open();
+			Click(Get<Button>(belong, "m_RankingButton"));
 			RunUntil(() => Get<List<ClanRankingRecordNodeBase>>(clans, "m_DataList")?.Count == 2);
 			Assert.Equal(new[] { (1, "Owls", "900"), (2, "Cats", "500") }, Get<List<ClanRankingRecordNodeBase>>(clans, "m_DataList").Select(c => (c.Rank, c.Name, c.ClanPoint)));
 			Assert.Equal(3, Assert.Single(Get<List<BannerScrollNodeBase>>(banners, "m_DataList")).RankingId);
 
 			frame.Close();
-			frame.Open();
+			Click(Get<Button>(belong, "m_RankingButton"));
 			RunUntil(() => Opened(win));
 			Assert.Equal("不明なエラー", Message(win));
 			Assert.Equal(2, server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBClanRankingRec().CmdNo));
