@@ -38,6 +38,14 @@ namespace Host
 					input.placeholder ??= Blanks.Add<Text>(input.gameObject, "Placeholder");
 				}
 			});
+			// the invite code's number keys (0 to 9, then the clear key) and the clan call list's first row
+			Scene("Cooperation", null, roots =>
+			{
+				var ui = roots[1].GetComponent<CUICooperation>();
+				var keys = Blanks.Child(ui.gameObject, "CodeInput/Tenkey").gameObject;
+				Blanks.Set(Part(ui, "m_CodeInput"), "m_TenkeyButtons", Enumerable.Range(0, 11).Select(i => Blanks.Add<Button>(keys, i < 10 ? "Tenkey" + i : "TenkeyClear")).ToArray());
+				Blanks.Set(Part(ui, "m_ClanCall"), "m_FirstListItem", Blanks.Add<CUIListItem_PartyList>(ui.gameObject, "ClanCall/List/Item"));
+			});
 			// CGameInfo_Adventure takes the script player and the log from its own object
 			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them

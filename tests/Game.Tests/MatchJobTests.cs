@@ -18,15 +18,6 @@ namespace Game.Tests
 		class Room : CGameInfo_MatchingRoom { public IEnumerator Run() => MatchInProgressCoroutine(); public List<string> Next() => SetupNextLoadScene(); }
 		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
 
-		// a serialized part of a private nested type, filled with the given fields
-		static object Part(object owner, string field, params (string name, object value)[] values)
-		{
-			var part = Activator.CreateInstance(owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
-			foreach (var (name, value) in values) Set(part, name, value);
-			Set(owner, field, part);
-			return part;
-		}
-
 		// the map settings the save data manager reads
 		public MatchJobTests()
 		{
@@ -172,20 +163,13 @@ namespace Game.Tests
 		[Fact]
 		public void Cooperation_FiveDigitsEnableEntry_WhichJoinsARoomByTheInviteCode()
 		{
-			using var server = new LocalGameServer().Reply(new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
-			PhotonNetwork.offlineMode = true;
-			var go = new GameObject("coop");
-			go.SetActive(false);
-			var coop = go.AddComponent<CUICooperation>();
-			Set(coop, "m_UICmnMsgWin", Window(Child(go, "Win")));
-			var keys = Enumerable.Range(0, 11).Select(i => Child(go, "Key" + i).AddComponent<Button>()).ToArray();
-			var code = Child(go, "Code").AddComponent<Text>();
-			var entry = Child(go, "Entry").AddComponent<Button>();
-			Part(coop, "m_CodeInput", ("m_Root", Child(go, "CodeRoot")), ("m_InputCodeText", code), ("m_TenkeyButtons", keys), ("m_EntryButton", entry));
-			var list = Child(go, "List");
-			Part(coop, "m_ClanCall", ("m_Root", Child(go, "ClanRoot")), ("m_FirstListItem", Child(list, "Item").AddComponent<CUIListItem_PartyList>()));
-			go.SetActive(true);
+			using var server = new LocalGameServer(true).ReplyTo(new PBClanRoomLog().CmdNo, new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
+			SceneManager.LoadScene("Cooperation");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUICooperation>() != null);
 			EngineHost.Step();
+			PhotonNetwork.offlineMode = true;
+			var input = Get<object>(UnityEngine.Object.FindObjectOfType<CUICooperation>(), "m_CodeInput");
+			var (keys, code, entry) = (Get<Button[]>(input, "m_TenkeyButtons"), Get<Text>(input, "m_InputCodeText"), Get<Button>(input, "m_EntryButton"));
 
 			foreach (int k in new[] { 1, 2, 3, 4 }) Click(keys[k]);
 			Assert.False(entry.interactable);

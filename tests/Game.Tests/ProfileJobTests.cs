@@ -81,18 +81,6 @@ namespace Game.Tests
 				.Select(f => PBPlayerInfo.Deserialize(Convert.FromHexString(f["send2"])).PlayerId).Skip(1));
 		}
 
-		// the screens, with a player past the tutorial in the save data and as the game server's stand-in keeps it
-		LocalGameServer PastTheTutorial()
-		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
-			var server = new LocalGameServer(true);
-			Screens();
-			var done = new CUserTutorialData();
-			done.SetFinish(ETutorialStep.Complete, false);
-			CSaveDataManager.Instance.UserData.SetTutorialData(done);
-			return server;
-		}
-
 		// home, started, at its top state
 		static bool AtHomeTop() => HomeSceneManager.instance is HomeSceneManager m && Get<Stack<HomeSceneState>>(m, "stateStack")?.Count > 0 && m.IsInitialState();
 
@@ -101,12 +89,13 @@ namespace Game.Tests
 		[Fact]
 		public void RankRanking_OpenFetchesTheSelfListAndShowsMyRankAndChange_AFailedTop10EmptiesTheList()
 		{
-			using var server = PastTheTutorial();
-			UnityEngine.SceneManagement.SceneManager.LoadScene("home");
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			TitleToHome();
 			RunUntil(AtHomeTop, 1800);
 			long me = CNetworkManager.GetLongUserId(CSaveDataManager.Instance.UserData.UserId);
 			server.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.SUCCESS, UpdateTime = "01/01 12:00",
-					RankRankingDataList = new List<PBRankRankingResp.RankRankingData> { Row(7, "Top", 1, 1), Row(me, "Me", 3, 5) } })
+					RankRankingDataList = new List<PBRankRankingResp.RankRankingData> { Row(me + 1, "Top", 1, 1), Row(me, "Me", 3, 5) } })
 				.ReplyTo(new PBRankRanking().CmdNo, new PBRankRankingResp { status = PBRankRankingResp.Status.FAILURE });
 			var manager = Get<RankRankingManager>(HomeSceneManager.instance, "rankRankingWindowManager");
 			var (window, list) = (Get<RankRankingWindow>(manager, "rankRankingWindow"), Get<RankRankingEntryListController>(manager, "listController"));
