@@ -66,7 +66,8 @@ namespace Host
 		}
 
 		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
-		// greetings, edit, ranking) while in a clan, else the invitations and the clan search; each list's row template
+		// greetings, edit, ranking) while in a clan, else the invitations, the clan search and the clan making form;
+		// each list's row template
 		static void Clan(GameObject[] roots)
 		{
 			roots[1].name = "main_Canvas";
@@ -79,14 +80,13 @@ namespace Host
 			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
 			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
 			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			Button(belong, "ApproveButton", belong.OpenApprovePop);
 			// the clan ranking that the own clan's ranking button opens: the clans and the banners
 			var ranking = Blanks.Add<ClanRankingRecordFrame>(roots[1], "Ranking");
 			ranking.gameObject.SetActive(false);
 			Blanks.Set(ranking, "m_RankingContoroller", Blanks.Add<ClanRankingRecordContoroller>(ScrollView(ranking.gameObject, "List"), "Content"));
 			Blanks.Set(ranking, "m_BannerContoroller", Blanks.Add<BannerScrollController>(ScrollView(ranking.gameObject, "Banners"), "Content"));
-			var rankingButton = Blanks.Add<Button>(belong.gameObject, "RankingButton");
-			rankingButton.onClick.AddListener(ranking.Open);
-			Blanks.Set(belong, "m_RankingButton", rankingButton);
+			Blanks.Set(belong, "m_RankingButton", Button(belong, "RankingButton", ranking.Open));
 			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
 			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
 			Row<CClan_InvitedUnit>(invited);
@@ -94,6 +94,24 @@ namespace Host
 			var list = Frame<CClan_SearchList>(search, "m_SearchList", "List");
 			Blanks.Set(list, "m_SearchControl", search);
 			Row<CClan_SearchUnit>(list);
+			// the form that makes a clan, hidden until its button opens it; the emblem window that it reads the emblem from
+			var create = Blanks.Add<global::Clan.CClan_ClanCreate>(invited.transform.parent.gameObject, "Create");
+			create.gameObject.SetActive(false);
+			Button(invited.transform.parent, "CreateClanButton", create.Open);
+			Button(create, "CreateButton", create.OnCreate);
+			var emblem = Blanks.Add<CUICmnMessageWin>(create.gameObject, "CreateEmblemWindow");
+			emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
+			emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
+			emblem.gameObject.SetActive(false);
+			Blanks.Set(create, "createEmblemWindow", emblem);
+		}
+
+		// a button whose press calls the screen's method (as a scene's button names it)
+		static Button Button(Component parent, string name, UnityEngine.Events.UnityAction click)
+		{
+			var b = Blanks.Add<Button>(parent.gameObject, name);
+			b.onClick.AddListener(click);
+			return b;
 		}
 
 		// a frame of the given kind where the field names only the base

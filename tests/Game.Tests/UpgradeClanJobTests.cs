@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Pb;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.TestTree;
@@ -93,83 +94,92 @@ namespace Game.Tests
 			Assert.Equal((2, 6, 800u), (user.GetWeaponData(31).Level, user.GetMaterialData(Scrap).Count, user.GMoney));
 		}
 
-		[Fact]
-		public void ClanCreate_NeedsANameAndBothEmblemParts_SendsTheForm_AndShowsTheServersAnswer()
-		{
-			using var server = new LocalGameServer()
-				.Reply(new PBCreateClanResp { status = PBCreateClanResp.Status.ERROR_NAME_OVERLAP })
-				.Reply(new PBCreateClanResp { status = PBCreateClanResp.Status.SUCCESS });
-			var go = new GameObject("create");
-			go.SetActive(false);
-			var create = go.AddComponent<Clan.CClan_ClanCreate>();
-			var emblemWin = Window(new GameObject("emblem"));
-			var emblem = emblemWin.gameObject.AddComponent<Clan.ClanEmblemPreviewManager>();
-			Set(emblem, "resultEmblem", Under<Image>(emblemWin.gameObject)); Set(emblem, "resultBgEmblem", Under<Image>(emblemWin.gameObject));
-			var message = Window(new GameObject("message"));
-			var name = Under<InputField>(go);
-			var motto = Under<InputField>(go);
-			motto.text = "hoot";
-			foreach (var (f, v) in new (string, object)[] { ("m_ClanNameField", name), ("m_ClanMottoField", motto), ("m_LocationDropdown", Under<Dropdown>(go)), ("createEmblemWindow", emblemWin), ("m_CommonWindow", message) }) Set(create, f, v);
-			go.SetActive(true);
-			EngineHost.Step();
+		static PBMyClanResp MyClan(int members) => new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "hoot", MaxMemberNum = 10, BgEmblemPath = "", MainEmblemPath = "", Message = "",
+			Emblem = new PBMyClanResp.ClanEmblem { MainEmblemId = 5, BgEmblemId = 2 }, Members = Enumerable.Range(1, members).Select(i => new PBMyClanResp.Member { PlayerId = i, Name = "M" + i,
+				position = i == 1 ? PBMyClanResp.Member.Position.LEADER : PBMyClanResp.Member.Position.NORMAL }).ToList() };
 
-			create.OnCreate();
+		// the clan scene as the program opens it
+		static CClan_Root OpenClan()
+		{
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("Clan");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CClan_Root>() != null);
+			return UnityEngine.Object.FindObjectOfType<CClan_Root>();
+		}
+
+		[Fact]
+		public void ClanCreate_NeedsANameAndBothEmblemParts_SendsTheForm_AndShowsTheServersAnswer_ThenTheOwnClansPage()
+		{
+			uint create = new PBCreateClan().CmdNo;
+			using var server = new LocalGameServer(true)
+				.ReplyTo(new PBMyClan().CmdNo, new PBMyClanResp { status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED, Name = "", Motto = "", BgEmblemPath = "", MainEmblemPath = "", Message = "" })
+				.ReplyTo(create, new PBCreateClanResp { status = PBCreateClanResp.Status.ERROR_NAME_OVERLAP })
+				.ReplyTo(create, new PBCreateClanResp { status = PBCreateClanResp.Status.SUCCESS })
+				.ReplyTo(new PBMyClan().CmdNo, MyClan(1));
+			var root = OpenClan();
+			RunUntil(() => Commands(server).Contains(new PBClanInviteLog().CmdNo));
+			Click(Get<GameObject>(root, "m_NotBelongRoot").transform.Find("CreateClanButton").GetComponent<Button>());
+			var form = UnityEngine.Object.FindObjectOfType<Clan.CClan_ClanCreate>();
+			var (message, send) = (Get<CUICmnMessageWin>(form, "m_CommonWindow"), form.transform.Find("CreateButton").GetComponent<Button>());
+			var emblem = Get<CUICmnMessageWin>(form, "createEmblemWindow").GetComponent<Clan.ClanEmblemPreviewManager>();
+			Get<InputField>(form, "m_ClanMottoField").text = "hoot";
+
+			Click(send);
 			PressOk(message);
 			Assert.Equal("クラン名を入力して下さい。", Message(message));
 			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			name.text = "Owls";
+			Get<InputField>(form, "m_ClanNameField").text = "Owls";
 			emblem.SetBeforeMainEmblem(5, null);
-			create.OnCreate();
+			Click(send);
 			PressOk(message);
 			Assert.Equal("エンブレムの設定が完了していません。\n背景、シンボル両方設定してください。", Message(message));
 			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			Assert.Empty(server.Requests);
+			Assert.DoesNotContain(create, Commands(server));
 
 			emblem.SetBeforeBgEmblem(2, null);
-			create.OnCreate();
+			Click(send);
 			PressOk(message);
 			Assert.Equal("その名前のクランは存在しています。\n違うクラン名に変更してください。", Message(message));
-			var sent = Sent(server.Requests.Single(), new PBCreateClan());
+			var sent = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == create), new PBCreateClan());
 			Assert.Equal(("Owls", "hoot", (PBCreateClan.Place)13, 5, 2), (sent.Name, sent.Motto, sent.place, sent.Emblem.MainEmblemId, sent.Emblem.BgEmblemId));
 			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			create.OnCreate();
+			Click(send);
 			PressOk(message);
 			Assert.Equal("クランを作成しました。クランページに移動します。", Message(message));
+			RunUntil(() => Get<GameObject>(root, "m_BelongRoot").activeSelf && !form.gameObject.activeInHierarchy);
 		}
 
 		[Fact]
 		public void ClanConfirm_PermitAddsTheMember_ARefusedApplicantInAnotherClanIsDroppedAfterTheNotice()
 		{
-			using var server = new LocalGameServer()
-				.Reply(new PBReplyClanApplyResp { status = PBReplyClanApplyResp.Status.SUCCESS })
-				.Reply(new PBReplyClanApplyResp { status = PBReplyClanApplyResp.Status.ERROR_CLAN_BELONG_ALREADY });
-			var unit = new GameObject("unit");
-			unit.SetActive(false);
-			Set(unit.AddComponent<CClan_ConfirmUnit>(), "m_PlayerName", Under<Text>(unit));
-			var go = new GameObject("confirm");
-			go.SetActive(false);
-			var confirm = go.AddComponent<CClan_Confirm>();
-			var members = Under<Text>(go);
-			var message = Window(new GameObject("message"));
-			foreach (var (f, v) in new (string, object)[] { ("m_ListUnit", unit), ("m_TreeRoot", new GameObject("tree").transform), ("m_Members", members), ("m_NumberField", new GameObject("badge")), ("m_CommonWindow", message) }) Set(confirm, f, v);
-			go.SetActive(true);
-			confirm.SetData(new Hashtable { ["info"] = new Hashtable { ["now_members"] = 9, ["max_members"] = 10 },
-				["list"] = new List<Hashtable> { new Hashtable { ["playerid"] = 21L, ["name"] = "Ann" }, new Hashtable { ["playerid"] = 22L, ["name"] = "Bob" } } });
+			uint reply = new PBReplyClanApply().CmdNo;
+			using var server = new LocalGameServer(true)
+				.ReplyTo(new PBMyClan().CmdNo, MyClan(9))
+				.ReplyTo(new PBClanApplyLog().CmdNo, new PBClanApplyLogResp { status = PBClanApplyLogResp.Status.SUCCESS, ApplyLogs = new List<PBClanApplyLogResp.ApplyLog> {
+					new PBClanApplyLogResp.ApplyLog { PlayerId = 21, PlayerName = "Ann", SendDate = DateTime.UtcNow.Ticks }, new PBClanApplyLogResp.ApplyLog { PlayerId = 22, PlayerName = "Bob", SendDate = DateTime.UtcNow.Ticks } } })
+				.ReplyTo(reply, new PBReplyClanApplyResp { status = PBReplyClanApplyResp.Status.SUCCESS })
+				.ReplyTo(reply, new PBReplyClanApplyResp { status = PBReplyClanApplyResp.Status.ERROR_CLAN_BELONG_ALREADY });
+			var belong = Get<CClan_Belong>(OpenClan(), "m_Belong");
+			var confirm = Get<CClan_Confirm>(belong, "m_ApprovePop");
+			RunUntil(() => confirm.FindUnitFromTree(22) != null);
+			Click(belong.transform.Find("ApproveButton").GetComponent<Button>());
+			var (members, message) = (Get<Text>(confirm, "m_Members"), Get<CUICmnMessageWin>(confirm, "m_CommonWindow"));
+			Assert.Equal("クランメンバー（9／10）", members.text);
 
-			confirm.OnPermit(21);
+			confirm.FindUnitFromTree(21).OnPermitButton();
 			PressOk(message);
 			RunUntil(() => confirm.FindUnitFromTree(21) == null);
 			Assert.Equal("クランメンバー（10／10）", members.text);
-			var permit = Sent(server.Requests.Single(), new PBReplyClanApply());
+			var permit = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == reply), new PBReplyClanApply());
 			Assert.Equal((PBReplyClanApply.ApplyStatus.APPROVAL, 21L), (permit.apply_status, permit.JoinPlayerId));
 
-			confirm.OnRefusal(22);
+			confirm.FindUnitFromTree(22).OnRefusalButton();
 			PressOk(message);
-			RunUntil(() => server.Requests.Count == 2 && message.WindowState == AUIMessageWin.EWindowState.Closed);
+			RunUntil(() => Commands(server).Count(c => c == reply) == 2 && message.WindowState == AUIMessageWin.EWindowState.Closed);
 			PressOk(message);
 			Assert.Equal("Bobはすでに別のクランに所属しています", Message(message));
 			RunUntil(() => confirm.FindUnitFromTree(22) == null);
-			Assert.Equal(PBReplyClanApply.ApplyStatus.REJECT, Sent(server.Requests.Last(), new PBReplyClanApply()).apply_status);
+			Assert.Equal(PBReplyClanApply.ApplyStatus.REJECT, Sent(server.Requests.Last(f => LocalGameServer.CommandOf(f) == reply), new PBReplyClanApply()).apply_status);
 			Assert.Equal("クランメンバー（10／10）", members.text);
 		}
 	}
