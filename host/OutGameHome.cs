@@ -89,16 +89,10 @@ namespace Host
 			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
 			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan"), ("WeaponUpgrade", "UpgradeRoom") })
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
-			// Equip opens the character custom over home, in a state that shows the home button
-			var equip = SceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom");
-			Blanks.Set(equip.GetComponent<HomeSceneAddSceneButton>(), "useAdditive", true);
-			var state = new HomeSceneState();
-			state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
-			state.SetShowComponentList(HomeSceneComponent.HomeButton);
-			Blanks.Set(equip.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
-			Blanks.Set(main, "m_Equip", equip);
+			// Equip opens the character custom over home, and Mission the missions
+			Blanks.Set(main, "m_Equip", SubSceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom"));
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
-				Blanks.Set(Part(side, "m_" + name), "m_Button", SceneButton(home.gameObject, "SideMenu/" + name, scene));
+				Blanks.Set(Part(side, "m_" + name), "m_Button", name == "Mission" ? SubSceneButton(home.gameObject, "SideMenu/" + name, scene) : SceneButton(home.gameObject, "SideMenu/" + name, scene));
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;
 			Blanks.Set(manager, "menuPanel", menu);
 			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("Gacha", "Gacha_Simple"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })
@@ -117,6 +111,18 @@ namespace Host
 				Blanks.Set(load, "title", "");
 				Blanks.Set(load, "useAdditive", false);
 			}
+			return b;
+		}
+
+		// a button that loads its scene over home, in a state that shows the home button
+		static UnityEngine.UI.Button SubSceneButton(GameObject parent, string path, string scene)
+		{
+			var b = SceneButton(parent, path, scene);
+			Blanks.Set(b.GetComponent<HomeSceneAddSceneButton>(), "useAdditive", true);
+			var state = new HomeSceneState();
+			state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
+			state.SetShowComponentList(HomeSceneComponent.HomeButton);
+			Blanks.Set(b.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
 			return b;
 		}
 

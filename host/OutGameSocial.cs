@@ -15,8 +15,13 @@ namespace Host
 			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
 			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
 			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
-			Scene("Mission_d", new[] { "CUIMissions", "CUIFundagePanel" }, roots =>
+			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
+			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
 			{
+				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
+				var all = Blanks.Add<TemplateButtonController>(roots[0], "AllRecieveButton");
+				all.onClick.AddListener(roots[0].GetComponent<CUIMissions>().OnClickAllRecieveButton);
+				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_AllRecieveButton", all);
 				// the missions' list: a scroll view whose content holds the controller and its item template
 				var list = Blanks.Add<CUIMissionScrollController>(Blanks.Add<ScrollRect>(roots[0], "Scroll").gameObject, "Content");
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)Blanks.Add<CUIMissionScrollNode>(list.gameObject, "Item").transform;

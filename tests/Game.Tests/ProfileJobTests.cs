@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Pb;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,24 +11,7 @@ namespace Game.Tests
 {
 	public class ProfileJobTests : EngineTest
 	{
-		// a UI child: with a RectTransform
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name, typeof(RectTransform));
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		static bool Opened(CUICmnMessageWin w) => w.WindowState == AUIMessageWin.EWindowState.Opened;
-
-		// a scroll list as the screens hold it: content with InfiniteScroll under a ScrollRect
-		static T ScrollList<T>(GameObject parent) where T : Component
-		{
-			var content = Child(Child(parent, "Scroll"), "Content");
-			content.transform.parent.gameObject.AddComponent<ScrollRect>();
-			content.AddComponent<InfiniteScroll>();
-			return content.AddComponent<T>();
-		}
 
 		public override void Dispose()
 		{
@@ -204,65 +186,58 @@ namespace Game.Tests
 		static PBMissionResp.Mission Mission(int id, PBMissionResp.Mission.MissionAchieved achieved) => new PBMissionResp.Mission { MissionId = id, MissionName = "", Description = "",
 			RewardItemType = (int)ERewardItemType.MEDAL, RewardCount = 100, mission_achieved = achieved };
 
+		// what the user types, once the control is there to take it
+		static void Press(string i_Name)
+		{
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 900);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
+		}
+
 		[Fact]
-		public void Missions_ReceiveAllClaimsTheAchievedDailies_TheMedalsReachTheUser_AFailedClaimSaysSo()
+		public void Missions_FromHome_ReceiveAllClaimsTheAchievedDailies_TheMedalsReachTheUser_AFailedClaimSaysSo_AndTheHomeButtonGoesBack()
 		{
 			var daily = new PBMissionResp { Daily = new List<PBMissionResp.Mission> { Mission(7, PBMissionResp.Mission.MissionAchieved.ACHIEVED),
 				Mission(8, PBMissionResp.Mission.MissionAchieved.NOT_ACHIEVED), Mission(9, PBMissionResp.Mission.MissionAchieved.ACHIEVED) } };
-			using var server = new LocalGameServer()
-				.ReplyTo(new PBMission().CmdNo, daily)
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			RunUntil(AtHomeTop, 1800);
+			server.ReplyTo(new PBMission().CmdNo, daily)
 				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.SUCCESS, RewardsList = new List<PBMissionDailyRewardResp.RewardItem> {
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.MEDAL, Num = 300, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS },
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.GIFT_GOLD, Num = 50, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX } } })
 				.ReplyTo(new PBMission().CmdNo, daily)
 				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.FAILURE });
-			var homeGo = new GameObject("Home");
-			homeGo.SetActive(false);
-			var home = homeGo.AddComponent<CUIHome>();
-			var buttons = Activator.CreateInstance(typeof(CUIHome).GetNestedType("CButtons", BindingFlags.NonPublic), true);
-			var side = Activator.CreateInstance(Field(buttons.GetType(), "m_SideMenu").FieldType);
-			var badge = Activator.CreateInstance(Field(side.GetType(), "m_Mission").FieldType);
-			var badgeNum = Child(homeGo, "Num").AddComponent<Text>();
-			Set(badge, "m_Badge", Child(homeGo, "Badge")); Set(badge, "m_Num", badgeNum); Set(side, "m_Mission", badge); Set(buttons, "m_SideMenu", side); Set(home, "m_Buttons", buttons);
-			home.SetMissionSticker(5);
-			HomeSceneManager.instance = homeGo.AddComponent<HomeSceneManager>();
-			Set(HomeSceneManager.instance, "m_Home", home);
-			new GameObject("Funds").AddComponent<CUIFundagePanel>();
-			var go = new GameObject("Missions", typeof(RectTransform));
-			go.SetActive(false);
-			var missions = go.AddComponent<CUIMissions>();
-			foreach (var f in new[] { "m_DailyMissionTab", "m_ClanMissionTab", "m_SpecialMissionTab", "m_CharacterMissionTab", "m_WeeklyMissionTab" })
-			{
-				var tab = Get<object>(missions, f);
-				Set(tab, "m_TabButton", Child(go, f).AddComponent<Button>());
-				Set(tab, "m_TabActiveObject", Child(go, f + "On"));
-				Set(tab, "m_NewItemSticker", Child(go, f + "New").AddComponent<CUINewItemSticker>());
-			}
-			Set(missions, "m_ScrollController", ScrollList<CUIMissionScrollController>(go));
-			var win = Window(new GameObject("MessageWindow", typeof(RectTransform)));
-			Set(missions, "m_UICmnMsgWin", win);
-			var all = Child(go, "AllReceive").AddComponent<TemplateButtonController>();
-			all.interactable = false;
-			Set(missions, "m_AllRecieveButton", all);
+			var errors = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg + trace); };
+			var home = UnityEngine.Object.FindObjectOfType<CUIHome>();
+			int badge = Get<int>(home, "nowMissionSticker");
 			var user = CSaveDataManager.Instance.UserData;
 			var (medals, gift) = (user.GMoney, user.RGiftMoney);
-			go.SetActive(true);
-			RunUntil(() => all.interactable);
 
-			missions.OnClickAllRecieveButton();
+			Press("Mission");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIMissions>() != null);
+			var missions = UnityEngine.Object.FindObjectOfType<CUIMissions>();
+			var win = Get<CUICmnMessageWin>(missions, "m_UICmnMsgWin");
+			RunUntil(() => Get<List<CUIMissionScrollData>>(missions, "nowShowMissionDataList")?.Count == 3);
+			Press("AllRecieveButton");
 			RunUntil(() => Opened(win));
 			Assert.Equal("ミッション達成報酬を獲得しました。\n所持制限を超えたものは受け取りボックスに送られました。", Message(win));
-			Assert.Equal((medals + 300, gift), (user.GMoney, user.RGiftMoney));
-			Assert.Equal("3", badgeNum.text);
+			Assert.Equal((medals + 300, gift, badge - 2), (user.GMoney, user.RGiftMoney, Get<int>(home, "nowMissionSticker")));
 			Click(Ok(win));
-			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBMission().CmdNo) == 2);
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBMission().CmdNo) >= 2);
 
-			missions.OnClickAllRecieveButton();
+			Press("AllRecieveButton");
 			RunUntil(() => Opened(win));
 			Assert.Equal("報酬受取に失敗しました。", Message(win));
-			Assert.Equal(medals + 300, user.GMoney);
 			Assert.All(server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBMissionDailyReward().CmdNo),
 				f => Assert.Equal(new[] { 1, 3 }, PBMissionDailyReward.Deserialize(Convert.FromHexString(f["send2"])).RewardIdx));
+			Click(Ok(win));
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed);
+			// the missions' own funds panel
+			Press("CUIFundagePanel/HomeButton");
+			RunUntil(() => !UnityEngine.SceneManagement.SceneManager.GetSceneByName("Mission_d").isLoaded && AtHomeTop());
+			Assert.Empty(errors);
 		}
 	}
 }

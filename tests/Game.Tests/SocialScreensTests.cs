@@ -136,13 +136,5 @@ namespace Game.Tests
 			RunUntil(() => Commands(m_Server).Length > 0 && page.gameObject.activeSelf);
 			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
 		}
-
-		[Fact]
-		public void Missions_ShowTheServersMissions_AndThePanelsHomeButtonGoesHome()
-		{
-			Open<CUIMissions>("Mission_d");
-			RunUntil(CUIMissions.HasNetData);
-			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
-		}
 	}
 }
