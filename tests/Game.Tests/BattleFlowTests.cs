@@ -70,6 +70,18 @@ namespace Game.Tests
 			Assert.Equal(i_eResult, CBattleResult.Instance.localResult);
 		}
 
+		// the result's flow: its confirm button steps past the ranking and the rewards, then the final state's back
+		// button leaves for the battle's back scene
+		static void GoesBack()
+		{
+			var flow = UnityEngine.Object.FindObjectOfType<ResultSceneFlowController>();
+			var confirm = Get<TemplateButtonController>(flow, "confirmButton");
+			var back = Get<System.Collections.Generic.List<GameObject>>(flow, "storyHostFinalState")[0];
+			RunUntil(() => { if (confirm.gameObject.activeInHierarchy) Click(confirm); return back.activeInHierarchy; }, 1200);
+			Click(back.GetComponent<Button>());
+			RunUntil(() => SceneManager.GetActiveScene().name == CBattleResult.Instance.backScene, 1200);
+		}
+
 		[Fact]
 		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWin()
 		{
@@ -99,6 +111,7 @@ namespace Game.Tests
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Win);
+			GoesBack();
 		}
 	
 		[Fact]
@@ -113,6 +126,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd, 600);
 			EngineHost.FrameStep = 1f / 60f;
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 
 		[Fact]
@@ -124,21 +138,38 @@ namespace Game.Tests
 			RunUntil(() => { foreach (var enemy in Pawns(1)) Kill(enemy); return g.IsMatchEnd; }, 3000);
 			Assert.True(g.waveHistory.Count > 1);
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 	
 		[Fact]
 		public void Demolition_DestroyingTheEnemyTargetIsAVictory()
 		{
 			using var server = new LocalGameServer(true);
-			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 0, "BaseMapD");
+			StartFromDebugMenu(EGameMode.Demolition, 1, 180, 100000003, "BaseMapD");
 			var g = Mode<CGameInfoOnline_Demolition>();
 			var target = UnityEngine.Object.FindObjectsOfType<CMortarUnit>().Single(m => m.TeamId == 1);
 			Assert.Equal(1, g.GRI.GRD.GetScore(1));
 			Kill(target);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Victory);
+			GoesBack();
 		}
 	
+		[Fact]
+		public void BattleRoyal_ReadsItsRuleAndMapsFromTheRoom_AndALoneHumanOutsideTheEditorIsANetworkErrorThatGoesHome()
+		{
+			using var server = new LocalGameServer(true);
+			StartFromDebugMenu(EGameMode.BattleRoyal, 1, 180, 100000007);
+			CGameInfoOnline_BattleRoyal g = null;
+			RunUntil(() => (g = UnityEngine.Object.FindObjectOfType<CGameInfoOnline_BattleRoyal>()) != null && g.GRI.GRD.IsInitDataBattleRoyal, 1200);
+			Assert.Equal(EGameMode.BattleRoyal, g.GRI.GRD.GameRuleData.GameMode);
+			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
+			Assert.Equal(new[] { settings.baseMapIdTeam0, settings.baseMapIdTeam1 }, new[] { g.GRI.GRD.GetBaseMapId(0), g.GRI.GRD.GetBaseMapId(1) });
+			// the code lets a lone human play only in the editor
+			PressOk(CUIManager.Instance.StaticCanvas.CmnMessageWinRef);
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+		}
+
 		[Fact]
 		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
 		{
