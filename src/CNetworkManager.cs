@@ -556,6 +556,8 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 	public void OnTALLERIAJoinedRoom()
 	{
 		LastError = EError.None;
+		// ルームに入ったら自分のURIを作る(レガシーの専用サーバーは自分を持たない)
+		if(IsPhoton) { InstantiateMyUserReplicationInfo(); }
 	}
 
 	public void OnTALLERIAPlayerConnected(object i_Player)

@@ -100,6 +100,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));
 			ResultShows(EBattleResult.Win);
+			GoesBack();
 		}
 	
 		[Fact]
