@@ -62,16 +62,47 @@ namespace Host
 					tabs.Add(tab);
 				}
 			});
-			// the shop's tabs in the order of ETabTypes, the clothes page with its column
+			// the shop's tabs in the order of ETabTypes; each page but the recommendations' a column of its item type with
+			// its list (a product node with a button), the clothes page with a tab for each position
 			Scene("ShopDev", null, roots =>
 			{
 				Blanks.Set(roots[0].GetComponent<CGameInfo_Shop>(), "m_UIFundagePanel", MainCanvas(roots[2]));
 				var tabs = Blanks.Field(typeof(CUIShopManager), "m_TabList").GetValue(roots[2].GetComponent<CUIShopManager>()) as System.Collections.Generic.List<CUIShopManager.CTab>;
 				foreach (CUIShopManager.ETabTypes kind in System.Enum.GetValues(typeof(CUIShopManager.ETabTypes)))
 					tabs.Add(Tab<CUIShopManager.CTab>(roots[2], "Tab" + kind));
-				tabs[(int)CUIShopManager.ETabTypes.CLOTHES].m_Page.AddComponent<CUIShopColumnClothes>();
+				foreach (var (kind, type) in new[] { (CUIShopManager.ETabTypes.WEAPON, EShopItemType.Weapon), (CUIShopManager.ETabTypes.CLOTHES, EShopItemType.Clothes),
+					(CUIShopManager.ETabTypes.BASEMAP, EShopItemType.BaseMap), (CUIShopManager.ETabTypes.BOOSTITEM, EShopItemType.BoostItem), (CUIShopManager.ETabTypes.LIMITINCREASER, EShopItemType.LimitIncreaser) })
+				{
+					GameObject page = tabs[(int)kind].m_Page;
+					AUIShopColumnBase column = type == EShopItemType.Clothes ? page.AddComponent<CUIShopColumnClothes>() : page.AddComponent<CUIShopColumnProduct>();
+					Blanks.Set(column, "m_ItemType", type);
+					var list = Blanks.Add<CUIShopScrollController>(ScrollView(page, "List"), "Content");
+					var item = Blanks.Add<CUIShopScrollNode>(list.gameObject, "Item");
+					item.gameObject.AddComponent<Button>();
+					ProductParts(item.gameObject, "Base", typeof(CUIShopProductNodeWeapon), typeof(CUIShopProductNodeMap), typeof(CUIShopProductNodeOther), typeof(CUIShopProductNodeEvent), null);
+					list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)item.transform;
+					Blanks.Set(column, "m_ScrollController", list);
+				}
+				ProductParts(Blanks.Child(roots[2], "ProductDetailWin").gameObject, "Win", typeof(CUIShopProductDetailWeapon), typeof(CUIShopProductDetailMap), typeof(CUIShopProductDetailOther), typeof(CUIShopProductDetailChat), typeof(CUIShopProductDetailCostume));
+				var positions = Blanks.Field(typeof(CUIShopColumnClothes), "m_PositionTabList").GetValue(tabs[(int)CUIShopManager.ETabTypes.CLOTHES].m_Page.GetComponent<CUIShopColumnClothes>()) as System.Collections.Generic.List<CUI_NewItemBox.CTabBasic>;
+				foreach (CUIShopColumnClothes.ShopClothePosition position in System.Enum.GetValues(typeof(CUIShopColumnClothes.ShopClothePosition)))
+				{
+					var tab = Tab<CUI_NewItemBox.CTabBasic>(tabs[(int)CUIShopManager.ETabTypes.CLOTHES].m_Page, "Tab" + position);
+					tab.m_Page = null;
+					positions.Add(tab);
+				}
 			});
 			Blanks.Shape<AUIItemList_Shop>(OnOffTabs);
+		}
+
+		// a product node's or the detail window's parts, one for each kind of product, under the names of their fields
+		static void ProductParts(GameObject parent, string suffix, System.Type weapon, System.Type map, System.Type other, System.Type last, System.Type costume)
+		{
+			Blanks.Child(parent, "weapon" + suffix).gameObject.AddComponent(weapon);
+			Blanks.Child(parent, "map" + suffix).gameObject.AddComponent(map);
+			Blanks.Child(parent, "other" + suffix).gameObject.AddComponent(other);
+			Blanks.Child(parent, (costume == null ? "event" : "chat") + suffix).gameObject.AddComponent(last);
+			if (costume != null) Blanks.Child(parent, "costume" + suffix).gameObject.AddComponent(costume);
 		}
 
 		// home's buttons: the main and side menus' and the sub menu's each load their screen (the side menu's parts

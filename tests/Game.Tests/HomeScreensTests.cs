@@ -62,8 +62,8 @@ namespace Game.Tests
 			Assert.Empty(errors);
 		}
 
-		// the shop's pages that list the products are not in the source: the test loads the shipped products and buys the
-		// Gold-priced one as a page would; short of Gold, the user accepts the window that offers the Gold shop
+		// the boost page lists the shipped products; the user presses the Gold-priced one and buys it with Gold, and
+		// short of Gold, accepts the window that offers the Gold shop
 		[Fact]
 		public void AGoldPurchaseShortOfGold_OpensTheGoldShopWhenTheUserAccepts_AndItsHomeButtonGoesHome()
 		{
@@ -73,12 +73,12 @@ namespace Game.Tests
 			Line("press SubMenu", "SubMenu");
 			Line("press Shop", "Shop");
 			Opened<CGameInfo_Shop>("ShopDev");
-			var products = SingletonBase<ShopDataManager>.Instance;
-			products.InitializeFromLocalDef(() => { }, null);
-			var gold = products.GetScrollDataList(EShopItemType.BoostItem).Find(p => p.CellingPriceRMoney > 0);
-			Assert.True(gold.CellingPriceRMoney > CSaveDataManager.Instance.UserData.RMoney);
+			Line("press TabBOOSTITEM/Button", "TabBOOSTITEM/Button");
+			Line("press TabBOOSTITEM/Page/List/Content/0", "0");
+			// a window takes presses once it has opened
 			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
-			typeof(CUIShopManager).GetMethod("BuyItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(shop, new object[] { gold, true });
+			RunUntil(() => TestTree.Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("press GoldButotn", "GoldButotn");
 			RunUntil(() => TestTree.Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin").WindowState == AUIMessageWin.EWindowState.Opened);
 			Line("press OkButton", "OkButton");
 			Opened<CGameInfo_ShopGold>("Shop_gold");
