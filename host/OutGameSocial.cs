@@ -15,8 +15,13 @@ namespace Host
 			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
 			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
 			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
-			Scene("Mission_d", new[] { "CUIMissions", "CUIFundagePanel" }, roots =>
+			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
+			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
 			{
+				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
+				var all = Blanks.Add<TemplateButtonController>(roots[0], "AllRecieveButton");
+				all.onClick.AddListener(roots[0].GetComponent<CUIMissions>().OnClickAllRecieveButton);
+				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_AllRecieveButton", all);
 				// the missions' list: a scroll view whose content holds the controller and its item template
 				var list = Blanks.Add<CUIMissionScrollController>(Blanks.Add<ScrollRect>(roots[0], "Scroll").gameObject, "Content");
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)Blanks.Add<CUIMissionScrollNode>(list.gameObject, "Item").transform;
@@ -38,17 +43,27 @@ namespace Host
 					input.placeholder ??= Blanks.Add<Text>(input.gameObject, "Placeholder");
 				}
 			});
+			// the invite code's number keys (0 to 9, then the clear key) and the clan call list's first row
+			Scene("Cooperation", null, roots =>
+			{
+				var ui = roots[1].GetComponent<CUICooperation>();
+				var keys = Blanks.Child(ui.gameObject, "CodeInput/Tenkey").gameObject;
+				Blanks.Set(Part(ui, "m_CodeInput"), "m_TenkeyButtons", Enumerable.Range(0, 11).Select(i => Blanks.Add<Button>(keys, i < 10 ? "Tenkey" + i : "TenkeyClear")).ToArray());
+				Blanks.Set(Part(ui, "m_ClanCall"), "m_FirstListItem", Blanks.Add<CUIListItem_PartyList>(ui.gameObject, "ClanCall/List/Item"));
+			});
 			// CGameInfo_Adventure takes the script player and the log from its own object
 			Scene("scenario", new[] { "CGameInfo_Adventure+CUIAdventure+CLogController" });
 			// a matching room: its icons and its map pages (with their scroll) wake before the room fills them
 			foreach (var room in new[] { ("Matching", "CGameInfo_MatchingRoom"), ("MatchingScene", "CGameInfo_MatchingRoomCoop"), ("Matching_CreateParty", "CGameInfo_MatchingRoomCreateParty") })
 				Scene(room.Item1, new[] { "IconPool", room.Item2, "CUIMR_SelectMap+UnityEngine.UI.CustomForcusScrollRect", "CUIMatchingRoom" }, MatchingRoom);
-			// the scene's icons, one for each class and weapon type (the art is left out)
+			// the scene's icons, one for each class, weapon type and player rank (the art is left out)
 			Blanks.Shape<IconPool>(pool =>
 			{
 				Blanks.Set(pool, "classIconList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
 				Blanks.Set(pool, "classIconDetailsList", System.Enum.GetValues<EClass>().Select(c => new ClassIcon { characterClass = c }).ToList());
 				Blanks.Set(pool, "weaponIconList", System.Enum.GetValues<EWeaponType>().Select(w => new WeaponIcon { weaponType = w }).ToList());
+				// a player rank's icon, ranks 0 to 8
+				Blanks.Set(pool, "PlayerRankIconList", Enumerable.Repeat<Sprite>(null, 9).ToList());
 			});
 			// the panel and the wait window that a matching room makes from its prefabs
 			Prefab("FundagePanel", new[] { "CUIFundagePanel" });
@@ -56,7 +71,8 @@ namespace Host
 		}
 
 		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
-		// greetings, edit) while in a clan, else the invitations and the clan search; each list's row template
+		// greetings, edit, ranking) while in a clan, else the invitations, the clan search and the clan making form;
+		// each list's row template
 		static void Clan(GameObject[] roots)
 		{
 			roots[1].name = "main_Canvas";
@@ -69,6 +85,13 @@ namespace Host
 			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
 			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
 			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			Button(belong, "ApproveButton", belong.OpenApprovePop);
+			// the clan ranking that the own clan's ranking button opens: the clans and the banners
+			var ranking = Blanks.Add<ClanRankingRecordFrame>(roots[1], "Ranking");
+			ranking.gameObject.SetActive(false);
+			Blanks.Set(ranking, "m_RankingContoroller", Blanks.Add<ClanRankingRecordContoroller>(ScrollView(ranking.gameObject, "List"), "Content"));
+			Blanks.Set(ranking, "m_BannerContoroller", Blanks.Add<BannerScrollController>(ScrollView(ranking.gameObject, "Banners"), "Content"));
+			Blanks.Set(belong, "m_RankingButton", Button(belong, "RankingButton", ranking.Open));
 			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
 			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
 			Row<CClan_InvitedUnit>(invited);
@@ -76,6 +99,24 @@ namespace Host
 			var list = Frame<CClan_SearchList>(search, "m_SearchList", "List");
 			Blanks.Set(list, "m_SearchControl", search);
 			Row<CClan_SearchUnit>(list);
+			// the form that makes a clan, hidden until its button opens it; the emblem window that it reads the emblem from
+			var create = Blanks.Add<global::Clan.CClan_ClanCreate>(invited.transform.parent.gameObject, "Create");
+			create.gameObject.SetActive(false);
+			Button(invited.transform.parent, "CreateClanButton", create.Open);
+			Button(create, "CreateButton", create.OnCreate);
+			var emblem = Blanks.Add<CUICmnMessageWin>(create.gameObject, "CreateEmblemWindow");
+			emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
+			emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
+			emblem.gameObject.SetActive(false);
+			Blanks.Set(create, "createEmblemWindow", emblem);
+		}
+
+		// a button whose press calls the screen's method (as a scene's button names it)
+		static Button Button(Component parent, string name, UnityEngine.Events.UnityAction click)
+		{
+			var b = Blanks.Add<Button>(parent.gameObject, name);
+			b.onClick.AddListener(click);
+			return b;
 		}
 
 		// a frame of the given kind where the field names only the base
