@@ -191,6 +191,13 @@ namespace Server
 				r.status = m_Player.ContainsKey("PlayerId") ? PBGameStartResp.Status.NORMAL : PBGameStartResp.Status.UNREGISTERED;
 				r.Uiid = m_Player["Uiid"];
 				break;
+			case PBMyClanResp r:
+				// the clan the player created, with the player as its leader (GreetingFlg -1: the player); none yet: not joined
+				if (!m_Player.ContainsKey("Clan.Name")) { r.status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED; break; }
+				foreach (var p in r.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType) && m_Player.ContainsKey("Clan." + p.Name)))
+					p.SetValue(r, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, m_Player["Clan." + p.Name]) : Convert.ChangeType(m_Player["Clan." + p.Name], p.PropertyType, CultureInfo.InvariantCulture));
+				r.Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = long.Parse(m_Player["PlayerId"]), Name = m_Player["Name"], GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER } };
+				break;
 			case PBPlayerInfoResp r:
 				// read without a check for null
 				r.StoryBattle = new PBPlayerInfoResp.StoryHistory();
@@ -212,7 +219,8 @@ namespace Server
 			return reply;
 		}
 
-		// the player's state, from what the client sent: identity, name, tutorial step, last character, comment and customise values
+		// the player's state, from what the client sent: identity, name, tutorial step, last character, comment, customise values
+		// and the clan it created
 		void Keep(PBBase i_Request)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -234,6 +242,9 @@ namespace Server
 			case PBUpdateTutorial q:
 				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one
 				if (q.TutorialStatus > Kept("TutorialStatus")) m_Player["TutorialStatus"] = q.TutorialStatus.ToString();
+				break;
+			case PBCreateClan q:
+				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
 				break;
 			case PBSetIntroduction _:
 			case var _ when i_Request.GetType().Name.StartsWith("PBCustomize"):
