@@ -105,9 +105,13 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 				if(!PhotonNetwork.offlineMode || !PhotonNetwork.inRoom) {
 					CNetworkSubsystem_Photon.GoOfflineMode();
 				}
-			} else if(PhotonNetwork.offlineMode) {
-				if(PhotonNetwork.inRoom) { PhotonNetwork.LeaveRoom(); }
-				PhotonNetwork.offlineMode = false;
+			} else {
+				if(PhotonNetwork.offlineMode) {
+					if(PhotonNetwork.inRoom) { PhotonNetwork.LeaveRoom(); }
+					PhotonNetwork.offlineMode = false;
+				}
+				// オンライン: マスターサーバーへ接続(呼び出し側は接続を待つ)
+				if(PhotonNetwork.connectionState == ConnectionState.Disconnected) { photon.ConnectToMasterServer(null); }
 			}
 		}
 	}

@@ -1,5 +1,7 @@
-// Stand-in for Photon PUN classic: PhotonNetwork. No Photon server is reachable here: offline mode keeps a room in
-// this process (local player is master client), RPCs run locally, and a connect attempt fails on the next frame.
+// Stand-in for Photon PUN classic: PhotonNetwork. Photon's cloud is a plain server in this process, with this one
+// client: a connect reaches its master server on the next frame (in the lobby as autoJoinLobby says), a room created
+// there holds this client alone as master client, so no other room is ever found to join. Offline mode keeps a
+// room in this process as PUN's does. RPCs run locally.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 public static class PhotonNetwork
 {
 	public const int MAX_VIEW_IDS = 1000;
-	static bool s_Offline;
+	static bool s_Offline, s_Online;
 	static Room s_Room;
 	static ClientState s_State = ClientState.PeerCreated;
 	static int s_ConnectAttempt;
@@ -34,7 +36,7 @@ public static class PhotonNetwork
 	// a new engine (EngineHost.Reset): disconnected, no room, no views
 	static void Forget()
 	{
-		s_Offline = false; s_Room = null; s_State = ClientState.PeerCreated; s_ConnectAttempt = 0;
+		s_Offline = s_Online = false; s_Room = null; s_State = ClientState.PeerCreated; s_ConnectAttempt = 0;
 		s_LastSceneSubId = s_LastPlayerSubId = s_LastInstantiationId = 0;
 		s_Views.Clear(); s_InstantiationData.Clear();
 		s_Player.name = string.Empty; s_Player.userId = null; s_Player.customProperties = new Hashtable();
@@ -44,14 +46,14 @@ public static class PhotonNetwork
 
 	public static PhotonPlayer player { get { return s_Player; } }
 	public static string playerName { get { return s_Player.name; } set { s_Player.name = value; } }
-	public static Room room { get { return s_Offline ? s_Room : null; } }
+	public static Room room { get { return connected ? s_Room : null; } }
 	public static bool inRoom { get { return connectionStateDetailed == ClientState.Joined; } }
-	public static bool insideLobby { get { return false; } }
-	public static bool connected { get { return s_Offline; } }
-	public static bool connectedAndReady { get { return s_Offline; } }
-	public static bool isMasterClient { get { return s_Offline; } }
-	public static PhotonPlayer masterClient { get { return s_Offline ? s_Player : null; } }
-	public static PhotonPlayer[] playerList { get { return s_Offline ? new[] { s_Player } : new PhotonPlayer[0]; } }
+	public static bool insideLobby { get { return connectionStateDetailed == ClientState.JoinedLobby; } }
+	public static bool connected { get { return s_Offline || s_Online; } }
+	public static bool connectedAndReady { get { return connected; } }
+	public static bool isMasterClient { get { return s_Offline || room != null; } }
+	public static PhotonPlayer masterClient { get { return isMasterClient ? s_Player : null; } }
+	public static PhotonPlayer[] playerList { get { return isMasterClient ? new[] { s_Player } : new PhotonPlayer[0]; } }
 	public static PhotonPlayer[] otherPlayers { get { return new PhotonPlayer[0]; } }
 	public static string ServerAddress { get { return "<not connected>"; } }
 	public static int GetPing() { return 0; }
@@ -61,12 +63,12 @@ public static class PhotonNetwork
 	public static ClientState connectionStateDetailed {
 		get {
 			if (s_Offline) { return s_Room != null ? ClientState.Joined : ClientState.ConnectedToMaster; }
-			return s_State;
+			return s_Online && s_Room != null ? ClientState.Joined : s_State;
 		}
 	}
 	public static ConnectionState connectionState {
 		get {
-			if (s_Offline) { return ConnectionState.Connected; }
+			if (connected) { return ConnectionState.Connected; }
 			return (s_State == ClientState.ConnectingToNameServer || s_State == ClientState.ConnectingToMasterserver) ? ConnectionState.Connecting : ConnectionState.Disconnected;
 		}
 	}
@@ -85,7 +87,7 @@ public static class PhotonNetwork
 		}
 	}
 
-	//----- connection (no server is reachable from this process)
+	//----- connection (to the server in this process)
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
 		if (connectionState != ConnectionState.Disconnected && !s_Offline) {
@@ -98,11 +100,18 @@ public static class PhotonNetwork
 		int attempt = ++s_ConnectAttempt;
 		PhotonHandler.Later(() => {
 			if (attempt != s_ConnectAttempt) { return; }
-			s_State = ClientState.PeerCreated;
-			SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
-			SendMonoMessage("OnDisconnectedFromPhoton");
+			s_Online = true;
+			OnMaster();
 		});
 		return true;
+	}
+
+	// on the master server: in the lobby (whose room list is empty) or not, as autoJoinLobby says
+	static void OnMaster()
+	{
+		s_State = autoJoinLobby ? ClientState.JoinedLobby : ClientState.ConnectedToMaster;
+		SendMonoMessage(autoJoinLobby ? "OnJoinedLobby" : "OnConnectedToMaster");
+		if (autoJoinLobby) { SendMonoMessage("OnReceivedRoomListUpdate"); }
 	}
 
 	public static void Disconnect()
@@ -114,8 +123,10 @@ public static class PhotonNetwork
 			SendMonoMessage("OnDisconnectedFromPhoton");
 			return;
 		}
-		if (connectionState == ConnectionState.Connecting) {
+		if (connectionState != ConnectionState.Disconnected) {
 			s_ConnectAttempt++;
+			s_Online = false;
+			s_Room = null;
 			s_State = ClientState.PeerCreated;
 			SendMonoMessage("OnDisconnectedFromPhoton");
 		}
@@ -124,20 +135,21 @@ public static class PhotonNetwork
 	//----- rooms
 	static bool CanEnterRoom(string i_Op)
 	{
-		if (!s_Offline) {
+		if (!connected) {
 			Debug.LogError(i_Op + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
 			return false;
 		}
 		if (s_Room != null) {
-			Debug.LogError(i_Op + " failed. In offline mode you still have to leave a room to enter another.");
+			Debug.LogError(i_Op + " failed. Client is in a room; leave it to enter another.");
 			return false;
 		}
 		return true;
 	}
 
-	static void EnterOfflineRoom(string i_Name, RoomOptions i_Options)
+	static void EnterRoom(string i_Name, RoomOptions i_Options)
 	{
-		s_Room = new Room(i_Name, i_Options);
+		// the server names a room created without a name
+		s_Room = new Room(i_Name ?? (s_Online ? Guid.NewGuid().ToString() : null), i_Options);
 		s_Player.ID = 1;
 		if (AuthValues != null && string.IsNullOrEmpty(s_Player.userId)) { s_Player.userId = AuthValues.UserId; }
 		SendMonoMessage("OnCreatedRoom");
@@ -147,28 +159,36 @@ public static class PhotonNetwork
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby, string[] expectedUsers = null)
 	{
 		if (!CanEnterRoom("CreateRoom")) { return false; }
-		EnterOfflineRoom(roomName, roomOptions);
+		EnterRoom(roomName, roomOptions);
 		return true;
 	}
 
 	public static bool JoinRoom(string roomName)
 	{
 		if (!CanEnterRoom("JoinRoom")) { return false; }
-		EnterOfflineRoom(roomName, null);
+		if (s_Online) { return JoinFailed("OnPhotonJoinRoomFailed", 32758, "Game does not exist"); }
+		EnterRoom(roomName, null);
+		return true;
+	}
+
+	// the server's answer to a join when no room matches (only this client's own room exists here)
+	static bool JoinFailed(string i_Callback, short i_Code, string i_Msg)
+	{
+		SendMonoMessage(i_Callback, i_Code, i_Msg);
 		return true;
 	}
 
 	public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby, string[] expectedUsers = null)
 	{
 		if (!CanEnterRoom("JoinOrCreateRoom")) { return false; }
-		EnterOfflineRoom(roomName, roomOptions);
+		EnterRoom(roomName, roomOptions);
 		return true;
 	}
 
 	public static bool ReJoinRoom(string roomName)
 	{
 		if (s_Offline) { Debug.LogError("ReJoinRoom failed due to offline mode."); return false; }
-		return CanEnterRoom("ReJoinRoom");
+		return CanEnterRoom("ReJoinRoom") && JoinFailed("OnPhotonJoinRoomFailed", 32758, "Game does not exist");
 	}
 
 	public static bool JoinRandomRoom() { return JoinRandomRoom(null, 0, MatchmakingMode.FillRoom, null, null); }
@@ -176,15 +196,18 @@ public static class PhotonNetwork
 	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter, string[] expectedUsers = null)
 	{
 		if (!CanEnterRoom("JoinRandomRoom")) { return false; }
-		EnterOfflineRoom("offline room", null);
+		if (s_Online) { return JoinFailed("OnPhotonRandomJoinFailed", 32760, "No match found"); }
+		EnterRoom("offline room", null);
 		return true;
 	}
 
 	public static bool LeaveRoom()
 	{
-		if (s_Offline) {
+		if (s_Offline || room != null) {
 			s_Room = null;
 			SendMonoMessage("OnLeftRoom");
+			// back on the master server
+			if (s_Online) { OnMaster(); }
 			return true;
 		}
 		Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one. State: " + connectionStateDetailed);

@@ -59,7 +59,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OfflineModeOff_LeavesTheRoom_AndOnAgainMakesANewOne()
+		public void OfflineModeOff_LeavesTheRoom_ConnectsToTheMasterServer_AndOnAgainMakesANewOne()
 		{
 			var net = CNetworkManager.Instance;
 			net.OfflineMode = true;
@@ -67,27 +67,11 @@ namespace Game.Tests
 			net.OfflineMode = false;
 			Assert.False(net.IsInRoom);
 			Assert.False(net.IsConnected(EServerSelect.Both));
+			RunUntil(() => net.IsConnected(EServerSelect.Both), 10);
+			Assert.False(net.IsInRoom);
 			net.OfflineMode = true;
 			Assert.True(net.IsInRoom);
 			Assert.NotSame(first, PhotonNetwork.room);
-		}
-
-		[Fact]
-		public void ConnectingOnline_FailsOnce_AndEndsDisconnected()
-		{
-			var net = CNetworkManager.Instance;
-			var photon = CNetworkSubsystem_Photon.Instance;
-			net.ConnectToMasterServer();
-			Assert.False(photon.CanConnect(EServerSelect.Both));
-
-			RunUntil(() => net.LastError == CNetworkManager.EError.FailedToConnectPhoton, 10);
-			EngineHost.Run(60);
-			Assert.True(photon.CanConnect(EServerSelect.Both));
-			Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
-			Assert.False(net.IsConnected(EServerSelect.Both));
-			Assert.False(net.IsInRoom);
-			Assert.False(net.OfflineMode);
-			Assert.Equal(CNetworkManager.EError.FailedToConnectPhoton, net.LastError);
 		}
 
 		[Fact]
