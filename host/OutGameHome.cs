@@ -83,6 +83,8 @@ namespace Host
 			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
 			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan"), ("WeaponUpgrade", "UpgradeRoom") })
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
+			// the story button also sets the matching type of the co-op rooms that the stories lead to
+			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
 				Blanks.Set(Part(side, "m_" + name), "m_Button", SceneButton(home.gameObject, "SideMenu/" + name, scene));
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;

@@ -560,6 +560,8 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 	public void OnTALLERIAJoinedRoom()
 	{
 		LastError = EError.None;
+		// オンラインのルームに入ったら自分のURIを作る(マッチングルームはこれを待つ。オフラインはゲーム情報が作る)
+		if(IsPhoton && !OfflineMode) { InstantiateMyUserReplicationInfo(); }
 	}
 
 	public void OnTALLERIAPlayerConnected(object i_Player)

@@ -12,8 +12,8 @@ namespace Game.Tests
 	// host's table and the shipped data, pawns and bots spawned by the mode, the match ended by its rule, the result
 	public class BattleFlowTests : EngineTest
 	{
-		// as in a new process: no pawn data cached from an earlier match
-		public BattleFlowTests() { LeaveNetwork(); ReplicationDataCache.Instance.ClearReplicationData(); }
+		// as in a new process: no pawn data cached from an earlier match, no debug menu start left pending by one
+		public BattleFlowTests() { LeaveNetwork(); ReplicationDataCache.Instance.ClearReplicationData(); CGameInfoOnline.DEBUG_MENU_TEST = false; }
 
 		public override void Dispose()
 		{
@@ -139,6 +139,48 @@ namespace Game.Tests
 			ResultShows(EBattleResult.Victory);
 		}
 	
+		[Fact]
+		public void Story_FromHome_TheLeaderAloneSortiesFromItsMatchingRoom_IntoTheCoopMode_WhichEndsAtItsTimeOut()
+		{
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
+			// the asset host that login names, which the story's downloads ask
+			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
+			SceneManager.LoadScene("home");
+			CGameInfo_Home home = null;
+			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_Home>()) != null && home.IsMatchInProgress);
+			RunUntil(() => Host.Presses.Handle("press Story").StartsWith("pressed"));
+			CGameInfo_StorySelect select = null;
+			RunUntil(() => (select = UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>()) != null && select.IsMatchInProgress);
+			// the first story's battle start: its scenario, skipped, leads to its matching room
+			var panel = Make<SelectStoryDetailPanel>();
+			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(1));
+			select.OnClickBattleStart(panel);
+			CGameInfo_Adventure adventure = null;
+			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null && adventure.IsMatchInProgress);
+			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
+			Click(Get<Button>(adventure, "mBtn_Skip"));
+			CUIMatchingRoom room = null;
+			RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>()) != null && Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton").interactable, 1200);
+			Assert.True(PhotonNetwork.isMasterClient);
+			// the story's 10 stamina (it names no bot of the player's team)
+			User.Stamina = 50;
+			Click(Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton"));
+			var g = Mode<CGameInfoOnline_Annihilation>();
+			Assert.True(g.IsCoopGame);
+			Assert.Equal(40u, User.Stamina);
+			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_OnlineAnnihilation" }, Scenes().Where(n => n.StartsWith("Proto") || n.StartsWith("GameField")));
+			Assert.Single(Pawns(0));
+			// the shipped rule names no waves, so no enemy comes: the clock runs a second a frame to the time-out
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 600);
+			EngineHost.FrameStep = 1f / 60f;
+			ResultShows(EBattleResult.Lose);
+		}
+
 		[Fact]
 		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
 		{
