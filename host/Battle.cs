@@ -14,7 +14,8 @@ namespace Host
 		[Entries]
 		static void BattleEntries()
 		{
-			Scene("UIInGameHud", new[] { "CUIInGameHud" });
+			// the HUD, and the head-shot effect and kill count that a local player's hit and kill show
+			Scene("UIInGameHud", new[] { "CUIInGameHud", "CUIHeadShot", "CUIKillCount" });
 			// the dedicated server's game info speaks through the engine's legacy network view
 			Scene("MatchingRoomDS", null, roots => roots[0].AddComponent<NetworkView>());
 			// the online modes' game info sends its RPCs through the scene's network view
@@ -22,7 +23,15 @@ namespace Host
 				Scene("Proto_GameSystem_" + mode, null, roots => NetworkViews(roots[0]));
 			// a field holds the world effect, its material as the field's art would set it
 			foreach (string field in new[] { "GameField_Stage01", "GameFieldDS" })
-				Scene(field, new[] { "WorldEffect" }, roots => Blanks.Set(roots[0].GetComponent<WorldEffect>(), "material", new Material(Shader.Find("WorldEffect"))));
+				Scene(field, new[] { "WorldEffect" }, roots => FieldEffect(roots[0]));
+			// DebugHome's instant battle loads its mode scene alone: the scene holds its field's world effect, and
+			// its game info names the base maps of both teams (the code's default one)
+			Scene("Proto_GameSystem_OnlineInstant", new[] { "CGameInfoOnline_Instant", "CUIInGameHud", "WorldEffect" }, roots =>
+			{
+				var instant = roots[0].GetComponent<CGameInfoOnline_Instant>();
+				instant.Team0MapId = instant.Team1MapId = 100020101;
+				FieldEffect(roots[2]);
+			});
 			Scene("BaseMapEnvironment", new string[0]);
 			foreach (var so in Resources.LoadAll<CSO_BaseMapDef>("ScriptableObjects/BaseMapDef"))
 			{
@@ -46,6 +55,8 @@ namespace Host
 			Blanks.Shape<CUIInGameHud>(hud => Blanks.SetIfNull(hud, "m_SubCanvas", SubCanvas(hud.gameObject)));
 			Blanks.Shape<SpriteClock>(clock => Blanks.SetIfNull(clock, "numberSprites", new List<Sprite>(new Sprite[10])));
 			Blanks.Shape<CUIHudTop>(top => HudTop(top));
+			// the kill count's one combo tier, with its effect object
+			Blanks.Shape<CUIKillCount>(count => Blanks.Set(count, "killCountList", new List<KillCount> { new KillCount { effect = Blanks.Child(count.gameObject, "Combo").gameObject } }));
 			Blanks.Shape<CUIDebugBattleMenu>(ui => MenuDropdowns(ui));
 			Blanks.Shape<CUIHudWeaponSelect>(select => { if (!select.GetComponent<DragSelect>()) select.gameObject.AddComponent<DragSelect>(); });
 		}
@@ -70,6 +81,8 @@ namespace Host
 			dd.captionText = Blanks.Add<Text>(dd.gameObject, "Label");
 			return dd;
 		}
+
+		static void FieldEffect(GameObject root) => Blanks.Set(root.GetComponent<WorldEffect>(), "material", new Material(Shader.Find("WorldEffect")));
 
 		static void NetworkViews(GameObject root)
 		{

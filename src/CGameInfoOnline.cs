@@ -77,7 +77,9 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 		CUIInGameHud.Current.UITop.RegisterAllPlayer();
 		StartMatch();
 
-		yield return StartCoroutine(MatchInProgressCoroutine());
+		// 試合中の流れは終了フラグ(スコア・時間切れ)が立つまで(インスタントの流れは自分では終わらない)
+		IEnumerator match = MatchInProgressCoroutine();
+		while(!IsMatchEnd && match.MoveNext()) { yield return match.Current; }
 
 		EndMatch();
 		yield return StartCoroutine(ReadyToGameEndCoroutine());

@@ -182,6 +182,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Instant_FromDebugHome_GoesOnlineIntoItsRoom_AndTheEnemyHeadquartersWornDownWins()
+		{
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Managers();
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
+			SceneManager.LoadScene("DebugHome");
+			CGameInfo_DebugHome home = null;
+			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugHome>()) != null && home.IsMatchInProgress);
+			UnityEngine.Object.FindObjectOfType<CUIDebugHome>().OnClick_DebugBattle();
+			var g = Mode<CGameInfoOnline_Instant>();
+			Assert.Equal("BattleDebug", PhotonNetwork.room.name);
+			Assert.False(PhotonNetwork.offlineMode);
+			var player = Pawns(0).Single();
+			// this one client is the room alone, with no enemy pawn: the player's hit on the enemy's headquarters, worn
+			// down once a score point (a hundred times its health), takes the enemy score to zero
+			var hq = UnityEngine.Object.FindObjectsOfType<CHeadquartersUnit>().Single(h => h.TeamId == 1);
+			var hit = new SDamageInfo { damage = hq.MaxHealth * g.GRI.GRD.GameRuleData.MaxScore, eDamageAttrs = EDamageAttr.Bullet, instigatorPawn = player, instigator = player.PawnController.gameObject };
+			hq.TakeDamage(ref hit);
+			Assert.Equal(0, g.GRI.GRD.GetScore(1));
+			RunUntil(() => g.IsMatchEnd);
+			ResultShows(EBattleResult.Win);
+		}
+
+		[Fact]
 		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);

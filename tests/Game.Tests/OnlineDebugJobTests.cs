@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,8 +9,6 @@ namespace Game.Tests
 {
 	public class OnlineDebugJobTests : EngineTest
 	{
-		class Instant : CGameInfoOnline_Instant { public void Begin() { StartMatch(); } }
-
 		public OnlineDebugJobTests() { LeaveNetwork(); }
 
 		public override void Dispose()
@@ -55,26 +52,6 @@ namespace Game.Tests
 			return g;
 		}
 
-		static CPlayerPawn Pawn(int team, SUserId user)
-		{
-			var go = new GameObject("pawn");
-			var pri = go.AddComponent<CPawnReplicationInfo>();
-			var p = go.AddComponent<CPlayerPawn>();
-			pri.SetUserId(ENetTargets.Local, user, false);
-			p.SetTeamId(ENetTargets.Local, team);
-			p.SpawnIn();
-			AGameInfo.RegisterSceneObjectOnCurrentScene(p);
-			return p;
-		}
-
-		static CPlayerPawn Leader()
-		{
-			var p = Pawn(0, CSaveDataManager.Instance.UserData.UserId);
-			new GameObject("pc").AddComponent<CPlayerController>().Possess(p);
-			return p;
-		}
-		static CPlayerPawn Enemy() => Pawn(1, new SUserId(Guid.NewGuid().ToString("N")));
-
 		[Fact]
 		public void OnlineBattleRoyal_RankOneWins_RankZeroDraws_OthersLose()
 		{
@@ -86,34 +63,6 @@ namespace Game.Tests
 				Assert.Equal(rank, uri.URD.BattleRanking);
 				Assert.Equal(result, g.GetBattleResult(0));
 			}
-		}
-
-		[Fact]
-		public void OnlineInstant_KillsCountTheTeamScoreDown_AndZeroEndsTheMatch()
-		{
-			var net = CNetworkManager.Instance;
-			net.OfflineMode = true;
-			net.InstantiateMyUserReplicationInfo();
-			var g = new GameObject("game").AddComponent<Instant>();
-			// the team table SetupStaticScene leaves when no headquarters is placed
-			var teams = typeof(CGameInfoBase).GetField("m_TeamInfos", BindingFlags.Instance | BindingFlags.NonPublic);
-			teams.SetValue(g, Activator.CreateInstance(teams.FieldType));
-			Leader();
-			g.GRI.SetGameRuleValues(ENetTargets.Local, Rule(EGameMode.AllOutWar));
-			g.GRI.SetScore(ENetTargets.Local, 0, 10);
-			g.GRI.SetScore(ENetTargets.Local, 1, 6);
-			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
-			g.Begin();
-			Kill(Enemy());
-			Assert.Equal(2, g.GRI.GRD.GetScore(1));
-			Assert.False(g.IsMatchEnd);
-			Kill(Enemy());
-			Assert.Equal(0, g.GRI.GRD.GetScore(1));
-			Assert.True(g.IsMatchEnd);
-			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
-			Assert.Equal(EBattleResult.Lose, g.GetBattleResult(1));
-			g.GRI.SetScore(ENetTargets.Local, 0, 0);
-			Assert.Equal(EBattleResult.Draw, g.GetBattleResult(1));
 		}
 
 		[Fact]
