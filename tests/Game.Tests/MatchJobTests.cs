@@ -14,8 +14,6 @@ namespace Game.Tests
 {
 	public class MatchJobTests : EngineTest
 	{
-		// the room without its scene: the stand-in reaches no master server, which the scene's room waits for
-		class Room : CGameInfo_MatchingRoom { public IEnumerator Run() => MatchInProgressCoroutine(); public List<string> Next() => SetupNextLoadScene(); }
 		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
 
 		// a serialized part of a private nested type, filled with the given fields
@@ -72,19 +70,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MatchingRoom_AStoryStartNeedsTheStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
+		public void MatchingRoom_AStoryStartNeedsTheLeadersStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
 		{
+			using var server = new LocalGameServer(true);
 			// the first shipped story: 10 stamina, 5 more a bot, its Annihilation rule
 			Rule(100000002);
 			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
-			var uri = InRoom();
-			var room = Networked<Room>(r =>
-			{
-				var ui = new GameObject("ui");
-				ui.SetActive(false);
-				r.m_UiMatchingRoom = ui.AddComponent<CUIMatchingRoom>();
-				Set(r, "sortieVoiceIDList", new List<int> { 7 });
-			});
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
+			// the host's matching room, online in a room of its own, this user its story team's leader
+			SceneManager.LoadScene("Matching");
+			CGameInfo_MatchingRoom room = null;
+			CUserReplicationInfo uri = null;
+			RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<CGameInfo_MatchingRoom>()) != null && (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null && uri.URD.IsTeamLeader, 1200);
+			Assert.False(PhotonNetwork.offlineMode);
 			var user = CSaveDataManager.Instance.UserData;
 			user.Stamina = 9;
 			Assert.False(room.CheckStaminaForStartStory());
@@ -94,13 +93,10 @@ namespace Game.Tests
 			user.Stamina = 12;
 			Assert.True(room.CheckStaminaForStartStory());
 
-			var run = room.Run();
-			Assert.True(run.MoveNext());
-			Assert.Equal(12u, user.Stamina);
 			room.StartGame();
-			Assert.True(run.MoveNext());
+			RunUntil(() => SceneManager.GetActiveScene().name == "GameField_Stage01", 1200);
 			Assert.Equal(2u, user.Stamina);
-			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_OnlineAnnihilation" }, room.Next());
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfoOnline_Annihilation>() != null);
 		}
 
 		[Fact]
