@@ -52,7 +52,7 @@ public enum LobbyType : byte { Default = 0, SqlLobby = 2, AsyncRandomLobby = 3 }
 public enum MatchmakingMode : byte { FillRoom = 0, SerialMatching = 1, RandomMatching = 2 }
 public enum ClientState { PeerCreated, JoinedLobby, Joined, ConnectingToMasterserver, ConnectedToMaster, ConnectingToNameServer }
 public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
-public enum DisconnectCause { ExceptionOnConnect = 1023, Exception = 1026 }
+public enum DisconnectCause { Exception = 1026 }
 public enum CustomAuthenticationType : byte { Custom = 0, None = byte.MaxValue }
 
 public class TypedLobby
