@@ -21,7 +21,17 @@ namespace Host
 			foreach (var so in Resources.LoadAll<CSO_ClothesDef>("ScriptableObjects/ClothesDef"))
 				Prefab(so.m_Def.eventModelResPath, new string[0]);
 			// a scroll controller measures the Mask above it
-			Blanks.Shape<ShopGoldListPanel>(p => Blanks.SetIfNull(p, "listController", Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content")));
+			Blanks.Shape<ShopGoldListPanel>(p =>
+			{
+				var list = Blanks.Add<ShopGoldListController>(ScrollView(p.gameObject, "List"), "Content");
+				Blanks.SetIfNull(p, "listController", list);
+				// the row template: made after the rule's pass over the panel, so its texts are set here
+				if (list.GetComponent<InfiniteScroll>().itemBase != null) return;
+				var node = Blanks.Add<ShopGoldListNode>(list.gameObject, "Item");
+				foreach (string f in new[] { "Name", "ValueText", "DescriptionText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
+				Blanks.Set(node, "Icon", Blanks.Add<Image>(node.gameObject, "Icon"));
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
+			});
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));
 
 			// home's canvas holds the funds panel that the home's sync refreshes (Main_Canvas/FundagePanel)
@@ -91,16 +101,10 @@ namespace Host
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
 			// the story button also sets the matching type of the co-op rooms that the stories lead to
 			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
-			// Equip opens the character custom over home, in a state that shows the home button
-			var equip = SceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom");
-			Blanks.Set(equip.GetComponent<HomeSceneAddSceneButton>(), "useAdditive", true);
-			var state = new HomeSceneState();
-			state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
-			state.SetShowComponentList(HomeSceneComponent.HomeButton);
-			Blanks.Set(equip.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
-			Blanks.Set(main, "m_Equip", equip);
+			// Equip opens the character custom over home, and Mission the missions
+			Blanks.Set(main, "m_Equip", SubSceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom"));
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
-				Blanks.Set(Part(side, "m_" + name), "m_Button", SceneButton(home.gameObject, "SideMenu/" + name, scene));
+				Blanks.Set(Part(side, "m_" + name), "m_Button", name == "Mission" ? SubSceneButton(home.gameObject, "SideMenu/" + name, scene) : SceneButton(home.gameObject, "SideMenu/" + name, scene));
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;
 			Blanks.Set(manager, "menuPanel", menu);
 			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("Gacha", "Gacha_Simple"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })
@@ -119,6 +123,18 @@ namespace Host
 				Blanks.Set(load, "title", "");
 				Blanks.Set(load, "useAdditive", false);
 			}
+			return b;
+		}
+
+		// a button that loads its scene over home, in a state that shows the home button
+		static UnityEngine.UI.Button SubSceneButton(GameObject parent, string path, string scene)
+		{
+			var b = SceneButton(parent, path, scene);
+			Blanks.Set(b.GetComponent<HomeSceneAddSceneButton>(), "useAdditive", true);
+			var state = new HomeSceneState();
+			state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
+			state.SetShowComponentList(HomeSceneComponent.HomeButton);
+			Blanks.Set(b.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
 			return b;
 		}
 

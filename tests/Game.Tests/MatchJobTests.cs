@@ -16,15 +16,6 @@ namespace Game.Tests
 	{
 		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
 
-		// a serialized part of a private nested type, filled with the given fields
-		static object Part(object owner, string field, params (string name, object value)[] values)
-		{
-			var part = Activator.CreateInstance(owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
-			foreach (var (name, value) in values) Set(part, name, value);
-			Set(owner, field, part);
-			return part;
-		}
-
 		// the map settings the save data manager reads
 		public MatchJobTests()
 		{
@@ -166,22 +157,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Cooperation_FiveDigitsEnableEntry_WhichJoinsARoomByTheInviteCode()
+		public void Cooperation_FiveDigitsEnableEntry_WhichLooksForTheInviteCodesRoom_AndNoneFoundIsAnError()
 		{
-			using var server = new LocalGameServer().Reply(new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
-			PhotonNetwork.offlineMode = true;
-			var go = new GameObject("coop");
-			go.SetActive(false);
-			var coop = go.AddComponent<CUICooperation>();
-			Set(coop, "m_UICmnMsgWin", Window(Child(go, "Win")));
-			var keys = Enumerable.Range(0, 11).Select(i => Child(go, "Key" + i).AddComponent<Button>()).ToArray();
-			var code = Child(go, "Code").AddComponent<Text>();
-			var entry = Child(go, "Entry").AddComponent<Button>();
-			Part(coop, "m_CodeInput", ("m_Root", Child(go, "CodeRoot")), ("m_InputCodeText", code), ("m_TenkeyButtons", keys), ("m_EntryButton", entry));
-			var list = Child(go, "List");
-			Part(coop, "m_ClanCall", ("m_Root", Child(go, "ClanRoot")), ("m_FirstListItem", Child(list, "Item").AddComponent<CUIListItem_PartyList>()));
-			go.SetActive(true);
-			EngineHost.Step();
+			using var server = new LocalGameServer(true).ReplyTo(new PBClanRoomLog().CmdNo, new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
+			SceneManager.LoadScene("Cooperation");
+			// the screen goes online (the stand-in's server, where no other client's room is)
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUICooperation>() != null && PhotonNetwork.connectedAndReady);
+			var coop = UnityEngine.Object.FindObjectOfType<CUICooperation>();
+			var input = Get<object>(coop, "m_CodeInput");
+			var (keys, code, entry) = (Get<Button[]>(input, "m_TenkeyButtons"), Get<Text>(input, "m_InputCodeText"), Get<Button>(input, "m_EntryButton"));
 
 			foreach (int k in new[] { 1, 2, 3, 4 }) Click(keys[k]);
 			Assert.False(entry.interactable);
@@ -192,8 +176,11 @@ namespace Game.Tests
 			Assert.True(entry.interactable);
 			Assert.False(CNetworkManager.Instance.IsValidInviteCode("1234a"));
 			Click(entry);
-			Assert.True(PhotonNetwork.inRoom);
 			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
+			Assert.False(PhotonNetwork.inRoom);
+			var win = Get<CUICmnMessageWin>(coop, "m_UICmnMsgWin");
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal("参加しようとしたパーティーが見つかりませんでした。", Message(win));
 		}
 
 		[Fact]
