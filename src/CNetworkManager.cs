@@ -105,9 +105,13 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 				if(!PhotonNetwork.offlineMode || !PhotonNetwork.inRoom) {
 					CNetworkSubsystem_Photon.GoOfflineMode();
 				}
-			} else if(PhotonNetwork.offlineMode) {
-				if(PhotonNetwork.inRoom) { PhotonNetwork.LeaveRoom(); }
-				PhotonNetwork.offlineMode = false;
+			} else {
+				if(PhotonNetwork.offlineMode) {
+					if(PhotonNetwork.inRoom) { PhotonNetwork.LeaveRoom(); }
+					PhotonNetwork.offlineMode = false;
+				}
+				// オンライン: マスターサーバーへ接続(呼び出し側は接続を待つ)
+				if(PhotonNetwork.connectionState == ConnectionState.Disconnected) { photon.ConnectToMasterServer(null); }
 			}
 		}
 	}
@@ -556,8 +560,8 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 	public void OnTALLERIAJoinedRoom()
 	{
 		LastError = EError.None;
-		// ルームに入ったら自分のURIを作る(レガシーの専用サーバーは自分を持たない)
-		if(IsPhoton) { InstantiateMyUserReplicationInfo(); }
+		// オンラインのルームに入ったら自分のURIを作る(マッチングルームはこれを待つ。オフラインはゲーム情報が作る)
+		if(IsPhoton && !OfflineMode) { InstantiateMyUserReplicationInfo(); }
 	}
 
 	public void OnTALLERIAPlayerConnected(object i_Player)
