@@ -18,17 +18,6 @@ namespace Game.Tests
 		static string[] Rows<T>(Transform list, string field) where T : Component =>
 			list.Cast<Transform>().Where(t => t && t.gameObject.activeSelf && t.GetComponent<T>()).Select(t => Get<Text>(t.GetComponent<T>(), field).text).ToArray();
 
-		// a row template under parent (inactive), with a Text in each named field
-		static GameObject Template<T>(Transform parent, params string[] texts) where T : Component
-		{
-			var row = new GameObject("template", typeof(RectTransform));
-			row.transform.SetParent(parent);
-			row.SetActive(false);
-			var c = row.AddComponent<T>();
-			foreach (string f in texts) Set(c, f, Under<Text>(row, f));
-			return row;
-		}
-
 		[Fact]
 		public void ReceivingBox_ListsTheServersBox_ReceivesTheSelectedRows_WarnsOfTheCapTheServerRefuses_AndTheLogTabShowsTheHistory()
 		{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.TestTree;
@@ -7,30 +8,28 @@ namespace Game.Tests
 {
 	public class ScreenTests : EngineTest
 	{
-		CUICmnMessageWin m_Win;
-		Button m_Ok, m_Cancel;
-
 		public ScreenTests()
 		{
+			Screens();
 			BackHistoryManager.Instance.StackReset();
-			m_Win = Window(new GameObject("CmnMessageWin"));
-			m_Ok = Get<Button>(m_Win, "m_ButtonSetB_OkButton");
-			m_Cancel = Get<Button>(m_Win, "m_ButtonSetB_CancelButton");
 		}
 
 		[Fact]
 		public void CmnMessageWin_OkClickClosesTheWindowAndAnswersYesOnce()
 		{
+			// the static canvas's window, from the common prefab
+			var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
+			Button ok = Get<Button>(win, "m_ButtonSetB_OkButton"), cancel = Get<Button>(win, "m_ButtonSetB_CancelButton");
 			int yes = 0, no = 0;
-			m_Win.OpenCommonWindowOkCancel("title", "message", () => yes++, () => no++);
-			Click(m_Ok);
-			RunUntil(() => m_Win.WindowState == AUIMessageWin.EWindowState.Opened);
-			m_Cancel.interactable = false;
-			Click(m_Cancel);
+			win.OpenCommonWindowOkCancel("title", "message", () => yes++, () => no++);
+			Click(ok);
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			cancel.interactable = false;
+			Click(cancel);
 			Assert.Equal(1, BackHistoryManager.Instance.GetStackCount());
-			Click(m_Ok);
-			Click(m_Ok);
-			RunUntil(() => !m_Win.IsVisible);
+			Click(ok);
+			Click(ok);
+			RunUntil(() => !win.IsVisible);
 			Assert.Equal((1, 0), (yes, no));
 			Assert.Equal(0, BackHistoryManager.Instance.GetStackCount());
 		}
@@ -38,32 +37,37 @@ namespace Game.Tests
 		[Fact]
 		public void HomeQuitPopUp_BackKeyOpensAndClosesItAndPopDropsWithoutRunning()
 		{
-			var homeGo = new GameObject("Home");
-			homeGo.SetActive(false);
-			var home = homeGo.AddComponent<CUIHome>();
-			Set(home, "s_CmnMessageWin", m_Win);
+			using var server = new LocalGameServer(true);
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
+			SceneManager.LoadScene("home");
+			CGameInfo_Home game = null;
+			RunUntil(() => (game = Object.FindObjectOfType<CGameInfo_Home>()) != null && game.IsMatchInProgress);
+			var home = Object.FindObjectOfType<CUIHome>();
 			var back = BackHistoryManager.Instance;
 			back.AddAction(() => Assert.Fail("reset by the home screen"));
 			home.InitBackKeyHistory();
 
 			back.InvokeAction();
-			Assert.Equal(AUIMessageWin.EWindowState.Opening, m_Win.WindowState);
+			var win = Get<CUICmnMessageWin>(home, "s_CmnMessageWin");
+			var cancel = Get<Button>(win, "m_ButtonSetB_CancelButton");
+			Assert.Equal(AUIMessageWin.EWindowState.Opening, win.WindowState);
 			back.InvokeAction();
-			Assert.Equal(AUIMessageWin.EWindowState.Closing, m_Win.WindowState);
+			Assert.Equal(AUIMessageWin.EWindowState.Closing, win.WindowState);
 			Assert.Equal(1, back.GetStackCount());
-			RunUntil(() => !m_Win.IsVisible);
+			RunUntil(() => !win.IsVisible);
 
 			back.InvokeAction();
-			RunUntil(() => m_Win.WindowState == AUIMessageWin.EWindowState.Opened);
-			Click(m_Cancel);
-			RunUntil(() => !m_Win.IsVisible);
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Click(cancel);
+			RunUntil(() => !win.IsVisible);
 			Assert.False(EngineHost.QuitRequested);
 			Assert.Equal(1, back.GetStackCount());
 
 			back.PopAction();
 			back.InvokeAction();
 			Assert.Equal(0, back.GetStackCount());
-			Assert.False(m_Win.IsVisible);
+			Assert.False(win.IsVisible);
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Pb;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.TestTree;
@@ -57,34 +58,21 @@ namespace Game.Tests
 			Assert.Equal(1, CUIMissions.WaitingClaimDaily());
 		}
 
-		CUIPurchaseHistoryDetail.CTab HistoryTab(CUIPurchaseHistoryDetail.ETabTypes kind)
-		{
-			var tab = new CUIPurchaseHistoryDetail.CTab { m_TabButton = Make<Button>(), m_On = new GameObject("on"), m_Off = new GameObject("off") };
-			Set(tab, "m_NoneItemText", new GameObject("none"));
-			Set(tab, "m_Kind", kind);
-			return tab;
-		}
-
 		[Fact]
-		public void PurchaseHistory_GetDataToSetShowsTheUseGoldTab_AndAnEmptyTabSaysNone()
+		public void PurchaseHistory_ShowsTheUseGoldTab_AndAnEmptyTabSaysNone()
 		{
-			using var server = new LocalGameServer().Reply(new PBPlayerBalanceHistoryListResp { status = PBPlayerBalanceHistoryListResp.Status.SUCCESS,
+			using var server = new LocalGameServer(true).ReplyTo(new PBPlayerBalanceHistoryList().CmdNo, new PBPlayerBalanceHistoryListResp { status = PBPlayerBalanceHistoryListResp.Status.SUCCESS,
 				UseGolds = new List<PBPlayerBalanceHistoryListResp.Gold> { new PBPlayerBalanceHistoryListResp.Gold { Name = "pack", Price = 120 } } });
-			var go = new GameObject("history");
-			go.SetActive(false);
-			var detail = go.AddComponent<CUIPurchaseHistoryDetail>();
-			var tabs = Enum.GetValues<CUIPurchaseHistoryDetail.ETabTypes>().Select(HistoryTab).ToList();
-			Set(detail, "m_TabList", tabs);
-			Set(detail, "m_Page", new GameObject("page"));
-			foreach (var f in new[] { "m_GiftGoldText", "m_BuyGoldText", "m_TotalGoldText" }) Set(detail, f, Make<Text>(f));
-			go.SetActive(true);
+			Screens();
+			User.RGiftMoney = 10;
+			User.RBuyMoney = 25;
+			SceneManager.LoadScene("Purchase_history");
 			EngineHost.Step();
-			CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney = 10;
-			CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney = 25;
-
-			detail.GetDataToSet();
+			var detail = UnityEngine.Object.FindObjectOfType<CUIPurchaseHistoryDetail>();
+			var tabs = Get<List<CUIPurchaseHistoryDetail.CTab>>(detail, "m_TabList");
+			// the screen asks for the history as it starts
 			Assert.True(detail.IsConneecting);
-			RunUntil(() => detail.IsVisible);
+			RunUntil(() => !detail.IsConneecting);
 
 			Assert.Equal("pack", detail.GetScrollItemData_Gold(0).Name);
 			Assert.Same(tabs[0], detail.CurrentTab);

@@ -121,22 +121,18 @@ namespace Game.Tests
 		public void FundsPanel_SyncShowsTheBalance_RecoveringStaminaWithGoldSendsTheShopItemAndStoresFullStamina()
 		{
 			{
-				using var server = new LocalGameServer();
-				server.Reply(new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 120, GiftGold = 30, Medal = 7 })
-					.Reply(new PBStaminaRecoveryResp { status = PBStaminaRecoveryResp.Status.SUCCESS })
-					.Reply(new PBTreasureListResp { status = PBTreasureListResp.Status.SUCCESS })
-					.Reply(new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 20, GiftGold = 30, Medal = 7 });
-				var go = new GameObject("FundagePanel");
-				go.SetActive(false);
-				var panel = go.AddComponent<CUIFundagePanel>();
-				Text gold;
-				Set(panel, "m_RMoneyText", gold = Child(go, "RMoney").AddComponent<Text>());
-				Set(panel, "m_StaminaText", Child(go, "Stamina").AddComponent<Text>());
-				Set(panel, "staminaRecoverTimer", Child(go, "Timer").AddComponent<Text>());
-				Set(panel, "staminaRecoverTimerLabel", Child(go, "TimerLabel"));
-				Set(panel, "staminaGaugeFill", Child(go, "Fill").AddComponent<Image>());
-				Set(panel, "PlayerName", Child(go, "Name").AddComponent<Text>());
-				go.SetActive(true);
+				uint lw = new PBPlayerInfoLW().CmdNo;
+				using var server = new LocalGameServer(true)
+					.ReplyTo(lw, new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 120, GiftGold = 30, Medal = 7 })
+					.ReplyTo(new PBStaminaRecovery().CmdNo, new PBStaminaRecoveryResp { status = PBStaminaRecoveryResp.Status.SUCCESS })
+					.ReplyTo(lw, new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 20, GiftGold = 30, Medal = 7 });
+				// the funds panel of a screen that home leads to
+				User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+				User.PlayCharacterId = 1;
+				SceneManager.LoadScene("mypage");
+				EngineHost.Step();
+				var panel = Object.FindObjectOfType<CUIFundagePanel>();
+				var gold = Get<Text>(panel, "m_RMoneyText");
 				var user = CSaveDataManager.Instance.UserData;
 				RunUntil(() => user.RMoney == 150);
 				Assert.Equal((3u, 10u, 7u), (user.Stamina, user.MaxStamina, user.GMoney));
@@ -148,7 +144,7 @@ namespace Game.Tests
 				Assert.StartsWith("100Goldを消費して", Message(win));
 				Click(Ok(win));
 				RunUntil(() => user.RMoney == 50);
-				var sent = PBStaminaRecovery.Deserialize(System.Convert.FromHexString(server.Requests.ElementAt(1)["send2"]));
+				var sent = Sent(server.Requests.First(f => LocalGameServer.CommandOf(f) == new PBStaminaRecovery().CmdNo), new PBStaminaRecovery());
 				Assert.Equal((true, 50002, 2), (sent.UseGold, sent.ShopId, sent.ItemId));
 				Assert.Equal(10u, user.Stamina);
 			}
