@@ -49,11 +49,11 @@ namespace Game.Tests
 		[Fact]
 		public void ItemBox_BoostersAreListedInPlatesOf999_StaminaItemsLeftOut_AndAnEmptyBoxSaysSo()
 		{
-			var go = new GameObject("booster");
-			go.SetActive(false);
-			var box = go.AddComponent<CUI_NewItemBoxBooster>();
-			var none = new GameObject("none");
-			Set(box, "m_NoneItemText", none);
+			// the item box's booster page
+			SceneManager.LoadScene("ItemBox");
+			EngineHost.Step();
+			var box = UnityEngine.Object.FindObjectsOfType<CUI_NewItemBoxBooster>(true).Single();
+			var none = Get<GameObject>(box, "m_NoneItemText");
 			box.Init();
 			Assert.True(none.activeSelf);
 			Assert.Equal(0, box.GetNowScrollDataCount());
