@@ -115,35 +115,30 @@ namespace Game.Tests
 		[Fact]
 		public void RoomChat_SendButtonPostsTheTextToTheRoomLog_AndTheLogKeepsTheNewest30()
 		{
-			PhotonNetwork.offlineMode = true;
-			CNetworkManager.Instance.InstantiateMyUserReplicationInfo();
-			CNetworkManager.Instance.GetMyUserReplicationInfo().SetTeamId(ENetTargets.Local, 0, 0);
-			var go = new GameObject("ChatWindow");
-			go.SetActive(false);
-			var chat = go.AddComponent<CUIMR_ChatWindow>();
-			var input = Under<InputField>(go, "Input");
-			var send = Under<Button>(go, "Send");
-			var list = new GameObject("List");
-			list.transform.SetParent(go.transform);
-			var first = new GameObject("Item");
-			first.transform.SetParent(list.transform);
-			Set(chat, "m_InputField", input);
-			Set(chat, "m_Buttons", new CUIMR_ChatWindow.Buttons { m_Send = send });
-			Set(chat, "m_FirstListItem", new CUIMR_ChatWindow.LogListItem { m_Root = first, m_Text = Under<Text>(first, "Text") });
-			go.SetActive(true);
-			var gameGo = new GameObject("game");
-			gameGo.SetActive(false);
-			Set(gameGo.AddComponent<CGameInfoEmpty>(), "chatWindow", chat);
-			gameGo.SetActive(true);
-			EngineHost.Step();
+			// the first story's room, its leader alone (the story's battle start, the scenario skipped)
+			using var server = new LocalGameServer(true);
+			Screens();
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
+			User.PlayCharacterId = 1;
+			StoryHelper.SetStoryAction(CResourceManager.Instance.DB.GetDef<CStoryDef>(1), null);
+			SceneManager.LoadScene("MatchingScene");
+			RunUntil(() => CNetworkManager.Instance.GetMyUserReplicationInfo() is { } me && me.URD.TeamId == 0, 1200);
+			var chat = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>().ChatWindow;
+			var input = Get<InputField>(chat, "m_InputField");
+			var send = Get<CUIMR_ChatWindow.Buttons>(chat, "m_Buttons").m_Send;
+			var list = Get<CUIMR_ChatWindow.LogListItem>(chat, "m_FirstListItem").m_Root.transform.parent;
 			CUIListItem_ChatLog[] Shown() => list.GetComponentsInChildren<CUIListItem_ChatLog>();
+			// the room's chat button opens the window (a scene's own wiring)
+			chat.Open();
+			RunUntil(() => chat.WindowState == AUIMessageWin.EWindowState.Opened);
 
 			Click(send);
 			Assert.Empty(Shown());
 			input.text = "hello";
 			Click(send);
 			Assert.Equal("", input.text);
-			Assert.Matches("^<color=cyan>.*</color><color=white>hello</color>$", Assert.Single(Shown()).m_LogText.text);
+			RunUntil(() => Shown().Length == 1);
+			Assert.Equal(User.UserName + "\nhello", Shown()[0].m_LogText.text);
 
 			for (int i = 0; i < 30; i++) chat.AddMessage("m" + i);
 			Assert.Equal(30, Shown().Length);
