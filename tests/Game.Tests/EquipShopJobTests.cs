@@ -134,36 +134,50 @@ namespace Game.Tests
 			Assert.False(Sent(Assert.Single(sent), new PBWeaponSpeedRepair()).ImmediateCompletion);
 		}
 
+		// what a user types, once the control is there to take it
+		static void Line(string i_Line, string i_Name)
+		{
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
+			Assert.StartsWith("pressed", Host.Presses.Handle(i_Line));
+		}
+
 		[Fact]
 		public void Shop_MedalBuyOfAShippedItemTakesTheServersBalance_ShortMedalSendsNothing()
 		{
 			uint buy = new PBShoppingItem().CmdNo;
+			PastTheTutorial();
 			using var server = new LocalGameServer(true).ReplyTo(buy, new PBShoppingItemResp { status = PBShoppingItemResp.Status.SUCCESS, Medal = 380, GiftGold = 2, BuyGold = 3 });
-			var shop = Open<CUIShopManager>("ShopDev");
+			// the shop as home's sub menu opens it
+			TitleToHome();
+			foreach (string name in new[] { "SubMenu", "Shop" }) Line("press " + name, name);
+			RunUntil(() => AGameInfo.Current is CGameInfo_Shop info && info.IsMatchInProgress, 900);
+			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
 			var msg = Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin");
-			// the shop's lists read the shipped shop items
-			bool loaded = false;
-			SingletonBase<ShopDataManager>.Instance.InitializeFromLocalDef(() => loaded = true, null);
-			Assert.True(loaded);
-			var data = SingletonBase<ShopDataManager>.Instance.GetScrollDataList(EShopItemType.Weapon).Single(d => d.Name == "Rifle");
-			var buyItem = typeof(CUIShopManager).GetMethod("BuyItem", Any);
+			// the weapon page, which the shop opens on, lists the shipped rifle; its detail window's Medal button buys it
+			void Buy()
+			{
+				Line("press TabWEAPON/Page/List/Content/0", "0");
+				RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+				Line("press MedalButton", "MedalButton");
+			}
 
 			User.GMoney = 499;
-			buyItem.Invoke(shop, new object[] { data, false });
+			Buy();
 			RunUntil(() => msg.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.DoesNotContain(buy, Commands(server));
 			Press(msg, 0);
 			RunUntil(() => msg.WindowState == AUIMessageWin.EWindowState.Closed);
 
 			User.GMoney = 500;
-			buyItem.Invoke(shop, new object[] { data, false });
+			Buy();
+			RunUntil(() => msg.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("購入確認", msg.TitleText);
 			Press(msg, 0);
 			RunUntil(() => msg.TitleText == "購入完了");
 			// the balance the server gave back (the sync after it asks the stand-in again)
 			Assert.Contains("所持Medal：500 → 380", Message(msg));
 			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == buy), new PBShoppingItem());
-			Assert.Equal((data.Id, PBShoppingItem.PaymentType.MEDAL), (sent.ShopId, sent.payment_type));
+			Assert.Equal((50101, PBShoppingItem.PaymentType.MEDAL), (sent.ShopId, sent.payment_type));
 		}
 
 		[Fact]
