@@ -128,8 +128,10 @@ namespace Host
 				return part;
 			}
 			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
-			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan"), ("WeaponUpgrade", "UpgradeRoom") })
+			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan") })
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
+			// the upgrade room opens over home, whose state machine its windows step
+			Blanks.Set(main, "m_WeaponUpgrade", SubSceneButton(home.gameObject, "MainMenu/WeaponUpgrade", "UpgradeRoom"));
 			// the story button also sets the matching type of the co-op rooms that the stories lead to
 			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
 			// Equip opens the character custom over home, and Mission the missions

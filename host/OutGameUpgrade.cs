@@ -1,6 +1,8 @@
 // The upgrade room's windows beyond the tool screens' entries: the decompose window that the room loads by path,
-// the item rows that the result windows copy, the character upgrade's material column.
+// the item rows that the result windows copy, the character upgrade's material column, the room's weapon upgrade
+// button and the weapon upgrade's material column and result rows.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -22,6 +24,44 @@ namespace Host
 				var levelUp = Blanks.Add<CUICharacterLevelUpAnimation>(detail.gameObject, "CharacterLevelUpAnimation");
 				Blanks.Set(detail, "m_CharacterLevelUpAnimation", levelUp);
 				levelUp.gameObject.SetActive(false);
+			});
+			Scene("UpgradeRoom", null, roots =>
+			{
+				var room = roots[1].GetComponent<CUIUpgradeRoom>();
+				Blanks.Add<Button>(roots[1], "WeaponUpgrade").onClick.AddListener(room.OnClickWeaponUpGrade);
+			});
+			// the status view's nine parameter columns, each with its rise mark in a row
+			Blanks.Shape<WeaponReinforceStatusParam>(v =>
+			{
+				var columns = (System.Collections.Generic.List<WeaponReinforceStatusParam.ReinForceColum>)Blanks.Field(typeof(WeaponReinforceStatusParam), "ColumList").GetValue(v);
+				for (int i = 0; i < 9; i++)
+				{
+					var row = Blanks.Child(v.gameObject, "Column" + i).gameObject;
+					columns.Add(new WeaponReinforceStatusParam.ReinForceColum { m_Text = Blanks.Add<Text>(row, "Text"), m_UpView = Blanks.Child(row, "Up").gameObject });
+				}
+			});
+			// the room's weapon upgrade window: the icon pool, the upgrade screen with a column for the shipped rifle material
+			// and the result window's nine parameter rows
+			Prefab("Prefabs/UI/OutGame/WeaponUpgradeWindow", new[] { "CUITutorialWeapnUpgrade" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				Blanks.Add<IconPool>(root, "IconPool");
+				var screen = Blanks.Add<CUIWeaponUpgrade>(root, "WeaponUpgrade");
+				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponUpgradeWindow", screen);
+				var column = Blanks.Add<WeaponMaterialColumn>(screen.gameObject, "MaterialColumn");
+				Blanks.Set(column, "Manager", screen);
+				Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));
+				Blanks.Set(column, "DecButton", Blanks.Add<TemplateButtonController>(column.gameObject, "DecButton"));
+				((System.Collections.Generic.List<WeaponMaterialColumn>)Blanks.Field(typeof(CUIWeaponUpgrade), "m_MaterialColumList").GetValue(screen)).Add(column);
+				var result = Blanks.Add<WeaponReinforceResultWindow>(screen.gameObject, "ReinforceCompleteWin");
+				Blanks.Set(screen, "m_ReinforceCompleteWin", result);
+				var rows = (System.Collections.Generic.List<WeaponReinforceResultWindow.Add_Param_ResultObject>)Blanks.Field(typeof(WeaponReinforceResultWindow), "m_ParamObjList").GetValue(result);
+				for (int i = 0; i < 9; i++)
+				{
+					var row = Blanks.Child(result.gameObject, "Param" + i).gameObject;
+					rows.Add(new WeaponReinforceResultWindow.Add_Param_ResultObject { m_Value = Blanks.Add<Text>(row, "Value"), m_ResultValue = Blanks.Add<Text>(row, "ResultValue"),
+						m_PlusObj = Blanks.Child(row, "Plus").gameObject, m_DecObj = Blanks.Child(row, "Dec").gameObject });
+				}
 			});
 		}
 

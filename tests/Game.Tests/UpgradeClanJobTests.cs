@@ -14,20 +14,20 @@ namespace Game.Tests
 {
 	public class UpgradeClanJobTests : EngineTest
 	{
-		const int Rifle = 170000002, Scrap = 901;
-
-		// an R2 rifle with four levels, beside the shipped scrap material of 25 medals a rarity step
-		public UpgradeClanJobTests()
-		{
-			string perf = "{\"normalStrengthParams\":{\"damageToHuman\":100,\"maxMagazineAmmoCount\":30}}";
-			Def("WeaponDef", "{\"id\":" + Rifle + ",\"eWeaponType\":" + (int)EWeaponType.AssaultRifle + ",\"eRarety\":2,\"name\":\"Rifle\",\"perfParamsList\":[" + string.Join(",", Enumerable.Repeat(perf, 4)) + "]}");
-			Host.SceneTable.Managers();
-		}
+		// the shipped rifle and its material
+		const int Rifle = 16777472, Parts = 902;
 
 		public override void Dispose()
 		{
 			HomeSceneManager.instance = null;
 			base.Dispose();
+		}
+
+		// presses a control once it is listed (by its name, or its path where names repeat)
+		static void Line(string i_Name)
+		{
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Substring(i_Name.LastIndexOf('/') + 1)), 1800);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
 		}
 
 		[Fact]
@@ -36,62 +36,52 @@ namespace Game.Tests
 			PastTheTutorial();
 			uint reinforce = new PBWeaponReinforce().CmdNo;
 			using var server = new LocalGameServer(true)
-				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 3, Fatigue = 5,
+				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 2, Fatigue = 5,
 					WeaponReinforceParam = new PBWeaponReinforceResp.WeaponReinforceParam { DamageToHuman = 12, MaxMagazineAmmoCount = 4 } } })
 				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.ERROR_MATERIAL_FAILED });
-			// the weapon screen steps home's state machine: home as the program opens it, its syncs done
 			TitleToHome();
 			RunUntil(() => Commands(server).Contains(new PBPlayerInfoHome().CmdNo));
-			// the funds panel syncs after the upgrade: the server has booked the same cost
-			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = 800 });
 			var user = CSaveDataManager.Instance.UserData;
-			user.GMoney = 1000;
 			user.SetWeaponData(new CUserWeaponData { belongingId = 31, weaponId = Rifle }, true);
-			user.SetMaterialData(new CUserMaterialData { materialId = Scrap, count = 10 });
-
-			var go = new GameObject("WeaponUpgrade");
-			go.SetActive(false);
-			var screen = go.AddComponent<CUIWeaponUpgrade>();
-			var column = Under<WeaponMaterialColumn>(go);
-			column.gameObject.SetActive(false);
-			foreach (var (f, v) in new (string, object)[] { ("MaterialData", user.GetMaterialData(Scrap)), ("updateData", new CUserMaterialData { materialId = Scrap, count = 10 }), ("expItemCount", 3), ("succesItemCount", 1) }) Set(column, f, v);
-			CUICmnMessageWin confirm = Window(new GameObject("confirm")), message = Window(new GameObject("message"));
-			var result = Window<WeaponReinforceResultWindow>(new GameObject("result"), w =>
-			{
-				Set(w, "m_ParamObjList", Enumerable.Range(0, 9).Select(i => { var row = new GameObject("row" + i); row.transform.SetParent(w.transform);
-					return new WeaponReinforceResultWindow.Add_Param_ResultObject { m_Value = Under<Text>(row), m_ResultValue = Under<Text>(row), m_PlusObj = new GameObject("plus"), m_DecObj = new GameObject("dec") }; }).ToList());
-				foreach (var (f, v) in new (string, object)[] { ("effectAreaLabel", new GameObject("label")), ("lastStrip", new GameObject("strip")), ("stripLayout", Under<VerticalLayoutGroup>(w.gameObject)),
-					("Rarity", Under<CUIRaritySetter>(w.gameObject)), ("WeaponName", Under<Text>(w.gameObject)) }) Set(w, f, v);
-			});
-			var statusAnimator = Under<Animator>(go);
-			foreach (var (f, v) in new (string, object)[] { ("m_MaterialColumList", new List<WeaponMaterialColumn> { column }), ("m_AddMaterialWin", confirm), ("m_CmnMessageWin", message), ("m_ReinforceCompleteWin", result),
-				("m_UIStatusAnimator", statusAnimator), ("m_ResultAnimator", Under<Animator>(go)), ("UpGradeUICanvas", Under<CanvasGroup>(go)), ("m_CompleteAnimationSkipCollider", Under<BoxCollider2D>(go)),
-				("GaugeAllow", new GameObject("arrow")), ("m_WeaponGaugeExp", Under<WeaponUpgradeExpBar>(go)), ("m_WeaponGaugeSucces", Under<WeaponUpgradeExpBar>(go)),
-				("m_SelectUserWeaponData", new CUserWeaponData(user.GetWeaponData(31))), ("m_SelectWeaponDef", CResourceManager.Instance.DB.GetWeaponDef(Rifle)),
-				("m_NextReinforceData", new CWeaponReinforceData { needPoint = 30, baseSuccessPercent = 50 }) }) Set(screen, f, v);
-			go.SetActive(true);
-			// the material screen was shown a while ago: its status animation has ended
+			user.SetMaterialData(new CUserMaterialData { materialId = Parts, count = 5 });
+			// home's upgrade button, then the room's weapon upgrade
+			Line("MainMenu/WeaponUpgrade");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIUpgradeRoom>() != null, 900);
+			Line("CUIUpgradeRoom/WeaponUpgrade");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIWeaponUpgrade>() != null, 900);
+			var screen = UnityEngine.Object.FindObjectOfType<CUIWeaponUpgrade>();
+			CUICmnMessageWin confirm = Get<CUICmnMessageWin>(screen, "m_AddMaterialWin"), message = Get<CUICmnMessageWin>(screen, "m_CmnMessageWin");
+			var result = Get<WeaponReinforceResultWindow>(screen, "m_ReinforceCompleteWin");
+			// the room's funds panel has synced; it syncs again after the upgrade: the server has booked the same cost
+			EngineHost.Run(30);
+			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = 950 });
+			user.GMoney = 1000;
+			// the list's rifle node opens the material screen
+			screen.Init(31);
+			// the material screen's status animation has ended
 			EngineHost.Run(70);
+			Line("AddButton");
+			Line("AddButton");
 
 			screen.OnClick_DecideButton();
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal("強化費用：200 Medal", Message(confirm));
+			Assert.Equal("強化費用：50 Medal", Message(confirm));
 			PressOk(confirm);
 			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("武器強化が成功しました", result.TitleText);
 			var sent = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == reinforce), new PBWeaponReinforce());
 			Assert.Equal(31, sent.WeaponId);
-			Assert.Equal((Scrap, 3), (sent.NecessaryMaterials.Single().MaterialId, sent.NecessaryMaterials.Single().Num));
-			Assert.Equal((Scrap, 1), (sent.AdditionalMaterials.Single().MaterialId, sent.AdditionalMaterials.Single().Num));
+			Assert.Equal((Parts, 2), (sent.NecessaryMaterials.Single().MaterialId, sent.NecessaryMaterials.Single().Num));
+			Assert.Empty(sent.AdditionalMaterials);
 			var weapon = user.GetWeaponData(31);
-			Assert.Equal((2, 5f, 12f, 4), (weapon.Level, weapon.Fatigue, weapon.ReinforceDamageToHuman, weapon.ReinforceMaxMagazineAmmoCount));
-			Assert.Equal((6, 800u), (user.GetMaterialData(Scrap).Count, user.GMoney));
+			Assert.Equal((1, 5f, 12f, 4), (weapon.Level, weapon.Fatigue, weapon.ReinforceDamageToHuman, weapon.ReinforceMaxMagazineAmmoCount));
+			Assert.Equal((3, 950u), (user.GetMaterialData(Parts).Count, user.GMoney));
 
 			screen.OnClick_DecideButton();
 			PressOk(confirm);
 			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
-			Assert.Equal((2, 6, 800u), (user.GetWeaponData(31).Level, user.GetMaterialData(Scrap).Count, user.GMoney));
+			Assert.Equal((1, 3, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
 		}
 
 		static PBMyClanResp MyClan(int members) => new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "hoot", MaxMemberNum = 10, BgEmblemPath = "", MainEmblemPath = "", Message = "",
