@@ -48,6 +48,11 @@ namespace Host
 				Blanks.Add<IconPool>(root, "IconPool");
 				var screen = Blanks.Add<CUIWeaponUpgrade>(root, "WeaponUpgrade");
 				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponUpgradeWindow", screen);
+				// one weapon list, which the window and the screen share, and which opens the screen
+				var list = Blanks.Add<WeaponUpGradeList>(root, "WeaponUpGradeList");
+				Blanks.Set(list, "mUpGradeMenue", screen);
+				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponUpGradeList", list);
+				Blanks.Set(screen, "m_WeaponUpgradeList", list);
 				var column = Blanks.Add<WeaponMaterialColumn>(screen.gameObject, "MaterialColumn");
 				Blanks.Set(column, "Manager", screen);
 				Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));

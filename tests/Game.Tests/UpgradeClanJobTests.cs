@@ -44,6 +44,8 @@ namespace Game.Tests
 			var user = CSaveDataManager.Instance.UserData;
 			user.SetWeaponData(new CUserWeaponData { belongingId = 31, weaponId = Rifle }, true);
 			user.SetMaterialData(new CUserMaterialData { materialId = Parts, count = 5 });
+			uint funds = new PBPlayerInfoLW().CmdNo;
+			int synced = Commands(server).Count(c => c == funds);
 			// home's upgrade button, then the room's weapon upgrade
 			Line("MainMenu/WeaponUpgrade");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIUpgradeRoom>() != null, 900);
@@ -53,8 +55,9 @@ namespace Game.Tests
 			CUICmnMessageWin confirm = Get<CUICmnMessageWin>(screen, "m_AddMaterialWin"), message = Get<CUICmnMessageWin>(screen, "m_CmnMessageWin");
 			var result = Get<WeaponReinforceResultWindow>(screen, "m_ReinforceCompleteWin");
 			// the room's funds panel has synced; it syncs again after the upgrade: the server has booked the same cost
+			RunUntil(() => Commands(server).Count(c => c == funds) > synced);
 			EngineHost.Run(30);
-			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = 950 });
+			server.ReplyTo(funds, new PBPlayerInfoLWResp { Medal = 950 });
 			user.GMoney = 1000;
 			// the list's rifle node opens the material screen
 			screen.Init(31);
