@@ -22,7 +22,7 @@ namespace Game.Tests
 		}
 
 		// the debug battle menu: the mode, its score and time limit typed in, the character's preset weapons, then start
-		static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0, string i_EnemyMap = null)
+		internal static void StartFromDebugMenu(EGameMode i_eMode, int i_MaxScore, int i_TimeLimit, int i_RuleId = 0, string i_EnemyMap = null)
 		{
 			// the host's table and the managers that Startup holds
 			Host.SceneTable.Register();

@@ -14,8 +14,6 @@ namespace Game.Tests
 {
 	public class MatchJobTests : EngineTest
 	{
-		class Anni : CGameInfoOnline_Annihilation { public IEnumerator Login() => WaitForOtherPlayersLogin(); public void Begin() => StartMatch(); public void Result() => GenerateResultParameter(); }
-
 		// the map settings the save data manager reads
 		public MatchJobTests()
 		{
@@ -93,34 +91,24 @@ namespace Game.Tests
 		[Fact]
 		public void Result_AWonBattleGoesBackHome_WithTheRewardsTheServerGave()
 		{
-			Rule(100000002);
-			CSaveDataManager.Instance.UserData.PlayCharacterId = 1;
-			var uri = InRoom();
-			var g = Networked<Anni>();
-			var login = g.Login();
-			while (login.MoveNext()) { }
+			using var server = new LocalGameServer(true);
+			// the table's field and mode scenes from the debug battle menu, one kill to win
+			BattleFlowTests.StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
+			CGameInfoOnline_Annihilation g = null;
+			RunUntil(() => (g = UnityEngine.Object.FindObjectOfType<CGameInfoOnline_Annihilation>()) != null && g.IsMatchInProgress, 1200);
 			var user = CSaveDataManager.Instance.UserData;
-			var leader = new GameObject("pawn");
-			leader.AddComponent<CPawnReplicationInfo>().SetUserId(ENetTargets.Local, user.UserId, false);
-			var pawn = leader.AddComponent<CPlayerPawn>();
-			pawn.SetTeamId(ENetTargets.Local, 0);
-			pawn.SpawnIn();
-			AGameInfo.RegisterSceneObjectOnCurrentScene(pawn);
-			new GameObject("pc").AddComponent<CPlayerController>().Possess(pawn);
-			g.GRI.SetScore(ENetTargets.Local, 1, 0);
-			g.Begin();
+			var uri = CNetworkManager.Instance.GetMyUserReplicationInfo();
 			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 30 });
 			uri.SetReward(new CReward { eItemType = ERewardItemType.MEDAL, count = 20 });
 			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 5 });
-
-			ReplicationDataCache.Instance.SetLocalPawnReplicationData(g.LocalPlayerController.Pawn.PRI.PRD);
-			g.Result();
+			Kill(UnityEngine.Object.FindObjectsOfType<CPlayerPawn>().First(p => p.TeamId == 1 && p.AliveState == EAliveState.Alive));
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
 			var result = CBattleResult.Instance;
 			Assert.Equal("home", result.backScene);
 			Assert.Equal(EBattleResult.Win, result.localResult);
 			var shown = ResultDataLoader.CreateResultData();
 			Assert.Equal(1, shown["ownerWin"]);
-			Assert.True(((List<Hashtable>)shown["results"]).Single().ContainsKey("owner"));
+			Assert.Single((List<Hashtable>)shown["results"], r => r.ContainsKey("owner"));
 			// before the tutorial is done the earned exp shown is a fixed 40
 			var early = ResultDataLoader.CreateIndividualResultData().resultDataTable;
 			Assert.Equal((true, 40), (early.ContainsKey("tutorial"), (int)early["baseExp"]));
