@@ -52,11 +52,11 @@ namespace Game.Tests
 			EngineHost.Run(5);
 			notifications.OnTokenReceived(null, token);
 			EngineHost.Run(5);
-			Assert.Empty(server.Requests);
+			uint tokenSend = new PBTokenSend().CmdNo;
+			Assert.DoesNotContain(tokenSend, TestTree.Commands(server));
 			CSaveDataManager.Instance.UserData.UserId = CNetworkManager.CreateUserId(42);
-			RunUntil(() => server.Requests.Count == 1);
-			Assert.True(server.Requests.TryPeek(out var form));
-			Assert.Equal(new PBTokenSend().CmdNo, LocalGameServer.CommandOf(form));
+			RunUntil(() => TestTree.Commands(server).Contains(tokenSend));
+			var form = server.Requests.Single(f => LocalGameServer.CommandOf(f) == tokenSend);
 			Assert.Equal("device-token-1", PBTokenSend.Deserialize(Convert.FromHexString(form["send2"]), new PBTokenSend()).Devicetoken);
 		}
 
