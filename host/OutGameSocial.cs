@@ -23,7 +23,7 @@ namespace Host
 				all.onClick.AddListener(roots[0].GetComponent<CUIMissions>().OnClickAllRecieveButton);
 				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_AllRecieveButton", all);
 				// the missions' list: a scroll view whose content holds the controller and its item template
-				var list = Blanks.Add<CUIMissionScrollController>(Blanks.Add<ScrollRect>(roots[0], "Scroll").gameObject, "Content");
+				var list = Blanks.Add<CUIMissionScrollController>(ScrollView(roots[0], "Scroll"), "Content");
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)Blanks.Add<CUIMissionScrollNode>(list.gameObject, "Item").transform;
 				Blanks.Set(roots[0].GetComponent<CUIMissions>(), "m_ScrollController", list);
 			});
