@@ -2,302 +2,334 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Controller of the local human player: it owns the camera modes (move, aim, cover, killed
-/// view), fires at what the camera centre looks at, runs the class action with its cool time,
-/// and plays the down / die states. The single-game and tutorial controllers derive from it.
+/// ローカルのプレイヤー操作クラス
+/// カメラモード（移動・エイム・カバー・キル視点）、カメラ中央への射撃、クラスアクションとクールタイム、ダウン・死亡
+/// シングルゲーム・チュートリアルの操作クラスの基底
 /// </summary>
 public class CPlayerController : APlayerPawnController
 {
-	public static readonly int CamModeId_Move = CCameraController.NameToId("Move");
-	public static readonly int CamModeId_ManualAim = CCameraController.NameToId("ManualAim");
-	public static readonly int CamModeId_Cover = CCameraController.NameToId("Cover");
-	public static readonly int CamModeId_KilledView = CCameraController.NameToId("KilledView");
+    public static readonly int CamModeId_Move = CCameraController.NameToId("Move");
+    public static readonly int CamModeId_ManualAim = CCameraController.NameToId("ManualAim");
+    public static readonly int CamModeId_Cover = CCameraController.NameToId("Cover");
+    public static readonly int CamModeId_KilledView = CCameraController.NameToId("KilledView");
 
-	/// <summary>
-	/// The live player controller of this client (null when none).
-	/// </summary>
-	public static CPlayerController instance { get; private set; }
+    /// <summary>
+    /// このクライアントのプレイヤー操作（無ければnull）
+    /// </summary>
+    public static CPlayerController instance { get; private set; }
 
-	/// <summary>
-	/// Whether the camera follows the player's interest by itself (the move button hides when not).
-	/// </summary>
-	public static bool AutoUpdateInterest = true;
+    /// <summary>
+    /// カメラが注目点を自動更新するかどうか（しない時は移動ボタンを隠す）
+    /// </summary>
+    public static bool AutoUpdateInterest = true;
 
-	/// <summary>
-	/// What the player aims at now, whatever its team (the HUD marks it).
-	/// </summary>
-	public static ITakeDamageObject m_AimTargetIgnoreTeam = null;
+    /// <summary>
+    /// 今エイムしている対象（チーム問わず、HUDが表示する）
+    /// </summary>
+    public static ITakeDamageObject m_AimTargetIgnoreTeam = null;
 
-	protected CCameraController m_CameraCtrl = null;
+    protected CCameraController m_CameraCtrl = null;
 
-	/// <summary>
-	/// Remaining cool time of the class action; a class action may run only at 0.
-	/// </summary>
-	public float m_ClassActionIntervalRemain = 0f;
-	protected float m_ClassActionInterval = 0f;
+    /// <summary>
+    /// クラスアクションの残りクールタイム（0の時のみ実行可）
+    /// </summary>
+    public float m_ClassActionIntervalRemain = 0f;
+    protected float m_ClassActionInterval = 0f;
 
-	protected float m_RespawnWaitTime = 0f;
+    protected float m_RespawnWaitTime = 0f;
 
-	public CCameraModifier_Animation CameraModifier_DashAnim { get; protected set; }
+    public CCameraModifier_Animation CameraModifier_DashAnim { get; protected set; }
 
-	/// <summary>
-	/// Set when an enemy rocket laser points at this player (each frame it does); Update shows the
-	/// HUD's alert while it comes and clears it.
-	/// </summary>
-	public bool IsNeedShowRocketAlert { get; set; }
-	private bool m_bRocketAlertShown = false;
+    /// <summary>
+    /// 敵のロケットのレーザーに狙われている（毎フレーム設定される）
+    /// UpdateでHUDの警告を表示し、クリアする
+    /// </summary>
+    public bool IsNeedShowRocketAlert { get; set; }
+    private bool m_bRocketAlertShown = false;
 
-	protected override void Awake()
-	{
-		base.Awake();
-		instance = this;
-	}
+    protected override void Awake()
+    {
+        base.Awake();
+        instance = this;
+    }
 
-	protected virtual void OnDestroy()
-	{
-		if (instance == this) {
-			instance = null;
-		}
-	}
+    protected virtual void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
 
-	protected override void Start()
-	{
-		base.Start();
+    protected override void Start()
+    {
+        base.Start();
 
-		m_CameraCtrl = FindObjectOfType<CCameraController>();
-		if (m_CameraCtrl != null) {
-			SetupCameraMode();
-		}
-	}
+        m_CameraCtrl = FindObjectOfType<CCameraController>();
+        if (m_CameraCtrl != null)
+        {
+            SetupCameraMode();
+        }
+    }
 
-	protected override void Update()
-	{
-		base.Update();
+    protected override void Update()
+    {
+        base.Update();
 
-		if (0f < m_ClassActionIntervalRemain) {
-			m_ClassActionIntervalRemain = Mathf.Max(0f, m_ClassActionIntervalRemain - Time.deltaTime);
-		}
-		if (0f < m_RespawnWaitTime) {
-			m_RespawnWaitTime = Mathf.Max(0f, m_RespawnWaitTime - Time.deltaTime);
-		}
-		if (IsNeedShowRocketAlert != m_bRocketAlertShown && CUIInGameHud.Current != null) {
-			CUIInGameHud.Current.ShowGrenadeAlert(IsNeedShowRocketAlert);
-			m_bRocketAlertShown = IsNeedShowRocketAlert;
-		}
-		IsNeedShowRocketAlert = false;
-	}
+        if (0f < m_ClassActionIntervalRemain)
+        {
+            m_ClassActionIntervalRemain = Mathf.Max(0f, m_ClassActionIntervalRemain - Time.deltaTime);
+        }
+        if (0f < m_RespawnWaitTime)
+        {
+            m_RespawnWaitTime = Mathf.Max(0f, m_RespawnWaitTime - Time.deltaTime);
+        }
+        if (IsNeedShowRocketAlert != m_bRocketAlertShown && CUIInGameHud.Current != null)
+        {
+            CUIInGameHud.Current.ShowGrenadeAlert(IsNeedShowRocketAlert);
+            m_bRocketAlertShown = IsNeedShowRocketAlert;
+        }
+        IsNeedShowRocketAlert = false;
+    }
 
-	/// <summary>
-	/// Registers the camera modes of the player and the dash camera animation.
-	/// </summary>
-	protected virtual void SetupCameraMode()
-	{
-		m_CameraCtrl.AddCameraMode(CamModeId_Move, new CCameraMode_Move(), null);
-		m_CameraCtrl.AddCameraMode(CamModeId_ManualAim, new CCameraMode_AutoAim(), null);
-		m_CameraCtrl.AddCameraMode(CamModeId_Cover, new CCameraMode_PawnLookAt(), null);
-		m_CameraCtrl.AddCameraMode(CamModeId_KilledView, new CCameraMode_KillerLookAt(null), null);
+    /// <summary>
+    /// カメラモードとダッシュのカメラアニメーションの登録
+    /// </summary>
+    protected virtual void SetupCameraMode()
+    {
+        m_CameraCtrl.AddCameraMode(CamModeId_Move, new CCameraMode_Move(), null);
+        m_CameraCtrl.AddCameraMode(CamModeId_ManualAim, new CCameraMode_AutoAim(), null);
+        m_CameraCtrl.AddCameraMode(CamModeId_Cover, new CCameraMode_PawnLookAt(), null);
+        m_CameraCtrl.AddCameraMode(CamModeId_KilledView, new CCameraMode_KillerLookAt(null), null);
 
-		CameraModifier_DashAnim = new CCameraModifier_Animation();
-		m_CameraCtrl.AddModifier(CameraModifier_DashAnim);
-	}
+        CameraModifier_DashAnim = new CCameraModifier_Animation();
+        m_CameraCtrl.AddModifier(CameraModifier_DashAnim);
+    }
 
-	/// <summary>
-	/// Rotation of the camera about the up axis only (its yaw).
-	/// </summary>
-	public Quaternion GetCameraXZRotation()
-	{
-		Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
-		if (cam == null) {
-			return (PlayerPawn != null) ? Quaternion.Euler(0f, PlayerPawn.transform.eulerAngles.y, 0f) : Quaternion.identity;
-		}
-		return Quaternion.Euler(0f, cam.transform.eulerAngles.y, 0f);
-	}
+    /// <summary>
+    /// カメラの水平回転（ヨーのみ）
+    /// </summary>
+    public Quaternion GetCameraXZRotation()
+    {
+        Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
+        if (cam == null)
+        {
+            return (PlayerPawn != null) ? Quaternion.Euler(0f, PlayerPawn.transform.eulerAngles.y, 0f) : Quaternion.identity;
+        }
+        return Quaternion.Euler(0f, cam.transform.eulerAngles.y, 0f);
+    }
 
-	/// <summary>
-	/// The player fires at the point the camera centre looks at, within the weapon's range.
-	/// </summary>
-	protected override Vector3 GetFireWeaponTargetPos()
-	{
-		Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
-		AWeapon weapon = (PlayerPawn != null) ? PlayerPawn.CurrentWeapon : null;
-		float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
-		if (cam == null) {
-			return (PlayerPawn != null) ? PlayerPawn.AimCenterPosition + PlayerPawn.transform.forward * fRange : Vector3.zero;
-		}
-		Ray ray = new Ray(cam.transform.position, cam.transform.forward);
-		RaycastHit hitInfo;
-		int layerMask = GameDef.LayerMask_FieldObject | GameDef.LayerMask_Character | GameDef.LayerMask_Default;
-		if (Physics.Raycast(ray, out hitInfo, fRange, layerMask)) {
-			return hitInfo.point;
-		}
-		return ray.GetPoint(fRange);
-	}
+    /// <summary>
+    /// 射撃目標位置（武器の射程内でカメラ中央が捉える位置）
+    /// </summary>
+    protected override Vector3 GetFireWeaponTargetPos()
+    {
+        Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
+        AWeapon weapon = (PlayerPawn != null) ? PlayerPawn.CurrentWeapon : null;
+        float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
+        if (cam == null)
+        {
+            return (PlayerPawn != null) ? PlayerPawn.AimCenterPosition + PlayerPawn.transform.forward * fRange : Vector3.zero;
+        }
+        Ray ray = new Ray(cam.transform.position, cam.transform.forward);
+        RaycastHit hitInfo;
+        int layerMask = GameDef.LayerMask_FieldObject | GameDef.LayerMask_Character | GameDef.LayerMask_Default;
+        if (Physics.Raycast(ray, out hitInfo, fRange, layerMask))
+        {
+            return hitInfo.point;
+        }
+        return ray.GetPoint(fRange);
+    }
 
-	public void LookBehind()
-	{
-		if (m_CameraCtrl != null && m_CameraCtrl.currentCameraMode != null) {
-			m_CameraCtrl.currentCameraMode.LookBehind();
-		}
-	}
+    public void LookBehind()
+    {
+        if (m_CameraCtrl != null && m_CameraCtrl.currentCameraMode != null)
+        {
+            m_CameraCtrl.currentCameraMode.LookBehind();
+        }
+    }
 
-	#region Class action
-	public override void OnPawnRestarted()
-	{
-		base.OnPawnRestarted();
+    #region Class action
+    public override void OnPawnRestarted()
+    {
+        base.OnPawnRestarted();
 
-		m_ClassActionInterval = (PlayerPawn != null && PlayerPawn.CharacterDef != null) ? Mathf.Max(0f, PlayerPawn.ClassCoolTime) : 0f;
-		m_ClassActionIntervalRemain = 0f;
-		m_RespawnWaitTime = 0f;
-		if (m_CameraCtrl != null) {
-			m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
-		}
-	}
+        m_ClassActionInterval = (PlayerPawn != null && PlayerPawn.CharacterDef != null) ? Mathf.Max(0f, PlayerPawn.ClassCoolTime) : 0f;
+        m_ClassActionIntervalRemain = 0f;
+        m_RespawnWaitTime = 0f;
+        if (m_CameraCtrl != null)
+        {
+            m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+        }
+    }
 
-	public override void OnClassActionExecuted()
-	{
-		m_ClassActionIntervalRemain = m_ClassActionInterval;
-	}
+    public override void OnClassActionExecuted()
+    {
+        m_ClassActionIntervalRemain = m_ClassActionInterval;
+    }
 
-	/// <summary>
-	/// Runs the class action of i_eClass with i_Power: cloak (attacker), shield (defender), or
-	/// put a medic kit / repair system (medic / engineer) within the pawn's class range.
-	/// </summary>
-	public void ActiveSkill(EClass i_eClass, float i_Power)
-	{
-		if (PlayerPawn == null) {
-			return;
-		}
-		switch (i_eClass) {
-		case EClass.Attacker:
-			PlayerPawn.StartCloaking(i_Power);
-			break;
-		case EClass.Defender:
-			PlayerPawn.StartShielding(i_Power);
-			break;
-		case EClass.Medic:
-			StartStateCoroutine(State_PutAction(CPPA_PutAction.EPutItem.MedicKit, i_Power, PlayerPawn.ClassRange));
-			break;
-		case EClass.Engineer:
-			StartStateCoroutine(State_PutAction(CPPA_PutAction.EPutItem.RepairSystem, i_Power, PlayerPawn.ClassRange));
-			break;
-		}
-	}
+    /// <summary>
+    /// クラスアクション実行
+    /// ステルス（アタッカー）、シールド（ディフェンダー）、メディックキット・リペアシステム設置（メディック・エンジニア）
+    /// </summary>
+    /// <param name="i_eClass">クラス</param>
+    /// <param name="i_Power">効果量</param>
+    public void ActiveSkill(EClass i_eClass, float i_Power)
+    {
+        if (PlayerPawn == null)
+        {
+            return;
+        }
+        switch (i_eClass)
+        {
+        case EClass.Attacker:
+            PlayerPawn.StartCloaking(i_Power);
+            break;
+        case EClass.Defender:
+            PlayerPawn.StartShielding(i_Power);
+            break;
+        case EClass.Medic:
+            StartStateCoroutine(State_PutAction(CPPA_PutAction.EPutItem.MedicKit, i_Power, PlayerPawn.ClassRange));
+            break;
+        case EClass.Engineer:
+            StartStateCoroutine(State_PutAction(CPPA_PutAction.EPutItem.RepairSystem, i_Power, PlayerPawn.ClassRange));
+            break;
+        }
+    }
 
-	/// <summary>
-	/// The cloak ended early; the class action may be used again at once.
-	/// </summary>
-	public void OnStopCloakingStop()
-	{
-		m_ClassActionIntervalRemain = 0f;
-	}
+    /// <summary>
+    /// ステルスが途中で終了した時（すぐにクラスアクションを使える）
+    /// </summary>
+    public void OnStopCloakingStop()
+    {
+        m_ClassActionIntervalRemain = 0f;
+    }
 
-	protected IEnumerator State_PutAction(CPPA_PutAction.EPutItem i_eItem, float i_Power, float i_Range)
-	{
-		CPPA_PutAction.CStartParams startParams = new CPPA_PutAction.CStartParams();
-		startParams.vPos = PlayerPawn.transform.position;
-		startParams.qRot = PlayerPawn.transform.rotation;
-		startParams.eItem = i_eItem;
-		startParams.power = i_Power;
-		startParams.range = i_Range;
+    protected IEnumerator State_PutAction(CPPA_PutAction.EPutItem i_eItem, float i_Power, float i_Range)
+    {
+        CPPA_PutAction.CStartParams startParams = new CPPA_PutAction.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        startParams.qRot = PlayerPawn.transform.rotation;
+        startParams.eItem = i_eItem;
+        startParams.power = i_Power;
+        startParams.range = i_Range;
 
-		if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_PutAction, startParams)) {
-			while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_PutAction) {
-				yield return null;
-			}
-		}
-	}
-	#endregion
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_PutAction, startParams))
+        {
+            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_PutAction)
+            {
+                yield return null;
+            }
+        }
+    }
+    #endregion
 
-	#region States
-	/// <summary>
-	/// Starts aiming by hand (the grenade button uses it).
-	/// </summary>
-	public void ChangeState_Aim()
-	{
-		StartStateCoroutine(State_Aim());
-	}
+    #region States
+    /// <summary>
+    /// 手動エイム開始（グレネードボタン）
+    /// </summary>
+    public void ChangeState_Aim()
+    {
+        StartStateCoroutine(State_Aim());
+    }
 
-	protected IEnumerator State_Aim()
-	{
-		CPPA_ManualAim.CStartParams startParams = new CPPA_ManualAim.CStartParams();
-		startParams.vPos = PlayerPawn.transform.position;
-		startParams.vForward = GetCameraXZRotation() * Vector3.forward;
-		startParams.getAimTargetPos = GetFireWeaponTargetPos;
+    protected IEnumerator State_Aim()
+    {
+        CPPA_ManualAim.CStartParams startParams = new CPPA_ManualAim.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        startParams.vForward = GetCameraXZRotation() * Vector3.forward;
+        startParams.getAimTargetPos = GetFireWeaponTargetPos;
 
-		if (m_CameraCtrl != null) {
-			m_CameraCtrl.ChangeCameraMode(CamModeId_ManualAim);
-		}
-		if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_ManualAim, startParams)) {
-			while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim) {
-				yield return null;
-			}
-		}
-		if (m_CameraCtrl != null) {
-			m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
-		}
-	}
+        if (m_CameraCtrl != null)
+        {
+            m_CameraCtrl.ChangeCameraMode(CamModeId_ManualAim);
+        }
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_ManualAim, startParams))
+        {
+            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim)
+            {
+                yield return null;
+            }
+        }
+        if (m_CameraCtrl != null)
+        {
+            m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+        }
+    }
 
-	public override void OnPawnDowned(ref SDamageInfo i_Info)
-	{
-		StartStateCoroutine(State_Downed(i_Info));
-	}
+    public override void OnPawnDowned(ref SDamageInfo i_Info)
+    {
+        StartStateCoroutine(State_Downed(i_Info));
+    }
 
-	public override void OnPawnDie(ref SDamageInfo i_Info)
-	{
-		StartStateCoroutine(State_Die(i_Info.eDamageAttrs, i_Info.instigatorPawn, i_Info.damageCauser));
-	}
+    public override void OnPawnDie(ref SDamageInfo i_Info)
+    {
+        StartStateCoroutine(State_Die(i_Info.eDamageAttrs, i_Info.instigatorPawn, i_Info.damageCauser));
+    }
 
-	protected IEnumerator State_Downed(SDamageInfo i_DamageInfo)
-	{
-		CPPA_Down.CStartParams startParams = new CPPA_Down.CStartParams();
-		startParams.vPos = PlayerPawn.transform.position;
-		startParams.qRot = PlayerPawn.transform.rotation;
-		startParams.damageInfo = i_DamageInfo;
-		startParams.onLoopAnimBegin = delegate () { };
-		if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Down, startParams)) {
-			while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_Down) {
-				yield return null;
-			}
-		}
-	}
+    protected IEnumerator State_Downed(SDamageInfo i_DamageInfo)
+    {
+        CPPA_Down.CStartParams startParams = new CPPA_Down.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        startParams.qRot = PlayerPawn.transform.rotation;
+        startParams.damageInfo = i_DamageInfo;
+        startParams.onLoopAnimBegin =
+            delegate()
+            {
+            };
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Down, startParams))
+        {
+            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_Down)
+            {
+                yield return null;
+            }
+        }
+    }
 
-	/// <summary>
-	/// Plays the die action, turns the camera to the killer, then waits for the respawn (the game
-	/// info restarts the pawn).
-	/// </summary>
-	protected virtual IEnumerator State_Die(EDamageAttr i_eDamageAttrs, APawn i_KillerPawn, GameObject i_DamageCauser)
-	{
-		bool bActionEnd = false;
-		CPPA_Die.CStartParams startParams = new CPPA_Die.CStartParams();
-		startParams.vPos = PlayerPawn.transform.position;
-		startParams.qRot = PlayerPawn.transform.rotation;
-		startParams.eDamageAttrs = i_eDamageAttrs;
-		startParams.actionEndNotify = delegate () { bActionEnd = true; };
-		if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Die, startParams)) {
-			while (!bActionEnd) {
-				yield return null;
-			}
-			PlayerPawn.StopAction(ENetTargets.All);
-		}
+    /// <summary>
+    /// 死亡アクション後、キル視点へ切り替えてリスポーンを待つ（Pawnの再開はゲーム情報が行う）
+    /// </summary>
+    protected virtual IEnumerator State_Die(EDamageAttr i_eDamageAttrs, APawn i_KillerPawn, GameObject i_DamageCauser)
+    {
+        bool bActionEnd = false;
+        CPPA_Die.CStartParams startParams = new CPPA_Die.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        startParams.qRot = PlayerPawn.transform.rotation;
+        startParams.eDamageAttrs = i_eDamageAttrs;
+        startParams.actionEndNotify =
+            delegate()
+            {
+                bActionEnd = true;
+            };
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Die, startParams))
+        {
+            while (!bActionEnd)
+            {
+                yield return null;
+            }
+            PlayerPawn.StopAction(ENetTargets.All);
+        }
 
-		if (m_CameraCtrl != null) {
-			CCameraMode_KillerLookAt camMode = m_CameraCtrl.GetCameraMode(CamModeId_KilledView) as CCameraMode_KillerLookAt;
-			camMode.ResetCamera(i_KillerPawn);
-			camMode.victimPawn = PlayerPawn;
-			m_CameraCtrl.ChangeCameraMode(CamModeId_KilledView);
-		}
+        if (m_CameraCtrl != null)
+        {
+            CCameraMode_KillerLookAt camMode = m_CameraCtrl.GetCameraMode(CamModeId_KilledView) as CCameraMode_KillerLookAt;
+            camMode.ResetCamera(i_KillerPawn);
+            camMode.victimPawn = PlayerPawn;
+            m_CameraCtrl.ChangeCameraMode(CamModeId_KilledView);
+        }
 
-		while (true) {
-			yield return null;
-		}
-	}
-	#endregion
+        while (true)
+        {
+            yield return null;
+        }
+    }
+    #endregion
 
-	/// <summary>
-	/// Seconds until this player respawns, as the game info counts them down.
-	/// </summary>
-	public void SetRespawnWaitTime(float i_Time)
-	{
-		m_RespawnWaitTime = Mathf.Max(0f, i_Time);
-	}
+    /// <summary>
+    /// リスポーンまでの秒数を設定（ゲーム情報がカウントダウンする）
+    /// </summary>
+    public void SetRespawnWaitTime(float i_Time)
+    {
+        m_RespawnWaitTime = Mathf.Max(0f, i_Time);
+    }
 }
