@@ -383,7 +383,7 @@ public class CPPA_ChangeWeapon : APlayerPawnAction
     public class CStartParams : APawnAction.IStartParams
     {
         public Vector3 vPos = Vector3.zero;
-        public CPlayerPawn.EWeaponSlot eSlot = CPlayerPawn.EWeaponSlot.Slot0;
+        public CPlayerPawn.EWeaponSlot eSlot = CPlayerPawn.EWeaponSlot.NONE;
     }
 
     private CPPA_ChangeWeapon.CStartParams m_StartParams = null;

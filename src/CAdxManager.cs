@@ -245,7 +245,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
         Result_Draw,        //リザルト引き分け
         Scenario,           //シナリオ
     }
-    public static class eBGM { public const int system06 = 6; }   // cue ids of System-sheet BGMs (system06: result scenes)
+    public static class eBGM { public const int system06 = (int)CSound_BGM.ECueId.Result_Win; }   // cue ids of System-sheet BGMs (system06: result scenes)
     Dictionary<ECommonBGM, CSound_BGM.ECueId> m_CommonBGMList = new Dictionary<ECommonBGM, CSound_BGM.ECueId>()
     {
         { ECommonBGM.OutGame_Menu, CSound_BGM.ECueId.OutGame_Matching },        //ゲームメニュー

@@ -4,6 +4,6 @@ public static class SpreadSheet
 	public static class BGM_ID
 	{
 		// リザルトBGM(CGameInfo_ResultBaseがCAdxManager.eBGM.system06として流すもの)
-		public const int REULT = 6;
+		public const int REULT = CAdxManager.eBGM.system06;
 	}
 }

@@ -38,7 +38,6 @@ public class RoomInfo
 	public string name { get { return m_Name; } }
 	public bool open { get { return m_Open; } }
 	public bool visible { get { return m_Visible; } }
-	public int maxPlayers { get { return m_MaxPlayers; } }
 	public virtual int playerCount { get { return 0; } }
 	public Hashtable customProperties { get; } = new Hashtable();
 

@@ -34,11 +34,6 @@ public class PhotonStream
 	readonly bool m_Write;
 	readonly List<object> m_Data;
 	int m_Pos;
-	public PhotonStream(bool write, object[] incomingData)
-	{
-		m_Write = write;
-		m_Data = incomingData == null ? new List<object>() : new List<object>(incomingData);
-	}
 	public bool isWriting { get { return m_Write; } }
 	public void SendNext(object obj)
 	{

@@ -23,30 +23,17 @@ namespace UnityEngine.Purchasing
 		public ProductType type { get; internal set; }
 	}
 
-	public class ProductMetadata
-	{
-		public string localizedPriceString { get; internal set; } = string.Empty;
-		public string localizedTitle { get; internal set; } = string.Empty;
-		public string localizedDescription { get; internal set; } = string.Empty;
-		public string isoCurrencyCode { get; internal set; } = string.Empty;
-		public decimal localizedPrice { get; internal set; }
-	}
-
 	public class Product
 	{
 		public ProductDefinition definition { get; internal set; }
-		public ProductMetadata metadata { get; internal set; } = new ProductMetadata();
 		public bool availableToPurchase { get; internal set; } = true;
 		public string receipt { get; internal set; }
 		public string transactionID { get; internal set; }
-		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 	}
 
 	public class ProductCollection
 	{
 		internal readonly List<Product> m_Products = new List<Product>();
-
-		public Product[] all { get { return m_Products.ToArray(); } }
 		public Product WithID(string id) { return m_Products.Find(p => p.definition.id == id); }
 	}
 

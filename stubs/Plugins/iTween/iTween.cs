@@ -22,7 +22,6 @@ public class iTween : MonoBehaviour
 	LoopType m_Loop = LoopType.none;
 	bool m_Started, m_Reverse, m_Paused;
 	Action<float> m_Apply;
-	Action m_Finish;
 
 	public static Hashtable Hash(params object[] args)
 	{

@@ -13,11 +13,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(string className)
-		{
-			var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className, false)).FirstOrDefault(x => x != null);
-			return t == null ? null : CreateInstance(t);
-		}
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -25,7 +20,6 @@ namespace UnityEngine
 			return so;
 		}
 		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public void SetDirty() { }
 	}
 
 	public class TextAsset : Object
@@ -37,12 +31,6 @@ namespace UnityEngine
 		public string text => Encoding.UTF8.GetString(m_bytes);
 		public byte[] bytes => m_bytes;
 		public override string ToString() => text;
-	}
-
-	public class ResourceRequest : AsyncOperation
-	{
-		internal Object m_asset;
-		public Object asset => m_asset;
 	}
 
 	public static class Resources
@@ -116,13 +104,7 @@ namespace UnityEngine
 				.Select(f => LoadFile(f, t)).Where(o => o != null).ToArray();
 		}
 		public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-		public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-		public static ResourceRequest LoadAsync(string path, Type type) { var r = new ResourceRequest { m_asset = Load(path, type) }; r.Complete(); return r; }
 		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 		public static void UnloadAsset(Object assetToUnload) { }
-		public static T GetBuiltinResource<T>(string path) where T : Object => null;
-		public static Object[] FindObjectsOfTypeAll(Type type) => Object.FindObjectsOfTypeAll(type);
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray();
 	}
 }

@@ -23,33 +23,6 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public virtual void Reset() { }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_until;
-		public float waitTime { get; set; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; m_until = -1f; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (m_until < 0f) m_until = Time.realtimeSinceStartup + waitTime;
-				if (Time.realtimeSinceStartup < m_until) return true;
-				m_until = -1f; return false;
-			}
-		}
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_pred;
-		public WaitUntil(Func<bool> predicate) { m_pred = predicate; }
-		public override bool keepWaiting => !m_pred();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_pred;
-		public WaitWhile(Func<bool> predicate) { m_pred = predicate; }
-		public override bool keepWaiting => m_pred();
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -58,7 +31,6 @@ namespace UnityEngine
 		internal virtual void Poll() { }
 		public bool isDone { get { Poll(); return m_done; } }
 		public float progress { get { Poll(); return m_progress; } }
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
 		public event Action<AsyncOperation> completed;
 		internal void Complete()
@@ -106,10 +78,6 @@ namespace UnityEngine
 			foreach (var c in s_list) if (c.m_owner == (object)owner && c.m_root == routine) c.m_done = true;
 		}
 		internal static void Stop(MonoBehaviour owner, Coroutine co) { if (co != null) co.m_done = true; }
-		internal static void Stop(MonoBehaviour owner, string method)
-		{
-			foreach (var c in s_list) if (c.m_owner == (object)owner && c.m_method == method) c.m_done = true;
-		}
 		internal static void StopAll(MonoBehaviour owner)
 		{
 			foreach (var c in s_list) if (c.m_owner == (object)owner) c.m_done = true;
@@ -169,16 +137,11 @@ namespace UnityEngine
 		class Entry { public MonoBehaviour target; public string name; public float at, rate; public bool dead; }
 		static readonly List<Entry> s_list = new List<Entry>();
 		internal static void Clear() => s_list.Clear();
-		internal static void Add(MonoBehaviour mb, string name, float time, float rate)
-		{
-			s_list.Add(new Entry { target = mb, name = name, at = Time.time + Mathf.Max(0f, time), rate = rate });
-		}
 		internal static void Cancel(MonoBehaviour mb, string name)
 		{
 			foreach (var e in s_list) if (e.target == (object)mb && (name == null || e.name == name)) e.dead = true;
 			s_list.RemoveAll(e => e.dead);
 		}
-		internal static bool IsInvoking(MonoBehaviour mb, string name) => s_list.Any(e => !e.dead && e.target == (object)mb && (name == null || e.name == name));
 		internal static void Run()
 		{
 			foreach (var e in s_list.ToArray())

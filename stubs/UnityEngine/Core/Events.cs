@@ -8,11 +8,6 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
-
-	public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
-	public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
 
 	[Serializable]
 	public abstract class UnityEventBase
@@ -24,17 +19,6 @@ namespace UnityEngine.Events
 		internal Delegate[] Snapshot() => Calls.ToArray();
 		public void RemoveAllListeners() => Calls.Clear();
 		public int GetPersistentEventCount() => 0;
-		public string GetPersistentMethodName(int index) => "";
-		public Object GetPersistentTarget(int index) => null;
-		public void SetPersistentListenerState(int index, UnityEventCallState state) { }
-		protected void InvokeAll(params object[] args)
-		{
-			foreach (var d in Snapshot())
-			{
-				try { d.DynamicInvoke(args); }
-				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-			}
-		}
 		public override string ToString() => base.ToString() + " " + GetType().FullName;
 	}
 
@@ -68,7 +52,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0, T1> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0, T1> call) => Add(call);
-		public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
 		public void Invoke(T0 arg0, T1 arg1)
 		{
 			foreach (UnityAction<T0, T1> d in Snapshot())
@@ -80,27 +63,9 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-		public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-		{
-			foreach (UnityAction<T0, T1, T2> d in Snapshot())
-			{
-				try { d(arg0, arg1, arg2); } catch (Exception e) { Debug.LogException(e); }
-			}
-		}
 	}
 	[Serializable]
 	public abstract class UnityEvent<T0, T1, T2, T3> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0, T1, T2, T3> call) => Add(call);
-		public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => Remove(call);
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
-		{
-			foreach (UnityAction<T0, T1, T2, T3> d in Snapshot())
-			{
-				try { d(arg0, arg1, arg2, arg3); } catch (Exception e) { Debug.LogException(e); }
-			}
-		}
 	}
 }

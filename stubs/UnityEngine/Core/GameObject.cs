@@ -52,10 +52,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) { foreach (var c in m_components) if (type.IsInstanceOfType(c) && Object.IsAlive(c)) return c; return null; }
-		public Component GetComponent(string type) { foreach (var c in m_components) if (c.GetType().Name == type && Object.IsAlive(c)) return c; return null; }
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 		public Component[] GetComponents(Type type) => m_components.Where(c => type.IsInstanceOfType(c) && Object.IsAlive(c)).ToArray();
 
 		internal IEnumerable<GameObject> Descendants(bool includeInactive)
@@ -71,37 +68,15 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 		public Component GetComponentInChildren(Type type, bool includeInactive) { foreach (var g in Descendants(includeInactive)) { var c = g.GetComponent(type); if (c != null) return c; } return null; }
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-		public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Descendants(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
 		public Component GetComponentInParent(Type type, bool includeInactive = false) { foreach (var g in Ancestors()) { if (!includeInactive && !g.activeInHierarchy) continue; var c = g.GetComponent(type); if (c != null) return c; } return null; }
-		public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-		public T[] GetComponentsInParent<T>(bool includeInactive) => Ancestors().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-		public void GetComponentsInParent<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInParent<T>(includeInactive)); }
-
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(new[] { this }, methodName, value, options);
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Engine.SendMessage(Descendants(false).ToArray(), methodName, parameter, options);
-		public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(Ancestors().Where(g => g.activeInHierarchy).ToArray(), methodName, value, options);
 
 		public static GameObject Find(string name) => Engine.FindGameObject(name);
-		public static GameObject FindWithTag(string tag) => Engine.LiveGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.m_tag == tag);
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveGameObjects().Where(g => g.activeInHierarchy && g.m_tag == tag).ToArray();
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			var go = new GameObject(type.ToString());
@@ -117,42 +92,14 @@ namespace UnityEngine
 		public GameObject gameObject => m_gameObject;
 		public Transform transform => m_gameObject?.m_transform;
 		public override string name { get => m_gameObject != null ? m_gameObject.name : base.name; set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; } }
-		public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
-		public bool CompareTag(string t) => m_gameObject.CompareTag(t);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-		public Component GetComponent(string type) => m_gameObject.GetComponent(type);
-		public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
 		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public void GetComponents<T>(List<T> results) => m_gameObject.GetComponents(results);
-		public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
 		public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => m_gameObject.GetComponentInChildren<T>(includeInactive);
-		public Component GetComponentInChildren(Type type) => m_gameObject.GetComponentInChildren(type, false);
-		public Component GetComponentInChildren(Type type, bool includeInactive) => m_gameObject.GetComponentInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(List<T> results) => m_gameObject.GetComponentsInChildren(false, results);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => m_gameObject.GetComponentsInChildren(includeInactive, results);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(type, includeInactive);
 		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
-		public T GetComponentInParent<T>(bool includeInactive) => m_gameObject.GetComponentInParent<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
-		public T[] GetComponentsInParent<T>() => m_gameObject.GetComponentsInParent<T>(false);
-		public T[] GetComponentsInParent<T>(bool includeInactive) => m_gameObject.GetComponentsInParent<T>(includeInactive);
-		public void GetComponentsInParent<T>(bool includeInactive, List<T> results) => m_gameObject.GetComponentsInParent(includeInactive, results);
-		public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => m_gameObject.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName) => m_gameObject.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object parameter) => m_gameObject.BroadcastMessage(methodName, parameter);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, parameter, options);
-		public void SendMessageUpwards(string methodName) => m_gameObject.SendMessageUpwards(methodName);
-		public void SendMessageUpwards(string methodName, object value) => m_gameObject.SendMessageUpwards(methodName, value);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => m_gameObject.SendMessageUpwards(methodName, options);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessageUpwards(methodName, value, options);
 	}
 
 	public class Behaviour : Component
@@ -170,29 +117,10 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public bool useGUILayout { get; set; } = true;
-		public bool runInEditMode { get; set; }
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName, value);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = Engine.Invoke(this, m, value) as IEnumerator;
-			return e == null ? null : Coroutines.Start(this, e, methodName);
-		}
-		[Obsolete] public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
 		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
-		public void StopCoroutine(string methodName) => Coroutines.Stop(this, methodName);
 		public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Invokes.Cancel(this, null);
-		public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-		public bool IsInvoking() => Invokes.IsInvoking(this, null);
-		public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 		}
 		// a prefab that Resources.Load(path) hands out: build() adds the game's components to its root
 		public static void RegisterPrefab(string path, Action<GameObject> build) => Resources.s_prefabs[path] = build;
-		public static bool HasScene(string name) => name != null && SceneManager.s_table.ContainsKey(name);
 
 		// the other stand-ins (networking) forget their state here
 		public static event Action Resetting;
@@ -107,18 +106,11 @@ namespace UnityEngine
 		internal static bool s_inFixed;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float time => s_time;
-		public static float fixedTime => s_time;
-		public static float unscaledTime => s_unscaled;
 		public static float deltaTime => s_inFixed ? fixedDeltaTime * timeScale : s_delta;
-		public static float unscaledDeltaTime => s_unscaledDelta;
-		public static float smoothDeltaTime => s_delta;
 		public static float realtimeSinceStartup => s_unscaled;
 		public static float timeSinceLevelLoad => s_time - s_levelLoad;
 		public static int frameCount => s_frame;
-		public static int renderedFrameCount => s_frame;
-		public static int captureFramerate { get; set; }
 		internal static void BeginFrame(float step)
 		{
 			s_frame++;

@@ -7,7 +7,6 @@ using UnityEngine.Events;
 namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode { Single = 0, Additive = 1 }
-	public enum UnloadSceneOptions { None = 0, UnloadAllEmbeddedSceneObjects = 1 }
 
 	internal sealed class SceneData
 	{
@@ -25,19 +24,14 @@ namespace UnityEngine.SceneManagement
 		internal SceneData Data => m_data;
 		public int handle => m_data?.handle ?? 0;
 		public string name => m_data?.name;
-		public string path => m_data?.path;
 		public int buildIndex => m_data?.buildIndex ?? -1;
 		public bool isLoaded => m_data != null && m_data.isLoaded;
-		public int rootCount => GetRootGameObjects().Length;
 		public bool IsValid() => m_data != null;
 		public GameObject[] GetRootGameObjects()
 		{
 			var d = m_data;
 			return d == null ? new GameObject[0] : Engine.s_gameObjects.Where(g => !g.m_destroyed && g.m_scene == d && g.m_transform.m_parent == null).ToArray();
 		}
-		public void GetRootGameObjects(List<GameObject> l) { l.Clear(); l.AddRange(GetRootGameObjects()); }
-		public static bool operator ==(Scene a, Scene b) => a.m_data == b.m_data;
-		public static bool operator !=(Scene a, Scene b) => a.m_data != b.m_data;
 		public bool Equals(Scene o) => m_data == o.m_data;
 		public override bool Equals(object o) => o is Scene s && Equals(s);
 		public override int GetHashCode() => handle;
@@ -74,7 +68,6 @@ namespace UnityEngine.SceneManagement
 		internal static SceneData CreationScene() => s_building ?? Active;
 
 		public static int sceneCount => s_loaded.Count;
-		public static int sceneCountInBuildSettings => s_order.Count;
 		public static Scene GetActiveScene() => new Scene(Active);
 		public static bool SetActiveScene(Scene scene)
 		{
@@ -85,18 +78,6 @@ namespace UnityEngine.SceneManagement
 		}
 		public static Scene GetSceneAt(int index) => new Scene(s_loaded[index]);
 		public static Scene GetSceneByName(string name) => new Scene(s_loaded.FirstOrDefault(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase)));
-		public static Scene GetSceneByBuildIndex(int index) => new Scene(s_loaded.FirstOrDefault(s => s.buildIndex == index));
-		public static Scene GetSceneByPath(string path) => new Scene(s_loaded.FirstOrDefault(s => s.path == path));
-		public static Scene CreateScene(string name)
-		{
-			var d = new SceneData { name = name, path = "", isLoaded = true }; s_loaded.Add(d); return new Scene(d);
-		}
-		public static void MoveGameObjectToScene(GameObject go, Scene scene)
-		{
-			if (go != null && scene.Data != null && go.transform.parent == null) Engine.SetSceneRecursive(go.transform, scene.Data);
-		}
-
-		static string NameOf(int index) => index >= 0 && index < s_order.Count ? s_order[index] : null;
 		static bool Known(string name, string what)
 		{
 			if (name != null && s_table.ContainsKey(name)) return true;
@@ -105,8 +86,6 @@ namespace UnityEngine.SceneManagement
 		}
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { if (Known(sceneName, sceneName)) s_pending.Add(new Load { name = sceneName, mode = mode, stage = -1 }); }
-		public static void LoadScene(int index) => LoadScene(index, LoadSceneMode.Single);
-		public static void LoadScene(int index, LoadSceneMode mode) { var n = NameOf(index); if (Known(n, "index " + index)) LoadScene(n, mode); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
@@ -114,19 +93,7 @@ namespace UnityEngine.SceneManagement
 			var l = new Load { name = sceneName, mode = mode, op = new AsyncOperation() };
 			s_pending.Add(l); return l.op;
 		}
-		public static AsyncOperation LoadSceneAsync(int index) => LoadSceneAsync(index, LoadSceneMode.Single);
-		public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) { var n = NameOf(index); return Known(n, "index " + index) ? LoadSceneAsync(n, mode) : null; }
-		public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-		public static AsyncOperation UnloadSceneAsync(int index) => UnloadSceneAsync(GetSceneByBuildIndex(index));
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			if (scene.Data == null || !scene.Data.isLoaded) return null;
-			var l = new Load { unload = scene.Data, op = new AsyncOperation() };
-			s_pending.Add(l); return l.op;
-		}
 		[Obsolete] public static bool UnloadScene(string sceneName) => UnloadNow(GetSceneByName(sceneName).Data);
-		[Obsolete] public static bool UnloadScene(int index) => UnloadNow(GetSceneByBuildIndex(index).Data);
-		[Obsolete] public static bool UnloadScene(Scene scene) => UnloadNow(scene.Data);
 
 		static bool UnloadNow(SceneData d)
 		{

@@ -49,9 +49,6 @@ namespace UnityEngine
 		readonly double m_TimeStamp;
 		readonly NetworkView m_View;
 		internal NetworkMessageInfo(NetworkPlayer i_Sender, double i_Time, NetworkView i_View) { m_Sender = i_Sender; m_TimeStamp = i_Time; m_View = i_View; }
-		public NetworkPlayer sender { get { return m_Sender; } }
-		public double timestamp { get { return m_TimeStamp; } }
-		public NetworkView networkView { get { return m_View; } }
 	}
 
 	public sealed class NetworkView : Behaviour

@@ -46,9 +46,7 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		[SerializeField] Texture m_Texture;
-		[SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 		public Texture texture { get { return m_Texture; } set { if (m_Texture == value) return; m_Texture = value; SetVerticesDirty(); } }
-		public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
 	}
 
 	public class Text : MaskableGraphic
@@ -58,7 +56,6 @@ namespace UnityEngine.UI
 		readonly TextGenerator m_Generator = new TextGenerator();
 
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; SetVerticesDirty(); } }
-		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
 		// Laid out by the engine's grid text generator, unwrapped
 		public TextGenerator cachedTextGenerator { get { m_Generator.Populate(m_Text, Settings()); return m_Generator; } }
 		public virtual float preferredWidth { get { return m_Generator.GetPreferredWidth(m_Text, Settings()); } }

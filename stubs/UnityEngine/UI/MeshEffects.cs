@@ -9,8 +9,6 @@ namespace UnityEngine.UI
 		readonly List<UIVertex> m_Verts = new List<UIVertex>();
 		readonly List<int> m_Indices = new List<int>();
 
-		public int currentVertCount { get { return m_Verts.Count; } }
-
 		public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
 
 		// One vertex per triangle corner

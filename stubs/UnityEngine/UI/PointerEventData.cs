@@ -5,8 +5,6 @@ namespace UnityEngine.EventSystems
 	{
 		protected EventSystem m_EventSystem;
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
@@ -14,15 +12,12 @@ namespace UnityEngine.EventSystems
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; } = -1;
 		public InputButton button { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 pressPosition { get; set; }
 		public Vector2 delta { get; set; }
 		public int clickCount { get; set; }
 		public GameObject pointerPress { get; set; }
-		public GameObject pointerEnter { get; set; }
-		public RaycastResult pointerCurrentRaycast { get; set; }
 	}
 
 	public struct RaycastResult

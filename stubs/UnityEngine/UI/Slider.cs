@@ -19,9 +19,7 @@ namespace UnityEngine.UI
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
 		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
@@ -49,8 +47,6 @@ namespace UnityEngine.UI
 
 		[SerializeField] float m_Value;
 		[SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
-
-		public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		public float value
 		{

@@ -18,18 +18,6 @@ namespace UnityEngine.UI
 
 		public bool isOn { get { return m_IsOn; } set { Set(value); } }
 
-		public ToggleGroup group
-		{
-			get { return m_Group; }
-			set
-			{
-				if (m_Group != null) m_Group.UnregisterToggle(this);
-				m_Group = value;
-				if (m_Group != null && IsActive()) m_Group.RegisterToggle(this);
-				if (m_Group != null && m_IsOn && IsActive()) m_Group.NotifyToggleOn(this);
-			}
-		}
-
 		void Set(bool value)
 		{
 			if (m_IsOn == value) return;
