@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine: ScriptableObject, TextAsset, Resources, PlayerPrefs, JsonUtility
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace UnityEngine

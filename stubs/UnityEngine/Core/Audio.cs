@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: audio (values kept, nothing heard)
-using System;
 
 namespace UnityEngine
 {

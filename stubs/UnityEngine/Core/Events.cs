@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent, real)
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine.Events
 {

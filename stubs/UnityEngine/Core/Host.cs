@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the frame loop, Time, and the host's API (EngineHost, no engine equivalent)
 using System;
-using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: immediate-mode GUI (nothing drawn), Android bridge (calls do nothing), navigation (straight paths), the Assertions namespace that the game imports
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Object (identity, destroy, instantiate, find)
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: WWW, WWWForm, UnityWebRequest (real HTTP through HttpClient) and AssetBundle (a downloaded manifest opens; other loads fail cleanly)
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
