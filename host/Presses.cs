@@ -1,5 +1,6 @@
 // The user's input: typed lines, read between frames, as the engine's presses on the screen's controls.
-//   press NAME         clicks the active, interactable Button or Toggle whose object is NAME (or ends with the path NAME)
+//   press NAME         taps the active click target (a Button, a Toggle, any pointer-click handler) whose object is NAME
+//                      (or ends with the path NAME); NAME#N picks the N-th where clones share a name
 //   type NAME TEXT     fills an InputField and ends its edit
 //   set NAME VALUE     moves a Slider, or picks a Dropdown entry (by its index or its text)
 //   (empty line)       lists what can be pressed, typed or set now
@@ -51,7 +52,7 @@ namespace Host
 			switch (verb)
 			{
 			case "press":
-				return Find<Selectable>(name, s => s is Button || s is Toggle, out var p, out string why) ? Press(p) : why;
+				return FindTarget(name, out var p, out string why) ? Press(p) : why;
 			case "type":
 				if (!Find<InputField>(name, null, out var field, out why)) return why;
 				field.text = value;
@@ -65,13 +66,64 @@ namespace Host
 			}
 		}
 
-		static string Press(Selectable s)
+		// a tap, as it lasts a frame: the pointer goes down now, up with its click (one click) on the next frame
+		static string Press(MonoBehaviour target)
 		{
-			var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
-			foreach (var h in s.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
-			foreach (var h in s.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
-			foreach (var h in s.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
-			return "pressed " + Path(s.transform) + (s is Toggle t ? (t.isOn ? " (on)" : " (off)") : "");
+			var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = target.gameObject };
+			foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
+			target.StartCoroutine(Release(target, e));
+			var toggle = target.GetComponent<Toggle>();
+			return "pressed " + Path(target.transform) + (toggle != null ? (toggle.isOn ? " (was on)" : " (was off)") : "");
+		}
+
+		static System.Collections.IEnumerator Release(MonoBehaviour target, PointerEventData e)
+		{
+			yield return null;
+			foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
+			foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+		}
+
+		// the click targets: the first pointer handler of each object (a Selectable only when interactable)
+		static List<MonoBehaviour> Targets(bool includeInactive) => All<MonoBehaviour>(includeInactive)
+			.Where(b => b is IPointerClickHandler || b is IPointerDownHandler).GroupBy(b => b.gameObject).Select(g => g.First()).ToList();
+
+		static bool TargetUsable(MonoBehaviour b)
+		{
+			var s = b.GetComponent<Selectable>();
+			return s != null ? Usable(s) : b.isActiveAndEnabled && !Covered(b.transform);
+		}
+
+		// the usable target named name (NAME#N: the N-th of those, counted from 1)
+		static bool FindTarget(string name, out MonoBehaviour found, out string why)
+		{
+			found = null;
+			int hash = name.LastIndexOf('#'), n = 0;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+			var named = Targets(true).Where(b => Named(b.transform, name)).ToList();
+			var usable = named.Where(TargetUsable).ToList();
+			if (n > 0)
+			{
+				if (n <= usable.Count) { found = usable[n - 1]; why = null; return true; }
+				why = name + " has " + usable.Count + " usable targets, no #" + n;
+				return false;
+			}
+			if (usable.Count == 1) { found = usable[0]; why = null; return true; }
+			if (usable.Count > 1) why = name + " names " + usable.Count + " targets; say one of: " + string.Join(", ", Labels(usable));
+			else if (named.Count > 0) why = name + " can't be used now (hidden or not interactable)";
+			else why = "unknown name " + name + "; an empty line lists what can be used";
+			return false;
+		}
+
+		// each target by its name, by its path where names repeat, and path#N where paths repeat too
+		static IEnumerable<string> Labels(List<MonoBehaviour> targets)
+		{
+			foreach (var b in targets)
+			{
+				if (targets.Count(o => o.name == b.name) == 1) { yield return b.name; continue; }
+				string path = Path(b.transform);
+				var same = targets.Where(o => Path(o.transform) == path).ToList();
+				yield return same.Count == 1 ? path : path + "#" + (same.IndexOf(b) + 1);
+			}
 		}
 
 		static string SetSlider(Slider s, string value)
@@ -148,7 +200,7 @@ namespace Host
 				var l = usable.Where(kind).ToList();
 				return string.Join(", ", l.Select(c => usable.Count(o => o.name == c.name) > 1 ? Path(c.transform) : c.name).Distinct());
 			}
-			return "press: " + Names(c => c is Button || c is Toggle) + "\ntype: " + Names(c => c is InputField) + "\nset: " + Names(c => c is Slider || c is Dropdown);
+			return "press: " + string.Join(", ", Labels(Targets(false).Where(TargetUsable).ToList())) + "\ntype: " + Names(c => c is InputField) + "\nset: " + Names(c => c is Slider || c is Dropdown);
 		}
 	}
 }

@@ -28,6 +28,8 @@ namespace Game.Tests
 		{
 			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Substring(i_Name.LastIndexOf('/') + 1)), 1800);
 			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
+			// a tap ends on the next frame
+			EngineHost.Run(2);
 		}
 
 		[Fact]
