@@ -18,6 +18,8 @@ using System.Net.Sockets;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using System.Web;
 using Pb;
@@ -32,6 +34,8 @@ namespace Server
 		protected static readonly byte[] Held = new byte[0];
 		// reply fields that carry a kept value under another name
 		static readonly Dictionary<string, string> s_Alias = new Dictionary<string, string> { { "PlayerName", "Name" }, { "CurrentStatus", "TutorialStatus" } };
+		// a kept list or message is the Pb class's JSON (enums by name or number)
+		static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowReadingFromString, Converters = { new JsonStringEnumConverter() } };
 
 		public readonly string Url;
 		public readonly int Port;
@@ -40,8 +44,8 @@ namespace Server
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly ConcurrentDictionary<WebSocket, bool> m_Sockets = new ConcurrentDictionary<WebSocket, bool>();
 		readonly string m_File;
-		// the player: the values the client sent, by the name of the reply field that gives them back
-		readonly Dictionary<string, string> m_Player;
+		// the player: by the name of the reply field that gives it back, or under the name of the one reply class that does
+		readonly JsonObject m_Player;
 
 		public GameServer(string i_DataPath)
 		{
@@ -51,7 +55,7 @@ namespace Server
 			probe.Stop();
 			Url = "http://127.0.0.1:" + Port + "/";
 			m_File = Path.Combine(i_DataPath, "GameServer.json");
-			m_Player = File.Exists(m_File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(m_File)) : new Dictionary<string, string>();
+			m_Player = File.Exists(m_File) ? JsonNode.Parse(File.ReadAllText(m_File)).AsObject() : new JsonObject();
 			// the command table is built before the first request waits on it
 			CProtoBufUtility.GetType(0, out _);
 			m_Listener.Prefixes.Add(Url);
@@ -189,14 +193,14 @@ namespace Server
 				break;
 			case PBGameStartResp r:
 				r.status = m_Player.ContainsKey("PlayerId") ? PBGameStartResp.Status.NORMAL : PBGameStartResp.Status.UNREGISTERED;
-				r.Uiid = m_Player["Uiid"];
+				r.Uiid = m_Player["Uiid"].ToString();
 				break;
 			case PBMyClanResp r:
 				// the clan the player created, with the player as its leader (GreetingFlg -1: the player); none yet: not joined
 				if (!m_Player.ContainsKey("Clan.Name")) { r.status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED; break; }
 				foreach (var p in r.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType) && m_Player.ContainsKey("Clan." + p.Name)))
-					p.SetValue(r, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, m_Player["Clan." + p.Name]) : Convert.ChangeType(m_Player["Clan." + p.Name], p.PropertyType, CultureInfo.InvariantCulture));
-				r.Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = long.Parse(m_Player["PlayerId"]), Name = m_Player["Name"], GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER } };
+					p.SetValue(r, Scalar(m_Player["Clan." + p.Name], p.PropertyType));
+				r.Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = long.Parse(m_Player["PlayerId"].ToString()), Name = m_Player["Name"].ToString(), GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER } };
 				break;
 			case PBPlayerInfoResp r:
 				// read without a check for null
@@ -246,9 +250,17 @@ namespace Server
 			case PBCreateClan q:
 				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
 				break;
-			case PBSetIntroduction _:
+			case PBSetIntroduction q:
+				m_Player["Introduction"] = q.Introduction;
+				break;
+			case PBCustomizeMap q:
+				Of("PBCharacterInfoResp")["MapId"] = q.MapId;
+				break;
 			case var _ when i_Request.GetType().Name.StartsWith("PBCustomize"):
-				foreach (var p in i_Request.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player[p.Name] = Convert.ToString(p.GetValue(i_Request), CultureInfo.InvariantCulture);
+				// the character's entry in the character list: its weapon slots (WeaponSlot1Id ...), costumes or radio chats
+				var chara = Entry(Of("PBCharacterInfoResp"), "CharacterInfo", "CharacterId", i_Request.GetType().GetProperty("CharacterId").GetValue(i_Request).ToString());
+				foreach (var p in i_Request.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType) && p.Name != "CharacterId"))
+					chara[p.Name.StartsWith("Slot") ? "Weapon" + p.Name : p.Name] = Convert.ToString(p.GetValue(i_Request), CultureInfo.InvariantCulture);
 				break;
 			default:
 				return;
@@ -256,11 +268,26 @@ namespace Server
 			File.WriteAllText(m_File, JsonSerializer.Serialize(m_Player));
 		}
 
-		int Kept(string i_Name) => m_Player.TryGetValue(i_Name, out var v) ? int.Parse(v) : 0;
+		// what is kept for one reply class
+		JsonObject Of(string i_Reply) => m_Player[i_Reply] as JsonObject ?? (JsonObject)(m_Player[i_Reply] = new JsonObject());
+
+		// the list entry whose key field holds that value, added if there is none
+		static JsonObject Entry(JsonObject i_Reply, string i_List, string i_Key, string i_Value)
+		{
+			var list = i_Reply[i_List] as JsonArray ?? (JsonArray)(i_Reply[i_List] = new JsonArray());
+			var e = list.OfType<JsonObject>().FirstOrDefault(o => o[i_Key]?.ToString() == i_Value);
+			if (e == null) list.Add(e = new JsonObject { [i_Key] = i_Value });
+			return e;
+		}
+
+		int Kept(string i_Name) => m_Player.TryGetPropertyValue(i_Name, out var v) ? int.Parse(v.ToString()) : 0;
+
+		static object Scalar(JsonNode i_Value, Type i_Type) => i_Type.IsEnum ? Enum.Parse(i_Type, i_Value.ToString()) : Convert.ChangeType(i_Value.ToString(), i_Type, CultureInfo.InvariantCulture);
 
 		static bool IsScalar(Type i_Type) => i_Type.IsPrimitive || i_Type.IsEnum || i_Type == typeof(string);
 
-		// success status, else the request's same-named value, else the player's kept value
+		// success status, else the request's same-named value, else the player's kept value: the one kept under the reply's
+		// class name first, else the one kept by the field's name
 		void Fill(PBBase i_Reply, PBBase i_Request)
 		{
 			foreach (var p in i_Reply.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
@@ -275,11 +302,25 @@ namespace Server
 				{
 					p.SetValue(i_Reply, same.GetValue(i_Request));
 				}
-				else if (IsScalar(p.PropertyType) && m_Player.TryGetValue(s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name, out var kept))
+				else if (((m_Player[i_Reply.GetType().Name] as JsonObject)?[p.Name] ?? m_Player[s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name]) is JsonNode kept)
 				{
-					p.SetValue(i_Reply, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, kept) : Convert.ChangeType(kept, p.PropertyType, CultureInfo.InvariantCulture));
+					p.SetValue(i_Reply, IsScalar(p.PropertyType) ? Scalar(kept, p.PropertyType) : Blank(kept.Deserialize(p.PropertyType, s_Json)));
 				}
 			}
+		}
+
+		// the strings a kept list or message leaves out are sent as ""
+		static object Blank(object i_Value)
+		{
+			foreach (var o in i_Value is System.Collections.IList l ? l.Cast<object>() : new[] { i_Value })
+			{
+				foreach (var p in o.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+				{
+					if (p.PropertyType == typeof(string) && p.GetValue(o) == null) p.SetValue(o, "");
+					else if (!IsScalar(p.PropertyType) && p.GetValue(o) is object v) Blank(v);
+				}
+			}
+			return i_Value;
 		}
 
 		public virtual void Dispose()
