@@ -36,46 +36,42 @@ namespace Game.Tests
 			RunUntil(() => i_Win.WindowState == AUIMessageWin.EWindowState.Closed);
 		}
 
-		static PBPlayerWeaponResp.Weapon Weapon(long i_Id, int i_Fatigue, DateTime i_Begin, DateTime i_End) =>
-			new PBPlayerWeaponResp.Weapon { Id = i_Id, WeaponId = Rifle, Level = 1, Fatigue = i_Fatigue, RepairBeginDate = i_Begin.Ticks, RepairEndDate = i_End.Ticks, WeaponReinforceParam = new PBPlayerWeaponResp.WeaponReinforceParam() };
+		// the player whom the server's stand-in keeps (the tutorial done), with what the replies of the named classes hold
+		void Player(string i_More) => System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"),
+			"{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"," + i_More.Replace('\'', '"') + "}");
+
+		// two rifles, one worn, one whose repair has ended
+		const string Weapons = "'PBPlayerWeaponResp':{'Weapons':[{'Id':55,'WeaponId':16777472,'Level':1,'Fatigue':50,'WeaponReinforceParam':{}}," +
+			"{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}";
 
 		[Fact]
-		public void WeaponRepair_ShortMedalIsRefused_ARepairIsStartedAndSpedUp_AnEndedOneIsReceived()
+		public void WeaponRepair_StartedForMedals_SpeedUpRefusedForTooLittleGold_ThenSpedUp_AnEndedOneReceived()
 		{
-			PastTheTutorial();
-			var now = DateTime.UtcNow;
+			long now = DateTime.UtcNow.Ticks;
+			Player("'Medal':1000,'BuyGold':0," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
+				"},'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
 			uint repair = new PBWeaponRepair().CmdNo, speed = new PBWeaponSpeedRepair().CmdNo, receipt = new PBWeaponRepairReceipt().CmdNo;
-			using var server = new LocalGameServer(true)
-				.ReplyTo(repair, new PBWeaponRepairResp { status = PBWeaponRepairResp.Status.SUCCESS, RepairStartDate = now.Ticks, RepairEndDate = now.AddHours(1).Ticks })
-				.ReplyTo(speed, new PBWeaponSpeedRepairResp { status = PBWeaponSpeedRepairResp.Status.SUCCESS })
-				.ReplyTo(receipt, new PBWeaponRepairReceiptResp { RepaireReceipts = new List<PBWeaponRepairReceiptResp.RepairReceipt> {
-					new PBWeaponRepairReceiptResp.RepairReceipt { status = PBWeaponRepairReceiptResp.RepairReceipt.Status.SUCCESS, WeaponId = 56 } } });
-			for (int i = 0; i < 4; i++)
-				server.ReplyTo(new PBPlayerWeapon().CmdNo, new PBPlayerWeaponResp { Weapons = new List<PBPlayerWeaponResp.Weapon> { Weapon(55, 50, DateTime.MinValue, DateTime.MinValue), Weapon(56, 30, now.AddHours(-2), now.AddHours(-1)) } });
+			using var server = new LocalGameServer(true);
 			TitleToHome();
-			// home's upgrade button, the room's repair, the first row
+			// home's upgrade button, the room's repair, the worn rifle's row
 			Line("MainMenu/WeaponUpgrade");
 			Line("WeaponRepair");
-			User.GMoney = 0;
 			Line("Content/0/Button");
-			Line("RepairButton");
 			var w = UnityEngine.Object.FindObjectOfType<WeaponRepairWindow>();
-			CUICmnMessageWin dialog = Get<CUICmnMessageWin>(w, "m_CmnMessageWin"), confirm = Get<CUICmnMessageWin>(w, "repairWindow");
-			RunUntil(() => dialog.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal("Medalが不足しています", dialog.TitleText);
-			Assert.DoesNotContain(repair, Commands(server));
-			Answer(dialog, "ButtonSetA/OkButton");
-
-			User.GMoney = 10000;
+			CUICmnMessageWin dialog = Get<CUICmnMessageWin>(w, "m_CmnMessageWin"), confirm = Get<CUICmnMessageWin>(w, "repairWindow"), shop = Get<CUICmnMessageWin>(w, "m_GoldShopWin");
 			Line("RepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => dialog.TitleText == "修理開始");
 			Answer(dialog, "ButtonSetA/OkButton");
-			User.RBuyMoney = 10000;
+			Assert.True(User.GetWeaponData(55).RepairEndDate > DateTime.UtcNow);
+			Line("SpeedRepairButton");
+			Answer(shop, "ButtonSetB/CancelButton");
+			Assert.DoesNotContain(speed, Commands(server));
+
+			User.RBuyMoney = 1000;
 			Line("SpeedRepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => User.GetWeaponData(55).Fatigue == 0f);
-
 			Line("Content/1/Button");
 			Line("FinishRepairButton");
 			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
