@@ -1,5 +1,5 @@
-// The upgrade room's other buttons and the windows they open (repair, decompose, character upgrade), with the rows and
-// buttons that their prefabs wire in the inspector. A row's button is a persistent call (Call): copied with its row,
+// The upgrade room's other buttons and the windows they open (repair, decompose, character upgrade), the gold shop's
+// top window, with the rows and buttons that their scenes and prefabs wire in the inspector. A row's button is a persistent call (Call): copied with its row,
 // it passes the row to the handler of the window above it, as a prefab's serialized onClick does.
 using System.Linq;
 using System.Reflection;
@@ -9,19 +9,18 @@ using UnityEngine.UI;
 namespace Host
 {
 	// a Button's persistent call, as a scene or prefab serializes it: the handler's name and its argument (the row it is
-	// on), kept when the row is copied; the target is the nearest object above that has the handler, unless set
+	// on), kept when the row is copied; the target is the nearest object above that has the handler
 	public sealed class Call : MonoBehaviour
 	{
 		public string m_Method;
 		public Object m_Argument;
-		public Object m_Target;
 
 		void Awake() => GetComponent<Button>().onClick.AddListener(Invoke);
 
 		void Invoke()
 		{
 			for (var t = transform; t != null; t = t.parent)
-				foreach (var c in m_Target != null ? new[] { (Component)m_Target } : t.GetComponents<MonoBehaviour>())
+				foreach (var c in t.GetComponents<MonoBehaviour>())
 				{
 					var m = c.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public);
 					if (m == null) continue;
@@ -33,14 +32,15 @@ namespace Host
 		}
 
 		// a button at path under parent calling method (with the argument)
-		public static Button Add(GameObject parent, string path, string method, Object argument = null, Object target = null)
+		public static Button Add(GameObject parent, string path, string method, Object argument = null) => On(Blanks.Add<Button>(parent, path), method, argument);
+
+		// the call on a button
+		public static T On<T>(T button, string method, Object argument = null) where T : Button
 		{
-			var b = Blanks.Add<Button>(parent, path);
-			var call = b.gameObject.AddComponent<Call>();
+			var call = button.gameObject.AddComponent<Call>();
 			call.m_Method = method;
 			call.m_Argument = argument;
-			call.m_Target = target;
-			return b;
+			return button;
 		}
 	}
 
@@ -72,12 +72,43 @@ namespace Host
 			{
 				var states = new[] { "None", "Repairing", "Repaired" }.Select(s => Blanks.Child(p.gameObject, s).gameObject).ToArray();
 				Blanks.Set(p, "SwitchButtonBase", states);
-				var repair = Blanks.Add<TemplateButtonController>(states[0], "RepairButton");
-				repair.gameObject.AddComponent<Call>().m_Method = "OnClickRepairButton";
-				Blanks.Set(p, "RepairButton", repair);
+				Blanks.Set(p, "RepairButton", Call.On(Blanks.Add<TemplateButtonController>(states[0], "RepairButton"), "OnClickRepairButton"));
 				Call.Add(states[0], "ImmediateCompletionButton", "OnClickImmediateCompletionButton");
 				Call.Add(states[1], "SpeedRepairButton", "OnClickSpeedRepairButton");
 				Call.Add(states[2], "FinishRepairButton", "OnClickFinishRepairButton");
+			});
+			// the gold shop: its top window opens the gold list on entry; a category row a list (Gold, the passes)
+			Scene("Shop_gold", new[] { "CGameInfo_ShopGold", "ShopGoldListPanel", "ShopTopWindow" }, roots =>
+			{
+				var top = roots[2].GetComponent<ShopTopWindow>();
+				var pass = Blanks.Add<ShopPassListPanel>(roots[2], "PassListPanel");
+				foreach (var (field, node) in new[] { ("weeklyNode", "Weekly"), ("monthlyNode", "Monthly") })
+				{
+					var n = Blanks.Add<ShopPassListNode>(pass.gameObject, node);
+					Blanks.Set(n, "isWeekly", node == "Weekly");
+					Blanks.Set(pass, field, n);
+					Blanks.Set(n, "SaleButton", Call.On(Blanks.Add<TemplateButtonController>(n.gameObject, "SaleButton"), "OnClickBuyPassButton", n));
+				}
+				var panels = new System.Collections.Generic.List<ShopTopWindow.ListPanelSet> { new ShopTopWindow.ListPanelSet { category = ShopTopWindow.ShopCategory.Gold, ShopListPanel = roots[1].GetComponent<ShopGoldListPanel>() },
+					new ShopTopWindow.ListPanelSet { category = ShopTopWindow.ShopCategory.Ticket, ShopListPanel = pass } };
+				Blanks.Set(top, "shopPanelList", panels);
+				var list = Blanks.Add<ShopCategoryList>(roots[2], "CategoryList");
+				Blanks.Set(top, "categoryList", list);
+				var nodes = new System.Collections.Generic.List<ShopCategoryListNode>();
+				foreach (var category in new[] { ShopTopWindow.ShopCategory.Gold, ShopTopWindow.ShopCategory.Ticket })
+				{
+					var n = Blanks.Add<ShopCategoryListNode>(list.gameObject, category.ToString());
+					Blanks.Set(n, "nodeCategory", category);
+					Call.On(n.gameObject.AddComponent<Button>(), "OnClickShopTopCategory", n);
+					nodes.Add(n);
+				}
+				Blanks.Set(list, "nodeList", nodes);
+			});
+			// the age window's decide and close buttons
+			Blanks.Shape<ShopGoldAgeCheckWindow>(w =>
+			{
+				Call.Add(w.gameObject, "DecideButton", "OnClickDecideButton");
+				Call.Add(w.gameObject, "CloseButton", "OnClickCloseButton");
 			});
 		}
 	}

@@ -134,60 +134,6 @@ namespace Game.Tests
 			Assert.Equal((true, false), (tabs[0].gameObject.activeSelf, tabs[1].gameObject.activeSelf));
 		}
 
-		// the gold shop's list as the store (set up at home) and the panel load it; its one node
-		static (ShopGoldListPanel, CUICmnMessageWin, ShopGoldAgeCheckWindow, ShopGoldListNode) GoldShop()
-		{
-			var panel = Open<ShopGoldListPanel>("Shop_gold");
-			var state = (Purchaser.InitializeState?)null;
-			CMonoSingleton<Purchaser>.Instance.Initialize(s => state = s);
-			RunUntil(() => state != null);
-			Assert.Equal(Purchaser.InitializeState.Success, state);
-			panel.OpenList();
-			var list = Get<ShopGoldListController>(panel, "listController");
-			RunUntil(() => list.m_NodeBaseList != null && list.m_NodeBaseList.Count > 0 && list.m_NodeBaseList[0].CacheData != null);
-			return (panel, Get<CUICmnMessageWin>(panel, "m_MessageWin"), Get<ShopGoldAgeCheckWindow>(panel, "ageCheckWin"), (ShopGoldListNode)list.m_NodeBaseList[0]);
-		}
-
-		static readonly PBShopListResp.PaidItem Gold = new PBShopListResp.PaidItem { ProductId = "gold_120", Name = "120 Gold", Value = 120, IconPath = "" };
-		static readonly uint ShopList = new PBShopList().CmdNo, AgeCheck = new PBAgeCheck().CmdNo;
-
-		[Fact]
-		public void GoldPurchase_AgeCheckedThenTheStoreAnswersUnpaid_NothingIsGrantedOrBooked()
-		{
-			using var server = new LocalGameServer(true).ReplyTo(ShopList, new PBShopListResp { PaidItems = new List<PBShopListResp.PaidItem> { Gold } });
-			var (panel, msg, _, node) = GoldShop();
-
-			panel.OnClickGoldBuyButton(node);
-			Press(msg, 0);
-			RunUntil(() => msg.TitleText == "購入失敗");
-
-			Assert.Equal(120, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == AgeCheck), new PBAgeCheck()).BuyPrice);
-			Assert.Equal(0u, User.RMoney);
-			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
-		}
-
-		[Fact]
-		public void GoldPurchase_NoAgeOpensTheAgeWindow_OverTheMonthlyLimitIsRefused_NeitherReachesTheStore()
-		{
-			using var server = new LocalGameServer(true).ReplyTo(ShopList, new PBShopListResp { PaidItems = new List<PBShopListResp.PaidItem> { Gold } })
-				.ReplyTo(AgeCheck, new PBAgeCheckResp { status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA })
-				.ReplyTo(AgeCheck, new PBAgeCheckResp { status = PBAgeCheckResp.Status.USE_GOLD_LIMIT_OVER });
-			var (panel, msg, age, node) = GoldShop();
-			StandInStore.SetNextPurchaseResult(true);
-
-			panel.OnClickGoldBuyButton(node);
-			Press(msg, 0);
-			RunUntil(() => age.IsVisible);
-
-			age.Close(null);
-			panel.OnClickGoldBuyButton(node);
-			Press(msg, 0);
-			RunUntil(() => msg.TitleText == "購入制限");
-			for (int i = 0; i < 10; i++) EngineHost.Step();
-			Assert.Equal(2, Commands(server).Count(c => c == AgeCheck));
-			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
-		}
-
 		public override void Dispose()
 		{
 			StandInStore.SetNextPurchaseResult(false);

@@ -20,11 +20,12 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// presses a control once it is listed (by its name, or its path where names repeat); a tap ends on the next frame
+		// presses a control once it can be pressed (by its name, or its path where names repeat); a tap ends on the next frame
 		static void Line(string i_Name)
 		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Split('#')[0].Substring(i_Name.LastIndexOf('/') + 1)), 1800);
-			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
+			string answer = "";
+			for (int i = 0; i < 1800 && !answer.StartsWith("pressed"); i++) { answer = Host.Presses.Handle("press " + i_Name); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
+			Assert.StartsWith("pressed", answer);
 			EngineHost.Run(2);
 		}
 
@@ -76,6 +77,44 @@ namespace Game.Tests
 			Line("FinishRepairButton");
 			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
 			Assert.Equal(new[] { repair, speed, receipt }, Commands(server).Where(c => c == repair || c == speed || c == receipt));
+		}
+
+		[Fact]
+		public void GoldShop_OpensItsListOnEntry_APurchaseIsAgeCheckedRefusingAnEmptyYear_ThenEndsUnpaid()
+		{
+			Player("'Medal':1000,'BuyGold':0,'PBShopListResp':{'PaidItems':[{'ProductId':'gold_120','Name':'120 Gold','Value':120}]}");
+			uint age = new PBAgeCheck().CmdNo, input = new PBAgeInput().CmdNo;
+			// the stand-in knows no age: the server asks for one
+			using var server = new LocalGameServer(true).ReplyTo(age, new PBAgeCheckResp { status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA });
+			TitleToHome();
+			// the shop's boost item, short of Gold, offers the gold shop
+			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Line(name);
+			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
+			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("GoldButotn");
+			Answer(Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin"), "ButtonSetB/OkButton");
+			Line("BuyButton");
+			var panel = UnityEngine.Object.FindObjectsOfType<ShopGoldListPanel>().Single(p => p.gameObject.activeInHierarchy);
+			CUICmnMessageWin msg = Get<CUICmnMessageWin>(panel, "m_MessageWin");
+			var ageWin = Get<ShopGoldAgeCheckWindow>(panel, "ageCheckWin");
+			CUICmnMessageWin ageMsg = Get<CUICmnMessageWin>(ageWin, "m_MessageWin");
+			Answer(msg, "ButtonSetB/OkButton");
+			RunUntil(() => ageWin.WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("DecideButton");
+			RunUntil(() => ageMsg.TitleText == "入力エラー");
+			Answer(ageMsg, "ButtonSetA/OkButton");
+			Assert.StartsWith("typed", Host.Presses.Handle("type inputAnNoDomini 1990"));
+			Assert.StartsWith("typed", Host.Presses.Handle("type inputMonth 4"));
+			Line("DecideButton");
+			// the confirm's Ok turns the window into the request's wait
+			RunUntil(() => ageMsg.TitleText == "入力確認" && ageMsg.WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("ageCheckWin/MessageWin/ButtonSetB/OkButton");
+			RunUntil(() => ageMsg.TitleText == "登録完了");
+			Answer(ageMsg, "ButtonSetA/OkButton");
+			RunUntil(() => msg.TitleText == "購入失敗");
+			Assert.Equal(new[] { age, input, age }, Commands(server).Where(c => c == age || c == input));
+			Assert.Equal(1990, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput()).Year);
+			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
 		}
 	}
 }
