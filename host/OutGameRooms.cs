@@ -1,5 +1,5 @@
 // The upgrade room's other buttons and the windows they open (repair, decompose, character upgrade), the gold shop's
-// top window, with the rows and buttons that their scenes and prefabs wire in the inspector. A row's button is a persistent call (Call): copied with its row,
+// top window, the treasure list, with the rows and buttons that their scenes and prefabs wire in the inspector. A row's button is a persistent call (Call): copied with its row,
 // it passes the row to the handler of the window above it, as a prefab's serialized onClick does.
 using System.Linq;
 using System.Reflection;
@@ -42,6 +42,15 @@ namespace Host
 			call.m_Argument = argument;
 			return button;
 		}
+	}
+
+	// a scene's call at its start (the list that the scene shows opened, as the code's popup opens it)
+	public sealed class Started : MonoBehaviour
+	{
+		public Component m_Target;
+		public string m_Method;
+
+		void Start() => m_Target.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public, System.Type.EmptyTypes).Invoke(m_Target, null);
 	}
 
 	public static partial class SceneTable
@@ -104,12 +113,59 @@ namespace Host
 				}
 				Blanks.Set(list, "nodeList", nodes);
 			});
+			// the treasure list: the popup that home opens, and the scene that shows it opened
+			Prefab("Prefabs/UI/OutGame/TreasureOpenWindow", new[] { "TreasureBoxList" }, root => TreasureList(root.GetComponent<TreasureBoxList>()));
+			Scene("TreasureBox", null, roots =>
+			{
+				TreasureList(roots[1].GetComponent<TreasureBoxList>());
+				var start = roots[1].AddComponent<Started>();
+				start.m_Target = roots[1].GetComponent<TreasureBoxList>();
+				start.m_Method = "Open";
+			});
+			// the treasure windows' buttons: a box's open, speed-open, receive, close and delete (in the order of its button sets),
+			// the gold open's OK, shop and cancel
+			Blanks.Shape<TreasureBoxOpenWin>(w =>
+			{
+				var sets = System.Enum.GetNames(typeof(TreasureBoxOpenWin.OpenTreasureType)).Select(t => Blanks.Child(w.gameObject, t).gameObject).ToArray();
+				Blanks.Set(w, "ButtonSet", sets);
+				foreach (var set in sets) Call.Add(set, "CloseButton", "OnClickTreasureBoxOpenWinCloseButton");
+				foreach (int i in new[] { 0, 3 })
+				{
+					Call.Add(sets[i], "OpenStartButton", "OnClickOpenStartButton");
+					Call.Add(sets[i], "SpeedOpenButton", "OnClickSpeedOpenButton");
+				}
+				Call.Add(sets[4], "RecieveButton", "OnClickRecieveButton");
+				foreach (int i in new[] { 1, 5 }) Call.Add(sets[i], "DeleteButton", "OnClickDeleteButton");
+			});
+			Blanks.Shape<TreasureGoldOpenWindow>(w =>
+			{
+				Call.Add(Blanks.Child(w.gameObject, "OKObject").gameObject, "OKButton", "OnClickOKButton");
+				Blanks.Set(w, "GoShopButton", Call.Add(w.gameObject, "GoShopButton", "OnClickShopButton"));
+				Blanks.Set(w, "CancelButton", Call.On(Blanks.Add<TemplateButtonController>(w.gameObject, "CancelButton"), "OnClickCloseButton"));
+			});
 			// the age window's decide and close buttons
 			Blanks.Shape<ShopGoldAgeCheckWindow>(w =>
 			{
 				Call.Add(w.gameObject, "DecideButton", "OnClickDecideButton");
 				Call.Add(w.gameObject, "CloseButton", "OnClickCloseButton");
 			});
+		}
+
+		// the treasure list's four box slots: each frame of a box's state with its button (open, speed-open, receive)
+		static void TreasureList(TreasureBoxList list)
+		{
+			Blanks.SetIfNull(list, "treasureOpenWindowController", Blanks.Add<TreasureOpenWindowController>(list.gameObject, "OpenWindow"));
+			var nodes = new System.Collections.Generic.List<TreasureBoxNode>();
+			for (int i = 0; i < 4; i++)
+			{
+				var node = Blanks.Add<TreasureBoxNode>(list.gameObject, "Box" + i);
+				Blanks.Set(node, "NormalOpenButton", Call.On(Blanks.Add<TemplateButtonController>(node.gameObject, "UnopenedFrame/OpenButton"), "OpenTreasureBox", node));
+				Call.Add(node.gameObject, "UnopenedFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
+				Call.Add(node.gameObject, "OpeningFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
+				Call.Add(node.gameObject, "OpenedFrame/ReceiveButton", "ReceiveTreasureBox", node);
+				nodes.Add(node);
+			}
+			Blanks.Set(list, "nodeList", nodes);
 		}
 	}
 }

@@ -116,5 +116,33 @@ namespace Game.Tests
 			Assert.Equal(1990, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput()).Year);
 			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
 		}
+
+		[Fact]
+		public void TreasureBox_ABoxIsOpened_ThenSpedUpForGoldPayingTheGiftFirst()
+		{
+			// the first-view guides seen; two closed boxes
+			Player("'Medal':1000,'GiftGold':30,'BuyGold':100,'PBViewedListResp':{'ViewedTutorialPage':[15,16,21]},'PBTreasureListResp':{'TreasureBoxes':[{'Id':1,'Name':'box1','Status':'CLOSE','OpenTime':3600,'OpenCost':50},{'Id':2,'Name':'box2','Status':'CLOSE','OpenTime':60}]}");
+			uint open = new PBTreasureOpen().CmdNo, speed = new PBTreasureSpeedOpen().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Line("SideMenu/TreasureBox");
+			var boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>();
+			var ctrl = Get<TreasureOpenWindowController>(boxes, "treasureOpenWindowController");
+			RunUntil(() => Get<List<TreasureBoxNode>>(boxes, "nodeList")[0].CacheData != null);
+			var msg = Get<CUICmnMessageWin>(ctrl, "cmnMessageWin");
+			Line("Box0/UnopenedFrame/OpenButton");
+			RunUntil(() => msg.TitleText == "開封開始");
+			Answer(msg, "ButtonSetA/OkButton");
+			// no key: the gold window's OK pays with Gold
+			Line("Box0/UnopenedFrame/SpeedOpenButton");
+			Answer(Get<TreasureGoldOpenWindow>(ctrl, "treasureGoldOpenWin"), "OKObject/OKButton");
+			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
+			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
+			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == speed), new PBTreasureSpeedOpen());
+			Assert.Equal((1, true), (sent.Id, sent.UseGold));
+			Assert.Equal(1, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == open), new PBTreasureOpen()).Id);
+			// 50 Gold: the 30 gifted first, then 20 of the 100 bought
+			Assert.Equal((0u, 80u), (User.RGiftMoney, User.RBuyMoney));
+		}
 	}
 }

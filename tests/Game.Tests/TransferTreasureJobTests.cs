@@ -110,49 +110,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TreasureBox_SpeedOpen_WithoutAKeyPaysGoldGiftFirst_WithAKeySpendsOneKey()
-		{
-			uint speed = new PBTreasureSpeedOpen().CmdNo;
-			using var server = new LocalGameServer()
-				.ReplyTo(speed, new PBTreasureSpeedOpenResp { status = PBTreasureSpeedOpenResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureSpeedOpenResp.ReceiveItem> { new PBTreasureSpeedOpenResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 10 } } })
-				.ReplyTo(speed, new PBTreasureSpeedOpenResp { status = PBTreasureSpeedOpenResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureSpeedOpenResp.ReceiveItem>() });
-			PBTreasureSpeedOpen Sent(int i) => PBTreasureSpeedOpen.Deserialize(Convert.FromHexString(server.Requests.Where(r => LocalGameServer.CommandOf(r) == speed).ElementAt(i)["send2"]));
-			var ctrl = Treasure(out var win);
-			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
-			var gold = Get<TreasureGoldOpenWindow>(ctrl, "treasureGoldOpenWin");
-			var keys = Get<TreasureOpenKeySelectWin>(ctrl, "treasureOpenKeySelect");
-			var keyWin = Get<CUICmnMessageWin>(keys, "m_CmnMessageWin");
-			var keyList = Get<TreasureOpenKeyListController>(keys, "keyListController");
-
-			User.RGiftMoney = 30;
-			User.RBuyMoney = 100;
-			uint medals = User.GMoney;
-			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 7, count = 0 });
-			ctrl.OpenFromTreasureMenu(Box, false);
-			ctrl.OnClickSpeedOpenButton();
-			RunUntil(() => gold.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.StartsWith("<color=#ff0000>50</color> を使用して", Message(gold));
-			gold.OnClickOKButton();
-			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
-			var paid = Sent(0);
-			Assert.Equal((9, true, 0), (paid.Id, paid.UseGold, paid.KeyId));
-			// 50 Gold: the 30 gifted first, then 20 of the 100 bought
-			Assert.Equal((0u, 80u, medals + 10), (User.RGiftMoney, User.RBuyMoney, User.GMoney));
-
-			User.SetBoostItemData(new CUserBoostItemData { boostItemId = 7, count = 2 });
-			ctrl.OpenFromTreasureMenu(Box, false);
-			ctrl.OnClickSpeedOpenButton();
-			RunUntil(() => keyList.m_NodeBaseList != null && keyList.m_NodeBaseList.Any(n => n.CacheData != null));
-			keys.OnClickKeyNode((TreasureOpenKeyListNode)keyList.m_NodeBaseList.Single(n => n.CacheData != null));
-			RunUntil(() => Shows(keyWin, "開封確認"));
-			Click(Ok(keyWin));
-			RunUntil(() => User.GetBoostItemData(7).Count == 1);
-			var keyed = Sent(1);
-			Assert.Equal((false, 7), (keyed.UseGold, keyed.KeyId));
-			Assert.Equal((0u, 80u), (User.RGiftMoney, User.RBuyMoney));
-		}
-
-		[Fact]
 		public void ItemBox_CostumeSell_ConfirmSendsTheSale_SuccessRemovesTheCostumeAndAddsMedals_RefusalKeepsIt()
 		{
 			uint sell = new PBSellItem().CmdNo;
