@@ -75,6 +75,21 @@ namespace Host
 				Blanks.Fill(row.gameObject);
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 			});
+			// a weapon category list: a button for all weapons and one for each type, passing its category to the window's
+			// OnClickCategoryButton; the decompose panel's decompose button
+			Blanks.Shape<CategoryObjectController>(c =>
+			{
+				var objects = new System.Collections.Generic.List<GameObject>();
+				foreach (EWeaponType type in System.Enum.GetValues(typeof(EWeaponType)))
+				{
+					var category = Blanks.Add<SelectWeaponCategoryList>(c.gameObject, "Category" + type);
+					Blanks.Set(category, "type", type);
+					Call.On(category.gameObject.AddComponent<Button>(), "OnClickCategoryButton", category);
+					objects.Add(category.gameObject);
+				}
+				Blanks.Set(c, "categoryObjectList", objects);
+			});
+			Blanks.Shape<WeaponDecomposeStatusPanel>(p => Blanks.Set(p, "m_DecomposeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "DecomposeButton"), "OnClickDecomposeButton")));
 			// the repair status panel's buttons, one set a repair state (ERepairState's order): repair for Medal or at once
 			// for Gold; speed up; receive
 			Blanks.Shape<WeaponRepairStatusPanel>(p =>

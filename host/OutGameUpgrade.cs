@@ -52,7 +52,13 @@ namespace Host
 				var list = Blanks.Add<WeaponUpGradeList>(root, "WeaponUpGradeList");
 				Blanks.Set(list, "mUpGradeMenue", screen);
 				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponUpGradeList", list);
+				// the reinforce button sits in the status panel that a picked weapon shows
+				var status = Blanks.Add<SelectWeaponStatusPanel>(root, "WeaponStatusPanel");
+				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponStatusPanel", status);
+				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_ReinforceButton", Blanks.Add<Button>(status.gameObject, "ReinforceButton"));
 				Blanks.Set(screen, "m_WeaponUpgradeList", list);
+				Blanks.Set(screen, "m_DecideButton", Call.On(Blanks.Add<TemplateButtonController>(screen.gameObject, "DecideButton"), "OnClick_DecideButton"));
+				Call.Add(screen.gameObject, "ReturnButton", "OnClick_ReturnButton");
 				var column = Blanks.Add<WeaponMaterialColumn>(screen.gameObject, "MaterialColumn");
 				Blanks.Set(column, "Manager", screen);
 				Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));

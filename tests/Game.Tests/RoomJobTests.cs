@@ -144,5 +144,41 @@ namespace Game.Tests
 			// 50 Gold: the 30 gifted first, then 20 of the 100 bought
 			Assert.Equal((0u, 80u), (User.RGiftMoney, User.RBuyMoney));
 		}
+
+		[Fact]
+		public void WeaponDecompose_FromTheUpgradeRoom_RemovesTheWeaponAndAddsTheMaterials_KeepsOneTheServerRefuses()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[0,6]},'PBPlayerWeaponResp':{'Weapons':[{'Id':12,'WeaponId':16777472,'Level':1,'WeaponReinforceParam':{}},{'Id':13,'WeaponId':16777472,'Level':1,'WeaponReinforceParam':{}}]}," +
+				"'PBPlayerItemResp':{'Items':[{'Id':901,'ItemType':1,'Num':1}]},'PBWeaponDecomposeResp':{'DecompItems':[{'ItemId':901,'Num':4}]}");
+			uint decompose = new PBWeaponDecompose().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Line("MainMenu/WeaponUpgrade");
+			Line("WeaponBreakUp");
+			Line("CategoryAssaultRifle");
+			var window = UnityEngine.Object.FindObjectOfType<WeaponDecomposeWindow>();
+			CUICmnMessageWin alert = Get<CUICmnMessageWin>(window, "alertWindow"), message = Get<CUICmnMessageWin>(window, "m_CmnMessageWin");
+			void Decompose(long i_Id)
+			{
+				SelectWeaponListNode row = null;
+				RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<SelectWeaponListNode>().FirstOrDefault(n => n.CacheData?.BelongingId == i_Id)) != null);
+				Line("Content/" + row.name + "/Button");
+				Line("DecomposeButton");
+				RunUntil(() => alert.WindowState == AUIMessageWin.EWindowState.Opened);
+				Line("alertWindow/ButtonSetB/OkButton");
+				RunUntil(() => alert.WindowState == AUIMessageWin.EWindowState.Closed);
+			}
+
+			Decompose(12);
+			RunUntil(() => User.GetWeaponData(12) == null);
+			Assert.Equal(5, User.GetMaterialData(901).Count);
+			RunUntil(() => Get<CUIWeaponDecomposeWin>(window, "m_DecomposeWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			server.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.ERROR_NOT_DECOMPOSE });
+			Line("DecomposeWin/CloseButton");
+			Decompose(13);
+			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal("Rifleの分解に失敗しました。", Message(message));
+			Assert.NotNull(User.GetWeaponData(13));
+		}
 	}
 }

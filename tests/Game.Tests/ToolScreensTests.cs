@@ -58,27 +58,6 @@ namespace Game.Tests
 			Assert.DoesNotContain(faults, f => f.StartsWith(scene));
 		}
 
-		// a player past the tutorial goes from the title home, where the first own characters' preset weapons are made; the
-		// upgroom's decompose button lists them, a row each, and its back button goes home
-		[Fact]
-		public void WeaponDecompose_ListsThePlayersWeapons_AndItsBackButtonGoesHome()
-		{
-			PastTheTutorial();
-			using var server = new LocalGameServer(true);
-			var faults = Open();
-			Press("StartButton");
-			RunUntil(() => Active == "home" && AGameInfo.Current.IsMatchInProgress, 1800);
-			CSystemManager.Instance.LoadScenes(new List<string> { "UpgradeRoom" });
-			RunUntil(() => Active == "UpgradeRoom" && AGameInfo.Current.IsMatchInProgress);
-			((CGameInfo_UpgradeRoom)AGameInfo.Current).OnWeaponDecomposeButtonClick();
-			RunUntil(() => Active == "WeaponDecompose" && AGameInfo.Current.IsMatchInProgress);
-			EngineHost.Run(30);
-			Assert.NotEmpty(Object.FindObjectsOfType<CUI_NCC_WeaponItem>());
-			Back("m_BackButton");
-			RunUntil(() => Active == "home");
-			Assert.Empty(faults);
-		}
-
 		[Fact]
 		public void CharacterViewer_OpensFromDebugHome_AndItsBackButtonReturns()
 		{

@@ -35,7 +35,9 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
-			PastTheTutorial();
+			// the stored player holds 1000 Medals, the rifle and five parts
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\",\"Medal\":1000," +
+				"\"PBPlayerWeaponResp\":{\"Weapons\":[{\"Id\":31,\"WeaponId\":" + Rifle + ",\"Level\":0,\"WeaponReinforceParam\":{}}]},\"PBPlayerItemResp\":{\"Items\":[{\"Id\":" + Parts + ",\"ItemType\":1,\"Num\":5}]}}");
 			uint reinforce = new PBWeaponReinforce().CmdNo;
 			using var server = new LocalGameServer(true)
 				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 2, Fatigue = 5,
@@ -44,8 +46,6 @@ namespace Game.Tests
 			TitleToHome();
 			RunUntil(() => Commands(server).Contains(new PBPlayerInfoHome().CmdNo));
 			var user = CSaveDataManager.Instance.UserData;
-			user.SetWeaponData(new CUserWeaponData { belongingId = 31, weaponId = Rifle }, true);
-			user.SetMaterialData(new CUserMaterialData { materialId = Parts, count = 5 });
 			uint funds = new PBPlayerInfoLW().CmdNo;
 			int synced = Commands(server).Count(c => c == funds);
 			// home's upgrade button, then the room's weapon upgrade
@@ -60,15 +60,20 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Count(c => c == funds) > synced);
 			EngineHost.Run(30);
 			server.ReplyTo(funds, new PBPlayerInfoLWResp { Medal = 950 });
-			user.GMoney = 1000;
-			// the list's rifle node opens the material screen
-			screen.Init(31);
+			// the list's rifle row; its status panel's reinforce button opens the material screen
+			Line("CategoryUnknown");
+			SelectWeaponListNode row = null;
+			RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<SelectWeaponListNode>().FirstOrDefault(n => n.CacheData?.BelongingId == 31)) != null);
+			Line("Content/" + row.name + "/Button");
+			Line("ReinforceButton");
 			// the material screen's status animation has ended
 			EngineHost.Run(70);
 			Line("AddButton");
 			Line("AddButton");
+			var decide = Get<TemplateButtonController>(screen, "m_DecideButton");
+			RunUntil(() => decide.interactable);
 
-			screen.OnClick_DecideButton();
+			Line("DecideButton");
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("強化費用：50 Medal", Message(confirm));
 			PressOk(confirm);
@@ -82,7 +87,7 @@ namespace Game.Tests
 			Assert.Equal((1, 5f, 12f, 4), (weapon.Level, weapon.Fatigue, weapon.ReinforceDamageToHuman, weapon.ReinforceMaxMagazineAmmoCount));
 			Assert.Equal((3, 950u), (user.GetMaterialData(Parts).Count, user.GMoney));
 
-			screen.OnClick_DecideButton();
+			Line("DecideButton");
 			PressOk(confirm);
 			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);

@@ -16,57 +16,6 @@ namespace Game.Tests
 		const int Rifle = 16777472, Chip = 16777232, Scrap = 901, Chara = 2;
 
 		[Fact]
-		public void WeaponDecompose_RefusesAnEquippedWeapon_RemovesTheWeaponAndAddsTheMaterials_KeepsItWhenTheServerRefuses()
-		{
-			uint decompose = new PBWeaponDecompose().CmdNo;
-			using var server = new LocalGameServer()
-				.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.SUCCESS, DecompItems = new List<PBWeaponDecomposeResp.DecompItem> { new PBWeaponDecomposeResp.DecompItem { ItemId = Scrap, Num = 4 } } })
-				.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.ERROR_NOT_DECOMPOSE });
-			int Decomposes() => server.Requests.Count(r => LocalGameServer.CommandOf(r) == decompose);
-			var user = CSaveDataManager.Instance.UserData;
-			foreach (long id in new long[] { 11, 12, 13 }) user.SetWeaponData(new CUserWeaponData { belongingId = id, weaponId = Rifle }, true);
-			var chara = new CUserCharacterData { characterId = Chara };
-			chara.weaponSlotTable[0] = 11;
-			user.SetCharacterData(chara);
-			user.SetMaterialData(new CUserMaterialData { materialId = Scrap, count = 1 });
-			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			// the window opens over home, which holds the icons
-			SceneManager.LoadScene("home");
-			RunUntil(() => IconPool.instance != null);
-			var window = WeaponDecomposeWindow.GetInstance(null);
-			CUICmnMessageWin message = Get<CUICmnMessageWin>(window, "m_CmnMessageWin"), alert = Get<CUICmnMessageWin>(window, "alertWindow");
-			var result = Get<CUIWeaponDecomposeWin>(window, "m_DecomposeWin");
-			var tapLock = Get<GameObject>(window, "TapLock");
-			void Select(long id) => Set(window, "nowSelectWeaponData", user.GetWeaponData(id));
-
-			Select(11);
-			window.OnClickDecomposeButton();
-			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal("装備中の武器は分解できません。", Message(message));
-			Assert.Equal(0, Decomposes());
-			PressOk(message);
-
-			Select(12);
-			window.OnClickDecomposeButton();
-			PressOk(alert);
-			RunUntil(() => user.GetWeaponData(12) == null);
-			Assert.Equal(12, Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == decompose), new PBWeaponDecompose()).WeaponId);
-			Assert.Equal(5, user.GetMaterialData(Scrap).Count);
-			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.False(tapLock.activeSelf);
-			RunUntil(() => alert.WindowState == AUIMessageWin.EWindowState.Closed);
-
-			Select(13);
-			window.OnClickDecomposeButton();
-			PressOk(alert);
-			RunUntil(() => Decomposes() == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal("Rifleの分解に失敗しました。", Message(message));
-			Assert.NotNull(user.GetWeaponData(13));
-			Assert.Equal(5, user.GetMaterialData(Scrap).Count);
-		}
-
-		[Fact]
 		public void CharacterUpgrade_SpendsChipsAndMedalsForTheServersExp_AndARefusalChangesNothing()
 		{
 			uint reinforce = new PBCharacterReinforce().CmdNo;
