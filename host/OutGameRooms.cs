@@ -158,6 +158,12 @@ namespace Host
 				Blanks.Set(w, "GoShopButton", Call.Add(w.gameObject, "GoShopButton", "OnClickShopButton"));
 				Blanks.Set(w, "CancelButton", Call.On(Blanks.Add<TemplateButtonController>(w.gameObject, "CancelButton"), "OnClickCloseButton"));
 			});
+			// each item box page's category strip moves on and back
+			Blanks.Shape<CUI_NewItemBoxWeapon>(CategoryArrows);
+			Blanks.Shape<CUI_NewItemBoxCostume>(CategoryArrows);
+			Blanks.Shape<CUI_NewItemBoxBaseMap>(CategoryArrows);
+			Blanks.Shape<CUI_NewItemBoxMaterial>(CategoryArrows);
+			Blanks.Shape<CUI_NewItemBoxRadioChat>(CategoryArrows);
 			// the age window's decide and close buttons
 			Blanks.Shape<ShopGoldAgeCheckWindow>(w =>
 			{
@@ -181,6 +187,12 @@ namespace Host
 				nodes.Add(node);
 			}
 			Blanks.Set(list, "nodeList", nodes);
+		}
+
+		static void CategoryArrows(Component page)
+		{
+			Call.Add(page.gameObject, "NextCategoryButton", "OnClick_MoveNextCategory");
+			Call.Add(page.gameObject, "PrevCategoryButton", "OnClick_MovePrevCategory");
 		}
 	}
 }
