@@ -158,6 +158,15 @@ namespace Host
 				Blanks.Set(w, "GoShopButton", Call.Add(w.gameObject, "GoShopButton", "OnClickShopButton"));
 				Blanks.Set(w, "CancelButton", Call.On(Blanks.Add<TemplateButtonController>(w.gameObject, "CancelButton"), "OnClickCloseButton"));
 			});
+			// the weapon page's bullet icon for each weapon type (the art is left out)
+			Blanks.Shape<CUI_NewCharacterCustom_MenuWeapon>(m => Blanks.Set(m, "m_BulletsSprite", new Sprite[9]));
+			// the character custom's weapon select window (a slot opens it): its status panel equips or removes the picked weapon
+			Prefab("Prefabs/UI/OutGame/SelectWeaponWindowNew", new[] { "SelectWeaponWindow" }, root => root.AddComponent<RectTransform>());
+			Blanks.Shape<SelectWeaponStatusPanel>(p =>
+			{
+				Blanks.SetIfNull(p, "equipButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "equipButton"), "OnClickEquipButton"));
+				Blanks.SetIfNull(p, "removeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
+			});
 			// each item box page's category strip moves on and back
 			Blanks.Shape<CUI_NewItemBoxWeapon>(CategoryArrows);
 			Blanks.Shape<CUI_NewItemBoxCostume>(CategoryArrows);

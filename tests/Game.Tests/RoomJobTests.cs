@@ -180,5 +180,25 @@ namespace Game.Tests
 			Assert.Equal("Rifleの分解に失敗しました。", Message(message));
 			Assert.NotNull(User.GetWeaponData(13));
 		}
+
+		[Fact]
+		public void CharacterCustom_AWeaponPickedForASlotIsSentAndComesBackAfterARelaunch()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10]},'PBPlayerWeaponResp':{'Weapons':[{'Id':31,'WeaponId':16777472,'Level':1,'WeaponReinforceParam':{}}]}");
+			using (var server = new LocalGameServer(true))
+			{
+				TitleToHome();
+				foreach (string name in new[] { "Equip", "Item0/SlotButton", "CategoryUnknown", "Content/0/Button", "equipButton" }) Line(name);
+				RunUntil(() => Commands(server).Contains(new PBCustomizeWeapon().CmdNo));
+				Assert.Equal(31, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeWeapon().CmdNo), new PBCustomizeWeapon()).Slot1Id);
+				EngineHost.Run(30);
+			}
+			EngineHost.Reset();
+			using (var server = new LocalGameServer(true))
+			{
+				TitleToHome();
+				RunUntil(() => User.GetCharacterData(User.PlayCharacterId)?.GetWeaponBelongingId(0) == 31);
+			}
+		}
 	}
 }
