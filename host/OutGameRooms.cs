@@ -77,16 +77,27 @@ namespace Host
 			});
 			// a weapon category list: a button for all weapons and one for each type, passing its category to the window's
 			// OnClickCategoryButton; the decompose panel's decompose button
+			// a category list: in the clothes window a button for each position (OnClickPositionButton), else one for all weapons
+			// and one for each weapon type (OnClickCategoryButton), each passing its category
 			Blanks.Shape<CategoryObjectController>(c =>
 			{
 				var objects = new System.Collections.Generic.List<GameObject>();
-				foreach (EWeaponType type in System.Enum.GetValues(typeof(EWeaponType)))
-				{
-					var category = Blanks.Add<SelectWeaponCategoryList>(c.gameObject, "Category" + type);
-					Blanks.Set(category, "type", type);
-					Call.On(category.gameObject.AddComponent<Button>(), "OnClickCategoryButton", category);
-					objects.Add(category.gameObject);
-				}
+				if (c.transform.parent != null && c.transform.parent.GetComponent<SelectClothesWindow>() != null)
+					foreach (var position in new[] { EClothesPosition.AccessoryHead, EClothesPosition.AccessoryFace, EClothesPosition.Tops, EClothesPosition.Bottoms })
+					{
+						var category = Blanks.Add<SelectClothesCategoryList>(c.gameObject, "Category" + position);
+						Blanks.Set(category, "position", position);
+						Call.On(category.gameObject.AddComponent<Button>(), "OnClickPositionButton", category);
+						objects.Add(category.gameObject);
+					}
+				else
+					foreach (EWeaponType type in System.Enum.GetValues(typeof(EWeaponType)))
+					{
+						var category = Blanks.Add<SelectWeaponCategoryList>(c.gameObject, "Category" + type);
+						Blanks.Set(category, "type", type);
+						Call.On(category.gameObject.AddComponent<Button>(), "OnClickCategoryButton", category);
+						objects.Add(category.gameObject);
+					}
 				Blanks.Set(c, "categoryObjectList", objects);
 			});
 			Blanks.Shape<WeaponDecomposeStatusPanel>(p => Blanks.Set(p, "m_DecomposeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "DecomposeButton"), "OnClickDecomposeButton")));
@@ -166,6 +177,24 @@ namespace Host
 			{
 				Blanks.SetIfNull(p, "equipButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "equipButton"), "OnClickEquipButton"));
 				Blanks.SetIfNull(p, "removeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
+			});
+			// the clothes window that the custom's clothes button opens: its list's rows, equip and remove
+			Scene("CharacterCustom", null, roots => Call.Add(roots[0], "SelectClothes", "OnClick_SelectClothes"));
+			Prefab("Prefabs/UI/OutGame/SelectClothesWindow", new[] { "SelectClothesWindow" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "EquipButton", Call.Add(root, "EquipButton", "OnClickEquipButton"));
+				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "RemoveButton", Call.Add(root, "RemoveButton", "OnClickRemoveButton"));
+			});
+			Blanks.Shape<SelectClothesList>(l =>
+			{
+				if (Blanks.Field(typeof(SelectClothesList), "dataListController").GetValue(l) != null) return;
+				var list = Blanks.Add<SelectClothesListController>(ScrollView(l.gameObject, "List"), "Content");
+				Blanks.Set(l, "dataListController", list);
+				var row = Blanks.Add<SelectClothesListNode>(list.gameObject, "Item");
+				Call.Add(row.gameObject, "Button", "OnClickClothesList", row);
+				Blanks.Fill(row.gameObject);
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 			});
 			// each item box page's category strip moves on and back
 			Blanks.Shape<CUI_NewItemBoxWeapon>(CategoryArrows);
