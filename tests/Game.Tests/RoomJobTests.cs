@@ -200,5 +200,17 @@ namespace Game.Tests
 				RunUntil(() => User.GetCharacterData(User.PlayCharacterId)?.GetWeaponBelongingId(0) == 31);
 			}
 		}
+
+		[Fact]
+		public void CharacterCustom_ACostumePickedInTheClothesWindowIsSent()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':101,'ItemType':5,'Num':1}]}");
+			uint costume = new PBCustomizeCostume().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Line(name);
+			RunUntil(() => Commands(server).Contains(costume));
+			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
+		}
 	}
 }
