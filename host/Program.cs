@@ -1,4 +1,5 @@
-// The start: plays the engine's part and no more. It loads the first scene (Startup) and runs frames until
+// The start: plays the engine's part and no more. It loads the first scene (Startup), or the scene named after the
+// frames as the editor plays it (SceneTable.Start), and runs frames until
 // Application.Quit, the engine log going to the console. It starts the game server's stand-in first and takes
 // the user's typed presses between frames.
 using System;
@@ -22,7 +23,7 @@ namespace Host
 			{
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", new Server.GameServer(Application.persistentDataPath) { Log = Console.Out }.Url);
 			}
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
+			SceneTable.Start(args.Length > 1 ? args[1] : null);
 			int frames = Presses.Run(maxFrames);
 			Console.WriteLine("host: stopped after " + frames + " frames" + (EngineHost.QuitRequested ? " (Application.Quit)" : ""));
 			return 0;

@@ -13,12 +13,31 @@ namespace Host
 		[Entries]
 		static void StartupEntries() => Scene("Startup", null, roots => Managers());
 
+		// the start: Startup, or (scene named) a scene played as the editor plays it: Startup's managers first, the static
+		// canvas's fade open (as after a fade-in), Application.isEditor true
+		public static void Start(string scene)
+		{
+			EngineHost.Editor = scene != null;
+			if (scene != null)
+			{
+				Managers();
+				var canvas = CUIManager.Instance.StaticCanvas;
+				canvas.fadeOutCall(EScreenFadeType.Black, 0f, false, 0f, () => canvas.fadeInCall(0f));
+			}
+			UnityEngine.SceneManagement.SceneManager.LoadScene(scene ?? "Startup");
+		}
+
 		// the managers in the scene being built (or the active one), their settings set and the rest blank
 		public static void Managers()
 		{
 			var roots = new System.Collections.Generic.List<System.Collections.Generic.List<Type>>();
 			foreach (Type t in s_managers) roots.Add(new System.Collections.Generic.List<Type> { t });
-			Build(roots, gos => Blanks.Set(gos[1].GetComponent<CWebSocketManager>(), "m_NetworkSettings", NetworkSettings()));
+			Build(roots, gos =>
+			{
+				Blanks.Set(gos[1].GetComponent<CWebSocketManager>(), "m_NetworkSettings", NetworkSettings());
+				// the map editor's settings: the shipped ones
+				Blanks.Set(gos[0].GetComponent<CResourceManager>(), "m_soMapEditorSettings", Resources.Load<CSO_MapEditorSettings>("ScriptableObjects/MapEditorSettings/MapEditorSettings"));
+			});
 		}
 
 		// the master server is this machine (MASTER_SERVER_IP), on the game server's port

@@ -56,7 +56,7 @@ namespace UnityEngine
 		internal static void ResetHandlers() { logMessageReceived = null; logMessageReceivedThreaded = null; quitting = null; focusChanged = null; lowMemory = null; targetFrameRate = -1; }
 
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static bool isEditor => false;
+		public static bool isEditor => EngineHost.Editor;
 		public static bool isPlaying => true;
 		public static string version => "1.0.0";
 		public static string unityVersion => "2017.4.0f1";

@@ -16,6 +16,20 @@ namespace UnityEngine.Events
 		internal void Add(Delegate d) { if (d != null) Calls.Add(d); }
 		internal void Remove(Delegate d) { int i = Calls.LastIndexOf(d); if (i >= 0) Calls.RemoveAt(i); }
 		internal Delegate[] Snapshot() => Calls.ToArray();
+		// the inspector's calls (persistent): a method of an object by name, with fixed arguments or the event's; a copy
+		// of the object that holds the event calls the copies of the targets (host API, as the editor's UnityEventTools)
+		[Serializable] class PersistentCall { public Object target; public string method; public object[] args; }
+		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+		public void AddPersistentCall(Object target, string method, params object[] args) => m_PersistentCalls.Add(new PersistentCall { target = target, method = method, args = args });
+		internal void InvokePersistent(params object[] eventArgs)
+		{
+			foreach (var c in m_PersistentCalls.ToArray())
+			{
+				object[] args = c.args.Length > 0 ? c.args : eventArgs;
+				var m = c.target.GetType().GetMethod(c.method, Array.ConvertAll(args, a => a.GetType())) ?? c.target.GetType().GetMethod(c.method, Type.EmptyTypes);
+				try { m.Invoke(c.target, m.GetParameters().Length == 0 ? null : args); } catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			}
+		}
 		public void RemoveAllListeners() => Calls.Clear();
 		public int GetPersistentEventCount() => 0;
 		public override string ToString() => base.ToString() + " " + GetType().FullName;
@@ -32,6 +46,7 @@ namespace UnityEngine.Events
 			{
 				try { d(); } catch (Exception e) { Debug.LogException(e); }
 			}
+			InvokePersistent();
 		}
 	}
 	[Serializable]
@@ -45,6 +60,7 @@ namespace UnityEngine.Events
 			{
 				try { d(arg0); } catch (Exception e) { Debug.LogException(e); }
 			}
+			InvokePersistent(arg0);
 		}
 	}
 	[Serializable]

@@ -11,6 +11,8 @@ namespace UnityEngine
 		public static float FrameStep { get; set; } = 1f / 60f;
 		public static bool QuitRequested => s_quit;
 		internal static void RequestQuit() => s_quit = true;
+		// Application.isEditor: the host plays a scene as the editor does
+		public static bool Editor { get; set; }
 
 		public static void RegisterScene(string name, Action build)
 		{
@@ -31,7 +33,7 @@ namespace UnityEngine
 			for (int pass = 0; pass < 4; pass++)
 				foreach (var g in Engine.s_gameObjects.ToArray()) if (!g.m_destroyed && g.transform.parent == null) Engine.DestroyNow(g);
 			Engine.Clear(); Coroutines.Clear(); Invokes.Clear(); SceneManager.Clear();
-			Time.Reset(); s_quit = false; s_fixedAcc = 0f; FrameStep = 1f / 60f;
+			Time.Reset(); s_quit = false; s_fixedAcc = 0f; FrameStep = 1f / 60f; Editor = false;
 			Application.ResetHandlers(); PlayerPrefs.Forget(); Screen.Reset(); Resources.Clear();
 		}
 
