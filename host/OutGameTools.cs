@@ -27,10 +27,16 @@ namespace Host
 				foreach (string f in new[] { "m_UICharacterList", "m_UIPCCharacterList", "m_UIExpressionList", "m_UIPostureList", "m_UIPCPostureList" })
 					AnimCheckList(roots[0].GetComponent<CUICharaAnimCheck>(), f);
 			});
+			// the EVC test's lists, its change buttons (one weapon list, index 0) and exit
 			Scene("EvcCustomTest", null, roots =>
 			{
 				foreach (string f in new[] { "m_UICharacterList", "m_UIClothesList" })
 					AnimCheckList(roots[1].GetComponent<CUIEvcCustomTest>(), f);
+				var info = roots[0].GetComponent<CGameInfo_EvcCustomTest>();
+				Blanks.Add<Button>(roots[1], "CharacterChange").onClick.AddListener(info.OnCharacterChangeButtonClick);
+				Blanks.Add<Button>(roots[1], "WeaponChange").onClick.AddListener(() => info.OnWeaponChangeButtonClick(0));
+				Blanks.Add<Button>(roots[1], "ClothesChange").onClick.AddListener(info.OnClothesChangeButtonClick);
+				Blanks.Add<Button>(roots[1], "Exit").onClick.AddListener(info.OnExitButtonClick);
 			});
 			// the camera is on the viewer's object; the model's head is the bone it follows
 			Scene("characterView", null, roots =>
@@ -40,21 +46,34 @@ namespace Host
 				Blanks.Child(model.gameObject, "Head", false);
 				roots[1].GetComponent<CCharacterViewCamera>().m_anime = model;
 			});
-			// one root; the cue list's scroll, the volume sliders with their value and mute texts, the 3D position
-			// window's two sliders, the display mode toggles with one on
+			// one root; the cue list's scroll, whose row holds a cue button that passes its row (one column, as the display
+			// mode's one toggle says), the volume sliders with their value and mute texts and mute buttons, the 3D position
+			// window's two sliders, the display mode toggles with one on; the all-stop, sort order, volume and 3D option
+			// buttons and the exit
 			Scene("SoundTest", new[] { "CGameInfo_SoundTest+CUISoundTest" }, roots =>
 			{
 				GameObject go = roots[0];
 				var ui = go.GetComponent<CUISoundTest>();
-				Blanks.Set(go.GetComponent<CGameInfo_SoundTest>(), "m_UI", ui);
+				var info = go.GetComponent<CGameInfo_SoundTest>();
+				Blanks.Set(info, "m_UI", ui);
 				Blanks.Add<Camera>(go, "Camera").gameObject.tag = "MainCamera";
-				Blanks.Add<CScrollEx>(go, "Scroll/Content");
+				var scroll = Blanks.Add<CScrollEx>(go, "Scroll/Content");
+				var row = Blanks.Add<CSoundTest_ScrollItemWideUseMng>(scroll.gameObject, "Item");
+				var wide = Blanks.Add<CSoundTest_ScrollItemWideUse>(row.gameObject, "Wide1");
+				var cue = Blanks.Add<CSoundTest_ScrollItem>(wide.gameObject, "Cue");
+				cue.gameObject.AddComponent<Button>().onClick.AddPersistentCall(ui, "OnPress_CueButton", cue);
+				wide.itemList.Add(cue);
+				row.list.Add(wide);
+				Blanks.Set(scroll, "m_ScrollItemBase", row.transform);
 				var parents = new GameObject[3];
 				for (int i = 0; i < 3; i++)
 				{
-					parents[i] = Blanks.Add<Slider>(go, "Volumes/Vol" + i + "/Slider").transform.parent.gameObject;
+					var slider = Blanks.Add<Slider>(go, "Volumes/Vol" + i + "/Slider");
+					parents[i] = slider.transform.parent.gameObject;
 					Blanks.Add<Text>(parents[i], "Text_Value");
 					Blanks.Add<Text>(parents[i], "Text_Mute");
+					slider.onValueChanged.AddListener(_ => ui.OnValueChange_Slider(slider));
+					Blanks.Add<Button>(parents[i], "Mute").onClick.AddListener(() => ui.OnPress_MuteButton(slider));
 				}
 				Blanks.Set(ui, "m_sliderParentList", parents);
 				foreach (var dir in new[] { Slider.Direction.LeftToRight, Slider.Direction.BottomToTop })
@@ -62,11 +81,23 @@ namespace Host
 					var s = Blanks.Add<Slider>(go, "3d/" + dir);
 					s.direction = dir;
 					Blanks.Add<Image>(s.gameObject, "Handle");
+					s.onValueChanged.AddListener(_ => ui.OnValueChange_3dPosSlider(s));
 				}
 				Blanks.Add<Image>(go, "3d/SoundPosImage");
 				Blanks.Set(ui, "m_3dOpionWindow", go.transform.Find("3d").gameObject);
-				Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1").isOn = true;
+				Blanks.Add<Button>(go, "3d/Reset3dPosition").onClick.AddListener(ui.OnPress_Reset3dPosition);
+				var effective = Blanks.Add<Text>(go, "3d/Effective/Text");
+				effective.transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.OnPress_3dEffective(effective));
+				var one = Blanks.Add<Toggle>(Blanks.Add<ToggleGroup>(go, "Disp").gameObject, "1");
+				one.isOn = true;
+				one.onValueChanged.AddListener(_ => ui.OnValueChange_DispMode(one));
 				Blanks.Set(ui, "m_dispModeToggleGroup", go.transform.Find("Disp").GetComponent<ToggleGroup>());
+				var order = Blanks.Add<Text>(go, "SortOrder/Text");
+				order.transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.OnPress_SortOrderChange(order));
+				Blanks.Add<Button>(go, "AllStop").onClick.AddListener(ui.OnPress_AllStopButton);
+				Blanks.Add<Button>(go, "VolumeOption").onClick.AddListener(ui.OnPress_VolumeOptionButton);
+				Blanks.Add<Button>(go, "3dOption").onClick.AddListener(ui.OnPress_3dOptionButton);
+				Blanks.Add<Button>(go, "Exit").onClick.AddListener(info.OnExitButtonClick);
 			});
 			// home shows its character with the class icon, a title for each shipped character and the four weapon slots,
 			// and its background panel passes taps on
@@ -96,7 +127,11 @@ namespace Host
 				Blanks.Add<Button>(roots[0], "GenerateButton").onClick.AddListener(roots[0].GetComponent<CGameInfo_DataConvert>().OnGenerate));
 			// the map editor: its info adds the controller once the HUD's scene is loaded; the field holds the main
 			// camera, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
-			Scene("Proto_GameField_MapEditor", new[] { "" }, roots => Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera");
+			Scene("Proto_GameField_MapEditor", new[] { "" }, roots =>
+			{
+				Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera";
+				Blanks.Add<UnityEngine.EventSystems.EventSystem>(roots[0], "EventSystem");
+			});
 			Scene("Proto_UI_MapEditor", new[] { "CUIMapEditorHud" }, roots =>
 			{
 				GameObject canvas = roots[0];
