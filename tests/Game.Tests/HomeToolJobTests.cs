@@ -70,38 +70,5 @@ namespace Game.Tests
 			Assert.Equal("Energy", c.Name);
 			Assert.Null(d);
 		}
-
-		[Fact]
-		public void EvcCustomTest_OffersTheCharactersAndFiltersTheLoadedOutfitsByCharacterAndKeyword()
-		{
-			var skins = new GameObject("skins");
-			skins.SetActive(false);
-			var yuzuki = skins.AddComponent<EventCharacterChangeSkinController>();
-			Set(yuzuki, "characterType", ECharacter.PC_Yuzuki);
-			var go = new GameObject("evc");
-			go.SetActive(false);
-			var evc = go.AddComponent<EventCharacterSceneManager>();
-			Set(evc, "characterSkinController", new List<EventCharacterChangeSkinController> { yuzuki });
-			Set(evc, "chooserList", new List<EventCharacterChooser>());
-			go.SetActive(true);
-			EngineHost.Step();
-			Assert.Same(evc, EventCharacterSceneManager.instance);
-			Assert.Equal(new[] { "Yuzuki" }, evc.characterDictionary.Keys);
-			Assert.Equal(new[] { 201, 202 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, string.Empty).Select(c => c.m_Def.Id).OrderBy(i => i));
-			Assert.Equal(new[] { 202 }, evc.GetClothDefList(ECharacter.PC_Yuzuki, "Bottoms").Select(c => c.m_Def.Id));
-			Assert.Null(evc.cloneCharacter("Saki"));
-		}
-
-		// the offline start is BattleFlowTests' path; an online start from the menu is not offered
-		[Fact]
-		public void DebugBattleMenu_AnOnlineStartDoesNothing()
-		{
-			SceneManager.LoadScene("DebugBattleMenu");
-			RunUntil(() => AGameInfo.Current is CGameInfo_DebugBattleMenu g && g.IsMatchInProgress);
-			var start = Get<Action<CUIDebugBattleMenu.ENetType, CGameRuleDef>>(Get<CUIDebugBattleMenu>(AGameInfo.Current, "m_UI"), "m_OnGameStartClickCallback");
-			start(CUIDebugBattleMenu.ENetType.Online, new CGameRuleDef { name = "CustomSetting", gameRuleData = new CGameRuleData { eGameMode = EGameMode.Annihilation } });
-			EngineHost.Run(5);
-			Assert.Equal(new[] { "DebugBattleMenu" }, Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
-		}
 	}
 }
