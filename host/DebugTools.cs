@@ -1,6 +1,5 @@
 // The table's debug tools, as a developer plays them in the editor: DebugHome's canvas and menus, the debug battle
-// menu's way back, the static canvas's debug objects and panel, and the tools' controls (map editor, sound test,
-// chara anim check, character viewer, EVC custom test).
+// menu's way back, the static canvas's debug objects and panel (the tools' own controls are in OutGameTools.cs).
 using System;
 using UnityEngine;
 using UnityEngine.Events;

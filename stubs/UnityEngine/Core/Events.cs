@@ -31,7 +31,7 @@ namespace UnityEngine.Events
 			}
 		}
 		public void RemoveAllListeners() => Calls.Clear();
-		public int GetPersistentEventCount() => 0;
+		public int GetPersistentEventCount() => m_PersistentCalls.Count;
 		public override string ToString() => base.ToString() + " " + GetType().FullName;
 	}
 
