@@ -27,14 +27,26 @@ namespace Host
 				foreach (string f in new[] { "m_UICharacterList", "m_UIPCCharacterList", "m_UIExpressionList", "m_UIPostureList", "m_UIPCPostureList" })
 					AnimCheckList(roots[0].GetComponent<CUICharaAnimCheck>(), f);
 			});
-			// the EVC test's lists, its change buttons (one weapon list, index 0) and exit
+			// the EVC test's lists (a weapon list for each weapon type, in the type's order), its change buttons (a weapon
+			// list's passes its index) and exit
 			Scene("EvcCustomTest", null, roots =>
 			{
+				var ui = roots[1].GetComponent<CUIEvcCustomTest>();
 				foreach (string f in new[] { "m_UICharacterList", "m_UIClothesList" })
-					AnimCheckList(roots[1].GetComponent<CUIEvcCustomTest>(), f);
+					AnimCheckList(ui, f);
 				var info = roots[0].GetComponent<CGameInfo_EvcCustomTest>();
 				Blanks.Add<Button>(roots[1], "CharacterChange").onClick.AddListener(info.OnCharacterChangeButtonClick);
-				Blanks.Add<Button>(roots[1], "WeaponChange").onClick.AddListener(() => info.OnWeaponChangeButtonClick(0));
+				var weapons = new System.Collections.Generic.List<CUIItemList_CharaAnimCheck>();
+				for (int i = 0; i < (int)EWeaponType.SubmachineGun; i++)
+				{
+					int index = i;
+					var list = Blanks.Add<CUIItemList_CharaAnimCheck>(roots[1], "UIWeaponList" + (EWeaponType)(i + 1));
+					Blanks.Set(list, "m_ItemPrefab", Blanks.Add<CUIListItem_CharaAnimCheck>(list.gameObject, "Item").gameObject);
+					weapons.Add(list);
+					Blanks.Add<Button>(roots[1], "WeaponChange" + (EWeaponType)(i + 1)).onClick.AddListener(() => info.OnWeaponChangeButtonClick(index));
+				}
+				Blanks.Set(ui, "m_UIWeaponList", weapons);
+				Blanks.Set(ui, "m_WeaponListRoot", weapons.Select(l => l.gameObject).ToList());
 				Blanks.Add<Button>(roots[1], "ClothesChange").onClick.AddListener(info.OnClothesChangeButtonClick);
 				Blanks.Add<Button>(roots[1], "Exit").onClick.AddListener(info.OnExitButtonClick);
 			});
