@@ -3,7 +3,7 @@
 // that CWebSocketManager opens, framed as the client reads them (4-byte little-endian command number, protobuf body).
 // Each request gets the reply its caller casts to (the class of command + 1, named ...Resp) with the success status and
 // the values of the request where the reply has the same fields; a command it does not know gets PBErrorOnServer.
-// It keeps one player in GameServer.json under the data folder, filled only from what the client sent, and answers the
+// It keeps one player in GameServer.json under the data folder, as the user wrote it and the requests change it, and answers the
 // asset host's download steps (bundle manifest, sound, movie) with nothing to download. No prices, draws, drops,
 // rankings or matchmaking of its own: every value comes from a request or from its clock.
 using System;
@@ -206,8 +206,15 @@ namespace Server
 				// read without a check for null
 				r.StoryBattle = new PBPlayerInfoResp.StoryHistory();
 				r.MultiBattle = new PBPlayerInfoResp.BattleHistory();
-				// the character last reported, else the client's first own one
-				if (r.LastCharacterId == 0) r.LastCharacterId = CResourceManager.PresetCharacterIdList[0];
+				break;
+			case PBGetReceiveItemResp r when request is PBGetReceiveItem q:
+				r.ReceiveItems = q.ItemIdList.Select(id => new PBGetReceiveItemResp.ReceiveItem { ItemId = id, Status = PBGetReceiveItemResp.Status.SUCCESS }).ToList();
+				break;
+			case PBTreasureOpenResp r when request is PBTreasureOpen q:
+				r.OpenBeginDate = long.Parse(Find(Of("PBTreasureListResp"), "TreasureBoxes", "Id", q.Id.ToString())?["OpenBeginDate"]?.ToString() ?? "0");
+				break;
+			case PBMigrationResp r when request is PBMigration q:
+				if (!Migrates(q)) r.status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE;
 				break;
 			}
 			// a required string left empty is sent as ""
@@ -246,6 +253,41 @@ namespace Server
 			case PBUpdateTutorial q:
 				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one
 				if (q.TutorialStatus > Kept("TutorialStatus")) m_Player["TutorialStatus"] = q.TutorialStatus.ToString();
+				// the weapon picked in the tutorial joins the player's weapons (its belonging id from the clock)
+				if (q.ServiceWeaponId != 0) Entry(Of("PBPlayerWeaponResp"), "Weapons", "Id", (now % int.MaxValue).ToString())["WeaponId"] = q.ServiceWeaponId;
+				break;
+			case PBDebug q:
+				// the debug panel's gold (free gold) and medals are added; its stamina recovery fills the stamina up to the kept maximum
+				m_Player["GiftGold"] = (Kept("GiftGold") + q.Gold).ToString();
+				m_Player["Medal"] = (Kept("Medal") + q.Medal).ToString();
+				if (q.Stamina && m_Player["MaxStamina"] != null) m_Player["Stamina"] = m_Player["MaxStamina"].ToString();
+				break;
+			case PBGetReceiveItem q:
+				Drop(Of("PBReceiveItemBoxListResp"), "ReceiveItemList", "Id", q.ItemIdList.Select(i => i.ToString()));
+				break;
+			case PBSellItem q:
+				Drop(Of("PBPlayerWeaponResp"), "Weapons", "Id", q.SellItems.Where(i => i.SellType == (int)ERewardItemType.WEAPON).Select(i => i.SellItemId.ToString()));
+				break;
+			case PBWeaponDecompose q:
+				Drop(Of("PBPlayerWeaponResp"), "Weapons", "Id", new[] { q.WeaponId.ToString() });
+				break;
+			case PBTreasureOpen q when Find(Of("PBTreasureListResp"), "TreasureBoxes", "Id", q.Id.ToString()) is JsonObject box:
+				box["Status"] = "OPENING";
+				box["OpenBeginDate"] = DateTime.UtcNow.Ticks.ToString();
+				break;
+			case PBTreasureOpenReceipt q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBTreasureSpeedOpen q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBTreasureDestruction q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBMigrationCodeGenerate q:
+				// a code from the clock, kept with the request's password
+				Of("PBMigrationCodeGenerateResp")["MigrationCode"] = DateTime.UtcNow.Ticks.ToString("X");
+				Of("PBMigrationCodeGenerateResp")["Password"] = q.Password;
 				break;
 			case PBCreateClan q:
 				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
@@ -271,14 +313,26 @@ namespace Server
 		// what is kept for one reply class
 		JsonObject Of(string i_Reply) => m_Player[i_Reply] as JsonObject ?? (JsonObject)(m_Player[i_Reply] = new JsonObject());
 
-		// the list entry whose key field holds that value, added if there is none
+		// the list entry whose key field holds that value, or none
+		static JsonObject Find(JsonObject i_Reply, string i_List, string i_Key, string i_Value) => (i_Reply[i_List] as JsonArray)?.OfType<JsonObject>().FirstOrDefault(o => o[i_Key]?.ToString() == i_Value);
+
+		// that entry, added if there is none
 		static JsonObject Entry(JsonObject i_Reply, string i_List, string i_Key, string i_Value)
 		{
-			var list = i_Reply[i_List] as JsonArray ?? (JsonArray)(i_Reply[i_List] = new JsonArray());
-			var e = list.OfType<JsonObject>().FirstOrDefault(o => o[i_Key]?.ToString() == i_Value);
-			if (e == null) list.Add(e = new JsonObject { [i_Key] = i_Value });
+			var e = Find(i_Reply, i_List, i_Key, i_Value);
+			if (e == null) (i_Reply[i_List] as JsonArray ?? (JsonArray)(i_Reply[i_List] = new JsonArray())).Add(e = new JsonObject { [i_Key] = i_Value });
 			return e;
 		}
+
+		// the entries whose key field holds one of those values leave the list
+		static void Drop(JsonObject i_Reply, string i_List, string i_Key, IEnumerable<string> i_Values)
+		{
+			if (i_Reply[i_List] is JsonArray list)
+				foreach (var e in list.OfType<JsonObject>().Where(o => i_Values.Contains(o[i_Key]?.ToString())).ToList()) list.Remove(e);
+		}
+
+		// the code and password that the last code generation kept
+		bool Migrates(PBMigration i_Request) => m_Player["PBMigrationCodeGenerateResp"] is JsonObject m && m["MigrationCode"]?.ToString() == i_Request.MigrationCode && m["Password"]?.ToString() == i_Request.Password;
 
 		int Kept(string i_Name) => m_Player.TryGetPropertyValue(i_Name, out var v) ? int.Parse(v.ToString()) : 0;
 
@@ -309,15 +363,15 @@ namespace Server
 			}
 		}
 
-		// the strings a kept list or message leaves out are sent as ""
+		// the strings and messages a kept list or message leaves out are sent empty
 		static object Blank(object i_Value)
 		{
 			foreach (var o in i_Value is System.Collections.IList l ? l.Cast<object>() : new[] { i_Value })
 			{
-				foreach (var p in o.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+				foreach (var p in o.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0 && (!IsScalar(p.PropertyType) || p.PropertyType == typeof(string))))
 				{
-					if (p.PropertyType == typeof(string) && p.GetValue(o) == null) p.SetValue(o, "");
-					else if (!IsScalar(p.PropertyType) && p.GetValue(o) is object v) Blank(v);
+					if (p.GetValue(o) == null && !typeof(System.Collections.IList).IsAssignableFrom(p.PropertyType)) p.SetValue(o, p.PropertyType == typeof(string) ? "" : Activator.CreateInstance(p.PropertyType));
+					if (p.GetValue(o) is object v && !(v is string)) Blank(v);
 				}
 			}
 			return i_Value;
