@@ -230,8 +230,8 @@ namespace Server
 			return reply;
 		}
 
-		// the player's state, from what the client sent: identity, name, tutorial step, last character, comment, customise values
-		// and the clan it created
+		// what the client's requests name: identity, name, tutorial step and its weapon, last character, comment, customise values,
+		// the debug panel's grants, the entries a request takes away, the migration code and the clan it created
 		void Keep(PBBase i_Request)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -275,14 +275,11 @@ namespace Server
 				box["Status"] = "OPENING";
 				box["OpenBeginDate"] = DateTime.UtcNow.Ticks.ToString();
 				break;
-			case PBTreasureOpenReceipt q:
-				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
-				break;
-			case PBTreasureSpeedOpen q:
-				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
-				break;
-			case PBTreasureDestruction q:
-				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+			case PBTreasureOpenReceipt _:
+			case PBTreasureSpeedOpen _:
+			case PBTreasureDestruction _:
+				// an opened or destroyed box
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { i_Request.GetType().GetProperty("Id").GetValue(i_Request).ToString() });
 				break;
 			case PBMigrationCodeGenerate q:
 				// a code from the clock, kept with the request's password
