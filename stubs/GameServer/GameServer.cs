@@ -253,8 +253,14 @@ namespace Server
 			case PBUpdateTutorial q:
 				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one
 				if (q.TutorialStatus > Kept("TutorialStatus")) m_Player["TutorialStatus"] = q.TutorialStatus.ToString();
-				// the weapon picked in the tutorial joins the player's weapons (its belonging id from the clock)
-				if (q.ServiceWeaponId != 0) Entry(Of("PBPlayerWeaponResp"), "Weapons", "Id", (now % int.MaxValue).ToString())["WeaponId"] = q.ServiceWeaponId;
+				// the weapon picked in the tutorial joins the player's weapons (its belonging id from the clock), held in the
+				// played character's first slot
+				if (q.ServiceWeaponId != 0)
+				{
+					string weapon = (now % int.MaxValue).ToString();
+					Entry(Of("PBPlayerWeaponResp"), "Weapons", "Id", weapon)["WeaponId"] = q.ServiceWeaponId;
+					Entry(Of("PBCharacterInfoResp"), "CharacterInfo", "CharacterId", Kept("LastCharacterId").ToString())["WeaponSlot1Id"] = weapon;
+				}
 				break;
 			case PBDebug q:
 				// the debug panel's gold (free gold) and medals are added; its stamina recovery fills the stamina up to the kept maximum

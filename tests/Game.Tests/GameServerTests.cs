@@ -47,6 +47,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTutorialsWeaponPick_JoinsTheWeapons_InThePlayedCharactersFirstSlot()
+		{
+			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"400\"}");
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Startup");
+			Line("press StartButton", "StartButton");
+			Line("press Rifle", "Rifle");
+			Line("press AfterOkButton", "AfterOkButton");
+			RunUntil(() => User.GetCharacterData(1)?.GetWeaponDataFromSlot(0) != null, 1800);
+			Assert.Equal(16777472, User.GetCharacterData(1).GetWeaponDataFromSlot(0).WeaponId);
+		}
+
+		[Fact]
 		public void AWrongMigrationCodeTypedOnTheTitle_IsRefused_TheGeneratedOneGoesToTheTitle()
 		{
 			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), Player + "\"PBMigrationCodeGenerateResp\":{\"MigrationCode\":\"8DE3A1B2C4D5E6F\",\"Password\":\"SECRET12\"}}");
