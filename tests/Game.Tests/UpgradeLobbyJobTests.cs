@@ -50,7 +50,8 @@ namespace Game.Tests
 			info.OnGenerate();
 			RunUntil(() => code.text == "ABCD1234EFGH");
 			var form = server.Requests.Single(r => LocalGameServer.CommandOf(r) == generate);
-			Assert.Equal("password1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
+			// the fields upper-case what is typed
+			Assert.Equal("PASSWORD1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
 		}
 
 		[Fact]
