@@ -85,5 +85,35 @@ namespace Game.Tests
 			Opened<CGameInfo_Home>("home");
 			Assert.Empty(errors);
 		}
+
+		// home's sync, a window after another: the unlock panels end at taps, the rank change closes, the review's
+		// answer goes to the server (and the store opens), the information closes, the opened-treasure notice is declined
+		[Fact]
+		public void HomeSync_TheUserTapsThroughTheUnlockPanels_RankChange_Review_Information_AndTreasureNotice()
+		{
+			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\","
+				+ "\"PrevPlayerRank\":\"2\",\"PlayerRank\":\"3\",\"ReviewPopup\":\"true\",\"IsNewInfo\":\"true\",\"TreasureOpenedCount\":\"1\"}");
+			using var server = new LocalGameServer(true);
+			var log = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
+			var errors = StartHome();
+			Line("press StoryUnlockPanel", "StoryUnlockPanel");
+			// a tap a character
+			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel"));
+			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : Host.Presses.Handle("").Contains("HomeRankChangeWindow"));
+			foreach (string name in new[] { "HomeRankChangeWindow(Clone)/CloseButton", "SatisfiedButton", "ReviewButton" })
+				Line("press " + name, name);
+			// the information opens once the review has closed and opened the store
+			RunUntil(() => log.Exists(m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id=")));
+			for (int i = 0; i < 5; i++) EngineHost.Step();
+			Line("press Information/CloseButton", "CloseButton");
+			var notice = TestTree.Get<CUICmnMessageWin>(HomeSceneManager.instance, "opendTreasureWindow");
+			RunUntil(() => notice.WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("press CancelButton", "CancelButton");
+			RunUntil(() => !notice.isActiveAndEnabled);
+			var review = System.Linq.Enumerable.Single(server.Requests, r => LocalGameServer.CommandOf(r) == new Pb.PBReviewResult().CmdNo);
+			Assert.Equal(Pb.PBReviewResult.Result.SATISFIED_REVIEW, TestTree.Sent(review, new Pb.PBReviewResult()).result);
+			Assert.Empty(errors);
+		}
 	}
 }

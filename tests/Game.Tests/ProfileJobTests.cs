@@ -85,7 +85,8 @@ namespace Game.Tests
 			var (rankText, diffText, timeText) = (Get<Text>(window, "currentRankingtText"), Get<Text>(window, "rankingDiffText"), Get<Text>(window, "updateTimeText"));
 
 			// the funds panel's rank button
-			UnityEngine.Object.FindObjectOfType<CUIFundagePanel>().OpenPlayerRankWindow();
+			RunUntil(() => Host.Presses.Handle("").Contains("PlayerRankButton"));
+			Host.Presses.Handle("press PlayerRankButton");
 			RunUntil(() => rankText.text == "3");
 			Assert.Equal(new[] { "Top", "Me" }, Get<List<RankRankingEntryData>>(list, "m_DataList").Select(e => e.PlayerName));
 			Assert.Equal(("2", "01/01 12:00"), (diffText.text, timeText.text));

@@ -54,26 +54,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Review_SatisfiedReviewSendsTheResultAndOpensTheStore()
-		{
-			uint review = new PBReviewResult().CmdNo;
-			using var server = new LocalGameServer(true);
-			var log = new List<string>();
-			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
-			// home opens its review window when the server asks for a review
-			Screens();
-			SceneManager.LoadScene("home");
-			RunUntil(() => AGameInfo.Current is CGameInfo_Home info && info.IsMatchInProgress);
-			var home = UnityEngine.Object.FindObjectOfType<CUIHome>();
-			bool closed = false;
-			home.OpenReviewPopup(() => closed = true);
-			Get<ReviewWindow>(home, "reviewWindow").OnClickReviewButton();
-			RunUntil(() => closed && server.Requests.Any(r => LocalGameServer.CommandOf(r) == review));
-			Assert.Contains(log, m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id="));
-			Assert.Equal(PBReviewResult.Result.SATISFIED_REVIEW, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == review), new PBReviewResult()).result);
-		}
-
-		[Fact]
 		public void GlobalChat_LoadsTopicsAndSelectingOneShowsItsBoard()
 		{
 			using var server = new LocalGameServer()

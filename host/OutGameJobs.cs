@@ -1,0 +1,66 @@
+// The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
+// change, review, information) and its rank window button; what their code needs beyond the blank rule.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameJobs()
+		{
+			Scene("home", null, roots =>
+			{
+				var manager = roots[2].GetComponent<HomeSceneManager>();
+				// the story unlock panel ends (Exit) at a tap on it; the character unlock panel shows the next character
+				var story = Blanks.Add<StoryUnlockPanel>(roots[1], "StoryUnlockPanel");
+				story.gameObject.AddComponent<Button>().onClick.AddListener(story.Exit);
+				story.gameObject.SetActive(false);
+				Blanks.Set(manager, "storyUnlockPanel", story);
+				var chara = Blanks.Add<CharacterUnlockPanel>(roots[1], "CharacterUnlockPanel");
+				chara.gameObject.AddComponent<Button>().onClick.AddListener(chara.ButtonOpenShowNext);
+				// its first skill line, which the lines beyond are copied from
+				Blanks.Set(chara, "characterSkillList", new List<Text> { Blanks.Add<Text>(chara.gameObject, "Skill") });
+				chara.gameObject.SetActive(false);
+				Blanks.Set(manager, "characterUnlockPanel", chara);
+				// the rank change window that the sync makes its copy of
+				var rank = Blanks.Add<HomeRankChangeWindow>(roots[1], "HomeRankChangeWindow");
+				rank.gameObject.SetActive(false);
+				Blanks.Set(manager, "homeRankChangeWindow", rank.gameObject);
+				// the review window's three button sets: the first question, then the satisfied and the dissatisfied answers
+				var review = Blanks.Add<ReviewWindow>(roots[1], "ReviewWindow");
+				review.gameObject.SetActive(false);
+				Blanks.Set(roots[1].GetComponent<CUIHome>(), "reviewWindow", review);
+				var sets = new List<GameObject>();
+				foreach (var set in new (string, UnityEngine.Events.UnityAction, string, UnityEngine.Events.UnityAction, string, UnityEngine.Events.UnityAction)[] {
+					("SatisfiedButton", review.OnClickSatisfiedButton, "DissatisfiedButton", review.OnClickDissatisfiedButton, null, null),
+					("ReviewButton", review.OnClickReviewButton, "AfterButton", review.OnClickAfterButton, "SatisfiedCloseButton", review.OnClickSatisfiedCloseButton),
+					("RequestButton", review.OnClickRequestButton, "DissatisfiedCloseButton", review.OnClickDissatisfiedCloseButton, null, null) })
+				{
+					var go = Blanks.Child(review.gameObject, "ButtonSet" + sets.Count).gameObject;
+					Button(go.transform, set.Item1, set.Item2);
+					Button(go.transform, set.Item3, set.Item4);
+					if (set.Item5 != null) Button(go.transform, set.Item5, set.Item6);
+					sets.Add(go);
+				}
+				Blanks.Set(review, "buttonSet", sets);
+				// its request view is home's information window
+				var banner = Blanks.Add<HomeSceneEventBannerController>(roots[1], "eventBannerController");
+				Blanks.Set(roots[1].GetComponent<CUIHome>(), "eventBannerController", banner);
+				Blanks.Set(review, "eventcontroller", banner);
+				// the rank window's button on the funds panel's rank
+				var funds = Blanks.Add<CUIFundagePanel>(roots[1], "FundagePanel");
+				Button(funds, "PlayerRankButton", funds.OpenPlayerRankWindow);
+			});
+			// the information window, hidden until opened, with its close button inside it
+			Blanks.Shape<HomeSceneEventBannerController>(c =>
+			{
+				var root = Blanks.Child(c.gameObject, "Information").gameObject;
+				root.SetActive(false);
+				Blanks.SetIfNull(c, "m_EventInformation", new CEventInformationParts { m_Root = root, m_CloseButton = Blanks.Add<Button>(root, "CloseButton") });
+			});
+		}
+	}
+}
