@@ -1,5 +1,5 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
-// change, review, information) and its rank window button; what their code needs beyond the blank rule.
+// change, review, information) and its rank window button, the receiving box's buttons; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,6 +53,13 @@ namespace Host
 				// the rank window's button on the funds panel's rank
 				var funds = Blanks.Add<CUIFundagePanel>(roots[1], "FundagePanel");
 				Button(funds, "PlayerRankButton", funds.OpenPlayerRankWindow);
+			});
+			// the receiving box's receive-all button and its history tab
+			Scene("ReceivingBox", null, roots =>
+			{
+				var ui = roots[1].GetComponent<CUIReceivingBox>();
+				Button(ui, "ReceiveButton", ui.OnClick_Receive);
+				Button(ui, "LogTab", ui.OnClick_LogTab);
 			});
 			// the information window, hidden until opened, with its close button inside it
 			Blanks.Shape<HomeSceneEventBannerController>(c =>

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 受け取りBOX画面: fetches the box from the server when it opens, lists it, picks up the rows the
-/// player selected with the receive button, and fetches the received log for the log tab
+/// 受け取りBOX画面: fetches the box from the server when it opens, lists it, picks up a row's item
+/// with its button or every row with the receive button, and fetches the received log for the log tab
 /// </summary>
 public class CUIReceivingBox : MonoBehaviour
 {
@@ -68,20 +68,22 @@ public class CUIReceivingBox : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Toggles the row's selection for receiving.
+	/// A row's receive button: picks up that row's item.
 	/// </summary>
 	public void OnClick_GetClolumItem( IUserReceiveBoxData i_Data )
 	{
 		if( i_Data == null ) return;
-		if( !m_SelectedIdSet.Remove( i_Data.Id ) ) m_SelectedIdSet.Add( i_Data.Id );
+		m_SelectedIdSet.Add( i_Data.Id );
+		OnClick_Receive();
 	}
 
 	/// <summary>
-	/// 受け取りボタン: picks up the selected rows; a row the server refuses for the cap gets the
-	/// money-over warning
+	/// 受け取りボタン: picks up the row given (or, with none, every row); a row the server refuses
+	/// for the cap gets the money-over warning
 	/// </summary>
 	public void OnClick_Receive()
 	{
+		if( m_SelectedIdSet.Count == 0 ) GetList( CUIReceivingBoxScrollExItemView.EBoxType.NONE_GET_ITEM ).ForEach( d => m_SelectedIdSet.Add( d.Id ) );
 		if( m_SelectedIdSet.Count == 0 ) return;
 		CSaveDataManager.Instance.PickUpUserDataReceiveBoxDataAsync( new List<Guid>( m_SelectedIdSet ), ( CUserData.EDBResult i_Result, List<KeyValuePair<Guid, CUserData.EDBResult>> i_ErrorList ) =>
 		{
