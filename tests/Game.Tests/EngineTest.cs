@@ -21,6 +21,8 @@ namespace Game.Tests
 			// as in a new process: the server clock offset that a time sync leaves behind, the shop's products loaded
 			typeof(CWebRequestManager).GetField("ServerDiff", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, TimeSpan.Zero);
 			SingletonBase<ShopDataManager>.Instance = null;
+			// and no back action left from another screen
+			BackHistoryManager.Instance.StackReset();
 		}
 
 		protected static void RunUntil(Func<bool> done, int maxFrames = 600)
@@ -63,8 +65,9 @@ namespace Game.Tests
 		// a master-data def beside the shipped ones (a shipped file of the same name is replaced)
 		protected void Def(string folder, string json, string name = "def") => Resource("ScriptableObjects/" + folder + "/" + name + ".json", "{\"m_Def\":" + json + "}");
 
-		// a player whom the server's stand-in keeps as registered, the tutorial done (write before the stand-in starts)
-		protected void PastTheTutorial() => File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"}");
+		// a player whom the server's stand-in keeps as registered, the tutorial done, with more stored reply fields (",..." JSON)
+		// (write before the stand-in starts)
+		protected void PastTheTutorial(string i_More = "") => File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"" + i_More + "}");
 
 		// the program's way home: Startup, Title's Start pressed, home opened
 		protected static void TitleToHome()

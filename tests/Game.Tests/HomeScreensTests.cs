@@ -91,18 +91,17 @@ namespace Game.Tests
 		[Fact]
 		public void HomeSync_TheUserTapsThroughTheUnlockPanels_RankChange_Review_Information_AndTreasureNotice()
 		{
-			System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\","
-				+ "\"PrevPlayerRank\":\"2\",\"PlayerRank\":\"3\",\"ReviewPopup\":\"true\",\"IsNewInfo\":\"true\",\"TreasureOpenedCount\":\"1\"}");
+			PastTheTutorial(",\"PrevPlayerRank\":2,\"PlayerRank\":3,\"ReviewPopup\":true,\"IsNewInfo\":true,\"TreasureOpenedCount\":1");
 			using var server = new LocalGameServer(true);
 			var log = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
 			var errors = StartHome();
 			Line("press StoryUnlockPanel", "StoryUnlockPanel");
-			// a tap a character
-			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel"));
-			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : Host.Presses.Handle("").Contains("HomeRankChangeWindow"));
-			foreach (string name in new[] { "HomeRankChangeWindow(Clone)/CloseButton", "SatisfiedButton", "ReviewButton" })
-				Line("press " + name, name);
+			// a tap a character not yet viewed
+			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : HomeSceneManager.instance.transform.Find("HomeRankChangeWindow(Clone)"));
+			Line("press HomeRankChangeWindow(Clone)/CloseButton", "CloseButton");
+			Line("press SatisfiedButton", "SatisfiedButton");
+			Line("press ReviewButton", "ReviewButton");
 			// the information opens once the review has closed and opened the store
 			RunUntil(() => log.Exists(m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id=")));
 			for (int i = 0; i < 5; i++) EngineHost.Step();

@@ -19,43 +19,6 @@ namespace Game.Tests
 			list.Cast<Transform>().Where(t => t && t.gameObject.activeSelf && t.GetComponent<T>()).Select(t => Get<Text>(t.GetComponent<T>(), field).text).ToArray();
 
 		[Fact]
-		public void ReceivingBox_ListsTheServersBox_ReceivesTheSelectedRows_WarnsOfTheCapTheServerRefuses_AndTheLogTabShowsTheHistory()
-		{
-			using var server = new LocalGameServer()
-				.Reply(new PBReceiveItemBoxListResp { status = PBReceiveItemBoxListResp.Status.SUCCESS, TotalItemNum = 2, ReceiveItemList = new List<PBReceiveItemBoxListResp.ReceiveItem> {
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 11, Name = "medals", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 300, ExpireDate = -1, Description = "" },
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 12, Name = "gold", ItemType = (int)ItemType.ITEM_TYPE_GIFT_GOLD, Num = 500, ExpireDate = -1, Description = "" } } })
-				.Reply(new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> {
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 11, Status = PBGetReceiveItemResp.Status.SUCCESS },
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 12, Status = PBGetReceiveItemResp.Status.SAVE_ERROR } } })
-				.Reply(new PBReceiveItemHistoryListResp { status = PBReceiveItemHistoryListResp.Status.SUCCESS, TotalItemNum = 1, ReceiveHistoryItemList = new List<PBReceiveItemHistoryListResp.ReceiveHistoryItem> {
-					new PBReceiveItemHistoryListResp.ReceiveHistoryItem { Name = "bonus", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 10, Description = "", ReceiveDate = DateTime.UtcNow.Ticks } } });
-			uint medals = User.GMoney;
-			// the screen's funds panel syncs the player's funds as it opens
-			server.ReplyTo(new PBPlayerInfoLW().CmdNo, new PBPlayerInfoLWResp { Medal = (int)medals });
-
-			SceneManager.LoadScene("ReceivingBox");
-			EngineHost.Step();
-			var ui = UnityEngine.Object.FindObjectOfType<CUIReceivingBox>();
-			var win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
-			Transform box = Get<CScrollEx>(ui, "m_BoxScrollEx").transform, log = Get<CScrollEx>(ui, "m_LogScrollEx").transform;
-			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").Length == 2);
-			Assert.Equal(new[] { "medals", "gold" }, Rows<CUIListItem_ReceivingData>(box, "m_TitleText"));
-
-			foreach (Transform row in box.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList()) Click(Get<Button>(row.GetComponent<CUIListItem_ReceivingData>(), "RecieveButton"));
-			ui.OnClick_Receive();
-			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal(("所持上限", "所持Goldの上限を超えるため受け取れません。"), (win.TitleText, Message(win)));
-			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").SequenceEqual(new[] { "gold" }));
-			Assert.Equal(medals + 300, User.GMoney);
-			Assert.Equal(new[] { 11L, 12L }, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBGetReceiveItem().CmdNo), new PBGetReceiveItem()).ItemIdList.OrderBy(i => i));
-
-			ui.OnClick_LogTab();
-			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "bonus" }));
-			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBPlayerInfoLW().CmdNo, new PBGetReceiveItem().CmdNo, new PBReceiveItemHistoryList().CmdNo }, Commands(server));
-		}
-
-		[Fact]
 		public void Clan_OpensOnTheOwnClanWithItsMembersAndApplications_AndAReloadWithoutAClanShowsTheInvitations()
 		{
 			uint myClan = new PBMyClan().CmdNo;

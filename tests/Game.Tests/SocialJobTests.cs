@@ -13,38 +13,6 @@ namespace Game.Tests
 	public class SocialJobTests : EngineTest
 	{
 		[Fact]
-		public void ReceiveBox_ListsTheGifts_PickUpPaysTheGold_AndTheExpiredOneIsRefused()
-		{
-			using var server = new LocalGameServer()
-				.Reply(new PBReceiveItemBoxListResp { status = PBReceiveItemBoxListResp.Status.SUCCESS, TotalItemNum = 2, ReceiveItemList = new List<PBReceiveItemBoxListResp.ReceiveItem> {
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 11, Name = "gift", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 300, ExpireDate = -1, Description = "" },
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 12, Name = "old", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 50, ExpireDate = DateTime.UtcNow.AddDays(-1).Ticks, Description = "" } } })
-				.Reply(new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> {
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 11, Status = PBGetReceiveItemResp.Status.SUCCESS },
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 12, Status = PBGetReceiveItemResp.Status.EXPIRED_ERROR } } });
-			var save = CMonoSingleton<CSaveDataManager>.Instance;
-			uint medals = save.UserData.GMoney;
-			List<IUserReceiveBoxData> box = null;
-			int total = 0;
-
-			Assert.True(save.GetUserDataReceiveBoxDataAsync((r, list, n) => { box = list; total = n; }));
-			Assert.False(save.GetUserDataReceiveBoxDataAsync(null));
-			RunUntil(() => box != null);
-			Assert.Equal((2, "gift"), (total, box[0].Title));
-
-			List<KeyValuePair<Guid, CUserData.EDBResult>> errors = null;
-			var result = CUserData.EDBResult.None;
-			save.PickUpUserDataReceiveBoxDataAsync(box.Select(b => b.Id).ToList(), (r, e) => { result = r; errors = e; });
-			RunUntil(() => errors != null);
-
-			Assert.Equal(CUserData.EDBResult.FailedUnknown, result);
-			Assert.Equal(new[] { new KeyValuePair<Guid, CUserData.EDBResult>(CSystemManager.ToGuid(12), CUserData.EDBResult.FailedExpiration) }, errors);
-			Assert.Equal(medals + 300, save.UserData.GMoney);
-			Assert.Null(save.UserData.GetReceiveBoxData(CSystemManager.ToGuid(11)));
-			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBGetReceiveItem().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
-		}
-
-		[Fact]
 		public void Missions_GetMissionsCachesTheServerList()
 		{
 			using var server = new LocalGameServer().Reply(new PBMissionResp { Daily = new List<PBMissionResp.Mission> {

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using Pb;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.TestTree;
+
+namespace Game.Tests
+{
+	// the out-game screens' jobs as the user does them: from Title to home, then typed presses
+	public class OutGameJobTests : EngineTest
+	{
+		// the active rows a list holds, by the text the row's component keeps in field
+		static string[] Rows<T>(Transform list, string field) where T : Component =>
+			list.Cast<Transform>().Where(t => t && t.gameObject.activeSelf && t.GetComponent<T>()).Select(t => Get<Text>(t.GetComponent<T>(), field).text).ToArray();
+
+		// from home: a row's receive button picks up its item, receive-all the rest (over the cap: the warning), the history tab lists the log
+		[Fact]
+		public void ReceivingBox_ARowsButtonPicksUpItsItem_ReceiveAllTheRest_TheCapIsWarned_AndTheHistoryTabShowsTheLog()
+		{
+			PastTheTutorial(",\"ReceiveItemList\":[{\"Id\":11,\"Name\":\"medals\",\"ItemType\":6,\"Num\":300,\"ExpireDate\":-1},{\"Id\":12,\"Name\":\"gold\",\"ItemType\":7,\"Num\":500,\"ExpireDate\":-1}],"
+				+ "\"ReceiveHistoryItemList\":[{\"Name\":\"medals\",\"ItemType\":6,\"Num\":300}]");
+			uint pickUp = new PBGetReceiveItem().CmdNo;
+			using var server = new LocalGameServer(true)
+				.ReplyTo(pickUp, new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> { new PBGetReceiveItemResp.ReceiveItem { ItemId = 11, Status = PBGetReceiveItemResp.Status.SUCCESS } } })
+				.ReplyTo(pickUp, new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> { new PBGetReceiveItemResp.ReceiveItem { ItemId = 12, Status = PBGetReceiveItemResp.Status.SAVE_ERROR } } });
+			TitleToHome();
+			uint medals = User.GMoney;
+			var ui = Pressed<CUIReceivingBox>("ReceivingBox");
+			Transform box = Get<CScrollEx>(ui, "m_BoxScrollEx").transform, log = Get<CScrollEx>(ui, "m_LogScrollEx").transform;
+			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").SequenceEqual(new[] { "medals", "gold" }));
+			Pressed<CUIReceivingBox>("Content/0/RecieveButton");
+			RunUntil(() => Rows<CUIListItem_ReceivingData>(box, "m_TitleText").SequenceEqual(new[] { "gold" }));
+			Assert.Equal(medals + 300, User.GMoney);
+			Pressed<CUIReceivingBox>("ReceiveButton");
+			var win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal(("所持上限", "所持Goldの上限を超えるため受け取れません。"), (win.TitleText, Message(win)));
+			Assert.Equal(new[] { 11L, 12L }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == pickUp).Select(r => Sent(r, new PBGetReceiveItem()).ItemIdList.Single()));
+			Pressed<CUIReceivingBox>("LogTab");
+			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "medals" }));
+		}
+
+		// a typed press once its control is there; the screen's T
+		static T Pressed<T>(string i_Name) where T : Component
+		{
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Substring(i_Name.LastIndexOf('/') + 1)), 1800);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 1800);
+			return UnityEngine.Object.FindObjectOfType<T>();
+		}
+	}
+}
