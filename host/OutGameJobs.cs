@@ -1,5 +1,6 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
-// change, review, information) and its rank window button, the receiving box's buttons; what their code needs beyond the blank rule.
+// change, review, information) and its rank window button, the receiving box's buttons, my page's
+// name window and history columns; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,6 +61,28 @@ namespace Host
 				var ui = roots[1].GetComponent<CUIReceivingBox>();
 				Button(ui, "ReceiveButton", ui.OnClick_Receive);
 				Button(ui, "LogTab", ui.OnClick_LogTab);
+			});
+			// my page: the name window, whose OK is the decide button (enabled only for a new, not empty name) and
+			// which holds the name field; each history's texts in its own tab's column
+			Scene("mypage", null, roots =>
+			{
+				var page = roots[1].GetComponent<CUI_MyPage>();
+				var window = Blanks.Add<CUICmnMessageWin>(roots[1], "NameEdit");
+				window.gameObject.SetActive(false);
+				Blanks.Set(page, "m_NameEditParent", window);
+				var ok = Blanks.Add<TemplateButtonController>(window.gameObject, "ButtonSetB/OkButton");
+				Blanks.Set(window, "m_ButtonSetB_OkButton", ok);
+				Blanks.Set(page, "NameEditDecideButton", ok);
+				Blanks.Set(page, "m_NameInputField", Blanks.Add<InputField>(window.gameObject, "NameInputField"));
+				foreach (string kind in new[] { "story", "multi" })
+				{
+					var column = Blanks.Child(roots[1], kind + "Colum").gameObject;
+					Blanks.Set(page, kind + "Colum", column);
+					var texts = new MyapegeTextList();
+					foreach (var f in typeof(MyapegeTextList).GetFields())
+						if (f.FieldType == typeof(Text)) f.SetValue(texts, Blanks.Add<Text>(column, f.Name));
+					Blanks.Set(page, kind + "History", texts);
+				}
 			});
 			// the information window, hidden until opened, with its close button inside it
 			Blanks.Shape<HomeSceneEventBannerController>(c =>

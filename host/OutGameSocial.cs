@@ -38,7 +38,7 @@ namespace Host
 			{
 				foreach (var f in new[] { "m_NameInputField", "m_CommentInputField" })
 				{
-					Blanks.SetIfNull(page, f, Blanks.Add<InputField>(page.gameObject, f));
+					if (Blanks.Field(typeof(CUI_MyPage), f).GetValue(page) == null) Blanks.Set(page, f, Blanks.Add<InputField>(page.gameObject, f));
 					var input = (InputField)Blanks.Field(typeof(CUI_MyPage), f).GetValue(page);
 					input.placeholder ??= Blanks.Add<Text>(input.gameObject, "Placeholder");
 				}

@@ -42,6 +42,28 @@ namespace Game.Tests
 			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "medals" }));
 		}
 
+		// my page's name window: an empty name leaves OK unpressable, a new one is sent and kept; each history tab shows its column
+		[Fact]
+		public void MyPage_AnEmptyNameIsRefused_ARealOneKept_AndEachHistoryTabShowsItsColumn()
+		{
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Pressed<CUIHome>("SubMenu");
+			var page = Pressed<CUI_MyPage>("MyPage");
+			Pressed<CUI_MyPage>("Btn_NameEdit");
+			RunUntil(() => Get<CUICmnMessageWin>(page, "m_NameEditParent").WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.StartsWith("typed", Host.Presses.Handle("type NameInputField"));
+			Assert.EndsWith("can't be used now (hidden or not interactable)", Host.Presses.Handle("press OkButton"));
+			Assert.StartsWith("typed", Host.Presses.Handle("type NameInputField Carl"));
+			Pressed<CUI_MyPage>("OkButton");
+			RunUntil(() => User.UserName == "Carl");
+			Pressed<CUI_MyPage>("multiTab");
+			RunUntil(() => Get<GameObject>(page, "multiColum").activeSelf && !Get<GameObject>(page, "storyColum").activeSelf);
+			Pressed<CUI_MyPage>("storyTab");
+			RunUntil(() => !Get<GameObject>(page, "multiColum").activeSelf && Get<GameObject>(page, "storyColum").activeSelf);
+		}
+
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{

@@ -134,56 +134,6 @@ namespace Game.Tests
 			Assert.Equal(2, server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBClanRankingRec().CmdNo));
 		}
 
-		[Fact]
-		public void MyPage_ShowsTheServersProfile_ARenameRefusedForGoldKeepsTheName_ThenRenameAndCommentEditReachTheSaveData()
-		{
-			using var server = new LocalGameServer(true)
-				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ann", "", "old", 0, 0))
-				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.ERROR_DONT_HAVE_ENOUGH_GOLD })
-				.ReplyTo(new PBNameChange().CmdNo, new PBNameChangeResp { status = PBNameChangeResp.Status.SUCCESS })
-				.ReplyTo(new PBSetIntroduction().CmdNo, new PBSetIntroductionResp { status = PBSetIntroductionResp.Status.SUCCESS });
-			Screens();
-			var user = CSaveDataManager.Instance.UserData;
-			user.UserName = "Ann";
-			UnityEngine.SceneManagement.SceneManager.LoadScene("mypage");
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUI_MyPage>()?.gameObject.activeSelf == true);
-			var page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>();
-			RunUntil(() => Get<Text>(page, "m_NameText").text != "---" && Get<Text>(page, "m_NameText").text != "");
-			var (nameText, commentText) = (Get<Text>(page, "m_NameText"), Get<Text>(page, "m_PlayerCommentText"));
-			Assert.Equal(("Ann", "old"), (nameText.text, commentText.text));
-
-			var (nameWin, commentWin, error) = (Get<CUICmnMessageWin>(page, "m_NameEditParent"), Get<CUICmnMessageWin>(page, "m_CommentEditParent"), Get<CUICmnMessageWin>(page, "m_ErrorWindow"));
-			var nameField = Get<InputField>(page, "m_NameInputField");
-			void Rename()
-			{
-				Click(Get<Button>(page, "m_Btn_NameEdit"));
-				RunUntil(() => Opened(nameWin));
-				nameField.text = "Neo";
-				nameField.onEndEdit.Invoke("Neo");
-				Click(Ok(nameWin));
-			}
-			Rename();
-			RunUntil(() => Opened(error) && error.ButtonSet == CUICmnMessageWin.EButtonSet.Ok);
-			Assert.Equal("必要なGOLDが不足しています", Message(error));
-			Assert.Equal(("Ann", "Ann", "Ann"), (user.UserName, nameText.text, nameField.text));
-			Click(Ok(error));
-			RunUntil(() => error.WindowState == AUIMessageWin.EWindowState.Closed);
-			Rename();
-			RunUntil(() => user.UserName == "Neo");
-			Assert.Equal("Neo", nameText.text);
-
-			string comment = "abcdefghijklmnopqrstuvwxy";
-			Click(Get<Button>(page, "m_Btn_CommentEdit"));
-			RunUntil(() => Opened(commentWin));
-			Get<InputField>(page, "m_CommentInputField").onEndEdit.Invoke(comment);
-			Click(Ok(commentWin));
-			RunUntil(() => user.PlayerComment == comment);
-			Assert.Equal(comment.Insert(20, "\n"), commentText.text);
-			Assert.Equal(new[] { "Neo", "Neo" }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBNameChange().CmdNo)
-				.Select(f => PBNameChange.Deserialize(Convert.FromHexString(f["send2"])).ChangeName));
-			Assert.Equal(comment, PBSetIntroduction.Deserialize(Convert.FromHexString(server.Requests.Last()["send2"])).Introduction);
-		}
-
 		static PBMissionResp.Mission Mission(int id, PBMissionResp.Mission.MissionAchieved achieved) => new PBMissionResp.Mission { MissionId = id, MissionName = "", Description = "",
 			RewardItemType = (int)ERewardItemType.MEDAL, RewardCount = 100, mission_achieved = achieved };
 

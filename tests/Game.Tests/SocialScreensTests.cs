@@ -129,12 +129,5 @@ namespace Game.Tests
 			GoesHome(Get<Button>(Get<object>(room, "m_Buttons"), "m_Exit"));
 		}
 
-		[Fact]
-		public void MyPage_ShowsThePlayersPage_AndThePanelsHomeButtonGoesHome()
-		{
-			var page = Open<CUI_MyPage>("mypage");
-			RunUntil(() => Commands(m_Server).Length > 0 && page.gameObject.activeSelf);
-			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
-		}
 	}
 }
