@@ -134,9 +134,6 @@ namespace Game.Tests
 			Assert.Equal(2, server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBClanRankingRec().CmdNo));
 		}
 
-		static PBMissionResp.Mission Mission(int id, PBMissionResp.Mission.MissionAchieved achieved) => new PBMissionResp.Mission { MissionId = id, MissionName = "", Description = "",
-			RewardItemType = (int)ERewardItemType.MEDAL, RewardCount = 100, mission_achieved = achieved };
-
 		// what the user types, once the control is there to take it
 		static void Press(string i_Name)
 		{
@@ -145,19 +142,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Missions_FromHome_ReceiveAllClaimsTheAchievedDailies_TheMedalsReachTheUser_AFailedClaimSaysSo_AndTheHomeButtonGoesBack()
+		public void Missions_FromHome_ARowsButtonClaimsItsMission_ReceiveAllTheAchievedDailies_AFailedClaimSaysSo_AndTheHomeButtonGoesBack()
 		{
-			var daily = new PBMissionResp { Daily = new List<PBMissionResp.Mission> { Mission(7, PBMissionResp.Mission.MissionAchieved.ACHIEVED),
-				Mission(8, PBMissionResp.Mission.MissionAchieved.NOT_ACHIEVED), Mission(9, PBMissionResp.Mission.MissionAchieved.ACHIEVED) } };
-			PastTheTutorial();
+			// the server's dailies, as the stored player's: achieved 7 and 9, not 8
+			PastTheTutorial(",\"PBMissionResp\":{\"Daily\":[" + string.Join(",", new[] { (7, "ACHIEVED"), (8, "NOT_ACHIEVED"), (9, "ACHIEVED") }.Select(m =>
+				$"{{\"MissionId\":{m.Item1},\"RewardItemType\":{(int)ERewardItemType.MEDAL},\"RewardCount\":100,\"mission_achieved\":\"{m.Item2}\"}}")) + "]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			RunUntil(AtHomeTop, 1800);
-			server.ReplyTo(new PBMission().CmdNo, daily)
-				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.SUCCESS, RewardsList = new List<PBMissionDailyRewardResp.RewardItem> {
+			server.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.SUCCESS, RewardsList = new List<PBMissionDailyRewardResp.RewardItem> {
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.MEDAL, Num = 300, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS },
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.GIFT_GOLD, Num = 50, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX } } })
-				.ReplyTo(new PBMission().CmdNo, daily)
 				.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.FAILURE });
 			var errors = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg + trace); };
@@ -171,18 +166,18 @@ namespace Game.Tests
 			var missions = UnityEngine.Object.FindObjectOfType<CUIMissions>();
 			var win = Get<CUICmnMessageWin>(missions, "m_UICmnMsgWin");
 			RunUntil(() => Get<List<CUIMissionScrollData>>(missions, "nowShowMissionDataList")?.Count == 3);
-			Press("AllRecieveButton");
+			Press("Content/0/UnlockButton");
 			RunUntil(() => Opened(win));
 			Assert.Equal("ミッション達成報酬を獲得しました。\n所持制限を超えたものは受け取りボックスに送られました。", Message(win));
-			Assert.Equal((medals + 300, gift, badge - 2), (user.GMoney, user.RGiftMoney, Get<int>(home, "nowMissionSticker")));
+			Assert.Equal((medals + 300, gift, badge - 1), (user.GMoney, user.RGiftMoney, Get<int>(home, "nowMissionSticker")));
 			Click(Ok(win));
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBMission().CmdNo) >= 2);
 
 			Press("AllRecieveButton");
 			RunUntil(() => Opened(win));
 			Assert.Equal("報酬受取に失敗しました。", Message(win));
-			Assert.All(server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBMissionDailyReward().CmdNo),
-				f => Assert.Equal(new[] { 1, 3 }, PBMissionDailyReward.Deserialize(Convert.FromHexString(f["send2"])).RewardIdx));
+			Assert.Equal(new[] { "1", "1,3" }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBMissionDailyReward().CmdNo)
+				.Select(f => string.Join(",", PBMissionDailyReward.Deserialize(Convert.FromHexString(f["send2"])).RewardIdx)));
 			Click(Ok(win));
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed);
 			// the missions' own funds panel

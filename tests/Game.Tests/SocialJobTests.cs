@@ -13,20 +13,6 @@ namespace Game.Tests
 	public class SocialJobTests : EngineTest
 	{
 		[Fact]
-		public void Missions_GetMissionsCachesTheServerList()
-		{
-			using var server = new LocalGameServer().Reply(new PBMissionResp { Daily = new List<PBMissionResp.Mission> {
-				new PBMissionResp.Mission { MissionId = 1, MissionName = "", Description = "", mission_achieved = PBMissionResp.Mission.MissionAchieved.ACHIEVED },
-				new PBMissionResp.Mission { MissionId = 2, MissionName = "", Description = "", mission_achieved = PBMissionResp.Mission.MissionAchieved.ACHIEVE_CONFIRMED } } });
-
-			CUIMissions.RefreshMissionNetData();
-			Assert.False(CUIMissions.HasNetData());
-			RunUntil(CUIMissions.HasNetData);
-
-			Assert.Equal(1, CUIMissions.WaitingClaimDaily());
-		}
-
-		[Fact]
 		public void PurchaseHistory_ShowsTheUseGoldTab_AndAnEmptyTabSaysNone()
 		{
 			using var server = new LocalGameServer(true).ReplyTo(new PBPlayerBalanceHistoryList().CmdNo, new PBPlayerBalanceHistoryListResp { status = PBPlayerBalanceHistoryListResp.Status.SUCCESS,
