@@ -1,6 +1,6 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
 // change, review, information) and its rank window button, the receiving box's buttons, my page's
-// name window and history columns; what their code needs beyond the blank rule.
+// name window and history columns, the options' notification tab and On/Off pairs; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,6 +84,24 @@ namespace Host
 					Blanks.Set(page, kind + "History", texts);
 				}
 			});
+			// the options' notification tab (hidden until its button shows it): an On/Off pair for each kind of local
+			// notification, which the manager keeps as the screen closes
+			Scene("Option", null, roots =>
+			{
+				var manager = Blanks.Add<COption_NotificationManager>(roots[1], "Notification");
+				var window = Blanks.Child(manager.gameObject, "notificationWindow").gameObject;
+				window.SetActive(false);
+				Blanks.Set(manager, "notificationWindow", window);
+				var list = new List<COption_InfoNotification>();
+				foreach (NotificationManager.LocalNotificationType type in System.Enum.GetValues(typeof(NotificationManager.LocalNotificationType)))
+				{
+					var n = Blanks.Add<COption_InfoNotification>(window, type.ToString());
+					n.type = type;
+					OnOff(n);
+					list.Add(n);
+				}
+				Blanks.Set(manager, "localNotificationList", list);
+			});
 			// the information window, hidden until opened, with its close button inside it
 			Blanks.Shape<HomeSceneEventBannerController>(c =>
 			{
@@ -91,6 +109,19 @@ namespace Host
 				root.SetActive(false);
 				Blanks.SetIfNull(c, "m_EventInformation", new CEventInformationParts { m_Root = root, m_CloseButton = Blanks.Add<Button>(root, "CloseButton") });
 			});
+		}
+
+		// an option's On and Off toggles, one of the two on (a ToggleGroup), wired as the scene's events
+		static void OnOff(COption_VolumeBase option)
+		{
+			var group = option.gameObject.AddComponent<ToggleGroup>();
+			Toggle on = Blanks.Add<Toggle>(option.gameObject, "On"), off = Blanks.Add<Toggle>(option.gameObject, "Off");
+			Blanks.Set(on, "m_Group", group);
+			Blanks.Set(off, "m_Group", group);
+			Blanks.Set(option, "m_OnObject", on);
+			Blanks.Set(option, "m_OffObject", off);
+			on.onValueChanged.AddListener(_ => option.OnChangeOn(on));
+			off.onValueChanged.AddListener(_ => option.OnChangeOff(off));
 		}
 	}
 }

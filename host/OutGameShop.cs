@@ -53,11 +53,7 @@ namespace Host
 				foreach (COption_VolumeBase volume in new COption_VolumeBase[] { Blanks.Add<COption_VolumeBGM>(roots[1], "BGM"), Blanks.Add<COption_VolumeSE>(roots[1], "SE"), Blanks.Add<COption_VolumeVoice>(roots[1], "Voice") })
 				{
 					OptionSlider(volume, 100);
-					Toggle on = Blanks.Add<Toggle>(volume.gameObject, "On"), off = Blanks.Add<Toggle>(volume.gameObject, "Off");
-					Blanks.Set(volume, "m_OnObject", on);
-					Blanks.Set(volume, "m_OffObject", off);
-					on.onValueChanged.AddListener(_ => volume.OnChangeOn(on));
-					off.onValueChanged.AddListener(_ => volume.OnChangeOff(off));
+					OnOff(volume);
 				}
 			});
 			// the sale price's text under the part that the window shows or hides

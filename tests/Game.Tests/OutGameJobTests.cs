@@ -64,10 +64,32 @@ namespace Game.Tests
 			RunUntil(() => !Get<GameObject>(page, "multiColum").activeSelf && Get<GameObject>(page, "storyColum").activeSelf);
 		}
 
+		// the options: a slider, a mute's Off (its On goes off) and a notification's Off are kept after a relaunch
+		[Fact]
+		public void Options_ASliderAMuteAndANotificationToggle_AreKeptAfterARelaunch()
+		{
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Pressed<CUIHome>("SubMenu");
+			Pressed<OptionManager>("Option");
+			Assert.StartsWith("set", Host.Presses.Handle("set BGM/Slider 40"));
+			Pressed<OptionManager>("BGM/Off");
+			Pressed<OptionManager>("notificationButton");
+			Pressed<OptionManager>("Battle/Off");
+			EngineHost.Step();
+			var battle = UnityEngine.Object.FindObjectsOfType<COption_InfoNotification>().Single(n => n.type == NotificationManager.LocalNotificationType.Battle);
+			Assert.Equal((false, false), (Get<Toggle>(UnityEngine.Object.FindObjectOfType<COption_VolumeBGM>(), "m_OnObject").isOn, Get<Toggle>(battle, "m_OnObject").isOn));
+			Pressed<CUIHome>("HomeButton");
+			EngineHost.Reset();
+			var config = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
+			Assert.Equal((0.4f, true, false), (config.BgmVolume, config.BgmMute, CMonoSingleton<NotificationManager>.Instance.IsActiveLocalNotification(NotificationManager.LocalNotificationType.Battle)));
+		}
+
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Substring(i_Name.LastIndexOf('/') + 1)), 1800);
+			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
 			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 1800);
 			return UnityEngine.Object.FindObjectOfType<T>();

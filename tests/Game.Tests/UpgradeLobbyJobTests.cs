@@ -13,22 +13,6 @@ namespace Game.Tests
 	public class UpgradeLobbyJobTests : EngineTest
 	{
 		[Fact]
-		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
-		{
-			Screens();
-			SceneManager.LoadScene("Option");
-			RunUntil(() => AGameInfo.Current is CGameInfo_Option info && info.IsMatchInProgress);
-			var bgm = UnityEngine.Object.FindObjectOfType<COption_VolumeBGM>();
-			Get<Slider>(UnityEngine.Object.FindObjectOfType<COption_Sentensitivity>(), "m_Slider").value = 125;
-			Get<Slider>(bgm, "m_Slider").value = 40;
-			Get<Toggle>(bgm, "m_OffObject").isOn = true;
-
-			EngineHost.Reset();
-			var config = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
-			Assert.Equal((1.25f, 0.4f, true), (config.Sensitivity, config.BgmVolume, config.BgmMute));
-		}
-
-		[Fact]
 		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
 		{
 			uint generate = new PBMigrationCodeGenerate().CmdNo;
