@@ -1,6 +1,7 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
 // change, review, information) and its rank window button, the receiving box's buttons, my page's
-// name window and history columns, the options' notification tab and On/Off pairs; what their code needs beyond the blank rule.
+// name window and history columns, the options' notification tab and On/Off pairs,
+// the story select's rows and detail panel, the scenario's log row; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,6 +102,40 @@ namespace Host
 					list.Add(n);
 				}
 				Blanks.Set(manager, "localNotificationList", list);
+			});
+			// the story pages that the resource manager's inspector holds: the shipped ones
+			Blanks.Shape<CResourceManager>(m => Blanks.SetIfNull(m, "m_soStoryPageSettings", Resources.Load<CSO_StoryPageSettings>("ScriptableObjects/StoryDef/StoryPageSettings")));
+			// the story select: the list's row templates (a row a toggle of the list's group); Enter opens the detail
+			// panel on the chosen story, whose buttons start it or go to the party list
+			Scene("StorySelect", null, roots =>
+			{
+				var info = roots[0].GetComponent<CGameInfo_StorySelect>();
+				var ui = roots[1].GetComponent<CUIStorySelect>();
+				var list = Blanks.Child(roots[1], "List/Content").gameObject;
+				var group = list.AddComponent<ToggleGroup>();
+				var row = Blanks.Add<CUIListItem_StorySelect>(list, "Story");
+				Blanks.Set(row.gameObject.AddComponent<Toggle>(), "m_Group", group);
+				object parts = Part(ui, "m_ListViewParts");
+				Blanks.Set(parts, "m_ListItemUnlockFirst", row);
+				Blanks.Set(parts, "m_ListItemLockFirst", Blanks.Add<CUIListItem_StorySelect_Lock>(list, "LockedStory"));
+				var panel = Blanks.Add<SelectStoryDetailPanel>(roots[1], "DetailPanel");
+				panel.gameObject.SetActive(false);
+				Button(panel, "BattleStartButton", () => info.OnClickBattleStart(panel));
+				Button(panel, "PartyListButton", info.OnClickPartyList);
+				Blanks.Set(info, "m_EnterButton", Button(ui, "EnterButton", () =>
+				{
+					// the story's clear data first, as the story window opens its detail
+					var data = new SelectStoryListData(ui.GetSelectedStory().Id);
+					StoryDataManager.Instance.GetStoryClearData(data.GetNeedOpenStoryIds(true), () => panel.Open(data), panel);
+				}));
+			});
+			// the scenario's log row, with the texts the log fills
+			Scene("scenario", null, roots =>
+			{
+				var row = Blanks.Child(roots[0], "CommunicationLog/Item").gameObject;
+				Blanks.Add<Text>(row, "txt_Log");
+				Blanks.Add<Text>(row, "txt_PersonName");
+				Blanks.Set(Part(roots[0].GetComponent<CLogController>(), "m_Scroll"), "m_ItemOrigin", row);
 			});
 			// the information window, hidden until opened, with its close button inside it
 			Blanks.Shape<HomeSceneEventBannerController>(c =>

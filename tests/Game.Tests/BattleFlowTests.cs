@@ -158,6 +158,8 @@ namespace Game.Tests
 		[Fact]
 		public void Story_FromHome_TheLeaderAloneSortiesFromItsMatchingRoom_IntoTheCoopMode_WhichEndsAtItsTimeOut()
 		{
+			// the first story, listed by the stored player's clear data
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
 			Host.SceneTable.Managers();
@@ -172,9 +174,11 @@ namespace Game.Tests
 			CGameInfo_StorySelect select = null;
 			RunUntil(() => (select = UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>()) != null && select.IsMatchInProgress);
 			// the first story's battle start: its scenario, skipped, leads to its matching room
-			var panel = Make<SelectStoryDetailPanel>();
-			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(1));
-			select.OnClickBattleStart(panel);
+			foreach (string name in new[] { "List/Content/Story", "EnterButton", "BattleStartButton" })
+			{
+				string pressed = null;
+				RunUntil(() => (pressed ??= Host.Presses.Handle("press " + name) is string a && a.StartsWith("pressed") ? a : null) != null);
+			}
 			CGameInfo_Adventure adventure = null;
 			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null && adventure.IsMatchInProgress);
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
@@ -201,6 +205,8 @@ namespace Game.Tests
 		[Fact]
 		public void Instant_FromDebugHome_GoesOnlineIntoItsRoom_AndTheEnemyHeadquartersWornDownWins()
 		{
+			// the first story, listed by the stored player's clear data
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
 			Host.SceneTable.Managers();

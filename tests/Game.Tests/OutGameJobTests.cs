@@ -86,11 +86,35 @@ namespace Game.Tests
 			Assert.Equal((0.4f, true, false), (config.BgmVolume, config.BgmMute, CMonoSingleton<NotificationManager>.Instance.IsActiveLocalNotification(NotificationManager.LocalNotificationType.Battle)));
 		}
 
+		// a story picked from the stored player's list: its detail's start plays its scenario, a touch a line (the log keeps
+		// them), to its end and the story's matching room
+		[Fact]
+		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsEnd_AndItsMatchingRoom()
+		{
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
+			Pressed<CUIStorySelect>("Story");
+			Pressed<CUIStorySelect>("List/Content/Story");
+			Pressed<CUIStorySelect>("EnterButton");
+			var adventure = Pressed<CGameInfo_Adventure>("BattleStartButton");
+			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
+			Pressed<CGameInfo_Adventure>("TouchCollider");
+			Pressed<CGameInfo_Adventure>("Btn_Log");
+			EngineHost.Step();
+			Assert.Equal("Training starts now.", adventure.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_Log" && t.transform.parent.name == "Log00").text);
+			Pressed<CGameInfo_Adventure>("Btn_Close");
+			Pressed<CGameInfo_Adventure>("TouchCollider");
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
+		}
+
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
-			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
+			string pressed = null;
+			RunUntil(() => (pressed ??= Host.Presses.Handle("press " + i_Name) is string a && a.StartsWith("pressed") ? a : null) != null, 1800);
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 1800);
 			return UnityEngine.Object.FindObjectOfType<T>();
 		}

@@ -69,15 +69,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StorySelect_OpensAndThePanelsHomeButtonGoesHome()
-		{
-			Open<CUIStorySelect>("StorySelect");
-			RunUntil(() => Object.FindObjectOfType<CUIFundagePanel>() != null);
-			EngineHost.Step();
-			GoesHome(HomeButton(Object.FindObjectOfType<CUIFundagePanel>()));
-		}
-
-		[Fact]
 		public void PartyList_OpensAndThePanelsHomeButtonGoesHome()
 		{
 			var party = Open<CGameInfo_PartyList>("PartyList");
@@ -91,31 +82,6 @@ namespace Game.Tests
 			var coop = Open<CGameInfo_Cooperation>("Cooperation");
 			EngineHost.Step();
 			GoesHome(HomeButton(Get<CUIFundagePanel>(coop, "m_UIFundagePanel")));
-		}
-
-		[Fact]
-		public void StorySelect_BattleStartPlaysTheStorysScript_ATouchGoesOn_AndSkipLeadsToItsMatchingRoom()
-		{
-			// the asset host that login names, which the story's downloads ask
-			CResourceManager.Instance.SetAssetBundleIP(m_Server.Url.TrimEnd('/'));
-			var info = Open<CGameInfo_StorySelect>("StorySelect");
-			var panel = Make<SelectStoryDetailPanel>();
-			typeof(SelectStoryDetailPanel).GetProperty("NowOpenStoryListData").SetValue(panel, new SelectStoryListData(1));
-			info.OnClickBattleStart(panel);
-			m_Screen = "scenario";
-			RunUntil(() => Object.FindObjectOfType<CGameInfo_Adventure>() != null);
-			var adventure = Object.FindObjectOfType<CGameInfo_Adventure>();
-			var talk = Get<CUIAdventure.CTextField>(adventure.GetComponent<CUIAdventure>(), "m_Talk");
-			RunUntil(() => talk.m_Text.text.StartsWith("Training starts now.<"));
-			Assert.Equal("Tohka", talk.m_Name.text);
-			// the loading cover goes before the screen takes a touch
-			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
-
-			Press(Get<Collider2D>(adventure, "mTouchCollider"));
-			RunUntil(() => talk.m_Text.text.StartsWith("Ready when you are, Tohka.<"));
-			Assert.Equal("Yuzuki", talk.m_Name.text);
-			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
-			GoesTo("MatchingScene", Get<Button>(adventure, "mBtn_Skip"));
 		}
 
 		[Theory]

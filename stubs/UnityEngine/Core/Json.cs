@@ -72,6 +72,9 @@ namespace UnityEngine
 			var node = JsonNode.Parse(json);
 			if (!(node is JsonObject)) throw new ArgumentException("JSON must represent an object type.");
 			var obj = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : New(type);
+			// as the engine's serializer, a new object's lists and arrays that the text leaves out are empty, not null
+			foreach (var f in Fields(type))
+				if (f.GetValue(obj) == null && (f.FieldType.IsArray || IsList(f.FieldType))) f.SetValue(obj, FromNode(new JsonArray(), f.FieldType, null));
 			Fill(obj, (JsonObject)node);
 			return obj;
 		}
