@@ -84,7 +84,13 @@ namespace Host
 			Row<CClan_MemberUnit>(my);
 			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
 			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
-			Frame<CClan_EditPop>(belong, "m_EditPop", "Edit");
+			// a member's page pop-up; the clan's information, whose edit frame opens with it
+			Frame<CClan_EditPop>(belong, "m_MemberPop", "Member");
+			var information = Frame<CClan_MainInformation>(belong, "m_EditPop", "Information");
+			Blanks.Set(information, "m_MyClan", my);
+			Frame<CClan_MainInformationEdit>(information, "m_EditFreame", "Edit");
+			Button(belong, "InformationButton", belong.OpenInformationPop);
+			Button(belong, "GreetButton", belong.OpenGreetPop);
 			Button(belong, "ApproveButton", belong.OpenApprovePop);
 			// the clan ranking that the own clan's ranking button opens: the clans and the banners
 			var ranking = Blanks.Add<ClanRankingRecordFrame>(roots[1], "Ranking");
@@ -105,8 +111,8 @@ namespace Host
 			Button(invited.transform.parent, "CreateClanButton", create.Open);
 			Button(create, "CreateButton", create.OnCreate);
 			var emblem = Blanks.Add<CUICmnMessageWin>(create.gameObject, "CreateEmblemWindow");
-			emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
-			emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
+			if (!emblem.GetComponent<global::Clan.ClanEmblemPreviewManager>()) emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
+			if (!emblem.GetComponent<global::Clan.ClanEmblemNodeList>()) emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
 			emblem.gameObject.SetActive(false);
 			Blanks.Set(create, "createEmblemWindow", emblem);
 		}

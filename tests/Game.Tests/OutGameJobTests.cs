@@ -110,6 +110,48 @@ namespace Game.Tests
 			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
 		}
 
+		// the clan: a keyword search lists the server's clans; a create with no name is refused, one with a name and the
+		// emblem's two parts picked in its window is sent, and the clan's page lists the player as its leader, with the
+		// information and greet pop-ups
+		[Fact]
+		public void Clan_SearchListsTheClans_ACreateWithItsEmblemIsSent_AndThePageOpensItsPopUps()
+		{
+			PastTheTutorial(",\"ClanList\":[{\"Name\":\"Hawks\",\"ClanId\":8}],\"ClanEmblems\":[{\"EmblemId\":3,\"possession_type\":\"MINE\",\"Type\":\"BACK\"},{\"EmblemId\":5,\"possession_type\":\"MINE\",\"Type\":\"MAIN\"}]");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			var root = Pressed<CClan_Root>("Clan");
+			RunUntil(() => Host.Presses.Handle("").Contains("KeywordField"));
+			Assert.StartsWith("typed", Host.Presses.Handle("type KeywordField Haw"));
+			Pressed<CClan_Root>("SearchButton");
+			RunUntil(() => root.GetComponentsInChildren<Text>().Any(t => t.text == "Hawks"));
+			Pressed<CClan_Root>("CreateClanButton");
+			// the form's message window takes its OK once open
+			var message = root.transform.Find("NotBelongRoot/Create/CommonWindow").GetComponent<CUICmnMessageWin>();
+			void Ok(string i_Message)
+			{
+				RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Opened);
+				Assert.Equal(i_Message, Message(message));
+				Pressed<CClan_Root>("CommonWindow/ButtonSetA/OkButton");
+			}
+			Pressed<CClan_Root>("CreateButton");
+			Ok("クラン名を入力して下さい。");
+			Pressed<CClan_Root>("EmblemButton");
+			Pressed<CClan_Root>("bgBaseIcon(Clone)");
+			Pressed<CClan_Root>("emblemBaseIcon(Clone)");
+			Pressed<CClan_Root>("CreateEmblemWindow/ButtonSetA/OkButton");
+			Assert.StartsWith("typed", Host.Presses.Handle("type ClanNameField Owls"));
+			Pressed<CClan_Root>("CreateButton");
+			Ok("クランを作成しました。クランページに移動します。");
+			RunUntil(() => root.GetComponentsInChildren<Text>().Any(t => t.text == "Owls"));
+			var emblem = root.transform.Find("NotBelongRoot/Create/CreateEmblemWindow").GetComponent<global::Clan.ClanEmblemPreviewManager>();
+			Assert.Equal((5, 3), (emblem.MainIconId, emblem.BgIconId));
+			Pressed<CClan_Root>("InformationButton");
+			RunUntil(() => root.GetComponentInChildren<CClan_MainInformation>()?.gameObject.activeInHierarchy == true);
+			Assert.Contains(root.GetComponentsInChildren<CClan_MemberUnit>(), u => Get<Text>(u, "m_PlayerName").text == "Ann" && Get<GameObject>(u, "m_LeaderMark").activeSelf);
+			Pressed<CClan_Root>("GreetButton");
+			RunUntil(() => root.GetComponentInChildren<CClan_Greet>()?.gameObject.activeInHierarchy == true);
+		}
+
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{

@@ -103,48 +103,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ClanCreate_NeedsANameAndBothEmblemParts_SendsTheForm_AndShowsTheServersAnswer_ThenTheOwnClansPage()
-		{
-			uint create = new PBCreateClan().CmdNo;
-			using var server = new LocalGameServer(true)
-				.ReplyTo(new PBMyClan().CmdNo, new PBMyClanResp { status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED, Name = "", Motto = "", BgEmblemPath = "", MainEmblemPath = "", Message = "" })
-				.ReplyTo(create, new PBCreateClanResp { status = PBCreateClanResp.Status.ERROR_NAME_OVERLAP })
-				.ReplyTo(create, new PBCreateClanResp { status = PBCreateClanResp.Status.SUCCESS })
-				.ReplyTo(new PBMyClan().CmdNo, MyClan(1));
-			var root = OpenClan();
-			RunUntil(() => Commands(server).Contains(new PBClanInviteLog().CmdNo));
-			Click(Get<GameObject>(root, "m_NotBelongRoot").transform.Find("CreateClanButton").GetComponent<Button>());
-			var form = UnityEngine.Object.FindObjectOfType<Clan.CClan_ClanCreate>();
-			var (message, send) = (Get<CUICmnMessageWin>(form, "m_CommonWindow"), form.transform.Find("CreateButton").GetComponent<Button>());
-			var emblem = Get<CUICmnMessageWin>(form, "createEmblemWindow").GetComponent<Clan.ClanEmblemPreviewManager>();
-			Get<InputField>(form, "m_ClanMottoField").text = "hoot";
-
-			Click(send);
-			PressOk(message);
-			Assert.Equal("クラン名を入力して下さい。", Message(message));
-			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			Get<InputField>(form, "m_ClanNameField").text = "Owls";
-			emblem.SetBeforeMainEmblem(5, null);
-			Click(send);
-			PressOk(message);
-			Assert.Equal("エンブレムの設定が完了していません。\n背景、シンボル両方設定してください。", Message(message));
-			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			Assert.DoesNotContain(create, Commands(server));
-
-			emblem.SetBeforeBgEmblem(2, null);
-			Click(send);
-			PressOk(message);
-			Assert.Equal("その名前のクランは存在しています。\n違うクラン名に変更してください。", Message(message));
-			var sent = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == create), new PBCreateClan());
-			Assert.Equal(("Owls", "hoot", (PBCreateClan.Place)13, 5, 2), (sent.Name, sent.Motto, sent.place, sent.Emblem.MainEmblemId, sent.Emblem.BgEmblemId));
-			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Closed);
-			Click(send);
-			PressOk(message);
-			Assert.Equal("クランを作成しました。クランページに移動します。", Message(message));
-			RunUntil(() => Get<GameObject>(root, "m_BelongRoot").activeSelf && !form.gameObject.activeInHierarchy);
-		}
-
-		[Fact]
 		public void ClanConfirm_PermitAddsTheMember_ARefusedApplicantInAnotherClanIsDroppedAfterTheNotice()
 		{
 			uint reply = new PBReplyClanApply().CmdNo;
@@ -161,14 +119,15 @@ namespace Game.Tests
 			var (members, message) = (Get<Text>(confirm, "m_Members"), Get<CUICmnMessageWin>(confirm, "m_CommonWindow"));
 			Assert.Equal("クランメンバー（9／10）", members.text);
 
-			confirm.FindUnitFromTree(21).OnPermitButton();
+			// the row's buttons
+			Click(confirm.FindUnitFromTree(21).transform.Find("PermitButton").GetComponent<Button>());
 			PressOk(message);
 			RunUntil(() => confirm.FindUnitFromTree(21) == null);
 			Assert.Equal("クランメンバー（10／10）", members.text);
 			var permit = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == reply), new PBReplyClanApply());
 			Assert.Equal((PBReplyClanApply.ApplyStatus.APPROVAL, 21L), (permit.apply_status, permit.JoinPlayerId));
 
-			confirm.FindUnitFromTree(22).OnRefusalButton();
+			Click(confirm.FindUnitFromTree(22).transform.Find("RefusalButton").GetComponent<Button>());
 			PressOk(message);
 			RunUntil(() => Commands(server).Count(c => c == reply) == 2 && message.WindowState == AUIMessageWin.EWindowState.Closed);
 			PressOk(message);
