@@ -47,7 +47,8 @@ namespace Game.Tests
 			var errors = StartHome();
 			// each screen loaded in place of home, or over it (the character custom)
 			foreach (var (menu, button, scene) in new[] { ("SubMenu", "Shop", "ShopDev"), ("SubMenu", "Gacha", "Gacha_Simple"), (null, "ReceivingBox", "ReceivingBox"), ("SubMenu", "PurchaseHistory", "Purchase_history"),
-				(null, "Matching", "Matching"), ("SubMenu", "ItemBox", "ItemBox"), ("SubMenu", "Option", "Option"), ("SubMenu", "DataConvert", "DataConvert"), (null, "Equip", "CharacterCustom") })
+				(null, "Matching", "Matching"), ("SubMenu", "ItemBox", "ItemBox"), ("SubMenu", "Option", "Option"), ("SubMenu", "DataConvert", "DataConvert"), (null, "Equip", "CharacterCustom"),
+				(null, "Clan", "Clan"), ("SubMenu", "PartyList", "PartyList"), (null, "Coop", "Cooperation") })
 			{
 				Opened<CGameInfo_Home>("home");
 				if (menu != null) Line("press " + menu, menu);

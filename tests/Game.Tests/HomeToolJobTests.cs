@@ -37,16 +37,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void HomeNavigation_TheChosenButtonLoadsItsScreen()
-		{
-			PastTheTutorial();
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			((CGameInfo_Home)AGameInfo.Current).GotoNextScene(CGameInfo_Home.ENextScene.ItemBox);
-			RunUntil(() => Active == "ItemBox");
-		}
-
-		[Fact]
 		public void ItemBox_BoostersAreListedInPlatesOf999_StaminaItemsLeftOut_AndAnEmptyBoxSaysSo()
 		{
 			// the item box's booster page

@@ -60,30 +60,6 @@ namespace Game.Tests
 
 		static Component HomeButton(CUIFundagePanel panel) => Get<Component>(panel, "m_HomeButton");
 
-		[Fact]
-		public void Clan_OpensAndItsHomeButtonGoesHome()
-		{
-			var clan = Open<CGameInfo_Clan>("Clan");
-			RunUntil(() => Commands(m_Server).Contains(new PBMyClan().CmdNo));
-			GoesHome(Get<Button>(clan, "m_HomeButton"));
-		}
-
-		[Fact]
-		public void PartyList_OpensAndThePanelsHomeButtonGoesHome()
-		{
-			var party = Open<CGameInfo_PartyList>("PartyList");
-			EngineHost.Step();
-			GoesHome(HomeButton(Get<CUIFundagePanel>(party, "m_UIFundagePanel")));
-		}
-
-		[Fact]
-		public void Cooperation_OpensAndThePanelsHomeButtonGoesHome()
-		{
-			var coop = Open<CGameInfo_Cooperation>("Cooperation");
-			EngineHost.Step();
-			GoesHome(HomeButton(Get<CUIFundagePanel>(coop, "m_UIFundagePanel")));
-		}
-
 		[Theory]
 		[InlineData("Matching")]
 		[InlineData("MatchingScene")]
