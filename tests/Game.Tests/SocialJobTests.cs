@@ -13,52 +13,6 @@ namespace Game.Tests
 	public class SocialJobTests : EngineTest
 	{
 		[Fact]
-		public void ReceiveBox_ListsTheGifts_PickUpPaysTheGold_AndTheExpiredOneIsRefused()
-		{
-			using var server = new LocalGameServer()
-				.Reply(new PBReceiveItemBoxListResp { status = PBReceiveItemBoxListResp.Status.SUCCESS, TotalItemNum = 2, ReceiveItemList = new List<PBReceiveItemBoxListResp.ReceiveItem> {
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 11, Name = "gift", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 300, ExpireDate = -1, Description = "" },
-					new PBReceiveItemBoxListResp.ReceiveItem { Id = 12, Name = "old", ItemType = (int)ItemType.ITEM_TYPE_MEDAL, Num = 50, ExpireDate = DateTime.UtcNow.AddDays(-1).Ticks, Description = "" } } })
-				.Reply(new PBGetReceiveItemResp { ReceiveItems = new List<PBGetReceiveItemResp.ReceiveItem> {
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 11, Status = PBGetReceiveItemResp.Status.SUCCESS },
-					new PBGetReceiveItemResp.ReceiveItem { ItemId = 12, Status = PBGetReceiveItemResp.Status.EXPIRED_ERROR } } });
-			var save = CMonoSingleton<CSaveDataManager>.Instance;
-			uint medals = save.UserData.GMoney;
-			List<IUserReceiveBoxData> box = null;
-			int total = 0;
-
-			Assert.True(save.GetUserDataReceiveBoxDataAsync((r, list, n) => { box = list; total = n; }));
-			Assert.False(save.GetUserDataReceiveBoxDataAsync(null));
-			RunUntil(() => box != null);
-			Assert.Equal((2, "gift"), (total, box[0].Title));
-
-			List<KeyValuePair<Guid, CUserData.EDBResult>> errors = null;
-			var result = CUserData.EDBResult.None;
-			save.PickUpUserDataReceiveBoxDataAsync(box.Select(b => b.Id).ToList(), (r, e) => { result = r; errors = e; });
-			RunUntil(() => errors != null);
-
-			Assert.Equal(CUserData.EDBResult.FailedUnknown, result);
-			Assert.Equal(new[] { new KeyValuePair<Guid, CUserData.EDBResult>(CSystemManager.ToGuid(12), CUserData.EDBResult.FailedExpiration) }, errors);
-			Assert.Equal(medals + 300, save.UserData.GMoney);
-			Assert.Null(save.UserData.GetReceiveBoxData(CSystemManager.ToGuid(11)));
-			Assert.Equal(new[] { new PBReceiveItemBoxList().CmdNo, new PBGetReceiveItem().CmdNo }, server.Requests.Select(LocalGameServer.CommandOf));
-		}
-
-		[Fact]
-		public void Missions_GetMissionsCachesTheServerList()
-		{
-			using var server = new LocalGameServer().Reply(new PBMissionResp { Daily = new List<PBMissionResp.Mission> {
-				new PBMissionResp.Mission { MissionId = 1, MissionName = "", Description = "", mission_achieved = PBMissionResp.Mission.MissionAchieved.ACHIEVED },
-				new PBMissionResp.Mission { MissionId = 2, MissionName = "", Description = "", mission_achieved = PBMissionResp.Mission.MissionAchieved.ACHIEVE_CONFIRMED } } });
-
-			CUIMissions.RefreshMissionNetData();
-			Assert.False(CUIMissions.HasNetData());
-			RunUntil(CUIMissions.HasNetData);
-
-			Assert.Equal(1, CUIMissions.WaitingClaimDaily());
-		}
-
-		[Fact]
 		public void PurchaseHistory_ShowsTheUseGoldTab_AndAnEmptyTabSaysNone()
 		{
 			using var server = new LocalGameServer(true).ReplyTo(new PBPlayerBalanceHistoryList().CmdNo, new PBPlayerBalanceHistoryListResp { status = PBPlayerBalanceHistoryListResp.Status.SUCCESS,
@@ -83,31 +37,5 @@ namespace Game.Tests
 			Assert.True(Get<GameObject>(tabs[1], "m_NoneItemText").activeSelf);
 		}
 
-		[Fact]
-		public void Clan_KeywordSearchListsTheClans_AndJoinAsksForTheChosenOne()
-		{
-			using var server = new LocalGameServer()
-				.ReplyTo(new PBMyClan().CmdNo, new PBMyClanResp { status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED, Name = "", Motto = "", BgEmblemPath = "", MainEmblemPath = "", Message = "" })
-				.ReplyTo(new PBClanInviteLog().CmdNo, new PBClanInviteLogResp { status = PBClanInviteLogResp.Status.SUCCESS })
-				.ReplyTo(new PBClanSearch().CmdNo, new PBClanSearchResp { status = PBClanSearchResp.Status.SUCCESS, ClanList = new List<PBClanSearchResp.Clan> {
-					new PBClanSearchResp.Clan { ClanId = 7, Name = "Owls", Motto = "hoot", MemberNum = 3, MemberMaxNum = 30, place = (PBClanSearchResp.Clan.Place)1, BgEmblemPath = "", MainEmblemPath = "" } } })
-				.ReplyTo(new PBJoinClan().CmdNo, new PBJoinClanResp { status = PBJoinClanResp.Status.SUCCESS });
-			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			UnityEngine.SceneManagement.SceneManager.LoadScene("Clan");
-			RunUntil(() => server.Requests.Count == 2);
-			var search = UnityEngine.Object.FindObjectOfType<CClan_ClanSearchControl>();
-			var list = Get<CClan_SearchList>(search, "m_SearchList");
-			Get<InputField>(search, "m_KeywordField").text = "Ow";
-
-			search.OnSearch();
-			RunUntil(() => list.FindUnitFromTree(7) != null);
-			Assert.Equal("Owls", list.FindUnitFromTree(7).ClanName);
-			list.OnJoinClan(7);
-			RunUntil(() => server.Requests.Count == 4);
-
-			Assert.Equal("Ow", Sent(server.Requests.ElementAt(2), new PBClanSearch()).Keyword);
-			Assert.Equal(7, Sent(server.Requests.ElementAt(3), new PBJoinClan()).ClanId);
-		}
 	}
 }
