@@ -35,7 +35,7 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
-			PastTheTutorial();
+			PastTheTutorial(",\"Medal\":1000");
 			uint reinforce = new PBWeaponReinforce().CmdNo;
 			using var server = new LocalGameServer(true)
 				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 2, Fatigue = 5,
@@ -60,7 +60,6 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Count(c => c == funds) > synced);
 			EngineHost.Run(30);
 			server.ReplyTo(funds, new PBPlayerInfoLWResp { Medal = 950 });
-			user.GMoney = 1000;
 			// the list's rifle node opens the material screen
 			screen.Init(31);
 			// the material screen's status animation has ended
