@@ -21,9 +21,10 @@ namespace Host
 			// the online modes' game info sends its RPCs through the scene's network view
 			foreach (string mode in new[] { "OnlineAnnihilation", "OnlineDemolition", "OnlineDefense", "OnlineWave", "BattleRoyal", "OnlineAOW", "OnlineInstant" })
 				Scene("Proto_GameSystem_" + mode, null, roots => NetworkViews(roots[0]));
-			// a field holds the world effect, its material as the field's art would set it
+			// a field holds the world effect, its material as the field's art would set it, and a spawn point for
+			// each player of each team (the rules' teams hold four)
 			foreach (string field in new[] { "GameField_Stage01", "GameFieldDS" })
-				Scene(field, new[] { "WorldEffect" }, roots => FieldEffect(roots[0]));
+				Scene(field, new[] { "WorldEffect" }, roots => { FieldEffect(roots[0]); SpawnPoints(roots[0]); });
 			// DebugHome's instant battle loads its mode scene alone: the scene holds its field's world effect, and
 			// its game info names the base maps of both teams (the code's default one)
 			Scene("Proto_GameSystem_OnlineInstant", new[] { "CGameInfoOnline_Instant", "CUIInGameHud", "WorldEffect" }, roots =>
@@ -83,6 +84,17 @@ namespace Host
 		}
 
 		static void FieldEffect(GameObject root) => Blanks.Set(root.GetComponent<WorldEffect>(), "material", new Material(Shader.Find("WorldEffect")));
+
+		static void SpawnPoints(GameObject root)
+		{
+			for (int team = 0; team < 2; team++)
+				for (int i = 0; i < 4; i++)
+				{
+					var point = Blanks.Child(root, "SpawnPoints/Team" + team + "/" + i, false).gameObject.AddComponent<CSpawnPoint>();
+					point.m_TeamId = team;
+					point.transform.position = new Vector3(i * 2f, 0f, team * 60f);
+				}
+		}
 
 		static void NetworkViews(GameObject root)
 		{

@@ -134,6 +134,8 @@ namespace Host
 			Blanks.Set(main, "m_WeaponUpgrade", SubSceneButton(home.gameObject, "MainMenu/WeaponUpgrade", "UpgradeRoom"));
 			// the story button also sets the matching type of the co-op rooms that the stories lead to
 			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
+			// and Matching the quick matching type, whose failed random join makes the room
+			home.transform.Find("MainMenu/Matching").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.Quick;
 			// Equip opens the character custom over home, and Mission the missions
 			Blanks.Set(main, "m_Equip", SubSceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom"));
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })

@@ -383,7 +383,7 @@ public class CPPA_ChangeWeapon : APlayerPawnAction
     public class CStartParams : APawnAction.IStartParams
     {
         public Vector3 vPos = Vector3.zero;
-        public CPlayerPawn.EWeaponSlot eSlot = CPlayerPawn.EWeaponSlot.NONE;
+        public CPlayerPawn.EWeaponSlot eSlot = (CPlayerPawn.EWeaponSlot)(-1);
     }
 
     private CPPA_ChangeWeapon.CStartParams m_StartParams = null;
@@ -401,7 +401,7 @@ public class CPPA_ChangeWeapon : APlayerPawnAction
         if(NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
             CPPA_ChangeWeapon.CStartParams changeWeaponParams = i_Params as CPPA_ChangeWeapon.CStartParams;
-            // Without params the current position is broadcast and the slot defaults to NONE, so
+            // Without params the current position is broadcast and the slot defaults to none (-1), so
             // remote copies still get a valid position to correct toward.
             if(changeWeaponParams == null) {
                 changeWeaponParams = new CPPA_ChangeWeapon.CStartParams();

@@ -122,7 +122,6 @@ public class CPlayerPawn : CBattleFieldPawn, ICategorizedObject, IAttackFieldObj
 		Slot2,
 		Slot3,
 		Slot4,
-		NONE,
 	}
 	public enum EBelongingId : long { NONE = 0, LAST_TIME_EQUIP = -2 }	// weapon slot contents other than a weapon id
 
