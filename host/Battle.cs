@@ -15,7 +15,7 @@ namespace Host
 		static void BattleEntries()
 		{
 			// the HUD, and the head-shot effect and kill count that a local player's hit and kill show
-			Scene("UIInGameHud", new[] { "CUIInGameHud", "CUIHeadShot", "CUIKillCount" });
+			Scene("UIInGameHud", new[] { "CUIInGameHud", "CUIHeadShot", "CUIKillCount" }, roots => HudControls(roots[0].GetComponent<CUIInGameHud>()));
 			// the dedicated server's game info speaks through the engine's legacy network view
 			Scene("MatchingRoomDS", null, roots => roots[0].AddComponent<NetworkView>());
 			// the online modes' game info sends its RPCs through the scene's network view
@@ -42,7 +42,7 @@ namespace Host
 			Prefab("Prefabs/Effects/BallisticLines", new[] { "CBallisticLineModelsController" });
 			// pawns, weapons and field objects are instantiated over the network: each has its views
 			foreach (string chara in new[] { "Prefabs/Character/Tohka", "Prefabs/Character/Yuzuki" })
-				Prefab(chara, new[] { "CPlayerPawn" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
+				Prefab(chara, new[] { "CPlayerPawn", "CAdxAudioController" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
 			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms" })
 				Prefab(model, new string[0]);
 			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
@@ -115,6 +115,44 @@ namespace Host
 			var classes = new List<CUIHudTop.CharacterClassIcon>();
 			foreach (EClass c in Enum.GetValues(typeof(EClass))) classes.Add(new CUIHudTop.CharacterClassIcon { CharacerClass = c });
 			Blanks.Set(top, "classIconList", classes);
+		}
+
+		// the HUD scene's controls on its canvas, each at its own place and with a click target, so that a press on one is a
+		// touch on it: the weapon button (fire) with its change and reload buttons, the weapon list's panels, the
+		// reload, skill, move and rotate buttons
+		static void HudControls(CUIInGameHud hud)
+		{
+			if (!hud.GetComponent<Canvas>()) hud.gameObject.AddComponent<Canvas>();
+			T Control<T>(string path, float x, float y) where T : Component
+			{
+				Blanks.Add<Button>(hud.gameObject, path).transform.localPosition = new Vector3(x, y, 0f);
+				return Blanks.Add<T>(hud.gameObject, path);
+			}
+			var weapon = Control<CUIHudWeaponButton>("Controls/WeaponButton", 500f, -250f);
+			Blanks.Set(weapon, "m_WeaponButtonRT", weapon.transform);
+			Blanks.Set(weapon, "m_WeaponChangeButtonRT", Control<RectTransform>("Controls/WeaponButton/WeaponChangeButton", 0f, 150f));
+			Blanks.Set(weapon, "m_ReloadButtonRT", Control<RectTransform>("Controls/WeaponButton/ReloadButton", -150f, 0f));
+			Blanks.Set(hud, "m_UIWeaponButton", weapon);
+			var list = Blanks.Add<CUIHudWeaponList>(hud.gameObject, "Controls/WeaponList");
+			string[] panels = { "m_WeaponPanel0", "m_WeaponPanel1", "m_WeaponPanel2", "m_WeaponPanel3", "m_WeaponPanel4", "m_SkillPanel" };
+			for (int i = 0; i < panels.Length; i++)
+			{
+				var panel = Activator.CreateInstance(Blanks.Field(list.GetType(), panels[i]).FieldType, true);
+				Blanks.Set(panel, "rootRT", Control<RectTransform>("Controls/WeaponList/" + panels[i].Substring(2), -500f + 120f * i, -300f));
+				Blanks.Set(list, panels[i], panel);
+			}
+			Blanks.Set(hud, "m_UIWeaponList", list);
+			var reload = Control<CUIHudReloadButton>("Controls/Reload", 300f, -300f);
+			Blanks.Set(reload, "m_ButtonRootRT", reload.transform);
+			Blanks.Set(hud, "m_UIReloadButton", reload);
+			var skill = Control<CUIHudSkillButton>("Controls/SkillButton", 300f, -100f);
+			Blanks.Set(skill, "m_ButtonRT", skill.transform);
+			Blanks.Set(skill, "button", skill.GetComponent<Button>());
+			Blanks.Set(hud, "m_UISkillButton", skill);
+			var move = Control<CUIHudMoveButton>("Controls/MoveButton", -300f, -100f);
+			Blanks.Set(move, "m_ButtonRT", move.transform);
+			Blanks.Set(hud, "m_UIMoveButton", move);
+			Control<CUIHudRotateButton>("Controls/RotateButton", -300f, 100f).button = Blanks.Add<Button>(hud.gameObject, "Controls/RotateButton");
 		}
 
 		// the HUD's sub canvas (a serialized class): its canvas and parts, and the info prefabs it copies per object

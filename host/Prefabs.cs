@@ -10,7 +10,7 @@ namespace Host
 		[Entries]
 		static void CommonPrefabs()
 		{
-			// a canvas above the scenes', whose fade layers cover the screen while they show
+			// a canvas above the scenes', whose fade layers cover the screen while they show (hidden until a fade)
 			Prefab("Prefabs/Base/StaticCanvas", new[] { "CUIStaticCanvas" }, root =>
 			{
 				root.AddComponent<Canvas>().sortingOrder = 100;
@@ -37,6 +37,7 @@ namespace Host
 			var image = Blanks.Add<Image>(root, name);
 			var rt = (RectTransform)image.transform;
 			rt.anchorMin = Vector2.zero; rt.anchorMax = Vector2.one; rt.sizeDelta = Vector2.zero;
+			image.gameObject.SetActive(false);
 			return image.gameObject.AddComponent<CanvasGroup>();
 		}
 

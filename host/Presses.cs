@@ -66,10 +66,12 @@ namespace Host
 			}
 		}
 
-		// a tap, as it lasts a frame: the pointer goes down now, up with its click (one click) on the next frame
+		// a tap, as it lasts a frame: the pointer goes down now, up with its click (one click) on the next frame; a touch too
 		static string Press(MonoBehaviour target)
 		{
 			var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = target.gameObject };
+			// the finger touches the screen at the target's middle, as the touch input sees it
+			if (target.transform is RectTransform rt) Input.Tap(RectTransformUtility.WorldToScreenPoint(target.GetComponentInParent<Canvas>()?.worldCamera, rt.TransformPoint(rt.rect.center)));
 			foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 			target.StartCoroutine(Release(target, e));
 			var toggle = target.GetComponent<Toggle>();

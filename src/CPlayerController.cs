@@ -90,7 +90,59 @@ public class CPlayerController : APlayerPawnController
             m_bRocketAlertShown = IsNeedShowRocketAlert;
         }
         IsNeedShowRocketAlert = false;
+        UpdateControlDevice();
     }
+
+    /// <summary>
+    /// HUDの操作（コントロールデバイス）：射撃ボタンでエイムして撃つ、リロード、武器の持ち替え、クラスアクション
+    /// </summary>
+    protected virtual void UpdateControlDevice()
+    {
+        APlayerControlDevice device = CMonoSingleton<CInputManager>.Instance.PlayerControlDevice;
+        if (device == null || PlayerPawn == null || PlayerPawn.AliveState != EAliveState.Alive)
+        {
+            return;
+        }
+        if (device.IsPressed(APlayerControlDevice.EButton.Fire))
+        {
+            m_bFireRequested = true;
+            if (PlayerPawn.CurrentActionId != CPlayerPawn.ActionId_ManualAim)
+            {
+                ChangeState_Aim();
+            }
+        }
+        IUseAmmoWeapon ammoWeapon = PlayerPawn.CurrentWeapon as IUseAmmoWeapon;
+        if (device.IsPressed(APlayerControlDevice.EButton.Reload) && ammoWeapon != null && ammoWeapon.CanReloadAmmo())
+        {
+            StartStateCoroutine(State_Reload());
+        }
+        for (int i = 0; i < CUIHudWeaponList.SlotCount; i++)
+        {
+            if (device.IsPressed(APlayerControlDevice.EButton.SwitchToWeapon0 + i))
+            {
+                ChangeState_ChangeWeapon((CPlayerPawn.EWeaponSlot)i);
+            }
+        }
+        if (device.IsPressed(APlayerControlDevice.EButton.ChangeWeapon))
+        {
+            ChangeState_ChangeWeapon(PlayerPawn.GetNextValidWeaponSlot(PlayerPawn.CurrentWeaponSlot, false));
+        }
+        if (device.IsPressed(APlayerControlDevice.EButton.DoClassAction) && m_ClassActionIntervalRemain <= 0f && PlayerPawn.CharacterDef != null)
+        {
+            ActiveSkill(PlayerPawn.CharacterDef.Class, PlayerPawn.ClassPower);
+        }
+    }
+
+    /// <summary>
+    /// 射撃するか（押された射撃は一度撃つ、押している間は撃ち続ける）
+    /// </summary>
+    protected bool CheckFire(bool i_bFirst)
+    {
+        bool bFire = m_bFireRequested || CMonoSingleton<CInputManager>.Instance.PlayerControlDevice.IsOn(APlayerControlDevice.EButton.Fire);
+        m_bFireRequested = false;
+        return bFire;
+    }
+    private bool m_bFireRequested = false;
 
     /// <summary>
     /// カメラモードとダッシュのカメラアニメーションの登録
@@ -239,6 +291,7 @@ public class CPlayerController : APlayerPawnController
         startParams.vPos = PlayerPawn.transform.position;
         startParams.vForward = GetCameraXZRotation() * Vector3.forward;
         startParams.getAimTargetPos = GetFireWeaponTargetPos;
+        startParams.checkFire = CheckFire;
 
         if (m_CameraCtrl != null)
         {
@@ -254,6 +307,44 @@ public class CPlayerController : APlayerPawnController
         if (m_CameraCtrl != null)
         {
             m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+        }
+    }
+
+    protected IEnumerator State_Reload()
+    {
+        CPPA_Reload.CStartParams startParams = new CPPA_Reload.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Reload, startParams))
+        {
+            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_Reload)
+            {
+                yield return null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 武器の持ち替え（武器の無いスロット、今のスロットへは替えない）
+    /// </summary>
+    public void ChangeState_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
+    {
+        if (i_eSlot != PlayerPawn.CurrentWeaponSlot && PlayerPawn.GetWeapon(i_eSlot) != null)
+        {
+            StartStateCoroutine(State_ChangeWeapon(i_eSlot));
+        }
+    }
+
+    protected IEnumerator State_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
+    {
+        CPPA_ChangeWeapon.CStartParams startParams = new CPPA_ChangeWeapon.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        startParams.eSlot = i_eSlot;
+        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_ChangeWeapon, startParams))
+        {
+            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_ChangeWeapon)
+            {
+                yield return null;
+            }
         }
     }
 

@@ -95,6 +95,13 @@ public class CUIInGameHud : CMonoBehaviour
 	[SerializeField] private CUIHudInformation m_UIInformation = null;
 	[SerializeField] private CUIHudWeaponSelect m_UIWeaponSelect = null;
 	[SerializeField] private GameObject m_GrenadeAlert = null;
+	// the controls that the touches press (fire on the weapon button, its change and reload buttons, a weapon
+	// list panel, the reload, skill and move buttons)
+	[SerializeField] private CUIHudWeaponButton m_UIWeaponButton = null;
+	[SerializeField] private CUIHudWeaponList m_UIWeaponList = null;
+	[SerializeField] private CUIHudReloadButton m_UIReloadButton = null;
+	[SerializeField] private CUIHudSkillButton m_UISkillButton = null;
+	[SerializeField] private CUIHudMoveButton m_UIMoveButton = null;
 	[SerializeField] private Text m_CutInText = null;
 	[SerializeField] private Animator m_CutInAnimator = null;
 
@@ -131,6 +138,96 @@ public class CUIInGameHud : CMonoBehaviour
 	{
 		if (Current == this) {
 			Current = null;
+		}
+	}
+
+	protected virtual void Update()
+	{
+		UpdateControls();
+		UpdateTouchInput();
+	}
+
+	/// <summary>
+	/// The controls follow the local player's pawn: shown while it lives, the weapon button showing its weapon
+	/// (name, ammo), its reload button while the magazine can be refilled.
+	/// </summary>
+	private void UpdateControls()
+	{
+		var controller = CPlayerController.instance;
+		CPlayerPawn pawn = (controller != null) ? controller.PlayerPawn : null;
+		bool bAlive = pawn != null && pawn.AliveState == EAliveState.Alive;
+		if (m_UIWeaponButton != null) {
+			m_UIWeaponButton.SetButtonState(bAlive, false);
+			if (bAlive) {
+				m_UIWeaponButton.SetWeapon(pawn.CurrentWeapon);
+				var ammo = pawn.CurrentWeapon as IUseAmmoWeapon;
+				m_UIWeaponButton.SetReloadButtonState(ammo != null && ammo.CanReloadAmmo());
+			}
+		}
+		if (m_UIWeaponList != null && m_UIWeaponList.IsVisible != bAlive) {
+			m_UIWeaponList.SetButtonState(bAlive);
+		}
+		if (m_UIReloadButton != null && m_UIReloadButton.IsVisible != bAlive) {
+			m_UIReloadButton.SetButtonState(bAlive);
+		}
+		if (m_UISkillButton != null) {
+			m_UISkillButton.SetButtonState(bAlive);
+		}
+		if (m_UIMoveButton != null && m_UIMoveButton.GetButtonState() != bAlive) {
+			m_UIMoveButton.SetButtonState(bAlive, false);
+		}
+	}
+
+	/// <summary>
+	/// The touches on the controls, as the control device's buttons: held on the weapon button fires, its
+	/// change and reload buttons, a weapon list panel switches to its slot, the skill and move buttons on their
+	/// release. The respawn buttons set their own.
+	/// </summary>
+	private void UpdateTouchInput()
+	{
+		CInputManager.ITouchInfo[] touches = System.Array.FindAll(CMonoSingleton<CInputManager>.Instance.TouchInfos, t => t.IsValid);
+		if (m_UIMoveButton != null) {
+			m_UIMoveButton.UpdateHitState(touches);
+		}
+		if (m_UISkillButton != null) {
+			m_UISkillButton.UpdateHitState(touches);
+		}
+		var abOn = new bool[(int)APlayerControlDevice.EButton.RespawnShorteningGold];
+		foreach (var touch in touches) {
+			if (m_UIMoveButton != null && m_UIMoveButton.CheckHitPanel(touch)) {
+				abOn[(int)APlayerControlDevice.EButton.MoveF] = true;
+			}
+			if (m_UISkillButton != null && m_UISkillButton.CheckHitPanel(touch)) {
+				abOn[(int)APlayerControlDevice.EButton.DoClassAction] = true;
+			}
+			if (m_UIReloadButton != null && m_UIReloadButton.CheckHitPanel(touch.Pos)) {
+				abOn[(int)APlayerControlDevice.EButton.Reload] = true;
+			}
+			if (m_UIWeaponList != null) {
+				int slot = m_UIWeaponList.GetPanelWeaponSlot(m_UIWeaponList.CheckHitPanel(touch.Pos));
+				if (slot >= 0) {
+					abOn[(int)APlayerControlDevice.EButton.SwitchToWeapon0 + slot] = true;
+				}
+			}
+			if (m_UIWeaponButton != null && m_UIWeaponButton.IsVisible) {
+				switch (m_UIWeaponButton.CheckHitPanel(touch.Pos)) {
+				case CUIHudWeaponButton.EPanel.WeaponChangeButton:
+					abOn[(int)APlayerControlDevice.EButton.ChangeWeapon] = true;
+					break;
+				case CUIHudWeaponButton.EPanel.ReloadButton:
+					abOn[(int)APlayerControlDevice.EButton.Reload] = true;
+					break;
+				default:
+					var canvas = m_UIWeaponButton.OwnerCanvas;
+					if (RectTransformUtility.RectangleContainsScreenPoint(m_UIWeaponButton.transform as RectTransform, touch.Pos, (canvas != null) ? canvas.worldCamera : null)) {
+						abOn[(int)APlayerControlDevice.EButton.Fire] = true;
+					}
+					break;
+				}
+			}
+		}
+		for (int i = 0; i < abOn.Length; i++) {
+			m_PlayerControlDevice.SetButtonTouch((APlayerControlDevice.EButton)i, abOn[i]);
 		}
 	}
 

@@ -102,12 +102,19 @@ namespace Game.Tests
 			ResultShows(EBattleResult.Win);
 		}
 	
+		// a press on the HUD's weapon button is a touch on it that the control device passes on as fire: the player
+		// aims; the skill button's touch, released on it, starts the class action
 		[Fact]
-		public void Annihilation_KillingEveryEnemyWins()
+		public void Annihilation_TheHudsPressesAimAndUseTheSkill_AndKillingEveryEnemyWins()
 		{
 			using var server = new LocalGameServer(true);
 			StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
 			var g = Mode<CGameInfoOnline_Annihilation>();
+			var pawn = CPlayerController.instance.PlayerPawn;
+			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton"));
+			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim, 10);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
+			RunUntil(() => pawn.IsCloaking, 10);
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Win);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: devices — Input (nothing pressed, no touches), Screen, SystemInfo, QualitySettings, Gizmos, GUI, PlayerPrefs, Profiler
+// Stand-in for the Unity engine: devices — Input (nothing pressed; a touch for each tap the host gives), Screen, SystemInfo, QualitySettings, Gizmos, GUI, PlayerPrefs, Profiler
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,9 +38,19 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetMouseButtonUp(int button) => false;
 		public static float GetAxis(string name) => 0f;
-		public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-		public static Touch[] touches => new Touch[0];
-		public static int touchCount => 0;
+		public static Touch GetTouch(int index) => index >= 0 && index < touchCount ? touches[index] : throw new ArgumentException("Index out of bounds.");
+		public static Touch[] touches
+		{
+			get
+			{
+				s_taps.RemoveAll(t => Time.frameCount > t.frame + 1 || t.frame > Time.frameCount + 1);
+				return s_taps.FindAll(t => t.frame <= Time.frameCount).ConvertAll(t => new Touch { fingerId = t.finger, position = t.pos, phase = t.frame == Time.frameCount ? TouchPhase.Began : TouchPhase.Ended }).ToArray();
+			}
+		}
+		public static int touchCount => touches.Length;
+		// a tap at a screen point: the finger touches down on the next frame and lifts on the one after
+		static readonly List<(Vector2 pos, int frame, int finger)> s_taps = new List<(Vector2, int, int)>();
+		public static void Tap(Vector2 position) => s_taps.Add((position, Time.frameCount + 1, s_taps.Count == 0 ? 0 : s_taps[s_taps.Count - 1].finger + 1));
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool anyKeyDown => false;

@@ -424,6 +424,7 @@ namespace UnityEngine
 		public float yMin { get => m_YMin; set { float m = yMax; m_YMin = value; m_Height = m - m_YMin; } }
 		public float xMax { get => m_Width + m_XMin; set => m_Width = value - m_XMin; }
 		public float yMax { get => m_Height + m_YMin; set => m_Height = value - m_YMin; }
+		public Vector2 center => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 		public bool Equals(Rect o) => x == o.x && y == o.y && width == o.width && height == o.height;
 		public override bool Equals(object o) => o is Rect r && Equals(r);
