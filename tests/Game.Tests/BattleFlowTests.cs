@@ -102,14 +102,18 @@ namespace Game.Tests
 			ResultShows(EBattleResult.Win);
 		}
 	
-		// a press on the HUD's weapon button is a touch on it that the control device passes on as fire: the player
-		// aims; the skill button's touch, released on it, starts the class action
+		// every slot of the rule's teams gets its pawn; a press on the HUD's weapon button is a touch on it that the
+		// control device passes on as fire: the player aims; the skill button's touch, released on it, starts the
+		// class action
 		[Fact]
 		public void Annihilation_TheHudsPressesAimAndUseTheSkill_AndKillingEveryEnemyWins()
 		{
 			using var server = new LocalGameServer(true);
 			StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
 			var g = Mode<CGameInfoOnline_Annihilation>();
+			// the rule's teams of four: the player with three bots against four, each on the field's spawn point
+			Assert.Equal(new[] { 4, 4 }, new[] { Pawns(0).Length, Pawns(1).Length });
+			Assert.All(Pawns(1), p => Assert.True(p.PRI.PRD.IsBot));
 			var pawn = CPlayerController.instance.PlayerPawn;
 			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton"));
 			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim, 10);

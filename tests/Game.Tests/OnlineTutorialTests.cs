@@ -18,10 +18,10 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// the rule the debug battle menu chose, registered in the master data (its bots the shipped bot defs)
-		static void Rule(EGameMode mode, int enemyBots)
+		// the rule the debug battle menu chose, registered in the master data
+		static void Rule(EGameMode mode)
 		{
-			var def = new CGameRuleDef { id = 7001, gameRuleData = new CGameRuleData { eGameMode = mode, maxScore = 10, timeLimit = 100f, maxPlayerCountTeam0 = 1, maxPlayerCountTeam1 = 2, botPlayerReserveCountTeam1 = enemyBots } };
+			var def = new CGameRuleDef { id = 7001, gameRuleData = new CGameRuleData { eGameMode = mode, maxScore = 10, timeLimit = 100f, maxPlayerCountTeam0 = 1, maxPlayerCountTeam1 = 2 } };
 			var so = ScriptableObject.CreateInstance<CSO_GameRuleDef>();
 			so.m_Def = def;
 			var db = CResourceManager.Instance.DB;
@@ -34,10 +34,10 @@ namespace Game.Tests
 		}
 
 		// the scenes the debug battle menu loads for an offline start of the rule, from the host's table
-		static CGameInfoOnline StartFromDebugMenu(EGameMode mode, int enemyBots)
+		static CGameInfoOnline StartFromDebugMenu(EGameMode mode)
 		{
 			Screens();
-			Rule(mode, enemyBots);
+			Rule(mode);
 			CGameInfoOnline.DEBUG_MENU_TEST = true;
 			CSystemManager.Instance.LoadScenes(new List<string> { "GameField_Stage01", GameDef.GetGameModeSceneName(mode, false) });
 			CGameInfoOnline g = null;
@@ -46,20 +46,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DebugMenuLogin_PutsTheRulesEnemyBotsInTheRoom_WithinTheTeamsSize()
-		{
-			StartFromDebugMenu(EGameMode.Annihilation, 5);
-			var bots = new List<IUserReplicationData>();
-			CNetworkManager.Instance.ForEachURD(urd => { bots.Add(urd); return true; }, false, true);
-			Assert.Equal(2, bots.Count);
-			Assert.All(bots, b => Assert.Equal(1, b.TeamId));
-			Assert.Equal(new[] { 0, 1 }, bots.ConvertAll(b => b.TeamPlayerIndex).ToArray());
-		}
-
-		[Fact]
 		public void MatchAgain_AfterAVersusMatch_GoesBackToMatching()
 		{
-			var g = StartFromDebugMenu(EGameMode.Annihilation, 0);
+			var g = StartFromDebugMenu(EGameMode.Annihilation);
 			RunUntil(() => !CSystemManager.Instance.IsSceneLoading, 100);
 			g.OnClickResultToMatching();
 			RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Matching");
@@ -68,7 +57,7 @@ namespace Game.Tests
 		[Fact]
 		public void UseItem_RecordsTheUsedBoostItemOnTheUsersReplicationData_OnceWhenSynced()
 		{
-			var g = StartFromDebugMenu(EGameMode.Annihilation, 0);
+			var g = StartFromDebugMenu(EGameMode.Annihilation);
 			g.UseItem(3, 2, true);
 			Assert.Equal(new[] { 3, 3 }, CNetworkManager.Instance.GetMyUserReplicationData().UsedBoostItems.ToArray());
 		}
