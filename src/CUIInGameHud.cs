@@ -149,7 +149,8 @@ public class CUIInGameHud : CMonoBehaviour
 
 	/// <summary>
 	/// The controls follow the local player's pawn: shown while it lives, the weapon button showing its weapon
-	/// (name, ammo), its reload button while the magazine can be refilled.
+	/// (name, ammo), its reload button while the magazine can be refilled, its change button while another slot
+	/// holds a weapon.
 	/// </summary>
 	private void UpdateControls()
 	{
@@ -162,6 +163,7 @@ public class CUIInGameHud : CMonoBehaviour
 				m_UIWeaponButton.SetWeapon(pawn.CurrentWeapon);
 				var ammo = pawn.CurrentWeapon as IUseAmmoWeapon;
 				m_UIWeaponButton.SetReloadButtonState(ammo != null && ammo.CanReloadAmmo());
+				m_UIWeaponButton.SetWeaponChangeButtonState(pawn.GetNextValidWeaponSlot(pawn.CurrentWeaponSlot, false) != pawn.CurrentWeaponSlot);
 			}
 		}
 		if (m_UIWeaponList != null && m_UIWeaponList.IsVisible != bAlive) {

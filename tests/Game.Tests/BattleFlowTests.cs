@@ -103,8 +103,8 @@ namespace Game.Tests
 		}
 	
 		// every slot of the rule's teams gets its pawn; a press on the HUD's weapon button is a touch on it that the
-		// control device passes on as fire: the player aims; the skill button's touch, released on it, starts the
-		// class action
+		// control device passes on as fire: the player aims; its change button starts the weapon change, and the skill
+		// button's touch, released on it, the class action
 		[Fact]
 		public void Annihilation_TheHudsPressesAimAndUseTheSkill_AndKillingEveryEnemyWins()
 		{
@@ -117,6 +117,8 @@ namespace Game.Tests
 			var pawn = CPlayerController.instance.PlayerPawn;
 			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton"));
 			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim, 10);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton/WeaponChangeButton"));
+			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ChangeWeapon, 10);
 			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
 			RunUntil(() => pawn.IsCloaking, 10);
 			foreach (var enemy in Pawns(1)) Kill(enemy);
