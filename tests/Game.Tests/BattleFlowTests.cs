@@ -254,7 +254,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
+		public void Tutorial_FromThePrologue_TheHudsSkillButtonCloaks_KillingTheTrainingBotWins_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
@@ -265,6 +265,9 @@ namespace Game.Tests
 			prologue.OnSkipButtonClick();
 			var g = Mode<CGameInfoOffline_Tutorial>();
 			Assert.NotEmpty(Pawns(1));
+			// the HUD's skill button, pressed, starts the player's class action
+			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
+			RunUntil(() => CPlayerController.instance.PlayerPawn.IsCloaking, 10);
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
