@@ -3,7 +3,7 @@
 // that CWebSocketManager opens, framed as the client reads them (4-byte little-endian command number, protobuf body).
 // Each request gets the reply its caller casts to (the class of command + 1, named ...Resp) with the success status and
 // the values of the request where the reply has the same fields; a command it does not know gets PBErrorOnServer.
-// It keeps one player in GameServer.json under the data folder, filled only from what the client sent, and answers the
+// It keeps one player in GameServer.json under the data folder, as the user wrote it and the requests change it, and answers the
 // asset host's download steps (bundle manifest, sound, movie) with nothing to download. No prices, draws, drops,
 // rankings or matchmaking of its own: every value comes from a request or from its clock.
 using System;
@@ -18,6 +18,8 @@ using System.Net.Sockets;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using System.Web;
 using Pb;
@@ -32,6 +34,8 @@ namespace Server
 		protected static readonly byte[] Held = new byte[0];
 		// reply fields that carry a kept value under another name
 		static readonly Dictionary<string, string> s_Alias = new Dictionary<string, string> { { "PlayerName", "Name" }, { "CurrentStatus", "TutorialStatus" } };
+		// a kept list or message is the Pb class's JSON (enums by name or number)
+		static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowReadingFromString, Converters = { new JsonStringEnumConverter() } };
 
 		public readonly string Url;
 		public readonly int Port;
@@ -40,8 +44,8 @@ namespace Server
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly ConcurrentDictionary<WebSocket, bool> m_Sockets = new ConcurrentDictionary<WebSocket, bool>();
 		readonly string m_File;
-		// the player: the values the client sent, by the name of the reply field that gives them back
-		readonly Dictionary<string, string> m_Player;
+		// the player: by the name of the reply field that gives it back, or under the name of the one reply class that does
+		readonly JsonObject m_Player;
 
 		public GameServer(string i_DataPath)
 		{
@@ -51,7 +55,7 @@ namespace Server
 			probe.Stop();
 			Url = "http://127.0.0.1:" + Port + "/";
 			m_File = Path.Combine(i_DataPath, "GameServer.json");
-			m_Player = File.Exists(m_File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(m_File)) : new Dictionary<string, string>();
+			m_Player = File.Exists(m_File) ? JsonNode.Parse(File.ReadAllText(m_File)).AsObject() : new JsonObject();
 			// the command table is built before the first request waits on it
 			CProtoBufUtility.GetType(0, out _);
 			m_Listener.Prefixes.Add(Url);
@@ -189,21 +193,28 @@ namespace Server
 				break;
 			case PBGameStartResp r:
 				r.status = m_Player.ContainsKey("PlayerId") ? PBGameStartResp.Status.NORMAL : PBGameStartResp.Status.UNREGISTERED;
-				r.Uiid = m_Player["Uiid"];
+				r.Uiid = m_Player["Uiid"].ToString();
 				break;
 			case PBMyClanResp r:
 				// the clan the player created, with the player as its leader (GreetingFlg -1: the player); none yet: not joined
 				if (!m_Player.ContainsKey("Clan.Name")) { r.status = PBMyClanResp.Status.ERROR_NOT_HAVE_JOINED; break; }
 				foreach (var p in r.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType) && m_Player.ContainsKey("Clan." + p.Name)))
-					p.SetValue(r, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, m_Player["Clan." + p.Name]) : Convert.ChangeType(m_Player["Clan." + p.Name], p.PropertyType, CultureInfo.InvariantCulture));
-				r.Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = long.Parse(m_Player["PlayerId"]), Name = m_Player["Name"], GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER } };
+					p.SetValue(r, Scalar(m_Player["Clan." + p.Name], p.PropertyType));
+				r.Members = new List<PBMyClanResp.Member> { new PBMyClanResp.Member { PlayerId = long.Parse(m_Player["PlayerId"].ToString()), Name = m_Player["Name"].ToString(), GreetingFlg = -1, position = PBMyClanResp.Member.Position.LEADER } };
 				break;
 			case PBPlayerInfoResp r:
 				// read without a check for null
 				r.StoryBattle = new PBPlayerInfoResp.StoryHistory();
 				r.MultiBattle = new PBPlayerInfoResp.BattleHistory();
-				// the character last reported, else the client's first own one
-				if (r.LastCharacterId == 0) r.LastCharacterId = CResourceManager.PresetCharacterIdList[0];
+				break;
+			case PBGetReceiveItemResp r when request is PBGetReceiveItem q:
+				r.ReceiveItems = q.ItemIdList.Select(id => new PBGetReceiveItemResp.ReceiveItem { ItemId = id, Status = PBGetReceiveItemResp.Status.SUCCESS }).ToList();
+				break;
+			case PBTreasureOpenResp r when request is PBTreasureOpen q:
+				r.OpenBeginDate = long.Parse(Find(Of("PBTreasureListResp"), "TreasureBoxes", "Id", q.Id.ToString())?["OpenBeginDate"]?.ToString() ?? "0");
+				break;
+			case PBMigrationResp r when request is PBMigration q:
+				if (!Migrates(q)) r.status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE;
 				break;
 			}
 			// a required string left empty is sent as ""
@@ -242,13 +253,56 @@ namespace Server
 			case PBUpdateTutorial q:
 				// the tutorial only goes forward; the title's sync sends the first step to ask for the kept one
 				if (q.TutorialStatus > Kept("TutorialStatus")) m_Player["TutorialStatus"] = q.TutorialStatus.ToString();
+				// the weapon picked in the tutorial joins the player's weapons (its belonging id from the clock)
+				if (q.ServiceWeaponId != 0) Entry(Of("PBPlayerWeaponResp"), "Weapons", "Id", (now % int.MaxValue).ToString())["WeaponId"] = q.ServiceWeaponId;
+				break;
+			case PBDebug q:
+				// the debug panel's gold (free gold) and medals are added; its stamina recovery fills the stamina up to the kept maximum
+				m_Player["GiftGold"] = (Kept("GiftGold") + q.Gold).ToString();
+				m_Player["Medal"] = (Kept("Medal") + q.Medal).ToString();
+				if (q.Stamina && m_Player["MaxStamina"] != null) m_Player["Stamina"] = m_Player["MaxStamina"].ToString();
+				break;
+			case PBGetReceiveItem q:
+				Drop(Of("PBReceiveItemBoxListResp"), "ReceiveItemList", "Id", q.ItemIdList.Select(i => i.ToString()));
+				break;
+			case PBSellItem q:
+				Drop(Of("PBPlayerWeaponResp"), "Weapons", "Id", q.SellItems.Where(i => i.SellType == (int)ERewardItemType.WEAPON).Select(i => i.SellItemId.ToString()));
+				break;
+			case PBWeaponDecompose q:
+				Drop(Of("PBPlayerWeaponResp"), "Weapons", "Id", new[] { q.WeaponId.ToString() });
+				break;
+			case PBTreasureOpen q when Find(Of("PBTreasureListResp"), "TreasureBoxes", "Id", q.Id.ToString()) is JsonObject box:
+				box["Status"] = "OPENING";
+				box["OpenBeginDate"] = DateTime.UtcNow.Ticks.ToString();
+				break;
+			case PBTreasureOpenReceipt q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBTreasureSpeedOpen q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBTreasureDestruction q:
+				Drop(Of("PBTreasureListResp"), "TreasureBoxes", "Id", new[] { q.Id.ToString() });
+				break;
+			case PBMigrationCodeGenerate q:
+				// a code from the clock, kept with the request's password
+				Of("PBMigrationCodeGenerateResp")["MigrationCode"] = DateTime.UtcNow.Ticks.ToString("X");
+				Of("PBMigrationCodeGenerateResp")["Password"] = q.Password;
 				break;
 			case PBCreateClan q:
 				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
 				break;
-			case PBSetIntroduction _:
+			case PBSetIntroduction q:
+				m_Player["Introduction"] = q.Introduction;
+				break;
+			case PBCustomizeMap q:
+				Of("PBCharacterInfoResp")["MapId"] = q.MapId;
+				break;
 			case var _ when i_Request.GetType().Name.StartsWith("PBCustomize"):
-				foreach (var p in i_Request.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player[p.Name] = Convert.ToString(p.GetValue(i_Request), CultureInfo.InvariantCulture);
+				// the character's entry in the character list: its weapon slots (WeaponSlot1Id ...), costumes or radio chats
+				var chara = Entry(Of("PBCharacterInfoResp"), "CharacterInfo", "CharacterId", i_Request.GetType().GetProperty("CharacterId").GetValue(i_Request).ToString());
+				foreach (var p in i_Request.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType) && p.Name != "CharacterId"))
+					chara[p.Name.StartsWith("Slot") ? "Weapon" + p.Name : p.Name] = Convert.ToString(p.GetValue(i_Request), CultureInfo.InvariantCulture);
 				break;
 			default:
 				return;
@@ -256,11 +310,38 @@ namespace Server
 			File.WriteAllText(m_File, JsonSerializer.Serialize(m_Player));
 		}
 
-		int Kept(string i_Name) => m_Player.TryGetValue(i_Name, out var v) ? int.Parse(v) : 0;
+		// what is kept for one reply class
+		JsonObject Of(string i_Reply) => m_Player[i_Reply] as JsonObject ?? (JsonObject)(m_Player[i_Reply] = new JsonObject());
+
+		// the list entry whose key field holds that value, or none
+		static JsonObject Find(JsonObject i_Reply, string i_List, string i_Key, string i_Value) => (i_Reply[i_List] as JsonArray)?.OfType<JsonObject>().FirstOrDefault(o => o[i_Key]?.ToString() == i_Value);
+
+		// that entry, added if there is none
+		static JsonObject Entry(JsonObject i_Reply, string i_List, string i_Key, string i_Value)
+		{
+			var e = Find(i_Reply, i_List, i_Key, i_Value);
+			if (e == null) (i_Reply[i_List] as JsonArray ?? (JsonArray)(i_Reply[i_List] = new JsonArray())).Add(e = new JsonObject { [i_Key] = i_Value });
+			return e;
+		}
+
+		// the entries whose key field holds one of those values leave the list
+		static void Drop(JsonObject i_Reply, string i_List, string i_Key, IEnumerable<string> i_Values)
+		{
+			if (i_Reply[i_List] is JsonArray list)
+				foreach (var e in list.OfType<JsonObject>().Where(o => i_Values.Contains(o[i_Key]?.ToString())).ToList()) list.Remove(e);
+		}
+
+		// the code and password that the last code generation kept
+		bool Migrates(PBMigration i_Request) => m_Player["PBMigrationCodeGenerateResp"] is JsonObject m && m["MigrationCode"]?.ToString() == i_Request.MigrationCode && m["Password"]?.ToString() == i_Request.Password;
+
+		int Kept(string i_Name) => m_Player.TryGetPropertyValue(i_Name, out var v) ? int.Parse(v.ToString()) : 0;
+
+		static object Scalar(JsonNode i_Value, Type i_Type) => i_Type.IsEnum ? Enum.Parse(i_Type, i_Value.ToString()) : Convert.ChangeType(i_Value.ToString(), i_Type, CultureInfo.InvariantCulture);
 
 		static bool IsScalar(Type i_Type) => i_Type.IsPrimitive || i_Type.IsEnum || i_Type == typeof(string);
 
-		// success status, else the request's same-named value, else the player's kept value
+		// success status, else the request's same-named value, else the player's kept value: the one kept under the reply's
+		// class name first, else the one kept by the field's name
 		void Fill(PBBase i_Reply, PBBase i_Request)
 		{
 			foreach (var p in i_Reply.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
@@ -275,11 +356,25 @@ namespace Server
 				{
 					p.SetValue(i_Reply, same.GetValue(i_Request));
 				}
-				else if (IsScalar(p.PropertyType) && m_Player.TryGetValue(s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name, out var kept))
+				else if (((m_Player[i_Reply.GetType().Name] as JsonObject)?[p.Name] ?? m_Player[s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name]) is JsonNode kept)
 				{
-					p.SetValue(i_Reply, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, kept) : Convert.ChangeType(kept, p.PropertyType, CultureInfo.InvariantCulture));
+					p.SetValue(i_Reply, IsScalar(p.PropertyType) ? Scalar(kept, p.PropertyType) : Blank(kept.Deserialize(p.PropertyType, s_Json)));
 				}
 			}
+		}
+
+		// the strings and messages a kept list or message leaves out are sent empty
+		static object Blank(object i_Value)
+		{
+			foreach (var o in i_Value is System.Collections.IList l ? l.Cast<object>() : new[] { i_Value })
+			{
+				foreach (var p in o.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0 && (!IsScalar(p.PropertyType) || p.PropertyType == typeof(string))))
+				{
+					if (p.GetValue(o) == null && !typeof(System.Collections.IList).IsAssignableFrom(p.PropertyType)) p.SetValue(o, p.PropertyType == typeof(string) ? "" : Activator.CreateInstance(p.PropertyType));
+					if (p.GetValue(o) is object v && !(v is string)) Blank(v);
+				}
+			}
+			return i_Value;
 		}
 
 		public virtual void Dispose()
