@@ -1,6 +1,6 @@
 // The table's result screen: the icons and the funds panel whose rank the flow sets, the rows that its lists
 // copy (a reward panel, a character's weapon wear with a status a weapon slot, a ranking strip), and the back
-// button that each final state shows, which leaves through the manager for the battle's back scene.
+// button that each final state shows, which leaves through the result's game info for the battle's back scene.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +13,7 @@ namespace Host
 		static void ResultEntries()
 		{
 			// the flow plays the intro of the characters that the manager stands by: one character controller
-			Scene("result", new[] { "IconPool", "CUIResult", "ResultSceneManager", "CUIFundagePanel" }, roots =>
+			Scene("result", new[] { "IconPool", "CGameInfo_Result", "ResultSceneManager", "CUIFundagePanel" }, roots =>
 			{
 				var manager = roots[2].GetComponent<ResultSceneManager>();
 				var flow = Blanks.Add<ResultSceneFlowController>(roots[2], "Flow");
@@ -25,7 +25,7 @@ namespace Host
 			Blanks.Shape<ResultSceneFlowController>(flow =>
 			{
 				var back = Blanks.Add<Button>(flow.gameObject, "BackButton");
-				back.onClick.AddListener(() => ResultSceneManager.Instance.MoveToScene(CBattleResult.Instance.backScene));
+				back.onClick.AddListener(() => ((CGameInfo_Result)AGameInfo.Current).ToNext());
 				back.gameObject.SetActive(false);
 				foreach (string state in new[] { "multiPlayFinalState", "storyHostFinalState", "storyGuestFinalState" })
 					Blanks.SetIfNull(flow, state, new List<GameObject> { back.gameObject });
