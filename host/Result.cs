@@ -1,6 +1,7 @@
 // The table's result screen: the icons and the funds panel whose rank the flow sets, the rows that its lists
 // copy (a reward panel, a character's weapon wear with a status a weapon slot, a ranking strip), and the back
-// button that each final state shows, which leaves through the result's game info for the battle's back scene.
+// button that each final state shows, which leaves through the result's game info for the battle's back scene, and
+// the online final state's rematch (ContinueBattle).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,8 +28,16 @@ namespace Host
 				var back = Blanks.Add<Button>(flow.gameObject, "BackButton");
 				back.onClick.AddListener(() => ((CGameInfo_Result)AGameInfo.Current).ToNext());
 				back.gameObject.SetActive(false);
-				foreach (string state in new[] { "multiPlayFinalState", "storyHostFinalState", "storyGuestFinalState" })
+				foreach (string state in new[] { "storyHostFinalState", "storyGuestFinalState" })
 					Blanks.SetIfNull(flow, state, new List<GameObject> { back.gameObject });
+				// the online result's rematch: ContinueBattle on a Photon view, its action button asking for the room
+				var rematch = Blanks.Add<ContinueBattle>(flow.gameObject, "ContinueBattle");
+				rematch.gameObject.AddComponent<PhotonView>();
+				var action = Blanks.Add<Button>(rematch.gameObject, "ActionButton");
+				action.onClick.AddListener(rematch.DoContinueBattle);
+				Blanks.Set(rematch, "ActionButton", action);
+				rematch.gameObject.SetActive(false);
+				Blanks.SetIfNull(flow, "multiPlayFinalState", new List<GameObject> { back.gameObject, rematch.gameObject });
 			});
 			Blanks.Shape<ReultAchievementController>(c => Blanks.SetIfNull(c, "pannelModel", Model<ResultAchievementPannelController>(c.gameObject, "PannelModel")));
 			Blanks.Shape<ResultMaintenanceController>(c => Blanks.SetIfNull(c, "WeaponDeteriorationDetailModel", Model<WeaponDeteriorationDetail>(c.gameObject, "DetailModel")));
