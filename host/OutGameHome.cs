@@ -34,6 +34,14 @@ namespace Host
 			});
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));
 
+			// the battle-royal matching, a sub scene over home: its matching and its UI's ready and cancel buttons
+			Scene("BattleRoyalMatching", new[] { "CBattleRoyalMatching+CUIBattleRoyalMatching+HomeSubScene" }, roots =>
+			{
+				var ui = roots[0].GetComponent<CUIBattleRoyalMatching>();
+				roots[0].GetComponent<CBattleRoyalMatching>().UI = ui;
+				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
+				ui.Buttons = new CUIBattleRoyalMatching.MyButtons { Ready = Blanks.Add<Button>(roots[0], "Ready"), CancelMatching = Blanks.Add<TemplateButtonController>(roots[0], "CancelMatching") };
+			});
 			// home's canvas holds the funds panel that the home's sync refreshes (Main_Canvas/FundagePanel)
 			Scene("home", null, roots =>
 			{
@@ -136,6 +144,16 @@ namespace Host
 			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
 			// and Matching the quick matching type, whose failed random join makes the room
 			home.transform.Find("MainMenu/Matching").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.Quick;
+			// the battle-royal button (its animator takes the schedule's MatchingEnabled) opens, while a battle
+			// schedule is open, the battle-royal matching over home
+			var royal = Blanks.Add<Button>(home.gameObject, "MainMenu/BattleRoyal").gameObject;
+			Blanks.Set(manager, "BattleRoyalButtonAnimator", royal.AddComponent<Animator>());
+			var rt = royal.AddComponent<HomeSceneRTBattleUIStatusButton>();
+			Blanks.Set(rt, "targetScene", "BattleRoyalMatching");
+			Blanks.Set(rt, "scceneTitle", "");
+			var royalState = new HomeSceneState();
+			royalState.SetShowComponentList(HomeSceneComponent.HeaderTitle);
+			Blanks.Set(rt, "_state", royalState);
 			// Equip opens the character custom over home, and Mission the missions
 			Blanks.Set(main, "m_Equip", SubSceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom"));
 			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
