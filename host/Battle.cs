@@ -21,10 +21,10 @@ namespace Host
 			// the online modes' game info sends its RPCs through the scene's network view
 			foreach (string mode in new[] { "OnlineAnnihilation", "OnlineDemolition", "OnlineDefense", "OnlineWave", "BattleRoyal", "OnlineAOW", "OnlineInstant" })
 				Scene("Proto_GameSystem_" + mode, null, roots => NetworkViews(roots[0]));
-			// a field holds the world effect, its material as the field's art would set it, and a spawn point for
-			// each player of each team (the rules' teams hold four)
+			// a field holds the world effect, its material as the field's art would set it, a spawn point for each
+			// player of each team (the rules' teams hold four) and its main camera, which the mode's camera control joins
 			foreach (string field in new[] { "GameField_Stage01", "GameFieldDS" })
-				Scene(field, new[] { "WorldEffect" }, roots => { FieldEffect(roots[0]); SpawnPoints(roots[0]); });
+				Scene(field, new[] { "WorldEffect" }, roots => { FieldEffect(roots[0]); SpawnPoints(roots[0]); Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera"; });
 			// DebugHome's instant battle loads its mode scene alone: the scene holds its field's world effect, and
 			// its game info names the base maps of both teams (the code's default one)
 			Scene("Proto_GameSystem_OnlineInstant", new[] { "CGameInfoOnline_Instant", "CUIInGameHud", "WorldEffect" }, roots =>
@@ -106,6 +106,9 @@ namespace Host
 		static void HudTop(CUIHudTop top)
 		{
 			Blanks.Fill(Blanks.Add<SpriteClock>(top.gameObject, "Clock").gameObject);
+			// each score gauge under its own frame, which HideGauges hides
+			foreach (string gauge in new[] { "OwnTeamScoreGauge", "EnemyTeamScoreGauge" })
+				Blanks.Set(top, "m_" + gauge + "Image", Blanks.Add<Image>(top.gameObject, gauge + "/Image"));
 			foreach (string team in new[] { "OwnerTeamIcon", "EnemyTeamIcon" })
 			{
 				var icons = new List<Image>();
