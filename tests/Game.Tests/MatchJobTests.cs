@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pb;
@@ -171,22 +172,24 @@ namespace Game.Tests
 			Assert.Equal("参加しようとしたパーティーが見つかりませんでした。", Message(win));
 		}
 
+		// home's battle-royal button, with the home reply's battle schedule open, opens the matching, whose Ready makes
+		// its room; its cancel leaves it
 		[Fact]
-		public void BattleRoyal_GoToGameRpcLoadsTheBattleRoyalSceneWhileInTheRoom()
+		public void BattleRoyal_HomesButtonWithAnOpenSchedule_OpensTheMatching_WhoseReadyMakesItsRoom()
 		{
-			Rule(100000007);
-			InRoom();
-			var br = Networked<CBattleRoyalMatching>(m =>
+			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\",\"BattleRoyalRoomCloseTime\":60,"
+				+ "\"PBPlayerInfoHomeResp\":{\"Schedule\":[{\"StartDate\":639028224000000000,\"EndDate\":640290528000000000}]}}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "BattleRoyal", "Ready" })
 			{
-				var ui = new GameObject("ui");
-				ui.SetActive(false);
-				m.UI = ui.AddComponent<CUIBattleRoyalMatching>();
-				Set(m.UI, "HumanObject", new List<CUIBattleRoyalMatching.OtherPlayerObject>());
-				m.UI.Buttons = new CUIBattleRoyalMatching.MyButtons { Ready = Child(ui, "Ready").AddComponent<Button>(), CancelMatching = Child(ui, "Cancel").AddComponent<TemplateButtonController>() };
-			});
-			br.GetComponent<PhotonView>().RPC("RPC_GoToGame", PhotonTargets.AllBufferedViaServer);
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfoOnline_BattleRoyal>() != null);
-			Assert.Equal("Proto_GameSystem_BattleRoyal", SceneManager.GetActiveScene().name);
+				RunUntil(() => Host.Presses.Handle("").Contains(name), 1800);
+				Assert.StartsWith("pressed", Host.Presses.Handle("press " + name));
+			}
+			RunUntil(() => PhotonNetwork.inRoom && PhotonNetwork.room.name != "offline room", 1800);
+			Assert.Equal(EMultiPlayMode.BattleRoyal, CNetworkManager.Instance.MatchingType);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press CancelMatching"));
+			RunUntil(() => PhotonNetwork.offlineMode, 600);
 		}
 	}
 }
