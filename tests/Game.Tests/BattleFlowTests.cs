@@ -253,6 +253,41 @@ namespace Game.Tests
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
 		}
 
+		// the debug battle menu played as the editor plays it (where a lone human may play battle royal), through typed
+		// lines: the match ends at its time-out, and the online result's rematch asks the server for a room
+		[Fact]
+		public void BattleRoyal_FromTheDebugMenuInTheEditor_EndsAtItsTimeOut_AndTheResultsRematchAsksForARoom()
+		{
+			// a player past the tutorial (a tutorial's result offers no rematch)
+			PastTheTutorial();
+			using var server = new LocalGameServer(true).ReplyTo(new Pb.PBDedicatedServer().CmdNo, new Pb.PBDedicatedServerResp { status = Pb.PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345" });
+			Host.SceneTable.Register();
+			Host.SceneTable.Start("DebugBattleMenu");
+			void Line(string i_Line, string i_Name, string i_Answer = "pressed")
+			{
+				RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
+				Assert.StartsWith(i_Answer, Host.Presses.Handle(i_Line));
+			}
+			Line("set dropdownGameMode BattleRoyal", "dropdownGameMode", "set");
+			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
+				Line("press " + name, name);
+			var g = Mode<CGameInfoOnline_BattleRoyal>();
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 1200);
+			EngineHost.FrameStep = 1f / 60f;
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("ActionButton"); }, 1200);
+			string room = null;
+			SceneManager.sceneLoaded += (scene, mode) => room ??= scene.name + " in " + PhotonNetwork.room?.name;
+			Line("press ActionButton", "ActionButton");
+			uint launch = new Pb.PBDedicatedServer().CmdNo;
+			RunUntil(() => server.Requests.Any(r => LocalGameServer.CommandOf(r) == launch), 600);
+			// the room the server named is made and joined, then the matching scene opens
+			RunUntil(() => room != null, 1200);
+			Assert.Equal(("MatchingScene in 42", "12345"), (room, CNetworkManager.Instance.InviteCode));
+		}
+
 		[Fact]
 		public void Tutorial_FromThePrologue_TheHudsSkillButtonCloaks_KillingTheTrainingBotWins_AndLeadsHome()
 		{

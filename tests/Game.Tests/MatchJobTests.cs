@@ -36,29 +36,6 @@ namespace Game.Tests
 			settings.gameRuleId = id;
 		}
 
-		// this user in an offline room of its own, as team 0's leader
-		static CUserReplicationInfo InRoom(int index = 0)
-		{
-			var net = CNetworkManager.Instance;
-			net.OfflineMode = true;
-			net.InstantiateMyUserReplicationInfo();
-			var uri = net.GetMyUserReplicationInfo();
-			uri.SetTeamId(ENetTargets.All, 0, index);
-			return uri;
-		}
-
-		static T Networked<T>(Action<T> before = null) where T : Component
-		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.AddComponent<PhotonView>();
-			go.AddComponent<CNetworkView>();
-			var c = go.AddComponent<T>();
-			before?.Invoke(c);
-			go.SetActive(true);
-			return c;
-		}
-
 		[Fact]
 		public void MatchingRoom_AStoryStartNeedsTheLeadersStamina_TheSortieDeductsIt_AndLoadsTheFieldAndModeScenes()
 		{
@@ -119,30 +96,6 @@ namespace Game.Tests
 			var mine = ResultDataLoader.CreateIndividualResultData().resultDataTable;
 			Assert.False(mine.ContainsKey("tutorial"));
 			Assert.Equal((35, 20, (int)user.Exp), ((int)mine["baseExp"], (int)mine["gmoney"], (int)mine["exp"]));
-		}
-
-		[Fact]
-		public void Rematch_TheFirstToContinueGetsARoomFromTheServer_JoinsIt_AndOpensTheMatchingScene()
-		{
-			using var server = new LocalGameServer(true).Reply(new PBDedicatedServerResp { status = PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345", RoomNumberTeam1 = "54321" });
-			// a continue after the first shipped story
-			Rule(100000002);
-			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			User.PlayCharacterId = 1;
-			InRoom(1);
-			string room = null;
-			SceneManager.sceneLoaded += (s, m) => room ??= PhotonNetwork.room?.name;
-			var cb = Networked<ContinueBattle>();
-			cb.DoContinueBattle();
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_MatchingRoomCoop>() != null);
-			Assert.Equal("42", room);
-			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
-			var me = CSaveDataManager.Instance.UserData.UserId;
-			var urd = CNetworkManager.Instance.GetCachedHumanURD(ref me);
-			Assert.Equal((0, 1), (urd.TeamId, urd.TeamPlayerIndex));
-			var sent = PBDedicatedServer.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBDedicatedServer().CmdNo)["send2"]));
-			Assert.Equal(PBDedicatedServer.Task.LAUNCH, sent.task);
 		}
 
 		[Fact]
