@@ -102,12 +102,25 @@ namespace Game.Tests
 			ResultShows(EBattleResult.Win);
 		}
 	
+		// every slot of the rule's teams gets its pawn; a press on the HUD's weapon button is a touch on it that the
+		// control device passes on as fire: the player aims; its change button starts the weapon change, and the skill
+		// button's touch, released on it, the class action
 		[Fact]
-		public void Annihilation_KillingEveryEnemyWins()
+		public void Annihilation_TheHudsPressesAimAndUseTheSkill_AndKillingEveryEnemyWins()
 		{
 			using var server = new LocalGameServer(true);
 			StartFromDebugMenu(EGameMode.Annihilation, 1, 180);
 			var g = Mode<CGameInfoOnline_Annihilation>();
+			// the rule's teams of four: the player with three bots against four, each on the field's spawn point
+			Assert.Equal(new[] { 4, 4 }, new[] { Pawns(0).Length, Pawns(1).Length });
+			Assert.All(Pawns(1), p => Assert.True(p.PRI.PRD.IsBot));
+			var pawn = CPlayerController.instance.PlayerPawn;
+			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton"));
+			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim, 10);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press WeaponButton/WeaponChangeButton"));
+			RunUntil(() => pawn.CurrentActionId == CPlayerPawn.ActionId_ChangeWeapon, 10);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
+			RunUntil(() => pawn.IsCloaking, 10);
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			ResultShows(EBattleResult.Win);
@@ -246,8 +259,43 @@ namespace Game.Tests
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
 		}
 
+		// the debug battle menu played as the editor plays it (where a lone human may play battle royal), through typed
+		// lines: the match ends at its time-out, and the online result's rematch asks the server for a room
 		[Fact]
-		public void Tutorial_FromThePrologue_KillingTheTrainingBotWins_AndLeadsHome()
+		public void BattleRoyal_FromTheDebugMenuInTheEditor_EndsAtItsTimeOut_AndTheResultsRematchAsksForARoom()
+		{
+			// a player past the tutorial (a tutorial's result offers no rematch)
+			PastTheTutorial();
+			using var server = new LocalGameServer(true).ReplyTo(new Pb.PBDedicatedServer().CmdNo, new Pb.PBDedicatedServerResp { status = Pb.PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345" });
+			Host.SceneTable.Register();
+			Host.SceneTable.Start("DebugBattleMenu");
+			void Line(string i_Line, string i_Name, string i_Answer = "pressed")
+			{
+				RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
+				Assert.StartsWith(i_Answer, Host.Presses.Handle(i_Line));
+			}
+			Line("set dropdownGameMode BattleRoyal", "dropdownGameMode", "set");
+			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
+				Line("press " + name, name);
+			var g = Mode<CGameInfoOnline_BattleRoyal>();
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 1200);
+			EngineHost.FrameStep = 1f / 60f;
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("ActionButton"); }, 1200);
+			string room = null;
+			SceneManager.sceneLoaded += (scene, mode) => room ??= scene.name + " in " + PhotonNetwork.room?.name;
+			Line("press ActionButton", "ActionButton");
+			uint launch = new Pb.PBDedicatedServer().CmdNo;
+			RunUntil(() => server.Requests.Any(r => LocalGameServer.CommandOf(r) == launch), 600);
+			// the room the server named is made and joined, then the matching scene opens
+			RunUntil(() => room != null, 1200);
+			Assert.Equal(("MatchingScene in 42", "12345"), (room, CNetworkManager.Instance.InviteCode));
+		}
+
+		[Fact]
+		public void Tutorial_FromThePrologue_TheHudsSkillButtonCloaks_KillingTheTrainingBotWins_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
@@ -258,6 +306,9 @@ namespace Game.Tests
 			prologue.OnSkipButtonClick();
 			var g = Mode<CGameInfoOffline_Tutorial>();
 			Assert.NotEmpty(Pawns(1));
+			// the HUD's skill button, pressed, starts the player's class action
+			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
+			RunUntil(() => CPlayerController.instance.PlayerPawn.IsCloaking, 10);
 			foreach (var enemy in Pawns(1)) Kill(enemy);
 			RunUntil(() => g.IsMatchEnd);
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);

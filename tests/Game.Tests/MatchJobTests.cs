@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pb;
@@ -33,29 +34,6 @@ namespace Game.Tests
 			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
 			settings.storyId = 0;
 			settings.gameRuleId = id;
-		}
-
-		// this user in an offline room of its own, as team 0's leader
-		static CUserReplicationInfo InRoom(int index = 0)
-		{
-			var net = CNetworkManager.Instance;
-			net.OfflineMode = true;
-			net.InstantiateMyUserReplicationInfo();
-			var uri = net.GetMyUserReplicationInfo();
-			uri.SetTeamId(ENetTargets.All, 0, index);
-			return uri;
-		}
-
-		static T Networked<T>(Action<T> before = null) where T : Component
-		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.AddComponent<PhotonView>();
-			go.AddComponent<CNetworkView>();
-			var c = go.AddComponent<T>();
-			before?.Invoke(c);
-			go.SetActive(true);
-			return c;
 		}
 
 		[Fact]
@@ -121,30 +99,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Rematch_TheFirstToContinueGetsARoomFromTheServer_JoinsIt_AndOpensTheMatchingScene()
-		{
-			using var server = new LocalGameServer(true).Reply(new PBDedicatedServerResp { status = PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345", RoomNumberTeam1 = "54321" });
-			// a continue after the first shipped story
-			Rule(100000002);
-			CSystemManager.Instance.GameConfig.m_GameSettings.storyId = 1;
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			User.PlayCharacterId = 1;
-			InRoom(1);
-			string room = null;
-			SceneManager.sceneLoaded += (s, m) => room ??= PhotonNetwork.room?.name;
-			var cb = Networked<ContinueBattle>();
-			cb.DoContinueBattle();
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfo_MatchingRoomCoop>() != null);
-			Assert.Equal("42", room);
-			Assert.Equal("12345", CNetworkManager.Instance.InviteCode);
-			var me = CSaveDataManager.Instance.UserData.UserId;
-			var urd = CNetworkManager.Instance.GetCachedHumanURD(ref me);
-			Assert.Equal((0, 1), (urd.TeamId, urd.TeamPlayerIndex));
-			var sent = PBDedicatedServer.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBDedicatedServer().CmdNo)["send2"]));
-			Assert.Equal(PBDedicatedServer.Task.LAUNCH, sent.task);
-		}
-
-		[Fact]
 		public void Cooperation_FiveDigitsEnableEntry_WhichLooksForTheInviteCodesRoom_AndNoneFoundIsAnError()
 		{
 			using var server = new LocalGameServer(true).ReplyTo(new PBClanRoomLog().CmdNo, new PBClanRoomLogResp { status = PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED });
@@ -171,22 +125,24 @@ namespace Game.Tests
 			Assert.Equal("参加しようとしたパーティーが見つかりませんでした。", Message(win));
 		}
 
+		// home's battle-royal button, with the home reply's battle schedule open, opens the matching, whose Ready makes
+		// its room; its cancel leaves it
 		[Fact]
-		public void BattleRoyal_GoToGameRpcLoadsTheBattleRoyalSceneWhileInTheRoom()
+		public void BattleRoyal_HomesButtonWithAnOpenSchedule_OpensTheMatching_WhoseReadyMakesItsRoom()
 		{
-			Rule(100000007);
-			InRoom();
-			var br = Networked<CBattleRoyalMatching>(m =>
+			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\",\"BattleRoyalRoomCloseTime\":60,"
+				+ "\"PBPlayerInfoHomeResp\":{\"Schedule\":[{\"StartDate\":639028224000000000,\"EndDate\":640290528000000000}]}}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "BattleRoyal", "Ready" })
 			{
-				var ui = new GameObject("ui");
-				ui.SetActive(false);
-				m.UI = ui.AddComponent<CUIBattleRoyalMatching>();
-				Set(m.UI, "HumanObject", new List<CUIBattleRoyalMatching.OtherPlayerObject>());
-				m.UI.Buttons = new CUIBattleRoyalMatching.MyButtons { Ready = Child(ui, "Ready").AddComponent<Button>(), CancelMatching = Child(ui, "Cancel").AddComponent<TemplateButtonController>() };
-			});
-			br.GetComponent<PhotonView>().RPC("RPC_GoToGame", PhotonTargets.AllBufferedViaServer);
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfoOnline_BattleRoyal>() != null);
-			Assert.Equal("Proto_GameSystem_BattleRoyal", SceneManager.GetActiveScene().name);
+				RunUntil(() => Host.Presses.Handle("").Contains(name), 1800);
+				Assert.StartsWith("pressed", Host.Presses.Handle("press " + name));
+			}
+			RunUntil(() => PhotonNetwork.inRoom && PhotonNetwork.room.name != "offline room", 1800);
+			Assert.Equal(EMultiPlayMode.BattleRoyal, CNetworkManager.Instance.MatchingType);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press CancelMatching"));
+			RunUntil(() => PhotonNetwork.offlineMode, 600);
 		}
 	}
 }
