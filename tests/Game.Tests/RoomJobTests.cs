@@ -38,8 +38,7 @@ namespace Game.Tests
 		}
 
 		// the player whom the server's stand-in keeps (the tutorial done), with what the replies of the named classes hold
-		void Player(string i_More) => System.IO.File.WriteAllText(System.IO.Path.Combine(m_DataPath, "GameServer.json"),
-			"{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\"," + i_More.Replace('\'', '"') + "}");
+		void Player(string i_More) => PastTheTutorial("," + i_More.Replace('\'', '"'));
 
 		// two rifles, one worn, one whose repair has ended
 		const string Weapons = "'PBPlayerWeaponResp':{'Weapons':[{'Id':55,'WeaponId':16777472,'Level':1,'Fatigue':50,'WeaponReinforceParam':{}}," +

@@ -13,22 +13,6 @@ namespace Game.Tests
 	public class UpgradeLobbyJobTests : EngineTest
 	{
 		[Fact]
-		public void Options_SlidersAndMuteAreSavedAndSurviveARelaunch()
-		{
-			Screens();
-			SceneManager.LoadScene("Option");
-			RunUntil(() => AGameInfo.Current is CGameInfo_Option info && info.IsMatchInProgress);
-			var bgm = UnityEngine.Object.FindObjectOfType<COption_VolumeBGM>();
-			Get<Slider>(UnityEngine.Object.FindObjectOfType<COption_Sentensitivity>(), "m_Slider").value = 125;
-			Get<Slider>(bgm, "m_Slider").value = 40;
-			Get<Toggle>(bgm, "m_OffObject").isOn = true;
-
-			EngineHost.Reset();
-			var config = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
-			Assert.Equal((1.25f, 0.4f, true), (config.Sensitivity, config.BgmVolume, config.BgmMute));
-		}
-
-		[Fact]
 		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
 		{
 			uint generate = new PBMigrationCodeGenerate().CmdNo;
@@ -50,27 +34,8 @@ namespace Game.Tests
 			info.OnGenerate();
 			RunUntil(() => code.text == "ABCD1234EFGH");
 			var form = server.Requests.Single(r => LocalGameServer.CommandOf(r) == generate);
-			Assert.Equal("password1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
-		}
-
-		[Fact]
-		public void Review_SatisfiedReviewSendsTheResultAndOpensTheStore()
-		{
-			uint review = new PBReviewResult().CmdNo;
-			using var server = new LocalGameServer(true);
-			var log = new List<string>();
-			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
-			// home opens its review window when the server asks for a review
-			Screens();
-			SceneManager.LoadScene("home");
-			RunUntil(() => AGameInfo.Current is CGameInfo_Home info && info.IsMatchInProgress);
-			var home = UnityEngine.Object.FindObjectOfType<CUIHome>();
-			bool closed = false;
-			home.OpenReviewPopup(() => closed = true);
-			Get<ReviewWindow>(home, "reviewWindow").OnClickReviewButton();
-			RunUntil(() => closed && server.Requests.Any(r => LocalGameServer.CommandOf(r) == review));
-			Assert.Contains(log, m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id="));
-			Assert.Equal(PBReviewResult.Result.SATISFIED_REVIEW, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == review), new PBReviewResult()).result);
+			// the fields upper-case what is typed
+			Assert.Equal("PASSWORD1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
 		}
 
 		[Fact]

@@ -1,0 +1,222 @@
+// The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
+// change, review, information) and its rank window button, the receiving box's buttons, my page's
+// name window and history columns, the options' notification tab and On/Off pairs,
+// the story select's rows and detail panel, the scenario's log row, the clan's
+// controls; what their code needs beyond the blank rule.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static partial class SceneTable
+	{
+		[Entries]
+		static void OutGameJobs()
+		{
+			Scene("home", null, roots =>
+			{
+				var manager = roots[2].GetComponent<HomeSceneManager>();
+				// the story unlock panel ends (Exit) at a tap on it; the character unlock panel shows the next character
+				var story = Blanks.Add<StoryUnlockPanel>(roots[1], "StoryUnlockPanel");
+				story.gameObject.AddComponent<Button>().onClick.AddListener(story.Exit);
+				story.gameObject.SetActive(false);
+				Blanks.Set(manager, "storyUnlockPanel", story);
+				var chara = Blanks.Add<CharacterUnlockPanel>(roots[1], "CharacterUnlockPanel");
+				chara.gameObject.AddComponent<Button>().onClick.AddListener(chara.ButtonOpenShowNext);
+				// its first skill line, which the lines beyond are copied from
+				Blanks.Set(chara, "characterSkillList", new List<Text> { Blanks.Add<Text>(chara.gameObject, "Skill") });
+				chara.gameObject.SetActive(false);
+				Blanks.Set(manager, "characterUnlockPanel", chara);
+				// the rank change window that the sync makes its copy of
+				var rank = Blanks.Add<HomeRankChangeWindow>(roots[1], "HomeRankChangeWindow");
+				rank.gameObject.SetActive(false);
+				Blanks.Set(manager, "homeRankChangeWindow", rank.gameObject);
+				// the review window's three button sets: the first question, then the satisfied and the dissatisfied answers
+				var review = Blanks.Add<ReviewWindow>(roots[1], "ReviewWindow");
+				review.gameObject.SetActive(false);
+				Blanks.Set(roots[1].GetComponent<CUIHome>(), "reviewWindow", review);
+				var sets = new List<GameObject>();
+				foreach (var set in new (string, UnityEngine.Events.UnityAction, string, UnityEngine.Events.UnityAction, string, UnityEngine.Events.UnityAction)[] {
+					("SatisfiedButton", review.OnClickSatisfiedButton, "DissatisfiedButton", review.OnClickDissatisfiedButton, null, null),
+					("ReviewButton", review.OnClickReviewButton, "AfterButton", review.OnClickAfterButton, "SatisfiedCloseButton", review.OnClickSatisfiedCloseButton),
+					("RequestButton", review.OnClickRequestButton, "DissatisfiedCloseButton", review.OnClickDissatisfiedCloseButton, null, null) })
+				{
+					var go = Blanks.Child(review.gameObject, "ButtonSet" + sets.Count).gameObject;
+					Button(go.transform, set.Item1, set.Item2);
+					Button(go.transform, set.Item3, set.Item4);
+					if (set.Item5 != null) Button(go.transform, set.Item5, set.Item6);
+					sets.Add(go);
+				}
+				Blanks.Set(review, "buttonSet", sets);
+				// its request view is home's information window
+				var banner = Blanks.Add<HomeSceneEventBannerController>(roots[1], "eventBannerController");
+				Blanks.Set(roots[1].GetComponent<CUIHome>(), "eventBannerController", banner);
+				Blanks.Set(review, "eventcontroller", banner);
+				// the rank window's button on the funds panel's rank
+				var funds = Blanks.Add<CUIFundagePanel>(roots[1], "FundagePanel");
+				Button(funds, "PlayerRankButton", funds.OpenPlayerRankWindow);
+			});
+			// the receiving box's receive-all button and its history tab
+			Scene("ReceivingBox", null, roots =>
+			{
+				var ui = roots[1].GetComponent<CUIReceivingBox>();
+				Button(ui, "ReceiveButton", ui.OnClick_Receive);
+				Button(ui, "LogTab", ui.OnClick_LogTab);
+			});
+			// my page: the name window, whose OK is the decide button (enabled only for a new, not empty name) and
+			// which holds the name field; each history's texts in its own tab's column
+			Scene("mypage", null, roots =>
+			{
+				var page = roots[1].GetComponent<CUI_MyPage>();
+				var window = Blanks.Add<CUICmnMessageWin>(roots[1], "NameEdit");
+				window.gameObject.SetActive(false);
+				Blanks.Set(page, "m_NameEditParent", window);
+				var ok = Blanks.Add<TemplateButtonController>(window.gameObject, "ButtonSetB/OkButton");
+				Blanks.Set(window, "m_ButtonSetB_OkButton", ok);
+				Blanks.Set(page, "NameEditDecideButton", ok);
+				Blanks.Set(page, "m_NameInputField", Blanks.Add<InputField>(window.gameObject, "NameInputField"));
+				foreach (string kind in new[] { "story", "multi" })
+				{
+					var column = Blanks.Child(roots[1], kind + "Colum").gameObject;
+					Blanks.Set(page, kind + "Colum", column);
+					var texts = new MyapegeTextList();
+					foreach (var f in typeof(MyapegeTextList).GetFields())
+						if (f.FieldType == typeof(Text)) f.SetValue(texts, Blanks.Add<Text>(column, f.Name));
+					Blanks.Set(page, kind + "History", texts);
+				}
+			});
+			// the options' notification tab (hidden until its button shows it): an On/Off pair for each kind of local
+			// notification, which the manager keeps as the screen closes
+			Scene("Option", null, roots =>
+			{
+				var manager = Blanks.Add<COption_NotificationManager>(roots[1], "Notification");
+				var window = Blanks.Child(manager.gameObject, "notificationWindow").gameObject;
+				window.SetActive(false);
+				Blanks.Set(manager, "notificationWindow", window);
+				var list = new List<COption_InfoNotification>();
+				foreach (NotificationManager.LocalNotificationType type in System.Enum.GetValues(typeof(NotificationManager.LocalNotificationType)))
+				{
+					var n = Blanks.Add<COption_InfoNotification>(window, type.ToString());
+					n.type = type;
+					OnOff(n);
+					list.Add(n);
+				}
+				Blanks.Set(manager, "localNotificationList", list);
+			});
+			// the story pages that the resource manager's inspector holds: the shipped ones
+			Blanks.Shape<CResourceManager>(m => Blanks.SetIfNull(m, "m_soStoryPageSettings", Resources.Load<CSO_StoryPageSettings>("ScriptableObjects/StoryDef/StoryPageSettings")));
+			// the story select: the list's row templates (a row a toggle of the list's group); Enter opens the detail
+			// panel on the chosen story, whose buttons start it or go to the party list
+			Scene("StorySelect", null, roots =>
+			{
+				var info = roots[0].GetComponent<CGameInfo_StorySelect>();
+				var ui = roots[1].GetComponent<CUIStorySelect>();
+				var list = Blanks.Child(roots[1], "List/Content").gameObject;
+				var group = list.AddComponent<ToggleGroup>();
+				var row = Blanks.Add<CUIListItem_StorySelect>(list, "Story");
+				Blanks.Set(row.gameObject.AddComponent<Toggle>(), "m_Group", group);
+				object parts = Part(ui, "m_ListViewParts");
+				Blanks.Set(parts, "m_ListItemUnlockFirst", row);
+				Blanks.Set(parts, "m_ListItemLockFirst", Blanks.Add<CUIListItem_StorySelect_Lock>(list, "LockedStory"));
+				var panel = Blanks.Add<SelectStoryDetailPanel>(roots[1], "DetailPanel");
+				panel.gameObject.SetActive(false);
+				Button(panel, "BattleStartButton", () => info.OnClickBattleStart(panel));
+				Button(panel, "PartyListButton", info.OnClickPartyList);
+				Blanks.Set(info, "m_EnterButton", Button(ui, "EnterButton", () =>
+				{
+					// the story's clear data first, as the story window opens its detail
+					var data = new SelectStoryListData(ui.GetSelectedStory().Id);
+					StoryDataManager.Instance.GetStoryClearData(data.GetNeedOpenStoryIds(true), () => panel.Open(data), panel);
+				}));
+			});
+			// the scenario's log row, with the texts the log fills
+			Scene("scenario", null, roots =>
+			{
+				var row = Blanks.Child(roots[0], "CommunicationLog/Item").gameObject;
+				Blanks.Add<Text>(row, "txt_Log");
+				Blanks.Add<Text>(row, "txt_PersonName");
+				Blanks.Set(Part(roots[0].GetComponent<CLogController>(), "m_Scroll"), "m_ItemOrigin", row);
+			});
+			// the clan's controls: the search's button, its two kinds (conditions, keyword) and keyword field; each list
+			// row's buttons, which call their own row (as a scene's persistent call, kept in the row's copies); the greet
+			// pop-up's tabs; the emblem window's button and its rows (a background and a symbol template), which set the emblem
+			Scene("Clan", null, roots =>
+			{
+				var search = Blanks.Add<CClan_ClanSearchControl>(roots[1], "NotBelongRoot/Search");
+				var button = Blanks.Add<CClan_ButtonToggle>(search.gameObject, "SearchButton");
+				Blanks.Set(search, "m_SearchButton", button);
+				button.gameObject.AddComponent<Button>().onClick.AddListener(search.OnSearch);
+				var keyword = Blanks.Add<InputField>(search.gameObject, "KeywordField");
+				Blanks.Set(search, "m_KeywordField", keyword);
+				keyword.onEndEdit.AddListener(_ => search.OnKeywordEdit());
+				var group = search.gameObject.AddComponent<ToggleGroup>();
+				foreach (var (name, method) in new[] { ("KeywordToggle", "OnKeyword"), ("TermsToggle", "OnTerms") })
+				{
+					var toggle = Blanks.Add<Toggle>(search.gameObject, name);
+					Blanks.Set(toggle, "m_Group", group);
+					toggle.onValueChanged.AddPersistentCall(search, method, toggle);
+				}
+				foreach (var (path, unit, buttons) in new (string, System.Type, string[])[] {
+					("NotBelongRoot/Search/List/ListUnit", typeof(CClan_SearchUnit), new[] { "OnJoin" }),
+					("NotBelongRoot/Invited/ListUnit", typeof(CClan_InvitedUnit), new[] { "OnJoin", "OnDefusal" }),
+					("BelongRoot/Belong/MyClan/ListUnit", typeof(CClan_MemberUnit), new[] { "OnGreet", "OnPlayer" }),
+					("BelongRoot/Belong/Approve/ListUnit", typeof(CClan_ConfirmUnit), new[] { "OnPermitButton", "OnRefusalButton" }) })
+				{
+					var row = Blanks.Child(roots[1], path).gameObject;
+					var c = row.GetComponent(unit) ?? row.AddComponent(unit);
+					foreach (string method in buttons)
+					{
+						// the greet button is the row's greet toggle look
+						var b = method == "OnGreet" ? Blanks.Add<CClan_ButtonToggle>(row, "GreetButton").gameObject.AddComponent<Button>() : Blanks.Add<Button>(row, method.Substring(2).Replace("Button", "") + "Button");
+						if (method == "OnGreet") Blanks.Set(c, "m_GreetButton", b.GetComponent<CClan_ButtonToggle>());
+						b.onClick.AddPersistentCall(c, method);
+					}
+				}
+				var greet = Blanks.Add<CClan_Greet>(roots[1], "BelongRoot/Belong/Greet");
+				var tabs = greet.gameObject.AddComponent<ToggleGroup>();
+				foreach (var (name, method) in new[] { ("GreetingTab", "OnGreeting"), ("GreetedTab", "OnGreeted") })
+				{
+					var toggle = Blanks.Add<Toggle>(greet.gameObject, name);
+					Blanks.Set(toggle, "m_Group", tabs);
+					toggle.onValueChanged.AddPersistentCall(greet, method, toggle);
+				}
+				var create = Blanks.Add<global::Clan.CClan_ClanCreate>(roots[1], "NotBelongRoot/Create");
+				Button(create, "EmblemButton", create.OnCreateEmblem);
+				var window = Blanks.Child(create.gameObject, "CreateEmblemWindow").gameObject;
+				var preview = window.GetComponent<global::Clan.ClanEmblemPreviewManager>() ?? window.AddComponent<global::Clan.ClanEmblemPreviewManager>();
+				var nodes = window.GetComponent<global::Clan.ClanEmblemNodeList>() ?? window.AddComponent<global::Clan.ClanEmblemNodeList>();
+				foreach (string kind in new[] { "bg", "emblem" })
+				{
+					var content = Blanks.Child(window, kind + "Content").gameObject;
+					foreach (string part in new[] { "Free", "Gold", "Clan" }) Blanks.Child(content, part);
+					Blanks.Set(nodes, kind + "Content", content);
+					var node = Blanks.Add<global::Clan.ClanEmblemNode>(window, kind + "BaseIcon");
+					node.gameObject.SetActive(false);
+					node.gameObject.AddComponent<Button>().onClick.AddPersistentCall(preview, "SetIcon", node);
+					Blanks.Set(nodes, kind + "BaseIcon", node.gameObject);
+				}
+			});
+			// the information window, hidden until opened, with its close button inside it
+			Blanks.Shape<HomeSceneEventBannerController>(c =>
+			{
+				var root = Blanks.Child(c.gameObject, "Information").gameObject;
+				root.SetActive(false);
+				Blanks.SetIfNull(c, "m_EventInformation", new CEventInformationParts { m_Root = root, m_CloseButton = Blanks.Add<Button>(root, "CloseButton") });
+			});
+		}
+
+		// an option's On and Off toggles, one of the two on (a ToggleGroup), wired as the scene's events
+		static void OnOff(COption_VolumeBase option)
+		{
+			var group = option.gameObject.AddComponent<ToggleGroup>();
+			Toggle on = Blanks.Add<Toggle>(option.gameObject, "On"), off = Blanks.Add<Toggle>(option.gameObject, "Off");
+			Blanks.Set(on, "m_Group", group);
+			Blanks.Set(off, "m_Group", group);
+			Blanks.Set(option, "m_OnObject", on);
+			Blanks.Set(option, "m_OffObject", off);
+			on.onValueChanged.AddListener(_ => option.OnChangeOn(on));
+			off.onValueChanged.AddListener(_ => option.OnChangeOff(off));
+		}
+	}
+}
