@@ -26,9 +26,6 @@ namespace Game.Tests
 				TitleToHome();
 				Line("press ReceivingBox", "ReceivingBox");
 				Line("press CUIReceivingBox/Box/Content/0/RecieveButton", "Content/1/RecieveButton");
-				EngineHost.Run(2);
-				// no control calls the screen's receive yet (../shared/gaps/round3.md): the screen's own receive
-				Object.FindObjectOfType<CUIReceivingBox>().OnClick_Receive();
 				RunUntil(() => !Host.Presses.Handle("").Contains("Content/1/"));
 			}
 
