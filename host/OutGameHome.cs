@@ -30,7 +30,7 @@ namespace Host
 				var node = Blanks.Add<ShopGoldListNode>(list.gameObject, "Item");
 				foreach (string f in new[] { "Name", "ValueText", "DescriptionText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
 				Blanks.Set(node, "Icon", Blanks.Add<Image>(node.gameObject, "Icon"));
-				Call.Add(node.gameObject, "BuyButton", "OnClickGoldBuyButton", node);
+				Wire(node.gameObject, "BuyButton", "OnClickGoldBuyButton", node);
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
 			});
 			Blanks.Shape<RankRankingManager>(m => Blanks.SetIfNull(m, "listController", Blanks.Add<RankRankingEntryListController>(ScrollView(m.gameObject, "List"), "Content")));

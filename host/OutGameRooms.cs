@@ -1,6 +1,6 @@
 // The upgrade room's other buttons and the windows they open (repair, decompose, character upgrade), the gold shop's
-// top window, the treasure list, with the rows and buttons that their scenes and prefabs wire in the inspector. A row's button is a persistent call (Call): copied with its row,
-// it passes the row to the handler of the window above it, as a prefab's serialized onClick does.
+// top window, the treasure list, with the rows and buttons that their scenes and prefabs wire in the inspector (persistent
+// calls: copied with its row, a row's button passes the copy to the handler of the window above it).
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -8,42 +8,6 @@ using UnityEngine.UI;
 
 namespace Host
 {
-	// a Button's persistent call, as a scene or prefab serializes it: the handler's name and its argument (the row it is
-	// on), kept when the row is copied; the target is the nearest object above that has the handler
-	public sealed class Call : MonoBehaviour
-	{
-		public string m_Method;
-		public Object m_Argument;
-
-		void Awake() => GetComponent<Button>().onClick.AddListener(Invoke);
-
-		void Invoke()
-		{
-			for (var t = transform; t != null; t = t.parent)
-				foreach (var c in t.GetComponents<MonoBehaviour>())
-				{
-					var m = c.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public);
-					if (m == null) continue;
-					var ps = m.GetParameters();
-					m.Invoke(c, ps.Length == 1 && m_Argument != null ? new object[] { m_Argument } : ps.Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray());
-					return;
-				}
-			Debug.LogError("Call: no " + m_Method + " above " + name);
-		}
-
-		// a button at path under parent calling method (with the argument)
-		public static Button Add(GameObject parent, string path, string method, Object argument = null) => On(Blanks.Add<Button>(parent, path), method, argument);
-
-		// the call on a button
-		public static T On<T>(T button, string method, Object argument = null) where T : Button
-		{
-			var call = button.gameObject.AddComponent<Call>();
-			call.m_Method = method;
-			call.m_Argument = argument;
-			return button;
-		}
-	}
-
 	// a scene's call at its start (the list that the scene shows opened, as the code's popup opens it)
 	public sealed class Started : MonoBehaviour
 	{
@@ -62,7 +26,7 @@ namespace Host
 			Scene("UpgradeRoom", null, roots =>
 			{
 				foreach (var (name, method) in new[] { ("CharacterUpgrade", "OnClickCharacterUpGrade"), ("WeaponBreakUp", "OnClickWeaponBreakUp"), ("WeaponRepair", "OnClickWeaponRepair"), ("ChipCreate", "OnClickChipCreate") })
-					Call.Add(roots[1], name, method);
+					Wire(roots[1], name, method);
 			});
 			// a weapon list: its scroll and a row template whose button passes the row to the window's OnClickWeaponList
 			Blanks.Shape<SelectWeaponList>(l =>
@@ -71,7 +35,7 @@ namespace Host
 				var list = Blanks.Add<SelectWeaponListController>(ScrollView(l.gameObject, "List"), "Content");
 				Blanks.Set(l, "dataListController", list);
 				var row = Blanks.Add<SelectWeaponListNode>(list.gameObject, "Item");
-				Call.Add(row.gameObject, "Button", "OnClickWeaponList", row);
+				Wire(row.gameObject, "Button", "OnClickWeaponList", row);
 				Blanks.Fill(row.gameObject);
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 			});
@@ -87,7 +51,7 @@ namespace Host
 					{
 						var category = Blanks.Add<SelectClothesCategoryList>(c.gameObject, "Category" + position);
 						Blanks.Set(category, "position", position);
-						Call.On(category.gameObject.AddComponent<Button>(), "OnClickPositionButton", category);
+						Wire(category.gameObject.AddComponent<Button>(), "OnClickPositionButton", category);
 						objects.Add(category.gameObject);
 					}
 				else
@@ -95,22 +59,22 @@ namespace Host
 					{
 						var category = Blanks.Add<SelectWeaponCategoryList>(c.gameObject, "Category" + type);
 						Blanks.Set(category, "type", type);
-						Call.On(category.gameObject.AddComponent<Button>(), "OnClickCategoryButton", category);
+						Wire(category.gameObject.AddComponent<Button>(), "OnClickCategoryButton", category);
 						objects.Add(category.gameObject);
 					}
 				Blanks.Set(c, "categoryObjectList", objects);
 			});
-			Blanks.Shape<WeaponDecomposeStatusPanel>(p => Blanks.Set(p, "m_DecomposeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "DecomposeButton"), "OnClickDecomposeButton")));
+			Blanks.Shape<WeaponDecomposeStatusPanel>(p => Blanks.Set(p, "m_DecomposeButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "DecomposeButton"), "OnClickDecomposeButton")));
 			// the repair status panel's buttons, one set a repair state (ERepairState's order): repair for Medal or at once
 			// for Gold; speed up; receive
 			Blanks.Shape<WeaponRepairStatusPanel>(p =>
 			{
 				var states = new[] { "None", "Repairing", "Repaired" }.Select(s => Blanks.Child(p.gameObject, s).gameObject).ToArray();
 				Blanks.Set(p, "SwitchButtonBase", states);
-				Blanks.Set(p, "RepairButton", Call.On(Blanks.Add<TemplateButtonController>(states[0], "RepairButton"), "OnClickRepairButton"));
-				Call.Add(states[0], "ImmediateCompletionButton", "OnClickImmediateCompletionButton");
-				Call.Add(states[1], "SpeedRepairButton", "OnClickSpeedRepairButton");
-				Call.Add(states[2], "FinishRepairButton", "OnClickFinishRepairButton");
+				Blanks.Set(p, "RepairButton", Wire(Blanks.Add<TemplateButtonController>(states[0], "RepairButton"), "OnClickRepairButton"));
+				Wire(states[0], "ImmediateCompletionButton", "OnClickImmediateCompletionButton");
+				Wire(states[1], "SpeedRepairButton", "OnClickSpeedRepairButton");
+				Wire(states[2], "FinishRepairButton", "OnClickFinishRepairButton");
 			});
 			// the gold shop: its top window opens the gold list on entry; a category row a list (Gold, the passes)
 			Scene("Shop_gold", new[] { "CGameInfo_ShopGold", "ShopGoldListPanel", "ShopTopWindow" }, roots =>
@@ -122,7 +86,7 @@ namespace Host
 					var n = Blanks.Add<ShopPassListNode>(pass.gameObject, node);
 					Blanks.Set(n, "isWeekly", node == "Weekly");
 					Blanks.Set(pass, field, n);
-					Blanks.Set(n, "SaleButton", Call.On(Blanks.Add<TemplateButtonController>(n.gameObject, "SaleButton"), "OnClickBuyPassButton", n));
+					Blanks.Set(n, "SaleButton", Wire(Blanks.Add<TemplateButtonController>(n.gameObject, "SaleButton"), "OnClickBuyPassButton", n));
 				}
 				var panels = new System.Collections.Generic.List<ShopTopWindow.ListPanelSet> { new ShopTopWindow.ListPanelSet { category = ShopTopWindow.ShopCategory.Gold, ShopListPanel = roots[1].GetComponent<ShopGoldListPanel>() },
 					new ShopTopWindow.ListPanelSet { category = ShopTopWindow.ShopCategory.Ticket, ShopListPanel = pass } };
@@ -134,7 +98,7 @@ namespace Host
 				{
 					var n = Blanks.Add<ShopCategoryListNode>(list.gameObject, category.ToString());
 					Blanks.Set(n, "nodeCategory", category);
-					Call.On(n.gameObject.AddComponent<Button>(), "OnClickShopTopCategory", n);
+					Wire(n.gameObject.AddComponent<Button>(), "OnClickShopTopCategory", n);
 					nodes.Add(n);
 				}
 				Blanks.Set(list, "nodeList", nodes);
@@ -154,20 +118,20 @@ namespace Host
 			{
 				var sets = System.Enum.GetNames(typeof(TreasureBoxOpenWin.OpenTreasureType)).Select(t => Blanks.Child(w.gameObject, t).gameObject).ToArray();
 				Blanks.Set(w, "ButtonSet", sets);
-				foreach (var set in sets) Call.Add(set, "CloseButton", "OnClickTreasureBoxOpenWinCloseButton");
+				foreach (var set in sets) Wire(set, "CloseButton", "OnClickTreasureBoxOpenWinCloseButton");
 				foreach (int i in new[] { 0, 3 })
 				{
-					Call.Add(sets[i], "OpenStartButton", "OnClickOpenStartButton");
-					Call.Add(sets[i], "SpeedOpenButton", "OnClickSpeedOpenButton");
+					Wire(sets[i], "OpenStartButton", "OnClickOpenStartButton");
+					Wire(sets[i], "SpeedOpenButton", "OnClickSpeedOpenButton");
 				}
-				Call.Add(sets[4], "RecieveButton", "OnClickRecieveButton");
-				foreach (int i in new[] { 1, 5 }) Call.Add(sets[i], "DeleteButton", "OnClickDeleteButton");
+				Wire(sets[4], "RecieveButton", "OnClickRecieveButton");
+				foreach (int i in new[] { 1, 5 }) Wire(sets[i], "DeleteButton", "OnClickDeleteButton");
 			});
 			Blanks.Shape<TreasureGoldOpenWindow>(w =>
 			{
-				Call.Add(Blanks.Child(w.gameObject, "OKObject").gameObject, "OKButton", "OnClickOKButton");
-				Blanks.Set(w, "GoShopButton", Call.Add(w.gameObject, "GoShopButton", "OnClickShopButton"));
-				Blanks.Set(w, "CancelButton", Call.On(Blanks.Add<TemplateButtonController>(w.gameObject, "CancelButton"), "OnClickCloseButton"));
+				Wire(Blanks.Child(w.gameObject, "OKObject").gameObject, "OKButton", "OnClickOKButton");
+				Blanks.Set(w, "GoShopButton", Wire(w.gameObject, "GoShopButton", "OnClickShopButton"));
+				Blanks.Set(w, "CancelButton", Wire(Blanks.Add<TemplateButtonController>(w.gameObject, "CancelButton"), "OnClickCloseButton"));
 			});
 			// the weapon page's bullet icon for each weapon type (the art is left out)
 			Blanks.Shape<CUI_NewCharacterCustom_MenuWeapon>(m => Blanks.Set(m, "m_BulletsSprite", new Sprite[9]));
@@ -175,16 +139,16 @@ namespace Host
 			Prefab("Prefabs/UI/OutGame/SelectWeaponWindowNew", new[] { "SelectWeaponWindow" }, root => root.AddComponent<RectTransform>());
 			Blanks.Shape<SelectWeaponStatusPanel>(p =>
 			{
-				Blanks.SetIfNull(p, "equipButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "equipButton"), "OnClickEquipButton"));
-				Blanks.SetIfNull(p, "removeButton", Call.On(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
+				Blanks.SetIfNull(p, "equipButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "equipButton"), "OnClickEquipButton"));
+				Blanks.SetIfNull(p, "removeButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
 			});
 			// the clothes window that the custom's clothes button opens: its list's rows, equip and remove
-			Scene("CharacterCustom", null, roots => Call.Add(roots[0], "SelectClothes", "OnClick_SelectClothes"));
+			Scene("CharacterCustom", null, roots => Wire(roots[0], "SelectClothes", "OnClick_SelectClothes"));
 			Prefab("Prefabs/UI/OutGame/SelectClothesWindow", new[] { "SelectClothesWindow" }, root =>
 			{
 				root.AddComponent<RectTransform>();
-				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "EquipButton", Call.Add(root, "EquipButton", "OnClickEquipButton"));
-				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "RemoveButton", Call.Add(root, "RemoveButton", "OnClickRemoveButton"));
+				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "EquipButton", Wire(root, "EquipButton", "OnClickEquipButton"));
+				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "RemoveButton", Wire(root, "RemoveButton", "OnClickRemoveButton"));
 			});
 			Blanks.Shape<SelectClothesList>(l =>
 			{
@@ -192,7 +156,7 @@ namespace Host
 				var list = Blanks.Add<SelectClothesListController>(ScrollView(l.gameObject, "List"), "Content");
 				Blanks.Set(l, "dataListController", list);
 				var row = Blanks.Add<SelectClothesListNode>(list.gameObject, "Item");
-				Call.Add(row.gameObject, "Button", "OnClickClothesList", row);
+				Wire(row.gameObject, "Button", "OnClickClothesList", row);
 				Blanks.Fill(row.gameObject);
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 			});
@@ -205,9 +169,26 @@ namespace Host
 			// the age window's decide and close buttons
 			Blanks.Shape<ShopGoldAgeCheckWindow>(w =>
 			{
-				Call.Add(w.gameObject, "DecideButton", "OnClickDecideButton");
-				Call.Add(w.gameObject, "CloseButton", "OnClickCloseButton");
+				Wire(w.gameObject, "DecideButton", "OnClickDecideButton");
+				Wire(w.gameObject, "CloseButton", "OnClickCloseButton");
 			});
+		}
+
+		// a button at path under parent whose persistent call (as a scene or prefab serializes it) goes to the nearest object
+		// above that has the handler, with the argument (the row it is on); a copied row's call passes the copy
+		static Button Wire(GameObject parent, string path, string method, Object argument = null) => Wire(Blanks.Add<Button>(parent, path), method, argument);
+
+		static T Wire<T>(T button, string method, Object argument = null) where T : Button
+		{
+			for (var t = button.transform; t != null; t = t.parent)
+				foreach (var c in t.GetComponents<MonoBehaviour>())
+					if (c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public) != null)
+					{
+						button.onClick.AddPersistentCall(c, method, argument == null ? new object[0] : new object[] { argument });
+						return button;
+					}
+			// a panel shared by windows of which this one has no such handler: a button that calls nothing
+			return button;
 		}
 
 		// the treasure list's four box slots: each frame of a box's state with its button (open, speed-open, receive)
@@ -218,10 +199,10 @@ namespace Host
 			for (int i = 0; i < 4; i++)
 			{
 				var node = Blanks.Add<TreasureBoxNode>(list.gameObject, "Box" + i);
-				Blanks.Set(node, "NormalOpenButton", Call.On(Blanks.Add<TemplateButtonController>(node.gameObject, "UnopenedFrame/OpenButton"), "OpenTreasureBox", node));
-				Call.Add(node.gameObject, "UnopenedFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
-				Call.Add(node.gameObject, "OpeningFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
-				Call.Add(node.gameObject, "OpenedFrame/ReceiveButton", "ReceiveTreasureBox", node);
+				Blanks.Set(node, "NormalOpenButton", Wire(Blanks.Add<TemplateButtonController>(node.gameObject, "UnopenedFrame/OpenButton"), "OpenTreasureBox", node));
+				Wire(node.gameObject, "UnopenedFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
+				Wire(node.gameObject, "OpeningFrame/SpeedOpenButton", "OpenTreasureBoxImmediately", node);
+				Wire(node.gameObject, "OpenedFrame/ReceiveButton", "ReceiveTreasureBox", node);
 				nodes.Add(node);
 			}
 			Blanks.Set(list, "nodeList", nodes);
@@ -229,8 +210,8 @@ namespace Host
 
 		static void CategoryArrows(Component page)
 		{
-			Call.Add(page.gameObject, "NextCategoryButton", "OnClick_MoveNextCategory");
-			Call.Add(page.gameObject, "PrevCategoryButton", "OnClick_MovePrevCategory");
+			Wire(page.gameObject, "NextCategoryButton", "OnClick_MoveNextCategory");
+			Wire(page.gameObject, "PrevCategoryButton", "OnClick_MovePrevCategory");
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace Host
 				var node = Blanks.Add<TreasureOpenKeyListNode>(list.gameObject, "Item");
 				foreach (string f in new[] { "m_TitleText", "m_CountText" }) Blanks.Set(node, f, Blanks.Add<Text>(node.gameObject, f));
 				Blanks.Set(node, "m_ItemIcon", Blanks.Add<Image>(node.gameObject, "Icon"));
-				Blanks.Set(node, "m_Button", Call.On(Blanks.Add<Button>(node.gameObject, "Button"), "OnClickKeyNode", node));
+				Blanks.Set(node, "m_Button", Wire(Blanks.Add<Button>(node.gameObject, "Button"), "OnClickKeyNode", node));
 				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)node.transform;
 			});
 			// the item box: a tab a kind of item, in the order of ETabTypes, each page its list of that kind; the icons its plates

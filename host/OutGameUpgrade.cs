@@ -57,8 +57,8 @@ namespace Host
 				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_WeaponStatusPanel", status);
 				Blanks.Set(root.GetComponent<CUITutorialWeapnUpgrade>(), "m_ReinforceButton", Blanks.Add<Button>(status.gameObject, "ReinforceButton"));
 				Blanks.Set(screen, "m_WeaponUpgradeList", list);
-				Blanks.Set(screen, "m_DecideButton", Call.On(Blanks.Add<TemplateButtonController>(screen.gameObject, "DecideButton"), "OnClick_DecideButton"));
-				Call.Add(screen.gameObject, "ReturnButton", "OnClick_ReturnButton");
+				Blanks.Set(screen, "m_DecideButton", Wire(Blanks.Add<TemplateButtonController>(screen.gameObject, "DecideButton"), "OnClick_DecideButton"));
+				Blanks.Add<Button>(screen.gameObject, "ReturnButton").onClick.AddPersistentCall(screen, "OnClick_ReturnButton", true);
 				var column = Blanks.Add<WeaponMaterialColumn>(screen.gameObject, "MaterialColumn");
 				Blanks.Set(column, "Manager", screen);
 				Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));
