@@ -222,13 +222,11 @@ namespace Game.Tests
 			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
+			Host.SceneTable.Start("DebugHome");
 			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
 			User.PlayCharacterId = 1;
-			SceneManager.LoadScene("DebugHome");
-			CGameInfo_DebugHome home = null;
-			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugHome>()) != null && home.IsMatchInProgress);
-			UnityEngine.Object.FindObjectOfType<CUIDebugHome>().OnClick_DebugBattle();
+			RunUntil(() => Host.Presses.Handle("").Contains("Button_DebugBattle"), 1800);
+			Assert.StartsWith("pressed", Host.Presses.Handle("press Button_DebugBattle"));
 			var g = Mode<CGameInfoOnline_Instant>();
 			Assert.Equal("BattleDebug", PhotonNetwork.room.name);
 			Assert.False(PhotonNetwork.offlineMode);

@@ -87,11 +87,10 @@ namespace Game.Tests
 		{
 			using var server = new LocalGameServer();
 			Host.SceneTable.Register();
-			SceneManager.LoadScene("DebugHome");
-			CGameInfo_DebugHome home = null;
-			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugHome>()) != null && home.IsMatchInProgress);
+			Host.SceneTable.Start("DebugHome");
+			RunUntil(() => Host.Presses.Handle("").Contains("Button_ReleaseSequence"), 1800);
 			Assert.False(CSystemManager.EnableDebugMenu);
-			home.GotoReleaseSequence();
+			Assert.StartsWith("pressed", Host.Presses.Handle("press Button_ReleaseSequence"));
 			RunUntil(() => SceneManager.GetActiveScene().name == "Title");
 			Assert.False(CSystemManager.EnableDebugMenu);
 		}
