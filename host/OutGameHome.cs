@@ -59,8 +59,12 @@ namespace Host
 				wake.gameObject.SetActive(false);
 				Blanks.Set(sleep, "ForceWakePanelRoot", wake.gameObject);
 			});
-			// the gacha's canvas executes a drawing (CGameInfo_Gacha finds it by name)
-			Scene("Gacha_Simple", new[] { "CGameInfo_Gacha", "CGacha_Root+CGacha_Execute" }, roots => roots[1].name = "Main_Canvas");
+			// the gacha, a sub scene over home: its canvas executes a drawing (CGameInfo_Gacha finds it by name)
+			Scene("Gacha_Simple", new[] { "CGacha_Root+CGacha_Execute+HomeSubScene" }, roots =>
+			{
+				roots[0].name = "Main_Canvas";
+				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
+			});
 			Scene("ReceivingBox", null, roots =>
 			{
 				var ui = roots[1].GetComponent<CUIReceivingBox>();
@@ -161,8 +165,10 @@ namespace Host
 				Blanks.Set(Part(side, "m_" + name), "m_Button", name == "Mission" ? SubSceneButton(home.gameObject, "SideMenu/" + name, scene) : SceneButton(home.gameObject, "SideMenu/" + name, scene));
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;
 			Blanks.Set(manager, "menuPanel", menu);
-			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("Gacha", "Gacha_Simple"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })
+			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })
 				SceneButton(menu, name, scene);
+			// the gacha over home (its draw changes home's state)
+			SubSceneButton(menu, "Gacha", "Gacha_Simple");
 			menu.SetActive(false);
 		}
 

@@ -23,7 +23,7 @@ namespace Host
 			{ "ItemBox", new[] { "CGameInfo_NewItemBox" } },
 			{ "ShopDev", new[] { "CGameInfo_Shop", "CUIShop", "CUIShopManager" } },
 			{ "Shop_gold", new[] { "CGameInfo_ShopGold", "ShopGoldListPanel" } },
-			{ "Gacha_Simple", new[] { "CGameInfo_Gacha", "CGacha_Root" } },
+			{ "Gacha_Simple", new[] { "CGacha_Root+HomeSubScene" } },
 			{ "Clan", new[] { "CGameInfo_Clan", "CClan_Root" } },
 			{ "StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect" } },
 			{ "scenario", new[] { "CGameInfo_Adventure", "CUIAdventure" } },

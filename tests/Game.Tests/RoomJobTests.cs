@@ -211,5 +211,31 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Contains(costume));
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
 		}
+		[Fact]
+		public void Gacha_ASingleAndAMultiDrawShowTheirResult_TheNextBannerShortOfGoldRefuses()
+		{
+			Player("'Medal':1500,'BuyGold':0,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}," +
+				"{'MachineId':2,'Name':'W10','MachineType':'WEAPON','PriceType':'MEDAL','Price':1000,'Rotate':10,'Priority':1},{'MachineId':3,'Name':'C','MachineType':'COSTUME','PriceType':'GOLD','Price':50,'Rotate':1,'Priority':2}]}," +
+				"'PBGachaLotteryResp':{'GachaResults':[{'Rarity':1,'ItemType':4,'ItemId':16777472,'Num':1}]}");
+			uint lottery = new PBGachaLottery().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Line("SubMenu");
+			Line("Gacha");
+			var execute = UnityEngine.Object.FindObjectOfType<CGacha_Execute>();
+			// each draw's confirm, then the result's return button once the effect has shown the result
+			foreach (string draw in new[] { "SingleGachaButton/Button", "MultiGachaButton/Button" })
+			{
+				Line(draw);
+				Answer(Get<CUICmnMessageWin>(execute, "m_CommonWindow"), "ButtonSetB/OkButton");
+				RunUntil(() => Get<GameObject>(execute, "m_ButtonRoot").activeSelf, 3000);
+				Assert.Equal("Rifle", Get<UnityEngine.UI.Text>(execute, "m_WeaponName").text);
+				Line("ReturnButton");
+			}
+			Line("rightButton");
+			EngineHost.Run(10);
+			Assert.Contains("can't be used now", Host.Presses.Handle("press SingleGachaButton/Button"));
+			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
+		}
 	}
 }
