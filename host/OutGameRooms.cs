@@ -143,7 +143,35 @@ namespace Host
 				Blanks.SetIfNull(p, "removeButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
 			});
 			// the clothes window that the custom's clothes button opens: its list's rows, equip and remove
-			Scene("CharacterCustom", null, roots => Wire(roots[0], "SelectClothes", "OnClick_SelectClothes"));
+			Scene("CharacterCustom", null, roots =>
+			{
+				Wire(roots[0], "SelectClothes", "OnClick_SelectClothes");
+				Wire(roots[0], "SelectChat", "OnClick_SelectChat");
+			});
+			// the chat window that the custom's chat button opens: its three slots and its list's rows (a row equips its chat
+			// in the picked slot, or buys it; its play button plays the voice)
+			Prefab("Prefabs/UI/OutGame/SelectChatWindow", new[] { "SelectChatWindow" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				var slots = new System.Collections.Generic.List<SelectChatListNode>();
+				for (int i = 0; i < 3; i++)
+				{
+					var slot = Blanks.Add<SelectChatListNode>(root, "Slot" + i);
+					Wire(slot.gameObject.AddComponent<Button>(), "OnClickSlotButton", slot);
+					slots.Add(slot);
+				}
+				Blanks.Set(root.GetComponent<SelectChatWindow>(), "slotList", slots);
+			});
+			Blanks.Shape<SelectChatList>(l =>
+			{
+				var list = Blanks.Add<SelectChatListController>(ScrollView(l.gameObject, "List"), "Content");
+				Blanks.Set(l, "dataListController", list);
+				var row = Blanks.Add<SelectChatListNode>(list.gameObject, "Item");
+				Wire(row.gameObject, "Button", "OnClickChatNodeButton", row);
+				Blanks.Set(row, "PlayButton", Wire(row.gameObject, "PlayButton", "OnClickVoicePlayButton", row));
+				Blanks.Fill(row.gameObject);
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+			});
 			Prefab("Prefabs/UI/OutGame/SelectClothesWindow", new[] { "SelectClothesWindow" }, root =>
 			{
 				root.AddComponent<RectTransform>();

@@ -237,5 +237,18 @@ namespace Game.Tests
 			Assert.Contains("can't be used now", Host.Presses.Handle("press SingleGachaButton/Button"));
 			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
 		}
+		[Fact]
+		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':1,'ItemType':2,'Num':1},{'Id':2,'ItemType':2,'Num':1}]}," +
+				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1,'Radio1Id':1,'Radio2Id':2}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectChat", "Slot1" }) Line(name);
+			Assert.Equal(2, User.GetCharacterData(User.PlayCharacterId).GetChatMessageId(1));
+			Line("Content/0/Button");
+			var chara = User.GetCharacterData(User.PlayCharacterId);
+			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
+		}
 	}
 }
