@@ -147,6 +147,23 @@ namespace Host
 			{
 				Wire(roots[0], "SelectClothes", "OnClick_SelectClothes");
 				Wire(roots[0], "SelectChat", "OnClick_SelectChat");
+				Wire(roots[0], "SelectCharacter", "OnClick_SelectCharacter");
+			});
+			// the character select that the custom's character button opens: a page a character in a scroll, copied from its
+			// item (whose button, like the window's decide, unlock and arrows, its code wires)
+			Prefab("Prefabs/UI/OutGame/SelectCharacterWindow", new[] { "SelectCharacterManager" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				var manager = root.GetComponent<SelectCharacterManager>();
+				var scroll = Blanks.Add<UnityEngine.UI.CustomForcusScrollRect>(root, "Scroll");
+				var grid = Blanks.Add<GridLayoutGroup>(scroll.gameObject, "Content");
+				grid.cellSize = new Vector2(400, 600);
+				scroll.content = (RectTransform)grid.transform;
+				Blanks.Set(manager, "scroll", scroll);
+				Blanks.Set(manager, "content", grid.gameObject);
+				var item = Blanks.Add<CharaScrollItem>(root, "CharaItem");
+				item.gameObject.SetActive(false);
+				Blanks.Set(manager, "baseItem", item.gameObject);
 			});
 			// the chat window that the custom's chat button opens: its three slots and its list's rows (a row equips its chat
 			// in the picked slot, or buys it; its play button plays the voice)

@@ -250,5 +250,17 @@ namespace Game.Tests
 			var chara = User.GetCharacterData(User.PlayCharacterId);
 			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
 		}
+		[Fact]
+		public void CharacterCustom_TheNextCharacterDecidedInTheSelectIsSentAndPlayed()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}," +
+				"{'CharacterId':2,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]}");
+			uint last = new PBLastCharacter().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectCharacter", "rightButton", "decideButton" }) Line(name);
+			RunUntil(() => User.PlayCharacterId == 2);
+			Assert.Equal(2, Sent(server.Requests.Where(r => LocalGameServer.CommandOf(r) == last).Last(), new PBLastCharacter()).CharacterId);
+		}
 	}
 }
