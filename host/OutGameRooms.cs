@@ -143,7 +143,52 @@ namespace Host
 				Blanks.SetIfNull(p, "removeButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
 			});
 			// the clothes window that the custom's clothes button opens: its list's rows, equip and remove
-			Scene("CharacterCustom", null, roots => Wire(roots[0], "SelectClothes", "OnClick_SelectClothes"));
+			Scene("CharacterCustom", null, roots =>
+			{
+				Wire(roots[0], "SelectClothes", "OnClick_SelectClothes");
+				Wire(roots[0], "SelectChat", "OnClick_SelectChat");
+				Wire(roots[0], "SelectCharacter", "OnClick_SelectCharacter");
+			});
+			// the character select that the custom's character button opens: a page a character in a scroll, copied from its
+			// item (whose button, like the window's decide, unlock and arrows, its code wires)
+			Prefab("Prefabs/UI/OutGame/SelectCharacterWindow", new[] { "SelectCharacterManager" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				var manager = root.GetComponent<SelectCharacterManager>();
+				var scroll = Blanks.Add<UnityEngine.UI.CustomForcusScrollRect>(root, "Scroll");
+				var grid = Blanks.Add<GridLayoutGroup>(scroll.gameObject, "Content");
+				grid.cellSize = new Vector2(400, 600);
+				scroll.content = (RectTransform)grid.transform;
+				Blanks.Set(manager, "scroll", scroll);
+				Blanks.Set(manager, "content", grid.gameObject);
+				var item = Blanks.Add<CharaScrollItem>(root, "CharaItem");
+				item.gameObject.SetActive(false);
+				Blanks.Set(manager, "baseItem", item.gameObject);
+			});
+			// the chat window that the custom's chat button opens: its three slots and its list's rows (a row equips its chat
+			// in the picked slot, or buys it; its play button plays the voice)
+			Prefab("Prefabs/UI/OutGame/SelectChatWindow", new[] { "SelectChatWindow" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				var slots = new System.Collections.Generic.List<SelectChatListNode>();
+				for (int i = 0; i < 3; i++)
+				{
+					var slot = Blanks.Add<SelectChatListNode>(root, "Slot" + i);
+					Wire(slot.gameObject.AddComponent<Button>(), "OnClickSlotButton", slot);
+					slots.Add(slot);
+				}
+				Blanks.Set(root.GetComponent<SelectChatWindow>(), "slotList", slots);
+			});
+			Blanks.Shape<SelectChatList>(l =>
+			{
+				var list = Blanks.Add<SelectChatListController>(ScrollView(l.gameObject, "List"), "Content");
+				Blanks.Set(l, "dataListController", list);
+				var row = Blanks.Add<SelectChatListNode>(list.gameObject, "Item");
+				Wire(row.gameObject, "Button", "OnClickChatNodeButton", row);
+				Blanks.Set(row, "PlayButton", Wire(row.gameObject, "PlayButton", "OnClickVoicePlayButton", row));
+				Blanks.Fill(row.gameObject);
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+			});
 			Prefab("Prefabs/UI/OutGame/SelectClothesWindow", new[] { "SelectClothesWindow" }, root =>
 			{
 				root.AddComponent<RectTransform>();

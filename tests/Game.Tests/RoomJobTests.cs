@@ -211,5 +211,56 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Contains(costume));
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
 		}
+		[Fact]
+		public void Gacha_ASingleAndAMultiDrawShowTheirResult_TheNextBannerShortOfGoldRefuses()
+		{
+			Player("'Medal':1500,'BuyGold':0,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}," +
+				"{'MachineId':2,'Name':'W10','MachineType':'WEAPON','PriceType':'MEDAL','Price':1000,'Rotate':10,'Priority':1},{'MachineId':3,'Name':'C','MachineType':'COSTUME','PriceType':'GOLD','Price':50,'Rotate':1,'Priority':2}]}," +
+				"'PBGachaLotteryResp':{'GachaResults':[{'Rarity':1,'ItemType':4,'ItemId':16777472,'Num':1}]}");
+			uint lottery = new PBGachaLottery().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Line("SubMenu");
+			Line("Gacha");
+			var execute = UnityEngine.Object.FindObjectOfType<CGacha_Execute>();
+			// each draw's confirm, then the result's return button once the effect has shown the result
+			foreach (string draw in new[] { "SingleGachaButton/Button", "MultiGachaButton/Button" })
+			{
+				Line(draw);
+				Answer(Get<CUICmnMessageWin>(execute, "m_CommonWindow"), "ButtonSetB/OkButton");
+				RunUntil(() => Get<GameObject>(execute, "m_ButtonRoot").activeSelf, 3000);
+				Assert.Equal("Rifle", Get<UnityEngine.UI.Text>(execute, "m_WeaponName").text);
+				Line("ReturnButton");
+			}
+			Line("rightButton");
+			EngineHost.Run(10);
+			Assert.Contains("can't be used now", Host.Presses.Handle("press SingleGachaButton/Button"));
+			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
+		}
+		[Fact]
+		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':1,'ItemType':2,'Num':1},{'Id':2,'ItemType':2,'Num':1}]}," +
+				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1,'Radio1Id':1,'Radio2Id':2}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectChat", "Slot1" }) Line(name);
+			Assert.Equal(2, User.GetCharacterData(User.PlayCharacterId).GetChatMessageId(1));
+			Line("Content/0/Button");
+			var chara = User.GetCharacterData(User.PlayCharacterId);
+			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
+		}
+		[Fact]
+		public void CharacterCustom_TheNextCharacterDecidedInTheSelectIsSentAndPlayed()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}," +
+				"{'CharacterId':2,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]}");
+			uint last = new PBLastCharacter().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectCharacter", "rightButton", "decideButton" }) Line(name);
+			RunUntil(() => User.PlayCharacterId == 2);
+			Assert.Equal(2, Sent(server.Requests.Where(r => LocalGameServer.CommandOf(r) == last).Last(), new PBLastCharacter()).CharacterId);
+		}
 	}
 }
