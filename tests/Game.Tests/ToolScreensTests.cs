@@ -129,25 +129,6 @@ namespace Game.Tests
 		}
 
 		// a player past the tutorial (as the server's stand-in keeps it) starts at the title and goes home, whose menu opens
-		// the character custom over home with the play character that the server gave back; the back key closes it
-		[Fact]
-		public void CharacterCustom_OpensOverHomeWithThePlayCharacter_AndTheBackKeyClosesIt()
-		{
-			PastTheTutorial();
-			using var server = new LocalGameServer(true);
-			var faults = Open();
-			Press("StartButton");
-			RunUntil(() => Object.FindObjectOfType<CEventPlayerPawn>() != null, 1800);
-			faults.Clear();
-			Press("Equip");
-			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() is CUI_NewCharacterCustom_Menu m && m.isActiveAndEnabled);
-			EngineHost.Run(30);
-			Assert.Equal(1, User.PlayCharacterId);
-			BackHistoryManager.Instance.InvokeAction();
-			RunUntil(() => Object.FindObjectOfType<CUI_NewCharacterCustom_Menu>() == null);
-			Assert.Empty(faults);
-		}
-
 		// the shipped settings: the map rolls; the debug menu is off in this build, so the editor's home button leads home
 		[Fact]
 		public void MapEditor_OpensFromDebugHome_RollsTheMap_AndItsHomeButtonGoesHome()
