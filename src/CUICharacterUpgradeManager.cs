@@ -75,6 +75,10 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 		CUITutorialAdventure.GetInstanceWithCheck(ETutorialFirstView.CharacterUpgradeSelect);
 
 		CharacterList.Open();
+		// the player's characters fill the list's rows
+		var dataList = new List<CUICharacterUpgradeScrollData>();
+		SaveMan.UserData.ForEachCharacterData(data => { dataList.Add(new CUICharacterUpgradeScrollData(data)); return true; });
+		CharacterList.GetComponentInChildren<CUICharacterUpgradeScrollController>().SetDataList(dataList);
 	}
 	
 	public void SetMaterialManeger(CUICharacterUpgradeScrollData inData)
@@ -84,6 +88,7 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 	
 	public void OnClickUpgradeButton(CUICharacterUpgradeScrollNode node)
 	{
+		DetailWindow.Open(node.CacheData);
 	}
 	
 	/// <summary>

@@ -262,5 +262,26 @@ namespace Game.Tests
 			RunUntil(() => User.PlayCharacterId == 2);
 			Assert.Equal(2, Sent(server.Requests.Where(r => LocalGameServer.CommandOf(r) == last).Last(), new PBLastCharacter()).CharacterId);
 		}
+		[Fact]
+		public void CharacterUpgrade_ARowsTwoChipsAreSpentWithMedalsForTheServersExp()
+		{
+			const int Chip = 16777232;
+			Player("'LastCharacterId':'1','Medal':1000,'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}," +
+				"{'CharacterId':2,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]},'PBPlayerItemResp':{'Items':[{'Id':16777232,'ItemType':10,'Num':5}]}," +
+				"'PBCharacterReinforceResp':{'ReinforceExp':120}");
+			uint reinforce = new PBCharacterReinforce().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			// home's upgrade button, the room's character upgrade, Yuzuki's row, two chips, the decide button, the confirm
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "AddButton", "AddButton", "DecideButton", "Dialogue/OkButton" }) Line(name);
+			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
+			// past the player's level: asked first
+			Answer(Get<CUICmnMessageWin>(manager, "m_CmnMessageWin"), "ButtonSetB/OkButton");
+			var levelUp = Get<CUICharacterLevelUpAnimation>(Get<CUICharacterUpgradeDetailWindow>(manager, "DetailWindow"), "m_CharacterLevelUpAnimation");
+			RunUntil(() => User.GetChipData(Chip).Count == 3 && levelUp.gameObject.activeSelf);
+			var sent = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == reinforce), new PBCharacterReinforce());
+			Assert.Equal(((int)ECharacter.PC_Yuzuki, Chip, 2), (sent.CharacterId, sent.Materials.Single().ChipId, sent.Materials.Single().Num));
+			Assert.Equal((120u, 900u), (User.GetCharacterData(2).Exp, User.GMoney));
+		}
 	}
 }
