@@ -1,3 +1,4 @@
+using System.Linq;
 using Pb;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,30 @@ namespace Game.Tests
 			// the sale's answer leaves one of the two
 			RunUntil(() => (User.GetWeaponData(101) == null) != (User.GetWeaponData(102) == null));
 			Assert.Contains(new PBSellItem().CmdNo, Commands(server));
+		}
+
+		[Fact]
+		public void TheGoldShopsShopRow_OpensTheWeaponList_WhoseRowsBuyButtonBuysAWeaponWithMedals()
+		{
+			PastTheTutorial(",\"Medal\":1200,\"GiftGold\":0,\"BuyGold\":0");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			// the shop's boost item, short of Gold, offers the gold shop
+			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Line(name);
+			var shop = Object.FindObjectOfType<CUIShopManager>();
+			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("GoldButotn");
+			var offer = Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin");
+			RunUntil(() => offer.WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("UICmnMsgWin/ButtonSetB/OkButton");
+			foreach (string name in new[] { "ShopTopWindow/CategoryList/Shop", "SubCategoryList/Weapon", "WeaponListPanel/List/Content/0/Node/BuyButton" }) Line(name);
+			var buy = Object.FindObjectOfType<ShopTopWindow>().GetComponentInChildren<ShopBuyController>(true);
+			RunUntil(() => Get<CUIShopProductDetailWin>(buy, "detailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("MedalButton");
+			var confirm = Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin");
+			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Line("BuyController/UICmnMsgWin/ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Contains(new PBShoppingItem().CmdNo));
 		}
 	}
 }
