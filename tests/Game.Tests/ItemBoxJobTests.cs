@@ -16,13 +16,7 @@ namespace Game.Tests
 		}
 
 		// presses a control once it can be pressed (by its name, or its path where names repeat); a tap ends on the next frame
-		static void Line(string i_Name)
-		{
-			string answer = "";
-			for (int i = 0; i < 1800 && !answer.StartsWith("pressed"); i++) { answer = Host.Presses.Handle("press " + i_Name); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
-			Assert.StartsWith("pressed", answer);
-			EngineHost.Run(2);
-		}
+		static void Line(string i_Name) => RoomJobTests.Line(i_Name);
 
 		[Fact]
 		public void AWeaponRowsSellButton_OpensTheSellWindow_WhoseSaleSellsTheWeapon()

@@ -21,7 +21,7 @@ namespace Game.Tests
 		}
 
 		// presses a control once it can be pressed (by its name, or its path where names repeat); a tap ends on the next frame
-		static void Line(string i_Name)
+		internal static void Line(string i_Name)
 		{
 			string answer = "";
 			for (int i = 0; i < 1800 && !answer.StartsWith("pressed"); i++) { answer = Host.Presses.Handle("press " + i_Name); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
