@@ -19,7 +19,10 @@ namespace Host
 			Scene("Shop_gold", null, roots =>
 			{
 				Blanks.Add<IconPool>(roots[2], "IconPool");
-				Blanks.Add<CUIFundagePanel>(roots[2], "FundagePanel");
+				// the scene's home button is its game info's: the funds panel's stays hidden
+				var funds = Blanks.Add<CUIFundagePanel>(roots[2], "FundagePanel");
+				Blanks.Set(funds, "m_HomeButton", Blanks.Add<TemplateButtonController>(funds.gameObject, "HomeButton"));
+				funds.transform.Find("HomeButton").gameObject.SetActive(false);
 				var buy = Blanks.Add<ShopBuyController>(roots[2], "BuyController");
 				Blanks.Set(buy, "goldBuyPanel", roots[1].GetComponent<ShopGoldListPanel>());
 				ProductParts(Blanks.Child(buy.gameObject, "detailWin").gameObject, "Win", typeof(CUIShopProductDetailWeapon), typeof(CUIShopProductDetailMap), typeof(CUIShopProductDetailOther), typeof(CUIShopProductDetailChat), typeof(CUIShopProductDetailCostume));
