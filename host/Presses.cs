@@ -1,6 +1,6 @@
 // The user's input: typed lines, read between frames, as the engine's presses on the screen's controls.
 //   press NAME         taps the active click target (a Button, a Toggle, any pointer-click handler) whose object is NAME
-//                      (or ends with the path NAME); NAME#N picks the N-th where clones share a name
+//                      (or ends with the path NAME); for each verb, NAME#N picks the N-th where clones share a name
 //   type NAME TEXT     fills an InputField and ends its edit
 //   set NAME VALUE     moves a Slider, or picks a Dropdown entry (by its index or its text)
 //   (empty line)       lists what can be pressed, typed or set now
@@ -52,14 +52,14 @@ namespace Host
 			switch (verb)
 			{
 			case "press":
-				return FindTarget(name, out var p, out string why) ? Press(p) : why;
+				return Find(name, Targets(true), TargetUsable, out var p, out string why) ? Press(p) : why;
 			case "type":
-				if (!Find<InputField>(name, null, out var field, out why)) return why;
+				if (!Find(name, All<InputField>(true), Usable, out var field, out why)) return why;
 				field.text = value;
 				field.onEndEdit.Invoke(field.text);
 				return "typed " + Path(field.transform);
 			case "set":
-				if (!Find<Selectable>(name, s => s is Slider || s is Dropdown, out var c, out why)) return why;
+				if (!Find(name, All<Selectable>(true).Where(s => s is Slider || s is Dropdown), Usable, out var c, out why)) return why;
 				return c is Slider slider ? SetSlider(slider, value) : Pick((Dropdown)c, value);
 			default:
 				return "unknown command " + verb + ": say press, type or set";
@@ -95,29 +95,29 @@ namespace Host
 			return s != null ? Usable(s) : b.isActiveAndEnabled && !Covered(b.transform);
 		}
 
-		// the usable target named name (NAME#N: the N-th of those, counted from 1)
-		static bool FindTarget(string name, out MonoBehaviour found, out string why)
+		// the usable control among all named name, or whose path ends with name (NAME#N: the N-th of those, counted from 1)
+		static bool Find<T>(string name, IEnumerable<T> all, Func<T, bool> usable, out T found, out string why) where T : Component
 		{
 			found = null;
 			int hash = name.LastIndexOf('#'), n = 0;
 			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
-			var named = Targets(true).Where(b => Named(b.transform, name)).ToList();
-			var usable = named.Where(TargetUsable).ToList();
+			var named = all.Where(c => Named(c.transform, name)).ToList();
+			var ready = named.Where(usable).ToList();
 			if (n > 0)
 			{
-				if (n <= usable.Count) { found = usable[n - 1]; why = null; return true; }
-				why = name + " has " + usable.Count + " usable targets, no #" + n;
+				if (n <= ready.Count) { found = ready[n - 1]; why = null; return true; }
+				why = name + " has " + ready.Count + " usable controls, no #" + n;
 				return false;
 			}
-			if (usable.Count == 1) { found = usable[0]; why = null; return true; }
-			if (usable.Count > 1) why = name + " names " + usable.Count + " targets; say one of: " + string.Join(", ", Labels(usable));
+			if (ready.Count == 1) { found = ready[0]; why = null; return true; }
+			if (ready.Count > 1) why = name + " names " + ready.Count + " controls; say one of: " + string.Join(", ", Labels(ready));
 			else if (named.Count > 0) why = name + " can't be used now (hidden or not interactable)";
 			else why = "unknown name " + name + "; an empty line lists what can be used";
 			return false;
 		}
 
-		// each target by its name, by its path where names repeat, and path#N where paths repeat too
-		static IEnumerable<string> Labels(List<MonoBehaviour> targets)
+		// each control by its name, by its path where names repeat, and path#N where paths repeat too
+		static IEnumerable<string> Labels<T>(List<T> targets) where T : Component
 		{
 			foreach (var b in targets)
 			{
@@ -141,19 +141,6 @@ namespace Host
 			if (i < 0 && !int.TryParse(value, out i)) return "no entry " + value + "; entries: " + string.Join(", ", d.options.Select(o => o.text));
 			d.value = i;
 			return "set " + Path(d.transform) + " to " + d.value;
-		}
-
-		// the usable controls of type T (the active, interactable ones) named name, or whose path ends with name
-		static bool Find<T>(string name, Func<T, bool> kind, out T found, out string why) where T : Selectable
-		{
-			found = null;
-			var named = All<T>(true).Where(c => (kind == null || kind(c)) && Named(c.transform, name)).ToList();
-			var usable = named.Where(Usable).ToList();
-			if (usable.Count == 1) { found = usable[0]; why = null; return true; }
-			if (usable.Count > 1) why = name + " names " + usable.Count + " controls; say one of: " + string.Join(", ", usable.Select(c => Path(c.transform)));
-			else if (named.Count > 0) why = name + " can't be used now (hidden or not interactable)";
-			else why = "unknown name " + name + "; an empty line lists what can be used";
-			return false;
 		}
 
 		static bool Usable(Selectable c) => c.isActiveAndEnabled && c.IsInteractable() && !Covered(c.transform);
@@ -193,16 +180,12 @@ namespace Host
 
 		static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-		// what can be used now: each control by its name, or by its path where names repeat
+		// what can be used now, each control as Labels gives it
 		static string List()
 		{
 			var usable = All<Selectable>(false).Where(Usable).ToList();
-			string Names(Func<Selectable, bool> kind)
-			{
-				var l = usable.Where(kind).ToList();
-				return string.Join(", ", l.Select(c => usable.Count(o => o.name == c.name) > 1 ? Path(c.transform) : c.name).Distinct());
-			}
-			return "press: " + string.Join(", ", Labels(Targets(false).Where(TargetUsable).ToList())) + "\ntype: " + Names(c => c is InputField) + "\nset: " + Names(c => c is Slider || c is Dropdown);
+			string Names<T>(IEnumerable<T> l) where T : Component => string.Join(", ", Labels(l.ToList()));
+			return "press: " + Names(Targets(false).Where(TargetUsable)) + "\ntype: " + Names(usable.OfType<InputField>()) + "\nset: " + Names(usable.Where(c => c is Slider || c is Dropdown));
 		}
 	}
 }
