@@ -22,15 +22,15 @@ namespace Host
 				canvas.AddComponent<Canvas>();
 				GameObject root = Blanks.Child(canvas, "Root").gameObject, test = Blanks.Child(canvas, "Test").gameObject;
 				GameObject network = Blanks.Child(canvas, "Network").gameObject, adventure = Blanks.Child(canvas, "Adventure").gameObject;
-				Tap(root, "Button_ReleaseSequence", info.GotoReleaseSequence);
-				Tap(root, "Button_TestMenu", ui.ShowTestMenu);
-				Tap(root, "Button_NetworkSetting", ui.OnClick_NetworkSetting);
-				Tap(root, "Button_AdventureMenu", ui.ShowAdventureMenu);
-				Tap(root, "Button_DebugBattle", ui.OnClick_DebugBattle);
-				Tap(root, "Button_MapEditor", ui.OnClick_MapEditor);
-				Tap(root, "Button_DeleteABCache", ui.OnClick_DeleteABCache);
-				Tap(root, "Button_DeleteMapData", ui.OnClick_DeleteMapData);
-				Tap(root, "Button_DeleteAllData", ui.OnClick_DeleteAllData);
+				Button(root.transform, "Button_ReleaseSequence", info.GotoReleaseSequence);
+				Button(root.transform, "Button_TestMenu", ui.ShowTestMenu);
+				Button(root.transform, "Button_NetworkSetting", ui.OnClick_NetworkSetting);
+				Button(root.transform, "Button_AdventureMenu", ui.ShowAdventureMenu);
+				Button(root.transform, "Button_DebugBattle", ui.OnClick_DebugBattle);
+				Button(root.transform, "Button_MapEditor", ui.OnClick_MapEditor);
+				Button(root.transform, "Button_DeleteABCache", ui.OnClick_DeleteABCache);
+				Button(root.transform, "Button_DeleteMapData", ui.OnClick_DeleteMapData);
+				Button(root.transform, "Button_DeleteAllData", ui.OnClick_DeleteAllData);
 				Blanks.Add<Slider>(root, "BGMVol/Slider");
 				Blanks.Add<Slider>(root, "SEVol/Slider");
 				Blanks.Add<Text>(root, "TextVer");
@@ -45,8 +45,8 @@ namespace Host
 					("ItemBoxMenuTest", info.GotoItemBoxMenuTest), ("WeaponUpgrade", info.GotoWeaponUpgrade), ("1092Test", info.Goto1092Test),
 					("CharacterViewer", info.GotoCharacterViewer), ("Result", info.GotoResult), ("Migration", info.GotoMigration), ("ShopGold", info.GotoShopGold),
 					("TreasureBox", info.GotoTreasureBox) })
-					Tap(test, "Button_" + name, go);
-				Tap(test, "Button_Back", ui.ShowRootMenu);
+					Button(test.transform, "Button_" + name, go);
+				Button(test.transform, "Button_Back", ui.ShowRootMenu);
 				// the result test's choices beside its button (nothing fills them)
 				foreach (string field in new[] { "characterDropDown", "weaponDropDown", "winLoseDropDown" })
 					Blanks.Set(info, field, Blanks.Add<Dropdown>(test, field));
@@ -58,11 +58,11 @@ namespace Host
 				Tick(network, "TglUserDBAccess", ui, "m_TglUserDBAccess", t => ui.OnClick_DbgUserDBAccess());
 				foreach (string field in new[] { "IPAddress", "PortNumber", "StartupDbgCmd", "ABURLPostfix" })
 					Blanks.Set(ui, "m_Ipf" + field, Blanks.Add<InputField>(network, "Ipf" + field));
-				Tap(network, "Button_NetworkBack", ui.OnClick_NetworkBack);
+				Button(network.transform, "Button_NetworkBack", ui.OnClick_NetworkBack);
 				// the adventure: the script dropdown that SetupUI fills, the start, the way back
 				Blanks.Add<Dropdown>(adventure, "AdventureScript").captionText = Blanks.Add<Text>(adventure, "AdventureScript/Label");
-				Tap(adventure, "Button_Adventure", info.GotoAdventure);
-				Tap(adventure, "Button_Back", ui.ShowRootMenu);
+				Button(adventure.transform, "Button_Adventure", info.GotoAdventure);
+				Button(adventure.transform, "Button_Back", ui.ShowRootMenu);
 			});
 			// the static canvas's debug objects, which DebugHome's root menu shows: the debug panel's open button, the treasure
 			// debug and the story select's debug; the panel itself, hidden until opened, with a button for each of its requests
@@ -73,30 +73,18 @@ namespace Host
 				panel.gameObject.SetActive(false);
 				canvas.DebugPanel = panel;
 				// the prefab's copy calls its own objects: the inspector's (persistent) calls
-				Button Persistent(GameObject parent, string path, Component target, string method)
-				{
-					var b = Blanks.Add<Button>(parent, path);
-					b.onClick.AddPersistentCall(target, method);
-					return b;
-				}
-				var open = Persistent(root, "DebugButton", panel, "OpenDebugPanel");
+				var open = Blanks.Add<Button>(root, "DebugButton");
+				open.onClick.AddPersistentCall(panel, "OpenDebugPanel");
 				open.onClick.AddPersistentCall(panel.gameObject, "SetActive", true);
 				var pb = Blanks.Add<DebugPb>(root, "TreasureDebug");
-				Persistent(root, "TreasureDebug", pb, "OnClickTreasureDebug");
+				Wire(root, "TreasureDebug", "OnClickTreasureDebug");
 				Blanks.Set(canvas, "DebugObjects", new System.Collections.Generic.List<GameObject> { open.gameObject, pb.gameObject, Blanks.Add<CDebugStorySelect>(root, "DebugStorySelect").gameObject });
 				foreach (var (name, method) in new[] { ("CloseDebugPanel", "CloseDebugPanel"), ("StoryClear", "OnClickStoryClear"), ("Recover", "OnClickRecover"), ("TreasureGet", "TreasureGet"),
 					("GoldGetButton", "GoldGetButton"), ("MedalGetButton", "MedalGetButton"), ("GetAllWeapon", "GetAllWeapon"), ("GetAllClothes", "GetAllClothes"),
 					("GetAllChara", "GetAllChara"), ("GetChipMaterial", "GetChipMaterial"), ("GetBoostItem", "GetBoostItem") })
-					Persistent(panel.gameObject, name, panel, method);
+					Wire(panel.gameObject, name, method);
 			});
-			Scene("DebugBattleMenu", null, roots => Tap(roots[1], "Button_DebugHome", roots[0].GetComponent<CGameInfo_DebugBattleMenu>().GotoDebugHome));
-		}
-
-		static Button Tap(GameObject parent, string path, UnityAction click)
-		{
-			var b = Blanks.Add<Button>(parent, path);
-			b.onClick.AddListener(click);
-			return b;
+			Scene("DebugBattleMenu", null, roots => Button(roots[1].transform, "Button_DebugHome", roots[0].GetComponent<CGameInfo_DebugBattleMenu>().GotoDebugHome));
 		}
 
 		// a toggle at path (on as the scene starts it), on the screen's field (where it has one), its changes to handler
