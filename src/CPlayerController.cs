@@ -314,9 +314,17 @@ public class CPlayerController : APlayerPawnController
     {
         CPPA_Reload.CStartParams startParams = new CPPA_Reload.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
-        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Reload, startParams))
+        return State_Action(CPlayerPawn.ActionId_Reload, startParams);
+    }
+
+    /// <summary>
+    /// アクションを始め、終わるまで待つ
+    /// </summary>
+    protected IEnumerator State_Action(int i_ActionId, APawnAction.IStartParams i_Params)
+    {
+        if (PlayerPawn.StartAction(ENetTargets.All, i_ActionId, i_Params))
         {
-            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_Reload)
+            while (PlayerPawn.CurrentActionId == i_ActionId)
             {
                 yield return null;
             }
@@ -339,13 +347,7 @@ public class CPlayerController : APlayerPawnController
         CPPA_ChangeWeapon.CStartParams startParams = new CPPA_ChangeWeapon.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
         startParams.eSlot = i_eSlot;
-        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_ChangeWeapon, startParams))
-        {
-            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_ChangeWeapon)
-            {
-                yield return null;
-            }
-        }
+        return State_Action(CPlayerPawn.ActionId_ChangeWeapon, startParams);
     }
 
     public override void OnPawnDowned(ref SDamageInfo i_Info)
@@ -368,13 +370,7 @@ public class CPlayerController : APlayerPawnController
             delegate()
             {
             };
-        if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Down, startParams))
-        {
-            while (PlayerPawn.CurrentActionId == CPlayerPawn.ActionId_Down)
-            {
-                yield return null;
-            }
-        }
+        return State_Action(CPlayerPawn.ActionId_Down, startParams);
     }
 
     /// <summary>
