@@ -32,6 +32,18 @@ namespace Game.Tests
 			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
 		}
 
+		// a typed line (press, type or set) once its control can take it (by its name, or its path where names repeat); a tap ends on the next frame
+		protected static void Line(string i_Line)
+		{
+			string done = i_Line.StartsWith("press") ? "pressed" : i_Line.StartsWith("type") ? "typed" : "set";
+			string answer = "";
+			for (int i = 0; i < 1800 && !answer.StartsWith(done); i++) { answer = Host.Presses.Handle(i_Line); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
+			Assert.StartsWith(done, answer);
+			EngineHost.Run(2);
+		}
+
+		protected static void Press(string i_Name) => Line("press " + i_Name);
+
 		// presses a message window's Ok once it is open
 		protected static void PressOk(CUICmnMessageWin w)
 		{

@@ -15,19 +15,16 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// presses a control once it can be pressed (by its name, or its path where names repeat); a tap ends on the next frame
-		static void Line(string i_Name) => RoomJobTests.Line(i_Name);
-
 		[Fact]
 		public void AWeaponRowsSellButton_OpensTheSellWindow_WhoseSaleSellsTheWeapon()
 		{
 			PastTheTutorial(",\"PBPlayerWeaponResp\":{\"Weapons\":[{\"Id\":101,\"WeaponId\":16777472,\"Level\":1},{\"Id\":102,\"WeaponId\":16777472,\"Level\":1}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			foreach (string name in new[] { "SubMenu", "ItemBox", "ScrollEx/1/Plate0/SellActiveButton", "SellButton" }) Line(name);
+			foreach (string name in new[] { "SubMenu", "ItemBox", "ScrollEx/1/Plate0/SellActiveButton", "SellButton" }) Press(name);
 			var confirm = Object.FindObjectOfType<CUIBuyWindowController>().GetCmnMessageWin();
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("ButtonSetB/OkButton");
+			Press("ButtonSetB/OkButton");
 			// the sale's answer leaves one of the two
 			RunUntil(() => (User.GetWeaponData(101) == null) != (User.GetWeaponData(102) == null));
 			Assert.Contains(new PBSellItem().CmdNo, Commands(server));
@@ -40,20 +37,20 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			// the shop's boost item, short of Gold, offers the gold shop
-			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Line(name);
+			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Press(name);
 			var shop = Object.FindObjectOfType<CUIShopManager>();
 			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("GoldButotn");
+			Press("GoldButotn");
 			var offer = Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin");
 			RunUntil(() => offer.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("UICmnMsgWin/ButtonSetB/OkButton");
-			foreach (string name in new[] { "ShopTopWindow/CategoryList/Shop", "SubCategoryList/Weapon", "WeaponListPanel/List/Content/0/Node/BuyButton" }) Line(name);
+			Press("UICmnMsgWin/ButtonSetB/OkButton");
+			foreach (string name in new[] { "ShopTopWindow/CategoryList/Shop", "SubCategoryList/Weapon", "WeaponListPanel/List/Content/0/Node/BuyButton" }) Press(name);
 			var buy = Object.FindObjectOfType<ShopTopWindow>().GetComponentInChildren<ShopBuyController>(true);
 			RunUntil(() => Get<CUIShopProductDetailWin>(buy, "detailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("MedalButton");
+			Press("MedalButton");
 			var confirm = Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin");
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("BuyController/UICmnMsgWin/ButtonSetB/OkButton");
+			Press("BuyController/UICmnMsgWin/ButtonSetB/OkButton");
 			RunUntil(() => Commands(server).Contains(new PBShoppingItem().CmdNo));
 		}
 	}

@@ -20,20 +20,11 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// presses a control once it can be pressed (by its name, or its path where names repeat); a tap ends on the next frame
-		internal static void Line(string i_Name)
-		{
-			string answer = "";
-			for (int i = 0; i < 1800 && !answer.StartsWith("pressed"); i++) { answer = Host.Presses.Handle("press " + i_Name); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
-			Assert.StartsWith("pressed", answer);
-			EngineHost.Run(2);
-		}
-
 		// a message window's button, once the window has opened; then it closes
 		static void Answer(AUIMessageWin i_Win, string i_Button)
 		{
 			RunUntil(() => i_Win.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line(i_Win.name + "/" + i_Button);
+			Press(i_Win.name + "/" + i_Button);
 			RunUntil(() => i_Win.WindowState == AUIMessageWin.EWindowState.Closed);
 		}
 
@@ -54,26 +45,26 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			// home's upgrade button, the room's repair, the worn rifle's row
-			Line("MainMenu/WeaponUpgrade");
-			Line("WeaponRepair");
-			Line("Content/0/Button");
+			Press("MainMenu/WeaponUpgrade");
+			Press("WeaponRepair");
+			Press("Content/0/Button");
 			var w = UnityEngine.Object.FindObjectOfType<WeaponRepairWindow>();
 			CUICmnMessageWin dialog = Get<CUICmnMessageWin>(w, "m_CmnMessageWin"), confirm = Get<CUICmnMessageWin>(w, "repairWindow"), shop = Get<CUICmnMessageWin>(w, "m_GoldShopWin");
-			Line("RepairButton");
+			Press("RepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => dialog.TitleText == "修理開始");
 			Answer(dialog, "ButtonSetA/OkButton");
 			Assert.True(User.GetWeaponData(55).RepairEndDate > DateTime.UtcNow);
-			Line("SpeedRepairButton");
+			Press("SpeedRepairButton");
 			Answer(shop, "ButtonSetB/CancelButton");
 			Assert.DoesNotContain(speed, Commands(server));
 
 			User.RBuyMoney = 1000;
-			Line("SpeedRepairButton");
+			Press("SpeedRepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => User.GetWeaponData(55).Fatigue == 0f);
-			Line("Content/1/Button");
-			Line("FinishRepairButton");
+			Press("Content/1/Button");
+			Press("FinishRepairButton");
 			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
 			Assert.Equal(new[] { repair, speed, receipt }, Commands(server).Where(c => c == repair || c == speed || c == receipt));
 		}
@@ -87,27 +78,27 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true).ReplyTo(age, new PBAgeCheckResp { status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA });
 			TitleToHome();
 			// the shop's boost item, short of Gold, offers the gold shop
-			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Line(name);
+			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Press(name);
 			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
 			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("GoldButotn");
+			Press("GoldButotn");
 			Answer(Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin"), "ButtonSetB/OkButton");
-			Line("BuyButton");
+			Press("BuyButton");
 			var panel = UnityEngine.Object.FindObjectsOfType<ShopGoldListPanel>().Single(p => p.gameObject.activeInHierarchy);
 			CUICmnMessageWin msg = Get<CUICmnMessageWin>(panel, "m_MessageWin");
 			var ageWin = Get<ShopGoldAgeCheckWindow>(panel, "ageCheckWin");
 			CUICmnMessageWin ageMsg = Get<CUICmnMessageWin>(ageWin, "m_MessageWin");
 			Answer(msg, "ButtonSetB/OkButton");
 			RunUntil(() => ageWin.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("DecideButton");
+			Press("DecideButton");
 			RunUntil(() => ageMsg.TitleText == "入力エラー");
 			Answer(ageMsg, "ButtonSetA/OkButton");
 			Assert.StartsWith("typed", Host.Presses.Handle("type inputAnNoDomini 1990"));
 			Assert.StartsWith("typed", Host.Presses.Handle("type inputMonth 4"));
-			Line("DecideButton");
+			Press("DecideButton");
 			// the confirm's Ok turns the window into the request's wait
 			RunUntil(() => ageMsg.TitleText == "入力確認" && ageMsg.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("ageCheckWin/MessageWin/ButtonSetB/OkButton");
+			Press("ageCheckWin/MessageWin/ButtonSetB/OkButton");
 			RunUntil(() => ageMsg.TitleText == "登録完了");
 			Answer(ageMsg, "ButtonSetA/OkButton");
 			RunUntil(() => msg.TitleText == "購入失敗");
@@ -124,16 +115,16 @@ namespace Game.Tests
 			uint open = new PBTreasureOpen().CmdNo, speed = new PBTreasureSpeedOpen().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			Line("SideMenu/TreasureBox");
+			Press("SideMenu/TreasureBox");
 			var boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>();
 			var ctrl = Get<TreasureOpenWindowController>(boxes, "treasureOpenWindowController");
 			RunUntil(() => Get<List<TreasureBoxNode>>(boxes, "nodeList")[0].CacheData != null);
 			var msg = Get<CUICmnMessageWin>(ctrl, "cmnMessageWin");
-			Line("Box0/UnopenedFrame/OpenButton");
+			Press("Box0/UnopenedFrame/OpenButton");
 			RunUntil(() => msg.TitleText == "開封開始");
 			Answer(msg, "ButtonSetA/OkButton");
 			// no key: the gold window's OK pays with Gold
-			Line("Box0/UnopenedFrame/SpeedOpenButton");
+			Press("Box0/UnopenedFrame/SpeedOpenButton");
 			Answer(Get<TreasureGoldOpenWindow>(ctrl, "treasureGoldOpenWin"), "OKObject/OKButton");
 			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
 			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
@@ -152,19 +143,19 @@ namespace Game.Tests
 			uint decompose = new PBWeaponDecompose().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			Line("MainMenu/WeaponUpgrade");
-			Line("WeaponBreakUp");
-			Line("CategoryAssaultRifle");
+			Press("MainMenu/WeaponUpgrade");
+			Press("WeaponBreakUp");
+			Press("CategoryAssaultRifle");
 			var window = UnityEngine.Object.FindObjectOfType<WeaponDecomposeWindow>();
 			CUICmnMessageWin alert = Get<CUICmnMessageWin>(window, "alertWindow"), message = Get<CUICmnMessageWin>(window, "m_CmnMessageWin");
 			void Decompose(long i_Id)
 			{
 				SelectWeaponListNode row = null;
 				RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<SelectWeaponListNode>().FirstOrDefault(n => n.CacheData?.BelongingId == i_Id)) != null);
-				Line("Content/" + row.name + "/Button");
-				Line("DecomposeButton");
+				Press("Content/" + row.name + "/Button");
+				Press("DecomposeButton");
 				RunUntil(() => alert.WindowState == AUIMessageWin.EWindowState.Opened);
-				Line("alertWindow/ButtonSetB/OkButton");
+				Press("alertWindow/ButtonSetB/OkButton");
 				RunUntil(() => alert.WindowState == AUIMessageWin.EWindowState.Closed);
 			}
 
@@ -173,7 +164,7 @@ namespace Game.Tests
 			Assert.Equal(5, User.GetMaterialData(901).Count);
 			RunUntil(() => Get<CUIWeaponDecomposeWin>(window, "m_DecomposeWin").WindowState == AUIMessageWin.EWindowState.Opened);
 			server.ReplyTo(decompose, new PBWeaponDecomposeResp { status = PBWeaponDecomposeResp.Status.ERROR_NOT_DECOMPOSE });
-			Line("DecomposeWin/CloseButton");
+			Press("DecomposeWin/CloseButton");
 			Decompose(13);
 			RunUntil(() => message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("Rifleの分解に失敗しました。", Message(message));
@@ -187,7 +178,7 @@ namespace Game.Tests
 			using (var server = new LocalGameServer(true))
 			{
 				TitleToHome();
-				foreach (string name in new[] { "Equip", "Item0/SlotButton", "CategoryUnknown", "Content/0/Button", "equipButton" }) Line(name);
+				foreach (string name in new[] { "Equip", "Item0/SlotButton", "CategoryUnknown", "Content/0/Button", "equipButton" }) Press(name);
 				RunUntil(() => Commands(server).Contains(new PBCustomizeWeapon().CmdNo));
 				Assert.Equal(31, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeWeapon().CmdNo), new PBCustomizeWeapon()).Slot1Id);
 				EngineHost.Run(30);
@@ -207,7 +198,7 @@ namespace Game.Tests
 			uint costume = new PBCustomizeCostume().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Line(name);
+			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Press(name);
 			RunUntil(() => Commands(server).Contains(costume));
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
 		}
@@ -220,19 +211,19 @@ namespace Game.Tests
 			uint lottery = new PBGachaLottery().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			Line("SubMenu");
-			Line("Gacha");
+			Press("SubMenu");
+			Press("Gacha");
 			var execute = UnityEngine.Object.FindObjectOfType<CGacha_Execute>();
 			// each draw's confirm, then the result's return button once the effect has shown the result
 			foreach (string draw in new[] { "SingleGachaButton/Button", "MultiGachaButton/Button" })
 			{
-				Line(draw);
+				Press(draw);
 				Answer(Get<CUICmnMessageWin>(execute, "m_CommonWindow"), "ButtonSetB/OkButton");
 				RunUntil(() => Get<GameObject>(execute, "m_ButtonRoot").activeSelf, 3000);
 				Assert.Equal("Rifle", Get<UnityEngine.UI.Text>(execute, "m_WeaponName").text);
-				Line("ReturnButton");
+				Press("ReturnButton");
 			}
-			Line("rightButton");
+			Press("rightButton");
 			EngineHost.Run(10);
 			Assert.Contains("can't be used now", Host.Presses.Handle("press SingleGachaButton/Button"));
 			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
@@ -244,9 +235,9 @@ namespace Game.Tests
 				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1,'Radio1Id':1,'Radio2Id':2}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			foreach (string name in new[] { "Equip", "SelectChat", "Slot1" }) Line(name);
+			foreach (string name in new[] { "Equip", "SelectChat", "Slot1" }) Press(name);
 			Assert.Equal(2, User.GetCharacterData(User.PlayCharacterId).GetChatMessageId(1));
-			Line("Content/0/Button");
+			Press("Content/0/Button");
 			var chara = User.GetCharacterData(User.PlayCharacterId);
 			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
 		}
@@ -258,7 +249,7 @@ namespace Game.Tests
 			uint last = new PBLastCharacter().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			foreach (string name in new[] { "Equip", "SelectCharacter", "rightButton", "decideButton" }) Line(name);
+			foreach (string name in new[] { "Equip", "SelectCharacter", "rightButton", "decideButton" }) Press(name);
 			RunUntil(() => User.PlayCharacterId == 2);
 			Assert.Equal(2, Sent(server.Requests.Where(r => LocalGameServer.CommandOf(r) == last).Last(), new PBLastCharacter()).CharacterId);
 		}
@@ -273,7 +264,7 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			// home's upgrade button, the room's character upgrade, Yuzuki's row, two chips, the decide button, the confirm
-			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "AddButton", "AddButton", "DecideButton", "Dialogue/OkButton" }) Line(name);
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "AddButton", "AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
 			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
 			// past the player's level: asked first
 			Answer(Get<CUICmnMessageWin>(manager, "m_CmnMessageWin"), "ButtonSetB/OkButton");
