@@ -24,9 +24,12 @@ namespace Host
 			});
 			foreach (string win in new[] { "Prefabs/UI/Common/CmnMessageWinNew", "Prefabs/UI/Common/CmnRetryWindow", "Prefabs/UI/Common/MaintenanceWin" })
 				Prefab(win, new[] { "CUICmnMessageWin" });
-			// the day column that InitUIColum copies 31 times
-			Prefab("Prefabs/UI/OutGame/LoginBonusWindow", new[] { "LoginBonusManager" },
-				root => Blanks.Set(root.GetComponent<LoginBonusManager>(), "BaseColum", Blanks.Add<LoginBonusItemColum>(root, "BaseColum").gameObject));
+			// the day column that InitUIColum copies 31 times; the OK button that closes the window
+			Prefab("Prefabs/UI/OutGame/LoginBonusWindow", new[] { "LoginBonusManager" }, root =>
+			{
+				Blanks.Set(root.GetComponent<LoginBonusManager>(), "BaseColum", Blanks.Add<LoginBonusItemColum>(root, "BaseColum").gameObject);
+				Wire(root, "OkButton", "CloseWindow");
+			});
 			Blanks.Shape<AUIMessageWin>(MessageLines);
 			Blanks.Shape<CUICmnMessageWin>(ButtonSets);
 		}
