@@ -1,8 +1,7 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
-// change, review, information) and its rank window button, the receiving box's buttons, my page's
-// name window and history columns, the options' notification tab and On/Off pairs,
-// the story select's rows and detail panel, the scenario's log row, the clan's
-// controls; what their code needs beyond the blank rule.
+// change, review, information) and its rank window button, the receiving box's buttons, the options' notification
+// tab and On/Off pairs, the story select's rows and detail panel, the scenario's log row; what their code needs
+// beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -64,28 +63,6 @@ namespace Host
 				Button(ui, "ReceiveButton", ui.OnClick_Receive);
 				Button(ui, "LogTab", ui.OnClick_LogTab);
 			});
-			// my page: the name window, whose OK is the decide button (enabled only for a new, not empty name) and
-			// which holds the name field; each history's texts in its own tab's column
-			Scene("mypage", null, roots =>
-			{
-				var page = roots[1].GetComponent<CUI_MyPage>();
-				var window = Blanks.Add<CUICmnMessageWin>(roots[1], "NameEdit");
-				window.gameObject.SetActive(false);
-				Blanks.Set(page, "m_NameEditParent", window);
-				var ok = Blanks.Add<TemplateButtonController>(window.gameObject, "ButtonSetB/OkButton");
-				Blanks.Set(window, "m_ButtonSetB_OkButton", ok);
-				Blanks.Set(page, "NameEditDecideButton", ok);
-				Blanks.Set(page, "m_NameInputField", Blanks.Add<InputField>(window.gameObject, "NameInputField"));
-				foreach (string kind in new[] { "story", "multi" })
-				{
-					var column = Blanks.Child(roots[1], kind + "Colum").gameObject;
-					Blanks.Set(page, kind + "Colum", column);
-					var texts = new MyapegeTextList();
-					foreach (var f in typeof(MyapegeTextList).GetFields())
-						if (f.FieldType == typeof(Text)) f.SetValue(texts, Blanks.Add<Text>(column, f.Name));
-					Blanks.Set(page, kind + "History", texts);
-				}
-			});
 			// the options' notification tab (hidden until its button shows it): an On/Off pair for each kind of local
 			// notification, which the manager keeps as the screen closes
 			Scene("Option", null, roots =>
@@ -137,65 +114,6 @@ namespace Host
 				Blanks.Add<Text>(row, "txt_Log");
 				Blanks.Add<Text>(row, "txt_PersonName");
 				Blanks.Set(Part(roots[0].GetComponent<CLogController>(), "m_Scroll"), "m_ItemOrigin", row);
-			});
-			// the clan's controls: the search's button, its two kinds (conditions, keyword) and keyword field; each list
-			// row's buttons, which call their own row (as a scene's persistent call, kept in the row's copies); the greet
-			// pop-up's tabs; the emblem window's button and its rows (a background and a symbol template), which set the emblem
-			Scene("Clan", null, roots =>
-			{
-				var search = Blanks.Add<CClan_ClanSearchControl>(roots[1], "NotBelongRoot/Search");
-				var button = Blanks.Add<CClan_ButtonToggle>(search.gameObject, "SearchButton");
-				Blanks.Set(search, "m_SearchButton", button);
-				button.gameObject.AddComponent<Button>().onClick.AddListener(search.OnSearch);
-				var keyword = Blanks.Add<InputField>(search.gameObject, "KeywordField");
-				Blanks.Set(search, "m_KeywordField", keyword);
-				keyword.onEndEdit.AddListener(_ => search.OnKeywordEdit());
-				var group = search.gameObject.AddComponent<ToggleGroup>();
-				foreach (var (name, method) in new[] { ("KeywordToggle", "OnKeyword"), ("TermsToggle", "OnTerms") })
-				{
-					var toggle = Blanks.Add<Toggle>(search.gameObject, name);
-					Blanks.Set(toggle, "m_Group", group);
-					toggle.onValueChanged.AddPersistentCall(search, method, toggle);
-				}
-				foreach (var (path, unit, buttons) in new (string, System.Type, string[])[] {
-					("NotBelongRoot/Search/List/ListUnit", typeof(CClan_SearchUnit), new[] { "OnJoin" }),
-					("NotBelongRoot/Invited/ListUnit", typeof(CClan_InvitedUnit), new[] { "OnJoin", "OnDefusal" }),
-					("BelongRoot/Belong/MyClan/ListUnit", typeof(CClan_MemberUnit), new[] { "OnGreet", "OnPlayer" }),
-					("BelongRoot/Belong/Approve/ListUnit", typeof(CClan_ConfirmUnit), new[] { "OnPermitButton", "OnRefusalButton" }) })
-				{
-					var row = Blanks.Child(roots[1], path).gameObject;
-					var c = row.GetComponent(unit) ?? row.AddComponent(unit);
-					foreach (string method in buttons)
-					{
-						// the greet button is the row's greet toggle look
-						var b = method == "OnGreet" ? Blanks.Add<CClan_ButtonToggle>(row, "GreetButton").gameObject.AddComponent<Button>() : Blanks.Add<Button>(row, method.Substring(2).Replace("Button", "") + "Button");
-						if (method == "OnGreet") Blanks.Set(c, "m_GreetButton", b.GetComponent<CClan_ButtonToggle>());
-						b.onClick.AddPersistentCall(c, method);
-					}
-				}
-				var greet = Blanks.Add<CClan_Greet>(roots[1], "BelongRoot/Belong/Greet");
-				var tabs = greet.gameObject.AddComponent<ToggleGroup>();
-				foreach (var (name, method) in new[] { ("GreetingTab", "OnGreeting"), ("GreetedTab", "OnGreeted") })
-				{
-					var toggle = Blanks.Add<Toggle>(greet.gameObject, name);
-					Blanks.Set(toggle, "m_Group", tabs);
-					toggle.onValueChanged.AddPersistentCall(greet, method, toggle);
-				}
-				var create = Blanks.Add<global::Clan.CClan_ClanCreate>(roots[1], "NotBelongRoot/Create");
-				Button(create, "EmblemButton", create.OnCreateEmblem);
-				var window = Blanks.Child(create.gameObject, "CreateEmblemWindow").gameObject;
-				var preview = window.GetComponent<global::Clan.ClanEmblemPreviewManager>() ?? window.AddComponent<global::Clan.ClanEmblemPreviewManager>();
-				var nodes = window.GetComponent<global::Clan.ClanEmblemNodeList>() ?? window.AddComponent<global::Clan.ClanEmblemNodeList>();
-				foreach (string kind in new[] { "bg", "emblem" })
-				{
-					var content = Blanks.Child(window, kind + "Content").gameObject;
-					foreach (string part in new[] { "Free", "Gold", "Clan" }) Blanks.Child(content, part);
-					Blanks.Set(nodes, kind + "Content", content);
-					var node = Blanks.Add<global::Clan.ClanEmblemNode>(window, kind + "BaseIcon");
-					node.gameObject.SetActive(false);
-					node.gameObject.AddComponent<Button>().onClick.AddPersistentCall(preview, "SetIcon", node);
-					Blanks.Set(nodes, kind + "BaseIcon", node.gameObject);
-				}
 			});
 			// the information window, hidden until opened, with its close button inside it
 			Blanks.Shape<HomeSceneEventBannerController>(c =>

@@ -1,5 +1,5 @@
-// The table's rankings: my page's player ranking (with the pop-up page that a ranked player's button opens) and
-// home's rank ranking window; what their code needs beyond the blank rule.
+// The table's my page (its name window, histories and player ranking, with the pop-up page that a ranked player's
+// button opens) and home's rank ranking window; what their code needs beyond the blank rule.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,15 +13,42 @@ namespace Host
 		{
 			// another player's page, over the screen that asked for it
 			Prefab("Prefabs/UI/OutGame/MyPage_CranPop", new[] { "CUI_MyPage" });
-			// my page's ranking frame, hidden until its button opens it: the list and the top three's emblems
-			Scene("mypage", null, roots =>
+			// my page, with the funds panel at the top: the name window, whose OK is the decide button (enabled only for a
+			// new, not empty name) and which holds the name field; each history's texts in its own tab's column; the ranking
+			// frame, hidden until its button opens it: the list, whose rows open their player's page, and the top three's
+			// emblems, which open theirs
+			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" }, roots =>
 			{
 				var page = roots[1].GetComponent<CUI_MyPage>();
+				var window = Blanks.Add<CUICmnMessageWin>(roots[1], "NameEdit");
+				window.gameObject.SetActive(false);
+				Blanks.Set(page, "m_NameEditParent", window);
+				var ok = Blanks.Add<TemplateButtonController>(window.gameObject, "ButtonSetB/OkButton");
+				Blanks.Set(window, "m_ButtonSetB_OkButton", ok);
+				Blanks.Set(page, "NameEditDecideButton", ok);
+				var name = Blanks.Add<InputField>(window.gameObject, "NameInputField");
+				name.placeholder = Blanks.Add<Text>(name.gameObject, "Placeholder");
+				Blanks.Set(page, "m_NameInputField", name);
+				foreach (string kind in new[] { "story", "multi" })
+				{
+					var column = Blanks.Child(roots[1], kind + "Colum").gameObject;
+					Blanks.Set(page, kind + "Colum", column);
+					var texts = new MyapegeTextList();
+					foreach (var f in typeof(MyapegeTextList).GetFields())
+						if (f.FieldType == typeof(Text)) f.SetValue(texts, Blanks.Add<Text>(column, f.Name));
+					Blanks.Set(page, kind + "History", texts);
+				}
 				var ranking = Frame<PlayerRanking>(page, "playerRanking", "PlayerRanking");
 				ranking.gameObject.SetActive(false);
-				Blanks.Set(ranking, "m_RankingContoroller", Blanks.Add<PlayerRankingScrollController>(ScrollView(ranking.gameObject, "List"), "Content"));
+				var list = Blanks.Add<PlayerRankingScrollController>(ScrollView(ranking.gameObject, "List"), "Content");
+				Blanks.Set(ranking, "m_RankingContoroller", list);
+				var row = Blanks.Add<PlayerRankingScrollNode>(list.gameObject, "Item");
+				Blanks.Set(row, "playerRanking", ranking);
+				Wire(row.gameObject, "InfoButton", "OpenplayerInfoWindow");
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 				foreach (string f in new[] { "mRankingEmblem", "mRankingBgEmblem" })
 					Blanks.Set(ranking, f, new[] { 1, 2, 3 }.Select(i => Blanks.Add<Image>(ranking.gameObject, f.Substring(1) + i)).ToArray());
+				for (int i = 1; i <= 3; i++) Wire(Blanks.Add<Button>(ranking.gameObject, "RankingEmblem" + i), "Rank" + i + "InfoOpen");
 			});
 			// home's rank ranking window (hidden until opened): its tabs and buttons call the manager, and the
 			// icons of the ranks 0 to 8 that it shows

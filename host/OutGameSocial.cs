@@ -1,5 +1,5 @@
 // The table's social and play screens reached from home: clan, story select and its scenario, party list,
-// matching rooms, my page, missions; what their code finds by name or needs beyond the blank rule.
+// matching rooms, missions; what their code finds by name or needs beyond the blank rule.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,8 +12,8 @@ namespace Host
 		static void OutGameSocial()
 		{
 			Scene("Clan", null, Clan);
+			Scene("home", null, roots => Chat(roots[1]));
 			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
-			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
 			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
 			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
 			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
@@ -32,16 +32,6 @@ namespace Host
 				Blanks.SetIfNull(panel, "m_HomeButton", Blanks.Add<TemplateButtonController>(panel.gameObject, "HomeButton"));
 				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
 				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
-			});
-			// my page's name and comment fields, with the placeholders whose text the page sets
-			Blanks.Shape<CUI_MyPage>(page =>
-			{
-				foreach (var f in new[] { "m_NameInputField", "m_CommentInputField" })
-				{
-					if (Blanks.Field(typeof(CUI_MyPage), f).GetValue(page) == null) Blanks.Set(page, f, Blanks.Add<InputField>(page.gameObject, f));
-					var input = (InputField)Blanks.Field(typeof(CUI_MyPage), f).GetValue(page);
-					input.placeholder ??= Blanks.Add<Text>(input.gameObject, "Placeholder");
-				}
 			});
 			// the invite code's number keys (0 to 9, then the clear key) and the clan call list's first row
 			Scene("Cooperation", null, roots =>
@@ -72,7 +62,7 @@ namespace Host
 
 		// the clan canvas, named as ReloadClanRoot finds it: the own clan's page (members, applications,
 		// greetings, edit, ranking) while in a clan, else the invitations, the clan search and the clan making form;
-		// each list's row template
+		// each list's row template, whose buttons call their own row (as a scene's persistent call, kept in the row's copies)
 		static void Clan(GameObject[] roots)
 		{
 			roots[1].name = "main_Canvas";
@@ -81,14 +71,23 @@ namespace Host
 			Blanks.Set(root, "m_BelongRoot", belong.transform.parent.gameObject);
 			var my = Frame<CClan_MyClan>(belong, "m_BaseFrame", "MyClan");
 			Frame<CClan_MainInformationView>(my, "m_InformationView", "Information");
-			Row<CClan_MemberUnit>(my);
-			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"));
-			Row<CClan_GreetUnit>(Frame<CClan_Greet>(belong, "m_GreetPop", "Greet"));
-			// a member's page pop-up; the clan's information, whose edit frame opens with it
+			var member = Row<CClan_MemberUnit>(my, "OnPlayer");
+			// the member's greet button is the row's greet toggle look
+			var greetButton = Blanks.Add<CClan_ButtonToggle>(member.gameObject, "GreetButton");
+			Blanks.Set(member, "m_GreetButton", greetButton);
+			greetButton.gameObject.AddComponent<Button>().onClick.AddPersistentCall(member, "OnGreet");
+			Row<CClan_ConfirmUnit>(Frame<CClan_Confirm>(belong, "m_ApprovePop", "Approve"), "OnPermitButton", "OnRefusalButton");
+			var greet = Frame<CClan_Greet>(belong, "m_GreetPop", "Greet");
+			Row<CClan_GreetUnit>(greet);
+			Toggles(greet, ("GreetingTab", "OnGreeting"), ("GreetedTab", "OnGreeted"));
+			// a member's page pop-up; the clan's information, whose edit frame opens with it and whose update button sends the edit
 			Frame<CClan_EditPop>(belong, "m_MemberPop", "Member");
 			var information = Frame<CClan_MainInformation>(belong, "m_EditPop", "Information");
 			Blanks.Set(information, "m_MyClan", my);
-			Frame<CClan_MainInformationEdit>(information, "m_EditFreame", "Edit");
+			var edit = Frame<CClan_MainInformationEdit>(information, "m_EditFreame", "Edit");
+			Button(edit, "UpdateButton", information.OnUpdate);
+			// the emblem ids it sends are the edit's emblem window's
+			Blanks.Set(information, "previewManager", EmblemWindow(edit));
 			Button(belong, "InformationButton", belong.OpenInformationPop);
 			Button(belong, "GreetButton", belong.OpenGreetPop);
 			Button(belong, "ApproveButton", belong.OpenApprovePop);
@@ -100,21 +99,100 @@ namespace Host
 			Blanks.Set(belong, "m_RankingButton", Button(belong, "RankingButton", ranking.Open));
 			var invited = Frame<CClan_ClanInvited>(root, "m_Invited", "NotBelongRoot/Invited");
 			Blanks.Set(root, "m_NotBelongRoot", invited.transform.parent.gameObject);
-			Row<CClan_InvitedUnit>(invited);
+			Row<CClan_InvitedUnit>(invited, "OnJoin", "OnDefusal");
+			// the search: its button, its two kinds (conditions, keyword) and keyword field
 			var search = Blanks.Add<CClan_ClanSearchControl>(invited.transform.parent.gameObject, "Search");
+			var button = Blanks.Add<CClan_ButtonToggle>(search.gameObject, "SearchButton");
+			Blanks.Set(search, "m_SearchButton", button);
+			button.gameObject.AddComponent<Button>().onClick.AddListener(search.OnSearch);
+			var keyword = Blanks.Add<InputField>(search.gameObject, "KeywordField");
+			Blanks.Set(search, "m_KeywordField", keyword);
+			keyword.onEndEdit.AddListener(_ => search.OnKeywordEdit());
+			Toggles(search, ("KeywordToggle", "OnKeyword"), ("TermsToggle", "OnTerms"));
 			var list = Frame<CClan_SearchList>(search, "m_SearchList", "List");
 			Blanks.Set(list, "m_SearchControl", search);
-			Row<CClan_SearchUnit>(list);
-			// the form that makes a clan, hidden until its button opens it; the emblem window that it reads the emblem from
+			Row<CClan_SearchUnit>(list, "OnJoin");
+			// the form that makes a clan, hidden until its button opens it; the emblem window that it reads the emblem from,
+			// opened by its button, with its rows (a background and a symbol template), which set the emblem
 			var create = Blanks.Add<global::Clan.CClan_ClanCreate>(invited.transform.parent.gameObject, "Create");
 			create.gameObject.SetActive(false);
 			Button(invited.transform.parent, "CreateClanButton", create.Open);
 			Button(create, "CreateButton", create.OnCreate);
-			var emblem = Blanks.Add<CUICmnMessageWin>(create.gameObject, "CreateEmblemWindow");
-			if (!emblem.GetComponent<global::Clan.ClanEmblemPreviewManager>()) emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
-			if (!emblem.GetComponent<global::Clan.ClanEmblemNodeList>()) emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
+			Button(create, "EmblemButton", create.OnCreateEmblem);
+			EmblemWindow(create);
+		}
+
+		// a form's emblem window (createEmblemWindow), hidden, with its preview and its rows (a background and a symbol
+		// template), which set the emblem
+		static global::Clan.ClanEmblemPreviewManager EmblemWindow(Component form)
+		{
+			var emblem = Blanks.Add<CUICmnMessageWin>(form.gameObject, "CreateEmblemWindow");
+			var preview = emblem.gameObject.AddComponent<global::Clan.ClanEmblemPreviewManager>();
+			var nodes = emblem.gameObject.AddComponent<global::Clan.ClanEmblemNodeList>();
+			foreach (string kind in new[] { "bg", "emblem" })
+			{
+				var content = Blanks.Child(emblem.gameObject, kind + "Content").gameObject;
+				foreach (string part in new[] { "Free", "Gold", "Clan" }) Blanks.Child(content, part);
+				Blanks.Set(nodes, kind + "Content", content);
+				var node = Blanks.Add<global::Clan.ClanEmblemNode>(emblem.gameObject, kind + "BaseIcon");
+				node.gameObject.SetActive(false);
+				node.gameObject.AddComponent<Button>().onClick.AddPersistentCall(preview, "SetIcon", node);
+				Blanks.Set(nodes, kind + "BaseIcon", node.gameObject);
+			}
 			emblem.gameObject.SetActive(false);
-			Blanks.Set(create, "createEmblemWindow", emblem);
+			Blanks.Set(form, "createEmblemWindow", emblem);
+			return preview;
+		}
+
+		// the chat over home: its button (a toggle) opens and closes the panel; the global board's topics (a row a topic,
+		// which opens its board), its post and the return to the topics; the clan board and its post; the rows the
+		// boards copy (another player's message and the player's own), under an inactive holder as prefabs are
+		static void Chat(GameObject canvas)
+		{
+			var panel = Blanks.Add<ChatPannelManager>(canvas, "ChatPannel");
+			var open = Blanks.Add<Toggle>(canvas, "ChatButton");
+			var button = open.gameObject.AddComponent<ClanChatButtonController>();
+			Blanks.Set(button, "clanPannel", panel.gameObject.AddComponent<Animator>());
+			open.onValueChanged.AddPersistentCall(button, "togglePannel");
+			var prefabs = Blanks.Child(panel.gameObject, "Prefabs").gameObject;
+			prefabs.SetActive(false);
+			var other = Blanks.Add<ChatMessageDetailsController>(prefabs, "Message").gameObject;
+			var own = Blanks.Add<ChatMessageDetailsController>(prefabs, "OwnMessage");
+			Blanks.Set(own, "self", true);
+			var global = Frame<GlobalChatPannelController>(panel, "globalChatPannelController", "GlobalChat");
+			var topics = Blanks.Child(global.gameObject, "Topics").gameObject;
+			Blanks.Set(global, "globalTopicObject", topics);
+			Blanks.Set(global, "globalChatTopicNode", Blanks.Child(topics, "List/Content"));
+			var topic = Blanks.Add<GlobalChatTopicDetailsController>(prefabs, "Topic");
+			topic.button = topic.gameObject.AddComponent<Button>();
+			Blanks.Set(global, "topicPrefab", topic.gameObject);
+			var board = Blanks.Child(global.gameObject, "Board").gameObject;
+			board.SetActive(false);
+			Blanks.Set(global, "globalContentObject", board);
+			Blanks.Set(global, "globalChatContentNode", Blanks.Child(board, "List/Content"));
+			Blanks.Set(global, "messageInputField", Blanks.Add<InputField>(board, "MessageInputField"));
+			Wire(board, "PostButton", "createNewMessage");
+			Wire(board, "ReturnButton", "OnReturnTopTopic");
+			Blanks.Set(global, "otherPlayerGlobalChatPrefab", other);
+			Blanks.Set(global, "playerGlobalChatPrefab", own.gameObject);
+			var clan = Frame<ClanChatPannelController>(panel, "clanChatPannelController", "ClanChat");
+			Blanks.Set(clan, "chatContentNode", Blanks.Child(clan.gameObject, "List/Content"));
+			Blanks.Set(clan, "messageInputField", Blanks.Add<InputField>(clan.gameObject, "MessageInputField"));
+			Wire(clan.gameObject, "PostButton", "createNewMessage");
+			Blanks.Set(clan, "otherPlayerClanChatPrefab", other);
+			Blanks.Set(clan, "playerClanlChatPrefab", own.gameObject);
+		}
+
+		// a group of toggles, one on, each calling the owner's method with itself
+		static void Toggles(Component owner, params (string name, string method)[] toggles)
+		{
+			var group = owner.gameObject.AddComponent<ToggleGroup>();
+			foreach (var (name, method) in toggles)
+			{
+				var toggle = Blanks.Add<Toggle>(owner.gameObject, name);
+				Blanks.Set(toggle, "m_Group", group);
+				toggle.onValueChanged.AddPersistentCall(owner, method, toggle);
+			}
 		}
 
 		// a button whose press calls the screen's method (as a scene's button names it)
@@ -133,12 +211,16 @@ namespace Host
 			return frame;
 		}
 
-		// a list's row template (m_ListUnit), inactive, holding the row's component
-		static void Row<T>(Component list) where T : Component
+		// a list's row template (m_ListUnit), inactive, holding the row's component and a button for each of its
+		// methods (OnJoin: JoinButton, OnPermitButton: PermitButton)
+		static T Row<T>(Component list, params string[] methods) where T : Component
 		{
-			var row = Blanks.Add<T>(list.gameObject, "ListUnit").gameObject;
-			row.SetActive(false);
-			Blanks.Set(list, "m_ListUnit", row);
+			var row = Blanks.Add<T>(list.gameObject, "ListUnit");
+			foreach (string method in methods)
+				Blanks.Add<Button>(row.gameObject, method.Substring(2).Replace("Button", "") + "Button").onClick.AddPersistentCall(row, method);
+			row.gameObject.SetActive(false);
+			Blanks.Set(list, "m_ListUnit", row.gameObject);
+			return row;
 		}
 
 		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
