@@ -19,48 +19,43 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		static PBPlayerRankingResp.Player Ranked(long id, string name, string clan) => new PBPlayerRankingResp.Player { PlayerId = id, Name = name, ClanName = clan,
-			Emblem = new PBPlayerRankingResp.Player.ClanEmblem { MainEmblemPath = "", BgEmblemPath = "" } };
-
 		static PBPlayerInfoResp Info(PBPlayerInfoResp.Status status, string name, string clan, string intro, int wins, int kills) => new PBPlayerInfoResp { status = status, PlayerName = name,
 			ClanName = clan, Introduction = intro, StoryBattle = new PBPlayerInfoResp.StoryHistory { StoryList = new List<int>() },
 			MultiBattle = new PBPlayerInfoResp.BattleHistory { TotalMatchWinCount = wins, TotalPlayerKillCount = kills } };
 
+		// my page's ranking of the stored player's four: a row's and the first's page, then a lookup that fails
 		[Fact]
-		public void PlayerRanking_OpenRanksThePlayersInServerOrder_Rank1ShowsTheirPage_AFailedLookupClosesTheRanking()
+		public void PlayerRanking_ARowAndTheFirstOfTheTopThreeOpenTheirPlayersPage_AFailedLookupClosesTheRanking()
 		{
-			// my own page's lookup, then the ranking's
-			using var server = new LocalGameServer(true)
-				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Me", "", "", 0, 0))
-				.ReplyTo(new PBPlayerRanking().CmdNo, new PBPlayerRankingResp { status = PBPlayerRankingResp.Status.SUCCESS,
-					Players = new List<PBPlayerRankingResp.Player> { Ranked(101, "Ace", "Owls"), Ranked(102, "Bo", ""), Ranked(103, "Cy", "") } })
-				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.SUCCESS, "Ace", "Owls", "hi", 4, 9))
-				.ReplyTo(new PBPlayerInfo().CmdNo, Info(PBPlayerInfoResp.Status.FAILURE, "", null, null, 0, 0));
-			Screens();
-			UnityEngine.SceneManagement.SceneManager.LoadScene("mypage");
-			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUI_MyPage>() is CUI_MyPage p && Get<Text>(p, "m_NameText").text == "Me");
-			var page = UnityEngine.Object.FindObjectOfType<CUI_MyPage>();
-			var ranking = Get<PlayerRanking>(page, "playerRanking");
-			var (list, win) = (Get<PlayerRankingScrollController>(ranking, "m_RankingContoroller"), Get<CUICmnMessageWin>(ranking, "m_CommonWindow"));
-
-			Click(Get<Button>(page, "rankingButton"));
-			RunUntil(() => Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList")?.Count == 3);
-			Assert.Equal(new[] { (1, 101L, "Ace", "Owls"), (2, 102L, "Bo", ""), (3, 103L, "Cy", "") },
-				Get<List<PlayerRankingScrollNodeBase>>(list, "m_DataList").Select(n => (n.Rank, n.PlayerId, n.PlayerName, n.ClanName)));
-
-			ranking.Rank1InfoOpen();
+			PastTheTutorial(",\"PBPlayerRankingResp\":{\"Players\":[" + string.Join(",", new[] { (41, "Ada"), (42, "Ben"), (43, "Cal"), (7, "Ann") }.Select(p => $"{{\"PlayerId\":{p.Item1},\"Name\":\"{p.Item2}\"}}")) + "]}");
+			using var server = new LocalGameServer(true);
+			uint info = new PBPlayerInfo().CmdNo;
+			// the players looked up (home's own lookups first)
+			long[] Asked() => server.Requests.Where(f => LocalGameServer.CommandOf(f) == info).Select(f => Sent(f, new PBPlayerInfo()).PlayerId).ToArray();
+			TitleToHome();
+			Press("SubMenu");
+			Press("MyPage");
+			// my own page's lookup answered, the ranking's next
+			RunUntil(() => Asked().Contains(7));
+			server.ReplyTo(info, Info(PBPlayerInfoResp.Status.SUCCESS, "Ben", "Owls", "hi", 4, 9));
+			Press("rankingButton");
+			Press("Content/1/InfoButton");
 			CUI_MyPage pop = null;
-			RunUntil(() => (pop = UnityEngine.Object.FindObjectsOfType<CUI_MyPage>().FirstOrDefault(p => p != page)) != null && Get<Text>(pop, "m_NameText").text == "Ace");
+			RunUntil(() => (pop = UnityEngine.Object.FindObjectsOfType<CUI_MyPage>().FirstOrDefault(p => p.name.StartsWith("MyPage_CranPop"))) != null && Get<Text>(pop, "m_NameText").text == "Ben");
 			Assert.Equal(("Owls", "hi", "4戦", "9"), (Get<Text>(pop, "m_CuranText").text, Get<Text>(pop, "m_PlayerCommentText").text,
 				Get<MyapegeTextList>(pop, "multiHistory").WinCntText.text, Get<MyapegeTextList>(pop, "multiHistory").KillText.text));
+			Press("RankingEmblem1");
+			RunUntil(() => Asked().Contains(41));
 
-			ranking.Rank2InfoOpen();
+			server.ReplyTo(info, Info(PBPlayerInfoResp.Status.FAILURE, "", null, null, 0, 0));
+			Press("RankingEmblem2");
+			var ranking = UnityEngine.Object.FindObjectOfType<PlayerRanking>();
+			var win = Get<CUICmnMessageWin>(ranking, "m_CommonWindow");
 			RunUntil(() => Opened(win));
 			Assert.Equal("プレイヤーデータの取得に失敗しました", Message(win));
-			Click(Ok(win));
+			Press("PlayerRanking/CommonWindow/ButtonSetA/OkButton");
 			RunUntil(() => !ranking.gameObject.activeSelf);
-			Assert.Equal(new[] { 101L, 102L }, server.Requests.Where(f => LocalGameServer.CommandOf(f) == new PBPlayerInfo().CmdNo)
-				.Select(f => PBPlayerInfo.Deserialize(Convert.FromHexString(f["send2"])).PlayerId).Skip(1));
+			Assert.Equal(new[] { 42L, 41L, 42L }, Asked().SkipWhile(id => id != 7).Skip(1));
 		}
 
 		// home, started, at its top state
@@ -132,13 +127,6 @@ namespace Game.Tests
 			RunUntil(() => Opened(win));
 			Assert.Equal("不明なエラー", Message(win));
 			Assert.Equal(2, server.Requests.Count(f => LocalGameServer.CommandOf(f) == new PBClanRankingRec().CmdNo));
-		}
-
-		// what the user types, once the control is there to take it
-		static void Press(string i_Name)
-		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 900);
-			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
 		}
 
 		[Fact]

@@ -23,15 +23,6 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
-		// presses a control once it is listed (by its name, or its path where names repeat)
-		static void Line(string i_Name)
-		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name.Substring(i_Name.LastIndexOf('/') + 1)), 1800);
-			Assert.StartsWith("pressed", Host.Presses.Handle("press " + i_Name));
-			// a tap ends on the next frame
-			EngineHost.Run(2);
-		}
-
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
@@ -48,9 +39,9 @@ namespace Game.Tests
 			uint funds = new PBPlayerInfoLW().CmdNo;
 			int synced = Commands(server).Count(c => c == funds);
 			// home's upgrade button, then the room's weapon upgrade
-			Line("MainMenu/WeaponUpgrade");
+			Press("MainMenu/WeaponUpgrade");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIUpgradeRoom>() != null, 900);
-			Line("CUIUpgradeRoom/WeaponUpgrade");
+			Press("CUIUpgradeRoom/WeaponUpgrade");
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CUIWeaponUpgrade>() != null, 900);
 			var screen = UnityEngine.Object.FindObjectOfType<CUIWeaponUpgrade>();
 			CUICmnMessageWin confirm = Get<CUICmnMessageWin>(screen, "m_AddMaterialWin"), message = Get<CUICmnMessageWin>(screen, "m_CmnMessageWin");
@@ -60,19 +51,19 @@ namespace Game.Tests
 			EngineHost.Run(30);
 			server.ReplyTo(funds, new PBPlayerInfoLWResp { Medal = 950 });
 			// the list's rifle row; its status panel's reinforce button opens the material screen
-			Line("CategoryUnknown");
+			Press("CategoryUnknown");
 			SelectWeaponListNode row = null;
 			RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<SelectWeaponListNode>().FirstOrDefault(n => n.CacheData?.BelongingId == 31)) != null);
-			Line("Content/" + row.name + "/Button");
-			Line("ReinforceButton");
+			Press("Content/" + row.name + "/Button");
+			Press("ReinforceButton");
 			// the material screen's status animation has ended
 			EngineHost.Run(70);
-			Line("AddButton");
-			Line("AddButton");
+			Press("AddButton");
+			Press("AddButton");
 			var decide = Get<TemplateButtonController>(screen, "m_DecideButton");
 			RunUntil(() => decide.interactable);
 
-			Line("DecideButton");
+			Press("DecideButton");
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("強化費用：50 Medal", Message(confirm));
 			PressOk(confirm);
@@ -86,11 +77,33 @@ namespace Game.Tests
 			Assert.Equal((1, 5f, 12f, 4), (weapon.Level, weapon.Fatigue, weapon.ReinforceDamageToHuman, weapon.ReinforceMaxMagazineAmmoCount));
 			Assert.Equal((3, 950u), (user.GetMaterialData(Parts).Count, user.GMoney));
 
-			Line("DecideButton");
+			Press("DecideButton");
 			PressOk(confirm);
 			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
 			Assert.Equal((1, 3, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
+		}
+
+		// the own clan's information: the motto typed in its edit frame is sent once the update is confirmed, and the clan reloads
+		[Fact]
+		public void ClanInformation_TheTypedMottoIsSentOnceTheUpdateIsConfirmed()
+		{
+			PastTheTutorial(",\"Clan.Name\":\"Kites\",\"Clan.Motto\":\"Fly\",\"Clan.MaxMemberNum\":\"20\"");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Press("Clan");
+			// the clan's page, once its member row is there
+			RunUntil(() => Host.Presses.Handle("").Contains("PlayerButton"));
+			Press("InformationButton");
+			Line("type MottoText Soar together");
+			Press("UpdateButton");
+			var confirm = Get<CUICmnMessageWin>(UnityEngine.Object.FindObjectOfType<CClan_MainInformation>(), "m_CommonWindow");
+			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("Information/CommonWindow/ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Count(c => c == new PBMyClan().CmdNo) == 2);
+			var edit = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == new PBClanEditMode().CmdNo), new PBClanEditMode());
+			Assert.Equal((PBClanEditMode.Orders.UPDATE_CLAN_INFO, "Soar together"), (edit.orders, edit.Motto));
+			Assert.Contains(PBClanEditMode.UpdateStatus.MOTTO, edit.update_status);
 		}
 
 		static PBMyClanResp MyClan(int members) => new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "hoot", MaxMemberNum = 10, BgEmblemPath = "", MainEmblemPath = "", Message = "",
