@@ -166,6 +166,14 @@ namespace Host
 			var topic = Blanks.Add<GlobalChatTopicDetailsController>(prefabs, "Topic");
 			topic.button = topic.gameObject.AddComponent<Button>();
 			Blanks.Set(global, "topicPrefab", topic.gameObject);
+			// a new topic; the search, whose field and button hide while its results show and whose back button lists all again
+			Blanks.Set(global, "newTopicInputField", Blanks.Add<InputField>(topics, "newTopicInputField"));
+			Wire(topics, "CreateTopicButton", "createNewTopic");
+			var search = Blanks.Add<InputField>(topics, "searchField");
+			Blanks.Set(global, "searchTopicInputField", search);
+			Blanks.Set(global, "searchField", search.gameObject);
+			Blanks.Set(global, "searchButton", Wire(topics, "searchButton", "searchTopic").gameObject);
+			Blanks.Set(global, "backButton", Wire(topics, "backButton", "reloadTopic").gameObject);
 			var board = Blanks.Child(global.gameObject, "Board").gameObject;
 			board.SetActive(false);
 			Blanks.Set(global, "globalContentObject", board);
