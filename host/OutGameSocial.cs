@@ -1,5 +1,5 @@
-// The table's social and play screens reached from home: clan, story select and its scenario, party list,
-// matching rooms, missions; what their code finds by name or needs beyond the blank rule.
+// The table's social and play screens reached from home: clan, the chat over home, story select and its scenario,
+// party list, matching rooms, missions; what their code finds by name or needs beyond the blank rule.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
