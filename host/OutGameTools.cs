@@ -138,11 +138,17 @@ namespace Host
 			Scene("DataConvert", new[] { "CGameInfo_DataConvert+CUIFundagePanel" }, roots =>
 				Blanks.Add<Button>(roots[0], "GenerateButton").onClick.AddListener(roots[0].GetComponent<CGameInfo_DataConvert>().OnGenerate));
 			// the map editor: its info adds the controller once the HUD's scene is loaded; the field holds the main
-			// camera, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
+			// camera and the floor, the HUD's scene its canvas with the folders, texts and buttons that the HUD finds by name
 			Scene("Proto_GameField_MapEditor", new[] { "" }, roots =>
 			{
 				Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera";
 				Blanks.Add<UnityEngine.EventSystems.EventSystem>(roots[0], "EventSystem");
+				// the floor under the editor's grid (a cell a unit, centred as CUserMapInfo.initialMapData centres it), the
+				// size of the default base map's grid, its top at the grid's height 0
+				SIVectorXZ cells = CResourceManager.Instance.DB.GetBaseMapDef(CBaseMapDef.DefaultId).MapSize;
+				var floor = Blanks.Add<BoxCollider>(roots[0], "Floor");
+				floor.center = new Vector3(-0.5f, -0.5f, -0.5f);
+				floor.size = new Vector3(cells.x, 1f, cells.z);
 			});
 			Scene("Proto_UI_MapEditor", new[] { "CUIMapEditorHud" }, roots =>
 			{
@@ -162,7 +168,17 @@ namespace Host
 					Blanks.Add<Button>(canvas, button);
 				Blanks.Child(canvas, "FundagePanel");
 			});
-			Prefab("Prefabs/3DUI/AreaIndicator", new string[0], root => root.AddComponent<MeshRenderer>());
+			// a field object's prefab holds its footprint grid beside it (one placeable cell), which the editor's map stamps
+			Blanks.Shape<CFieldObject>(o =>
+			{
+				var grid = o.GetComponent<CFieldGrid>() ?? o.gameObject.AddComponent<CFieldGrid>();
+				grid.SetGridCount(1, 1, true);
+				var cell = SFieldGridElement.ValidEmptyElement;
+				grid.FillAllGridElements(ref cell);
+				Blanks.Set(o, "m_FieldGrid", grid);
+			});
+			foreach (string mesh in new[] { "AreaIndicator", "ME_ObjMoveArrow" })
+				Prefab("Prefabs/3DUI/" + mesh, new string[0], root => root.AddComponent<MeshRenderer>());
 			foreach (string name in new[] { "Category", "Object", "Basemap" })
 				Prefab("Prefabs/UI/MapEditor/Btn" + name, new string[0], root =>
 				{

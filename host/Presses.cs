@@ -55,9 +55,10 @@ namespace Host
 				return Find(name, Targets(true), TargetUsable, out var p, out string why) ? Press(p) : why;
 			case "type":
 				if (!Find(name, All<InputField>(true), Usable, out var field, out why)) return why;
+				string was = field.text;
 				field.text = value;
 				field.onEndEdit.Invoke(field.text);
-				return "typed " + Path(field.transform);
+				return "typed " + Path(field.transform) + " (was " + was + ")";
 			case "set":
 				if (!Find(name, All<Selectable>(true).Where(s => s is Slider || s is Dropdown), Usable, out var c, out why)) return why;
 				return c is Slider slider ? SetSlider(slider, value) : Pick((Dropdown)c, value);

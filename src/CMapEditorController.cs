@@ -2845,9 +2845,10 @@ public class CMapEditorController : CMonoBehaviour
     //-----------------------------------------------------------
     private IEnumerator ChangeMapCoroutine(int i_SaveSlotNo)
     {
-        if (m_MapInfo == null)
+        // The controller's Start takes the map info; the offline room may be joined before it.
+        while (m_MapInfo == null)
         {
-            yield break;
+            yield return null;
         }
 
         int count = 0;
@@ -2879,6 +2880,7 @@ public class CMapEditorController : CMonoBehaviour
         m_bFinishMapLoad = false;
 
         string baseMapData = CUserMapInfo.ConvertBaseMapData2UserMapInfo(baseMapId);
+        m_MapInfo.ReadMapData(CMonoSingleton<CResourceManager>.Instance.DB.GetBaseMapDef(baseMapId), baseMapData);
 
         CObjectExtension.CheckValidAction<CUIMapEditorHud>(m_Hud, (hud) => { hud.SetText(CUIMapEditorHud.ETextParts.MapID,                    mapName); });
         // Touch triggers are attached only after creation, because the field objects do not exist

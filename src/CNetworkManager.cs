@@ -268,10 +268,18 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 		return "127.0.0.1";
 	}
 
+	// 起動時: デバッグ画面のネットワーク設定が保存されていれば反映
+	protected override void OnInitialize()
+	{
+		if(CMonoSingleton<CSaveDataManager>.Instance.DbgNetSubsys >= 0) { SetDebugSettings(); }
+	}
+
 	// デバッグ設定を保存値から反映
 	public void SetDebugSettings()
 	{
 		var save = CMonoSingleton<CSaveDataManager>.Instance;
+		Subsystem = (ESubsystem)save.DbgNetSubsys;
+		NetMode = (ENetMode)save.DbgNetMode;
 		ServerAddress = save.DbgIPAddress;
 		ListenPort = save.DbgPortNumber;
 		UseMasterServer = save.DbgUseDonutsSrv;

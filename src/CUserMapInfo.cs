@@ -1053,6 +1053,10 @@ public class CUserMapInfo : CMonoBehaviour
     	
     	// get basemap data
     	mapSize = baseMap.MapSize;
+        if (m_FieldGrid == null)
+        {
+            initialMapData();
+        }
     	m_environmentObject = baseMap.EnvironmentInfo;
     	subAreaInfoList = baseMap.SubAreaInfoList;
 
@@ -1175,14 +1179,10 @@ public class CUserMapInfo : CMonoBehaviour
             mapData.Append(info.FieldObject.FieldObjectDef.Id.ToString());
             mapData.Append(':');
 
-            // This line and the next three append with no delimiters and add fixed offsets. The
-            // record they produce is a different format from the one ParseMapData reads.
-            mapData.Append(info.SaveData.GridX + 44);           // 44 is offset
-            mapData.Append(info.SaveData.GridZ + 59);           // 59 is offset
-
-            mapData.Append(info.SaveData.Rotate + 35);          // 35 is offset
-
-            mapData.Append(info.SaveData.TeamId + 10);          // 10 is offset
+            mapData.Append(info.SaveData.GridX).Append(DELIMITER_POS);
+            mapData.Append(info.SaveData.GridZ).Append(DELIMITER_ROT);
+            mapData.Append(info.SaveData.Rotate).Append(DELIMITER_TEAM);
+            mapData.Append(info.SaveData.TeamId).Append(LINE_TERMINATOR);
         }   // foreach
 
         basemap.m_Def.mapData = mapData.ToString();

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: physics (bodies and colliders keep their values; queries hit nothing)
+// Stand-in for the Unity engine: physics (bodies and colliders keep their values; a ray hits the box colliders that the
+// loaded scenes hold, by their bounds, nearest first; other queries hit nothing)
 using System;
 using System.Collections.Generic;
 
@@ -34,11 +35,43 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { hitInfo = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(new Ray(origin, direction), out _, maxDistance, -1);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) => Cast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, q);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, -1);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Cast(ray, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
+
+		// the nearest enabled box collider of an active object on the mask whose bounds the ray enters within maxDistance
+		static bool Cast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q)
+		{
+			hitInfo = default;
+			float nearest = maxDistance;
+			foreach (var box in Object.FindObjectsOfType<BoxCollider>())
+			{
+				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0 || (box.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+				if (!Enter(box.bounds, ray, out float d) || d > nearest) continue;
+				nearest = d;
+				hitInfo = new RaycastHit { point = ray.GetPoint(d), collider = box };
+			}
+			return hitInfo.collider != null;
+		}
+
+		// the slab test: the distance along the ray at which it enters the box (0 from inside)
+		static bool Enter(Bounds b, Ray ray, out float enter)
+		{
+			float near = 0f, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = At(ray.origin, i), d = At(ray.direction, i), min = At(b.min, i), max = At(b.max, i);
+				if (Mathf.Abs(d) < 1e-8f) { if (o < min || o > max) { enter = 0f; return false; } continue; }
+				float t1 = (min - o) / d, t2 = (max - o) / d;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			enter = near;
+			return near <= far;
+		}
+		static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) => false;
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { hitInfo = default; return false; }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask, QueryTriggerInteraction q) { hitInfo = default; return false; }
