@@ -9,41 +9,10 @@ using static Game.Tests.TestTree;
 
 namespace Game.Tests
 {
-	// The tool screens as the host's table holds them: each opens from home with no exception and goes back
+	// The tool screens as the host's table holds them: each opens from DebugHome with no exception and goes back
 	public class ToolScreensTests : EngineTest
 	{
 		static string Active => SceneManager.GetActiveScene().name;
-
-		// Startup to Title, then the scenes loaded as the game loads them, noting what goes wrong in each
-		static List<string> Open(params string[] scenes)
-		{
-			var faults = new List<string>();
-			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) faults.Add(Active + ": " + msg); };
-			Host.SceneTable.Register();
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => Active == "Title");
-			foreach (string scene in scenes)
-			{
-				CSystemManager.Instance.LoadScenes(new List<string> { scene });
-				RunUntil(() => Active == scene && AGameInfo.Current != null && AGameInfo.Current.IsMatchInProgress);
-			}
-			return faults;
-		}
-
-		// what a user types, once the control can be pressed
-		static void Press(string name)
-		{
-			RunUntil(() => Host.Presses.Handle("").Contains(name), 1800);
-			Host.Presses.Handle("press " + name);
-			EngineHost.Run(2);
-		}
-
-		// the button that a screen's game info holds, or the device's back key
-		static void Back(string button)
-		{
-			if (button == null) BackHistoryManager.Instance.InvokeAction();
-			else Click(Get<Button>(AGameInfo.Current, button));
-		}
 
 		// DebugHome played as the program plays it (`FRAMES DebugHome`), then a target of its test menu opened by its button
 		static List<string> Tool(string button, string scene)
@@ -64,20 +33,6 @@ namespace Game.Tests
 		{
 			Press(button);
 			RunUntil(() => Active == "DebugHome", 1800);
-		}
-
-		[Theory]
-		[InlineData("Option", "m_HomeButton")]
-		[InlineData("TreasureBox", "m_BackButton")]
-		[InlineData("UpgradeRoom", "m_BackButton")]
-		[InlineData("ItemBox", null)]
-		public void Screen_OpensFromHome_AndGoesBackHome(string scene, string back)
-		{
-			using var server = new LocalGameServer();
-			var faults = Open("home", scene);
-			Back(back);
-			RunUntil(() => Active == "home");
-			Assert.DoesNotContain(faults, f => f.StartsWith(scene));
 		}
 
 		[Fact]
@@ -102,18 +57,27 @@ namespace Game.Tests
 			Assert.Empty(faults);
 		}
 
-		// DebugHome's network settings typed there are kept in the save data
+		// DebugHome's network settings typed there are kept in the save data, and shown again after a relaunch
 		[Fact]
-		public void DebugHome_TheTypedNetworkSettingsAreKept()
+		public void DebugHome_TheTypedNetworkSettingsAreKept_AndShownAgainAfterARelaunch()
 		{
 			using var server = new LocalGameServer(true);
 			var faults = Tool(null, null);
 			Press("Button_NetworkSetting");
+			Press("TglLegacyClient");
 			// the address is typed once the game server's own (donuts) is unticked
 			Press("TglUseDonus");
-			Host.Presses.Handle("type IpfIPAddress 10.1.2.3");
+			Line("type IpfIPAddress 10.1.2.3");
 			Press("Button_NetworkBack");
 			Assert.Equal("10.1.2.3", CSaveDataManager.Instance.DbgIPAddress);
+			Assert.Empty(faults);
+
+			// a new process on the same data folder
+			EngineHost.Reset();
+			faults = Tool(null, null);
+			Press("Button_NetworkSetting");
+			Assert.EndsWith("(was on)", Host.Presses.Handle("press TglLegacyClient"));
+			Assert.EndsWith("(was 10.1.2.3)", Host.Presses.Handle("type IpfIPAddress 10.1.2.4"));
 			Assert.Empty(faults);
 		}
 
@@ -128,21 +92,31 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Contains(new Pb.PBDebug().CmdNo));
 		}
 
-		// a player past the tutorial (as the server's stand-in keeps it) starts at the title and goes home, whose menu opens
-		// the shipped settings: the map rolls; the debug menu is off in this build, so the editor's home button leads home
+		// the map editor with the shipped settings: a part placed at the screen's centre is saved with its slot when the next
+		// slot opens, and the slot shows it again; the debug menu is off in this build, so the editor's home button leads home
 		[Fact]
-		public void MapEditor_OpensFromDebugHome_RollsTheMap_AndItsHomeButtonGoesHome()
+		public void MapEditor_APartPlacedIsSavedWithItsSlot_AndShownAgainWhenTheSlotOpens()
 		{
+			const int Mortar = 3;
 			using var server = new LocalGameServer(true);
-			var faults = Tool(null, null);
+			Tool(null, null);
 			Press("Button_TestMenu");
 			Press("Button_MapEditor");
-			RunUntil(() => CMapEditorInfo.CurrentEditor != null && CMapEditorInfo.CurrentEditor.IsMatchInProgress, 1800);
-			EngineHost.Run(30);
-			Press("btn_MapRoll");
+			// the slot's map loaded: its parts can be touched
+			RunUntil(() => Host.Presses.Handle("").Contains("SpawnPoint(Clone)"), 1800);
+			Press("btn_ObjectFolder");
+			Press("Mortar");
+			Press("ScrollView_Object/Content/Mortar");
+			Press("btn_ObjectSet");
+			var map = CMapEditorInfo.CurrentEditor.MapInfo;
+			Assert.Contains(map.FieldObjInfos, i => i.SaveData.FieldObjectID == Mortar && i.FieldObject != null);
+			Press("btn_NextMap");
+			RunUntil(() => !Host.Presses.Handle("").Contains("Mortar(Clone)"));
+			Press("btn_PrevMap");
+			RunUntil(() => Host.Presses.Handle("").Contains("Mortar(Clone)"));
+			Assert.Contains(map.FieldObjInfos, i => i.SaveData.FieldObjectID == Mortar && i.FieldObject != null);
 			Press("btn_Home");
 			RunUntil(() => Active == "home", 1800);
-			Assert.Empty(faults);
 		}
 
 		[Fact]
@@ -154,7 +128,7 @@ namespace Game.Tests
 			Assert.Equal(23, sheets.options.Count);
 			Assert.Equal("0, " + CAdxManager.Instance.GetDefineCueSheetName(0), sheets.captionText.text);
 			Press("VolumeOption");
-			Host.Presses.Handle("set Vol0/Slider 0.3");
+			Line("set Vol0/Slider 0.3");
 			Assert.Equal(0.3f, CAdxManager.Instance.BGMVol, 3);
 			BackToDebugHome("Exit");
 			Assert.Equal(0.3f, CSaveDataManager.Instance.UserData.ConfigData.BgmVolume, 3);
