@@ -1,11 +1,12 @@
 // Stand-in for the game's server, plain: on 127.0.0.1 at a free port it answers the posts of CWebRequestManager.Send
 // (form fields send = hex PBBaseInfo, send2 = hex request, send3 = HMAC, not checked) and the binary frames of the websocket
 // that CWebSocketManager opens, framed as the client reads them (4-byte little-endian command number, protobuf body).
-// Each request gets the reply its caller casts to (the class of command + 1, named ...Resp) with the success status and
-// the values of the request where the reply has the same fields; a command it does not know gets PBErrorOnServer.
+// Each request gets the reply its caller casts to (the class of command + 1, named ...Resp), each field from the value kept
+// under the reply's class name, else the success status, else the request's same-named value, else the value kept under the
+// field's name; a command it does not know gets PBErrorOnServer.
 // It keeps one player in GameServer.json under the data folder, as the user wrote it and the requests change it, and answers the
 // asset host's download steps (bundle manifest, sound, movie) with nothing to download. No prices, draws, drops,
-// rankings or matchmaking of its own: every value comes from a request or from its clock.
+// rankings or matchmaking of its own: every value comes from the stored player, a request or its clock.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -216,6 +217,13 @@ namespace Server
 			case PBMigrationResp r when request is PBMigration q:
 				if (!Migrates(q)) r.status = PBMigrationResp.Status.ERROR_PASSWORD_OR_MIGRATION_CODE;
 				break;
+			case PBAgeCheckResp r when !m_Player.ContainsKey("PBAgeInput"):
+				r.status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA;
+				break;
+			case PBWeaponRepairResp r when r.RepairStartDate == 0:
+				// the client takes the start as the server's time
+				r.RepairStartDate = DateTime.UtcNow.Ticks;
+				break;
 			}
 			// a required string left empty is sent as ""
 			for (int i = 0; i < 8; i++)
@@ -295,6 +303,18 @@ namespace Server
 			case PBCreateClan q:
 				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
 				break;
+			case PBAgeInput q:
+				// the age given: from then on the age check passes
+				m_Player["PBAgeInput"] = new JsonObject { ["Year"] = q.Year, ["Month"] = q.Month };
+				break;
+			case PBViewedList q:
+				// the characters, stories and tutorial pages viewed join the kept lists (AddViewedCharaList: ViewedCharaList ...)
+				foreach (var p in q.GetType().GetProperties().Where(p => p.Name.StartsWith("Add") && p.GetValue(q) is List<int>))
+				{
+					var viewed = Of("PBViewedListResp")[p.Name.Substring(3)] as JsonArray ?? (JsonArray)(Of("PBViewedListResp")[p.Name.Substring(3)] = new JsonArray());
+					foreach (int id in (List<int>)p.GetValue(q)) if (!viewed.Any(v => (int)v == id)) viewed.Add(id);
+				}
+				break;
 			case PBSetIntroduction q:
 				m_Player["Introduction"] = q.Introduction;
 				break;
@@ -343,15 +363,19 @@ namespace Server
 
 		static bool IsScalar(Type i_Type) => i_Type.IsPrimitive || i_Type.IsEnum || i_Type == typeof(string);
 
-		// success status, else the request's same-named value, else the player's kept value: the one kept under the reply's
-		// class name first, else the one kept by the field's name
+		// the value kept under the reply's class name, else the success status, else the request's same-named value, else the
+		// value kept by the field's name
 		void Fill(PBBase i_Reply, PBBase i_Request)
 		{
 			foreach (var p in i_Reply.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
 			{
 				string success = p.PropertyType.IsEnum ? Enum.GetNames(p.PropertyType).FirstOrDefault(n => n == "SUCCESS" || n == "SUCCEEDED" || n == "FOUND" || n.EndsWith("_SUCCESS")) : null;
 				var same = i_Request.GetType().GetProperty(p.Name);
-				if (success != null)
+				if ((m_Player[i_Reply.GetType().Name] as JsonObject)?[p.Name] is JsonNode ofReply)
+				{
+					Set(p, i_Reply, ofReply);
+				}
+				else if (success != null)
 				{
 					p.SetValue(i_Reply, Enum.Parse(p.PropertyType, success));
 				}
@@ -359,12 +383,15 @@ namespace Server
 				{
 					p.SetValue(i_Reply, same.GetValue(i_Request));
 				}
-				else if (((m_Player[i_Reply.GetType().Name] as JsonObject)?[p.Name] ?? m_Player[s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name]) is JsonNode kept)
+				else if (m_Player[s_Alias.TryGetValue(p.Name, out var alias) ? alias : p.Name] is JsonNode kept)
 				{
-					p.SetValue(i_Reply, IsScalar(p.PropertyType) ? Scalar(kept, p.PropertyType) : Blank(kept.Deserialize(p.PropertyType, s_Json)));
+					Set(p, i_Reply, kept);
 				}
 			}
 		}
+
+		static void Set(System.Reflection.PropertyInfo i_Field, PBBase i_Reply, JsonNode i_Kept) =>
+			i_Field.SetValue(i_Reply, IsScalar(i_Field.PropertyType) ? Scalar(i_Kept, i_Field.PropertyType) : Blank(i_Kept.Deserialize(i_Field.PropertyType, s_Json)));
 
 		// the strings and messages a kept list or message leaves out are sent empty
 		static object Blank(object i_Value)
