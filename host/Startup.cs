@@ -14,7 +14,8 @@ namespace Host
 		static void StartupEntries() => Scene("Startup", null, roots => Managers());
 
 		// the start: Startup, or (scene named) a scene played as the editor plays it: Startup's managers first, the static
-		// canvas's fade open (as after a fade-in), Application.isEditor true
+		// canvas's fade as a fade-in leaves it (its black layer chosen, clear and hidden: a scene's own fade-in, with no
+		// fade-out before it, would otherwise end without calling back, CUIStaticCanvas.cs:162), Application.isEditor true
 		public static void Start(string scene)
 		{
 			EngineHost.Editor = scene != null;
@@ -22,7 +23,10 @@ namespace Host
 			{
 				Managers();
 				var canvas = CUIManager.Instance.StaticCanvas;
-				canvas.fadeOutCall(EScreenFadeType.Black, 0f, false, 0f, () => canvas.fadeInCall(0f));
+				var black = (CanvasGroup)Blanks.Field(typeof(CUIStaticCanvas), "m_blackLayer").GetValue(canvas);
+				black.alpha = 0f;
+				black.gameObject.SetActive(false);
+				Blanks.Set(canvas, "targetCanvasGroup", black);
 			}
 			UnityEngine.SceneManagement.SceneManager.LoadScene(scene ?? "Startup");
 		}
