@@ -269,9 +269,10 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 	}
 
 	// 起動時: デバッグ画面のネットワーク設定が保存されていれば反映
+	// (セーブデータのキーを直接見る: 他のマネージャーの初期化中に作られることがあり、セーブデータ管理をここで作らない)
 	protected override void OnInitialize()
 	{
-		if(CMonoSingleton<CSaveDataManager>.Instance.DbgNetSubsys >= 0) { SetDebugSettings(); }
+		if(PlayerPrefs.HasKey("DbgNetSubsys")) { SetDebugSettings(); }
 	}
 
 	// デバッグ設定を保存値から反映
