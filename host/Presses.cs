@@ -1,7 +1,7 @@
 // The user's input: typed lines, read between frames, as the engine's presses on the screen's controls.
 //   press NAME         taps the active click target (a Button, a Toggle, any pointer-click handler) whose object is NAME
 //                      (or ends with the path NAME); for each verb, NAME#N picks the N-th where clones share a name
-//   type NAME TEXT     fills an InputField and ends its edit
+//   type NAME TEXT     fills an InputField and ends its edit (the answer tells what it held)
 //   set NAME VALUE     moves a Slider, or picks a Dropdown entry (by its index or its text)
 //   (empty line)       lists what can be pressed, typed or set now
 using System;
