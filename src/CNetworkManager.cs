@@ -268,10 +268,19 @@ public class CNetworkManager : CMonoSingleton<CNetworkManager>
 		return "127.0.0.1";
 	}
 
+	// 起動時: デバッグ画面のネットワーク設定が保存されていれば反映
+	// (セーブデータのキーを直接見る: 他のマネージャーの初期化中に作られることがあり、セーブデータ管理をここで作らない)
+	protected override void OnInitialize()
+	{
+		if(PlayerPrefs.HasKey("DbgNetSubsys")) { SetDebugSettings(); }
+	}
+
 	// デバッグ設定を保存値から反映
 	public void SetDebugSettings()
 	{
 		var save = CMonoSingleton<CSaveDataManager>.Instance;
+		Subsystem = (ESubsystem)save.DbgNetSubsys;
+		NetMode = (ENetMode)save.DbgNetMode;
 		ServerAddress = save.DbgIPAddress;
 		ListenPort = save.DbgPortNumber;
 		UseMasterServer = save.DbgUseDonutsSrv;
