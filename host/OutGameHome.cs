@@ -141,9 +141,10 @@ namespace Host
 				return part;
 			}
 			object buttons = Part(home, "m_Buttons"), main = Part(buttons, "m_MainMenu"), side = Part(buttons, "m_SideMenu");
-			foreach (var (name, scene) in new[] { ("Story", "StorySelect"), ("Matching", "Matching"), ("Clan", "Clan") })
+			foreach (var (name, scene) in new[] { ("Matching", "Matching"), ("Clan", "Clan") })
 				Blanks.Set(main, "m_" + name, SceneButton(home.gameObject, "MainMenu/" + name, scene));
-			// the upgrade room opens over home, whose state machine its windows step
+			// the story select and the upgrade room open over home, whose state machine their windows step
+			Blanks.Set(main, "m_Story", SubSceneButton(home.gameObject, "MainMenu/Story", "StorySelect"));
 			Blanks.Set(main, "m_WeaponUpgrade", SubSceneButton(home.gameObject, "MainMenu/WeaponUpgrade", "UpgradeRoom"));
 			// the story button also sets the matching type of the co-op rooms that the stories lead to
 			home.transform.Find("MainMenu/Story").gameObject.AddComponent<InGameSettingButton>().matchingType = EMultiPlayMode.CoopStory;
@@ -161,8 +162,15 @@ namespace Host
 			Blanks.Set(rt, "_state", royalState);
 			// Equip opens the character custom over home, and Mission the missions
 			Blanks.Set(main, "m_Equip", SubSceneButton(home.gameObject, "MainMenu/Equip", "CharacterCustom"));
-			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox"), ("TreasureBox", "TreasureBox") })
+			foreach (var (name, scene) in new[] { ("Mission", "Mission_d"), ("Coop", "Cooperation"), ("Information", null), ("ReceivingBox", "ReceivingBox") })
 				Blanks.Set(Part(side, "m_" + name), "m_Button", name == "Mission" ? SubSceneButton(home.gameObject, "SideMenu/" + name, scene) : SceneButton(home.gameObject, "SideMenu/" + name, scene));
+			// TreasureBox opens the treasure list over home, in the state that the opened-box notice gives it
+			var treasure = Blanks.Add<Button>(home.gameObject, "SideMenu/TreasureBox");
+			treasure.onClick.AddPersistentCall(manager, "OpenTreasurePopup");
+			var treasureState = new HomeSceneState { characterVisible = false };
+			foreach (var c in new[] { HomeSceneComponent.HeaderTitle, HomeSceneComponent.TopRight, HomeSceneComponent.HomeButton }) treasureState.SetShowComponentList(c);
+			Blanks.Set(treasure.gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", treasureState);
+			Blanks.Set(Part(side, "m_TreasureBox"), "m_Button", treasure);
 			var menu = Blanks.Child(home.gameObject, "MenuPanel").gameObject;
 			Blanks.Set(manager, "menuPanel", menu);
 			foreach (var (name, scene) in new[] { ("Shop", "ShopDev"), ("PartyList", "PartyList"), ("MyPage", "mypage"), ("ItemBox", "ItemBox"), ("Option", "Option"), ("PurchaseHistory", "Purchase_history"), ("DataConvert", "DataConvert") })

@@ -1,7 +1,7 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
 // change, review, information) and its rank window button, the receiving box's buttons, my page's
 // name window and history columns, the options' notification tab and On/Off pairs,
-// the story select's rows and detail panel, the scenario's log row, the clan's
+// the story select's panels, the scenario's log row, the clan's
 // controls; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
@@ -106,29 +106,40 @@ namespace Host
 			});
 			// the story pages that the resource manager's inspector holds: the shipped ones
 			Blanks.Shape<CResourceManager>(m => Blanks.SetIfNull(m, "m_soStoryPageSettings", Resources.Load<CSO_StoryPageSettings>("ScriptableObjects/StoryDef/StoryPageSettings")));
-			// the story select: the list's row templates (a row a toggle of the list's group); Enter opens the detail
-			// panel on the chosen story, whose buttons start it or go to the party list
+			// the story select over home: its top panel's main and character story buttons (each passing its node) and party
+			// list (whose entry goes on to the matching room); the story window's chapter and story lists, whose rows pass
+			// themselves to the window, and its detail panel, whose start button starts the shown story
 			Scene("StorySelect", null, roots =>
 			{
 				var info = roots[0].GetComponent<CGameInfo_StorySelect>();
-				var ui = roots[1].GetComponent<CUIStorySelect>();
-				var list = Blanks.Child(roots[1], "List/Content").gameObject;
-				var group = list.AddComponent<ToggleGroup>();
-				var row = Blanks.Add<CUIListItem_StorySelect>(list, "Story");
-				Blanks.Set(row.gameObject.AddComponent<Toggle>(), "m_Group", group);
-				object parts = Part(ui, "m_ListViewParts");
-				Blanks.Set(parts, "m_ListItemUnlockFirst", row);
-				Blanks.Set(parts, "m_ListItemLockFirst", Blanks.Add<CUIListItem_StorySelect_Lock>(list, "LockedStory"));
-				var panel = Blanks.Add<SelectStoryDetailPanel>(roots[1], "DetailPanel");
-				panel.gameObject.SetActive(false);
-				Button(panel, "BattleStartButton", () => info.OnClickBattleStart(panel));
-				Button(panel, "PartyListButton", info.OnClickPartyList);
-				Blanks.Set(info, "m_EnterButton", Button(ui, "EnterButton", () =>
+				var top = roots[1].GetComponent<StoryTopPanel>();
+				Blanks.Set(roots[1].GetComponent<HomeSubScene>(), "SceneRoot", roots[1]);
+				foreach (var (field, type) in new[] { ("mainStoryButton", EStoryType.Main), ("charaStoryButton", EStoryType.Character) })
 				{
-					// the story's clear data first, as the story window opens its detail
-					var data = new SelectStoryListData(ui.GetSelectedStory().Id);
-					StoryDataManager.Instance.GetStoryClearData(data.GetNeedOpenStoryIds(true), () => panel.Open(data), panel);
-				}));
+					var node = Blanks.Add<StoryTopPanelNode>(roots[1], field);
+					node.storyType = type;
+					Blanks.Set(top, field, Wire(node.gameObject.AddComponent<TemplateButtonController>(), "OnClickOpenStoryButton", node));
+				}
+				Blanks.Set(top, "partyListButton", Wire(Blanks.Add<TemplateButtonController>(roots[1], "partyListButton"), "OnClickPartyList"));
+				top.moveScene = new UnityEngine.Events.UnityEvent();
+				top.moveScene.AddPersistentCall(info, "OnClickPartyList");
+				var window = Blanks.Add<SelectStoryWindow>(roots[1], "selectStoryWindow");
+				Blanks.Set(top, "selectStoryWindow", window);
+				var chapters = Blanks.Add<SelectChapterListWindow>(window.gameObject, "capterListWindow");
+				foreach (string kind in new[] { "capter", "chara" })
+				{
+					var root = Blanks.Child(chapters.gameObject, kind + "ListRoot").gameObject;
+					Blanks.Set(chapters, kind + "ListRoot", root);
+					// a main chapter's background, one for all (the art is left out)
+					Blanks.Set(chapters, kind + "ListController", RowList<SelectChapterListController, SelectChapterListNode>(root, "OnClickChapterNode", row => Blanks.Set(row, "MainStoryBackImageList", new List<Sprite> { null })));
+				}
+				var stories = Blanks.Add<SelectStoryListWindow>(window.gameObject, "storyListWindow");
+				Blanks.Set(stories, "storyListController", RowList<SelectStoryListController, SelectStoryListNode>(stories.gameObject, "OnClickStoryNode"));
+				var panel = Blanks.Add<SelectStoryDetailPanel>(window.gameObject, "storyDetailPanel");
+				Blanks.Add<Button>(panel.gameObject, "BattleStartButton").onClick.AddPersistentCall(info, "OnClickBattleStart", panel);
+				Wire(panel.gameObject, "StageTitle", "OnClickStageTitle");
+				// the window, its parts and the party list open when called
+				foreach (var part in new Component[] { window, chapters, stories, panel, Blanks.Add<CUIPartyList>(roots[1], "partyList") }) part.gameObject.SetActive(false);
 			});
 			// the scenario's log row, with the texts the log fills
 			Scene("scenario", null, roots =>

@@ -8,15 +8,6 @@ using UnityEngine.UI;
 
 namespace Host
 {
-	// a scene's call at its start (the list that the scene shows opened, as the code's popup opens it)
-	public sealed class Started : MonoBehaviour
-	{
-		public Component m_Target;
-		public string m_Method;
-
-		void Start() => m_Target.GetType().GetMethod(m_Method, BindingFlags.Instance | BindingFlags.Public, System.Type.EmptyTypes).Invoke(m_Target, null);
-	}
-
 	public static partial class SceneTable
 	{
 		[Entries]
@@ -103,15 +94,9 @@ namespace Host
 				}
 				Blanks.Set(list, "nodeList", nodes);
 			});
-			// the treasure list: the popup that home opens, and the scene that shows it opened
+			// the treasure list: the popup that home opens, and the scene's (DebugHome's treasure box)
 			Prefab("Prefabs/UI/OutGame/TreasureOpenWindow", new[] { "TreasureBoxList" }, root => TreasureList(root.GetComponent<TreasureBoxList>()));
-			Scene("TreasureBox", null, roots =>
-			{
-				TreasureList(roots[1].GetComponent<TreasureBoxList>());
-				var start = roots[1].AddComponent<Started>();
-				start.m_Target = roots[1].GetComponent<TreasureBoxList>();
-				start.m_Method = "Open";
-			});
+			Scene("TreasureBox", null, roots => TreasureList(roots[1].GetComponent<TreasureBoxList>()));
 			// the treasure windows' buttons: a box's open, speed-open, receive, close and delete (in the order of its button sets),
 			// the gold open's OK, shop and cancel
 			Blanks.Shape<TreasureBoxOpenWin>(w =>
@@ -211,6 +196,34 @@ namespace Host
 			Blanks.Shape<CUI_NewItemBoxBaseMap>(CategoryArrows);
 			Blanks.Shape<CUI_NewItemBoxMaterial>(CategoryArrows);
 			Blanks.Shape<CUI_NewItemBoxRadioChat>(CategoryArrows);
+			// a matching room's chat window (its input, the first row of its log, its close and send buttons, which the room's
+			// chat buttons are) and the button that opens it; the boost slots (a slot a carried item), each opening the boost
+			// list on it, and the list's rows, whose button sets the row's item in the slot and whose buy button buys it
+			foreach (string room in new[] { "Matching", "MatchingScene", "Matching_CreateParty" })
+				Scene(room, null, roots =>
+				{
+					var ui = roots[3].GetComponent<CUIMatchingRoom>();
+					var chat = ui.m_UIChatWindow = Blanks.Add<CUIMR_ChatWindow>(ui.gameObject, "ChatWindow");
+					Blanks.Add<Button>(ui.gameObject, "ChatButton").onClick.AddListener(() => chat.Open());
+					var buttons = new CUIMR_ChatWindow.Buttons { m_Close = Blanks.Add<Button>(chat.gameObject, "Close"), m_Send = Blanks.Add<Button>(chat.gameObject, "Send") };
+					Blanks.Set(chat, "m_Buttons", buttons);
+					Blanks.Set(Part(ui, "m_Buttons"), "m_Chat", buttons);
+					Blanks.Set(chat, "m_FirstListItem", new CUIMR_ChatWindow.LogListItem { m_Root = Blanks.Add<CUIListItem_ChatLog>(chat.gameObject, "Log/Item").gameObject });
+					ui.BoostSelectSlots = new System.Collections.Generic.List<CUIBoostSelectSlot>();
+					for (int i = 0; i < 3; i++)
+					{
+						var slot = Blanks.Add<CUIBoostSelectSlot>(ui.gameObject, "BoostSlot" + i);
+						slot.gameObject.AddComponent<Button>().onClick.AddPersistentCall(ui, "OnClickBoostItemList", i);
+						ui.BoostSelectSlots.Add(slot);
+					}
+					var list = Blanks.Add<MatchingBoostItemList>(ui.gameObject, "BoostItemList");
+					Blanks.Set(list, "listController", RowList<MatchingBoostItemListController, MatchingBoostItemListNode>(list.gameObject, "OnClickSetBoostItemList", row =>
+					{
+						Blanks.Set(row, "SelectButton", row.transform.Find("Button").GetComponent<Button>());
+						Blanks.Set(row, "BuyButton", Wire(row.gameObject, "BuyButton", "OnClickBuyItemButton", row));
+					}));
+					list.gameObject.SetActive(false);
+				});
 			// the age window's decide and close buttons
 			Blanks.Shape<ShopGoldAgeCheckWindow>(w =>
 			{
@@ -234,6 +247,19 @@ namespace Host
 					}
 			// a panel shared by windows of which this one has no such handler: a button that calls nothing
 			return button;
+		}
+
+		// a list in a scroll view under parent, with its row template, whose button passes the row to method of the window above
+		// (more sets what else the row holds)
+		static TList RowList<TList, TRow>(GameObject parent, string method, System.Action<TRow> more = null) where TList : Component where TRow : Component
+		{
+			var list = Blanks.Add<TList>(ScrollView(parent, "List"), "Content");
+			var row = Blanks.Add<TRow>(list.gameObject, "Item");
+			Wire(row.gameObject, "Button", method, row);
+			more?.Invoke(row);
+			Blanks.Fill(row.gameObject);
+			list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+			return list;
 		}
 
 		// the treasure list's four box slots: each frame of a box's state with its button (open, speed-open, receive)

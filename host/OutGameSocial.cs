@@ -1,4 +1,4 @@
-// The table's social and play screens reached from home: clan, story select and its scenario, party list,
+// The table's social and play screens reached from home: clan, the story's scenario, party list,
 // matching rooms, my page, missions; what their code finds by name or needs beyond the blank rule.
 using System.Linq;
 using UnityEngine;
@@ -14,7 +14,6 @@ namespace Host
 			Scene("Clan", null, Clan);
 			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
 			Scene("mypage", new[] { "CGameInfo_Mypage", "CUI_MyPage", "CUIFundagePanel" });
-			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
 			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
 			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
 			{

@@ -66,7 +66,6 @@ public class CUIStorySelect : MonoBehaviour
         // pooled row and turns it on only when a row of that kind is needed.
         m_ListViewParts.m_ListItemUnlockFirst.ValidAction(item => item.gameObject.SetActive(false));
         m_ListViewParts.m_ListItemLockFirst.ValidAction(item => item.gameObject.SetActive(false));
-        Initialize();
     }
 
     public void Initialize()
