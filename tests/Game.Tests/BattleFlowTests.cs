@@ -183,15 +183,14 @@ namespace Game.Tests
 			SceneManager.LoadScene("home");
 			CGameInfo_Home home = null;
 			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_Home>()) != null && home.IsMatchInProgress);
-			RunUntil(() => Host.Presses.Handle("press Story").StartsWith("pressed"));
+			// the story select opens over home once home has its first state
+			RunUntil(() => Get<System.Collections.Generic.Stack<HomeSceneState>>(HomeSceneManager.instance, "stateStack").Count > 0);
+			Press("Story");
 			CGameInfo_StorySelect select = null;
 			RunUntil(() => (select = UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>()) != null && select.IsMatchInProgress);
 			// the first story's battle start: its scenario, skipped, leads to its matching room
-			foreach (string name in new[] { "List/Content/Story", "EnterButton", "BattleStartButton" })
-			{
-				string pressed = null;
-				RunUntil(() => (pressed ??= Host.Presses.Handle("press " + name) is string a && a.StartsWith("pressed") ? a : null) != null);
-			}
+			foreach (string name in new[] { "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
+				Press(name);
 			CGameInfo_Adventure adventure = null;
 			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null && adventure.IsMatchInProgress);
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);

@@ -86,8 +86,8 @@ namespace Game.Tests
 			Assert.Equal((0.4f, true, false), (config.BgmVolume, config.BgmMute, CMonoSingleton<NotificationManager>.Instance.IsActiveLocalNotification(NotificationManager.LocalNotificationType.Battle)));
 		}
 
-		// a story picked from the stored player's list: its detail's start plays its scenario, a touch a line (the log keeps
-		// them), to its end and the story's matching room
+		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
+		// scenario, a touch a line (the log keeps them), to its end and the story's matching room
 		[Fact]
 		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsEnd_AndItsMatchingRoom()
 		{
@@ -95,9 +95,10 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			Pressed<CUIStorySelect>("Story");
-			Pressed<CUIStorySelect>("List/Content/Story");
-			Pressed<CUIStorySelect>("EnterButton");
+			Press("Story");
+			Press("mainStoryButton");
+			Press("capterListRoot/List/Content/0/Button");
+			Press("storyListWindow/List/Content/0/Button");
 			var adventure = Pressed<CGameInfo_Adventure>("BattleStartButton");
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
 			Pressed<CGameInfo_Adventure>("TouchCollider");
@@ -155,8 +156,7 @@ namespace Game.Tests
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{
-			string pressed = null;
-			RunUntil(() => (pressed ??= Host.Presses.Handle("press " + i_Name) is string a && a.StartsWith("pressed") ? a : null) != null, 1800);
+			Press(i_Name);
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 1800);
 			return UnityEngine.Object.FindObjectOfType<T>();
 		}

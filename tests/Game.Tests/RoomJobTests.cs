@@ -116,6 +116,7 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			Press("SideMenu/TreasureBox");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<TreasureBoxList>() != null);
 			var boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>();
 			var ctrl = Get<TreasureOpenWindowController>(boxes, "treasureOpenWindowController");
 			RunUntil(() => Get<List<TreasureBoxNode>>(boxes, "nodeList")[0].CacheData != null);

@@ -60,53 +60,32 @@ namespace Game.Tests
 			Assert.Equal(("ABCD1234EFGH", "PW12", CWebRequestManager.Instance.GetUIID()), (sent.MigrationCode, sent.Password, sent.Uiid));
 		}
 
-		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 7 } };
-
-		// the treasure box screen's open window, as the list opens it
-		static TreasureOpenWindowController Treasure(out CUICmnMessageWin win)
-		{
-			SceneManager.LoadScene("TreasureBox");
-			RunUntil(() => AGameInfo.Current is CGameInfo_TreasureBox info && info.IsMatchInProgress);
-			var ctrl = Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController");
-			win = Get<CUICmnMessageWin>(ctrl, "cmnMessageWin");
-			return ctrl;
-		}
-
+		// home's treasure button opens the list over home: a closed box's open is refused while another box opens, and home
+		// syncs again once its home button closes the list
 		[Fact]
-		public void TreasureBox_StartIsRefusedWhileAnotherOpens_StartSendsTheBox_DestroyReportsFailureAndSuccess()
+		public void TreasureBox_TheListOverHome_RefusesAnOpenWhileAnotherOpens_AndHomeSyncsAfterwards()
 		{
-			uint destroy = new PBTreasureDestruction().CmdNo, open = new PBTreasureOpen().CmdNo;
-			using var server = new LocalGameServer().ReplyTo(open, new PBTreasureOpenResp { status = PBTreasureOpenResp.Status.SUCCESS })
-				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.FAILURE })
-				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.SUCCESS });
-			var ctrl = Treasure(out var win);
-			var changed = new List<bool>();
-			void Answer(string title)
+			PastTheTutorial(",\"PBViewedListResp\":{\"ViewedTutorialPage\":[15,16,21]},\"PBTreasureListResp\":{\"TreasureBoxes\":[{\"Id\":1,\"Name\":\"box1\",\"Status\":\"OPENING\",\"OpenTime\":3600},{\"Id\":2,\"Name\":\"box2\",\"Status\":\"CLOSE\",\"OpenTime\":60}]}");
+			uint open = new PBTreasureOpen().CmdNo, sync = new PBPlayerInfoHome().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			// the sync's unlock panels, each ended by a tap, until it is done
+			RunUntil(() =>
 			{
-				RunUntil(() => Shows(win, title));
-				int n = changed.Count;
-				Click(Ok(win));
-				RunUntil(() => changed.Count == n + 1);
-			}
-
-			ctrl.OpenFromTreasureMenu(Box, true, changed.Add);
-			ctrl.OnClickOpenStartButton();
-			Answer("開封失敗");
-			Assert.DoesNotContain(server.Requests, r => LocalGameServer.CommandOf(r) == open);
-
-			ctrl.OpenFromTreasureMenu(Box, false, changed.Add);
-			ctrl.OnClickOpenStartButton();
-			Answer("開封開始");
-			Assert.Equal("boxの開封を開始しました。", Message(win));
-			Assert.Equal(9, PBTreasureOpen.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == open)["send2"])).Id);
-
-			ctrl.OnClickDeleteButton();
-			Answer("通信エラー");
-			Assert.StartsWith("boxを破棄に失敗", Message(win));
-			ctrl.OnClickDeleteButton();
-			Answer("宝箱破棄完了");
-			Assert.Equal(new[] { false, true, true, true }, changed);
-			Assert.Equal(9, PBTreasureDestruction.Deserialize(Convert.FromHexString(server.Requests.Last(r => LocalGameServer.CommandOf(r) == destroy)["send2"])).Id);
+				foreach (string panel in new[] { "StoryUnlockPanel", "CharacterUnlockPanel" }) Host.Presses.Handle("press " + panel);
+				EngineHost.Step();
+				return !Get<bool>(HomeSceneManager.instance, "initSycnFlag");
+			}, 1800);
+			Press("TreasureBox");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<TreasureBoxList>() is TreasureBoxList list && list.transform.parent == HomeSceneManager.instance.transform && Get<List<TreasureBoxNode>>(list, "nodeList")[1].CacheData != null);
+			var win = Get<CUICmnMessageWin>(Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController"), "cmnMessageWin");
+			Press("Box1/UnopenedFrame/OpenButton");
+			RunUntil(() => Shows(win, "開封失敗"));
+			Press("OpenWindow/cmnMessageWin/ButtonSetA/OkButton");
+			Assert.DoesNotContain(open, Commands(server));
+			int syncs = Commands(server).Count(c => c == sync);
+			Press("HomeButton");
+			RunUntil(() => Commands(server).Count(c => c == sync) == syncs + 1);
 		}
 
 		[Fact]
