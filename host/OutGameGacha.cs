@@ -17,11 +17,7 @@ namespace Host
 				// the banners' scroll, a page a banner, which its arrows move
 				var scroll = Blanks.Add<UnityEngine.UI.CustomForcusScrollRect>(panel.gameObject, "Banners");
 				scroll.gameObject.AddComponent<GachaArrowButton>();
-				var grid = Blanks.Add<GridLayoutGroup>(scroll.gameObject, "Content");
-				grid.cellSize = new Vector2(640, 320);
-				scroll.content = (RectTransform)grid.transform;
-				Blanks.Set(panel, "scroll", scroll);
-				Blanks.Set(panel, "content", grid.gameObject);
+				PageScroll(panel, scroll, new Vector2(640, 320));
 				var markers = Blanks.Add<ForcusScrollMarkerList>(panel.gameObject, "Markers");
 				var marker = Blanks.Add<ForcusScrollMarker>(markers.gameObject, "Marker");
 				marker.gameObject.SetActive(false);

@@ -1,6 +1,7 @@
 // The upgrade room's other buttons and the windows they open (repair, decompose, character upgrade), the gold shop's
-// top window, the treasure list, with the rows and buttons that their scenes and prefabs wire in the inspector (persistent
-// calls: copied with its row, a row's button passes the copy to the handler of the window above it).
+// top window, the treasure list, the matching room's chat and boosts, with the rows and buttons that their scenes and
+// prefabs wire in the inspector (persistent calls: copied with its row, a row's button passes the copy to the handler of
+// the window above it).
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -20,16 +21,7 @@ namespace Host
 					Wire(roots[1], name, method);
 			});
 			// a weapon list: its scroll and a row template whose button passes the row to the window's OnClickWeaponList
-			Blanks.Shape<SelectWeaponList>(l =>
-			{
-				if (Blanks.Field(typeof(SelectWeaponList), "dataListController").GetValue(l) != null) return;
-				var list = Blanks.Add<SelectWeaponListController>(ScrollView(l.gameObject, "List"), "Content");
-				Blanks.Set(l, "dataListController", list);
-				var row = Blanks.Add<SelectWeaponListNode>(list.gameObject, "Item");
-				Wire(row.gameObject, "Button", "OnClickWeaponList", row);
-				Blanks.Fill(row.gameObject);
-				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
-			});
+			Blanks.Shape<SelectWeaponList>(l => Blanks.SetIfNull(l, "dataListController", RowList<SelectWeaponListController, SelectWeaponListNode>(l.gameObject, "OnClickWeaponList")));
 			// a weapon category list: a button for all weapons and one for each type, passing its category to the window's
 			// OnClickCategoryButton; the decompose panel's decompose button
 			// a category list: in the clothes window a button for each position (OnClickPositionButton), else one for all weapons
@@ -84,15 +76,7 @@ namespace Host
 				Blanks.Set(top, "shopPanelList", panels);
 				var list = Blanks.Add<ShopCategoryList>(roots[2], "CategoryList");
 				Blanks.Set(top, "categoryList", list);
-				var nodes = new System.Collections.Generic.List<ShopCategoryListNode>();
-				foreach (var category in new[] { ShopTopWindow.ShopCategory.Gold, ShopTopWindow.ShopCategory.Ticket })
-				{
-					var n = Blanks.Add<ShopCategoryListNode>(list.gameObject, category.ToString());
-					Blanks.Set(n, "nodeCategory", category);
-					Wire(n.gameObject.AddComponent<Button>(), "OnClickShopTopCategory", n);
-					nodes.Add(n);
-				}
-				Blanks.Set(list, "nodeList", nodes);
+				Blanks.Set(list, "nodeList", new[] { ShopTopWindow.ShopCategory.Gold, ShopTopWindow.ShopCategory.Ticket }.Select(category => CategoryRow(list, category)).ToList());
 			});
 			// the treasure list: the popup that home opens, and the scene's (DebugHome's treasure box)
 			Prefab("Prefabs/UI/OutGame/TreasureOpenWindow", new[] { "TreasureBoxList" }, root => TreasureList(root.GetComponent<TreasureBoxList>()));
@@ -120,10 +104,12 @@ namespace Host
 			});
 			// the weapon page's bullet icon for each weapon type (the art is left out)
 			Blanks.Shape<CUI_NewCharacterCustom_MenuWeapon>(m => Blanks.Set(m, "m_BulletsSprite", new Sprite[9]));
-			// the character custom's weapon select window (a slot opens it): its status panel equips or removes the picked weapon
+			// the character custom's weapon select window (a slot opens it): its status panel equips or removes the picked weapon;
+			// the upgrade windows' status panels have neither button
 			Prefab("Prefabs/UI/OutGame/SelectWeaponWindowNew", new[] { "SelectWeaponWindow" }, root => root.AddComponent<RectTransform>());
 			Blanks.Shape<SelectWeaponStatusPanel>(p =>
 			{
+				if (p.gameObject.GetComponentInParent(typeof(SelectWeaponWindow), true) == null) { Blanks.Keep(p, "equipButton", "removeButton"); return; }
 				Blanks.SetIfNull(p, "equipButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "equipButton"), "OnClickEquipButton"));
 				Blanks.SetIfNull(p, "removeButton", Wire(Blanks.Add<TemplateButtonController>(p.gameObject, "removeButton"), "OnClickRemoveWeapon"));
 			});
@@ -140,12 +126,7 @@ namespace Host
 			{
 				root.AddComponent<RectTransform>();
 				var manager = root.GetComponent<SelectCharacterManager>();
-				var scroll = Blanks.Add<UnityEngine.UI.CustomForcusScrollRect>(root, "Scroll");
-				var grid = Blanks.Add<GridLayoutGroup>(scroll.gameObject, "Content");
-				grid.cellSize = new Vector2(400, 600);
-				scroll.content = (RectTransform)grid.transform;
-				Blanks.Set(manager, "scroll", scroll);
-				Blanks.Set(manager, "content", grid.gameObject);
+				PageScroll(manager, Blanks.Add<UnityEngine.UI.CustomForcusScrollRect>(root, "Scroll"), new Vector2(400, 600));
 				var item = Blanks.Add<CharaScrollItem>(root, "CharaItem");
 				item.gameObject.SetActive(false);
 				Blanks.Set(manager, "baseItem", item.gameObject);
@@ -164,32 +145,15 @@ namespace Host
 				}
 				Blanks.Set(root.GetComponent<SelectChatWindow>(), "slotList", slots);
 			});
-			Blanks.Shape<SelectChatList>(l =>
-			{
-				var list = Blanks.Add<SelectChatListController>(ScrollView(l.gameObject, "List"), "Content");
-				Blanks.Set(l, "dataListController", list);
-				var row = Blanks.Add<SelectChatListNode>(list.gameObject, "Item");
-				Wire(row.gameObject, "Button", "OnClickChatNodeButton", row);
-				Blanks.Set(row, "PlayButton", Wire(row.gameObject, "PlayButton", "OnClickVoicePlayButton", row));
-				Blanks.Fill(row.gameObject);
-				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
-			});
+			Blanks.Shape<SelectChatList>(l => Blanks.Set(l, "dataListController", RowList<SelectChatListController, SelectChatListNode>(l.gameObject, "OnClickChatNodeButton",
+				row => Blanks.Set(row, "PlayButton", Wire(row.gameObject, "PlayButton", "OnClickVoicePlayButton", row)))));
 			Prefab("Prefabs/UI/OutGame/SelectClothesWindow", new[] { "SelectClothesWindow" }, root =>
 			{
 				root.AddComponent<RectTransform>();
 				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "EquipButton", Wire(root, "EquipButton", "OnClickEquipButton"));
 				Blanks.Set(root.GetComponent<SelectClothesWindow>(), "RemoveButton", Wire(root, "RemoveButton", "OnClickRemoveButton"));
 			});
-			Blanks.Shape<SelectClothesList>(l =>
-			{
-				if (Blanks.Field(typeof(SelectClothesList), "dataListController").GetValue(l) != null) return;
-				var list = Blanks.Add<SelectClothesListController>(ScrollView(l.gameObject, "List"), "Content");
-				Blanks.Set(l, "dataListController", list);
-				var row = Blanks.Add<SelectClothesListNode>(list.gameObject, "Item");
-				Wire(row.gameObject, "Button", "OnClickClothesList", row);
-				Blanks.Fill(row.gameObject);
-				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
-			});
+			Blanks.Shape<SelectClothesList>(l => Blanks.SetIfNull(l, "dataListController", RowList<SelectClothesListController, SelectClothesListNode>(l.gameObject, "OnClickClothesList")));
 			// each item box page's category strip moves on and back
 			Blanks.Shape<CUI_NewItemBoxWeapon>(CategoryArrows);
 			Blanks.Shape<CUI_NewItemBoxCostume>(CategoryArrows);
@@ -245,7 +209,7 @@ namespace Host
 						button.onClick.AddPersistentCall(c, method, argument == null ? new object[0] : new object[] { argument });
 						return button;
 					}
-			// a panel shared by windows of which this one has no such handler: a button that calls nothing
+			Debug.LogWarning("host: no " + method + " above " + button.name + ": its button calls nothing");
 			return button;
 		}
 
@@ -260,6 +224,16 @@ namespace Host
 			Blanks.Fill(row.gameObject);
 			list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
 			return list;
+		}
+
+		// a scroll a page a cell (the cell's size), its content a grid, as the page's owner holds them (scroll, content)
+		static void PageScroll(Component owner, CustomForcusScrollRect scroll, Vector2 cell)
+		{
+			var grid = Blanks.Add<GridLayoutGroup>(scroll.gameObject, "Content");
+			grid.cellSize = cell;
+			scroll.content = (RectTransform)grid.transform;
+			Blanks.Set(owner, "scroll", scroll);
+			Blanks.Set(owner, "content", grid.gameObject);
 		}
 
 		// the treasure list's four box slots: each frame of a box's state with its button (open, speed-open, receive)
