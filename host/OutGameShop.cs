@@ -36,12 +36,17 @@ namespace Host
 					pages[(int)kind].GetField("m_CUIFundagePanel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(list, panel);
 					tabs.Add(tab);
 				}
-				// the costume page's list, enabled by the page once it holds its item view: a row of two costume plates
+				// the costume page's list, enabled by the page once it holds its item view: a row of two costume plates, whose
+				// button opens the plate's detail
 				var costume = tabs[(int)CUI_NewItemBox.ETabTypes.CLOTHES].m_Page.GetComponent<CUI_NewItemBoxCostume>();
 				var scroll = Blanks.Add<CScrollEx>(ScrollView(costume.gameObject, "Scroll"), "Content");
 				scroll.enabled = false;
 				var row = Blanks.Child(scroll.gameObject, "Item");
-				for (int i = 0; i < 2; i++) Blanks.Add<CUI_NCC_CostumeItem>(row.gameObject, "Plate" + i);
+				for (int i = 0; i < 2; i++)
+				{
+					var plate = Blanks.Add<CUI_NCC_CostumeItem>(row.gameObject, "Plate" + i);
+					Blanks.Set(plate, "m_ThisButton", Wire(plate.gameObject, "ThisButton", "OnClick_OpenDetailWindow", plate));
+				}
 				Blanks.Set(scroll, "m_ScrollItemBase", (RectTransform)row);
 				Blanks.Set(costume, "m_ScrollEx", scroll);
 			});

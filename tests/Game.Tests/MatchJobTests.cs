@@ -66,30 +66,6 @@ namespace Game.Tests
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<CGameInfoOnline_Annihilation>() != null);
 		}
 
-		// a story's matching room, reached from home through the story and its skipped scenario: its chat button opens the
-		// chat, whose typed line is sent and logged; a boost slot opens the boost list, whose row sets the owned item in that slot
-		[Fact]
-		public void MatchingRoom_ATypedChatLineIsSentToTheLog_AndABoostIsSetInASlot()
-		{
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton", "Btn_Skip" })
-				Press(name);
-			CUserReplicationInfo uri = null;
-			RunUntil(() => (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null, 1800);
-			var room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>();
-			Press("ChatButton");
-			Line("type InputField Hello all");
-			Press("Send");
-			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
-			Press("BoostSlot0");
-			Press("BoostItemList/List/Content/0/Button");
-			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
-			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
-		}
-
 		[Fact]
 		public void Result_AWonBattleGoesBackHome_WithTheRewardsTheServerGave()
 		{

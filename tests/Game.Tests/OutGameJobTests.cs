@@ -87,11 +87,12 @@ namespace Game.Tests
 		}
 
 		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
-		// scenario, a touch a line (the log keeps them), to its end and the story's matching room
+		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
+		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it
 		[Fact]
-		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsEnd_AndItsMatchingRoom()
+		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsMatchingRoom_WhereAChatLineIsSentAndABoostSet()
 		{
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
@@ -109,6 +110,17 @@ namespace Game.Tests
 			Pressed<CGameInfo_Adventure>("TouchCollider");
 			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
 			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
+			CUserReplicationInfo uri = null;
+			RunUntil(() => (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null, 1800);
+			var room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>();
+			Press("ChatButton");
+			Line("type InputField Hello all");
+			Press("Send");
+			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
+			Press("BoostSlot0");
+			Press("BoostItemList/List/Content/0/Button");
+			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
+			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
 		}
 
 		// the clan: a keyword search lists the server's clans; a create with no name is refused, one with a name and the

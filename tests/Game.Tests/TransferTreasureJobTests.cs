@@ -88,46 +88,35 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Count(c => c == sync) == syncs + 1);
 		}
 
+		// the item box's costume page from home: a plate opens its detail, whose sell is confirmed and sent; the server's
+		// refusal keeps the costume, its success removes it and adds the medals
 		[Fact]
 		public void ItemBox_CostumeSell_ConfirmSendsTheSale_SuccessRemovesTheCostumeAndAddsMedals_RefusalKeepsIt()
 		{
+			PastTheTutorial(",\"PBCharacterInfoResp\":{\"CharacterInfo\":[{\"CharacterId\":1,\"WeaponSlot1Id\":-1,\"WeaponSlot2Id\":-1,\"WeaponSlot3Id\":-1,\"WeaponSlot4Id\":-1}]},\"PBPlayerItemResp\":{\"Items\":[{\"Id\":101,\"ItemType\":5,\"Num\":1}]}");
 			uint sell = new PBSellItem().CmdNo;
 			using var server = new LocalGameServer(true).ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.ERROR_CANNOT_SELL_ITEM })
 				.ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.SUCCESS });
-			// the item box's costume page (it lists the costumes of the player's characters), with its data window and buy window
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			SceneManager.LoadScene("ItemBox");
-			RunUntil(() => AGameInfo.Current is CGameInfo_NewItemBox info && info.IsMatchInProgress);
-			UnityEngine.Object.FindObjectOfType<CUI_NewItemBox>().OnClick_TabButton(CUI_NewItemBox.ETabTypes.CLOTHES);
-			var page = UnityEngine.Object.FindObjectOfType<CUI_NewItemBoxCostume>();
-			var data = Get<CUI_CostumeDataWindow>(page, "m_CostumeDataWindow");
-			var buy = Get<CUIBuyWindowController>(page, "m_CUIBuyWindowController");
-			var win = Get<CUICmnMessageWin>(buy, "m_CmnMessageWin");
-			User.SetClothesData(new CUserClothesData { clothesId = 101, count = 1 });
+			TitleToHome();
+			foreach (string name in new[] { "SubMenu", "ItemBox", "TabCLOTHES/Button" }) Press(name);
+			var win = Get<CUICmnMessageWin>(Get<CUIBuyWindowController>(UnityEngine.Object.FindObjectOfType<CUI_NewItemBoxCostume>(), "m_CUIBuyWindowController"), "m_CmnMessageWin");
 			uint medals = User.GMoney;
-			var sold = new List<bool>();
-
 			foreach (var expected in new[] { false, true })
 			{
-				data.Set(CResourceManager.Instance.DB.GetClothesDef(101), 0, buy, sold.Add);
-				data.Open();
-				data.OnClick_SellButton();
+				Press("Plate0/ThisButton");
+				Press("SellButton");
 				RunUntil(() => Shows(win, "売却確認"));
 				Assert.StartsWith("TohkaTopsを売却します。", Message(win));
-				Click(Ok(win));
+				Press("OkButton");
 				if (!expected)
 				{
 					RunUntil(() => Shows(win, "エラー"));
 					Assert.Equal("売却できませんでした。", Message(win));
-					Click(Ok(win));
+					Press("OkButton");
 				}
-				RunUntil(() => sold.Count == (expected ? 2 : 1));
-				Assert.Equal(expected, sold.Last());
-				Assert.Equal(expected, User.GetClothesData(101) == null);
+				RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && (User.GetClothesData(101) == null) == expected);
 			}
-			Assert.Null(User.GetClothesData(101));
 			Assert.Equal(medals + 40, User.GMoney);
-			Assert.False(buy.gameObject.activeSelf || data.gameObject.activeSelf);
 			var item = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == sell), new PBSellItem()).SellItems.Single();
 			Assert.Equal(((int)ERewardItemType.COSTUME, 101, 1), (item.SellType, item.SellItemId, item.Num));
 		}
