@@ -1,7 +1,7 @@
 // The controls that the out-game screens' scenes wire to their handlers: home's sync windows (unlock panels, rank
 // change, review, information) and its rank window button, the receiving box's buttons, my page's
 // name window and history columns, the options' notification tab and On/Off pairs,
-// the story select's panels, the scenario's log row, the clan's
+// the story select's rows and detail panel, the scenario's log row, the clan's
 // controls; what their code needs beyond the blank rule.
 using System.Collections.Generic;
 using UnityEngine;
