@@ -1,5 +1,5 @@
-// The table's social and play screens reached from home: clan, the chat over home, story select and its scenario,
-// party list, matching rooms, missions; what their code finds by name or needs beyond the blank rule.
+// The table's social and play screens reached from home: clan, the chat over home, the story's scenario, party list,
+// matching rooms, missions; what their code finds by name or needs beyond the blank rule.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,8 +13,6 @@ namespace Host
 		{
 			Scene("Clan", null, Clan);
 			Scene("home", null, roots => Chat(roots[1]));
-			// the funds panel at the top of a menu screen, whose home button goes home from any scene but home
-			Scene("StorySelect", new[] { "CGameInfo_StorySelect", "CUIStorySelect", "CUIFundagePanel" });
 			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
 			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
 			{

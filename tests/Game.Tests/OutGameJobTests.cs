@@ -86,18 +86,20 @@ namespace Game.Tests
 			Assert.Equal((0.4f, true, false), (config.BgmVolume, config.BgmMute, CMonoSingleton<NotificationManager>.Instance.IsActiveLocalNotification(NotificationManager.LocalNotificationType.Battle)));
 		}
 
-		// a story picked from the stored player's list: its detail's start plays its scenario, a touch a line (the log keeps
-		// them), to its end and the story's matching room
+		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
+		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
+		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it
 		[Fact]
-		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsEnd_AndItsMatchingRoom()
+		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsMatchingRoom_WhereAChatLineIsSentAndABoostSet()
 		{
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			Pressed<CUIStorySelect>("Story");
-			Pressed<CUIStorySelect>("List/Content/Story");
-			Pressed<CUIStorySelect>("EnterButton");
+			Press("Story");
+			Press("mainStoryButton");
+			Press("capterListRoot/List/Content/0/Button");
+			Press("storyListWindow/List/Content/0/Button");
 			var adventure = Pressed<CGameInfo_Adventure>("BattleStartButton");
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
 			Pressed<CGameInfo_Adventure>("TouchCollider");
@@ -108,6 +110,17 @@ namespace Game.Tests
 			Pressed<CGameInfo_Adventure>("TouchCollider");
 			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
 			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
+			CUserReplicationInfo uri = null;
+			RunUntil(() => (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null, 1800);
+			var room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>();
+			Press("ChatButton");
+			Line("type InputField Hello all");
+			Press("Send");
+			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
+			Press("BoostSlot0");
+			Press("BoostItemList/List/Content/0/Button");
+			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
+			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
 		}
 
 		// the clan: a keyword search lists the server's clans; a create with no name is refused, one with a name and the
@@ -155,8 +168,7 @@ namespace Game.Tests
 		// a typed press once its control is there; the screen's T
 		static T Pressed<T>(string i_Name) where T : Component
 		{
-			string pressed = null;
-			RunUntil(() => (pressed ??= Host.Presses.Handle("press " + i_Name) is string a && a.StartsWith("pressed") ? a : null) != null, 1800);
+			Press(i_Name);
 			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null, 1800);
 			return UnityEngine.Object.FindObjectOfType<T>();
 		}

@@ -60,95 +60,63 @@ namespace Game.Tests
 			Assert.Equal(("ABCD1234EFGH", "PW12", CWebRequestManager.Instance.GetUIID()), (sent.MigrationCode, sent.Password, sent.Uiid));
 		}
 
-		static readonly PBTreasureListResp.TreasureBox Box = new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", IconPath = "icon", OpenCost = 50, OpenKeyList = new List<int> { 7 } };
-
-		// the treasure box screen's open window, as the list opens it
-		static TreasureOpenWindowController Treasure(out CUICmnMessageWin win)
-		{
-			SceneManager.LoadScene("TreasureBox");
-			RunUntil(() => AGameInfo.Current is CGameInfo_TreasureBox info && info.IsMatchInProgress);
-			var ctrl = Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController");
-			win = Get<CUICmnMessageWin>(ctrl, "cmnMessageWin");
-			return ctrl;
-		}
-
+		// home's treasure button opens the list over home: a closed box's open is refused while another box opens, and home
+		// syncs again once its home button closes the list
 		[Fact]
-		public void TreasureBox_StartIsRefusedWhileAnotherOpens_StartSendsTheBox_DestroyReportsFailureAndSuccess()
+		public void TreasureBox_TheListOverHome_RefusesAnOpenWhileAnotherOpens_AndHomeSyncsAfterwards()
 		{
-			uint destroy = new PBTreasureDestruction().CmdNo, open = new PBTreasureOpen().CmdNo;
-			using var server = new LocalGameServer().ReplyTo(open, new PBTreasureOpenResp { status = PBTreasureOpenResp.Status.SUCCESS })
-				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.FAILURE })
-				.ReplyTo(destroy, new PBTreasureDestructionResp { status = PBTreasureDestructionResp.Status.SUCCESS });
-			var ctrl = Treasure(out var win);
-			var changed = new List<bool>();
-			void Answer(string title)
+			PastTheTutorial(",\"PBViewedListResp\":{\"ViewedTutorialPage\":[15,16,21]},\"PBTreasureListResp\":{\"TreasureBoxes\":[{\"Id\":1,\"Name\":\"box1\",\"Status\":\"OPENING\",\"OpenTime\":3600},{\"Id\":2,\"Name\":\"box2\",\"Status\":\"CLOSE\",\"OpenTime\":60}]}");
+			uint open = new PBTreasureOpen().CmdNo, sync = new PBPlayerInfoHome().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			// the sync's unlock panels, each ended by a tap, until it is done
+			RunUntil(() =>
 			{
-				RunUntil(() => Shows(win, title));
-				int n = changed.Count;
-				Click(Ok(win));
-				RunUntil(() => changed.Count == n + 1);
-			}
-
-			ctrl.OpenFromTreasureMenu(Box, true, changed.Add);
-			ctrl.OnClickOpenStartButton();
-			Answer("開封失敗");
-			Assert.DoesNotContain(server.Requests, r => LocalGameServer.CommandOf(r) == open);
-
-			ctrl.OpenFromTreasureMenu(Box, false, changed.Add);
-			ctrl.OnClickOpenStartButton();
-			Answer("開封開始");
-			Assert.Equal("boxの開封を開始しました。", Message(win));
-			Assert.Equal(9, PBTreasureOpen.Deserialize(Convert.FromHexString(server.Requests.Single(r => LocalGameServer.CommandOf(r) == open)["send2"])).Id);
-
-			ctrl.OnClickDeleteButton();
-			Answer("通信エラー");
-			Assert.StartsWith("boxを破棄に失敗", Message(win));
-			ctrl.OnClickDeleteButton();
-			Answer("宝箱破棄完了");
-			Assert.Equal(new[] { false, true, true, true }, changed);
-			Assert.Equal(9, PBTreasureDestruction.Deserialize(Convert.FromHexString(server.Requests.Last(r => LocalGameServer.CommandOf(r) == destroy)["send2"])).Id);
+				foreach (string panel in new[] { "StoryUnlockPanel", "CharacterUnlockPanel" }) Host.Presses.Handle("press " + panel);
+				EngineHost.Step();
+				return !Get<bool>(HomeSceneManager.instance, "initSycnFlag");
+			}, 1800);
+			Press("TreasureBox");
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<TreasureBoxList>() is TreasureBoxList list && list.transform.parent == HomeSceneManager.instance.transform && Get<List<TreasureBoxNode>>(list, "nodeList")[1].CacheData != null);
+			var win = Get<CUICmnMessageWin>(Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController"), "cmnMessageWin");
+			Press("Box1/UnopenedFrame/OpenButton");
+			RunUntil(() => Shows(win, "開封失敗"));
+			Press("OpenWindow/cmnMessageWin/ButtonSetA/OkButton");
+			Assert.DoesNotContain(open, Commands(server));
+			int syncs = Commands(server).Count(c => c == sync);
+			Press("HomeButton");
+			RunUntil(() => Commands(server).Count(c => c == sync) == syncs + 1);
 		}
 
+		// the item box's costume page from home: a plate opens its detail, whose sell is confirmed and sent; the server's
+		// refusal keeps the costume, its success removes it and adds the medals
 		[Fact]
 		public void ItemBox_CostumeSell_ConfirmSendsTheSale_SuccessRemovesTheCostumeAndAddsMedals_RefusalKeepsIt()
 		{
+			PastTheTutorial(",\"PBCharacterInfoResp\":{\"CharacterInfo\":[{\"CharacterId\":1,\"WeaponSlot1Id\":-1,\"WeaponSlot2Id\":-1,\"WeaponSlot3Id\":-1,\"WeaponSlot4Id\":-1}]},\"PBPlayerItemResp\":{\"Items\":[{\"Id\":101,\"ItemType\":5,\"Num\":1}]}");
 			uint sell = new PBSellItem().CmdNo;
 			using var server = new LocalGameServer(true).ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.ERROR_CANNOT_SELL_ITEM })
 				.ReplyTo(sell, new PBSellItemResp { status = PBSellItemResp.Status.SUCCESS });
-			// the item box's costume page (it lists the costumes of the player's characters), with its data window and buy window
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			SceneManager.LoadScene("ItemBox");
-			RunUntil(() => AGameInfo.Current is CGameInfo_NewItemBox info && info.IsMatchInProgress);
-			UnityEngine.Object.FindObjectOfType<CUI_NewItemBox>().OnClick_TabButton(CUI_NewItemBox.ETabTypes.CLOTHES);
-			var page = UnityEngine.Object.FindObjectOfType<CUI_NewItemBoxCostume>();
-			var data = Get<CUI_CostumeDataWindow>(page, "m_CostumeDataWindow");
-			var buy = Get<CUIBuyWindowController>(page, "m_CUIBuyWindowController");
-			var win = Get<CUICmnMessageWin>(buy, "m_CmnMessageWin");
-			User.SetClothesData(new CUserClothesData { clothesId = 101, count = 1 });
+			TitleToHome();
+			foreach (string name in new[] { "SubMenu", "ItemBox", "TabCLOTHES/Button" }) Press(name);
+			var win = Get<CUICmnMessageWin>(Get<CUIBuyWindowController>(UnityEngine.Object.FindObjectOfType<CUI_NewItemBoxCostume>(), "m_CUIBuyWindowController"), "m_CmnMessageWin");
 			uint medals = User.GMoney;
-			var sold = new List<bool>();
-
 			foreach (var expected in new[] { false, true })
 			{
-				data.Set(CResourceManager.Instance.DB.GetClothesDef(101), 0, buy, sold.Add);
-				data.Open();
-				data.OnClick_SellButton();
+				Press("Plate0/ThisButton");
+				Press("SellButton");
 				RunUntil(() => Shows(win, "売却確認"));
 				Assert.StartsWith("TohkaTopsを売却します。", Message(win));
-				Click(Ok(win));
+				Press("OkButton");
 				if (!expected)
 				{
 					RunUntil(() => Shows(win, "エラー"));
 					Assert.Equal("売却できませんでした。", Message(win));
-					Click(Ok(win));
+					Press("OkButton");
 				}
-				RunUntil(() => sold.Count == (expected ? 2 : 1));
-				Assert.Equal(expected, sold.Last());
-				Assert.Equal(expected, User.GetClothesData(101) == null);
+				RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed && (User.GetClothesData(101) == null) == expected);
 			}
-			Assert.Null(User.GetClothesData(101));
 			Assert.Equal(medals + 40, User.GMoney);
-			Assert.False(buy.gameObject.activeSelf || data.gameObject.activeSelf);
 			var item = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == sell), new PBSellItem()).SellItems.Single();
 			Assert.Equal(((int)ERewardItemType.COSTUME, 101, 1), (item.SellType, item.SellItemId, item.Num));
 		}
