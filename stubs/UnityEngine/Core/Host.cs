@@ -56,6 +56,7 @@ namespace UnityEngine
 			Invokes.Run();
 			Coroutines.Run(Coroutines.Phase.Update);
 			RunStarts();
+			AnimatorMoves();
 			Broadcast("LateUpdate");
 			Coroutines.Run(Coroutines.Phase.EndOfFrame);
 			Engine.Sweep();
@@ -90,6 +91,17 @@ namespace UnityEngine
 				if (mb.m_destroyed || !mb.m_started || !mb.m_enableCalled) continue;
 				if (!Engine.HasMessage(mb.GetType(), msg)) continue;
 				Engine.Message(mb, msg);
+			}
+		}
+
+		// the animators' update, after the scripts' Update: OnAnimatorMove to the behaviours on each active animator's object
+		static void AnimatorMoves()
+		{
+			foreach (var mb in Engine.s_behaviours.ToArray())
+			{
+				if (mb.m_destroyed || !mb.m_started || !mb.m_enableCalled || !Engine.HasMessage(mb.GetType(), "OnAnimatorMove")) continue;
+				var animator = mb.GetComponent<Animator>();
+				if (animator != null && animator.isActiveAndEnabled) Engine.Message(mb, "OnAnimatorMove");
 			}
 		}
 
