@@ -3,6 +3,8 @@
 //                      (or ends with the path NAME); for each verb, NAME#N picks the N-th where clones share a name
 //   type NAME TEXT     fills an InputField and ends its edit
 //   set NAME VALUE     moves a Slider, or picks a Dropdown entry (by its index or its text)
+//   drag NAME DX DY    a touch that goes down at the click target NAME, moves by (DX, DY) screen points over a few frames,
+//                      then lifts (the touch input alone: no pointer event, no click)
 //   (empty line)       lists what can be pressed, typed or set now
 using System;
 using System.Collections.Concurrent;
@@ -48,7 +50,7 @@ namespace Host
 			if (line.Length == 0) return List();
 			string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			string verb = parts[0], name = parts.Length > 1 ? parts[1] : null, value = parts.Length > 2 ? parts[2] : "";
-			if (name == null) return "say: press NAME, type NAME TEXT, set NAME VALUE, or an empty line for the list";
+			if (name == null) return "say: press NAME, type NAME TEXT, set NAME VALUE, drag NAME DX DY, or an empty line for the list";
 			switch (verb)
 			{
 			case "press":
@@ -61,8 +63,10 @@ namespace Host
 			case "set":
 				if (!Find(name, All<Selectable>(true).Where(s => s is Slider || s is Dropdown), Usable, out var c, out why)) return why;
 				return c is Slider slider ? SetSlider(slider, value) : Pick((Dropdown)c, value);
+			case "drag":
+				return Find(name, Targets(true), TargetUsable, out var d, out why) ? Drag(d, value) : why;
 			default:
-				return "unknown command " + verb + ": say press, type or set";
+				return "unknown command " + verb + ": say press, type, set or drag";
 			}
 		}
 
@@ -71,11 +75,28 @@ namespace Host
 		{
 			var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, pointerPress = target.gameObject };
 			// the finger touches the screen at the target's middle, as the touch input sees it
-			if (target.transform is RectTransform rt) Input.Tap(RectTransformUtility.WorldToScreenPoint(target.GetComponentInParent<Canvas>()?.worldCamera, rt.TransformPoint(rt.rect.center)));
+			if (target.transform is RectTransform) Input.Tap(Middle(target));
 			foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 			target.StartCoroutine(Release(target, e));
 			var toggle = target.GetComponent<Toggle>();
 			return "pressed " + Path(target.transform) + (toggle != null ? (toggle.isOn ? " (was on)" : " (was off)") : "");
+		}
+
+		static Vector2 Middle(MonoBehaviour target)
+		{
+			var rt = (RectTransform)target.transform;
+			return RectTransformUtility.WorldToScreenPoint(target.GetComponentInParent<Canvas>()?.worldCamera, rt.TransformPoint(rt.rect.center));
+		}
+
+		// a finger down at the target's middle, moved by the offset over a third of a second, then up
+		static string Drag(MonoBehaviour target, string offset)
+		{
+			string[] xy = offset.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (xy.Length != 2 || !Number(xy[0], out float dx) || !Number(xy[1], out float dy))
+				return "say: drag NAME DX DY (screen points)";
+			if (!(target.transform is RectTransform)) return target.name + " is not on the screen";
+			Input.Drag(Middle(target), new Vector2(dx, dy), 20);
+			return "dragged " + Path(target.transform) + " by " + offset;
 		}
 
 		static System.Collections.IEnumerator Release(MonoBehaviour target, PointerEventData e)
@@ -130,10 +151,12 @@ namespace Host
 
 		static string SetSlider(Slider s, string value)
 		{
-			if (!float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v)) return "not a number: " + value;
+			if (!Number(value, out float v)) return "not a number: " + value;
 			s.value = v;
 			return "set " + Path(s.transform) + " to " + s.value;
 		}
+
+		static bool Number(string text, out float value) => float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
 
 		static string Pick(Dropdown d, string value)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: devices — Input (nothing pressed; a touch for each tap the host gives), Screen, SystemInfo, QualitySettings, Gizmos, GUI, PlayerPrefs, Profiler
+// Stand-in for the Unity engine: devices — Input (nothing pressed; a touch for each tap or drag the host gives), Screen, SystemInfo, QualitySettings, Gizmos, GUI, PlayerPrefs, Profiler
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,14 +43,23 @@ namespace UnityEngine
 		{
 			get
 			{
-				s_taps.RemoveAll(t => Time.frameCount > t.frame + 1 || t.frame > Time.frameCount + 1);
-				return s_taps.FindAll(t => t.frame <= Time.frameCount).ConvertAll(t => new Touch { fingerId = t.finger, position = t.pos, phase = t.frame == Time.frameCount ? TouchPhase.Began : TouchPhase.Ended }).ToArray();
+				int now = Time.frameCount;
+				s_touches.RemoveAll(t => now > t.frame + t.moves + 1 || t.frame > now + 1);
+				return s_touches.FindAll(t => t.frame <= now).ConvertAll(t =>
+				{
+					int k = now - t.frame;
+					var step = t.moves > 0 ? t.offset / t.moves : Vector2.zero;
+					return new Touch { fingerId = t.finger, position = t.pos + step * Math.Min(k, t.moves), deltaPosition = k > 0 && k <= t.moves ? step : Vector2.zero, deltaTime = Time.deltaTime,
+						phase = k == 0 ? TouchPhase.Began : k <= t.moves ? TouchPhase.Moved : TouchPhase.Ended };
+				}).ToArray();
 			}
 		}
 		public static int touchCount => touches.Length;
-		// a tap at a screen point: the finger touches down on the next frame and lifts on the one after
-		static readonly List<(Vector2 pos, int frame, int finger)> s_taps = new List<(Vector2, int, int)>();
-		public static void Tap(Vector2 position) => s_taps.Add((position, Time.frameCount + 1, s_taps.Count == 0 ? 0 : s_taps[s_taps.Count - 1].finger + 1));
+		// a touch at a screen point: the finger touches down on the next frame, moves by offset over the given frames, and
+		// lifts on the one after (a tap moves over none)
+		static readonly List<(Vector2 pos, Vector2 offset, int frame, int moves, int finger)> s_touches = new List<(Vector2, Vector2, int, int, int)>();
+		public static void Tap(Vector2 position) => Drag(position, Vector2.zero, 0);
+		public static void Drag(Vector2 position, Vector2 offset, int frames) => s_touches.Add((position, offset, Time.frameCount + 1, frames, s_touches.Count == 0 ? 0 : s_touches[s_touches.Count - 1].finger + 1));
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool anyKeyDown => false;
