@@ -40,6 +40,8 @@ namespace Host
 				Scene(CBaseMapDef.BaseMapPrefix + def.Id, new[] { "StaticMap.CStaticMapData" }, roots => BaseMap(roots[0], def));
 			}
 			Prefab("Prefabs/Effects/BallisticLines", new[] { "CBallisticLineModelsController" });
+			// the camera's animation while the player's pawn runs (its clip is art: a blank)
+			Prefab("Prefabs/Camera/DashCameraAnimation", new[] { "CCameraAnimation" });
 			// pawns, weapons and field objects are instantiated over the network: each has its views
 			foreach (string chara in new[] { "Prefabs/Character/Tohka", "Prefabs/Character/Yuzuki" })
 				Prefab(chara, new[] { "CPlayerPawn", "CAdxAudioController" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
@@ -49,6 +51,14 @@ namespace Host
 				Prefab(gun, new[] { "CNetworkView+CInstantHitGun" }, root => root.AddComponent<PhotonView>());
 			Prefab("Prefabs/FieldObject/Headquarters", new[] { "CHeadquartersUnit" });
 			Prefab("Prefabs/FieldObject/Mortar", new[] { "CMortarUnit" });
+			// a low cover of two cells: a cover point on each side of each cell, each linked to the one across it
+			Prefab("Prefabs/FieldObject/LowCover", new[] { "CFieldObject", "CoverArea" }, root =>
+			{
+				var cover = root.GetComponent<CoverArea>();
+				Blanks.Set(cover, "fieldObject", root.GetComponent<CFieldObject>());
+				Blanks.Set(cover, "coverPointRelativePosition", new List<SIVectorXZ> { new SIVectorXZ(0, -1), new SIVectorXZ(1, -1), new SIVectorXZ(0, 1), new SIVectorXZ(1, 1) });
+				Blanks.Set(cover, "coverPointLinkList", new List<CoverPointLink> { new CoverPointLink { indexList = new List<int> { 0, 2 } }, new CoverPointLink { indexList = new List<int> { 1, 3 } } });
+			});
 			Prefab("Prefabs/FieldObject/SpawnPoint", new[] { "CSpawnPointUnit" }, root => Blanks.Add<CSpawnPoint>(root, "SpawnPoint"));
 			Prefab("Prefabs/UI/InGame/PlayerInfo", new[] { "CUIHudPlayerInfo" });
 			Prefab("Prefabs/UI/InGame/FieldObjectInfo", new[] { "CUIHudFieldObjectInfo" });
@@ -155,7 +165,9 @@ namespace Host
 			var move = Control<CUIHudMoveButton>("Controls/MoveButton", -300f, -100f);
 			Blanks.Set(move, "m_ButtonRT", move.transform);
 			Blanks.Set(hud, "m_UIMoveButton", move);
-			Control<CUIHudRotateButton>("Controls/RotateButton", -300f, 100f).button = Blanks.Add<Button>(hud.gameObject, "Controls/RotateButton");
+			var rotate = Control<CUIHudRotateButton>("Controls/RotateButton", -300f, 100f);
+			rotate.button = rotate.GetComponent<Button>();
+			Blanks.Set(hud, "m_UIRotateButton", rotate);
 		}
 
 		// the HUD's sub canvas (a serialized class): its canvas and parts, and the info prefabs it copies per object

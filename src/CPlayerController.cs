@@ -38,6 +38,27 @@ public class CPlayerController : APlayerPawnController
 
     protected float m_RespawnWaitTime = 0f;
 
+    private bool m_bRocketAlertShown = false;
+    private bool m_bFireRequested = false;
+
+    /// <summary>
+    /// 移動ボタン・旋回での移動中か、移動先に着いたか
+    /// </summary>
+    private bool m_bMoving = false;
+    private bool m_bMoveArrived = false;
+    private bool m_bTurning = false;
+
+    /// <summary>
+    /// 一度に向かう移動先までの距離、視点移動量あたりの旋回角度（カメラと同じ倍率）
+    /// </summary>
+    private const float MoveStep = 1f;
+    private const float TurnDegreesPerDelta = 100f;
+
+    /// <summary>
+    /// ダッシュ（経路移動）中のカメラアニメーション
+    /// </summary>
+    private const string DashCameraAnimationPath = "Prefabs/Camera/DashCameraAnimation";
+
     public CCameraModifier_Animation CameraModifier_DashAnim { get; protected set; }
 
     /// <summary>
@@ -45,7 +66,6 @@ public class CPlayerController : APlayerPawnController
     /// UpdateでHUDの警告を表示し、クリアする
     /// </summary>
     public bool IsNeedShowRocketAlert { get; set; }
-    private bool m_bRocketAlertShown = false;
 
     protected override void Awake()
     {
@@ -94,15 +114,16 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// HUDの操作（コントロールデバイス）：射撃ボタンでエイムして撃つ、リロード、武器の持ち替え、クラスアクション
+    /// HUDの操作（コントロールデバイス）：移動と旋回、射撃ボタンでエイムして撃つ、リロード、武器の持ち替え、クラスアクション
     /// </summary>
-    protected virtual void UpdateControlDevice()
+    private void UpdateControlDevice()
     {
         APlayerControlDevice device = CMonoSingleton<CInputManager>.Instance.PlayerControlDevice;
         if (device == null || PlayerPawn == null || PlayerPawn.AliveState != EAliveState.Alive)
         {
             return;
         }
+        UpdateMove(device);
         if (device.IsPressed(APlayerControlDevice.EButton.Fire))
         {
             m_bFireRequested = true;
@@ -134,15 +155,59 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
+    /// 移動と旋回（他のアクション中は行わない）：移動量（アナログ、移動ボタン）の向きへポーンの向きを基準に経路移動し、
+    /// 視点移動の横の量だけ向きを変える。止まった時に位置と向きをログに出す
+    /// </summary>
+    private void UpdateMove(APlayerControlDevice i_Device)
+    {
+        int actionId = PlayerPawn.CurrentActionId;
+        if (actionId != 0 && actionId != CPlayerPawn.ActionId_Idle && actionId != CPlayerPawn.ActionId_PathMoveTo)
+        {
+            return;
+        }
+        Vector2 vMove = i_Device.PlayerMoveDelta;
+        vMove.y += (i_Device.IsOn(APlayerControlDevice.EButton.MoveF) ? 1f : 0f) - (i_Device.IsOn(APlayerControlDevice.EButton.MoveB) ? 1f : 0f);
+        vMove.x += (i_Device.IsOn(APlayerControlDevice.EButton.MoveR) ? 1f : 0f) - (i_Device.IsOn(APlayerControlDevice.EButton.MoveL) ? 1f : 0f);
+        float fTurn = i_Device.CameraMoveDelta.x * TurnDegreesPerDelta;
+        bool bStopped = m_bTurning && fTurn == 0f;
+
+        m_bTurning = fTurn != 0f;
+        if (m_bTurning)
+        {
+            PlayerPawn.transform.rotation *= Quaternion.AngleAxis(fTurn, Vector3.up);
+        }
+        if (vMove != Vector2.zero && (actionId != CPlayerPawn.ActionId_PathMoveTo || m_bMoveArrived))
+        {
+            CPPA_PathMoveTo.CStartParams startParams = new CPPA_PathMoveTo.CStartParams();
+            startParams.vStartPos = PlayerPawn.transform.position;
+            startParams.qStartRot = PlayerPawn.transform.rotation;
+            startParams.vEndPos = PlayerPawn.transform.position + PlayerPawn.transform.rotation * new Vector3(vMove.x, 0f, vMove.y).normalized * MoveStep;
+            startParams.agent = PlayerPawn.Agent;
+            startParams.actionEndNotify = delegate() { m_bMoveArrived = true; };
+            m_bMoveArrived = false;
+            m_bMoving = PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_PathMoveTo, startParams, true);
+        }
+        else if (vMove == Vector2.zero && m_bMoving)
+        {
+            m_bMoving = false;
+            bStopped = true;
+            PlayerPawn.StopAction(ENetTargets.All);
+        }
+        if (bStopped)
+        {
+            Debug.Log("PlayerMove position " + PlayerPawn.transform.position + " facing " + PlayerPawn.transform.eulerAngles.y.ToString("0.#"));
+        }
+    }
+
+    /// <summary>
     /// 射撃するか（押された射撃は一度撃つ、押している間は撃ち続ける）
     /// </summary>
-    protected bool CheckFire(bool i_bFirst)
+    private bool CheckFire(bool i_bFirst)
     {
         bool bFire = m_bFireRequested || CMonoSingleton<CInputManager>.Instance.PlayerControlDevice.IsOn(APlayerControlDevice.EButton.Fire);
         m_bFireRequested = false;
         return bFire;
     }
-    private bool m_bFireRequested = false;
 
     /// <summary>
     /// カメラモードとダッシュのカメラアニメーションの登録
@@ -155,6 +220,7 @@ public class CPlayerController : APlayerPawnController
         m_CameraCtrl.AddCameraMode(CamModeId_KilledView, new CCameraMode_KillerLookAt(null), null);
 
         CameraModifier_DashAnim = new CCameraModifier_Animation();
+        CameraModifier_DashAnim.CameraAnimation = CCameraAnimation.InstantiateCameraAnimation(DashCameraAnimationPath);
         m_CameraCtrl.AddModifier(CameraModifier_DashAnim);
     }
 
@@ -257,7 +323,7 @@ public class CPlayerController : APlayerPawnController
         m_ClassActionIntervalRemain = 0f;
     }
 
-    protected IEnumerator State_PutAction(CPPA_PutAction.EPutItem i_eItem, float i_Power, float i_Range)
+    private IEnumerator State_PutAction(CPPA_PutAction.EPutItem i_eItem, float i_Power, float i_Range)
     {
         CPPA_PutAction.CStartParams startParams = new CPPA_PutAction.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
@@ -285,7 +351,7 @@ public class CPlayerController : APlayerPawnController
         StartStateCoroutine(State_Aim());
     }
 
-    protected IEnumerator State_Aim()
+    private IEnumerator State_Aim()
     {
         CPPA_ManualAim.CStartParams startParams = new CPPA_ManualAim.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
@@ -310,7 +376,7 @@ public class CPlayerController : APlayerPawnController
         }
     }
 
-    protected IEnumerator State_Reload()
+    private IEnumerator State_Reload()
     {
         CPPA_Reload.CStartParams startParams = new CPPA_Reload.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
@@ -320,7 +386,7 @@ public class CPlayerController : APlayerPawnController
     /// <summary>
     /// アクションを始め、終わるまで待つ
     /// </summary>
-    protected IEnumerator State_Action(int i_ActionId, APawnAction.IStartParams i_Params)
+    private IEnumerator State_Action(int i_ActionId, APawnAction.IStartParams i_Params)
     {
         if (PlayerPawn.StartAction(ENetTargets.All, i_ActionId, i_Params))
         {
@@ -334,7 +400,7 @@ public class CPlayerController : APlayerPawnController
     /// <summary>
     /// 武器の持ち替え（武器の無いスロット、今のスロットへは替えない）
     /// </summary>
-    public void ChangeState_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
+    private void ChangeState_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
     {
         if (i_eSlot != PlayerPawn.CurrentWeaponSlot && PlayerPawn.GetWeapon(i_eSlot) != null)
         {
@@ -342,7 +408,7 @@ public class CPlayerController : APlayerPawnController
         }
     }
 
-    protected IEnumerator State_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
+    private IEnumerator State_ChangeWeapon(CPlayerPawn.EWeaponSlot i_eSlot)
     {
         CPPA_ChangeWeapon.CStartParams startParams = new CPPA_ChangeWeapon.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;
@@ -360,7 +426,7 @@ public class CPlayerController : APlayerPawnController
         StartStateCoroutine(State_Die(i_Info.eDamageAttrs, i_Info.instigatorPawn, i_Info.damageCauser));
     }
 
-    protected IEnumerator State_Downed(SDamageInfo i_DamageInfo)
+    private IEnumerator State_Downed(SDamageInfo i_DamageInfo)
     {
         CPPA_Down.CStartParams startParams = new CPPA_Down.CStartParams();
         startParams.vPos = PlayerPawn.transform.position;

@@ -96,12 +96,13 @@ public class CUIInGameHud : CMonoBehaviour
 	[SerializeField] private CUIHudWeaponSelect m_UIWeaponSelect = null;
 	[SerializeField] private GameObject m_GrenadeAlert = null;
 	// the controls that the touches press (fire on the weapon button, its change and reload buttons, a weapon
-	// list panel, the reload, skill and move buttons)
+	// list panel, the reload, skill and move buttons) and the rotate button that a finger turns the view on
 	[SerializeField] private CUIHudWeaponButton m_UIWeaponButton = null;
 	[SerializeField] private CUIHudWeaponList m_UIWeaponList = null;
 	[SerializeField] private CUIHudReloadButton m_UIReloadButton = null;
 	[SerializeField] private CUIHudSkillButton m_UISkillButton = null;
 	[SerializeField] private CUIHudMoveButton m_UIMoveButton = null;
+	[SerializeField] private CUIHudRotateButton m_UIRotateButton = null;
 	[SerializeField] private Text m_CutInText = null;
 	[SerializeField] private Animator m_CutInAnimator = null;
 
@@ -115,6 +116,11 @@ public class CUIInGameHud : CMonoBehaviour
 	public bool m_bCanGameStart = false;
 
 	private readonly CPlayerControlDevice_InGameHud m_PlayerControlDevice = new CPlayerControlDevice_InGameHud();
+	// the finger that went down on the move button, and where (-1: none)
+	private int m_MoveFingerId = -1;
+	private Vector2 m_vMoveTouchStart = Vector2.zero;
+	// how far (screen points) that finger goes before it moves the pawn
+	private const float MoveDeadZone = 10f;
 
 	private bool m_bCutInPlaying = false;
 	private ECutInAnim m_eCutIn = ECutInAnim.GameStart;
@@ -183,7 +189,8 @@ public class CUIInGameHud : CMonoBehaviour
 	/// <summary>
 	/// The touches on the controls, as the control device's buttons: held on the weapon button fires, its
 	/// change and reload buttons, a weapon list panel switches to its slot, the skill and move buttons on their
-	/// release. The respawn buttons set their own.
+	/// release; a finger that went down on the move button holds the move buttons of the way it has gone, and one
+	/// that went down on the rotate button turns the view by its move. The respawn buttons set their own.
 	/// </summary>
 	private void UpdateTouchInput()
 	{
@@ -196,6 +203,20 @@ public class CUIInGameHud : CMonoBehaviour
 		}
 		var abOn = new bool[(int)APlayerControlDevice.EButton.RespawnShorteningGold];
 		foreach (var touch in touches) {
+			if (touch.eTouchPhase == TouchPhase.Began && m_UIMoveButton != null && m_UIMoveButton.GetButtonState() && Touches(m_UIMoveButton, touch.Pos)) {
+				m_MoveFingerId = touch.FingerId;
+				m_vMoveTouchStart = touch.Pos;
+			}
+			if (touch.eTouchPhase == TouchPhase.Began && m_UIRotateButton != null && Touches(m_UIRotateButton, touch.Pos)) {
+				m_PlayerControlDevice.CameraMoveFingerId = touch.FingerId;
+			}
+			if (touch.FingerId == m_MoveFingerId) {
+				Vector2 vGone = touch.Pos - m_vMoveTouchStart;
+				abOn[(int)APlayerControlDevice.EButton.MoveF] |= MoveDeadZone < vGone.y;
+				abOn[(int)APlayerControlDevice.EButton.MoveB] |= vGone.y < -MoveDeadZone;
+				abOn[(int)APlayerControlDevice.EButton.MoveR] |= MoveDeadZone < vGone.x;
+				abOn[(int)APlayerControlDevice.EButton.MoveL] |= vGone.x < -MoveDeadZone;
+			}
 			if (m_UIMoveButton != null && m_UIMoveButton.CheckHitPanel(touch)) {
 				abOn[(int)APlayerControlDevice.EButton.MoveF] = true;
 			}
@@ -220,8 +241,7 @@ public class CUIInGameHud : CMonoBehaviour
 					abOn[(int)APlayerControlDevice.EButton.Reload] = true;
 					break;
 				default:
-					var canvas = m_UIWeaponButton.OwnerCanvas;
-					if (RectTransformUtility.RectangleContainsScreenPoint(m_UIWeaponButton.transform as RectTransform, touch.Pos, (canvas != null) ? canvas.worldCamera : null)) {
+					if (Touches(m_UIWeaponButton, touch.Pos)) {
 						abOn[(int)APlayerControlDevice.EButton.Fire] = true;
 					}
 					break;
@@ -231,6 +251,21 @@ public class CUIInGameHud : CMonoBehaviour
 		for (int i = 0; i < abOn.Length; i++) {
 			m_PlayerControlDevice.SetButtonTouch((APlayerControlDevice.EButton)i, abOn[i]);
 		}
+		// a lifted finger leaves its control
+		if (!System.Array.Exists(touches, t => t.FingerId == m_MoveFingerId && t.eTouchPhase != TouchPhase.Ended)) {
+			m_MoveFingerId = -1;
+		}
+		CInputManager.ITouchInfo turn = System.Array.Find(touches, t => t.FingerId == m_PlayerControlDevice.CameraMoveFingerId);
+		m_PlayerControlDevice.CameraMoveTouchDelta = (turn != null) ? turn.NormalizedPosDelta : Vector2.zero;
+		if (turn == null || turn.eTouchPhase == TouchPhase.Ended) {
+			m_PlayerControlDevice.CameraMoveFingerId = -1;
+		}
+	}
+
+	private static bool Touches(Component i_Control, Vector2 i_vScreenPos)
+	{
+		var canvas = i_Control.GetComponentInParent<Canvas>();
+		return RectTransformUtility.RectangleContainsScreenPoint(i_Control.transform as RectTransform, i_vScreenPos, (canvas != null) ? canvas.worldCamera : null);
 	}
 
 	#region Cut-in
