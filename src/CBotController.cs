@@ -1274,6 +1274,7 @@ public class CBotController : APlayerPawnController
 		if (coverPoint != null)
         {
 			m_CoveringFieldObj = coverPoint.cover.gameObject.GetComponent<CFieldObject>();
+			Debug.Log("Bot of team " + PlayerPawn.TeamId + " in cover at " + PlayerPawn.transform.position);
 		}
 
 		StartStateCoroutine(State_Idle(false));
