@@ -148,6 +148,8 @@ public class CGameInfo_MapTest : CGameInfoOffline_AOW
                 CSpawnPoint spawnPoint	= GetSpawnPointByTeamPlayerIndex(urd.TeamId, urd.TeamPlayerIndex);
                 // Members without a spawn point or whose point is already taken are not spawned.
                 if (spawnPoint.IsNull() || spawnPoint.IsUsed) { continue; }
+                // the member's data (team, index) is the one that the result reads from the cache
+                netMan.CacheURD(urd);
 
                 if (urd.IsBot)
                 {

@@ -236,10 +236,11 @@ public static class PhotonNetwork
 		throw new Exception("AllocateViewID() failed. User " + i_OwnerId + " is out of subIds, as all viewIDs are used.");
 	}
 
-	static GameObject DoInstantiate(string i_Prefab, Vector3 i_Pos, Quaternion i_Rot, object[] i_Data, bool i_Scene)
+	// an object that is not replicated is this client's own copy, which needs no room
+	static GameObject DoInstantiate(string i_Prefab, Vector3 i_Pos, Quaternion i_Rot, object[] i_Data, bool i_Scene, bool i_Replicate = true)
 	{
 		string fn = i_Scene ? "InstantiateSceneObject" : "Instantiate";
-		if (!connected || !inRoom) { Debug.LogError("Failed to " + fn + " prefab: " + i_Prefab + ". Client should be in a room. Current connectionStateDetailed: " + connectionStateDetailed); return null; }
+		if (i_Replicate && (!connected || !inRoom)) { Debug.LogError("Failed to " + fn + " prefab: " + i_Prefab + ". Client should be in a room. Current connectionStateDetailed: " + connectionStateDetailed); return null; }
 		if (i_Scene && !isMasterClient) { Debug.LogError("Failed to InstantiateSceneObject prefab: " + i_Prefab + ". Client is not the MasterClient in this room."); return null; }
 		var prefab = Resources.Load(i_Prefab, typeof(GameObject)) as GameObject;
 		if (prefab == null) { Debug.LogError("Failed to " + fn + " prefab: " + i_Prefab + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
@@ -274,7 +275,7 @@ public static class PhotonNetwork
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data = null, bool replicate = true)
 	{
-		return DoInstantiate(prefabName, position, rotation, data, false);
+		return DoInstantiate(prefabName, position, rotation, data, false, replicate);
 	}
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
 	{
