@@ -52,8 +52,6 @@ public class CGameInfo_Adventure : AGameInfoOutGame
 
 	protected override void Start()
 	{
-		base.Start ();
-
 		// ボタン制御を設定
 		this.ButtonInit ();
 
@@ -69,6 +67,9 @@ public class CGameInfo_Adventure : AGameInfoOutGame
         
 		// クラスのデリゲートにセット
 		this.m_Adventure.m_TextUpdateDelegate = this.m_LogCtrl.Add;
+
+		// the game process starts last: with nothing to download it ends the download (EndDownload) at once
+		base.Start ();
 	}
 
 	protected override void Update()

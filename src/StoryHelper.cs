@@ -39,11 +39,9 @@ public static class StoryHelper
 		gameSettings.baseMapIdTeam0 = i_StoryDef.InGameSettings.PlayerMapID;
 		CMonoSingleton<CSaveDataManager>.Instance.UserData.SetLastPlayStoryId( i_StoryDef.Id, i_StoryDef.StoryType );
 
+		// the story's own script (none when it names none, so the last story's is not played again)
 		CGameInfo_Adventure.SetStoryDef( i_StoryDef );
-		if( !string.IsNullOrEmpty( i_StoryDef.ScriptResPath ) )
-		{
-			CGameInfo_Adventure.SetText( CMonoSingleton<CResourceManager>.Instance.Load( i_StoryDef.ScriptResPath ) as TextAsset );
-		}
+		CGameInfo_Adventure.SetText( string.IsNullOrEmpty( i_StoryDef.ScriptResPath ) ? null : CMonoSingleton<CResourceManager>.Instance.Load( i_StoryDef.ScriptResPath ) as TextAsset );
 
 		if( i_Action != null ) i_Action();
 	}
