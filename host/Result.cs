@@ -13,7 +13,8 @@ namespace Host
 		[Entries]
 		static void ResultEntries()
 		{
-			// the flow plays the intro of the characters that the manager stands by: one character controller
+			// the flow plays the intro of the characters that the manager stands by: one character controller; the back
+			// button holds the scene's game info
 			Scene("result", new[] { "IconPool", "CGameInfo_Result", "ResultSceneManager", "CUIFundagePanel" }, roots =>
 			{
 				var manager = roots[2].GetComponent<ResultSceneManager>();
@@ -22,14 +23,11 @@ namespace Host
 				Blanks.Set(manager, "resultFlow", flow);
 				Blanks.Set(manager, "characterController", characters);
 				Blanks.Set(flow, "characterController", characters);
-			});
-			Blanks.Shape<ResultSceneFlowController>(flow =>
-			{
 				var back = Blanks.Add<Button>(flow.gameObject, "BackButton");
-				back.onClick.AddListener(() => ((CGameInfo_Result)AGameInfo.Current).ToNext());
+				back.onClick.AddListener(roots[1].GetComponent<CGameInfo_Result>().ToNext);
 				back.gameObject.SetActive(false);
 				foreach (string state in new[] { "storyHostFinalState", "storyGuestFinalState" })
-					Blanks.SetIfNull(flow, state, new List<GameObject> { back.gameObject });
+					Blanks.Set(flow, state, new List<GameObject> { back.gameObject });
 				// the online result's rematch: ContinueBattle on a Photon view, its action button asking for the room
 				var rematch = Blanks.Add<ContinueBattle>(flow.gameObject, "ContinueBattle");
 				rematch.gameObject.AddComponent<PhotonView>();
@@ -37,7 +35,7 @@ namespace Host
 				action.onClick.AddListener(rematch.DoContinueBattle);
 				Blanks.Set(rematch, "ActionButton", action);
 				rematch.gameObject.SetActive(false);
-				Blanks.SetIfNull(flow, "multiPlayFinalState", new List<GameObject> { back.gameObject, rematch.gameObject });
+				Blanks.Set(flow, "multiPlayFinalState", new List<GameObject> { back.gameObject, rematch.gameObject });
 			});
 			Blanks.Shape<ReultAchievementController>(c => Blanks.SetIfNull(c, "pannelModel", Model<ResultAchievementPannelController>(c.gameObject, "PannelModel")));
 			Blanks.Shape<ResultMaintenanceController>(c => Blanks.SetIfNull(c, "WeaponDeteriorationDetailModel", Model<WeaponDeteriorationDetail>(c.gameObject, "DetailModel")));

@@ -43,7 +43,6 @@ namespace Host
 			{ "WeaponUpgrade", new[] { "CGameInfo_WeaponUpgrade", "CUIWeaponUpgrade" } },
 			{ "WeaponDecompose", new[] { "CGameInfo_WeaponDecompose", "CUIWeaponDecompose" } },
 			{ "CharacterUpgrade", new[] { "CGameInfo_CharacterUpgrade", "CUICharacterUpgradeManager" } },
-			{ "result", new[] { "CGameInfo_Result", "ResultSceneManager" } },
 			{ "GameField_Stage01", new string[0] },
 			{ "GameFieldDS", new string[0] },
 			{ "Proto_GameSystem_OnlineAnnihilation", new[] { "CGameInfoOnline_Annihilation", "CUIInGameHud" } },
