@@ -83,7 +83,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWin()
+		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWinThatStepsBack()
 		{
 			using var server = new LocalGameServer(true);
 			StartFromDebugMenu(EGameMode.AllOutWar, 1, 180);
@@ -100,6 +100,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));
 			ResultShows(EBattleResult.Win);
+			GoesBack();
 		}
 	
 		// every slot of the rule's teams gets its pawn; a press on the HUD's weapon button is a touch on it that the
@@ -127,6 +128,39 @@ namespace Game.Tests
 			GoesBack();
 		}
 	
+		// the debug battle menu played as the editor plays it, through typed lines: a drag on the HUD's move button moves the
+		// player's pawn and one on its rotate button turns it, the bots leave their spawn points for the base maps' covers,
+		// the match ends at its time-out, and the result's presses step back
+		[Fact]
+		public void Annihilation_ADragMovesAndTurnsThePawn_BotsTakeCover_AndTheTimeOutsResultStepsBack()
+		{
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Start("DebugBattleMenu");
+			Line("set dropdownGameMode Annihilation");
+			Line("type fieldTimeLimit 20");
+			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
+				Press(name);
+			var g = Mode<CGameInfoOnline_Annihilation>();
+			var pawn = CPlayerController.instance.PlayerPawn;
+			Vector3 start = pawn.transform.position;
+			Line("drag MoveButton 0 150");
+			RunUntil(() => Vector3.Distance(start, pawn.transform.position) > 0.5f, 60);
+			Quaternion facing = pawn.transform.rotation;
+			Line("drag RotateButton 150 0");
+			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
+			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => g.IsMatchEnd, 600);
+			EngineHost.FrameStep = 1f / 60f;
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("BackButton"); }, 1200);
+			Press("BackButton");
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+		}
+
 		[Fact]
 		public void Defense_SurvivingToTheTimeOutIsAVictory()
 		{
@@ -168,51 +202,29 @@ namespace Game.Tests
 			GoesBack();
 		}
 	
+		// two stories played one after the other from Title, each with its own script: the first's line shows in the log and
+		// a touch ends it at its matching room; the second names none, so it plays none and goes on to its own room
 		[Fact]
-		public void Story_FromHome_TheLeaderAloneSortiesFromItsMatchingRoom_IntoTheCoopMode_WhichEndsAtItsTimeOut()
+		public void Story_TwoStoriesOneAfterTheOther_EachPlaysItsOwnScript()
 		{
-			// the first story, listed by the stored player's clear data
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1,\"ClearTime\":30},{\"StoryId\":2}]");
 			using var server = new LocalGameServer(true);
-			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			User.PlayCharacterId = 1;
-			// the asset host that login names, which the story's downloads ask
+			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			SceneManager.LoadScene("home");
-			CGameInfo_Home home = null;
-			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_Home>()) != null && home.IsMatchInProgress);
-			RunUntil(() => Host.Presses.Handle("press Story").StartsWith("pressed"));
-			CGameInfo_StorySelect select = null;
-			RunUntil(() => (select = UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>()) != null && select.IsMatchInProgress);
-			// the first story's battle start: its scenario, skipped, leads to its matching room
-			foreach (string name in new[] { "List/Content/Story", "EnterButton", "BattleStartButton" })
-			{
-				string pressed = null;
-				RunUntil(() => (pressed ??= Host.Presses.Handle("press " + name) is string a && a.StartsWith("pressed") ? a : null) != null);
-			}
-			CGameInfo_Adventure adventure = null;
-			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null && adventure.IsMatchInProgress);
-			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
-			Click(Get<Button>(adventure, "mBtn_Skip"));
-			CUIMatchingRoom room = null;
-			RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>()) != null && Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton").interactable, 1200);
-			Assert.True(PhotonNetwork.isMasterClient);
-			// the story's 10 stamina (it names no bot of the player's team)
-			User.Stamina = 50;
-			Click(Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton"));
-			var g = Mode<CGameInfoOnline_Annihilation>();
-			Assert.True(g.IsCoopGame);
-			Assert.Equal(40u, User.Stamina);
-			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_OnlineAnnihilation" }, Scenes().Where(n => n.StartsWith("Proto") || n.StartsWith("GameField")));
-			Assert.Single(Pawns(0));
-			// the shipped rule names no waves, so no enemy comes: the clock runs a second a frame to the time-out
-			EngineHost.FrameStep = 1f;
-			RunUntil(() => g.IsMatchEnd, 600);
-			EngineHost.FrameStep = 1f / 60f;
-			ResultShows(EBattleResult.Lose);
-			GoesBack();
+			var settings = CSystemManager.Instance.GameConfig.m_GameSettings;
+			foreach (string name in new[] { "Story", "List/Content/Story", "EnterButton", "BattleStartButton", "TouchCollider", "Btn_Log" })
+				Press(name);
+			var adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>();
+			Assert.Equal("Training starts now.", adventure.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_Log" && t.transform.parent.name == "Log00").text);
+			Press("Btn_Close");
+			Press("TouchCollider");
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(1, settings.storyId);
+			Press("HomeButton");
+			foreach (string name in new[] { "Story", "Story(Clone)", "EnterButton", "BattleStartButton" })
+				Press(name);
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(2, settings.storyId);
 		}
 
 		[Fact]

@@ -32,10 +32,10 @@ namespace Game.Tests
 			Assert.True(done(), "condition not reached in " + maxFrames + " frames");
 		}
 
-		// a typed line (press, type or set) once its control can take it (by its name, or its path where names repeat); a tap ends on the next frame
+		// a typed line (press, type, set or drag) once its control can take it (by its name, or its path where names repeat); a tap ends on the next frame
 		protected static void Line(string i_Line)
 		{
-			string done = i_Line.StartsWith("press") ? "pressed" : i_Line.StartsWith("type") ? "typed" : "set";
+			string done = i_Line.StartsWith("press") ? "pressed" : i_Line.StartsWith("type") ? "typed" : i_Line.StartsWith("drag") ? "dragged" : "set";
 			string answer = "";
 			for (int i = 0; i < 1800 && !answer.StartsWith(done); i++) { answer = Host.Presses.Handle(i_Line); EngineHost.Step(); System.Threading.Thread.Sleep(4); }
 			Assert.StartsWith(done, answer);
