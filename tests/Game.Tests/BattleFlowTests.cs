@@ -70,6 +70,17 @@ namespace Game.Tests
 			Assert.Equal(i_eResult, CBattleResult.Instance.localResult);
 		}
 
+		// the clock runs a second a frame to the match's end; then the result's confirm button is pressed until NAME shows
+		static void TimeOutToResult(AGameInfoInGame i_Game, string i_Shows)
+		{
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => i_Game.IsMatchEnd, 1200);
+			EngineHost.FrameStep = 1f / 60f;
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains(i_Shows); }, 1200);
+		}
+
 		// the result's flow: its confirm button steps past the ranking and the rewards, then the final state's back
 		// button leaves for the battle's back scene
 		static void GoesBack()
@@ -151,12 +162,7 @@ namespace Game.Tests
 			Line("drag RotateButton 150 0");
 			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
 			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
-			EngineHost.FrameStep = 1f;
-			RunUntil(() => g.IsMatchEnd, 600);
-			EngineHost.FrameStep = 1f / 60f;
-			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
-			int frame = 0;
-			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("BackButton"); }, 1200);
+			TimeOutToResult(g, "BackButton");
 			Press("BackButton");
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
 		}
@@ -279,24 +285,13 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true).ReplyTo(new Pb.PBDedicatedServer().CmdNo, new Pb.PBDedicatedServerResp { status = Pb.PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345" });
 			Host.SceneTable.Register();
 			Host.SceneTable.Start("DebugBattleMenu");
-			void Line(string i_Line, string i_Name, string i_Answer = "pressed")
-			{
-				RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
-				Assert.StartsWith(i_Answer, Host.Presses.Handle(i_Line));
-			}
-			Line("set dropdownGameMode BattleRoyal", "dropdownGameMode", "set");
+			Line("set dropdownGameMode BattleRoyal");
 			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
-				Line("press " + name, name);
-			var g = Mode<CGameInfoOnline_BattleRoyal>();
-			EngineHost.FrameStep = 1f;
-			RunUntil(() => g.IsMatchEnd, 1200);
-			EngineHost.FrameStep = 1f / 60f;
-			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
-			int frame = 0;
-			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("ActionButton"); }, 1200);
+				Press(name);
+			TimeOutToResult(Mode<CGameInfoOnline_BattleRoyal>(), "ActionButton");
 			string room = null;
 			SceneManager.sceneLoaded += (scene, mode) => room ??= scene.name + " in " + PhotonNetwork.room?.name;
-			Line("press ActionButton", "ActionButton");
+			Press("ActionButton");
 			uint launch = new Pb.PBDedicatedServer().CmdNo;
 			RunUntil(() => server.Requests.Any(r => LocalGameServer.CommandOf(r) == launch), 600);
 			// the room the server named is made and joined, then the matching scene opens
