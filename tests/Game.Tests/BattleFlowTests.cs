@@ -70,6 +70,17 @@ namespace Game.Tests
 			Assert.Equal(i_eResult, CBattleResult.Instance.localResult);
 		}
 
+		// the clock runs a second a frame to the match's end; then the result's confirm button is pressed until NAME shows
+		static void TimeOutToResult(AGameInfoInGame i_Game, string i_Shows)
+		{
+			EngineHost.FrameStep = 1f;
+			RunUntil(() => i_Game.IsMatchEnd, 1200);
+			EngineHost.FrameStep = 1f / 60f;
+			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			int frame = 0;
+			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains(i_Shows); }, 1200);
+		}
+
 		// the result's flow: its confirm button steps past the ranking and the rewards, then the final state's back
 		// button leaves for the battle's back scene
 		static void GoesBack()
@@ -83,7 +94,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWin()
+		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWinThatStepsBack()
 		{
 			using var server = new LocalGameServer(true);
 			StartFromDebugMenu(EGameMode.AllOutWar, 1, 180);
@@ -100,6 +111,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));
 			ResultShows(EBattleResult.Win);
+			GoesBack();
 		}
 	
 		// every slot of the rule's teams gets its pawn; a press on the HUD's weapon button is a touch on it that the
@@ -127,6 +139,34 @@ namespace Game.Tests
 			GoesBack();
 		}
 	
+		// the debug battle menu played as the editor plays it, through typed lines: a drag on the HUD's move button moves the
+		// player's pawn and one on its rotate button turns it, the bots leave their spawn points for the base maps' covers,
+		// the match ends at its time-out, and the result's presses step back
+		[Fact]
+		public void Annihilation_ADragMovesAndTurnsThePawn_BotsTakeCover_AndTheTimeOutsResultStepsBack()
+		{
+			PastTheTutorial();
+			using var server = new LocalGameServer(true);
+			Host.SceneTable.Register();
+			Host.SceneTable.Start("DebugBattleMenu");
+			Line("set dropdownGameMode Annihilation");
+			Line("type fieldTimeLimit 20");
+			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
+				Press(name);
+			var g = Mode<CGameInfoOnline_Annihilation>();
+			var pawn = CPlayerController.instance.PlayerPawn;
+			Vector3 start = pawn.transform.position;
+			Line("drag MoveButton 0 150");
+			RunUntil(() => Vector3.Distance(start, pawn.transform.position) > 0.5f, 60);
+			Quaternion facing = pawn.transform.rotation;
+			Line("drag RotateButton 150 0");
+			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
+			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
+			TimeOutToResult(g, "BackButton");
+			Press("BackButton");
+			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
+		}
+
 		[Fact]
 		public void Defense_SurvivingToTheTimeOutIsAVictory()
 		{
@@ -266,24 +306,13 @@ namespace Game.Tests
 			using var server = new LocalGameServer(true).ReplyTo(new Pb.PBDedicatedServer().CmdNo, new Pb.PBDedicatedServerResp { status = Pb.PBDedicatedServerResp.Status.SUCCESS, RoomId = 42, RoomNumberTeam0 = "12345" });
 			Host.SceneTable.Register();
 			Host.SceneTable.Start("DebugBattleMenu");
-			void Line(string i_Line, string i_Name, string i_Answer = "pressed")
-			{
-				RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
-				Assert.StartsWith(i_Answer, Host.Presses.Handle(i_Line));
-			}
-			Line("set dropdownGameMode BattleRoyal", "dropdownGameMode", "set");
+			Line("set dropdownGameMode BattleRoyal");
 			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
-				Line("press " + name, name);
-			var g = Mode<CGameInfoOnline_BattleRoyal>();
-			EngineHost.FrameStep = 1f;
-			RunUntil(() => g.IsMatchEnd, 1200);
-			EngineHost.FrameStep = 1f / 60f;
-			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
-			int frame = 0;
-			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains("ActionButton"); }, 1200);
+				Press(name);
+			TimeOutToResult(Mode<CGameInfoOnline_BattleRoyal>(), "ActionButton");
 			string room = null;
 			SceneManager.sceneLoaded += (scene, mode) => room ??= scene.name + " in " + PhotonNetwork.room?.name;
-			Line("press ActionButton", "ActionButton");
+			Press("ActionButton");
 			uint launch = new Pb.PBDedicatedServer().CmdNo;
 			RunUntil(() => server.Requests.Any(r => LocalGameServer.CommandOf(r) == launch), 600);
 			// the room the server named is made and joined, then the matching scene opens
