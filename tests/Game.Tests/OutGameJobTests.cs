@@ -88,11 +88,12 @@ namespace Game.Tests
 
 		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
 		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
-		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it
+		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it;
+		// then, back home, a character's story that names no script goes to its own room without the first's script
 		[Fact]
-		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsMatchingRoom_WhereAChatLineIsSentAndABoostSet()
+		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsMatchingRoom_WhereAChatLineIsSentAndABoostSet_ThenAStoryWithNoScriptPlaysNone()
 		{
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
@@ -121,6 +122,15 @@ namespace Game.Tests
 			Press("BoostItemList/List/Content/0/Button");
 			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
 			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
+			// home again, and a character's story, which names no script: it plays none of the first's, on to its own room
+			Press("HomeButton");
+			Press("Story");
+			Press("charaStoryButton");
+			Press("charaListRoot/List/Content/0/Button");
+			Press("storyListWindow/List/Content/0/Button");
+			Press("BattleStartButton");
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(101, CSystemManager.Instance.GameConfig.m_GameSettings.storyId);
 		}
 
 		// the clan: a keyword search lists the server's clans; a create with no name is refused, one with a name and the
