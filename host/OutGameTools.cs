@@ -177,8 +177,9 @@ namespace Host
 				grid.FillAllGridElements(ref cell);
 				Blanks.Set(o, "m_FieldGrid", grid);
 			});
-			foreach (string mesh in new[] { "AreaIndicator", "ME_ObjMoveArrow" })
-				Prefab("Prefabs/3DUI/" + mesh, new string[0], root => root.AddComponent<MeshRenderer>());
+			Prefab("Prefabs/3DUI/AreaIndicator", new string[0], root => root.AddComponent<MeshRenderer>());
+			// the move arrow: its mesh with its material, and the touch trigger whose release and long press the editor listens to
+			Prefab("Prefabs/3DUI/ME_ObjMoveArrow", new[] { "CUIEventTrigger" }, root => root.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("ME_ObjMoveArrow")));
 			foreach (string name in new[] { "Category", "Object", "Basemap" })
 				Prefab("Prefabs/UI/MapEditor/Btn" + name, new string[0], root =>
 				{
