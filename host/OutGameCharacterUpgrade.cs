@@ -1,6 +1,7 @@
 // The upgrade room's character upgrade window that the room loads by path: the character list with its row template
 // (a row's button passes the row to OnClickUpgradeButton), the hidden detail window with a material column for the
 // shipped chip, its decide and return buttons, the confirm dialogue's OK and cancel, the level's parameter panel, and the level-up animation hidden.
+// The character custom over home: the header's back button and the state that the custom's sub-buttons push.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -50,6 +51,20 @@ namespace Host
 				Wire(dialogue, "OkButton", "OnClickDecideButton");
 				Wire(dialogue, "CancelButton", "OnClickCancelButton");
 				detail.gameObject.SetActive(false);
+			});
+			// home's header: its back button runs the back stack
+			Blanks.Shape<HeaderTitle>(h => Blanks.Set(h, "m_BackButton", Wire(h.gameObject, "BackButton", "OnClickBackButton")));
+			// the custom's sub-buttons (the weapon slots, clothes, chat, character) push home's state with the home button,
+			// which the custom's back() pops when the window closes
+			Scene("CharacterCustom", null, roots =>
+			{
+				foreach (string path in new[] { "SelectClothes", "SelectChat", "SelectCharacter", "WeaponPage/Item0/SlotButton", "WeaponPage/Item1/SlotButton", "WeaponPage/Item2/SlotButton", "WeaponPage/Item3/SlotButton" })
+				{
+					var state = new HomeSceneState();
+					state.SetShowComponentList(HomeSceneComponent.HeaderTitle);
+					state.SetShowComponentList(HomeSceneComponent.HomeButton);
+					Blanks.Set(Blanks.Add<Button>(roots[0], path).gameObject.AddComponent<HomeSceneUIStatusButton>(), "_state", state);
+				}
 			});
 		}
 	}

@@ -32,6 +32,7 @@ namespace Host
 				Blanks.SetIfNull(panel, "m_HomeButton", Blanks.Add<TemplateButtonController>(panel.gameObject, "HomeButton"));
 				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
 				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
+				Wire(panel.gameObject, "RecoverStaminaButton", "OpenRecoverStaminaWindow");
 			});
 			// my page's name and comment fields, with the placeholders whose text the page sets
 			Blanks.Shape<CUI_MyPage>(page =>

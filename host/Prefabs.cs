@@ -17,8 +17,9 @@ namespace Host
 				var canvas = root.GetComponent<CUIStaticCanvas>();
 				Blanks.Set(canvas, "m_blackLayer", Cover(root, "blackLayer"));
 				Blanks.Set(canvas, "m_NowLoadingCanvasGroup", Cover(root, "NowLoadingCanvasGroup"));
-				// the gold list opens itself (OpenList)
+				// the gold list opens itself (OpenList); its close button closes it
 				var gold = Blanks.Add<ShopGoldListPanel>(root, "GoldPanel");
+				Wire(gold.gameObject, "CloseButton", "CloseList");
 				gold.gameObject.SetActive(false);
 				Blanks.Set(canvas, "GoldPanel", gold);
 			});

@@ -75,10 +75,6 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 		CUITutorialAdventure.GetInstanceWithCheck(ETutorialFirstView.CharacterUpgradeSelect);
 
 		CharacterList.Open();
-		// the player's characters fill the list's rows
-		var dataList = new List<CUICharacterUpgradeScrollData>();
-		SaveMan.UserData.ForEachCharacterData(data => { dataList.Add(new CUICharacterUpgradeScrollData(data)); return true; });
-		CharacterList.GetComponentInChildren<CUICharacterUpgradeScrollController>().SetDataList(dataList);
 	}
 	
 	public void SetMaterialManeger(CUICharacterUpgradeScrollData inData)

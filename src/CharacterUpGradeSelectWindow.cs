@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,5 +12,9 @@ public class CharacterUpGradeSelectWindow : MonoBehaviour
 	{
 		gameObject.SetActive( true );
 		m_Animator.ValidAction( anim => anim.Play( GameDef.IntroSubSceneAnimationName ) );
+		// the player's characters fill the list's rows
+		var dataList = new List<CUICharacterUpgradeScrollData>();
+		CMonoSingleton<CSaveDataManager>.Instance.UserData.ForEachCharacterData( data => { dataList.Add( new CUICharacterUpgradeScrollData( data ) ); return true; } );
+		GetComponentInChildren<CUICharacterUpgradeScrollController>().SetDataList( dataList );
 	}
 }

@@ -20,6 +20,12 @@ public class HeaderTitle : MonoBehaviour
 		( ( m_TitleRoot != null ) ? m_TitleRoot : gameObject ).SetActive( i_Visible );
 	}
 
+	// the back button runs the back stack, as the screens' own back buttons do
+	public void OnClickBackButton()
+	{
+		BackHistoryManager.Instance.InvokeAction();
+	}
+
 	public void SetEnableBackButton( bool i_Enable )
 	{
 		if( m_BackButton != null ) m_BackButton.gameObject.SetActive( i_Enable );
