@@ -1,6 +1,6 @@
 // The upgrade room's windows beyond the tool screens' entries: the decompose window that the room loads by path,
 // the item rows that the result windows copy, the character upgrade's material column, the room's weapon upgrade
-// button and the weapon upgrade's material column and result rows.
+// button and back button, the weapon upgrade's material column and result rows, and home's repaired weapons' list.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,6 +29,18 @@ namespace Host
 			{
 				var room = roots[1].GetComponent<CUIUpgradeRoom>();
 				Blanks.Add<Button>(roots[1], "WeaponUpgrade").onClick.AddListener(room.OnClickWeaponUpGrade);
+				Wire(roots[1], "BackButton", "OnClicKBackButton");
+			});
+			// the repaired weapons' list that home opens: its rows and its finish button
+			Prefab("Prefabs/UI/OutGame/WeaponListWindow", new[] { "WeaponListWindow" }, root =>
+			{
+				root.AddComponent<RectTransform>();
+				var list = Blanks.Add<SelectWeaponListController>(ScrollView(root, "List"), "Content");
+				Blanks.Set(root.GetComponent<WeaponListWindow>(), "dataListController", list);
+				var row = Blanks.Add<SelectWeaponListNode>(list.gameObject, "Item");
+				Blanks.Fill(row.gameObject);
+				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+				Wire(root, "RepairFinshButton", "OnClickRepairFinshButton");
 			});
 			// the status view's nine parameter columns, each with its rise mark in a row
 			Blanks.Shape<WeaponReinforceStatusParam>(v =>
