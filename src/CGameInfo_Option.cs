@@ -33,6 +33,8 @@ public class CGameInfo_Option : AGameInfoOutGame
         {
             m_NextScene = "home";
         });
+        // the back action leaves the screen, as the item box's does
+        BackHistoryManager.Instance.AddAction(OnBackScene);
     }
 
     /// <summary>

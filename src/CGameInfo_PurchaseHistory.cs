@@ -96,6 +96,8 @@ public class CGameInfo_PurchaseHistory : AGameInfoOutGame
 	protected override void Start()
 	{
 		base.Start();
+		// the back action leaves the screen, as the item box's does
+		BackHistoryManager.Instance.AddAction(OnHomeButtonClick);
     }
 	public void OnClick_Close()
 	{
