@@ -62,31 +62,6 @@ namespace Game.Tests
 			Assert.Empty(errors);
 		}
 
-		// the boost page lists the shipped products; the user presses the Gold-priced one and buys it with Gold, and
-		// short of Gold, accepts the window that offers the Gold shop
-		[Fact]
-		public void AGoldPurchaseShortOfGold_OpensTheGoldShopWhenTheUserAccepts_AndItsHomeButtonGoesHome()
-		{
-			using var server = StoredPlayer();
-			var errors = StartHome();
-			Opened<CGameInfo_Home>("home");
-			Line("press SubMenu", "SubMenu");
-			Line("press Shop", "Shop");
-			Opened<CGameInfo_Shop>("ShopDev");
-			Line("press TabBOOSTITEM/Button", "TabBOOSTITEM/Button");
-			Line("press TabBOOSTITEM/Page/List/Content/0", "0");
-			// a window takes presses once it has opened
-			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
-			RunUntil(() => TestTree.Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("press GoldButotn", "GoldButotn");
-			RunUntil(() => TestTree.Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("press OkButton", "OkButton");
-			Opened<CGameInfo_ShopGold>("Shop_gold");
-			Line("press HomeButton", "HomeButton");
-			Opened<CGameInfo_Home>("home");
-			Assert.Empty(errors);
-		}
-
 		// home's sync, a window after another: the unlock panels end at taps, the rank change closes, the review's
 		// answer goes to the server (and the store opens), the information closes, the opened-treasure notice is declined
 		[Fact]

@@ -30,28 +30,28 @@ namespace Game.Tests
 			Assert.Contains(new PBSellItem().CmdNo, Commands(server));
 		}
 
+		// each page lists its kind of item; a plate's button opens its detail, the chat's for the character it names; the
+		// costume page's category strip shows the next character's costumes
 		[Fact]
-		public void TheGoldShopsShopRow_OpensTheWeaponList_WhoseRowsBuyButtonBuysAWeaponWithMedals()
+		public void EachPagesRowOpensItsDetail_AndTheCategoryStripPicksItsCategory()
 		{
-			PastTheTutorial(",\"Medal\":1200,\"GiftGold\":0,\"BuyGold\":0");
+			PastTheTutorial(",\"PBPlayerItemResp\":{\"Items\":[{\"Id\":101,\"ItemType\":5,\"Num\":1},{\"Id\":2,\"ItemType\":3,\"Num\":1},{\"Id\":901,\"ItemType\":1,\"Num\":5},{\"Id\":1,\"ItemType\":2,\"Num\":1}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			// the shop's boost item, short of Gold, offers the gold shop
-			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Press(name);
-			var shop = Object.FindObjectOfType<CUIShopManager>();
-			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Press("GoldButotn");
-			var offer = Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin");
-			RunUntil(() => offer.WindowState == AUIMessageWin.EWindowState.Opened);
-			Press("UICmnMsgWin/ButtonSetB/OkButton");
-			foreach (string name in new[] { "ShopTopWindow/CategoryList/Shop", "SubCategoryList/Weapon", "WeaponListPanel/List/Content/0/Node/BuyButton" }) Press(name);
-			var buy = Object.FindObjectOfType<ShopTopWindow>().GetComponentInChildren<ShopBuyController>(true);
-			RunUntil(() => Get<CUIShopProductDetailWin>(buy, "detailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Press("MedalButton");
-			var confirm = Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin");
-			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
-			Press("BuyController/UICmnMsgWin/ButtonSetB/OkButton");
-			RunUntil(() => Commands(server).Contains(new PBShoppingItem().CmdNo));
+			Press("SubMenu");
+			Press("ItemBox");
+			var box = Object.FindObjectOfType<CUI_NewItemBox>();
+			foreach (var (tab, window, text, name) in new[] { ("CLOTHES", "m_CostumeDataWindow", "m_ClothesNameText", "TohkaTops"), ("MAP", "m_DataWindow", "m_MapName", "BaseMapB"),
+				("MATERIAL", "m_DataWindow", "m_NameText", "Scrap"), ("RADIO_CHAT", "m_DataWindow", "m_NameText", "Tohka Thanks") })
+			{
+				Press("Tab" + tab + "/Button");
+				Press("Tab" + tab + "/Page/Scroll/Content/0/Plate0/Button");
+				var page = box.transform.Find("Tab" + tab + "/Page").GetComponent<MonoBehaviour>();
+				Assert.Equal(name, Get<UnityEngine.UI.Text>(Get<Component>(page, window), text).text);
+			}
+			Press("TabCLOTHES/Button");
+			Press("TabCLOTHES/Page/CategoryTabScrollEx/1");
+			Assert.Equal(2, Get<int>(box.transform.Find("TabCLOTHES/Page").GetComponent<CUI_NewItemBoxCostume>(), "m_CurrentDispCharacterId"));
 		}
 	}
 }

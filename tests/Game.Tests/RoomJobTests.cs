@@ -11,9 +11,6 @@ namespace Game.Tests
 	// The out-game rooms' jobs as the user does them: typed presses from home
 	public class RoomJobTests : EngineTest
 	{
-		// the shipped rifle
-		const int Rifle = 16777472;
-
 		public override void Dispose()
 		{
 			HomeSceneManager.instance = null;
@@ -70,7 +67,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GoldShop_OpensItsListOnEntry_APurchaseIsAgeCheckedRefusingAnEmptyYear_ThenEndsUnpaid()
+		public void GoldShop_OpensItsListOnEntry_APurchaseIsAgeCheckedRefusingAnEmptyYear_ThenEndsUnpaid_ItsShopRowBuysAWeaponWithMedals()
 		{
 			Player("'Medal':1000,'BuyGold':0,'PBShopListResp':{'PaidItems':[{'ProductId':'gold_120','Name':'120 Gold','Value':120}]}");
 			uint age = new PBAgeCheck().CmdNo, input = new PBAgeInput().CmdNo;
@@ -105,6 +102,14 @@ namespace Game.Tests
 			Assert.Equal(new[] { age, input, age }, Commands(server).Where(c => c == age || c == input));
 			Assert.Equal(1990, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput()).Year);
 			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
+			// the top window's Shop row: its weapon list's row buys the shipped rifle with Medals
+			Answer(msg, "ButtonSetA/OkButton");
+			foreach (string name in new[] { "ShopTopWindow/CategoryList/Shop", "SubCategoryList/Weapon", "WeaponListPanel/List/Content/0/Node/BuyButton" }) Press(name);
+			var buy = UnityEngine.Object.FindObjectOfType<ShopTopWindow>().GetComponentInChildren<ShopBuyController>(true);
+			RunUntil(() => Get<CUIShopProductDetailWin>(buy, "detailWin").WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("MedalButton");
+			Answer(Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin"), "ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Contains(new PBShoppingItem().CmdNo));
 		}
 
 		[Fact]

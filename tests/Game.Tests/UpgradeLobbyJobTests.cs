@@ -16,22 +16,27 @@ namespace Game.Tests
 		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
 		{
 			uint generate = new PBMigrationCodeGenerate().CmdNo;
-			using var server = new LocalGameServer().ReplyTo(generate, new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
-			Host.SceneTable.Register();
-			SceneManager.LoadScene("DataConvert");
-			CGameInfo_DataConvert info = null;
-			RunUntil(() => (info = UnityEngine.Object.FindObjectOfType<CGameInfo_DataConvert>()) != null && info.IsMatchInProgress);
-			InputField pass = Get<InputField>(info, "m_PasswordField"), again = Get<InputField>(info, "m_PasswordResnter");
+			PastTheTutorial();
+			using var server = new LocalGameServer(true).ReplyTo(generate, new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
+			TitleToHome();
+			Press("SubMenu");
+			Press("DataConvert");
+			var info = UnityEngine.Object.FindObjectOfType<CGameInfo_DataConvert>();
 			var code = Get<Text>(info, "m_CodeText");
+			var refused = Get<CUICmnMessageWin>(info, "m_CommonWindow");
 			foreach (var (p, a) in new[] { ("short7x", "short7x"), ("thirteen13131", "thirteen13131"), ("password1", "password2") })
 			{
-				pass.text = p; again.text = a;
-				info.OnGenerate();
+				Line("type PasswordField " + p);
+				Line("type PasswordResnter " + a);
+				Press("GenerateButton");
+				RunUntil(() => refused.WindowState == AUIMessageWin.EWindowState.Opened);
+				Press("CommonWindow/ButtonSetA/OkButton");
+				RunUntil(() => refused.WindowState == AUIMessageWin.EWindowState.Closed);
 			}
-			EngineHost.Run(5);
 			Assert.DoesNotContain(server.Requests, r => LocalGameServer.CommandOf(r) == generate);
-			pass.text = again.text = "password1";
-			info.OnGenerate();
+			Line("type PasswordField password1");
+			Line("type PasswordResnter password1");
+			Press("GenerateButton");
 			RunUntil(() => code.text == "ABCD1234EFGH");
 			var form = server.Requests.Single(r => LocalGameServer.CommandOf(r) == generate);
 			// the fields upper-case what is typed
@@ -75,25 +80,23 @@ namespace Game.Tests
 		public void TreasureBox_ReceiveAddsTheRewardsAndClearsTheOpeningFlag()
 		{
 			uint receipt = new PBTreasureOpenReceipt().CmdNo;
-			using var server = new LocalGameServer()
-				.ReplyTo(receipt, new PBTreasureOpenReceiptResp { status = PBTreasureOpenReceiptResp.Status.SUCCESS, ReceiveItems = new List<PBTreasureOpenReceiptResp.ReceiveItem> { new PBTreasureOpenReceiptResp.ReceiveItem { RewardType = (int)EReceiveBoxItemType.MEDAL, Num = 300 } } });
+			PastTheTutorial(",\"PBViewedListResp\":{\"ViewedTutorialPage\":[15,16,21]},\"PBTreasureListResp\":{\"TreasureBoxes\":[{\"Id\":9,\"Name\":\"box\",\"Status\":\"OPENED\"}]}," +
+				"\"PBTreasureOpenReceiptResp\":{\"ReceiveItems\":[{\"RewardType\":6,\"Num\":300}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
 			var user = CMonoSingleton<CSaveDataManager>.Instance.UserData;
 			user.SetTreasureBoxOpen(true);
 			uint medals = user.GMoney;
-			Host.SceneTable.Register();
-			SceneManager.LoadScene("TreasureBox");
-			RunUntil(() => AGameInfo.Current is CGameInfo_TreasureBox info && info.IsMatchInProgress);
-			var ctrl = Get<TreasureOpenWindowController>(UnityEngine.Object.FindObjectOfType<TreasureBoxList>(), "treasureOpenWindowController");
+			Press("SideMenu/TreasureBox");
+			var boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>();
+			var ctrl = Get<TreasureOpenWindowController>(boxes, "treasureOpenWindowController");
+			RunUntil(() => Get<List<TreasureBoxNode>>(boxes, "nodeList")[0].CacheData != null);
 			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
-			bool changed = false;
-			ctrl.OpenFromTreasureMenu(new PBTreasureListResp.TreasureBox { Id = 9, Name = "box", Status = PBTreasureListResp.TreasureBox.BoxStatus.OPENED }, false, c => changed = c);
-			ctrl.OnClickRecieveButton();
+			Press("Box0/OpenedFrame/ReceiveButton");
 			RunUntil(() => result.WindowState != AUIMessageWin.EWindowState.Closed);
 			Assert.Equal(medals + 300, user.GMoney);
 			Assert.False(user.EnableNowOpenTreasureBox());
 			Assert.Equal(9, PBTreasureOpenReceipt.Deserialize(Convert.FromHexString(server.Requests.First(r => LocalGameServer.CommandOf(r) == receipt)["send2"]), new PBTreasureOpenReceipt()).Id);
-			BackHistoryManager.Instance.InvokeAction();
-			RunUntil(() => changed);
 		}
 	}
 }
