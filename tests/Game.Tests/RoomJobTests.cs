@@ -33,14 +33,19 @@ namespace Game.Tests
 			"{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}";
 
 		[Fact]
-		public void WeaponRepair_StartedForMedals_SpeedUpRefusedForTooLittleGold_ThenSpedUp_AnEndedOneReceived()
+		public void WeaponRepair_AnEndedOneReceivedFromHomesList_StartedForMedals_SpeedUpRefusedForTooLittleGold_ThenSpedUp()
 		{
 			long now = DateTime.UtcNow.Ticks;
-			Player("'Medal':1000,'BuyGold':0," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
+			Player("'Medal':1000,'BuyGold':0,'PBPlayerInfoHomeResp':{'RepairedWeaponIds':[56]}," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
 				"},'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
 			uint repair = new PBWeaponRepair().CmdNo, speed = new PBWeaponSpeedRepair().CmdNo, receipt = new PBWeaponRepairReceipt().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
+			// home lists the repaired rifle after the unlock panels: its finish button receives it
+			Press("StoryUnlockPanel");
+			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : Host.Presses.Handle("").Contains("RepairFinshButton"), 1800);
+			Press("RepairFinshButton");
+			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
 			// home's upgrade button, the room's repair, the worn rifle's row
 			Press("MainMenu/WeaponUpgrade");
 			Press("WeaponRepair");
@@ -60,10 +65,7 @@ namespace Game.Tests
 			Press("SpeedRepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => User.GetWeaponData(55).Fatigue == 0f);
-			Press("Content/1/Button");
-			Press("FinishRepairButton");
-			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
-			Assert.Equal(new[] { repair, speed, receipt }, Commands(server).Where(c => c == repair || c == speed || c == receipt));
+			Assert.Equal(new[] { receipt, repair, speed }, Commands(server).Where(c => c == repair || c == speed || c == receipt));
 		}
 
 		[Fact]
@@ -108,7 +110,9 @@ namespace Game.Tests
 			var buy = UnityEngine.Object.FindObjectOfType<ShopTopWindow>().GetComponentInChildren<ShopBuyController>(true);
 			RunUntil(() => Get<CUIShopProductDetailWin>(buy, "detailWin").WindowState == AUIMessageWin.EWindowState.Opened);
 			Press("MedalButton");
-			Answer(Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin"), "ButtonSetB/OkButton");
+			var confirm = Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin");
+			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("BuyController/UICmnMsgWin/ButtonSetB/OkButton");
 			RunUntil(() => Commands(server).Contains(new PBShoppingItem().CmdNo));
 		}
 
@@ -187,6 +191,8 @@ namespace Game.Tests
 				RunUntil(() => Commands(server).Contains(new PBCustomizeWeapon().CmdNo));
 				Assert.Equal(31, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeWeapon().CmdNo), new PBCustomizeWeapon()).Slot1Id);
 				EngineHost.Run(30);
+				// the custom's state, pushed by the slot, was popped: home's button stays
+				Assert.Contains("HomeButton", Host.Presses.Handle(""));
 			}
 			EngineHost.Reset();
 			using (var server = new LocalGameServer(true))
@@ -234,7 +240,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
 		}
 		[Fact]
-		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot()
+		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot_TheHeadersBackSendsTheSlots()
 		{
 			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':1,'ItemType':2,'Num':1},{'Id':2,'ItemType':2,'Num':1}]}," +
 				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1,'Radio1Id':1,'Radio2Id':2}]}");
@@ -245,6 +251,10 @@ namespace Game.Tests
 			Press("Content/0/Button");
 			var chara = User.GetCharacterData(User.PlayCharacterId);
 			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
+			// the header's back button closes the window, which sends the slots
+			Press("headerTitle/BackButton");
+			RunUntil(() => Commands(server).Contains(new PBCustomizeRadio().CmdNo));
+			Assert.Equal(0, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeRadio().CmdNo), new PBCustomizeRadio()).Radio2Id);
 		}
 		[Fact]
 		public void CharacterCustom_TheNextCharacterDecidedInTheSelectIsSentAndPlayed()
