@@ -30,6 +30,7 @@ namespace Host
 				Blanks.SetIfNull(panel, "m_HomeButton", Blanks.Add<TemplateButtonController>(panel.gameObject, "HomeButton"));
 				var home = Blanks.Field(typeof(CUIFundagePanel), "m_HomeButton").GetValue(panel) as Component;
 				if (!home.GetComponent<HomeSceneReturnButton>()) home.gameObject.AddComponent<HomeSceneReturnButton>();
+				Wire(panel.gameObject, "RecoverStaminaButton", "OpenRecoverStaminaWindow");
 			});
 			// the invite code's number keys (0 to 9, then the clear key) and the clan call list's first row
 			Scene("Cooperation", null, roots =>

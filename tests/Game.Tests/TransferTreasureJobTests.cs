@@ -103,7 +103,7 @@ namespace Game.Tests
 			uint medals = User.GMoney;
 			foreach (var expected in new[] { false, true })
 			{
-				Press("Plate0/ThisButton");
+				Press("Plate0/Button");
 				Press("SellButton");
 				RunUntil(() => Shows(win, "売却確認"));
 				Assert.StartsWith("TohkaTopsを売却します。", Message(win));
