@@ -88,7 +88,8 @@ namespace Game.Tests
 			user.SetTreasureBoxOpen(true);
 			uint medals = user.GMoney;
 			Press("SideMenu/TreasureBox");
-			var boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>();
+			TreasureBoxList boxes = null;
+			RunUntil(() => (boxes = UnityEngine.Object.FindObjectOfType<TreasureBoxList>()) != null);
 			var ctrl = Get<TreasureOpenWindowController>(boxes, "treasureOpenWindowController");
 			RunUntil(() => Get<List<TreasureBoxNode>>(boxes, "nodeList")[0].CacheData != null);
 			var result = Get<TreasureOpenResultWin>(ctrl, "treasureOpenResult");
