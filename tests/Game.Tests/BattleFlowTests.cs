@@ -208,39 +208,45 @@ namespace Game.Tests
 			GoesBack();
 		}
 	
+		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
+		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
+		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it;
+		// the leader alone sorties into the co-op mode, which ends at its time-out; then, back home, a character's story
+		// that names no script goes to its own room without the first's script
 		[Fact]
-		public void Story_FromHome_TheLeaderAloneSortiesFromItsMatchingRoom_IntoTheCoopMode_WhichEndsAtItsTimeOut()
+		public void Story_APickedStoryPlaysItsScenario_ToItsMatchingRoom_WithChatAndBoost_TheLeaderAloneSorties_ThenAStoryWithNoScriptPlaysNone()
 		{
-			// the first story, listed by the stored player's clear data
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1}]");
+			PastTheTutorial(",\"Stamina\":50,\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
 			using var server = new LocalGameServer(true);
-			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-			User.PlayCharacterId = 1;
-			// the asset host that login names, which the story's downloads ask
+			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			SceneManager.LoadScene("home");
-			CGameInfo_Home home = null;
-			RunUntil(() => (home = UnityEngine.Object.FindObjectOfType<CGameInfo_Home>()) != null && home.IsMatchInProgress);
-			// the story select opens over home once home has its first state
-			RunUntil(() => Get<System.Collections.Generic.Stack<HomeSceneState>>(HomeSceneManager.instance, "stateStack").Count > 0);
-			Press("Story");
-			CGameInfo_StorySelect select = null;
-			RunUntil(() => (select = UnityEngine.Object.FindObjectOfType<CGameInfo_StorySelect>()) != null && select.IsMatchInProgress);
-			// the first story's battle start: its scenario, skipped, leads to its matching room
-			foreach (string name in new[] { "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
+			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
 				Press(name);
 			CGameInfo_Adventure adventure = null;
-			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null && adventure.IsMatchInProgress);
+			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null);
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
-			Click(Get<Button>(adventure, "mBtn_Skip"));
-			CUIMatchingRoom room = null;
-			RunUntil(() => (room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>()) != null && Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton").interactable, 1200);
+			Press("TouchCollider");
+			Press("Btn_Log");
+			EngineHost.Step();
+			Assert.Equal("Training starts now.", adventure.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_Log" && t.transform.parent.name == "Log00").text);
+			Press("Btn_Close");
+			Press("TouchCollider");
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
+			CUserReplicationInfo uri = null;
+			RunUntil(() => (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null, 1800);
+			var room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>();
+			Press("ChatButton");
+			Line("type InputField Hello all");
+			Press("Send");
+			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
+			Press("BoostSlot0");
+			Press("BoostItemList/List/Content/0/Button");
+			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
+			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
 			Assert.True(PhotonNetwork.isMasterClient);
-			// the story's 10 stamina (it names no bot of the player's team)
-			User.Stamina = 50;
-			Click(Get<Button>(Get<object>(room, "m_Buttons"), "m_SortieButton"));
+			// the sortie takes the story's 10 stamina (it names no bot of the player's team)
+			Press("SortieButton");
 			var g = Mode<CGameInfoOnline_Annihilation>();
 			Assert.True(g.IsCoopGame);
 			Assert.Equal(40u, User.Stamina);
@@ -252,6 +258,11 @@ namespace Game.Tests
 			EngineHost.FrameStep = 1f / 60f;
 			ResultShows(EBattleResult.Lose);
 			GoesBack();
+			// home again, and a character's story, which names no script: it plays none of the first's, on to its own room
+			foreach (string name in new[] { "Story", "charaStoryButton", "charaListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
+				Press(name);
+			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
+			Assert.Equal(101, CSystemManager.Instance.GameConfig.m_GameSettings.storyId);
 		}
 
 		[Fact]

@@ -86,53 +86,6 @@ namespace Game.Tests
 			Assert.Equal((0.4f, true, false), (config.BgmVolume, config.BgmMute, CMonoSingleton<NotificationManager>.Instance.IsActiveLocalNotification(NotificationManager.LocalNotificationType.Battle)));
 		}
 
-		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
-		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
-		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it;
-		// then, back home, a character's story that names no script goes to its own room without the first's script
-		[Fact]
-		public void Story_APickedStoryPlaysItsScenarioByTouches_ToItsMatchingRoom_WhereAChatLineIsSentAndABoostSet_ThenAStoryWithNoScriptPlaysNone()
-		{
-			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			Press("Story");
-			Press("mainStoryButton");
-			Press("capterListRoot/List/Content/0/Button");
-			Press("storyListWindow/List/Content/0/Button");
-			var adventure = Pressed<CGameInfo_Adventure>("BattleStartButton");
-			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
-			Pressed<CGameInfo_Adventure>("TouchCollider");
-			Pressed<CGameInfo_Adventure>("Btn_Log");
-			EngineHost.Step();
-			Assert.Equal("Training starts now.", adventure.GetComponentsInChildren<Text>(true).First(t => t.name == "txt_Log" && t.transform.parent.name == "Log00").text);
-			Pressed<CGameInfo_Adventure>("Btn_Close");
-			Pressed<CGameInfo_Adventure>("TouchCollider");
-			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
-			Assert.Equal(1, User.GetLastPlayStoryId(EStoryType.Main));
-			CUserReplicationInfo uri = null;
-			RunUntil(() => (uri = CNetworkManager.Instance.GetMyUserReplicationInfo()) != null, 1800);
-			var room = UnityEngine.Object.FindObjectOfType<CUIMatchingRoom>();
-			Press("ChatButton");
-			Line("type InputField Hello all");
-			Press("Send");
-			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
-			Press("BoostSlot0");
-			Press("BoostItemList/List/Content/0/Button");
-			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
-			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
-			// home again, and a character's story, which names no script: it plays none of the first's, on to its own room
-			Press("HomeButton");
-			Press("Story");
-			Press("charaStoryButton");
-			Press("charaListRoot/List/Content/0/Button");
-			Press("storyListWindow/List/Content/0/Button");
-			Press("BattleStartButton");
-			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
-			Assert.Equal(101, CSystemManager.Instance.GameConfig.m_GameSettings.storyId);
-		}
-
 		// the clan: a keyword search lists the server's clans; a create with no name is refused, one with a name and the
 		// emblem's two parts picked in its window is sent, and the clan's page lists the player as its leader, with the
 		// information and greet pop-ups
