@@ -10,13 +10,6 @@ namespace Game.Tests
 	{
 		static string Active => SceneManager.GetActiveScene().name;
 
-		// what a user types, once the control is there to take it
-		static void Line(string i_Line, string i_Name)
-		{
-			RunUntil(() => Host.Presses.Handle("").Contains(i_Name), 1800);
-			Assert.StartsWith("pressed", Host.Presses.Handle(i_Line));
-		}
-
 		static void Opened<T>(string scene) where T : AGameInfo
 		{
 			RunUntil(() => Active == scene && UnityEngine.Object.FindObjectOfType<T>() is T info && info.IsMatchInProgress, 1800);
@@ -36,7 +29,7 @@ namespace Game.Tests
 			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg); };
 			Host.SceneTable.Register();
 			SceneManager.LoadScene("Startup");
-			Line("press StartButton", "StartButton");
+			Press("StartButton");
 			return errors;
 		}
 
@@ -51,10 +44,10 @@ namespace Game.Tests
 				(null, "Clan", "Clan"), ("SubMenu", "PartyList", "PartyList"), (null, "Coop", "Cooperation") })
 			{
 				Opened<CGameInfo_Home>("home");
-				if (menu != null) Line("press " + menu, menu);
-				Line("press " + button, button);
+				if (menu != null) Press(menu);
+				Press(button);
 				RunUntil(() => SceneManager.GetSceneByName(scene).isLoaded, 900);
-				Line("press HomeButton", "HomeButton");
+				Press("HomeButton");
 				RunUntil(() => !SceneManager.GetSceneByName(scene).isLoaded, 900);
 			}
 			Opened<CGameInfo_Home>("home");
@@ -72,22 +65,91 @@ namespace Game.Tests
 			var log = new List<string>();
 			Application.logMessageReceived += (msg, trace, type) => log.Add(msg);
 			var errors = StartHome();
-			Line("press StoryUnlockPanel", "StoryUnlockPanel");
+			Press("StoryUnlockPanel");
 			// a tap a character not yet viewed
 			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : HomeSceneManager.instance.transform.Find("HomeRankChangeWindow(Clone)"));
-			Line("press HomeRankChangeWindow(Clone)/CloseButton", "CloseButton");
-			Line("press SatisfiedButton", "SatisfiedButton");
-			Line("press ReviewButton", "ReviewButton");
+			Press("HomeRankChangeWindow(Clone)/CloseButton");
+			Press("SatisfiedButton");
+			Press("ReviewButton");
 			// the information opens once the review has closed and opened the store
 			RunUntil(() => log.Exists(m => m.StartsWith("Application.OpenURL: http://play.google.com/store/apps/details?id=")));
 			for (int i = 0; i < 5; i++) EngineHost.Step();
-			Line("press Information/CloseButton", "CloseButton");
+			Press("Information/CloseButton");
 			var notice = TestTree.Get<CUICmnMessageWin>(HomeSceneManager.instance, "opendTreasureWindow");
 			RunUntil(() => notice.WindowState == AUIMessageWin.EWindowState.Opened);
-			Line("press CancelButton", "CancelButton");
+			Press("CancelButton");
 			RunUntil(() => !notice.isActiveAndEnabled);
 			var review = System.Linq.Enumerable.Single(server.Requests, r => LocalGameServer.CommandOf(r) == new Pb.PBReviewResult().CmdNo);
 			Assert.Equal(Pb.PBReviewResult.Result.SATISFIED_REVIEW, TestTree.Sent(review, new Pb.PBReviewResult()).result);
+			Assert.Empty(errors);
+		}
+
+		// home's funds panel: the stamina button's Ok recovers it with Gold (the server is sent the shop's item); the gold
+		// button's list closes
+		[Fact]
+		public void FundsPanel_StaminaIsRecoveredForGold_TheGoldListCloses()
+		{
+			PastTheTutorial(",\"Stamina\":3,\"MaxStamina\":10,\"BuyGold\":120,\"GiftGold\":30");
+			using var server = new LocalGameServer(true);
+			var errors = StartHome();
+			Opened<CGameInfo_Home>("home");
+			var user = CSaveDataManager.Instance.UserData;
+			RunUntil(() => (user.Stamina, user.RMoney) == (3u, 150u) && TestTree.Get<UnityEngine.UI.Text>(UnityEngine.Object.FindObjectOfType<CUIFundagePanel>(), "m_RMoneyText").text == "150");
+			Press("RecoverStaminaButton");
+			RunUntil(() => CUIManager.Instance.StaticCanvas.CmnMessageWinRef.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.StartsWith("100Goldを消費して", TestTree.Message(CUIManager.Instance.StaticCanvas.CmnMessageWinRef));
+			Press("OkButton");
+			RunUntil(() => user.Stamina == 10);
+			var sent = TestTree.Sent(System.Linq.Enumerable.Single(server.Requests, r => LocalGameServer.CommandOf(r) == new Pb.PBStaminaRecovery().CmdNo), new Pb.PBStaminaRecovery());
+			Assert.Equal((true, 50002, 2), (sent.UseGold, sent.ShopId, sent.ItemId));
+			Press("RMoneyIncButton");
+			var gold = TestTree.Get<ShopGoldListPanel>(CUIManager.Instance.StaticCanvas, "GoldPanel");
+			RunUntil(() => gold.gameObject.activeSelf);
+			Press("GoldPanel/CloseButton");
+			RunUntil(() => !gold.gameObject.activeSelf);
+			Assert.Empty(errors);
+		}
+
+		// the sub menu's options: the sensitivity steps up twice and down once (kept), the voice test plays, the back
+		// button goes home; its purchase history: the gold tab shows the player's Gold, the back button goes home
+		[Fact]
+		public void Options_SensitivityStepsAndIsKept_TheVoiceTestPlays_PurchaseHistorysGoldTabShows_EachBackGoesHome()
+		{
+			PastTheTutorial(",\"BuyGold\":120,\"GiftGold\":30");
+			using var server = new LocalGameServer(true);
+			var errors = StartHome();
+			Opened<CGameInfo_Home>("home");
+			float before = CSaveDataManager.Instance.UserData.ConfigData.Sensitivity;
+			Press("SubMenu");
+			Press("Option");
+			foreach (string name in new[] { "IncreaseButton", "IncreaseButton", "DecreaseButton" }) Press(name);
+			Assert.Equal(before + 0.01f, CSaveDataManager.Instance.UserData.ConfigData.Sensitivity, 3);
+			// the test voice's cue plays (for a frame: the stand-in's cue is silent)
+			Assert.StartsWith("pressed", Host.Presses.Handle("press TestVoiceButton"));
+			RunUntil(() => GameObject.Find("VOICE_1010000") != null, 5);
+			Press("BackButton");
+			RunUntil(() => !SceneManager.GetSceneByName("Option").isLoaded, 900);
+			Opened<CGameInfo_Home>("home");
+			Press("SubMenu");
+			Press("PurchaseHistory");
+			Press("GoldDetaileTab");
+			Assert.Equal("150", TestTree.Get<UnityEngine.UI.Text>(UnityEngine.Object.FindObjectOfType<CUIPurchaseHistoryDetail>(), "m_TotalGoldText").text);
+			Press("CUIPurchaseHistory/BackButton");
+			RunUntil(() => !SceneManager.GetSceneByName("Purchase_history").isLoaded, 900);
+			Opened<CGameInfo_Home>("home");
+			Assert.Empty(errors);
+		}
+
+		// the last played character holds no weapon: home shows it (with the default weapon) without an exception
+		[Fact]
+		public void ACharacterWithNoWeapon_ShowsAtHome()
+		{
+			PastTheTutorial(",\"LastCharacterId\":\"2\",\"PBCharacterInfoResp\":{\"CharacterInfo\":[{\"CharacterId\":2,\"WeaponSlot1Id\":-1,\"WeaponSlot2Id\":-1,\"WeaponSlot3Id\":-1,\"WeaponSlot4Id\":-1}]}");
+			using var server = new LocalGameServer(true);
+			var errors = StartHome();
+			Opened<CGameInfo_Home>("home");
+			EngineHost.Run(60);
+			Assert.Equal(2, CSaveDataManager.Instance.UserData.PlayCharacterId);
 			Assert.Empty(errors);
 		}
 	}

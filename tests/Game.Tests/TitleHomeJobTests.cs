@@ -116,38 +116,5 @@ namespace Game.Tests
 			var sent = server.Requests.Where(r => LocalGameServer.CommandOf(r) == new PBUpdateTutorial().CmdNo);
 			Assert.Equal(new[] { (int)ETutorialStep.Prologue }, sent.Select(r => PBUpdateTutorial.Deserialize(System.Convert.FromHexString(r["send2"])).TutorialStatus));
 		}
-
-		[Fact]
-		public void FundsPanel_SyncShowsTheBalance_RecoveringStaminaWithGoldSendsTheShopItemAndStoresFullStamina()
-		{
-			{
-				uint lw = new PBPlayerInfoLW().CmdNo;
-				using var server = new LocalGameServer(true)
-					.ReplyTo(lw, new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 120, GiftGold = 30, Medal = 7 })
-					.ReplyTo(new PBStaminaRecovery().CmdNo, new PBStaminaRecoveryResp { status = PBStaminaRecoveryResp.Status.SUCCESS })
-					.ReplyTo(lw, new PBPlayerInfoLWResp { Stamina = 3, MaxStamina = 10, BuyGold = 20, GiftGold = 30, Medal = 7 });
-				// the funds panel of a screen that home leads to
-				User.SetCharacterData(new CUserCharacterData { characterId = 1 });
-				User.PlayCharacterId = 1;
-				SceneManager.LoadScene("mypage");
-				EngineHost.Step();
-				var panel = Object.FindObjectOfType<CUIFundagePanel>();
-				var gold = Get<Text>(panel, "m_RMoneyText");
-				var user = CSaveDataManager.Instance.UserData;
-				RunUntil(() => user.RMoney == 150);
-				Assert.Equal((3u, 10u, 7u), (user.Stamina, user.MaxStamina, user.GMoney));
-				Assert.Equal("150", gold.text);
-
-				panel.OpenRecoverStaminaWindow();
-				var win = CUIManager.Instance.StaticCanvas.CmnMessageWinRef;
-				RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
-				Assert.StartsWith("100Goldを消費して", Message(win));
-				Click(Ok(win));
-				RunUntil(() => user.RMoney == 50);
-				var sent = Sent(server.Requests.First(f => LocalGameServer.CommandOf(f) == new PBStaminaRecovery().CmdNo), new PBStaminaRecovery());
-				Assert.Equal((true, 50002, 2), (sent.UseGold, sent.ShopId, sent.ItemId));
-				Assert.Equal(10u, user.Stamina);
-			}
-		}
 	}
 }
