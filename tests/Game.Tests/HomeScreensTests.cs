@@ -133,7 +133,9 @@ namespace Game.Tests
 			Press("SubMenu");
 			Press("PurchaseHistory");
 			Press("GoldDetaileTab");
-			Assert.Equal("150", TestTree.Get<UnityEngine.UI.Text>(UnityEngine.Object.FindObjectOfType<CUIPurchaseHistoryDetail>(), "m_TotalGoldText").text);
+			// the tab's top image gives way to the gold detail
+			var detail = UnityEngine.Object.FindObjectOfType<CUIPurchaseHistoryDetail>();
+			Assert.Equal((false, "150"), (TestTree.Get<GameObject>(detail, "m_BGTopImage").activeSelf, TestTree.Get<UnityEngine.UI.Text>(detail, "m_TotalGoldText").text));
 			Press("CUIPurchaseHistory/BackButton");
 			RunUntil(() => !SceneManager.GetSceneByName("Purchase_history").isLoaded, 900);
 			Opened<CGameInfo_Home>("home");
