@@ -33,7 +33,11 @@ namespace Host
 			int n = 0;
 			while (n < maxFrames && !EngineHost.QuitRequested)
 			{
-				while (s_lines.TryDequeue(out string line)) Console.WriteLine(Handle(line));
+				while (s_lines.TryDequeue(out string line))
+				{
+					// an exception in a handler that a press calls is logged and the frame goes on, as in the engine
+					try { Console.WriteLine(Handle(line)); } catch (Exception ex) { Debug.LogException(ex); }
+				}
 				EngineHost.Step();
 				n++;
 				// frames keep to real time, as the game's timeouts wait for the server in real time

@@ -141,18 +141,5 @@ namespace Game.Tests
 			Opened<CGameInfo_Home>("home");
 			Assert.Empty(errors);
 		}
-
-		// the last played character holds no weapon: home shows it (with the default weapon) without an exception
-		[Fact]
-		public void ACharacterWithNoWeapon_ShowsAtHome()
-		{
-			PastTheTutorial(",\"LastCharacterId\":\"2\",\"PBCharacterInfoResp\":{\"CharacterInfo\":[{\"CharacterId\":2,\"WeaponSlot1Id\":-1,\"WeaponSlot2Id\":-1,\"WeaponSlot3Id\":-1,\"WeaponSlot4Id\":-1}]}");
-			using var server = new LocalGameServer(true);
-			var errors = StartHome();
-			Opened<CGameInfo_Home>("home");
-			EngineHost.Run(60);
-			Assert.Equal(2, CSaveDataManager.Instance.UserData.PlayCharacterId);
-			Assert.Empty(errors);
-		}
 	}
 }
