@@ -40,12 +40,11 @@ namespace Host
 				}
 				var ranking = Frame<PlayerRanking>(page, "playerRanking", "PlayerRanking");
 				ranking.gameObject.SetActive(false);
-				var list = Blanks.Add<PlayerRankingScrollController>(ScrollView(ranking.gameObject, "List"), "Content");
-				Blanks.Set(ranking, "m_RankingContoroller", list);
-				var row = Blanks.Add<PlayerRankingScrollNode>(list.gameObject, "Item");
-				Blanks.Set(row, "playerRanking", ranking);
-				Wire(row.gameObject, "InfoButton", "OpenplayerInfoWindow");
-				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+				Blanks.Set(ranking, "m_RankingContoroller", RowList<PlayerRankingScrollController, PlayerRankingScrollNode>(ranking.gameObject, null, row =>
+				{
+					Blanks.Set(row, "playerRanking", ranking);
+					Wire(row.gameObject, "InfoButton", "OpenplayerInfoWindow");
+				}));
 				foreach (string f in new[] { "mRankingEmblem", "mRankingBgEmblem" })
 					Blanks.Set(ranking, f, new[] { 1, 2, 3 }.Select(i => Blanks.Add<Image>(ranking.gameObject, f.Substring(1) + i)).ToArray());
 				for (int i = 1; i <= 3; i++) Wire(Blanks.Add<Button>(ranking.gameObject, "RankingEmblem" + i), "Rank" + i + "InfoOpen");

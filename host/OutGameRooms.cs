@@ -214,12 +214,12 @@ namespace Host
 		}
 
 		// a list in a scroll view under parent, with its row template, whose button passes the row to method of the window above
-		// (more sets what else the row holds)
+		// (no button where method is null; more sets what else the row holds)
 		static TList RowList<TList, TRow>(GameObject parent, string method, System.Action<TRow> more = null) where TList : Component where TRow : Component
 		{
 			var list = Blanks.Add<TList>(ScrollView(parent, "List"), "Content");
 			var row = Blanks.Add<TRow>(list.gameObject, "Item");
-			Wire(row.gameObject, "Button", method, row);
+			if (method != null) Wire(row.gameObject, "Button", method, row);
 			more?.Invoke(row);
 			Blanks.Fill(row.gameObject);
 			list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;

@@ -35,11 +35,7 @@ namespace Host
 			Prefab("Prefabs/UI/OutGame/WeaponListWindow", new[] { "WeaponListWindow" }, root =>
 			{
 				root.AddComponent<RectTransform>();
-				var list = Blanks.Add<SelectWeaponListController>(ScrollView(root, "List"), "Content");
-				Blanks.Set(root.GetComponent<WeaponListWindow>(), "dataListController", list);
-				var row = Blanks.Add<SelectWeaponListNode>(list.gameObject, "Item");
-				Blanks.Fill(row.gameObject);
-				list.GetComponent<InfiniteScroll>().itemBase = (RectTransform)row.transform;
+				Blanks.Set(root.GetComponent<WeaponListWindow>(), "dataListController", RowList<SelectWeaponListController, SelectWeaponListNode>(root, null));
 				Wire(root, "RepairFinshButton", "OnClickRepairFinshButton");
 			});
 			// the status view's nine parameter columns, each with its rise mark in a row
