@@ -44,6 +44,9 @@ namespace Game.Tests
 
 		protected static void Press(string i_Name) => Line("press " + i_Name);
 
+		// the active scene's name
+		protected static string Active => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
 		// presses a message window's Ok once it is open
 		protected static void PressOk(CUICmnMessageWin w)
 		{

@@ -8,8 +8,6 @@ namespace Game.Tests
 {
 	public class HomeScreensTests : EngineTest
 	{
-		static string Active => SceneManager.GetActiveScene().name;
-
 		static void Opened<T>(string scene) where T : AGameInfo
 		{
 			RunUntil(() => Active == scene && UnityEngine.Object.FindObjectOfType<T>() is T info && info.IsMatchInProgress, 1800);

@@ -21,8 +21,6 @@ namespace Game.Tests
 			Screens();
 		}
 
-		static string Active => SceneManager.GetActiveScene().name;
-
 		// a message window's button pressed once the window has opened
 		static void Ok(CUICmnMessageWin i_Window, string i_Button)
 		{

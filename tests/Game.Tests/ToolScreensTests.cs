@@ -12,8 +12,6 @@ namespace Game.Tests
 	// The tool screens as the host's table holds them: each opens from DebugHome with no exception and goes back
 	public class ToolScreensTests : EngineTest
 	{
-		static string Active => SceneManager.GetActiveScene().name;
-
 		// DebugHome played as the program plays it (`FRAMES DebugHome`), then a target of its test menu opened by its button
 		static List<string> Tool(string button, string scene)
 		{
