@@ -96,6 +96,8 @@ namespace Game.Tests
 
 		public virtual void Dispose()
 		{
+			// no home left for the next test's screens to find
+			HomeSceneManager.instance = null;
 			Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
 			EngineHost.Reset();
 			try { Directory.Delete(m_DataPath, true); } catch (IOException) { }

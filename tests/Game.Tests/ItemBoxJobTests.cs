@@ -9,12 +9,6 @@ namespace Game.Tests
 	// The item box's jobs as the user does them: typed presses from home
 	public class ItemBoxJobTests : EngineTest
 	{
-		public override void Dispose()
-		{
-			HomeSceneManager.instance = null;
-			base.Dispose();
-		}
-
 		[Fact]
 		public void AWeaponRowsSellButton_OpensTheSellWindow_WhoseSaleSellsTheWeapon()
 		{

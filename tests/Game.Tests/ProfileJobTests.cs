@@ -13,12 +13,6 @@ namespace Game.Tests
 	{
 		static bool Opened(CUICmnMessageWin w) => w.WindowState == AUIMessageWin.EWindowState.Opened;
 
-		public override void Dispose()
-		{
-			HomeSceneManager.instance = null;
-			base.Dispose();
-		}
-
 		static PBPlayerInfoResp Info(PBPlayerInfoResp.Status status, string name, string clan, string intro, int wins, int kills) => new PBPlayerInfoResp { status = status, PlayerName = name,
 			ClanName = clan, Introduction = intro, StoryBattle = new PBPlayerInfoResp.StoryHistory { StoryList = new List<int>() },
 			MultiBattle = new PBPlayerInfoResp.BattleHistory { TotalMatchWinCount = wins, TotalPlayerKillCount = kills } };

@@ -11,12 +11,6 @@ namespace Game.Tests
 	// The out-game rooms' jobs as the user does them: typed presses from home
 	public class RoomJobTests : EngineTest
 	{
-		public override void Dispose()
-		{
-			HomeSceneManager.instance = null;
-			base.Dispose();
-		}
-
 		// a message window's button, once the window has opened; then it closes
 		static void Answer(AUIMessageWin i_Win, string i_Button)
 		{

@@ -17,12 +17,6 @@ namespace Game.Tests
 		// the shipped rifle and its material
 		const int Rifle = 16777472, Parts = 902;
 
-		public override void Dispose()
-		{
-			HomeSceneManager.instance = null;
-			base.Dispose();
-		}
-
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
