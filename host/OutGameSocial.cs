@@ -85,8 +85,9 @@ namespace Host
 			Blanks.Set(information, "m_MyClan", my);
 			var edit = Frame<CClan_MainInformationEdit>(information, "m_EditFreame", "Edit");
 			Button(edit, "UpdateButton", information.OnUpdate);
-			// the emblem ids it sends are the edit's emblem window's
+			// the emblem ids it sends are the edit's emblem window's, which its ChangeEmblem button opens
 			Blanks.Set(information, "previewManager", EmblemWindow(edit));
+			Blanks.Set(edit, "m_ChangeEmblem", Button(edit, "ChangeEmblem", edit.OnCreateEmblem));
 			Button(belong, "InformationButton", belong.OpenInformationPop);
 			Button(belong, "GreetButton", belong.OpenGreetPop);
 			Button(belong, "ApproveButton", belong.OpenApprovePop);

@@ -302,6 +302,8 @@ namespace Server
 				break;
 			case PBCreateClan q:
 				foreach (var p in q.GetType().GetProperties().Where(p => p.CanWrite && IsScalar(p.PropertyType))) m_Player["Clan." + p.Name] = Convert.ToString(p.GetValue(q), CultureInfo.InvariantCulture);
+				// and its emblem, which my clan gives back
+				Of("PBMyClanResp")["Emblem"] = JsonSerializer.SerializeToNode(q.Emblem, s_Json);
 				break;
 			case PBAgeInput q:
 				// the age given: from then on the age check passes

@@ -78,11 +78,12 @@ namespace Game.Tests
 			Assert.Equal((1, 3, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
 		}
 
-		// the own clan's information: the motto typed in its edit frame is sent once the update is confirmed, and the clan reloads
+		// the own clan's information: the motto typed in its edit frame and the emblem picked in its emblem window are sent
+		// once the update is confirmed, and the clan reloads
 		[Fact]
-		public void ClanInformation_TheTypedMottoIsSentOnceTheUpdateIsConfirmed()
+		public void ClanInformation_TheTypedMottoAndPickedEmblemAreSentOnceTheUpdateIsConfirmed()
 		{
-			PastTheTutorial(",\"Clan.Name\":\"Kites\",\"Clan.Motto\":\"Fly\",\"Clan.MaxMemberNum\":\"20\"");
+			PastTheTutorial(",\"Clan.Name\":\"Kites\",\"Clan.Motto\":\"Fly\",\"Clan.MaxMemberNum\":\"20\",\"PBMyClanResp\":{\"Emblem\":{\"MainEmblemId\":1,\"BgEmblemId\":2}},\"ClanEmblems\":[{\"EmblemId\":3,\"possession_type\":\"MINE\",\"Type\":\"BACK\"},{\"EmblemId\":5,\"possession_type\":\"MINE\",\"Type\":\"MAIN\"}]");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			Press("Clan");
@@ -90,6 +91,7 @@ namespace Game.Tests
 			RunUntil(() => Host.Presses.Handle("").Contains("PlayerButton"));
 			Press("InformationButton");
 			Line("type MottoText Soar together");
+			foreach (string name in new[] { "ChangeEmblem", "bgBaseIcon(Clone)", "emblemBaseIcon(Clone)", "Edit/CreateEmblemWindow/ButtonSetA/OkButton" }) Press(name);
 			Press("UpdateButton");
 			var confirm = Get<CUICmnMessageWin>(UnityEngine.Object.FindObjectOfType<CClan_MainInformation>(), "m_CommonWindow");
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
@@ -98,6 +100,7 @@ namespace Game.Tests
 			var edit = Sent(server.Requests.Single(f => LocalGameServer.CommandOf(f) == new PBClanEditMode().CmdNo), new PBClanEditMode());
 			Assert.Equal((PBClanEditMode.Orders.UPDATE_CLAN_INFO, "Soar together"), (edit.orders, edit.Motto));
 			Assert.Contains(PBClanEditMode.UpdateStatus.MOTTO, edit.update_status);
+			Assert.Equal((5, 3), (edit.Emblem.MainEmblemId, edit.Emblem.BgEmblemId));
 		}
 
 		static PBMyClanResp MyClan(int members) => new PBMyClanResp { status = PBMyClanResp.Status.SUCCESS, Name = "Owls", Motto = "hoot", MaxMemberNum = 10, BgEmblemPath = "", MainEmblemPath = "", Message = "",
