@@ -144,16 +144,19 @@ namespace Host
 			return preview;
 		}
 
-		// the chat over home: its button (a toggle) opens and closes the panel; the global board's topics (a row a topic,
-		// which opens its board), its post and the return to the topics; the clan board and its post; the rows the
-		// boards copy (another player's message and the player's own), under an inactive holder as prefabs are
+		// the chat over home: its button (a toggle) shows and hides the panel, hidden at the start, and opens and closes it;
+		// the global board's topics (a row a topic, which opens its board), its post and the return to the topics; the clan
+		// board and its post; the rows the boards copy (another player's message and the player's own), under an inactive
+		// holder as prefabs are
 		static void Chat(GameObject canvas)
 		{
 			var panel = Blanks.Add<ChatPannelManager>(canvas, "ChatPannel");
 			var open = Blanks.Add<Toggle>(canvas, "ChatButton");
 			var button = open.gameObject.AddComponent<ClanChatButtonController>();
 			Blanks.Set(button, "clanPannel", panel.gameObject.AddComponent<Animator>());
+			open.onValueChanged.AddPersistentCall(panel.gameObject, "SetActive");
 			open.onValueChanged.AddPersistentCall(button, "togglePannel");
+			panel.gameObject.SetActive(false);
 			var prefabs = Blanks.Child(panel.gameObject, "Prefabs").gameObject;
 			prefabs.SetActive(false);
 			var other = Blanks.Add<ChatMessageDetailsController>(prefabs, "Message").gameObject;
@@ -191,7 +194,7 @@ namespace Host
 			Blanks.Set(clan, "playerClanlChatPrefab", own.gameObject);
 		}
 
-		// a group of toggles, one on, each calling the owner's method with itself
+		// a group of toggles, the first on (as a scene holds it: no call), each calling the owner's method with itself
 		static void Toggles(Component owner, params (string name, string method)[] toggles)
 		{
 			var group = owner.gameObject.AddComponent<ToggleGroup>();
@@ -199,6 +202,7 @@ namespace Host
 			{
 				var toggle = Blanks.Add<Toggle>(owner.gameObject, name);
 				Blanks.Set(toggle, "m_Group", group);
+				Blanks.Set(toggle, "m_IsOn", name == toggles[0].name);
 				toggle.onValueChanged.AddPersistentCall(owner, method, toggle);
 			}
 		}

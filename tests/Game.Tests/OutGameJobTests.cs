@@ -126,6 +126,8 @@ namespace Game.Tests
 			Assert.Contains(root.GetComponentsInChildren<CClan_MemberUnit>(), u => Get<Text>(u, "m_PlayerName").text == "Ann" && Get<GameObject>(u, "m_LeaderMark").activeSelf);
 			Pressed<CClan_Root>("GreetButton");
 			RunUntil(() => root.GetComponentInChildren<CClan_Greet>()?.gameObject.activeInHierarchy == true);
+			// its first tab on, as the greetings it lists
+			Assert.True(root.GetComponentInChildren<CClan_Greet>().transform.Find("GreetingTab").GetComponent<Toggle>().isOn);
 		}
 
 		// a typed press once its control is there; the screen's T

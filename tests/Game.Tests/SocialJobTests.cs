@@ -61,7 +61,7 @@ namespace Game.Tests
 			RunUntil(() => Host.Presses.Handle("").Contains("CharacterUnlockPanel") ? Host.Presses.Handle("press CharacterUnlockPanel") == null : HomeSceneManager.instance.transform.Find("HomeRankChangeWindow(Clone)"));
 		}
 
-		// the chat over home: a topic's board, a line posted there, back to the topics; a line on the clan board
+		// the chat over home, hidden until its button: a topic's board, a line posted there, back to the topics; a line on the clan board
 		[Fact]
 		public void Chat_ATopicOpensItsBoard_ALineIsPosted_ReturnListsTheTopics_AndTheClanBoardPosts()
 		{
@@ -69,6 +69,7 @@ namespace Game.Tests
 				+ "\"PBGlobalBoardResp\":{\"GlobalBoardMessages\":[{\"Name\":\"Ada\",\"Message\":\"Hi\",\"UserId\":41}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
+			Assert.Contains("can't be used now", Host.Presses.Handle("press ClanChat/PostButton"));
 			Press("ChatButton");
 			Press("Topic(Clone)#2");
 			var global = UnityEngine.Object.FindObjectOfType<GlobalChatPannelController>();
