@@ -60,8 +60,8 @@ namespace Host
 			});
 			// one root; the cue list's scroll, whose row holds a cue button that passes its row (one column, as the display
 			// mode's one toggle says), the volume sliders with their value and mute texts and mute buttons, the 3D position
-			// window's two sliders, the display mode toggles with one on; the all-stop, sort order, volume and 3D option
-			// buttons and the exit
+			// window's two sliders (each with its value text), the display mode toggles with one on; the all-stop, sort order,
+			// volume and 3D option buttons and the exit
 			Scene("SoundTest", new[] { "CGameInfo_SoundTest+CUISoundTest" }, roots =>
 			{
 				GameObject go = roots[0];
@@ -93,6 +93,7 @@ namespace Host
 					var s = Blanks.Add<Slider>(go, "3d/" + dir);
 					s.direction = dir;
 					Blanks.Add<Image>(s.gameObject, "Handle");
+					Blanks.Add<Text>(s.gameObject, "Text");
 					s.onValueChanged.AddListener(_ => ui.OnValueChange_3dPosSlider(s));
 				}
 				Blanks.Add<Image>(go, "3d/SoundPosImage");

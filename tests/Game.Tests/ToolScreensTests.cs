@@ -118,7 +118,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SoundTest_ListsTheCueSheets_AndExitSavesTheVolumesThenGoesToDebugHome()
+		public void SoundTest_ListsTheCueSheets_A3dSliderMoves_AndExitSavesTheVolumesThenGoesToDebugHome()
 		{
 			using var server = new LocalGameServer(true);
 			var faults = Tool("Button_SoundTest", "SoundTest");
@@ -128,6 +128,11 @@ namespace Game.Tests
 			Press("VolumeOption");
 			Line("set Vol0/Slider 0.3");
 			Assert.Equal(0.3f, CAdxManager.Instance.BGMVol, 3);
+			// a 3D position slider moves and shows its value; the reset takes it back
+			Press("3dOption");
+			Line("set 3d/LeftToRight 0.5");
+			Assert.Equal("0.5", CUISoundTest.Current.transform.Find("3d/LeftToRight/Text").GetComponent<Text>().text);
+			Press("Reset3dPosition");
 			BackToDebugHome("Exit");
 			Assert.Equal(0.3f, CSaveDataManager.Instance.UserData.ConfigData.BgmVolume, 3);
 			Assert.Empty(faults);
