@@ -234,10 +234,11 @@ namespace Game.Tests
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
 		}
 		[Fact]
-		public void Gacha_ASingleAndAMultiDrawShowTheirResult_TheNextBannerShortOfGoldRefuses()
+		public void Gacha_ASingleAndAMultiDrawShowTheirResult_TheNextBannersGoldSingleIsPressable_ItsMultiShortOfGoldRefuses()
 		{
-			Player("'Medal':1500,'BuyGold':0,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}," +
-				"{'MachineId':2,'Name':'W10','MachineType':'WEAPON','PriceType':'MEDAL','Price':1000,'Rotate':10,'Priority':1},{'MachineId':3,'Name':'C','MachineType':'COSTUME','PriceType':'GOLD','Price':50,'Rotate':1,'Priority':2}]}," +
+			Player("'Medal':1500,'BuyGold':50,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}," +
+				"{'MachineId':2,'Name':'W10','MachineType':'WEAPON','PriceType':'MEDAL','Price':1000,'Rotate':10,'Priority':1},{'MachineId':3,'Name':'C','MachineType':'COSTUME','PriceType':'GOLD','Price':50,'Rotate':1,'Priority':2}," +
+				"{'MachineId':4,'Name':'C10','MachineType':'COSTUME','PriceType':'GOLD','Price':500,'Rotate':10,'Priority':2}]}," +
 				"'PBGachaLotteryResp':{'GachaResults':[{'Rarity':1,'ItemType':4,'ItemId':16777472,'Num':1}]}");
 			uint lottery = new PBGachaLottery().CmdNo;
 			using var server = new LocalGameServer(true);
@@ -254,10 +255,14 @@ namespace Game.Tests
 				Assert.Equal("Rifle", Get<UnityEngine.UI.Text>(execute, "m_WeaponName").text);
 				Press("ReturnButton");
 			}
+			// the Gold banner: 50 Gold takes its single, not its multi
 			Press("rightButton");
 			EngineHost.Run(10);
-			Assert.Contains("can't be used now", Host.Presses.Handle("press SingleGachaButton/Button"));
-			Assert.Equal(new[] { 1, 2 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
+			Assert.Contains("can't be used now", Host.Presses.Handle("press MultiGachaButton/Button"));
+			Press("SingleGachaButton/Button");
+			Answer(Get<CUICmnMessageWin>(execute, "m_CommonWindow"), "ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Count(c => c == lottery) == 3);
+			Assert.Equal(new[] { 1, 2, 3 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
 		}
 		[Fact]
 		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot_TheHeadersBackSendsTheSlots()
