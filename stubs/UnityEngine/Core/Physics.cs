@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: physics (bodies and colliders keep their values; a ray hits the box colliders that the
-// loaded scenes hold, by their bounds, nearest first; other queries hit nothing)
+// loaded scenes hold, by their bounds, nearest first, but not one that holds its origin; other queries hit nothing)
 using System;
 using System.Collections.Generic;
 
@@ -41,7 +41,8 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, -1);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Cast(ray, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
 
-		// the nearest enabled box collider of an active object on the mask whose bounds the ray enters within maxDistance
+		// the nearest enabled box collider of an active object on the mask whose bounds the ray enters within maxDistance;
+		// as in the engine, a collider that holds the ray's origin is not hit
 		static bool Cast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q)
 		{
 			hitInfo = default;
@@ -49,7 +50,7 @@ namespace UnityEngine
 			foreach (var box in Object.FindObjectsOfType<BoxCollider>())
 			{
 				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0 || (box.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
-				if (!Enter(box.bounds, ray, out float d) || d > nearest) continue;
+				if (!Enter(box.bounds, ray, out float d) || d <= 0f || d > nearest) continue;
 				nearest = d;
 				hitInfo = new RaycastHit { point = ray.GetPoint(d), collider = box };
 			}
