@@ -42,9 +42,15 @@ namespace Host
 			Prefab("Prefabs/Effects/BallisticLines", new[] { "CBallisticLineModelsController" });
 			// the camera's animation while the player's pawn runs (its clip is art: a blank)
 			Prefab("Prefabs/Camera/DashCameraAnimation", new[] { "CCameraAnimation" });
-			// pawns, weapons and field objects are instantiated over the network: each has its views
+			// pawns, weapons and field objects are instantiated over the network: each has its views; a pawn's body is its
+			// collider on the Character layer, round its base point (where its blank model's aim points lie), which shots hit
 			foreach (string chara in new[] { "Prefabs/Character/Tohka", "Prefabs/Character/Yuzuki" })
-				Prefab(chara, new[] { "CPlayerPawn", "CAdxAudioController" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
+				Prefab(chara, new[] { "CPlayerPawn", "CAdxAudioController" }, root =>
+				{
+					Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject);
+					root.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+					root.layer = GameDef.LayerIndex_Character;
+				});
 			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms" })
 				Prefab(model, new string[0]);
 			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
