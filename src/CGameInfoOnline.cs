@@ -105,6 +105,35 @@ public class CGameInfoOnline : CGameInfoDefaultInGame
 	}
 
 	//----------------------------------------------------------------
+	// リスポーン(オフラインと同じ流れ。サーバーが倒れた各ポーンの待ちを数え、ルールが許せば復活させる)
+	//----------------------------------------------------------------
+	// ダウン演出を終えたコントローラーの残り待ち時間と、これまでのリスポーン回数
+	private Dictionary<APawnController, float> m_RespawnCountDown = new Dictionary<APawnController, float>();
+	private Dictionary<APawnController, int> m_RespawnCount = new Dictionary<APawnController, int>();
+
+	protected override void UpdateRespawn()
+	{
+		foreach(var controller in new List<APawnController>(m_RespawnCountDown.Keys)) {
+			m_RespawnCountDown[controller] -= Time.deltaTime;
+			if(m_RespawnCountDown[controller] <= 0f && controller != null && CanRespawn(controller.Pawn)) {
+				m_RespawnCountDown.Remove(controller);
+				Respawn(controller, controller.Pawn.LastSpawnPoint);
+			}
+		}
+	}
+
+	public override void InformDownAnimationEnd(APawnController i_Controller)
+	{
+		if(!CNetworkManager.Instance.IsServer || i_Controller == null) { return; }
+		int count;
+		m_RespawnCount.TryGetValue(i_Controller, out count);
+		m_RespawnCount[i_Controller] = count + 1;
+		m_RespawnCountDown[i_Controller] = GRI.GRD.GameRuleData.GetRespawnWaitTime(count);
+		var player = i_Controller as CPlayerController;
+		if(player != null) { player.SetRespawnWaitTime(m_RespawnCountDown[i_Controller]); }
+	}
+
+	//----------------------------------------------------------------
 	// 結果画面・アイテム
 	//----------------------------------------------------------------
 	// もう一度: 対戦はマッチングへ、協力は部屋へ戻る
