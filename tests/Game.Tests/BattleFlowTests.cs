@@ -141,16 +141,17 @@ namespace Game.Tests
 	
 		// the debug battle menu played as the editor plays it, through typed lines: a drag on the HUD's move button moves the
 		// player's pawn and one on its rotate button turns it, the bots leave their spawn points for the base maps' covers,
-		// the match ends at its time-out, and the result's presses step back
+		// their shots kill (an enemy's death takes its team's score down; a bot of the player's team, whom the rule lets
+		// respawn, stands again after its wait), the match ends at its time-out, and the result's presses step back
 		[Fact]
-		public void Annihilation_ADragMovesAndTurnsThePawn_BotsTakeCover_AndTheTimeOutsResultStepsBack()
+		public void Annihilation_ADragMovesAndTurnsThePawn_BotsTakeCoverAndShootToKill_AndTheTimeOutsResultStepsBack()
 		{
 			PastTheTutorial();
 			using var server = new LocalGameServer(true);
 			Host.SceneTable.Register();
 			Host.SceneTable.Start("DebugBattleMenu");
 			Line("set dropdownGameMode Annihilation");
-			Line("type fieldTimeLimit 20");
+			Line("type fieldTimeLimit 600");
 			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
 				Press(name);
 			var g = Mode<CGameInfoOnline_Annihilation>();
@@ -162,6 +163,8 @@ namespace Game.Tests
 			Line("drag RotateButton 150 0");
 			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
 			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
+			int score = g.GRI.GRD.GetScore(1);
+			RunUntil(() => g.GRI.GRD.GetScore(1) < score && Pawns(0).Any(b => b.PRI.PRD.DeathCount > 0), 12000);
 			TimeOutToResult(g, "BackButton");
 			Press("BackButton");
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
