@@ -27,10 +27,10 @@ namespace Game.Tests
 			"{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}";
 
 		[Fact]
-		public void WeaponRepair_AnEndedOneReceivedFromHomesList_StartedForMedals_SpeedUpRefusedForTooLittleGold_ThenSpedUp()
+		public void WeaponRepair_AnEndedOneReceivedFromHomesList_AtOnceRefusedForTooLittleGold_StartedForMedals_ThenSpedUp()
 		{
 			long now = DateTime.UtcNow.Ticks;
-			Player("'Medal':1000,'BuyGold':0,'PBPlayerInfoHomeResp':{'RepairedWeaponIds':[56]}," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
+			Player("'Medal':1000,'BuyGold':10,'PBPlayerInfoHomeResp':{'RepairedWeaponIds':[56]}," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
 				"},'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
 			uint repair = new PBWeaponRepair().CmdNo, speed = new PBWeaponSpeedRepair().CmdNo, receipt = new PBWeaponRepairReceipt().CmdNo;
 			using var server = new LocalGameServer(true);
@@ -46,16 +46,14 @@ namespace Game.Tests
 			Press("Content/0/Button");
 			var w = UnityEngine.Object.FindObjectOfType<WeaponRepairWindow>();
 			CUICmnMessageWin dialog = Get<CUICmnMessageWin>(w, "m_CmnMessageWin"), confirm = Get<CUICmnMessageWin>(w, "repairWindow"), shop = Get<CUICmnMessageWin>(w, "m_GoldShopWin");
+			// 10 Gold: at once (11) is short of it and offers the gold shop, the speed-up (7) is not
+			Press("ImmediateCompletionButton");
+			Answer(shop, "ButtonSetB/CancelButton");
 			Press("RepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => dialog.TitleText == "修理開始");
 			Answer(dialog, "ButtonSetA/OkButton");
 			Assert.True(User.GetWeaponData(55).RepairEndDate > DateTime.UtcNow);
-			Press("SpeedRepairButton");
-			Answer(shop, "ButtonSetB/CancelButton");
-			Assert.DoesNotContain(speed, Commands(server));
-
-			User.RBuyMoney = 1000;
 			Press("SpeedRepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => User.GetWeaponData(55).Fatigue == 0f);
