@@ -21,13 +21,6 @@ namespace Game.Tests
 			Screens();
 		}
 
-		// a message window's button pressed once the window has opened
-		static void Ok(CUICmnMessageWin i_Window, string i_Button)
-		{
-			RunUntil(() => i_Window.WindowState == AUIMessageWin.EWindowState.Opened);
-			Press(i_Button);
-		}
-
 		[Fact]
 		public void HomeSync_AFailedHomeRequestShowsTheErrorAndReturnsToTitle()
 		{
@@ -79,45 +72,6 @@ namespace Game.Tests
 				EngineHost.Run(60);
 				Assert.DoesNotContain("StoryUnlockPanel", Host.Presses.Handle(""));
 			}
-		}
-
-		// a first gold purchase from the gold list: the age check asks the age, an empty year is refused, the date typed goes to
-		// the server, and the purchase goes on to the billing stand-in, which answers unpaid; the gold stays as it was
-		[Fact]
-		public void GoldList_AFirstPurchaseAsksTheAge_AnEmptyYearIsRefused_AndThePurchaseEndsUnpaid()
-		{
-			PastTheTutorial(",\"PBShopListResp\":{\"PaidItems\":[{\"Name\":\"100 Gold\",\"ProductId\":\"gold100\",\"Value\":100,\"Description\":\"100 gold\"}]}");
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			uint gold = User.RMoney;
-			Press("SubMenu");
-			Press("Shop");
-			Press("TabBOOSTITEM/Button");
-			Press("TabBOOSTITEM/Page/List/Content/0");
-			var shop = UnityEngine.Object.FindObjectOfType<CUIShopManager>();
-			RunUntil(() => Get<CUIShopProductDetailWin>(shop, "ProductDetailWin").WindowState == AUIMessageWin.EWindowState.Opened);
-			Press("GoldButotn");
-			Ok(Get<CUICmnMessageWin>(shop, "m_UICmnMsgWin"), "UICmnMsgWin/ButtonSetB/OkButton");
-			Press("BuyButton");
-			var list = UnityEngine.Object.FindObjectOfType<ShopGoldListPanel>();
-			var message = Get<CUICmnMessageWin>(list, "m_MessageWin");
-			Ok(message, "ShopGoldListPanel/MessageWin/ButtonSetB/OkButton");
-			var age = Get<CUICmnMessageWin>(Get<ShopGoldAgeCheckWindow>(list, "ageCheckWin"), "m_MessageWin");
-			Press("DecideButton");
-			Ok(age, "ageCheckWin/MessageWin/ButtonSetA/OkButton");
-			Assert.Equal(("入力エラー", "西暦を入力してください"), (age.TitleText, Message(age)));
-			RunUntil(() => age.WindowState == AUIMessageWin.EWindowState.Closed);
-			Line("type inputAnNoDomini 1990");
-			Line("type inputMonth 4");
-			Press("DecideButton");
-			Ok(age, "ageCheckWin/MessageWin/ButtonSetB/OkButton");
-			RunUntil(() => age.TitleText == "登録完了");
-			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBAgeInput().CmdNo), new PBAgeInput());
-			Assert.Equal((1990, 4), (sent.Year, sent.Month));
-			Ok(age, "ageCheckWin/MessageWin/ButtonSetA/OkButton");
-			RunUntil(() => message.TitleText == "購入失敗" && message.WindowState == AUIMessageWin.EWindowState.Opened);
-			Assert.Equal(2, Commands(server).Count(c => c == new PBAgeCheck().CmdNo));
-			Assert.Equal(gold, User.RMoney);
 		}
 
 		[Fact]

@@ -91,7 +91,7 @@ namespace Game.Tests
 			Player("'Medal':1000,'BuyGold':0,'PBShopListResp':{'PaidItems':[{'ProductId':'gold_120','Name':'120 Gold','Value':120}]}");
 			uint age = new PBAgeCheck().CmdNo, input = new PBAgeInput().CmdNo;
 			// the stand-in knows no age: the server asks for one
-			using var server = new LocalGameServer(true).ReplyTo(age, new PBAgeCheckResp { status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA });
+			using var server = new LocalGameServer(true);
 			TitleToHome();
 			// the shop's boost item, short of Gold, offers the gold shop
 			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Press(name);
@@ -119,7 +119,8 @@ namespace Game.Tests
 			Answer(ageMsg, "ButtonSetA/OkButton");
 			RunUntil(() => msg.TitleText == "購入失敗");
 			Assert.Equal(new[] { age, input, age }, Commands(server).Where(c => c == age || c == input));
-			Assert.Equal(1990, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput()).Year);
+			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput());
+			Assert.Equal((1990, 4), (sent.Year, sent.Month));
 			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
 			// the top window's Shop row: its weapon list's row buys the shipped rifle with Medals
 			Answer(msg, "ButtonSetA/OkButton");
