@@ -44,6 +44,8 @@ namespace Game.Tests
 		{
 			using var server = new LocalGameServer().Reply(new PBTokenSendResp());
 			var notifications = NotificationManager.Instance;
+			// no user id yet (a new save holds a random one, which would let the token go at once)
+			CSaveDataManager.Instance.UserData.UserId = SUserId.Empty;
 			EngineHost.Step();
 			notifications.StartCoroutine(notifications.SetUserID("user"));
 			var token = new TokenReceivedEventArgs();
