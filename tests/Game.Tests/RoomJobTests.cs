@@ -228,6 +228,8 @@ namespace Game.Tests
 			uint costume = new PBCustomizeCostume().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
+			// the list shows the costumes held as it opens: this one comes with home's sync
+			RunUntil(() => User.GetClothesData(101) != null);
 			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Press(name);
 			RunUntil(() => Commands(server).Contains(costume));
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
