@@ -27,10 +27,10 @@ namespace Game.Tests
 			"{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}";
 
 		[Fact]
-		public void WeaponRepair_AnEndedOneReceivedFromHomesList_StartedForMedals_SpeedUpRefusedForTooLittleGold_ThenSpedUp()
+		public void WeaponRepair_AnEndedOneReceivedFromHomesList_AtOnceRefusedForTooLittleGold_StartedForMedals_ThenSpedUp()
 		{
 			long now = DateTime.UtcNow.Ticks;
-			Player("'Medal':1000,'BuyGold':0,'PBPlayerInfoHomeResp':{'RepairedWeaponIds':[56]}," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
+			Player("'Medal':1000,'BuyGold':10,'PBPlayerInfoHomeResp':{'RepairedWeaponIds':[56]}," + Weapons + ",'PBWeaponRepairResp':{'RepairStartDate':" + now + ",'RepairEndDate':" + (now + TimeSpan.TicksPerHour) +
 				"},'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
 			uint repair = new PBWeaponRepair().CmdNo, speed = new PBWeaponSpeedRepair().CmdNo, receipt = new PBWeaponRepairReceipt().CmdNo;
 			using var server = new LocalGameServer(true);
@@ -46,16 +46,14 @@ namespace Game.Tests
 			Press("Content/0/Button");
 			var w = UnityEngine.Object.FindObjectOfType<WeaponRepairWindow>();
 			CUICmnMessageWin dialog = Get<CUICmnMessageWin>(w, "m_CmnMessageWin"), confirm = Get<CUICmnMessageWin>(w, "repairWindow"), shop = Get<CUICmnMessageWin>(w, "m_GoldShopWin");
+			// 10 Gold: at once (11) is short of it and offers the gold shop, the speed-up (7) is not
+			Press("ImmediateCompletionButton");
+			Answer(shop, "ButtonSetB/CancelButton");
 			Press("RepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => dialog.TitleText == "修理開始");
 			Answer(dialog, "ButtonSetA/OkButton");
 			Assert.True(User.GetWeaponData(55).RepairEndDate > DateTime.UtcNow);
-			Press("SpeedRepairButton");
-			Answer(shop, "ButtonSetB/CancelButton");
-			Assert.DoesNotContain(speed, Commands(server));
-
-			User.RBuyMoney = 1000;
 			Press("SpeedRepairButton");
 			Answer(confirm, "ButtonSetB/OkButton");
 			RunUntil(() => User.GetWeaponData(55).Fatigue == 0f);
@@ -93,7 +91,7 @@ namespace Game.Tests
 			Player("'Medal':1000,'BuyGold':0,'PBShopListResp':{'PaidItems':[{'ProductId':'gold_120','Name':'120 Gold','Value':120}]}");
 			uint age = new PBAgeCheck().CmdNo, input = new PBAgeInput().CmdNo;
 			// the stand-in knows no age: the server asks for one
-			using var server = new LocalGameServer(true).ReplyTo(age, new PBAgeCheckResp { status = PBAgeCheckResp.Status.PLAYER_AGE_NOT_DATA });
+			using var server = new LocalGameServer(true);
 			TitleToHome();
 			// the shop's boost item, short of Gold, offers the gold shop
 			foreach (string name in new[] { "SubMenu", "Shop", "TabBOOSTITEM/Button", "TabBOOSTITEM/Page/List/Content/0" }) Press(name);
@@ -121,7 +119,8 @@ namespace Game.Tests
 			Answer(ageMsg, "ButtonSetA/OkButton");
 			RunUntil(() => msg.TitleText == "購入失敗");
 			Assert.Equal(new[] { age, input, age }, Commands(server).Where(c => c == age || c == input));
-			Assert.Equal(1990, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput()).Year);
+			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == input), new PBAgeInput());
+			Assert.Equal((1990, 4), (sent.Year, sent.Month));
 			Assert.Empty(CMonoSingleton<Purchaser>.Instance.GetPendingProducts());
 			// the top window's Shop row: its weapon list's row buys the shipped rifle with Medals
 			Answer(msg, "ButtonSetA/OkButton");
@@ -229,6 +228,8 @@ namespace Game.Tests
 			uint costume = new PBCustomizeCostume().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
+			// the list shows the costumes held as it opens: this one comes with home's sync
+			RunUntil(() => User.GetClothesData(101) != null);
 			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Press(name);
 			RunUntil(() => Commands(server).Contains(costume));
 			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
