@@ -1,6 +1,6 @@
 // The upgrade room's character upgrade window that the room loads by path: the character list with its row template
-// (a row's button passes the row to OnClickUpgradeButton), the hidden detail window with a material column for the
-// shipped chip, its decide and return buttons, the confirm dialogue's OK and cancel, the level's parameter panel, and the level-up animation hidden.
+// (a row's button passes the row to OnClickUpgradeButton), the hidden detail window with a material column for each
+// shipped chip (in the defs' order), its decide and return buttons, the confirm dialogue's OK and cancel, the level's parameter panel, and the level-up animation hidden.
 // The character custom over home: the header's back button and the state that the custom's sub-buttons push.
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,11 +28,14 @@ namespace Host
 				Blanks.Set(detail, "UpGradeManager", manager);
 				Blanks.Set(detail, "m_DecideButton", Wire(Blanks.Add<TemplateButtonController>(detail.gameObject, "DecideButton"), "OpenResultWindow"));
 				Wire(detail.gameObject, "ReturnButton", "OnClickReturnButton");
-				var column = Blanks.Add<CharaUpGradeItemColum>(detail.gameObject, "Chip");
-				Blanks.Set(column, "Manager", detail);
-				Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));
-				Blanks.Set(column, "DecButton", Blanks.Add<TemplateButtonController>(column.gameObject, "DecButton"));
-				detail.GetMaterialList().Add(column);
+				foreach (string chip in new[] { "Chip", "PresetChip" })
+				{
+					var column = Blanks.Add<CharaUpGradeItemColum>(detail.gameObject, chip);
+					Blanks.Set(column, "Manager", detail);
+					Blanks.Set(column, "AddButton", Blanks.Add<TemplateButtonController>(column.gameObject, "AddButton"));
+					Blanks.Set(column, "DecButton", Blanks.Add<TemplateButtonController>(column.gameObject, "DecButton"));
+					detail.GetMaterialList().Add(column);
+				}
 				var levelUp = Blanks.Add<CUICharacterLevelUpAnimation>(detail.gameObject, "CharacterLevelUpAnimation");
 				Blanks.Set(detail, "m_CharacterLevelUpAnimation", levelUp);
 				levelUp.gameObject.SetActive(false);

@@ -43,6 +43,11 @@ namespace Game.Tests
 				var page = box.transform.Find("Tab" + tab + "/Page").GetComponent<MonoBehaviour>();
 				Assert.Equal(name, Get<UnityEngine.UI.Text>(Get<Component>(page, window), text).text);
 			}
+			// the material page's chip category lists the chip a new save holds
+			Press("TabMATERIAL/Button");
+			Press("TabMATERIAL/Page/CategoryTabScrollEx/1");
+			Press("TabMATERIAL/Page/Scroll/Content/0/Plate0/Button");
+			Assert.Equal("PresetChip", Get<UnityEngine.UI.Text>(Get<Component>(box.transform.Find("TabMATERIAL/Page").GetComponent<CUI_NewItemBoxMaterial>(), "m_DataWindow"), "m_NameText").text);
 			Press("TabCLOTHES/Button");
 			Press("TabCLOTHES/Page/CategoryTabScrollEx/1");
 			Assert.Equal(2, Get<int>(box.transform.Find("TabCLOTHES/Page").GetComponent<CUI_NewItemBoxCostume>(), "m_CurrentDispCharacterId"));

@@ -298,8 +298,8 @@ namespace Game.Tests
 			uint reinforce = new PBCharacterReinforce().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			// home's upgrade button, the room's character upgrade, Yuzuki's row, two chips, the decide button, the confirm
-			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "AddButton", "AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
+			// home's upgrade button, the room's character upgrade, Yuzuki's row, two of the shipped chip, the decide button, the confirm
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "Chip/AddButton", "Chip/AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
 			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
 			// past the player's level: asked first
 			Answer(Get<CUICmnMessageWin>(manager, "m_CmnMessageWin"), "ButtonSetB/OkButton");
