@@ -76,6 +76,17 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
 			Assert.Equal((1, 3, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
+
+			// the screen's return (from the success-rate phase, then the materials) and the room's back (the reinforce button's back
+			// action) refresh the weapon list
+			var errors = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg + trace); };
+			PressOk(message);
+			Press("ReturnButton");
+			Press("ReturnButton");
+			Press("CUIUpgradeRoom/BackButton");
+			Assert.Empty(errors);
+			Assert.False(screen.gameObject.activeSelf);
 		}
 
 		// the own clan's information: the motto typed in its edit frame is sent once the update is confirmed, and the clan reloads

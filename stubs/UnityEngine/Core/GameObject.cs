@@ -68,7 +68,8 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component GetComponentInChildren(Type type, bool includeInactive) { foreach (var g in Descendants(includeInactive)) { var c = g.GetComponent(type); if (c != null) return c; } return null; }
+		// the object itself is searched even when inactive, its children only when active (unless includeInactive)
+		public Component GetComponentInChildren(Type type, bool includeInactive) { foreach (var g in Descendants(includeInactive).Prepend(this)) { var c = g.GetComponent(type); if (c != null) return c; } return null; }
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Descendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
