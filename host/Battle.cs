@@ -45,7 +45,7 @@ namespace Host
 			// pawns, weapons and field objects are instantiated over the network: each has its views
 			foreach (string chara in new[] { "Prefabs/Character/Tohka", "Prefabs/Character/Yuzuki" })
 				Prefab(chara, new[] { "CPlayerPawn", "CAdxAudioController" }, root => Blanks.Set(root.GetComponent<CPlayerPawn>(), "m_Projector", Blanks.Add<Projector>(root, "Projector").gameObject));
-			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms" })
+			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms", "Prefabs/Clothes/TohkaCasualTops", "Prefabs/Clothes/YuzukiCasualTops" })
 				Prefab(model, new string[0]);
 			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
 				Prefab(gun, new[] { "CNetworkView+CInstantHitGun" }, root => root.AddComponent<PhotonView>());

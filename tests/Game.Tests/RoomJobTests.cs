@@ -309,5 +309,33 @@ namespace Game.Tests
 			Assert.Equal(((int)ECharacter.PC_Yuzuki, Chip, 2), (sent.CharacterId, sent.Materials.Single().ChipId, sent.Materials.Single().Num));
 			Assert.Equal((120u, 900u), (User.GetCharacterData(2).Exp, User.GMoney));
 		}
+		[Fact]
+		public void WeaponRepair_ARepairWhoseEndHasPassedIsReceivedByFinishRepairButton()
+		{
+			Player("'PBPlayerWeaponResp':{'Weapons':[{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}," +
+				"'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "WeaponRepair", "Content/0/Button", "FinishRepairButton" }) Press(name);
+			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
+			Assert.Equal(56, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBWeaponRepairReceipt().CmdNo), new PBWeaponRepairReceipt()).WeaponIds.Single());
+		}
+		// Tohka wears her preset tops, which can't be equipped again; the tops beside it are equipped and sent
+		[Fact]
+		public void CharacterCustom_TheCostumeBesideTheWornPresetIsEquippedAndSent()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':101,'ItemType':5,'Num':1},{'Id':103,'ItemType':5,'Num':1}]}," +
+				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops" }) Press(name);
+			string Row(int i_Id) => "Content/" + UnityEngine.Object.FindObjectsOfType<SelectClothesListNode>().First(n => n.CacheData?.ClothesId == i_Id).name + "/Button";
+			Press(Row(101));
+			Assert.Contains("can't be used now", Host.Presses.Handle("press EquipButton"));
+			Press(Row(103));
+			Press("EquipButton");
+			RunUntil(() => Commands(server).Contains(new PBCustomizeCostume().CmdNo));
+			Assert.Equal(103, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeCostume().CmdNo), new PBCustomizeCostume()).UpperCostumeId);
+		}
 	}
 }
