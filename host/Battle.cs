@@ -51,7 +51,7 @@ namespace Host
 					root.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
 					root.layer = GameDef.LayerIndex_Character;
 				});
-			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms" })
+			foreach (string model in new[] { "Prefabs/Clothes/TohkaTops", "Prefabs/Clothes/TohkaBottoms", "Prefabs/Clothes/YuzukiTops", "Prefabs/Clothes/YuzukiBottoms", "Prefabs/Clothes/TohkaCasualTops", "Prefabs/Clothes/YuzukiCasualTops" })
 				Prefab(model, new string[0]);
 			foreach (string gun in new[] { "Prefabs/Weapon/Rifle", "Prefabs/Weapon/Handgun", "Prefabs/Weapon/Grenade" })
 				Prefab(gun, new[] { "CNetworkView+CInstantHitGun" }, root => root.AddComponent<PhotonView>());

@@ -222,19 +222,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CharacterCustom_ACostumePickedInTheClothesWindowIsSent()
-		{
-			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':101,'ItemType':5,'Num':1}]}");
-			uint costume = new PBCustomizeCostume().CmdNo;
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			// the list shows the costumes held as it opens: this one comes with home's sync
-			RunUntil(() => User.GetClothesData(101) != null);
-			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops", "Content/0/Button", "EquipButton" }) Press(name);
-			RunUntil(() => Commands(server).Contains(costume));
-			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == costume), new PBCustomizeCostume()).UpperCostumeId);
-		}
-		[Fact]
 		public void Gacha_ASingleAndAMultiDrawShowTheirResult_TheNextBannersGoldSingleIsPressable_ItsMultiShortOfGoldRefuses()
 		{
 			Player("'Medal':1500,'BuyGold':50,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}," +
@@ -304,8 +291,8 @@ namespace Game.Tests
 			uint reinforce = new PBCharacterReinforce().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			// home's upgrade button, the room's character upgrade, Yuzuki's row, two chips, the decide button, the confirm
-			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "AddButton", "AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
+			// home's upgrade button, the room's character upgrade, Yuzuki's row, two of the shipped chip, the decide button, the confirm
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "Chip/AddButton", "Chip/AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
 			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
 			// past the player's level: asked first
 			Answer(Get<CUICmnMessageWin>(manager, "m_CmnMessageWin"), "ButtonSetB/OkButton");
@@ -314,6 +301,36 @@ namespace Game.Tests
 			var sent = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == reinforce), new PBCharacterReinforce());
 			Assert.Equal(((int)ECharacter.PC_Yuzuki, Chip, 2), (sent.CharacterId, sent.Materials.Single().ChipId, sent.Materials.Single().Num));
 			Assert.Equal((120u, 900u), (User.GetCharacterData(2).Exp, User.GMoney));
+		}
+		[Fact]
+		public void WeaponRepair_ARepairWhoseEndHasPassedIsReceivedByFinishRepairButton()
+		{
+			Player("'PBPlayerWeaponResp':{'Weapons':[{'Id':56,'WeaponId':16777472,'Level':1,'Fatigue':30,'RepairBeginDate':1,'RepairEndDate':2,'WeaponReinforceParam':{}}]}," +
+				"'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "WeaponRepair", "Content/0/Button", "FinishRepairButton" }) Press(name);
+			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
+			Assert.Equal(56, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBWeaponRepairReceipt().CmdNo), new PBWeaponRepairReceipt()).WeaponIds.Single());
+		}
+		// Tohka wears her preset tops, which can't be equipped again; the tops beside it are equipped and sent
+		[Fact]
+		public void CharacterCustom_TheCostumeBesideTheWornPresetIsEquippedAndSent()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10,11,12]},'PBPlayerItemResp':{'Items':[{'Id':101,'ItemType':5,'Num':1},{'Id':103,'ItemType':5,'Num':1}]}," +
+				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			// the list shows the costumes held as it opens: these come with home's sync
+			RunUntil(() => User.GetClothesData(103) != null);
+			foreach (string name in new[] { "Equip", "SelectClothes", "CategoryTops" }) Press(name);
+			string Row(int i_Id) => "Content/" + UnityEngine.Object.FindObjectsOfType<SelectClothesListNode>().First(n => n.CacheData?.ClothesId == i_Id).name + "/Button";
+			Press(Row(101));
+			Assert.Contains("can't be used now", Host.Presses.Handle("press EquipButton"));
+			Press(Row(103));
+			Press("EquipButton");
+			RunUntil(() => Commands(server).Contains(new PBCustomizeCostume().CmdNo));
+			Assert.Equal(103, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeCostume().CmdNo), new PBCustomizeCostume()).UpperCostumeId);
 		}
 	}
 }
