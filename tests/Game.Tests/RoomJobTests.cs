@@ -259,8 +259,9 @@ namespace Game.Tests
 				"'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1,'Radio1Id':1,'Radio2Id':2}]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
+			// the slots come with home's sync
+			RunUntil(() => User.GetCharacterData(User.PlayCharacterId)?.GetChatMessageId(1) == 2);
 			foreach (string name in new[] { "Equip", "SelectChat", "Slot1" }) Press(name);
-			Assert.Equal(2, User.GetCharacterData(User.PlayCharacterId).GetChatMessageId(1));
 			Press("Content/0/Button");
 			var chara = User.GetCharacterData(User.PlayCharacterId);
 			Assert.Equal((1, 0), (chara.GetChatMessageId(0), chara.GetChatMessageId(1)));
