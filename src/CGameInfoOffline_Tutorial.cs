@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 
 // オフラインのチュートリアル戦: 訓練用ボットを倒せば勝ち、インゲームのチュートリアルを終えてホームへ
@@ -25,6 +26,13 @@ public class CGameInfoOffline_Tutorial : AGameInfoOffline_SingleGame
 	protected override System.Type GetPlayerPawnControllerClass(bool i_bBot)
 	{
 		return i_bBot ? typeof(CBotController_Tutorial) : typeof(CPlayerController_Tutorial);
+	}
+
+	// 全員を生成してからチームごとのポーン一覧を作る
+	protected override IEnumerator SetupCharactersCoroutine()
+	{
+		yield return StartCoroutine(base.SetupCharactersCoroutine());
+		initPlayerPawnList();
 	}
 
 	// 敵チームのプレイヤーが一人も生き残っていなければ味方の勝ち
