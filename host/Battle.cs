@@ -27,11 +27,11 @@ namespace Host
 				Scene(field, new[] { "WorldEffect" }, roots => { FieldEffect(roots[0]); SpawnPoints(roots[0]); Blanks.Add<Camera>(roots[0], "Main Camera").gameObject.tag = "MainCamera"; });
 			// DebugHome's instant battle loads its mode scene alone: the scene holds its field's world effect, and
 			// its game info names the base maps of both teams (the code's default one)
-			Scene("Proto_GameSystem_OnlineInstant", new[] { "CGameInfoOnline_Instant", "CUIInGameHud", "WorldEffect" }, roots =>
+			Scene("Proto_GameSystem_OnlineInstant", new[] { "CGameInfoOnline_Instant", "WorldEffect" }, roots =>
 			{
 				var instant = roots[0].GetComponent<CGameInfoOnline_Instant>();
 				instant.Team0MapId = instant.Team1MapId = 100020101;
-				FieldEffect(roots[2]);
+				FieldEffect(roots[1]);
 			});
 			Scene("BaseMapEnvironment", new string[0]);
 			foreach (var so in Resources.LoadAll<CSO_BaseMapDef>("ScriptableObjects/BaseMapDef"))
