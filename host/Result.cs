@@ -1,7 +1,7 @@
 // The table's result screen: the icons and the funds panel whose rank the flow sets, the rows that its lists
 // copy (a reward panel, a character's weapon wear with a status a weapon slot, a ranking strip), and the back
-// button that each final state shows, which leaves through the result's game info for the battle's back scene, and
-// the online final state's rematch (ContinueBattle).
+// button that each final state shows, which leaves through the result's game info for the battle's back scene, the
+// story host's rematch vote, and the online final state's rematch (ContinueBattle).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,6 +28,16 @@ namespace Host
 				back.gameObject.SetActive(false);
 				foreach (string state in new[] { "storyHostFinalState", "storyGuestFinalState" })
 					Blanks.Set(flow, state, new List<GameObject> { back.gameObject });
+				// the story host's rematch vote, on its Photon view, and its wait window: hidden until the final state (and
+				// the vote) shows them
+				var vote = Blanks.Add<ResultRematchButtonController>(flow.gameObject, "RematchButton");
+				vote.gameObject.AddComponent<PhotonView>();
+				var wait = Blanks.Add<WaitForRematchWindowController>(roots[2], "WaitForRematchWindow");
+				Blanks.Set(vote, "rematchWindow", wait);
+				Blanks.Set(manager, "rematchButtonController", vote);
+				Blanks.Set(flow, "rematchGameObject", vote.gameObject);
+				vote.gameObject.SetActive(false);
+				wait.gameObject.SetActive(false);
 				// the online result's rematch: ContinueBattle on a Photon view, its action button asking for the room
 				var rematch = Blanks.Add<ContinueBattle>(flow.gameObject, "ContinueBattle");
 				rematch.gameObject.AddComponent<PhotonView>();
