@@ -1,7 +1,7 @@
 // Stand-in for Photon PUN classic: PhotonNetwork. Photon's cloud is a plain server in this process, with this one
-// client: a connect reaches its master server on the next frame (in the lobby as autoJoinLobby says), a room created
-// there holds this client alone as master client, so no other room is ever found to join. Offline mode keeps a
-// room in this process as PUN's does. RPCs run locally.
+// client: a connect, and a leave, reach its master server on the next frame (in the lobby as autoJoinLobby says), a
+// room created there holds this client alone as master client, so no other room is ever found to join. Offline mode
+// keeps a room in this process as PUN's does. RPCs run locally.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 public static class PhotonNetwork
 {
 	public const int MAX_VIEW_IDS = 1000;
-	static bool s_Offline, s_Online;
+	static bool s_Offline, s_Online, s_Leaving;
 	static Room s_Room;
 	static ClientState s_State = ClientState.PeerCreated;
 	static int s_ConnectAttempt;
@@ -36,7 +36,7 @@ public static class PhotonNetwork
 	// a new engine (EngineHost.Reset): disconnected, no room, no views
 	static void Forget()
 	{
-		s_Offline = s_Online = false; s_Room = null; s_State = ClientState.PeerCreated; s_ConnectAttempt = 0;
+		s_Offline = s_Online = s_Leaving = false; s_Room = null; s_State = ClientState.PeerCreated; s_ConnectAttempt = 0;
 		s_LastSceneSubId = s_LastPlayerSubId = s_LastInstantiationId = 0;
 		s_Views.Clear(); s_InstantiationData.Clear();
 		s_Player.name = string.Empty; s_Player.userId = null; s_Player.customProperties = new Hashtable();
@@ -128,6 +128,7 @@ public static class PhotonNetwork
 			s_Online = false;
 			s_Room = null;
 			s_State = ClientState.PeerCreated;
+			if (s_Leaving) { s_Leaving = false; SendMonoMessage("OnLeftRoom"); }
 			SendMonoMessage("OnDisconnectedFromPhoton");
 		}
 	}
@@ -205,9 +206,16 @@ public static class PhotonNetwork
 	{
 		if (s_Offline || room != null) {
 			s_Room = null;
-			SendMonoMessage("OnLeftRoom");
-			// back on the master server
-			if (s_Online) { OnMaster(); }
+			if (s_Offline) { SendMonoMessage("OnLeftRoom"); return true; }
+			// the cloud answers on a later frame, back on the master server (a disconnect before then leaves at once)
+			int attempt = s_ConnectAttempt;
+			s_Leaving = true;
+			PhotonHandler.Later(() => {
+				if (attempt != s_ConnectAttempt) { return; }
+				s_Leaving = false;
+				SendMonoMessage("OnLeftRoom");
+				OnMaster();
+			});
 			return true;
 		}
 		Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one. State: " + connectionStateDetailed);
