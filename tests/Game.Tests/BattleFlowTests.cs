@@ -154,6 +154,8 @@ namespace Game.Tests
 			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
 				Press(name);
 			var g = Mode<CGameInfoOnline_Annihilation>();
+			// one HUD: each control listed once
+			Assert.DoesNotContain("#2", Host.Presses.Handle(""));
 			var pawn = CPlayerController.instance.PlayerPawn;
 			Vector3 start = pawn.transform.position;
 			Line("drag MoveButton 0 150");
@@ -321,6 +323,8 @@ namespace Game.Tests
 			foreach (string name in new[] { "CUIDebugBattleMenu/GameSettings/buttonNext", "buttonWeaponPreset", "CUIDebugBattleMenu/PlayerSettings/buttonNext" })
 				Press(name);
 			TimeOutToResult(Mode<CGameInfoOnline_BattleRoyal>(), "ActionButton");
+			// the story host's rematch vote stays hidden in the versus result
+			Assert.DoesNotContain("ematch", Host.Presses.Handle(""));
 			string room = null;
 			SceneManager.sceneLoaded += (scene, mode) => room ??= scene.name + " in " + PhotonNetwork.room?.name;
 			Press("ActionButton");
@@ -335,8 +339,12 @@ namespace Game.Tests
 		public void Tutorial_FromThePrologue_TheHudsSkillButtonCloaks_KillingTheTrainingBotWins_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);
+			var faults = new System.Collections.Generic.List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) faults.Add(msg + trace); };
 			Host.SceneTable.Register();
 			Host.SceneTable.Managers();
+			// the user's first character, as the server hands it over at login
+			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
 			SceneManager.LoadScene("Prologue");
 			CGameInfo_Prologue prologue = null;
 			RunUntil(() => (prologue = UnityEngine.Object.FindObjectOfType<CGameInfo_Prologue>()) != null && prologue.IsMatchInProgress);
@@ -350,6 +358,7 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd);
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
 			Assert.True(User.GetTutorialData().IsFinished(ETutorialStep.InGame));
+			Assert.Empty(faults);
 		}
 	}
 }

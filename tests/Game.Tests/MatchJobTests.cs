@@ -126,13 +126,15 @@ namespace Game.Tests
 		}
 
 		// home's battle-royal button, with the home reply's battle schedule open, opens the matching, whose Ready makes
-		// its room; its cancel leaves it
+		// its room; its cancel leaves it, and goes offline before the cloud's answer could make another
 		[Fact]
 		public void BattleRoyal_HomesButtonWithAnOpenSchedule_OpensTheMatching_WhoseReadyMakesItsRoom()
 		{
 			File.WriteAllText(Path.Combine(m_DataPath, "GameServer.json"), "{\"Uiid\":\"u\",\"PlayerId\":\"7\",\"Name\":\"Ann\",\"TutorialStatus\":\"1000\",\"BattleRoyalRoomCloseTime\":60,"
 				+ "\"PBPlayerInfoHomeResp\":{\"Schedule\":[{\"StartDate\":639028224000000000,\"EndDate\":640290528000000000}]}}");
 			using var server = new LocalGameServer(true);
+			int rooms = 0;
+			Application.logMessageReceived += (msg, trace, type) => { if (msg.StartsWith("Photon: Create room")) rooms++; };
 			TitleToHome();
 			foreach (string name in new[] { "BattleRoyal", "Ready" })
 			{
@@ -143,6 +145,7 @@ namespace Game.Tests
 			Assert.Equal(EMultiPlayMode.BattleRoyal, CNetworkManager.Instance.MatchingType);
 			Assert.StartsWith("pressed", Host.Presses.Handle("press CancelMatching"));
 			RunUntil(() => PhotonNetwork.offlineMode, 600);
+			Assert.Equal((1, "offline room"), (rooms, PhotonNetwork.room.name));
 		}
 	}
 }
