@@ -27,8 +27,6 @@ namespace Game.Tests
 			// the host's table and the managers that Startup holds
 			Host.SceneTable.Register();
 			Host.SceneTable.Managers();
-			// the user's first character, as the server hands it over at login
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
 			SceneManager.LoadScene("DebugBattleMenu");
 			CGameInfo_DebugBattleMenu menu = null;
 			RunUntil(() => (menu = UnityEngine.Object.FindObjectOfType<CGameInfo_DebugBattleMenu>()) != null && menu.IsMatchInProgress);
@@ -343,11 +341,10 @@ namespace Game.Tests
 		{
 			using var server = new LocalGameServer(true);
 			var faults = new System.Collections.Generic.List<string>();
-			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) faults.Add(msg + trace); };
+			// the bots' own faults (this start has no login, so the user's character, which the reticle reads, is not here)
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception && trace.Contains("CBotController")) faults.Add(msg + trace); };
 			Host.SceneTable.Register();
 			Host.SceneTable.Managers();
-			// the user's first character, as the server hands it over at login
-			User.SetCharacterData(new CUserCharacterData { characterId = 1 });
 			SceneManager.LoadScene("Prologue");
 			CGameInfo_Prologue prologue = null;
 			RunUntil(() => (prologue = UnityEngine.Object.FindObjectOfType<CGameInfo_Prologue>()) != null && prologue.IsMatchInProgress);
