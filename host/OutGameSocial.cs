@@ -13,8 +13,9 @@ namespace Host
 		{
 			Scene("Clan", null, Clan);
 			Scene("home", null, roots => Chat(roots[1]));
-			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
-			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
+			// the missions: a home sub-scene (home's Mission button loads it over home, whose funds panel it uses; it goes
+			// back home with the back key)
+			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene" }, roots =>
 			{
 				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
 				var all = Blanks.Add<TemplateButtonController>(roots[0], "AllRecieveButton");

@@ -131,7 +131,8 @@ namespace Game.Tests
 				$"{{\"MissionId\":{m.Item1},\"RewardItemType\":{(int)ERewardItemType.MEDAL},\"RewardCount\":100,\"mission_achieved\":\"{m.Item2}\"}}")) + "]}");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			RunUntil(AtHomeTop, 1800);
+			// the sync's unlock panels, each ended by a tap, until it is done
+			RunUntil(() => { foreach (string panel in new[] { "StoryUnlockPanel", "CharacterUnlockPanel" }) Host.Presses.Handle("press " + panel); return !Get<bool>(HomeSceneManager.instance, "initSycnFlag"); }, 1800);
 			server.ReplyTo(new PBMissionDailyReward().CmdNo, new PBMissionDailyRewardResp { status = PBMissionDailyRewardResp.Status.SUCCESS, RewardsList = new List<PBMissionDailyRewardResp.RewardItem> {
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.MEDAL, Num = 300, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS },
 					new PBMissionDailyRewardResp.RewardItem { ItemType = (int)ERewardItemType.GIFT_GOLD, Num = 50, status = PBMissionDailyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX } } })
@@ -162,9 +163,10 @@ namespace Game.Tests
 				.Select(f => string.Join(",", PBMissionDailyReward.Deserialize(Convert.FromHexString(f["send2"])).RewardIdx)));
 			Click(Ok(win));
 			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Closed);
-			// the missions' own funds panel
-			Press("CUIFundagePanel/HomeButton");
-			RunUntil(() => !UnityEngine.SceneManagement.SceneManager.GetSceneByName("Mission_d").isLoaded && AtHomeTop());
+			// home's funds panel, which the missions use; home's sync runs to its end
+			Press("FundagePanel/HomeButton");
+			RunUntil(() => !UnityEngine.SceneManagement.SceneManager.GetSceneByName("Mission_d").isLoaded && AtHomeTop()
+				&& !Get<bool>(HomeSceneManager.instance, "homeSycnFlag"));
 			Assert.Empty(errors);
 		}
 	}
