@@ -112,6 +112,8 @@ namespace Host
 				}
 				var stories = Blanks.Add<SelectStoryListWindow>(window.gameObject, "storyListWindow");
 				Blanks.Set(stories, "storyListController", RowList<SelectStoryListController, SelectStoryListNode>(stories.gameObject, "OnClickStoryNode"));
+				// its view holds the pool's nine rows (a row a hundred high), so a shorter list does not scroll
+				((RectTransform)stories.transform.Find("List")).sizeDelta = new Vector2(100, 900);
 				var panel = Blanks.Add<SelectStoryDetailPanel>(window.gameObject, "storyDetailPanel");
 				Blanks.Add<Button>(panel.gameObject, "BattleStartButton").onClick.AddPersistentCall(info, "OnClickBattleStart", panel);
 				Wire(panel.gameObject, "StageTitle", "OnClickStageTitle");

@@ -218,10 +218,19 @@ namespace Game.Tests
 		{
 			PastTheTutorial(",\"Stamina\":50,\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
 			using var server = new LocalGameServer(true);
+			// story 1 cleared until the result asks again, so story 2 opens after it
+			server.ReplyTo(new Pb.PBStoryClearData().CmdNo, new Pb.PBStoryClearDataResp { StoryHistories = new System.Collections.Generic.List<Pb.PBStoryClearDataResp.StoryHistory> { new Pb.PBStoryClearDataResp.StoryHistory { StoryId = 1, ClearTime = 30 } } });
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
-			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
+			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button" })
 				Press(name);
+			// a row for each open story (1, and 2 after it), each opening its own detail
+			foreach (var (row, id) in new[] { (0, 1), (1, 2), (0, 1) })
+			{
+				Press($"storyListWindow/List/Content/{row}/Button");
+				RunUntil(() => UnityEngine.Object.FindObjectOfType<SelectStoryDetailPanel>()?.NowOpenStoryListData?.StoryId == id);
+			}
+			Press("BattleStartButton");
 			CGameInfo_Adventure adventure = null;
 			RunUntil(() => (adventure = UnityEngine.Object.FindObjectOfType<CGameInfo_Adventure>()) != null);
 			RunUntil(() => !Get<CanvasGroup>(CUIManager.Instance.StaticCanvas, "m_NowLoadingCanvasGroup").gameObject.activeSelf);
