@@ -232,8 +232,8 @@ namespace Host
 		}
 
 		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
-		// its page dots), the boost item list's buy window, the character window; the prefabs it makes its panel and
-		// wait window from, and the canvas (with its FundageRoot) they go in
+		// its page dots), the boost item list's buy window (with its detail window's parts), the character window;
+		// the prefabs it makes its panel and wait window from, and the canvas (with its FundageRoot) they go in
 		static void MatchingRoom(GameObject[] roots)
 		{
 			var ui = roots[3].GetComponent<CUIMatchingRoom>();
@@ -248,7 +248,9 @@ namespace Host
 			map.paginatedSelect = Blanks.Add<PaginatedSelect>(map.gameObject, "Pages");
 			map.paginatedSelect.dot = Blanks.Add<Image>(map.paginatedSelect.gameObject, "Dot").gameObject;
 			ui.BoostItemListPanel = Blanks.Add<MatchingBoostItemList>(ui.gameObject, "BoostItemList");
-			Blanks.Set(ui.BoostItemListPanel, "buyController", Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy"));
+			var buy = Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy");
+			Blanks.Set(ui.BoostItemListPanel, "buyController", buy);
+			ProductParts(Blanks.Child(buy.gameObject, "detailWin").gameObject, "Win", typeof(CUIShopProductDetailWeapon), typeof(CUIShopProductDetailMap), typeof(CUIShopProductDetailOther), typeof(CUIShopProductDetailChat), typeof(CUIShopProductDetailCostume));
 			// the character window: a message window, its remove button and the template of its character items
 			object chara = Part(Part(ui, "m_SubWindows"), "m_SelectCharaParts");
 			Blanks.Set(chara, "m_Root", Blanks.Add<CUICmnMessageWin>(ui.gameObject, "SelectChara").gameObject);

@@ -210,13 +210,13 @@ namespace Game.Tests
 	
 		// a story picked over home from the top panel's main story, its chapter and its row: its detail's start plays its
 		// scenario, a touch a line (the log keeps them), to its end and the story's matching room; there the chat button opens
-		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row sets the owned item in it;
+		// the chat, whose typed line is sent and logged, and a boost slot the boost list, whose row buys the boost and sets it;
 		// the leader alone sorties into the co-op mode, which ends at its time-out; then, back home, a character's story
 		// that names no script goes to its own room without the first's script
 		[Fact]
 		public void Story_APickedStoryPlaysItsScenario_ToItsMatchingRoom_WithChatAndBoost_TheLeaderAloneSorties_ThenAStoryWithNoScriptPlaysNone()
 		{
-			PastTheTutorial(",\"Stamina\":50,\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}],\"PBPlayerItemResp\":{\"Items\":[{\"Id\":1,\"ItemType\":0,\"Num\":2}]}");
+			PastTheTutorial(",\"Stamina\":50,\"GiftGold\":100,\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}]");
 			using var server = new LocalGameServer(true);
 			// story 1 cleared until the result asks again, so story 2 opens after it
 			server.ReplyTo(new Pb.PBStoryClearData().CmdNo, new Pb.PBStoryClearDataResp { StoryHistories = new System.Collections.Generic.List<Pb.PBStoryClearDataResp.StoryHistory> { new Pb.PBStoryClearDataResp.StoryHistory { StoryId = 1, ClearTime = 30 } } });
@@ -250,6 +250,18 @@ namespace Game.Tests
 			Press("Send");
 			RunUntil(() => room.ChatWindow.GetComponentsInChildren<CUIListItem_ChatLog>().Any(i => i.m_LogText.text == "Ann\nHello all"));
 			Press("BoostSlot0");
+			// none owned: the row's BuyButton opens the detail, whose Gold buy is sent; the items' reply then holds two
+			server.ReplyTo(new Pb.PBPlayerItem().CmdNo, new Pb.PBPlayerItemResp { Items = new System.Collections.Generic.List<Pb.PBPlayerItemResp.Item> { new Pb.PBPlayerItemResp.Item { Id = 1, ItemType = 0, Num = 2 } } });
+			var buy = room.BoostItemListPanel.GetComponentInChildren<ShopBuyController>();
+			var (detail, confirm) = (Get<CUIShopProductDetailWin>(buy, "detailWin"), Get<CUICmnMessageWin>(buy, "m_UICmnMsgWin"));
+			Press("BoostItemList/List/Content/0/BuyButton");
+			RunUntil(() => detail.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("GoldButotn");
+			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("Buy/UICmnMsgWin/ButtonSetB/OkButton");
+			RunUntil(() => server.Requests.Any(f => LocalGameServer.CommandOf(f) == new Pb.PBShoppingItem().CmdNo && Sent(f, new Pb.PBShoppingItem()).ShopId == 50001)
+				&& confirm.ButtonSet == CUICmnMessageWin.EButtonSet.Ok && confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("Buy/UICmnMsgWin/ButtonSetA/OkButton");
 			Press("BoostItemList/List/Content/0/Button");
 			RunUntil(() => uri.URD.CarriedBoostItems[0] == 1);
 			Assert.Equal(1, room.BoostSelectSlots[0].BoostItemID);
