@@ -13,8 +13,9 @@ namespace Host
 		{
 			Scene("Clan", null, Clan);
 			Scene("home", null, roots => Chat(roots[1]));
-			// the missions: a home sub-scene (home's Mission button loads it over home; it goes back home with the back key)
-			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene", "CUIFundagePanel" }, roots =>
+			// the missions: a home sub-scene (home's Mission button loads it over home, whose funds panel it uses; it goes
+			// back home with the back key)
+			Scene("Mission_d", new[] { "CUIMissions+HomeSubScene" }, roots =>
 			{
 				Blanks.Set(roots[0].GetComponent<HomeSubScene>(), "SceneRoot", roots[0]);
 				var all = Blanks.Add<TemplateButtonController>(roots[0], "AllRecieveButton");
@@ -236,8 +237,8 @@ namespace Host
 		}
 
 		// the room's parts below the blank rule's depth: the map pages (a grid that the map items go in, with
-		// its page dots), the boost item list's buy window, the character window; the prefabs it makes its panel and
-		// wait window from, and the canvas (with its FundageRoot) they go in
+		// its page dots), the boost item list's buy window (with its detail window's parts), the character window;
+		// the prefabs it makes its panel and wait window from, and the canvas (with its FundageRoot) they go in
 		static void MatchingRoom(GameObject[] roots)
 		{
 			var ui = roots[3].GetComponent<CUIMatchingRoom>();
@@ -252,7 +253,9 @@ namespace Host
 			map.paginatedSelect = Blanks.Add<PaginatedSelect>(map.gameObject, "Pages");
 			map.paginatedSelect.dot = Blanks.Add<Image>(map.paginatedSelect.gameObject, "Dot").gameObject;
 			ui.BoostItemListPanel = Blanks.Add<MatchingBoostItemList>(ui.gameObject, "BoostItemList");
-			Blanks.Set(ui.BoostItemListPanel, "buyController", Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy"));
+			var buy = Blanks.Add<ShopBuyController>(ui.BoostItemListPanel.gameObject, "Buy");
+			Blanks.Set(ui.BoostItemListPanel, "buyController", buy);
+			ProductParts(Blanks.Child(buy.gameObject, "detailWin").gameObject, "Win", typeof(CUIShopProductDetailWeapon), typeof(CUIShopProductDetailMap), typeof(CUIShopProductDetailOther), typeof(CUIShopProductDetailChat), typeof(CUIShopProductDetailCostume));
 			// the character window: a message window, its remove button and the template of its character items
 			object chara = Part(Part(ui, "m_SubWindows"), "m_SelectCharaParts");
 			Blanks.Set(chara, "m_Root", Blanks.Add<CUICmnMessageWin>(ui.gameObject, "SelectChara").gameObject);
