@@ -16,16 +16,8 @@ namespace Host
 			Scene("home", null, roots =>
 			{
 				var manager = roots[2].GetComponent<HomeSceneManager>();
-				// the story unlock panel ends (Exit) at a tap on it; the character unlock panel shows the next character
-				var story = Blanks.Add<StoryUnlockPanel>(roots[1], "StoryUnlockPanel");
-				story.gameObject.AddComponent<Button>().onClick.AddListener(story.Exit);
-				story.gameObject.SetActive(false);
+				var (story, chara) = UnlockPanels(roots[1]);
 				Blanks.Set(manager, "storyUnlockPanel", story);
-				var chara = Blanks.Add<CharacterUnlockPanel>(roots[1], "CharacterUnlockPanel");
-				chara.gameObject.AddComponent<Button>().onClick.AddListener(chara.ButtonOpenShowNext);
-				// its first skill line, which the lines beyond are copied from
-				Blanks.Set(chara, "characterSkillList", new List<Text> { Blanks.Add<Text>(chara.gameObject, "Skill") });
-				chara.gameObject.SetActive(false);
 				Blanks.Set(manager, "characterUnlockPanel", chara);
 				// the rank change window that the sync makes its copy of
 				var rank = Blanks.Add<HomeRankChangeWindow>(roots[1], "HomeRankChangeWindow");
@@ -148,6 +140,21 @@ namespace Host
 			Blanks.Set(option, "m_OffObject", off);
 			on.onValueChanged.AddListener(_ => option.OnChangeOn(on));
 			off.onValueChanged.AddListener(_ => option.OnChangeOff(off));
+		}
+
+		// home's and the result's unlock panels, hidden: the story unlock panel ends (Exit) at a tap on it; the character
+		// unlock panel shows the next character
+		static (StoryUnlockPanel, CharacterUnlockPanel) UnlockPanels(GameObject i_Parent)
+		{
+			var story = Blanks.Add<StoryUnlockPanel>(i_Parent, "StoryUnlockPanel");
+			story.gameObject.AddComponent<Button>().onClick.AddListener(story.Exit);
+			story.gameObject.SetActive(false);
+			var chara = Blanks.Add<CharacterUnlockPanel>(i_Parent, "CharacterUnlockPanel");
+			chara.gameObject.AddComponent<Button>().onClick.AddListener(chara.ButtonOpenShowNext);
+			// its first skill line, which the lines beyond are copied from
+			Blanks.Set(chara, "characterSkillList", new List<Text> { Blanks.Add<Text>(chara.gameObject, "Skill") });
+			chara.gameObject.SetActive(false);
+			return (story, chara);
 		}
 	}
 }

@@ -23,6 +23,10 @@ namespace Host
 				Blanks.Set(manager, "resultFlow", flow);
 				Blanks.Set(manager, "characterController", characters);
 				Blanks.Set(flow, "characterController", characters);
+				// the unlock panels that a cleared story's next stage opens, as home's
+				var (story, chara) = UnlockPanels(roots[2]);
+				Blanks.Set(flow, "storyUnlockPanel", story);
+				Blanks.Set(flow, "characterUnlockPanel", chara);
 				var back = Blanks.Add<Button>(flow.gameObject, "BackButton");
 				back.onClick.AddListener(roots[1].GetComponent<CGameInfo_Result>().ToNext);
 				back.gameObject.SetActive(false);
