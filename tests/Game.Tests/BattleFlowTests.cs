@@ -75,6 +75,12 @@ namespace Game.Tests
 			RunUntil(() => i_Game.IsMatchEnd, 1200);
 			EngineHost.FrameStep = 1f / 60f;
 			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
+			ConfirmUntil(i_Shows);
+		}
+
+		// the result's confirm button is pressed until NAME shows
+		static void ConfirmUntil(string i_Shows)
+		{
 			int frame = 0;
 			RunUntil(() => { if (frame++ % 30 == 0) Host.Presses.Handle("press confirmButton"); return Host.Presses.Handle("").Contains(i_Shows); }, 1200);
 		}
@@ -221,8 +227,9 @@ namespace Game.Tests
 		{
 			PastTheTutorial(",\"Stamina\":50,\"GiftGold\":100,\"StoryHistories\":[{\"StoryId\":1},{\"StoryId\":101}]");
 			using var server = new LocalGameServer(true);
-			// story 1 cleared until the result asks again, so story 2 opens after it
-			server.ReplyTo(new Pb.PBStoryClearData().CmdNo, new Pb.PBStoryClearDataResp { StoryHistories = new System.Collections.Generic.List<Pb.PBStoryClearDataResp.StoryHistory> { new Pb.PBStoryClearDataResp.StoryHistory { StoryId = 1, ClearTime = 30 } } });
+			// story 1 cleared for the list and for the result, so story 2 opens after it
+			var cleared = new Pb.PBStoryClearDataResp { StoryHistories = new System.Collections.Generic.List<Pb.PBStoryClearDataResp.StoryHistory> { new Pb.PBStoryClearDataResp.StoryHistory { StoryId = 1, ClearTime = 30 } } };
+			server.ReplyTo(new Pb.PBStoryClearData().CmdNo, cleared).ReplyTo(new Pb.PBStoryClearData().CmdNo, cleared);
 			TitleToHome();
 			CResourceManager.Instance.SetAssetBundleIP(server.Url.TrimEnd('/'));
 			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button" })
@@ -281,8 +288,13 @@ namespace Game.Tests
 			RunUntil(() => g.IsMatchEnd, 600);
 			EngineHost.FrameStep = 1f / 60f;
 			ResultShows(EBattleResult.Lose);
+			// the cleared story's result tells of the story it opens: a tap ends it
+			ConfirmUntil("StoryUnlockPanel");
+			Press("StoryUnlockPanel");
+			int homes = Commands(server).Count(c => c == new Pb.PBPlayerInfoHome().CmdNo);
 			GoesBack();
-			// home again, and a character's story, which names no script: it plays none of the first's, on to its own room
+			// home again, once its start has synced, and a character's story, which names no script: it plays none of the first's, on to its own room
+			RunUntil(() => Commands(server).Count(c => c == new Pb.PBPlayerInfoHome().CmdNo) > homes, 1800);
 			foreach (string name in new[] { "Story", "charaStoryButton", "charaListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button", "BattleStartButton" })
 				Press(name);
 			RunUntil(() => AGameInfo.Current is CGameInfo_MatchingRoomCoop, 1200);
