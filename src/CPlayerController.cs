@@ -123,6 +123,10 @@ public class CPlayerController : APlayerPawnController
         {
             return;
         }
+        if (PlayerPawn.CurrentActionId == 0)
+        {
+            StartIdle();
+        }
         UpdateMove(device);
         if (device.IsPressed(APlayerControlDevice.EButton.Fire))
         {
@@ -152,6 +156,16 @@ public class CPlayerController : APlayerPawnController
         {
             ActiveSkill(PlayerPawn.CharacterDef.Class, PlayerPawn.ClassPower);
         }
+    }
+
+    /// <summary>
+    /// 立ち止まったポーンの待機アクション（エイムはその構えから始まる）
+    /// </summary>
+    private void StartIdle()
+    {
+        CPPA_Idle.CStartParams startParams = new CPPA_Idle.CStartParams();
+        startParams.vPos = PlayerPawn.transform.position;
+        PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_Idle, startParams);
     }
 
     /// <summary>
@@ -440,7 +454,7 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// 死亡アクション後、キル視点へ切り替えてリスポーンを待つ（Pawnの再開はゲーム情報が行う）
+    /// 死亡アクション後、ゲーム情報へ伝え、キル視点へ切り替えてリスポーンを待つ（Pawnの再開はゲーム情報が行う）
     /// </summary>
     protected virtual IEnumerator State_Die(EDamageAttr i_eDamageAttrs, APawn i_KillerPawn, GameObject i_DamageCauser)
     {
@@ -461,6 +475,12 @@ public class CPlayerController : APlayerPawnController
                 yield return null;
             }
             PlayerPawn.StopAction(ENetTargets.All);
+        }
+
+        CGameInfoDefaultInGame gameInfo = GameInfoBase as CGameInfoDefaultInGame;
+        if (gameInfo != null)
+        {
+            gameInfo.InformDownAnimationEnd(this);
         }
 
         if (m_CameraCtrl != null)
