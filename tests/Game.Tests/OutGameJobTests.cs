@@ -93,7 +93,9 @@ namespace Game.Tests
 		public void Clan_SearchListsTheClans_ACreateWithItsEmblemIsSent_AndThePageOpensItsPopUps()
 		{
 			PastTheTutorial(",\"ClanList\":[{\"Name\":\"Hawks\",\"ClanId\":8}],\"ClanEmblems\":[{\"EmblemId\":3,\"possession_type\":\"MINE\",\"Type\":\"BACK\"},{\"EmblemId\":5,\"possession_type\":\"MINE\",\"Type\":\"MAIN\"}]");
-			using var server = new LocalGameServer(true);
+			// the greet pop-up's sent history, then its received
+			PBGreetingHistoryResp Greets(string i_Name) => new PBGreetingHistoryResp { GreetingHistoryList = new List<PBGreetingHistoryResp.GreetingHistory> { new PBGreetingHistoryResp.GreetingHistory { GreetingPlayerName = i_Name, GreetingDate = 1 } } };
+			using var server = new LocalGameServer(true).ReplyTo(new PBGreetingHistory().CmdNo, Greets("Kay")).ReplyTo(new PBGreetingHistory().CmdNo, Greets("Lee"));
 			TitleToHome();
 			var root = Pressed<CClan_Root>("Clan");
 			RunUntil(() => Host.Presses.Handle("").Contains("KeywordField"));
@@ -126,8 +128,11 @@ namespace Game.Tests
 			Assert.Contains(root.GetComponentsInChildren<CClan_MemberUnit>(), u => Get<Text>(u, "m_PlayerName").text == "Ann" && Get<GameObject>(u, "m_LeaderMark").activeSelf);
 			Pressed<CClan_Root>("GreetButton");
 			RunUntil(() => root.GetComponentInChildren<CClan_Greet>()?.gameObject.activeInHierarchy == true);
-			// its first tab on, as the greetings it lists
-			Assert.True(root.GetComponentInChildren<CClan_Greet>().transform.Find("GreetingTab").GetComponent<Toggle>().isOn);
+			// it lists the sent greetings; its received tab lists those
+			string Listed() => string.Join(",", UnityEngine.Object.FindObjectsOfType<CClan_GreetUnit>().Where(u => u.gameObject.activeSelf).Select(u => Get<Text>(u, "m_PlayerName").text));
+			RunUntil(() => Listed() == "Kay");
+			Pressed<CClan_Greet>("GreetedTab");
+			Assert.Equal("Lee", Listed());
 		}
 
 		// a typed press once its control is there; the screen's T
