@@ -131,8 +131,12 @@ namespace Game.Tests
 			// a 3D position slider moves and shows its value; the reset takes it back
 			Press("3dOption");
 			Line("set 3d/LeftToRight 0.5");
-			Assert.Equal("0.5", CUISoundTest.Current.transform.Find("3d/LeftToRight/Text").GetComponent<Text>().text);
+			Line("set 3d/BottomToTop 0.2");
+			string Shown(string i_Slider) => CUISoundTest.Current.transform.Find("3d/" + i_Slider + "/Text").GetComponent<Text>().text;
+			float Value(string i_Slider) => CUISoundTest.Current.transform.Find("3d/" + i_Slider).GetComponent<Slider>().value;
+			Assert.Equal("0.5", Shown("LeftToRight"));
 			Press("Reset3dPosition");
+			Assert.Equal((0f, 0f, "0.0", "0.0"), (Value("LeftToRight"), Value("BottomToTop"), Shown("LeftToRight"), Shown("BottomToTop")));
 			BackToDebugHome("Exit");
 			Assert.Equal(0.3f, CSaveDataManager.Instance.UserData.ConfigData.BgmVolume, 3);
 			Assert.Empty(faults);
