@@ -75,6 +75,8 @@ namespace Game.Tests
 			var global = UnityEngine.Object.FindObjectOfType<GlobalChatPannelController>();
 			RunUntil(() => Get<Transform>(global, "globalChatContentNode").GetComponentInChildren<Text>()?.text.EndsWith("Hi</color>") == true);
 			Assert.Equal("Guns", Get<Text>(global, "topicTitle").text);
+			// the board was asked for by the topic's id
+			Assert.Equal(502L, Sent(server.Requests.First(f => LocalGameServer.CommandOf(f) == new PBGlobalBoard().CmdNo), new PBGlobalBoard()).TopicId);
 			Line("type Board/MessageInputField Meet at the harbour");
 			Press("Board/PostButton");
 			Press("ReturnButton");

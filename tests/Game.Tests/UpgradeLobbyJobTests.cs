@@ -44,39 +44,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GlobalChat_LoadsTopicsAndSelectingOneShowsItsBoard()
-		{
-			using var server = new LocalGameServer()
-				.Reply(new PBGlobalTopicListResp { GlobalTopics = new List<PBGlobalTopicListResp.GlobalTopic> { new PBGlobalTopicListResp.GlobalTopic { TopicId = 77, TopicName = "raid", CommentNumber = 2 } } })
-				.Reply(new PBGlobalBoardResp { GlobalBoardMessages = new List<PBGlobalBoardResp.GlobalBoard> { new PBGlobalBoardResp.GlobalBoard { Name = "ann", Message = "hello", UserId = 5 } } });
-			var go = new GameObject("GlobalChat");
-			go.SetActive(false);
-			var chat = go.AddComponent<GlobalChatPannelController>();
-			var row = Make<GlobalChatTopicDetailsController>();
-			row.button = row.gameObject.AddComponent<Button>();
-			var rowText = row.gameObject.AddComponent<Text>();
-			foreach (var f in new[] { "title", "commentNumber", "lastCommentDate" }) Set(row, f, rowText);
-			var msg = Make<ChatMessageDetailsController>();
-			Set(msg, "message", msg.gameObject.AddComponent<Text>());
-			Transform topics = new GameObject("topics").transform, content = new GameObject("content").transform;
-			var title = Make<Text>();
-			foreach (var (f, v) in new (string, object)[] { ("globalChatTopicNode", topics), ("globalChatContentNode", content), ("topicPrefab", row.gameObject),
-				("otherPlayerGlobalChatPrefab", msg.gameObject), ("playerGlobalChatPrefab", msg.gameObject), ("topicTitle", title), ("tabManager", Make<TabManager>()),
-				("refreshTopicListButton", Make<TemplateButtonController>()), ("noTopicFound", new GameObject()), ("globalTopicObject", new GameObject()),
-				("globalContentObject", new GameObject()), ("backButton", new GameObject()), ("searchField", new GameObject()), ("searchButton", new GameObject()) })
-				Set(chat, f, v);
-			go.SetActive(true);
-
-			RunUntil(() => topics.childCount == 1);
-			Click(topics.GetChild(0).GetComponent<Button>());
-			RunUntil(() => content.childCount == 1);
-			Assert.Equal("raid", title.text);
-			Assert.Contains("hello", content.GetChild(0).GetComponent<Text>().text);
-			var forms = server.Requests.ToArray();
-			Assert.Equal(77, PBGlobalBoard.Deserialize(Convert.FromHexString(forms[1]["send2"]), new PBGlobalBoard()).TopicId);
-		}
-
-		[Fact]
 		public void TreasureBox_ReceiveAddsTheRewardsAndClearsTheOpeningFlag()
 		{
 			uint receipt = new PBTreasureOpenReceipt().CmdNo;
