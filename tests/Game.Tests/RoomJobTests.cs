@@ -60,31 +60,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { receipt, repair, speed }, Commands(server).Where(c => c == repair || c == speed || c == receipt));
 		}
 
-		// a level-1 rifle: the room's weapon upgrade sends it with two parts; the result's level is kept and its window closes
-		[Fact]
-		public void WeaponUpgrade_ALevelOneRifleIsUpgraded_ItsResultCloses()
-		{
-			Player("'Medal':1000,'PBViewedListResp':{'ViewedTutorialPage':[0,6]},'PBPlayerWeaponResp':{'Weapons':[{'Id':41,'WeaponId':16777472,'Level':1,'WeaponReinforceParam':{}}]}," +
-				"'PBPlayerItemResp':{'Items':[{'Id':902,'ItemType':1,'Num':5}]},'PBWeaponReinforceResp':{'TargetWeapon':{'WeaponId':41,'Level':3,'WeaponReinforceParam':{'DamageToHuman':5}}}");
-			uint reinforce = new PBWeaponReinforce().CmdNo;
-			using var server = new LocalGameServer(true);
-			TitleToHome();
-			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CUIUpgradeRoom/WeaponUpgrade", "CategoryUnknown", "Content/0/Button", "ReinforceButton" }) Press(name);
-			var screen = UnityEngine.Object.FindObjectOfType<CUIWeaponUpgrade>();
-			// the material screen's status animation has ended
-			EngineHost.Run(70);
-			Press("AddButton");
-			Press("AddButton");
-			Press("DecideButton");
-			Answer(Get<CUICmnMessageWin>(screen, "m_AddMaterialWin"), "ButtonSetB/OkButton");
-			var result = Get<WeaponReinforceResultWindow>(screen, "m_ReinforceCompleteWin");
-			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
-			var sent = Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == reinforce), new PBWeaponReinforce());
-			Assert.Equal((41, 902, 2), (sent.WeaponId, sent.NecessaryMaterials.Single().MaterialId, sent.NecessaryMaterials.Single().Num));
-			Assert.Equal((2, 5f), (User.GetWeaponData(41).Level, User.GetWeaponData(41).ReinforceDamageToHuman));
-			Answer(result, "ButtonSetA/OkButton");
-		}
-
 		[Fact]
 		public void GoldShop_OpensItsListOnEntry_APurchaseIsAgeCheckedRefusingAnEmptyYear_ThenEndsUnpaid_ItsShopRowBuysAWeaponWithMedals()
 		{

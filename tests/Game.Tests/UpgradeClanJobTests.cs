@@ -20,8 +20,8 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponUpgrade_SendsTheWeaponAndMaterials_TheReplysLevelAndBonusesReachTheWeapon_AndAServerErrorChangesNothing()
 		{
-			// the stored player holds 1000 Medals, the rifle and five parts
-			PastTheTutorial(",\"Medal\":1000,\"PBPlayerWeaponResp\":{\"Weapons\":[{\"Id\":31,\"WeaponId\":" + Rifle + ",\"Level\":0,\"WeaponReinforceParam\":{}}]},\"PBPlayerItemResp\":{\"Items\":[{\"Id\":" + Parts + ",\"ItemType\":1,\"Num\":5}]}");
+			// the stored player holds 1000 Medals, the rifle and seven parts
+			PastTheTutorial(",\"Medal\":1000,\"PBPlayerWeaponResp\":{\"Weapons\":[{\"Id\":31,\"WeaponId\":" + Rifle + ",\"Level\":0,\"WeaponReinforceParam\":{}}]},\"PBPlayerItemResp\":{\"Items\":[{\"Id\":" + Parts + ",\"ItemType\":1,\"Num\":7}]}");
 			uint reinforce = new PBWeaponReinforce().CmdNo;
 			using var server = new LocalGameServer(true)
 				.ReplyTo(reinforce, new PBWeaponReinforceResp { status = PBWeaponReinforceResp.Status.SUCCESS, TargetWeapon = new PBWeaponReinforceResp.Weapon { WeaponId = 31, Level = 2, Fatigue = 5,
@@ -69,13 +69,18 @@ namespace Game.Tests
 			Assert.Empty(sent.AdditionalMaterials);
 			var weapon = user.GetWeaponData(31);
 			Assert.Equal((1, 5f, 12f, 4), (weapon.Level, weapon.Fatigue, weapon.ReinforceDamageToHuman, weapon.ReinforceMaxMagazineAmmoCount));
-			Assert.Equal((3, 950u), (user.GetMaterialData(Parts).Count, user.GMoney));
-
+			Assert.Equal((5, 950u), (user.GetMaterialData(Parts).Count, user.GMoney));
+			// the result's OK closes it; the next level takes four parts
+			Press("ReinforceCompleteWin/ButtonSetA/OkButton");
+			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Closed);
+			EngineHost.Run(70);
+			for (int i = 0; i < 4; i++) Press("AddButton");
+			RunUntil(() => decide.interactable);
 			Press("DecideButton");
 			PressOk(confirm);
 			RunUntil(() => Commands(server).Count(c => c == reinforce) == 2 && message.WindowState == AUIMessageWin.EWindowState.Opened);
 			Assert.Equal("データエラー", message.TitleText);
-			Assert.Equal((1, 3, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
+			Assert.Equal((1, 5, 950u), (user.GetWeaponData(31).Level, user.GetMaterialData(Parts).Count, user.GMoney));
 
 			// the screen's return (from the success-rate phase, then the materials) and the room's back (the reinforce button's back
 			// action) refresh the weapon list
