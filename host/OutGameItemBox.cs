@@ -1,6 +1,7 @@
-// The item box's rows as its scene wires them: a weapon plate's sell button opens the weapon page's sell window. The
-// shop's top window: its Shop row opens the sub categories (weapons, items, maps, and a back button), each a list panel
-// whose rows' buy buttons pass the row to the panel.
+// The item box's rows as its scene wires them: a weapon plate's sell and repair buttons open the weapon page's sell
+// window and repair confirm, a repaired plate's button receives the weapon. The shop's top window: its Shop row opens
+// the sub categories (weapons, items, maps, and a back button), each a list panel whose rows' buy buttons pass the row
+// to the panel.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,8 +13,16 @@ namespace Host
 		[Entries]
 		static void OutGameItemBox()
 		{
-			// a weapon plate's sell button passes the plate to the page above it that sells (the item box's weapon page)
-			Blanks.Shape<CUI_NCC_WeaponItem>(p => Blanks.SetIfNull(p, "m_SellActiveButton", Wire(p.gameObject, "SellActiveButton", "OnClick_OpenSellWindow", p)));
+			// a weapon plate's sell button passes the plate to the page above it that sells (the item box's weapon page), its
+			// repair button to the page's repair confirm, its repaired plate's button to the page's receipt (once: the blank rule
+			// fills the plate again through its scroll)
+			Blanks.Shape<CUI_NCC_WeaponItem>(p =>
+			{
+				if (Blanks.Field(p.GetType(), "m_SellActiveButton").GetValue(p) != null) return;
+				Blanks.Set(p, "m_SellActiveButton", Wire(p.gameObject, "SellActiveButton", "OnClick_OpenSellWindow", p));
+				Blanks.Set(p, "m_RepairStartButton", Wire(p.gameObject, "RepairStartButton", "OnClick_RepairConf", p));
+				Wire(p.gameObject, "RepairAnim/RepairEndButton", "OnClick_GetRepairEndWeapon", p);
+			});
 			// the gold shop: the icon pool that the rows' weapon icons come from, the funds panel that a purchase refreshes, and
 			// the list panels' buy: its detail window with a part for each kind of product, short of gold the scene's gold list
 			Scene("Shop_gold", null, roots =>
