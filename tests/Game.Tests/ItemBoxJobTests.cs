@@ -24,6 +24,24 @@ namespace Game.Tests
 			Assert.Contains(new PBSellItem().CmdNo, Commands(server));
 		}
 
+		// a worn weapon's repair button opens the repair confirm, whose OK sends its repair; a repaired one's button receives it
+		[Fact]
+		public void AWornWeaponsRepairButton_SendsItsRepair_ARepairedOnesButtonReceivesIt()
+		{
+			PastTheTutorial(",\"Medal\":1000,\"PBPlayerWeaponResp\":{\"Weapons\":[{\"Id\":101,\"WeaponId\":16777472,\"Level\":1,\"Fatigue\":30},{\"Id\":102,\"WeaponId\":16777472,\"Level\":1,\"RepairBeginDate\":1,\"RepairEndDate\":2}]}," +
+				"\"PBWeaponRepairReceiptResp\":{\"RepaireReceipts\":[{\"status\":\"SUCCESS\",\"WeaponId\":102}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "SubMenu", "ItemBox", "RepairEndButton" }) Press(name);
+			RunUntil(() => User.GetWeaponData(102).RepairEndDate == System.DateTime.MinValue);
+			Press("RepairStartButton");
+			var confirm = Object.FindObjectOfType<CUIBuyWindowController>().GetCmnMessageWin();
+			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Contains(new PBWeaponRepair().CmdNo));
+			Assert.Equal(101, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBWeaponRepair().CmdNo), new PBWeaponRepair()).WeaponId);
+		}
+
 		// each page lists its kind of item; a plate's button opens its detail, the chat's for the character it names; the
 		// costume page's category strip shows the next character's costumes
 		[Fact]

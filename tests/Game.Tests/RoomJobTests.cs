@@ -314,6 +314,17 @@ namespace Game.Tests
 			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
 			Assert.Equal(56, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBWeaponRepairReceipt().CmdNo), new PBWeaponRepairReceipt()).WeaponIds.Single());
 		}
+		// the custom's weapon select: a rifle whose repair has ended is received by its equip button
+		[Fact]
+		public void CharacterCustom_ARepairedWeaponIsReceivedByTheEquipButton()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[7,8,9,10]}," + Weapons + ",'PBWeaponRepairReceiptResp':{'RepaireReceipts':[{'status':'SUCCESS','WeaponId':56}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Equip", "Item0/SlotButton", "CategoryUnknown", "Content/1/Button", "equipButton" }) Press(name);
+			RunUntil(() => User.GetWeaponData(56).Fatigue == 0f);
+			Assert.Equal(56, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBWeaponRepairReceipt().CmdNo), new PBWeaponRepairReceipt()).WeaponIds.Single());
+		}
 		// Tohka wears her preset tops, which can't be equipped again; the tops beside it are equipped and sent
 		[Fact]
 		public void CharacterCustom_TheCostumeBesideTheWornPresetIsEquippedAndSent()
