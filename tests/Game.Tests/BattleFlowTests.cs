@@ -370,27 +370,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Tutorial_FromThePrologue_TheHudsSkillButtonCloaks_KillingTheTrainingBotWins_AndLeadsHome()
+		public void Tutorial_ANewPlayersPawnHoldsItsWeapon_TheHudsSkillButtonCloaks_ItsShotsKillTheTrainingBot_TheWinKeepsTheStep_AndLeadsHome()
 		{
 			using var server = new LocalGameServer(true);
 			var faults = new System.Collections.Generic.List<string>();
-			// the bots' own faults (this start has no login, so the user's character, which the reticle reads, is not here)
+			// the bots' own faults
 			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception && trace.Contains("CBotController")) faults.Add(msg + trace); };
-			Host.SceneTable.Register();
-			Host.SceneTable.Managers();
-			SceneManager.LoadScene("Prologue");
-			CGameInfo_Prologue prologue = null;
-			RunUntil(() => (prologue = UnityEngine.Object.FindObjectOfType<CGameInfo_Prologue>()) != null && prologue.IsMatchInProgress);
-			prologue.OnSkipButtonClick();
+			// a new player's typed way: Title's start, the name, the prologue's tap once its data (the preset characters) is in
+			Screens();
+			SceneManager.LoadScene("Startup");
+			RunUntil(() => Host.Presses.Handle("").Contains("StartButton"), 1800);
+			Press("StartButton");
+			Line("type InputField Dave");
+			Press("OkButton");
+			Press("TapStart");
 			var g = Mode<CGameInfoOffline_Tutorial>();
-			Assert.NotEmpty(Pawns(1));
+			var me = CPlayerController.instance.PlayerPawn;
+			var bot = Pawns(1).Single();
+			float start = Time.time;
+			// the character's preset weapon (Tohka's presetWeaponIdSlot0, the rifle)
+			Assert.Equal(16777472, me.CurrentWeapon.WeaponDef.Id);
 			// the HUD's skill button, pressed, starts the player's class action
 			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
-			RunUntil(() => CPlayerController.instance.PlayerPawn.IsCloaking, 10);
-			foreach (var enemy in Pawns(1)) Kill(enemy);
+			RunUntil(() => me.IsCloaking, 10);
+			// the training bot keeps to its last cover (the cover behind it): the player turns to it (7.5 points a degree), runs into range and shoots
+			RunUntil(() => bot.transform.position.z > 107f && bot.CurrentActionId != CPlayerPawn.ActionId_PathMoveTo && Time.time > start + 70f, 9000);
+			Vector3 d = bot.transform.position - me.transform.position;
+			Line("drag RotateButton " + (Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg * 7.5f).ToString("0") + " 0");
+			for (int i = 0; i < 60 && (bot.transform.position - me.transform.position).magnitude > 45f; i++) { Line("drag MoveButton 0 150"); EngineHost.Run(25); }
+			for (int i = 0; i < 10 && bot.AliveState == EAliveState.Alive; i++) { Press("WeaponButton"); EngineHost.Run(20); }
 			RunUntil(() => g.IsMatchEnd);
+			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
 			RunUntil(() => SceneManager.GetActiveScene().name == "home", 1200);
 			Assert.True(User.GetTutorialData().IsFinished(ETutorialStep.InGame));
+			var sent = server.Requests.Where(r => LocalGameServer.CommandOf(r) == new Pb.PBUpdateTutorial().CmdNo);
+			Assert.Contains((int)ETutorialStep.InGame, sent.Select(r => Pb.PBUpdateTutorial.Deserialize(Convert.FromHexString(r["send2"])).TutorialStatus));
 			Assert.Empty(faults);
 		}
 	}
