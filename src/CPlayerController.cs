@@ -239,31 +239,21 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// カメラの水平回転（ヨーのみ）
+    /// 視点の水平回転（ヨーのみ）：カメラはポーンを追わない（原点で正面を向いたまま）ので、旋回したポーンの向き
     /// </summary>
     public Quaternion GetCameraXZRotation()
     {
-        Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
-        if (cam == null)
-        {
-            return (PlayerPawn != null) ? Quaternion.Euler(0f, PlayerPawn.transform.eulerAngles.y, 0f) : Quaternion.identity;
-        }
-        return Quaternion.Euler(0f, cam.transform.eulerAngles.y, 0f);
+        return (PlayerPawn != null) ? Quaternion.Euler(0f, PlayerPawn.transform.eulerAngles.y, 0f) : Quaternion.identity;
     }
 
     /// <summary>
-    /// 射撃目標位置（武器の射程内でカメラ中央が捉える位置）
+    /// 射撃目標位置（武器の射程内でポーンの正面が捉える位置）
     /// </summary>
     protected override Vector3 GetFireWeaponTargetPos()
     {
-        Camera cam = (m_CameraCtrl != null) ? m_CameraCtrl.CameraRef : Camera.main;
         AWeapon weapon = (PlayerPawn != null) ? PlayerPawn.CurrentWeapon : null;
         float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
-        if (cam == null)
-        {
-            return (PlayerPawn != null) ? PlayerPawn.AimCenterPosition + PlayerPawn.transform.forward * fRange : Vector3.zero;
-        }
-        Ray ray = new Ray(cam.transform.position, cam.transform.forward);
+        Ray ray = new Ray(PlayerPawn.AimCenterPosition, PlayerPawn.transform.forward);
         RaycastHit hitInfo;
         int layerMask = GameDef.LayerMask_FieldObject | GameDef.LayerMask_Character | GameDef.LayerMask_Default;
         if (Physics.Raycast(ray, out hitInfo, fRange, layerMask))
