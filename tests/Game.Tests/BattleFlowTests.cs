@@ -101,10 +101,15 @@ namespace Game.Tests
 		public void MapTest_AllOutWar_KillsTakeTheEnemyScoreToZero_AndTheResultIsAWinThatStepsBack()
 		{
 			using var server = new LocalGameServer(true);
-			StartFromDebugMenu(EGameMode.AllOutWar, 1, 180);
+			StartFromDebugMenu(EGameMode.AllOutWar, 2, 180);
 			var g = Mode<CGameInfo_MapTest>();
 			Assert.Equal(new[] { "GameField_Stage01", "Proto_GameSystem_MapTest" }, Scenes().Where(n => n.StartsWith("Proto") || n.StartsWith("GameField")));
 			Assert.NotEmpty(Pawns(0));
+			// the player's pawn, killed, tells its die's end and stands again after the rule's wait
+			var pawn = CPlayerController.instance.PlayerPawn;
+			Kill(pawn);
+			Assert.NotEqual(EAliveState.Alive, pawn.AliveState);
+			RunUntil(() => pawn.AliveState == EAliveState.Alive && g.GRI.GRD.GetScore(0) == 1, 3000);
 			var enemy = Pawns(1).First();
 			Assert.True(enemy.PRI.PRD.IsBot);
 			// a hit lowers the bot's health, then a killing blow scores
@@ -112,6 +117,7 @@ namespace Game.Tests
 			enemy.TakeDamage(ref hit);
 			Assert.Equal(enemy.MaxHealth - 30f, enemy.Health);
 			Kill(enemy);
+			Kill(Pawns(1).First());
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(0, g.GRI.GRD.GetScore(1));
 			ResultShows(EBattleResult.Win);
@@ -145,8 +151,8 @@ namespace Game.Tests
 	
 		// the debug battle menu played as the editor plays it, through typed lines: a drag on the HUD's move button moves the
 		// player's pawn and one on its rotate button turns it, the bots leave their spawn points for the base maps' covers,
-		// their shots kill (an enemy's death takes its team's score down; a bot of the player's team, whom the rule lets
-		// respawn, stands again after its wait), the match ends at its time-out, and the result's presses step back
+		// the player turned to an enemy hurts it with the weapon button, the bots' shots kill (an enemy's death takes its
+		// team's score down; a bot of the player's team, whom the rule lets respawn, stands again after its wait), the match ends at its time-out, and the result's presses step back
 		[Fact]
 		public void Annihilation_ADragMovesAndTurnsThePawn_BotsTakeCoverAndShootToKill_AndTheTimeOutsResultStepsBack()
 		{
@@ -169,6 +175,18 @@ namespace Game.Tests
 			Line("drag RotateButton 150 0");
 			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
 			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
+			// an enemy in the open within the rifle's range: with the world held still a drag turns the player to it (a
+			// point turns it 2/15 of a degree) and the weapon button's shot hurts it
+			CPlayerPawn enemy = null;
+			RunUntil(() => (enemy = Pawns(1).FirstOrDefault(e => Physics.Raycast(pawn.AimCenterPosition, e.transform.position - pawn.AimCenterPosition, out RaycastHit hit, 45f, -1) && hit.collider.gameObject == e.gameObject)) != null, 12000);
+			EngineHost.FrameStep = 1e-4f;
+			Vector3 to = enemy.transform.position - pawn.transform.position;
+			float turn = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - pawn.transform.eulerAngles.y) % 360f + 540f) % 360f - 180f, health = enemy.Health;
+			Line("drag RotateButton " + Mathf.RoundToInt(turn * 7.5f) + " 0");
+			EngineHost.Run(30);
+			Press("WeaponButton");
+			RunUntil(() => enemy.Health < health, 30);
+			EngineHost.FrameStep = 1f / 60f;
 			int score = g.GRI.GRD.GetScore(1);
 			RunUntil(() => g.GRI.GRD.GetScore(1) < score && Pawns(0).Any(b => b.PRI.PRD.DeathCount > 0), 12000);
 			TimeOutToResult(g, "BackButton");
