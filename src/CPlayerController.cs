@@ -239,7 +239,7 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// カメラの水平回転（ヨーのみ）：視点移動はポーンを回し、カメラは追わないので、ポーンの向き
+    /// 視点の水平回転（ヨーのみ）：カメラはポーンを追わない（原点で正面を向いたまま）ので、旋回したポーンの向き
     /// </summary>
     public Quaternion GetCameraXZRotation()
     {
@@ -247,16 +247,12 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// 射撃目標位置（武器の射程内でポーンの向きの先に捉える位置）
+    /// 射撃目標位置（武器の射程内でポーンの正面が捉える位置）
     /// </summary>
     protected override Vector3 GetFireWeaponTargetPos()
     {
         AWeapon weapon = (PlayerPawn != null) ? PlayerPawn.CurrentWeapon : null;
         float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
-        if (PlayerPawn == null)
-        {
-            return Vector3.zero;
-        }
         Ray ray = new Ray(PlayerPawn.AimCenterPosition, PlayerPawn.transform.forward);
         RaycastHit hitInfo;
         int layerMask = GameDef.LayerMask_FieldObject | GameDef.LayerMask_Character | GameDef.LayerMask_Default;
