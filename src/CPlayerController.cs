@@ -169,20 +169,29 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// 移動と旋回（他のアクション中は行わない）：移動量（アナログ、移動ボタン）の向きへポーンの向きを基準に経路移動し、
+    /// 移動と旋回（他のアクション中は行わない、エイム中はエイムをやめる）：移動量（アナログ、移動ボタン）の向きへポーンの向きを基準に経路移動し、
     /// 視点移動の横の量だけ向きを変える。止まった時に位置と向きをログに出す
     /// </summary>
     private void UpdateMove(APlayerControlDevice i_Device)
     {
         int actionId = PlayerPawn.CurrentActionId;
-        if (actionId != 0 && actionId != CPlayerPawn.ActionId_Idle && actionId != CPlayerPawn.ActionId_PathMoveTo)
-        {
-            return;
-        }
         Vector2 vMove = i_Device.PlayerMoveDelta;
         vMove.y += (i_Device.IsOn(APlayerControlDevice.EButton.MoveF) ? 1f : 0f) - (i_Device.IsOn(APlayerControlDevice.EButton.MoveB) ? 1f : 0f);
         vMove.x += (i_Device.IsOn(APlayerControlDevice.EButton.MoveR) ? 1f : 0f) - (i_Device.IsOn(APlayerControlDevice.EButton.MoveL) ? 1f : 0f);
         float fTurn = i_Device.CameraMoveDelta.x * TurnDegreesPerDelta;
+        if (actionId == CPlayerPawn.ActionId_ManualAim && (vMove != Vector2.zero || fTurn != 0f))
+        {
+            // 移動・旋回でエイムをやめる（撃ち終わってから待機へ戻る）
+            CPPA_ManualAim.CNoticeParams noticeParams = new CPPA_ManualAim.CNoticeParams();
+            noticeParams.vForward = PlayerPawn.transform.forward;
+            noticeParams.vTargetPos = CVectorExtension.InvalidVector3;
+            noticeParams.bStopAim = true;
+            PlayerPawn.NotifyAction(ENetTargets.All, CPlayerPawn.ActionId_ManualAim, noticeParams);
+        }
+        if (actionId != 0 && actionId != CPlayerPawn.ActionId_Idle && actionId != CPlayerPawn.ActionId_PathMoveTo)
+        {
+            return;
+        }
         bool bStopped = m_bTurning && fTurn == 0f;
 
         m_bTurning = fTurn != 0f;

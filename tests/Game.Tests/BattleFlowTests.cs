@@ -413,6 +413,11 @@ namespace Game.Tests
 			RunUntil(() => me.IsCloaking, 10);
 			// the training bot keeps to its last cover (the cover behind it): the player turns to it (7.5 points a degree), runs into range and shoots
 			RunUntil(() => bot.transform.position.z > 107f && bot.CurrentActionId != CPlayerPawn.ActionId_PathMoveTo && Time.time > start + 70f, 9000);
+			// the weapon button's aim holds the pawn until a move ends it
+			Press("WeaponButton");
+			EngineHost.Run(30);
+			Line("drag MoveButton 0 150");
+			EngineHost.Run(25);
 			Vector3 d = bot.transform.position - me.transform.position;
 			Line("drag RotateButton " + (Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg * 7.5f).ToString("0") + " 0");
 			for (int i = 0; i < 60 && (bot.transform.position - me.transform.position).magnitude > 45f; i++) { Line("drag MoveButton 0 150"); EngineHost.Run(25); }
