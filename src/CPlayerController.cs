@@ -260,7 +260,7 @@ public class CPlayerController : APlayerPawnController
     /// </summary>
     protected override Vector3 GetFireWeaponTargetPos()
     {
-        AWeapon weapon = (PlayerPawn != null) ? PlayerPawn.CurrentWeapon : null;
+        AWeapon weapon = PlayerPawn.CurrentWeapon;
         float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
         Ray ray = new Ray(PlayerPawn.AimCenterPosition, PlayerPawn.transform.forward);
         RaycastHit hitInfo;
