@@ -49,10 +49,10 @@ public class CPlayerController : APlayerPawnController
     private bool m_bTurning = false;
 
     /// <summary>
-    /// 一度に向かう移動先までの距離、視点移動量あたりの旋回角度（カメラと同じ倍率）
+    /// 一度に向かう移動先までの距離、視点移動量あたりの旋回角度（移動カメラと同じ倍率：100×Yaw速度2.5）
     /// </summary>
     private const float MoveStep = 1f;
-    private const float TurnDegreesPerDelta = 100f;
+    private const float TurnDegreesPerDelta = 250f;
 
     /// <summary>
     /// ダッシュ（経路移動）中のカメラアニメーション

@@ -176,13 +176,13 @@ namespace Game.Tests
 			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 10f, 60);
 			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
 			// an enemy in the open within the rifle's range: with the world held still a drag turns the player to it (a
-			// point turns it 2/15 of a degree) and the weapon button's shot hurts it
+			// point turns it 1/3 of a degree) and the weapon button's shot hurts it
 			CPlayerPawn enemy = null;
 			RunUntil(() => (enemy = Pawns(1).FirstOrDefault(e => Physics.Raycast(pawn.AimCenterPosition, e.transform.position - pawn.AimCenterPosition, out RaycastHit hit, 45f, -1) && hit.collider.gameObject == e.gameObject)) != null, 12000);
 			EngineHost.FrameStep = 1e-4f;
 			Vector3 to = enemy.transform.position - pawn.transform.position;
 			float turn = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - pawn.transform.eulerAngles.y) % 360f + 540f) % 360f - 180f, health = enemy.Health;
-			Line("drag RotateButton " + Mathf.RoundToInt(turn * 7.5f) + " 0");
+			Line("drag RotateButton " + Mathf.RoundToInt(turn * 3f) + " 0");
 			EngineHost.Run(30);
 			Press("WeaponButton");
 			RunUntil(() => enemy.Health < health, 30);
@@ -411,7 +411,7 @@ namespace Game.Tests
 			// the HUD's skill button, pressed, starts the player's class action
 			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
 			RunUntil(() => me.IsCloaking, 10);
-			// the training bot keeps to its last cover (the cover behind it): the player turns to it (7.5 points a degree), runs into range and shoots
+			// the training bot keeps to its last cover (the cover behind it): the player turns to it (3 points a degree), runs into range and shoots
 			RunUntil(() => bot.transform.position.z > 107f && bot.CurrentActionId != CPlayerPawn.ActionId_PathMoveTo && Time.time > start + 70f, 9000);
 			// the weapon button's aim holds the pawn until a move ends it
 			Press("WeaponButton");
@@ -419,7 +419,7 @@ namespace Game.Tests
 			Line("drag MoveButton 0 150");
 			EngineHost.Run(25);
 			Vector3 d = bot.transform.position - me.transform.position;
-			Line("drag RotateButton " + (Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg * 7.5f).ToString("0") + " 0");
+			Line("drag RotateButton " + (Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg * 3f).ToString("0") + " 0");
 			for (int i = 0; i < 60 && (bot.transform.position - me.transform.position).magnitude > 45f; i++) { Line("drag MoveButton 0 150"); EngineHost.Run(25); }
 			for (int i = 0; i < 10 && bot.AliveState == EAliveState.Alive; i++) { Press("WeaponButton"); EngineHost.Run(20); }
 			RunUntil(() => g.IsMatchEnd);
