@@ -90,6 +90,8 @@ public abstract partial class ACameraMode {
         {
             resetDirection = pawnTransform.forward;
             yaw = Vector3.Angle(Vector3.forward, resetDirection);
+            if (resetDirection.x < 0)
+                yaw = 360 - yaw;
         }
         return yaw;
     }

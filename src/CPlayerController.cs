@@ -89,6 +89,11 @@ public class CPlayerController : APlayerPawnController
         if (m_CameraCtrl != null)
         {
             SetupCameraMode();
+            // 最初のリスポーンがカメラモードの登録より先の時
+            if (PlayerPawn != null && PlayerPawn.AliveState == EAliveState.Alive)
+            {
+                ChangeCameraMode_Move();
+            }
         }
     }
 
@@ -195,9 +200,10 @@ public class CPlayerController : APlayerPawnController
         bool bStopped = m_bTurning && fTurn == 0f;
 
         m_bTurning = fTurn != 0f;
-        if (m_bTurning)
+        if (m_bTurning || bStopped)
         {
-            PlayerPawn.transform.rotation *= Quaternion.AngleAxis(fTurn, Vector3.up);
+            // 視点の向き（このフレームの視点移動を足す）へ向く
+            PlayerPawn.transform.rotation = GetCameraXZRotation() * Quaternion.AngleAxis(fTurn, Vector3.up);
         }
         if (vMove != Vector2.zero && (actionId != CPlayerPawn.ActionId_PathMoveTo || m_bMoveArrived))
         {
@@ -248,21 +254,46 @@ public class CPlayerController : APlayerPawnController
     }
 
     /// <summary>
-    /// 視点の水平回転（ヨーのみ）：カメラはポーンを追わない（原点で正面を向いたまま）ので、旋回したポーンの向き
+    /// 移動カメラへ（ポーンを注目し、ポーンの向きから）
+    /// </summary>
+    private void ChangeCameraMode_Move()
+    {
+        CCameraMode_Move camMode = m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move;
+        camMode.LookAtTargetPawn = PlayerPawn;
+        camMode.ResetCamera();
+        m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+    }
+
+    /// <summary>
+    /// 視点の水平回転（ヨーのみ）：移動カメラの目標Yaw（カメラが無ければポーンの向き）
     /// </summary>
     public Quaternion GetCameraXZRotation()
     {
+        CCameraMode_Move camMode = (m_CameraCtrl != null) ? m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move : null;
+        if (camMode != null)
+        {
+            return Quaternion.Euler(0f, camMode.DesiredYaw, 0f);
+        }
         return (PlayerPawn != null) ? Quaternion.Euler(0f, PlayerPawn.transform.eulerAngles.y, 0f) : Quaternion.identity;
     }
 
     /// <summary>
-    /// 射撃目標位置（武器の射程内でポーンの正面が捉える位置）
+    /// エイム中のカメラ位置（ポーンの胸の後ろ、移動カメラと同じ距離）
+    /// </summary>
+    private Vector3 GetAimCameraPos()
+    {
+        CCameraMode_Move camMode = m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move;
+        return PlayerPawn.AimCenterPosition - GetCameraXZRotation() * Vector3.forward * camMode.ActiveParam.distance;
+    }
+
+    /// <summary>
+    /// 射撃目標位置（武器の射程内で視点の正面が捉える位置）
     /// </summary>
     protected override Vector3 GetFireWeaponTargetPos()
     {
         AWeapon weapon = PlayerPawn.CurrentWeapon;
         float fRange = (weapon != null && weapon.CurrentStrengthParams != null) ? weapon.CurrentStrengthParams.MaxRange : 100f;
-        Ray ray = new Ray(PlayerPawn.AimCenterPosition, PlayerPawn.transform.forward);
+        Ray ray = new Ray(PlayerPawn.AimCenterPosition, GetCameraXZRotation() * Vector3.forward);
         RaycastHit hitInfo;
         int layerMask = GameDef.LayerMask_FieldObject | GameDef.LayerMask_Character | GameDef.LayerMask_Default;
         if (Physics.Raycast(ray, out hitInfo, fRange, layerMask))
@@ -290,7 +321,7 @@ public class CPlayerController : APlayerPawnController
         m_RespawnWaitTime = 0f;
         if (m_CameraCtrl != null)
         {
-            m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+            ChangeCameraMode_Move();
         }
     }
 
@@ -374,7 +405,12 @@ public class CPlayerController : APlayerPawnController
 
         if (m_CameraCtrl != null)
         {
-            m_CameraCtrl.ChangeCameraMode(CamModeId_ManualAim);
+            // エイムの目標を見る
+            CCameraMode_AutoAim.CActivateParams camParams = CCameraMode_AutoAim.CActivateParams.Default;
+            camParams.getLookAtTargetPos = GetFireWeaponTargetPos;
+            camParams.getCameraPos = GetAimCameraPos;
+            camParams.ownerPawn = PlayerPawn;
+            m_CameraCtrl.ChangeCameraMode(CamModeId_ManualAim, camParams);
         }
         if (PlayerPawn.StartAction(ENetTargets.All, CPlayerPawn.ActionId_ManualAim, startParams))
         {
@@ -385,7 +421,7 @@ public class CPlayerController : APlayerPawnController
         }
         if (m_CameraCtrl != null)
         {
-            m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+            ChangeCameraMode_Move();
         }
     }
 
