@@ -35,6 +35,8 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 	{
 		base.Start();
 		BackKeyContoroller.Instance.EnableBackKey();
+		// the back action leaves the screen, as the item box's does
+		BackHistoryManager.Instance.AddAction(() => { m_NextScene = GetLastScene(); });
 	}
 	
 	protected override void Update()
@@ -43,7 +45,8 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 	}
 	
 	/// <summary>
-	/// Holds a single entry, m_NextScene, which stays null until the success path sets it.
+	/// Holds a single entry, m_NextScene, which stays null until the back action (or a missing
+	/// success window) sets it.
 	/// </summary>
 	protected override List<string> SetupNextLoadScene()
 	{
@@ -53,8 +56,8 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 	}
 	
 	/// <summary>
-	/// Keeps the scene alive until a next scene is chosen; on this screen only OpenSuccessWindow
-	/// assigns m_NextScene.
+	/// Keeps the scene alive until a next scene is chosen (the back action, which the success
+	/// window's OK also invokes).
 	/// </summary>
 	protected override IEnumerator MatchInProgressCoroutine()
 	{

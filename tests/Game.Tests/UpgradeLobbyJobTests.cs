@@ -13,11 +13,13 @@ namespace Game.Tests
 	public class UpgradeLobbyJobTests : EngineTest
 	{
 		[Fact]
-		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode()
+		public void DataConvert_Generate_RefusesBadPasswordsAndShowsTheIssuedCode_WhoseOkGoesHome()
 		{
 			uint generate = new PBMigrationCodeGenerate().CmdNo;
 			PastTheTutorial();
 			using var server = new LocalGameServer(true).ReplyTo(generate, new PBMigrationCodeGenerateResp { status = PBMigrationCodeGenerateResp.Status.SUCCESS, MigrationCode = "ABCD1234EFGH" });
+			var errors = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg); };
 			TitleToHome();
 			Press("SubMenu");
 			Press("DataConvert");
@@ -41,6 +43,11 @@ namespace Game.Tests
 			var form = server.Requests.Single(r => LocalGameServer.CommandOf(r) == generate);
 			// the fields upper-case what is typed
 			Assert.Equal("PASSWORD1", PBMigrationCodeGenerate.Deserialize(Convert.FromHexString(form["send2"]), new PBMigrationCodeGenerate()).Password);
+			var success = Get<CUICmnMessageWin>(info, "m_SuccessWindow");
+			RunUntil(() => success.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("SuccessWindow/ButtonSetA/OkButton");
+			RunUntil(() => Active == "home", 900);
+			Assert.Empty(errors);
 		}
 
 		[Fact]
