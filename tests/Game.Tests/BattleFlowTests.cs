@@ -414,22 +414,20 @@ namespace Game.Tests
 			var g = Mode<CGameInfoOffline_Tutorial>();
 			var me = CPlayerController.instance.PlayerPawn;
 			var bot = Pawns(1).Single();
-			float start = Time.time;
 			// the character's preset weapon (Tohka's presetWeaponIdSlot0, the rifle)
 			Assert.Equal(16777472, me.CurrentWeapon.WeaponDef.Id);
 			// the HUD's skill button, pressed, starts the player's class action
 			Assert.StartsWith("pressed", Host.Presses.Handle("press SkillButton"));
 			RunUntil(() => me.IsCloaking, 10);
-			// the training bot keeps to its last cover (the cover behind it): the player turns to it (3 points a degree), runs into range and shoots
-			RunUntil(() => bot.transform.position.z > 107f && bot.CurrentActionId != CPlayerPawn.ActionId_PathMoveTo && Time.time > start + 70f, 9000);
+			// the training bot leaves its first cover for the one by the player's spawn (its low cover between them): the player runs past that cover, turns to the bot (3 points a degree) and shoots
+			RunUntil(() => bot.transform.position.z < 12f && bot.CurrentActionId != CPlayerPawn.ActionId_PathMoveTo, 9000);
 			// the weapon button's aim holds the pawn until a move ends it
 			Press("WeaponButton");
 			EngineHost.Run(30);
-			Line("drag MoveButton 0 150");
-			EngineHost.Run(25);
+			for (int i = 0; i < 10; i++) { Line("drag MoveButton 0 150"); EngineHost.Run(25); }
 			Vector3 d = bot.transform.position - me.transform.position;
 			Line("drag RotateButton " + (Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg * 3f).ToString("0") + " 0");
-			for (int i = 0; i < 60 && (bot.transform.position - me.transform.position).magnitude > 45f; i++) { Line("drag MoveButton 0 150"); EngineHost.Run(25); }
+			EngineHost.Run(25);
 			for (int i = 0; i < 10 && bot.AliveState == EAliveState.Alive; i++) { Press("WeaponButton"); EngineHost.Run(20); }
 			RunUntil(() => g.IsMatchEnd);
 			Assert.Equal(EBattleResult.Win, g.GetBattleResult(0));
