@@ -150,7 +150,8 @@ namespace Game.Tests
 		}
 	
 		// the debug battle menu played as the editor plays it, through typed lines: a drag on the HUD's move button moves the
-		// player's pawn and one on its rotate button turns it and the view, whose camera follows it (the aim's looks at its target), the bots leave their spawn points for the base maps' covers,
+		// player's pawn and one on its rotate button turns it and the view, whose camera follows it (the aim's looks at its target), the bots leave their spawn points for the base maps' covers
+		// and find the player by sight,
 		// the player turned to an enemy hurts it with the weapon button, the bots' shots kill (an enemy's death takes its
 		// team's score down; a bot of the player's team, whom the rule lets respawn, stands again after its wait), the match ends at its time-out, and the result's presses step back
 		[Fact]
@@ -172,14 +173,25 @@ namespace Game.Tests
 			Quaternion facing = pawn.transform.rotation;
 			Line("drag RotateButton -150 0");
 			RunUntil(() => Quaternion.Angle(facing, pawn.transform.rotation) > 49.5f, 60);
-			// a move ends the aim
-			Press("WeaponButton");
 			Line("drag MoveButton 0 150");
 			RunUntil(() => Vector3.Distance(start, pawn.transform.position) > 0.5f, 60);
 			// the main camera follows: behind the pawn at its move mode's distance (3), looking the way the pawn faces (310)
 			Transform view = Camera.main.transform;
-			RunUntil(() => Vector3.Distance(view.position, pawn.CameraLookAtPosition - pawn.transform.forward * 3f) < 0.1f && Vector3.Angle(view.forward, pawn.transform.forward) < 3f, 120);
-			Assert.True(Vector3.Angle(view.forward, Quaternion.Euler(0f, 310f, 0f) * Vector3.forward) < 3f, view.position + " " + view.forward);
+			Action behind = () =>
+			{
+				RunUntil(() => Vector3.Distance(view.position, pawn.CameraLookAtPosition - pawn.transform.forward * 3f) < 0.1f && Vector3.Angle(view.forward, pawn.transform.forward) < 3f, 120);
+				Assert.True(Vector3.Angle(view.forward, Quaternion.Euler(0f, 310f, 0f) * Vector3.forward) < 3f, view.position + " " + view.forward);
+			};
+			behind();
+			// an enemy finds the player, who has not fired, by sight (50 m: the rifle's range at its visibility coefficient, 100 %), not within its 10 m sensing circle
+			RunUntil(() => pawn.IsDiscovery, 3000);
+			Assert.True(pawn.IsDiscovery && Pawns(1).Min(e => e.GetDistancePawn(pawn)) > 10f);
+			// a move ends the aim, and the camera follows again
+			Press("WeaponButton");
+			start = pawn.transform.position;
+			Line("drag MoveButton 0 150");
+			RunUntil(() => Vector3.Distance(start, pawn.transform.position) > 0.5f, 60);
+			behind();
 			RunUntil(() => Pawns(1).Any(b => b.currentStayingCoverPoint != null && Vector3.Distance(b.transform.position, b.LastSpawnPoint.transform.position) > 1f), 1200);
 			// an enemy in the open within the rifle's range: with the world held still a drag turns the player to it (a
 			// point turns it 1/3 of a degree) and the weapon button's shot hurts it
