@@ -258,10 +258,18 @@ public class CPlayerController : APlayerPawnController
     /// </summary>
     private void ChangeCameraMode_Move()
     {
-        CCameraMode_Move camMode = m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move;
+        CCameraMode_Move camMode = MoveCameraMode;
         camMode.LookAtTargetPawn = PlayerPawn;
         camMode.ResetCamera();
         m_CameraCtrl.ChangeCameraMode(CamModeId_Move);
+    }
+
+    /// <summary>
+    /// 移動カメラ（カメラが無ければnull）
+    /// </summary>
+    private CCameraMode_Move MoveCameraMode
+    {
+        get { return (m_CameraCtrl != null) ? m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move : null; }
     }
 
     /// <summary>
@@ -269,7 +277,7 @@ public class CPlayerController : APlayerPawnController
     /// </summary>
     public Quaternion GetCameraXZRotation()
     {
-        CCameraMode_Move camMode = (m_CameraCtrl != null) ? m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move : null;
+        CCameraMode_Move camMode = MoveCameraMode;
         if (camMode != null)
         {
             return Quaternion.Euler(0f, camMode.DesiredYaw, 0f);
@@ -282,8 +290,7 @@ public class CPlayerController : APlayerPawnController
     /// </summary>
     private Vector3 GetAimCameraPos()
     {
-        CCameraMode_Move camMode = m_CameraCtrl.GetCameraMode(CamModeId_Move) as CCameraMode_Move;
-        return PlayerPawn.AimCenterPosition - GetCameraXZRotation() * Vector3.forward * camMode.ActiveParam.distance;
+        return PlayerPawn.AimCenterPosition - GetCameraXZRotation() * Vector3.forward * MoveCameraMode.ActiveParam.distance;
     }
 
     /// <summary>
