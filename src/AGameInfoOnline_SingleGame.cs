@@ -428,7 +428,7 @@ public abstract class AGameInfoOnline_SingleGame : CGameInfoOnline
 				}
 
 				CUIInGameHud hud = CUIInGameHud.Current;
-				if ( GRI.GRD.TimeRemain <= 5f )
+				if ( hud != null && GRI.GRD.TimeRemain <= 5f )
 				{
 					// Played again whenever the previous countdown animation has finished, for as
 					// long as 5 s or less remain.
