@@ -255,7 +255,7 @@ public abstract class APlayerPawnController : APawnController
 		// --> 照準先がObjectRoot直下でない可能性もあるのでFindTakeDamageObjectを使う.
 		ITakeDamageObject	damageObj = AWeapon.FindTakeDamageObject(rcInfo.transform);
 		// If the first thing hit resolves to the target itself, nothing lies between.
-		if(object.ReferenceEquals(damageObj as APawn, i_DamageObj))
+		if(object.ReferenceEquals(damageObj, i_DamageObj))
 		{	// 遮蔽物sなし.
 			return false;
 		}
