@@ -111,9 +111,9 @@ public abstract class AScrollView<T> : UIBehaviour
         }
         else
         {
-            // This loop stops one short of the pool size, so the last pooled item keeps whatever
-            // active state it had.
-            for (int index = 0; index < m_instanceItemCount - 1; index++)
+            // This loop covers the whole pool, so every pooled item gets its active state set
+            // from the new data count.
+            for (int index = 0; index < m_instanceItemCount; index++)
             {
                 if (datas.Count > index)
                 {
