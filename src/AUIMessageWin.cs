@@ -209,7 +209,7 @@ public abstract class AUIMessageWin : MonoBehaviour
 
 		m_OpenRatio		= 1.0f;
 		m_eWinState		= EWindowState.Closing;
-		m_ClosedCallback	= i_Callback;
+		m_ClosedCallback	+= i_Callback;
 		// Holds the window fully open for 0.2 s, then Update shrinks it over about 0.1 s.
 		m_WaitCloseTime	= 0.2f;
 
