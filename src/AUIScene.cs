@@ -29,8 +29,11 @@ public class AUIScene : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        // Any destroyed scene clears Current, including an old one destroyed by the Awake of its
-        // replacement.
-        s_Current = null;
+        // Only the current scene clears Current; an old one destroyed by the Awake of its
+        // replacement leaves it alone.
+        if (s_Current == this)
+        {
+            s_Current = null;
+        }
     }
 }
