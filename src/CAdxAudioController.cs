@@ -317,6 +317,7 @@ public class CAdxAudioController : CMonoBehaviour
 
 		//新しく空いたスロットを動的に生成し
 		GameObject goSound = new GameObject("Sound(" + i_CueId + ")");
+		goSound.transform.position = i_vPos;
 
 		//CRIWAREのコンポーネントを登録して
 		CAdxSourceWrapper atomSourceWrapper = goSound.AddComponent<CAdxSourceWrapper>();
