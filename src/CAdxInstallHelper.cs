@@ -280,7 +280,8 @@ public class CAdxInstallHelper
 		UnityEngine.Networking.UnityWebRequest www =  new UnityEngine.Networking.UnityWebRequest(srcPath);
 
 		byte[] buffer = new byte[ 256 * 1024 ];
-		www.downloadHandler = new FileDownloadHandler( dstPath, buffer );
+		FileDownloadHandler fileHandler = new FileDownloadHandler( dstPath, buffer );
+		www.downloadHandler = fileHandler;
 		www.Send();
 
 		// DLが止まっているかの確認
@@ -336,6 +337,7 @@ public class CAdxInstallHelper
 
 			// 最後まで行ってないwwwを破棄する
 			www.Dispose();
+			fileHandler.CloseFile();
 
 			// A partial file must go, otherwise the File.Exists check at the top of Install and
 			// CheckExistsFile would count it as installed.
@@ -440,6 +442,18 @@ class FileDownloadHandler : UnityEngine.Networking.DownloadHandlerScript
         {
             fs.Flush();
             fs.Close();
+        }
+    }
+
+    /// <summary>
+    /// CompleteContent が呼ばれずに終わった場合にファイルを閉じる
+    /// </summary>
+    public void CloseFile()
+    {
+        if (fs != null)
+        {
+            fs.Close();
+            fs = null;
         }
     }
 
