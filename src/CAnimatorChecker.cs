@@ -253,7 +253,7 @@ public class CAnimatorChecker
 
             // Any transition whose user name hash differs from the requested one is treated as not
             // yet started.
-            if (m_Animator.GetAnimatorTransitionInfo(0).userNameHash != m_HashValue)
+            if (m_Animator.GetAnimatorTransitionInfo(m_LayerIndex).userNameHash != m_HashValue)
             {
                 return true;
             }
@@ -275,7 +275,7 @@ public class CAnimatorChecker
                 return true;
             }
 
-            if (m_Animator.GetAnimatorTransitionInfo(0).userNameHash != m_HashValue)
+            if (m_Animator.GetAnimatorTransitionInfo(m_LayerIndex).userNameHash != m_HashValue)
             {
                 return true;
             }
