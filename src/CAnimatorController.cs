@@ -186,9 +186,9 @@ public class CAnimatorController : CMonoBehaviour
                 if (m_vRootRotScale != Vector3.one)
                 {
                     Vector3 euler       = m_qRootRotDelta.eulerAngles;
-                    euler.x             = euler.x * m_vRootRotScale.x;
-                    euler.y             = euler.y * m_vRootRotScale.y;
-                    euler.z             = euler.z * m_vRootRotScale.z;
+                    euler.x             = Mathf.DeltaAngle(0f, euler.x) * m_vRootRotScale.x;
+                    euler.y             = Mathf.DeltaAngle(0f, euler.y) * m_vRootRotScale.y;
+                    euler.z             = Mathf.DeltaAngle(0f, euler.z) * m_vRootRotScale.z;
 
                     m_qRootRotDelta     = Quaternion.Euler(euler);
                 }
