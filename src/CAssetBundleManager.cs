@@ -105,6 +105,7 @@ public class CAssetBundleManager : CMonoSingleton<CAssetBundleManager>
 						}
 					}
 					if( !used ) {
+						if( m_AssetBundles.ContainsKey( name ) && m_AssetBundles[name] != null ) { m_AssetBundles[name].Unload( unloadAllLoadedObjects ); }
 						m_AssetBundles.Remove( name );
 					}
 				}
@@ -362,6 +363,7 @@ public class CAssetBundleManager : CMonoSingleton<CAssetBundleManager>
 				// マニフェストの取得
 				SetManifest(www.assetBundle);
 				www.assetBundle.Unload(false);
+				m_AssetBundles.Remove( filename );
 			}else
 			{
 				
@@ -416,6 +418,9 @@ public class CAssetBundleManager : CMonoSingleton<CAssetBundleManager>
             {
                 StopAllCoroutines();
                 m_LoadFileQueue.Clear();
+                List<string> pendingNames = new List<string>();
+                foreach( var record in m_AssetBundles ) { if( record.Value == null ) { pendingNames.Add( record.Key ); } }
+                foreach( var name in pendingNames ) { m_AssetBundles.Remove( name ); }
                 CMonoSingleton< CResourceManager >.Instance.DownLoadRetryCount = 1;
                 CMonoSingleton<CSystemManager>.Instance.LoadScenes( new List<string> { "title" } );
             }
@@ -578,8 +583,8 @@ public class CAssetBundleManager : CMonoSingleton<CAssetBundleManager>
 	public T LoadAssetFromBundle<T>(string bundleName,string assetName) where T : UnityEngine.Object
 	{
 		// Returns null both for unknown bundles and for bundles still loading, whose entry is
-		// null, and LoadAsset is then called on that null entry.
-		if( !m_AssetBundles.ContainsKey( bundleName ) ) { return null; }
+		// null.
+		if( !m_AssetBundles.ContainsKey( bundleName ) || m_AssetBundles[bundleName] == null ) { return null; }
 
 		return m_AssetBundles[bundleName].LoadAsset<T>(assetName);
 
@@ -587,7 +592,7 @@ public class CAssetBundleManager : CMonoSingleton<CAssetBundleManager>
 
 	public UnityEngine.Object LoadAssetFromBundle(string bundleName,string assetName)
 	{
-		if( !m_AssetBundles.ContainsKey( bundleName ) ) { return null; }
+		if( !m_AssetBundles.ContainsKey( bundleName ) || m_AssetBundles[bundleName] == null ) { return null; }
 		
 		return m_AssetBundles[bundleName].LoadAsset(assetName);
 		
