@@ -274,6 +274,7 @@ public class CAudioController : CMonoBehaviour
 		if (data.Clip == null) return null;
 
 		GameObject go = new GameObject("Sound(" + data.Clip.name + ")");
+		go.transform.position = i_vPos;
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.bypassEffects = m_aAudioSources[0].bypassEffects;
 		source.bypassListenerEffects = m_aAudioSources[0].bypassListenerEffects;
