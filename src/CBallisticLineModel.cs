@@ -146,9 +146,9 @@ public class CBallisticLineModel : MonoBehaviour
 
     public void setBulletSize(Vector3 size)
     {
-        // Before Start or the first Fire the transform is not cached yet, so the size is ignored.
+        // Before Start or the first Fire the transform is not cached yet, so it is cached here.
         if (trans == null)
-            return;
+            trans = transform;
 
         trans.localScale = size;
     }
