@@ -286,7 +286,8 @@ public class CBattleFieldPawn : APawn
 		var astar = new SpatialAStar<TALLERIAPathNode, object>(path);
 		// Search may return null, so ToList is only safe while the search yields a sequence. An
 		// empty result is turned into null for callers.
-		var resultNodes = astar.Search(i_StartXZ,i_EndXZ,null).ToList();
+		var searchResult = astar.Search(i_StartXZ,i_EndXZ,null);
+		var resultNodes = (searchResult==null) ? null : searchResult.ToList();
 		if(resultNodes==null || resultNodes.Count==0) {
 			return null;
 		}
@@ -412,8 +413,8 @@ public class CBattleFieldPawn : APawn
 			gapAttr = SFieldGridElement.EGapAttr.CoverLow;
 			coverState=ECoverState.CrouchingCover;
 		}else if( atrAll.HasFlag(SFieldGridElement.EGapAttr.CoverHigh) ) {
-			gapAttr = SFieldGridElement.EGapAttr.CoverLow;
-			coverState=ECoverState.CrouchingCover;
+			gapAttr = SFieldGridElement.EGapAttr.CoverHigh;
+			coverState=ECoverState.StandingCover;
 		}else{
 			o_vCoverVec=Vector3.zero;
 			return ECoverState.None;
