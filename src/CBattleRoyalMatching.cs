@@ -102,6 +102,7 @@ public class CBattleRoyalMatching : MonoBehaviour
         CMonoSingleton<CNetworkManager>.Instance.OfflineMode = false;
         doingExitTransition = false;
         doingCheckUserState = false;
+        isMatching = true;
     }    
     /// <summary>
     /// The flag makes this run once even if several errors arrive during the fade.
