@@ -219,7 +219,7 @@ public class CBotController : APlayerPawnController
 		Quaternion WeaponBlurAngleDirection = Quaternion.AngleAxis(-MuzzleBlurGrade, trans.right);
 
 		// 방향이 맞는지 안맞는지는 모름
-		targetPos = WeaponBlurAngleDirection * targetPos;
+		targetPos = trans.position + WeaponBlurAngleDirection * (targetPos - trans.position);
 
 		targetPos.x = both2DShotPos.x;
 		targetPos.z = both2DShotPos.y;
@@ -477,13 +477,13 @@ public class CBotController : APlayerPawnController
 			// Only runs right after a Supply action. The bot keeps restocking if the weapon is
 			// fully empty, or if the threat is Pink or lower and the magazine or spare ammo is not
 			// full.
-			if (CheckWeaponEmptyAmmo(PlayerPawn.CurrentWeapon) == true || ((int)CurrentTarget.color <= (int)TargetColor.Pink
+			if (CheckWeaponEmptyAmmo(PlayerPawn.CurrentWeapon) == true || ((CurrentTarget == null || (int)CurrentTarget.color <= (int)TargetColor.Pink)
 				&& (ammoWeapon.MagazineAmmoCount < ammoWeapon.MaxMagazineAmmoCount || ammoWeapon.SpareAmmoCount < ammoWeapon.MaxSpareAmmoCount)))
             {
 				ChangeSupplyState(PlayerPawn.CurrentWeaponSlot);
 				return;
 			}
-			else if (CurrentTarget.color == TargetColor.White)
+			else if (CurrentTarget == null || CurrentTarget.color == TargetColor.White)
             {
 				CPlayerPawn.EWeaponSlot needSlot = CPlayerPawn.EWeaponSlot.Slot0;
 				bool needSupply = false;
@@ -1080,7 +1080,7 @@ public class CBotController : APlayerPawnController
 		if (AIParams.CanClimbOver == true && PlayerPawn.currentStayingCoverPoint != null)
 		{
 			// Supply boxes count as cover but are never climbed over.
-			if (PlayerPawn.currentStayingCoverPoint.cover != null && PlayerPawn.currentStayingCoverPoint.cover.IsSupplyBox())
+			if (PlayerPawn.currentStayingCoverPoint.cover == null || PlayerPawn.currentStayingCoverPoint.cover.IsSupplyBox())
 			{
 				return false;
 			}
