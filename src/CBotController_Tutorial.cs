@@ -22,13 +22,13 @@ public class CBotController_Tutorial : CBotController {
         var pawnState = coverAction.LastCheckedPawnState;
         m_CoveringFieldObj = PlayerPawn.GetNearestFieldObject(pawnState.xz, true);
 
-        // One frame is yielded before switching to aim so the cover state is entered before it is
-        // left.
+        // One frame is yielded before running the team callback so the cover state is entered
+        // before it may be left.
         yield return null;
 
-        ChangeState_Aim();
+        i_FnUpate();
 
-        // Parks the coroutine; the state change requested above ends it from outside.
+        // Parks the coroutine; a state change requested from outside ends it.
         while(true) {
             yield return null;
         }
