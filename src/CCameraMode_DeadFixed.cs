@@ -80,11 +80,11 @@ public class CCameraMode_DeadFixed : ACameraMode {
     public override void OnBecomeActive(ACameraMode i_PrevMode, ACameraMode.IActivateParams i_Params ) {
         var param = i_Params as CActivateParams;
         if( param != null ) {
-            // Only the parameters are stored here; m_PointIndex keeps its previous value, so
-            // activation shows the last viewed point rather than firstIndex. A negative firstIndex
-            // stays negative after %, since C# remainder keeps the sign of the dividend.
-            m_Params.firstIndex = param.firstIndex % s_aCameraDefs.Length;
+            // Activation starts at firstIndex. The extra + Length keeps a negative firstIndex
+            // in range, since C# remainder keeps the sign of the dividend.
+            m_Params.firstIndex = ( param.firstIndex % s_aCameraDefs.Length + s_aCameraDefs.Length ) % s_aCameraDefs.Length;
             m_Params.fov = param.fov;
+            m_PointIndex = m_Params.firstIndex;
         }
 
         // Runs even when i_Params is not a CActivateParams, reusing the previous fov (0 on the
@@ -102,8 +102,8 @@ public class CCameraMode_DeadFixed : ACameraMode {
     /// 設定.
     /// </summary>
     void SetupCamera() {
-        // m_PointIndex is only changed by PointNext and PointPrev, which keep it in 0..Length-1,
-        // so this index never goes out of range.
+        // m_PointIndex is only changed by OnBecomeActive, PointNext and PointPrev, which keep it
+        // in 0..Length-1, so this index never goes out of range.
         var data = s_aCameraDefs[ m_PointIndex ];
         CameraTransform.Position = data.position;
         CameraTransform.Rotation = data.rotation;
