@@ -364,9 +364,9 @@ public class CCameraMode_PawnLookAt : ACameraMode {
         // Euler components are read back in 0..360, so the current angles wrap while the desired
         // angles do not.
         m_CurrentRoll  = quaternion.eulerAngles.x;
-        // m_CameraExtraPitch is added on every frame, so it is folded into the stored current
-        // pitch instead of being applied once.
-        m_CurrentPitch = quaternion.eulerAngles.y + m_CameraExtraPitch;
+        // m_CameraExtraPitch is applied when the camera transform is calculated, not stored in
+        // the current pitch.
+        m_CurrentPitch = quaternion.eulerAngles.y;
         m_CurrentYaw   = quaternion.eulerAngles.z;
 
         m_CurrentFov   = Mathf.Lerp( m_CurrentFov, m_DesiredFov, fRF );
@@ -387,7 +387,7 @@ public class CCameraMode_PawnLookAt : ACameraMode {
 
         var vCamPos = new Vector3();
         var vCamRot = new Quaternion();
-        CalcCameraTransform( m_CurrentYaw, m_CurrentPitch, m_CurrentRoll, out vCamPos, out vCamRot );
+        CalcCameraTransform( m_CurrentYaw, m_CurrentPitch + m_CameraExtraPitch, m_CurrentRoll, out vCamPos, out vCamRot );
         vCamPos += m_vTransitionPosOffset;
 
         CameraTransform.Position = vCamPos;
