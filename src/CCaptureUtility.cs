@@ -14,6 +14,7 @@ public static class CCaptureUtility
 	{
 		Texture2D tmpTex = CaptureScreenAsTexture();
 		Texture2D tmpScaledTex = ScaleTexture( tmpTex, i_Width, i_Height );
+		UnityEngine.Object.Destroy( tmpTex );
 		return tmpScaledTex;
 	}
 	
@@ -21,6 +22,7 @@ public static class CCaptureUtility
 	{
 		Texture2D tmpTex = CaptureScreenAsTexture();
 		String str = GetBase64JPG( tmpTex );
+		UnityEngine.Object.Destroy( tmpTex );
 		return str;
 	}
 	
@@ -28,6 +30,7 @@ public static class CCaptureUtility
 	{
 		Texture2D tmpTex = CaptureScreenAsTexture( i_Width, i_Height );
 		String str = GetBase64JPG( tmpTex );
+		UnityEngine.Object.Destroy( tmpTex );
 		return str;
 	}
 	
