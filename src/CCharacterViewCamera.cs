@@ -6,6 +6,7 @@ public class CCharacterViewCamera : CMonoBehaviour
     private CInputManager.ITouchInfo[] m_thouchInfo;
     private Camera _cam = null;
     private Vector3 m_firstCamPos;
+    private Vector3 m_firstCenterPos;
     /// <summary>
     /// Distances are local z values behind the pivot, so "min" -1 is the nearest point and "max" -8
     /// the farthest; both are negative.
@@ -92,6 +93,7 @@ public class CCharacterViewCamera : CMonoBehaviour
         // Captures the starting offset so CamReset can restore it; must run before any zoom moves
         // the camera.
         m_firstCamPos = gameObject.transform.localPosition;
+        m_firstCenterPos = m_camCenter.transform.position;
         m_CamResetBtn.onClick.AddListener(CamReset);
     }
     // Use this for initialization
@@ -167,6 +169,7 @@ public class CCharacterViewCamera : CMonoBehaviour
     {
         this.gameObject.transform.localPosition = m_firstCamPos;
         m_camCenter.transform.rotation = Quaternion.identity;
+        m_camCenter.transform.position = m_firstCenterPos;
     }
     
     void TwoFingerFrame()
