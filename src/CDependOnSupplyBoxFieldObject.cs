@@ -147,5 +147,15 @@ public class CDependOnSupplyBoxFieldObject : CFieldObject, IDependOnSupplyBoxFie
 	{
 		base.Update();
 		CheckStateChange();
+		bool bCanResupplyAmmo = m_bCanResupplyAmmo;
+		m_bCanResupplyAmmo = CheckCanResupplyAmmo();
+		if (!bCanResupplyAmmo && m_bCanResupplyAmmo)
+		{
+			OnAvailableResupply();
+		}
+		else if (bCanResupplyAmmo && !m_bCanResupplyAmmo)
+		{
+			OnUnavailableResupply();
+		}
 	}
 }
