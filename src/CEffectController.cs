@@ -144,6 +144,11 @@ public class CEffectController : CMonoBehaviour
 		if( elem == null ) {//何故か生成失敗した
 			return null;
 		}
+
+		//親を設定
+		if( null != i_Parent ) {
+			elem.transform.SetParent( i_Parent, true );
+		}
 		
         ParticleSystem[] particleSysList = elem.GetComponentsInChildren<ParticleSystem>();
         foreach ( ParticleSystem p in particleSysList ) {
