@@ -79,8 +79,8 @@ public class CEntireResult_BaseFrame : MonoBehaviour
             if (list.Count < this.m_Unit.Length)
             {
                 /* 不足分のUnitの穴埋め */
-                for(int i = 0; i < 4; i ++){ 
-                    // This reads list[0..3], so it throws if fewer than four entries arrive. An
+                for(int i = 0; i < 4 && i < list.Count; i ++){ 
+                    // This reads at most list[0..3], stopping at the end of the list. An
                     // inserted null in an earlier slot also makes the cast on a later slot throw.
                     if(0 != (int) list[i]["team"]){ 
                         list.Insert(i, null);
@@ -181,6 +181,11 @@ public class CEntireResult_BaseFrame : MonoBehaviour
             // nullだったら何もしない
             if (i_TeamData[index] == null || i_TeamData[index].ContainsKey("dummy"))
                 break;
+
+            if (!i_TeamData[index].ContainsKey("score"))
+            {
+                i_TeamData[index]["score"] = 0;
+            }
 
             if ((int)i_TeamData[index]["score"] == score)
             {
