@@ -92,7 +92,7 @@ public class CEntireResult_Root : MonoBehaviour
 		}
 
 		// 勝敗を表示
-		currentFrame.ShowWinLose( ownerWin );
+		if( currentFrame != null )	currentFrame.ShowWinLose( ownerWin );
 		if( m_Particle != null )
 		{
 			// 対戦リザルトの場合
