@@ -480,8 +480,8 @@ public class CEventPlayerPawn : APawn
         AnimatorStateInfo animState = this.m_PlayerAnimator.AnimatorRef.GetCurrentAnimatorStateInfo(0);
 
 		// Taps are ignored while the weapon idle action or a previous tap action is playing. The
-		// flag is cleared only when the home motion coroutine finishes, so if that coroutine is
-		// stopped early, taps stay blocked.
+		// flag is cleared when the home motion coroutine finishes, or on re-enable if that
+		// coroutine was stopped by disabling the object.
 		if (animState.IsName(GameDef.weaponIdleActionParameter) || this.isPlayingActionAnimation)
 		{
             // アクションを再生中のときはハンドリングをスキップ
@@ -772,7 +772,7 @@ public class CEventPlayerPawn : APawn
 			// 今回でリップシンクを終了する指示が出ている.
 			if(bLipSyncEnd)
 			{
-				bool bFinish = true;
+				bool bFinish = !m_bLipSync;
 				if(bFinish){
 					// リップシンクを終了.
 					break;
@@ -1606,6 +1606,7 @@ public class CEventPlayerPawn : APawn
 	{
 		// Blinking and the idle posture are restarted on re-enable only when requested, because
 		// disabling the object stops its coroutines.
+		this.isPlayingActionAnimation = false;
 		if(!playIdleAnimationOnEnable){
 			return;
 		}
