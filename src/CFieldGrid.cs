@@ -653,7 +653,7 @@ public class CFieldGrid : CMonoBehaviour
                 return -l_ForwardDir;
             }
         }
-        if ((x < 0.0f) && (z <= 0.0f))
+        if ((x <= 0.0f) && (z < 0.0f))
         {
             if (-z <= -x)
             {
@@ -746,9 +746,9 @@ public class CFieldGrid : CMonoBehaviour
             return false;
         }
         GetGridLocationAABB(new SIVectorXYZ(i_XZ, 0), i_eSpace, out o_vPosMin, out o_vPosMax);
-        // The box is flat at the cell's surface: height is scaled by the grid y size and the
+        // The box is flat at the cell's surface: height is added to the y of the chosen space and the
         // minimum and maximum y are equal.
-        o_vPosMin.y = l_Elem.height * m_vGridSize.y;
+        o_vPosMin.y += l_Elem.height;
         o_vPosMax.y = o_vPosMin.y;
         return true;
     }
