@@ -68,6 +68,7 @@ public class CGacha_Execute : CGacha_ServerAccess
     bool m_skip0_once = false;
     bool m_skipped0 = false;
     int gachaNumbers = 0;
+    int m_ModelLoadVersion = 0;
 
     System.Action updateAction;
     Coroutine runningAction;
@@ -252,9 +253,9 @@ public class CGacha_Execute : CGacha_ServerAccess
 
     private void CheckWinCloseEvent()
     {
-        // m_Onemore is true only when this close follows a one-more request from the summary. In
-        // that case the gacha UI is torn down here, because the result callback has already
-        // finished.
+        // m_Onemore is true when this close follows a one-more request from the summary, or a
+        // failed draw. In that case the gacha UI is torn down here, because the result callback
+        // has already finished or will not run.
         if (m_Onemore)
         {
             animationController.gameObject.SetActive(false);
@@ -492,6 +493,9 @@ public class CGacha_Execute : CGacha_ServerAccess
                 // After a failed draw, both the back key and the error dialog lead to OnBack.
                 BackHistoryManager.Instance.AddAction(() => { OnBack(); });
 
+                m_Onemore = true;
+                CheckWinCloseEvent();
+
                 OpenCommonWindowOk("通信エラー", "通信状態の良い場所でやり直してください",
                    () => { OnBack(); });
                 break;
@@ -688,15 +692,17 @@ public class CGacha_Execute : CGacha_ServerAccess
                     attachToModelTransform.gameObject.SetActive(true);
                     attachToSpriteTransform.gameObject.SetActive(false);
 
-                    // The load finishes asynchronously. The callback reads list[i] with the loop's
-                    // shared i, which may already have moved on by the time the callback runs.
-                    CResourceManager.Instance.LoadAsync<GameObject>(list[i]["item_model"].ToString(), (prefab) =>
+                    // The load finishes asynchronously. The callback uses its own copy of the
+                    // index and is ignored once this prize has been hidden.
+                    int index = i;
+                    int loadVersion = m_ModelLoadVersion;
+                    CResourceManager.Instance.LoadAsync<GameObject>(list[index]["item_model"].ToString(), (prefab) =>
                     {
-                        if (prefab == null)
+                        if (prefab == null || loadVersion != m_ModelLoadVersion)
                             return;
                         m_RotateModel = Instantiate(prefab) as GameObject;
                         int part = 0;
-                        if (list[i].ContainsKey("part")) { part = (int)list[i]["part"]; }
+                        if (list[index].ContainsKey("part")) { part = (int)list[index]["part"]; }
                         meshRewardController.PutMeshReward(m_RotateModel, part, delay, isFemale);
                         if (type == 4) { meshRewardController.ClimpStandardBoundsSize(m_RotateModel); }
 
@@ -974,6 +980,7 @@ public class CGacha_Execute : CGacha_ServerAccess
     /// </summary>
     void HideItem()
     {
+        m_ModelLoadVersion++;
         meshRewardController.StopAllCoroutines();
         meshRewardController.InactiveAll();
         rarityStarController.Exit();

@@ -227,6 +227,27 @@ namespace Game.Tests
 			RunUntil(() => Commands(server).Count(c => c == lottery) == 3);
 			Assert.Equal(new[] { 1, 2, 3 }, server.Requests.Where(r => LocalGameServer.CommandOf(r) == lottery).Select(r => Sent(r, new PBGachaLottery()).MachineId));
 		}
+
+		// a draw the server refuses: after the error window's OK the draw buttons come back and draw again
+		[Fact]
+		public void Gacha_ADrawTheServerFails_AfterTheErrorsOkTheSingleDrawIsPressableAgain()
+		{
+			Player("'Medal':1500,'PBViewedListResp':{'ViewedTutorialPage':[13]},'PBGachaMachineResp':{'GachaMachines':[{'MachineId':1,'Name':'W','MachineType':'WEAPON','PriceType':'MEDAL','Price':100,'Rotate':1,'Priority':1}]}," +
+				"'PBGachaLotteryResp':{'status':'FAILURE'}");
+			uint lottery = new PBGachaLottery().CmdNo;
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			Press("SubMenu");
+			Press("Gacha");
+			var window = Get<CUICmnMessageWin>(UnityEngine.Object.FindObjectOfType<CGacha_Execute>(), "m_CommonWindow");
+			Press("SingleGachaButton/Button");
+			Answer(window, "ButtonSetB/OkButton");
+			RunUntil(() => window.TitleText == "通信エラー");
+			Answer(window, "ButtonSetA/OkButton");
+			Press("SingleGachaButton/Button");
+			Answer(window, "ButtonSetB/OkButton");
+			RunUntil(() => Commands(server).Count(c => c == lottery) == 2);
+		}
 		[Fact]
 		public void CharacterCustom_TheChatWindowsNoneRowEmptiesThePickedSlot_TheHeadersBackSendsTheSlots()
 		{
