@@ -48,9 +48,9 @@ public class CGacha_ListUnit : MonoBehaviour {
 			}
 		}
 
-		// Checked without the service flag, so a free once-a-day limited machine removes its own
-		// entry as soon as it is listed.
-		if(IsDayOnce(false)) {
+		// A free once-a-day limited machine whose service flag is already cleared removes its own
+		// entry when it is listed.
+		if(IsDayOnce(false) && ServiceFlag == false) {
 			Destroy(this.gameObject);
 		}
 	}
