@@ -358,9 +358,9 @@ public class CGameInfoBase : AGameInfoInGame
 		int iN = 0;
 		int SpawnPointCount = 0;
 
-		// Team spawn points get interleaved ids while both lists have entries: with three points
+		// Team spawn points get interleaved ids while either list has entries: with three points
 		// per team, team 0 gets 0, 2, 4 and team 1 gets 1, 3, 5.
-		while (i0 < tSpawnPoints.Count && i1 < tSpawnPoints2.Count)
+		while (i0 < tSpawnPoints.Count || i1 < tSpawnPoints2.Count)
 		{
 			if (i0 < tSpawnPoints.Count)
 			{
