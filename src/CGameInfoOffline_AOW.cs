@@ -566,6 +566,7 @@ public class CGameInfoOffline_AOW : CGameInfoOffline
 						urdBot.m_TeamPlayerIndex = i;
 						aWorks[1].aURDs[i] = urdBot;
 						aWorks[1].aBotDefs[i] = botDef;
+						remainPlayer--;
 					}
 				}
 			}
@@ -581,7 +582,7 @@ public class CGameInfoOffline_AOW : CGameInfoOffline
 				int maximumPlayerCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(team), gameRuleDef.GameRuleData.GetMaxPlayerCount(team));
 				// Team 0 gets one extra slot because index 0 belongs to the human and is skipped
 				// below. Example: 3 reserved bots with max 4 gives indices 1 to 3 for bots.
-				if (team == 0) maximumPlayerCount += 1;
+				if (team == 0) maximumPlayerCount = Mathf.Min(maximumPlayerCount + 1, aWorks[team].aURDs.Length);
 
 				for (int i = 0; i < maximumPlayerCount; i++)
 				{

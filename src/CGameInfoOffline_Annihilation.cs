@@ -420,8 +420,7 @@ public class CGameInfoOffline_Annihilation : AGameInfoOffline_SingleGame
                 int maxPlayerCount = gameRuleDef.GameRuleData.GetMaxPlayerCount(EGameRuleData.TEAM_ID_BANDIT);
                 int botReserveCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(EGameRuleData.TEAM_ID_BANDIT), maxPlayerCount);
                 // Pass 0 places the enemies listed in the story. Pass 1 fills only the indexes the
-                // story left empty, using random bots. Reserve count is only used as a non-zero
-                // gate here; it is never decremented.
+                // story left empty, using random bots. Each bot placed uses up one of the reserve.
                 for (int setCount = 0; setCount < 2 && botReserveCount > 0; ++setCount)
                 {
                     if (setCount == 0)
@@ -458,6 +457,7 @@ public class CGameInfoOffline_Annihilation : AGameInfoOffline_SingleGame
                         instBotUrd.m_TeamPlayerIndex = memberIndex;
                         aWorks[(int)ETeamId.Bandit].aURDs[memberIndex] = instBotUrd;
                         aWorks[(int)ETeamId.Bandit].aBotDefs[memberIndex] = botDef;
+                        --botReserveCount;
                     }
                 }
             }

@@ -338,7 +338,7 @@ public class CGameInfoOffline_Defense : AGameInfoOffline_SingleGame
                 int maxPlayerCount = gameRuleDef.GameRuleData.GetMaxPlayerCount(EGameRuleData.TEAM_ID_BANDIT);
                 int botReserveCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(EGameRuleData.TEAM_ID_BANDIT), maxPlayerCount);
                 // Pass 0 places the listed enemies, and pass 1 fills the empty indexes with random
-                // bots. Reserve count only gates the passes.
+                // bots. Each bot placed uses up one of the reserve.
                 for (int setCount = 0; setCount < 2 && botReserveCount > 0; ++setCount)
                 {
                     if (setCount == 0)
@@ -375,6 +375,7 @@ public class CGameInfoOffline_Defense : AGameInfoOffline_SingleGame
                         instBotUrd.m_TeamPlayerIndex = memberIndex;
                         aWorks[(int)ETeamId.Bandit].aURDs[memberIndex] = instBotUrd;
                         aWorks[(int)ETeamId.Bandit].aBotDefs[memberIndex] = botDef;
+                        --botReserveCount;
                     }
                 }
             }

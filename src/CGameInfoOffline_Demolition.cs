@@ -466,6 +466,7 @@ public class CGameInfoOffline_Demolition : AGameInfoOffline_SingleGame
 
 					aWorks[(int)CGameInfoOffline.TEAM_ID.ENEMY].aURDs[memberIndex] = URD_Bot;
 					aWorks[(int)CGameInfoOffline.TEAM_ID.ENEMY].aBotDefs[memberIndex] = botDef;
+					--enemyTeamBotReserveCount;
 				}
 			}
 		}
@@ -482,9 +483,8 @@ public class CGameInfoOffline_Demolition : AGameInfoOffline_SingleGame
 					++botReserveCount;
 				}
 
-				// If the raised count for team 0 goes past its max, aURDs[j] is written outside
-				// the array.
-				for (int j = 0; j < botReserveCount; j++)
+				// The raised count for team 0 stops at the end of its slot array.
+				for (int j = 0; j < botReserveCount && j < aWorks[i].aURDs.Length; j++)
 				{
 					if (i == 0 && j == 0)
 					{
