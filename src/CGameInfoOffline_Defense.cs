@@ -387,7 +387,7 @@ public class CGameInfoOffline_Defense : AGameInfoOffline_SingleGame
                 int maxPlayerCount = gameRuleDef.GameRuleData.GetMaxPlayerCount(EGameRuleData.TEAM_ID_FRIEND);
                 int botReserveCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(EGameRuleData.TEAM_ID_FRIEND), maxPlayerCount);
                 //! 호스트(플레이어)는 0으로 순번 지정되어 있음
-                for (int memberIndex = 1; memberIndex < botReserveCount + 1; ++memberIndex)
+                for (int memberIndex = 1; memberIndex < botReserveCount + 1 && memberIndex < maxPlayerCount; ++memberIndex)
                 {
                     IBotDef botDef = db.GetBotDefRandom(gameRuleDef, EGameRuleData.TEAM_ID_FRIEND);
                     SUserId userId = netMan.InstantiateBotUserReplicationInfo(botDef, 0);
