@@ -334,7 +334,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
         CUIInGameHud hud = CUIInGameHud.Current;
         // The countdown cut-in restarts only after the previous one has ended, so it does not
         // replay every frame in the last 5 seconds.
-        if ((double) this.GRI.GRD.TimeRemain <= 5.0 && hud.IsCutInAnimationEnded(CUIInGameHud.ECutInAnim.CountDown))
+        if ((Object) hud != (Object) null && (double) this.GRI.GRD.TimeRemain <= 5.0 && hud.IsCutInAnimationEnded(CUIInGameHud.ECutInAnim.CountDown))
           hud.PlayCutInAnimation(CUIInGameHud.ECutInAnim.CountDown);
         // The last-minute BGM and SE are guarded by flags, so each starts once per match even
         // though this block runs every frame under 60 seconds.
