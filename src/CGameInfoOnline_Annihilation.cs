@@ -364,7 +364,7 @@ public class CGameInfoOnline_Annihilation : AGameInfoOnline_SingleGame
                 {
                     // HeadShot
                     kill_player_pri.SetPlayerKillCountHeadShot(ENetTargets.All, kill_player_pri.PRD.PlayerKillCountHeadShot + 1);
-                    kill_player_pri.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, wp_type, kill_player_pri.PRD.GetPlayerKillCountWeaponType(wp_type) + 1);
+                    kill_player_pri.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, wp_type, kill_player_pri.PRD.GetPlayerKillCountHeadShotWeaponType(wp_type) + 1);
                 }
                 kill_player_pri.SetPlayerKillCountWeaponType(ENetTargets.All, wp_type, kill_player_pri.PRD.GetPlayerKillCountWeaponType(wp_type) + 1);
                 if (CEnumExtension.HasFlag(i_Info.eDamageAttrs, EDamageAttr.Flag_Mine) ||

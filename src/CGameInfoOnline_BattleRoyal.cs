@@ -158,9 +158,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
         if (CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Humanoid_Head))
         {
           popr.SetPlayerKillCountHeadShot(ENetTargets.All, popr.PRD.PlayerKillCountHeadShot + 1);
-          // The headshot per-weapon count is built from the plain per-weapon kill count before
-          // that count is incremented on the next line.
-          popr.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, eWeaponType, popr.PRD.GetPlayerKillCountWeaponType(eWeaponType) + 1);
+          popr.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, eWeaponType, popr.PRD.GetPlayerKillCountHeadShotWeaponType(eWeaponType) + 1);
         }
         popr.SetPlayerKillCountWeaponType(ENetTargets.All, eWeaponType, popr.PRD.GetPlayerKillCountWeaponType(eWeaponType) + 1);
         if (CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Flag_Mine) || CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Flag_InCloaking))

@@ -64,6 +64,9 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 		// one wave to run, provided defaultWaves is set in the inspector.
 		if (gameRule == null || gameRule.Waves == null || gameRule.Waves.Length == 0) {
 			Debug.LogWarning ("! SET DEFAULT WAVES !");
+			if (gameRule == null) {
+				gameRule = new CGameRuleDef();
+			}
 			gameRule.Waves = defaultWaves;
 		}
     }
@@ -280,7 +283,7 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 				if (i_Info.eDamageAttrs.HasFlag(EDamageAttr.Humanoid_Head)) {
 					instigatorPRI.SetPlayerKillCountHeadShot(ENetTargets.All, instigatorPRI.PRD.PlayerKillCountHeadShot + 1);
 
-					instigatorPRI.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
+					instigatorPRI.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountHeadShotWeaponType(weaponType) + 1);
 				}
 				instigatorPRI.SetPlayerKillCountWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
 

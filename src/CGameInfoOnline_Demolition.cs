@@ -169,6 +169,9 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
         gameRule = CMonoSingleton<CResourceManager>.Instance.DB.GetGameRuleDef(gamerule_id) as CGameRuleDef;
 		if (gameRule == null || gameRule.Waves == null || gameRule.Waves.Length == 0) {
 			Debug.LogWarning ("! SET DEFAULT WAVES !");
+			if (gameRule == null) {
+				gameRule = new CGameRuleDef();
+			}
 			gameRule.Waves = defaultWaves;
 		}
     }

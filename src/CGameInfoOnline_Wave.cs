@@ -215,10 +215,14 @@ public class CGameInfoOnline_Wave : AGameInfoOnline_SingleGame
         gameRule = CMonoSingleton<CResourceManager>.Instance.DB.GetGameRuleDef(gameRuleId) as CGameRuleDef;
 
         // A rule with no waves falls back to the inspector-assigned defaultWaves. If no rule is
-        // found at all, gameRule is null here and the assignment cannot succeed.
+        // found at all, an empty rule is made to hold them.
         if (gameRule == null || gameRule.Waves == null || gameRule.Waves.Length == 0)
         {
             Debug.LogWarning("! SET DEFAULT WAVES !");
+            if (gameRule == null)
+            {
+                gameRule = new CGameRuleDef();
+            }
             gameRule.Waves = defaultWaves;
         }
 
