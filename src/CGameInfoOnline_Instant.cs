@@ -253,9 +253,9 @@ public class CGameInfoOnline_Instant : CGameInfoOnline
                 if (info.eDamageAttrs.HasFlag(EDamageAttr.Humanoid_Head))
                 {
                     instigatorPri.SetPlayerKillCountHeadShot(ENetTargets.All, instigatorPri.PRD.PlayerKillCountHeadShot + 1);
-                    // The headshot per-weapon count is built from the plain per-weapon kill count,
-                    // not from a headshot count.
-                    instigatorPri.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPri.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
+                    // The headshot per-weapon count is built from the stored headshot per-weapon
+                    // count, not from the plain per-weapon kill count.
+                    instigatorPri.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPri.PRD.GetPlayerKillCountHeadShotWeaponType(weaponType) + 1);
                 }
                 instigatorPri.SetPlayerKillCountWeaponType(ENetTargets.All, weaponType, instigatorPri.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
 
