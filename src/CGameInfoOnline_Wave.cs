@@ -391,7 +391,7 @@ public class CGameInfoOnline_Wave : AGameInfoOnline_SingleGame
                 if (i_Info.eDamageAttrs.HasFlag(EDamageAttr.Humanoid_Head))
                 {
                     instigatorPRI.SetPlayerKillCountHeadShot(ENetTargets.All, instigatorPRI.PRD.PlayerKillCountHeadShot + 1);
-                    instigatorPRI.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
+                    instigatorPRI.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountHeadShotWeaponType(weaponType) + 1);
                 }
 
                 instigatorPRI.SetPlayerKillCountWeaponType(ENetTargets.All, weaponType, instigatorPRI.PRD.GetPlayerKillCountWeaponType(weaponType) + 1);
