@@ -39,6 +39,8 @@ public class CGameInfo_Adventure : AGameInfoOutGame
 
 	private eNextstate m_eNextstate = eNextstate.None;
 
+	private bool m_IsEnded = false;
+
 	private float startDownloadTime = 0f;
 
 	//================================================
@@ -76,7 +78,7 @@ public class CGameInfo_Adventure : AGameInfoOutGame
 	{
 		base.Update ();
 
-		// Steps the script each frame; once it ends, EndAdventure runs every frame afterwards.
+		// Steps the script each frame; once it ends, EndAdventure runs its ending work only once.
 		if (!this.m_Adventure.IsEndScript) 
 		{
 			this.m_Adventure.UpdateScript ();
@@ -146,6 +148,12 @@ public class CGameInfo_Adventure : AGameInfoOutGame
 
 	private void EndAdventure()
 	{
+		if (this.m_IsEnded)
+		{
+			return;
+		}
+		this.m_IsEnded = true;
+
 		// BGMの停止
 		CMonoSingleton<CAdxManager>.Instance.StopBGM ();
 
@@ -264,7 +272,9 @@ public class CGameInfo_Adventure : AGameInfoOutGame
 	protected override IEnumerator MatchInProgressCoroutine ()
 	{
         // Reset at the start, then the coroutine waits until EndAdventure picks the next scene.
+        // A script that ended before this point (none given) runs its ending again from here.
         this.m_eNextstate = eNextstate.None;
+        this.m_IsEnded = false;
 		
 		while(this.m_eNextstate == eNextstate.None)
         {
