@@ -154,9 +154,11 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 			break;
 		case EWebSockResult.Error:
 		default:
+			BackKeyContoroller.Instance.EnableBackKey();
 			OpenCommonWindowOk( "通信中にエラーが発生しました", delegate( ) {} );
 			break;
 		case EWebSockResult.Timeout:
+			BackKeyContoroller.Instance.EnableBackKey();
 			OpenCommonWindowOk( "通信がタイムアウトしました", delegate( ) {} );
 			break;
 		}
@@ -183,6 +185,7 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 				m_CommonWindow.Close (null);
 			});
 			OpenCommonWindowOk ("入力されたパスワードは使用できません。\n違うパスワードを入力してください。", () => {
+				BackHistoryManager.Instance.PopAction ();
 			});
 			break;
 		case PBMigrationCodeGenerateResp.Status.FAILURE:
@@ -191,6 +194,7 @@ public class CGameInfo_DataConvert : AGameInfoOutGame
 				m_CommonWindow.Close (null);
 			});
 			OpenCommonWindowOk ("不明なエラー", () => {
+				BackHistoryManager.Instance.PopAction ();
 			});
 			break;
 		}
