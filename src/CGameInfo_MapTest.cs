@@ -99,7 +99,7 @@ public class CGameInfo_MapTest : CGameInfoOffline_AOW
             {
                 if (pass == 0) { funcGetEntryCharacterDef	= (entryCharacter) => { return (entryCharacter == null) ? null : db.GetBotDef(entryCharacter.Id); }; }
                 else { funcGetEntryCharacterDef	= (entryCharacter) => { return (entryCharacter != null) ? null : db.GetBotDefRandom(gameRuleDef, 1); }; }
-                // botReserveCount is never decremented, so each pass visits every member slot.
+                // botReserveCount is decremented per bot placed, so a pass stops once the reserve is used up.
                 for (int member = 0; member < maxMemberCount && botReserveCount > 0; ++member)
                 {
                     IBotDef botDef	= funcGetEntryCharacterDef(funcGetEnemyTeamEntryCharacer(member));
@@ -111,6 +111,7 @@ public class CGameInfo_MapTest : CGameInfoOffline_AOW
                     tmpUrd.m_TeamPlayerIndex	= member;
                     aWorks[1].aURDs[member]		= tmpUrd;
                     aWorks[1].aBotDefs[member]	= botDef;
+                    --botReserveCount;
                 }
                 ++pass;
             }
@@ -122,7 +123,7 @@ public class CGameInfo_MapTest : CGameInfoOffline_AOW
                 int botCount					= Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(teamId), gameRuleDef.GameRuleData.GetMaxPlayerCount(teamId));
                 // Adds one slot on team 0 because index 0 is skipped for the human player.
                 if (teamId == 0) { ++botCount; }
-                for (int member = 0; member < botCount; ++member)
+                for (int member = 0; member < botCount && member < aWorks[teamId].aURDs.Length; ++member)
                 {
                     if (teamId == 0 && member == 0) { continue; }
 
