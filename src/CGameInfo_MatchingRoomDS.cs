@@ -177,8 +177,7 @@ public class CGameInfo_MatchingRoomDS : AGameInfo_MatchingRoomBase
 		var bFoundTeamLeader0 = false;
 		var bFoundTeamLeader1 = false;
 
-		// Both search loops stop at the first online leader found, so finding team 0's leader
-		// first skips the check for team 1.
+		// The search loop stops only once an online leader has been found for both teams.
 		a_NetMan.ForEachURI((uri) =>
 		{
 			if(uri.IsValid() && uri.URD.IsValid() && uri.URD.IsOnline && uri.URD.IsTeamLeader)
@@ -186,12 +185,12 @@ public class CGameInfo_MatchingRoomDS : AGameInfo_MatchingRoomBase
 				if(uri.URD.TeamId == 0)
 				{
 					bFoundTeamLeader0 = true;
-					return false;
+					return !bFoundTeamLeader1;
 				}
 				else if (uri.URD.TeamId == 1)
 				{
 					bFoundTeamLeader1 = true;
-					return false;
+					return !bFoundTeamLeader0;
 				}
 			}
 			return true;
