@@ -113,9 +113,9 @@ public class CGameInfo_MatchingRoomTutorial : AGameInfo_MatchingRoomBase
 		// 自分のURIを作る
 		CUserReplicationInfo myUri = netMan.GetMyUserReplicationInfo();
 
-		// Only the server publishes PreMatchingRoom, buffered so late joiners see it; every peer
+		// Every peer publishes PreMatchingRoom, buffered so late joiners see it; every peer
 		// then waits for that state to reach its own replicated data.
-		if(netMan.IsServer) {
+		{
 			myUri.SetUserState(ENetTargets.AllBuffered, EUserState.PreMatchingRoom);
 		}
 		// URD may not exist yet right after joining, so it is null-checked before its state is
