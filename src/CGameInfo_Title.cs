@@ -117,19 +117,27 @@ public class CGameInfo_Title : AGameInfoOutGame
 		{
 			btn.gameObject.SetActive(false);
 		});
-		// OnGameStartResp sets m_eWebSocketState only for UNREGISTERED directly; for NORMAL it is
-		// set later by CheckNextState, and for any other status nothing here sets it, so the wait
-		// below keeps looping.
+		// OnGameStartResp sets m_eWebSocketState directly for UNREGISTERED; for NORMAL it is
+		// set later by CheckNextState, and any other status sets it to Error.
+		this.m_eWebSocketState = CGameInfo_Title.EWebSocketState.None;
 		base.StartCoroutine(CMonoSingleton<CWebRequestManager>.Instance.GameStartCoroutine(new Action<Pb.PBGameStartResp.Status>(this.OnGameStartResp)));
 		do
 		{
 			yield return null;
 		}
 		while (this.m_eWebSocketState == CGameInfo_Title.EWebSocketState.None);
-		// On error or timeout the flag is cleared so Start can be pressed again, but the hidden
-		// buttons are not shown again here.
+		// On error or timeout the flag is cleared and the hidden buttons are shown again so
+		// Start can be pressed again.
 		if (this.m_eWebSocketState == CGameInfo_Title.EWebSocketState.Error || this.m_eWebSocketState == CGameInfo_Title.EWebSocketState.Timeout)
 		{
+			this.mStartButton.ValidAction(delegate(Button btn)
+			{
+				btn.gameObject.SetActive(true);
+			});
+			this.m_DataConvertInputButton.ValidAction(delegate(Button btn)
+			{
+				btn.gameObject.SetActive(true);
+			});
 			this.m_StateChanging = false;
 			yield break;
 		}
@@ -276,6 +284,8 @@ public class CGameInfo_Title : AGameInfoOutGame
 		}
 		this.m_LogoDonuts.SetActive(true);
 		yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeOut(EScreenFadeType.Black, 1f, true, 1f, null);
+		// Cleared before the title and its buttons show so only a press made from then on ends the loop.
+		this.m_eNextState = CGameInfo_Title.ENextState.None;
 		this.m_LogoDonuts.SetActive(false);
 		if (this.m_LogoRoot != null)
 		{
@@ -302,8 +312,6 @@ public class CGameInfo_Title : AGameInfoOutGame
 		});
 		CMonoSingleton<CAdxManager>.Instance.PlayCommonBGM(CAdxManager.ECommonBGM.OutGame_Menu, true);
 		yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeIn(1f, true, 0f, null);
-		// Cleared after the fade-in so only a press made from now on ends the loop.
-		this.m_eNextState = CGameInfo_Title.ENextState.None;
 		while (this.m_eNextState == CGameInfo_Title.ENextState.None)
 		{
 			yield return null;
@@ -319,7 +327,7 @@ public class CGameInfo_Title : AGameInfoOutGame
 	}
 
 	/// <summary>
-	/// Only UNREGISTERED and NORMAL are handled; other statuses leave both states unchanged.
+	/// Only UNREGISTERED and NORMAL are handled; other statuses set the connection state to Error.
 	/// </summary>
 	private void OnGameStartResp(Pb.PBGameStartResp.Status status)
 	{
@@ -328,6 +336,10 @@ public class CGameInfo_Title : AGameInfoOutGame
 			if (status == Pb.PBGameStartResp.Status.NORMAL)
 			{
 				base.StartCoroutine(CMonoSingleton<CSaveDataManager>.Instance.SrvSyncC_Tutorial(new UnityEngine.Events.UnityAction(this.CheckNextState)));
+			}
+			else
+			{
+				this.m_eWebSocketState = CGameInfo_Title.EWebSocketState.Error;
 			}
 		}
 		else

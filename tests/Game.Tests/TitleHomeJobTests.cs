@@ -70,6 +70,19 @@ namespace Game.Tests
 			Assert.Equal(ETutorialStep.NameInput, CSaveDataManager.Instance.UserData.GetTutorialData().CurrentStep);
 		}
 
+		// a game start answered with a status other than NORMAL/UNREGISTERED shows Start again, and a second press goes on
+		[Fact]
+		public void Title_AGameStartWithAnUnknownStatus_ShowsStartAgain_ASecondPressGoesToLogin()
+		{
+			using var server = new LocalGameServer(true).ReplyTo(new PBGameStart().CmdNo, new PBGameStartResp { status = (PBGameStartResp.Status)2 });
+			ReachTitleScreen();
+			Press("StartButton");
+			RunUntil(() => Host.Presses.Handle("").Contains("StartButton, DataConvertInputButton"), 900);
+			Press("StartButton");
+			RunUntil(() => Active == "Login", 900);
+			Assert.Equal(2, server.Requests.Count(r => LocalGameServer.CommandOf(r) == new PBGameStart().CmdNo));
+		}
+
 		[Fact]
 		public void Login_EmptyNameIsRefusedHere_ADuplicateNameIsShownAndAskedAgain_ASuccessSavesThePlayerAndGoesToPrologue()
 		{
