@@ -110,7 +110,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 			{
 				// Unlike the full snapshot, this sends the whole rule data as protobuf bytes, so
 				// clients get it even when their database has no matching def.
-				byte[] bytes = (new Pb.CPBGameRuleData(m_GRD.m_GameRuleData)).Serializer();
+				byte[] bytes = (new Pb.CPBGameRuleData(new CGameRuleData(i_RuleDef.GameRuleData))).Serializer();
 				NetworkView.RPC( "RPC_SetGameRuleValues", i_eNetTargets, true, bytes );
 			}
 		}
@@ -194,7 +194,7 @@ public class CGameReplicationInfo : CMonoBehaviour
 		{
 			if ( i_eNetTargets != ENetTargets.Local )
 			{
-				NetworkView.RPC( "RPC_SetTimeRemain", i_eNetTargets, true, m_GRD.m_TimeRemain );
+				NetworkView.RPC( "RPC_SetTimeRemain", i_eNetTargets, true, Mathf.Max(i_Time, 0f) );
 			}
 		}
 	}
