@@ -256,6 +256,14 @@ public class CGameRuleData : IGameRuleData
 			this.respawnWaitTime1 = i_Data.RespawnWaitTime1;
 			this.respawnWaitTime2 = i_Data.RespawnWaitTime2;
 			this.respawnWaitTime3More = i_Data.RespawnWaitTime3More;
+			this.respawnTimeShortCost0 = (int)i_Data.RespawnTimeShortCost0;
+			this.respawnTimeShortCost1 = (int)i_Data.RespawnTimeShortCost1;
+			this.respawnTimeShortCost2 = (int)i_Data.RespawnTimeShortCost2;
+			this.respawnTimeShortCost3More = (int)i_Data.RespawnTimeShortCost3More;
+			this.respawnTimeShortTicket0 = (int)i_Data.RespawnTimeShortTicket0;
+			this.respawnTimeShortTicket1 = (int)i_Data.RespawnTimeShortTicket1;
+			this.respawnTimeShortTicket2 = (int)i_Data.RespawnTimeShortTicket2;
+			this.respawnTimeShortTicket3More = (int)i_Data.RespawnTimeShortTicket3More;
 			this.respawnInvincibleTime = i_Data.RespawnInvincibleTime;
 			this.batterySwitchingTime = i_Data.BatterySwitchingTime;
 			this.batteryConquestTime = i_Data.BatteryConquestTime;
