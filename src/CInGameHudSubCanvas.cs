@@ -882,10 +882,16 @@ public class CInGameHudSubCanvas
         // NullKey가 된 객체 제거
         if (rfNullKeyItem != null)
         {
-            // Unregistering destroys each orphaned tag view and removes its entry.
+            // Each orphaned tag view is destroyed and its entry removed.
             foreach (ITakeDamageObject item in rfNullKeyItem)
             {
-                UnregisterObjectInfo(item);
+                AUIHudObjectInfo objDamageInfo;
+                if (m_ObjInfoDic.TryGetValue(item, out objDamageInfo))
+                {
+                    if (objDamageInfo.IsNull() == false)
+                        UnityEngine.Object.Destroy(objDamageInfo.gameObject);
+                    m_ObjInfoDic.Remove(item);
+                }
             }
         }
     }
