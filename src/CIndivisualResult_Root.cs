@@ -307,6 +307,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 
 				// 最大経験値更新
 				m_LastMaxExp = m_MaxExp;
+				m_BeforeExp = m_LastMaxExp;
 				// The new threshold becomes the upper end of the bar, and the old one its lower
 				// end.
 				m_MaxExp = db.CalcNextLevelExp(m_NowLevel);
@@ -566,11 +567,13 @@ public class CIndivisualResult_Root : MonoBehaviour {
 			
 			time = 0;
 			// Slots 0 to 2 use animations 3 to 5.
+			bool sePlayed = false;
 			PlayAnimation(getitemNum + 3);
 			while(true) {
 				time += Time.deltaTime;
 
-				if(time >= m_GetItemSEDelay) {
+				if(time >= m_GetItemSEDelay && !sePlayed) {
+					sePlayed = true;
 					// Only the first two slots play the opening sound, and only when the item was
 					// obtained.
 					if(getitemNum <= 1 && m_GetItems.Length > getitemNum && m_GetItems[getitemNum] != null && m_GetItems[getitemNum].IsGet) {
