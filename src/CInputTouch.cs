@@ -16,7 +16,7 @@ public class CInputTouch : MonoBehaviour, IPointerClickHandler
 		if( collider != null )
 		{
 			inputTouch = collider.GetComponent<CInputTouch>();
-			inputTouch = inputTouch ?? collider.gameObject.AddComponent<CInputTouch>();
+			inputTouch = inputTouch != null ? inputTouch : collider.gameObject.AddComponent<CInputTouch>();
 
 			if( touchDelegate != null )
 			{

@@ -211,7 +211,7 @@ public class CUIAdventure : MonoBehaviour
         if (Camera.main != null)
         {
             m_CameraCtrl = Camera.main.GetComponent<CCameraController>();
-            m_CameraCtrl = m_CameraCtrl ?? Camera.main.gameObject.AddComponent<CCameraController>();
+            m_CameraCtrl = m_CameraCtrl != null ? m_CameraCtrl : Camera.main.gameObject.AddComponent<CCameraController>();
 
             m_CameraMode_Adventure = new CCameraMode_Adventure();
             m_CameraCtrl.AddCameraMode(CamModeId_Adventure, m_CameraMode_Adventure);
@@ -1545,7 +1545,7 @@ public class CUIAdventure : MonoBehaviour
         public static void Set(GameObject targetObject, float time, Vector3 magnitude)
         {
             CShake shake = targetObject.GetComponent<CShake>();
-            (shake ?? targetObject.AddComponent<CShake>()).Shake(time, magnitude);
+            (shake != null ? shake : targetObject.AddComponent<CShake>()).Shake(time, magnitude);
         }
         #endregion
 

@@ -25,7 +25,7 @@ public class CharaScrollItem : MonoBehaviour
 	{
 		get
 		{
-			if( m_Canvas == null ) m_Canvas = GetComponent<Canvas>() ?? gameObject.AddComponent<Canvas>();
+			if( m_Canvas == null ) m_Canvas = GetComponent<Canvas>() != null ? GetComponent<Canvas>() : gameObject.AddComponent<Canvas>();
 			return m_Canvas;
 		}
 	}
