@@ -203,7 +203,7 @@ public class CLockonTurretController : APawnController {
 
 	protected override void Update() {
 		base.Update ();
-		m_Turret.GunWeapon.updateGunShootingBlur ();
+		if( m_Turret != null && m_Turret.GunWeapon != null ) m_Turret.GunWeapon.updateGunShootingBlur ();
 	}
 
 	void OnDrawGizmos(){

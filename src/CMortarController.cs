@@ -203,6 +203,6 @@ public class CMortarController : APawnController {
 	
 	protected override void Update() {
 		base.Update ();
-		m_Turret.GunWeapon.updateGunShootingBlur ();
+		if( m_Turret != null && m_Turret.GunWeapon != null ) m_Turret.GunWeapon.updateGunShootingBlur ();
 	}
 }
