@@ -205,6 +205,8 @@ public class CLockonTurretUnit
 
 	public					bool		IsInFiringArea(APawn targetPawn)
 	{
+		// GunWeapon is null until the async spawn completes; there is no firing area until then.
+		if( GunWeapon == null ) return false;
 		float range = GunWeapon.CurrentStrengthParams.MaxRange;
 
 		var muzzleTransform = MuzzleTransform;

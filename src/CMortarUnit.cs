@@ -216,8 +216,9 @@ public class CMortarUnit : CDependOnSupplyBoxFieldObject, IAttackFieldObject
 
 	public bool IsInFiringArea(APawn targetPawn)
 	{
-		// Assumes the gun has already been created; GunWeapon is null until the async spawn
-		// completes.
+		// GunWeapon is null until the async spawn completes; there is no firing area until
+		// then.
+		if(GunWeapon == null) return false;
 		float rangeMax = GunWeapon.CurrentStrengthParams.MaxRange;
 		Transform muzzleTransform = MuzzleTransform;
 		float rangeMaxSqr = rangeMax * rangeMax;

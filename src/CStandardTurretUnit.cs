@@ -222,10 +222,11 @@ public class CStandardTurretUnit : CDependOnSupplyBoxFieldObject, IAttackFieldOb
   }
   /// <summary>
   /// True when the target is within gun range and inside VisibilityAngle of the turret's flat
-  /// forward. Requires GunWeapon to be set.
+  /// forward. False until GunWeapon is set.
   /// </summary>
   public bool IsInFiringArea(APawn targetPawn)
   {
+    if (GunWeapon == null) return false;
     // 사정거리 체크.
     float fMaxRange = GunWeapon.CurrentStrengthParams.MaxRange;
     Transform MuzzleTransform = this.MuzzleTransform;
