@@ -638,6 +638,7 @@ public class CNetworkSubsystem_Photon : CMonoSingleton<CNetworkSubsystem_Photon>
 	[PunRPC]
 	protected void RPC_ExecDebugCommand_Photon(byte[] i_Data)
 	{
+		if(!UnityEngine.Debug.isDebugBuild) { return; }
 		var r_Tokens = CSerializeUtility.Deserialize<List<string>>(i_Data);
 		System.Text.StringBuilder r_StringBuilder = new StringBuilder();
 		for(int i = 0; i < r_Tokens.Count; ++i) {

@@ -842,6 +842,7 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 	[RPC]
 	protected void RPC_ExecDebugCommand_Legacy( byte[] i_Data )
 	{
+		if( !UnityEngine.Debug.isDebugBuild ) { return; }
 		List<string> i_Args = CSerializeUtility.Deserialize<List<string>>(i_Data);
 		StringBuilder line = new StringBuilder();
 		for(int index = 0; index < i_Args.Count; index++)
