@@ -568,9 +568,9 @@ public class CNetworkSubsystem_UnityLegacy : CMonoSingleton<CNetworkSubsystem_Un
 			if ( i_bReplicate )
 			{
 				byte[] arr = CSerializeUtility.Serialize( i_aData );
-				ENetTargets eTargets = i_bBuffered ? ENetTargets.AllBuffered : ENetTargets.All;
+				ENetTargets eTargets = i_bBuffered ? ENetTargets.OthersBuffered : ENetTargets.Others;
 
-				m_NetworkView.RPC( "RPC_Instantiate", eTargets, false, i_PrefabPath, i_vPos, i_qRot, viewID, arr );
+				m_NetworkView.RPC( i_bSceneObj ? "RPC_InstantiateSceneObject" : "RPC_Instantiate", eTargets, false, i_PrefabPath, i_vPos, i_qRot, viewID, arr );
 			}
 		}
 
