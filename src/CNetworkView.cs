@@ -79,7 +79,7 @@ public class CNetworkView : CMonoBehaviour
 	public bool isSceneView{
 		get{
 			// Photonを使用しているならPhotonメソッドを使用
-			if( GetPhotonView != null ){
+			if( CNetworkManager.Instance.Subsystem == CNetworkManager.ESubsystem.Photon && GetPhotonView != null ){
 				return GetPhotonView.isSceneView;
 			}
 			
