@@ -13,10 +13,10 @@ public class COption_ClanNotification : COption_VolumeBase
 	{
 		IUserConfigData configData = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
 		
-		// The toggles come from BattleNotification, while onoff comes from clanNotification.
-		SetVolume(configData.BattleNotification > 0 );
+		// The toggles and onoff both come from clanNotification.
 		CUserConfigData changeConfigData = new CUserConfigData(configData);
 		onoff = (int)changeConfigData.clanNotification;
+		SetVolume(onoff > 0 );
 	}
 	
 	public void SetInitButton(int inButtonStatus)
