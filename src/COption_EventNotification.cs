@@ -13,10 +13,10 @@ public class COption_EventNotification : COption_VolumeBase
 	{
 		IUserConfigData configData = CMonoSingleton<CSaveDataManager>.Instance.UserData.ConfigData;
 		
-		// The toggles come from BattleNotification, while onoff comes from eventNotification.
-		SetVolume(configData.BattleNotification > 0 );
+		// The toggles and onoff both come from eventNotification.
 		CUserConfigData changeConfigData = new CUserConfigData(configData);
 		onoff = (int)changeConfigData.eventNotification;
+		SetVolume(onoff > 0 );
 	}
 	
 	public void SetInitButton(int inButtonStatus)
