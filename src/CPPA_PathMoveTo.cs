@@ -105,8 +105,8 @@ public class CPPA_PathMoveTo : APlayerPawnAction
         //------------------------------------------------ 기존 CoverPoint에서 나온다
         if( PlayerPawn.currentStayingCoverPoint != null )
         {
-            // The old cover is released, but the current cover reference is only replaced when a
-            // new cover is claimed below.
+            // The old cover is released; the current cover reference is replaced when a new cover
+            // is claimed below, and cleared after it when none is.
             PlayerPawn.currentStayingCoverPoint.PlayerMoveOut();
         }
 
@@ -165,6 +165,12 @@ public class CPPA_PathMoveTo : APlayerPawnAction
             }
 
             
+        }
+
+        // The released cover is kept as the previous one, so the pawn no longer holds it.
+        if( PlayerPawn.currentStayingCoverPoint != null && PlayerPawn.currentStayingCoverPoint.playerPawn != PlayerPawn )
+        {
+            PlayerPawn.SetCurrentCoverPoint(null);
         }
     }
     #endregion
