@@ -45,8 +45,8 @@ public class CPPA_Reload : APlayerPawnAction
         if (CNetworkManager.IsLocalTarget(i_eTargets) && !i_bExcludeLocal)
             Pawn.StartActionOverNetwork(i_bForceStart, i_PrevActionId, ActionId, i_Params);
 
-        // When no start params are passed, remote peers get a cover reload at the current
-        // position, but the local start keeps a null that ActionStarted turns into a standing
+        // When no start params are passed, remote peers get a standing reload at the current
+        // position, matching the local start, whose null ActionStarted turns into a standing
         // reload.
         if (NetworkID != -1 && i_eTargets != ENetTargets.Local)
         {
@@ -55,7 +55,7 @@ public class CPPA_Reload : APlayerPawnAction
             {
                 startParams = new CStartParams();
                 startParams.vPos = PlayerPawn.transform.position;
-                startParams.bCoverReload = true;
+                startParams.bCoverReload = false;
                 startParams.bMissFire = false;
             }
 
