@@ -96,6 +96,7 @@ public class CPawnReplicationData : IPawnReplicationData {
 		m_ClassSkillKillCount = 0;
 		m_ClassSkillUseCount = 0;
 		m_SlotWeaponUsedFlags = new bool[ Enum.GetValues( typeof( CPlayerPawn.EWeaponSlot ) ).Length ];
+		m_HeadQuarterDamage = 0.0f;
 		m_Score = 0;
 
 		int iLoopCount;
