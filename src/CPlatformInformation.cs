@@ -165,9 +165,10 @@ public class CPlatformInformation : CMonoSingleton<CPlatformInformation> {
 		// { があるかで始点を確認
 		if( json[start] == '{' ) {
 			start++;
-			// "{}" counts as complete, but start is left on the '}'.
+			// "{}" counts as complete, and start is moved just past the '}'.
 			if( json[start] == '}' ) {
 				end_json = true;
+				start++;
 			} else {
 				// {の終わりを...
 				while( start < json.Length ) {
@@ -184,6 +185,10 @@ public class CPlatformInformation : CMonoSingleton<CPlatformInformation> {
 					// { か [ がある場合は、入れ子として解析する
 					if( json[start] == '{' ) {
 						ret_obj[key] = JsonParse( json, ref start );
+						JsonParseNextToken( json, ref start );
+						if( start < json.Length && ( json[start] == ',' || json[start] == '}' ) ) {
+							start++;
+						}
 					}else if( json[start] == '[' ) {
 						start++;
 						ret_obj[key] = JsonParseList( json, ref start );
@@ -383,16 +388,16 @@ public class CPlatformInformation : CMonoSingleton<CPlatformInformation> {
 				int ret = 0;
 
 				// Missing parts count as 0, so "1.2" equals "1.2.0"; "1.2.10" vs "1.10" gives -1
-				// at the second part (2 < 10). int.Parse throws on non-numeric parts.
+				// at the second part (2 < 10). Non-numeric parts count as 0.
 				for ( int i = 0; i < nowVersionArray.Length || i < newVersionArray.Length; i++ ) {
 					int nowValue = 0;
 					int newValue = 0;
 
 					if ( i < nowVersionArray.Length ) {
-						nowValue = int.Parse( nowVersionArray[i] );
+						int.TryParse( nowVersionArray[i], out nowValue );
 					}
 					if ( i < newVersionArray.Length ) {
-						newValue = int.Parse( newVersionArray[i] );
+						int.TryParse( newVersionArray[i], out newValue );
 					}
 
 					if ( nowValue == newValue ) {
