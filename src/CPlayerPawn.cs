@@ -2757,8 +2757,14 @@ public class CPlayerPawn : CBattleFieldPawn, ICategorizedObject, IAttackFieldObj
 			this.createdProjector.fieldOfView = 0;
 		}
 
-		if( m_ShieldingTimeRemain > 0.0f &&
-			this.EffectController != null && this.EffectController != null )
+		if( m_ShieldingEffect != null )
+		{
+			Destroy( m_ShieldingEffect );
+			m_ShieldingEffect = null;
+		}
+
+		if( isDiscovery && m_ShieldingTimeRemain > 0.0f &&
+			this.EffectController != null )
 		{
 			m_ShieldingEffect = this.EffectController.Play( FxHash_Shield );
 			m_ShieldingEffect.transform.SetParent( this.transform );
