@@ -87,12 +87,11 @@ public class CProjectileGun : AGun
         #region grenade target ui
         if (hudGrenadeTarget != null)
         {
-            // OwnerPawn is read before its null check further down, so Update assumes an owner is
-            // always set.
-            bool activeAimTarget = OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim
-                                    || OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_AutoAim;
+            // Without an owner pawn the weapon is treated as not aiming.
+            bool activeAimTarget = OwnerPawn != null && (OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim
+                                    || OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_AutoAim);
 
-            if (cameraProjectile == null)
+            if (cameraProjectile == null && OwnerPawn != null)
             {
                 // The line renderer is set up lazily on the first frame, once the owner and
                 // strength parameters are available.
@@ -194,7 +193,7 @@ public class CProjectileGun : AGun
         while (true)
         {
             // Only manual aiming is broadcast; auto aim is not sent, and the loop never stops.
-            bool isAiming = OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim ;
+            bool isAiming = OwnerPawn != null && OwnerPawn.CurrentActionId == CPlayerPawn.ActionId_ManualAim ;
 
             if (owner)
             {
