@@ -574,6 +574,10 @@ public class CResourceManager : CMonoSingleton<CResourceManager>
 
         // CUE_SHEET_OFFSET自体は、キューシート登録されていない時一応初期値を返すときに使う.キューシートのタイプがゼロも十分にあり得るから
         int offset = (m_SoundUpdateDictKeyName.Count * CUE_SHEET_OFFSET);
+        while (m_SoundUpdateDictKeyType.ContainsKey(offset))
+        {
+            offset += CUE_SHEET_OFFSET;
+        }
 
         CAdxManager.CueSheetInfo info = new CAdxManager.CueSheetInfo(offset, cuesheet.name, cuesheet.awbFile != string.Empty);
 
@@ -679,7 +683,7 @@ public class CResourceManager : CMonoSingleton<CResourceManager>
         }
         else
         {
-            return Resources.Load( path );
+            return Resources.Load( path, systemTypeInstance );
         }
     }
 
