@@ -140,8 +140,7 @@ public class CStandardTurretController : APawnController
       yield return StartCoroutine(m_Turret.SearchEnemy(m_Turret.trans.forward, false));
       SetEnemyColor();
 
-      // With no target nothing new is started here, so the state loop stops until restarted
-      // elsewhere.
+      // With no target the state loop returns to the wait state and searches again.
       if(m_Turret.IsActive)
       {
         if(CurrentTarget != null)
@@ -150,6 +149,10 @@ public class CStandardTurretController : APawnController
           // aims at them.
           bool isFire = (CurrentTarget.color != TargetColor.White) && (CurrentTarget.color != TargetColor.Orange);
           StartStateCoroutine(this.State_Fire(isFire));
+        }
+        else
+        {
+          StartStateCoroutine(this.State_WaitForStartMatch());
         }
       }
       else
