@@ -26,6 +26,7 @@ public class CSystemManager : CMonoSingleton<CSystemManager>
     }
 
 	private bool m_bSceneLoading;
+	private bool m_bAdditiveLoading = false;
 
 	public bool IsSceneLoading
 	{
@@ -260,6 +261,7 @@ public class CSystemManager : CMonoSingleton<CSystemManager>
         }
 
         // The loading flag is released only after the last additive scene finishes.
+        m_bAdditiveLoading = false;
         m_bSceneLoading = false;
 	}
 
@@ -347,7 +349,11 @@ public class CSystemManager : CMonoSingleton<CSystemManager>
     /// </summary>
     protected virtual void OnLevelWasLoaded(int i_SceneIndex)
 	{
+        if( m_bAdditiveLoading ) {
+            return;
+        }
         if( 0 < m_LoadSceneQueue.Count ) {
+            m_bAdditiveLoading = true;
             StartCoroutine(LoadSceneAdditiveCoroutine());
         }
 		else {
