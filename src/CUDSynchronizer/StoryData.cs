@@ -21,15 +21,17 @@ namespace CUDSynchronizer
 			var webSockMan = CMonoSingleton<CWebSocketManager>.Instance;
 			PBStoryClearDataResp respPB = null;
 			UnityAction<EWebSockResult, object> respAction = null;
-			// On error, timeout or a null body the same request is sent again, with no limit on
-			// retries.
+			bool isWaitEnded = false;
+			// On error, timeout or a null body the same request is sent again, while the
+			// coroutine is still waiting for a reply.
 			respAction = ( EWebSockResult i_Result, object i_RespPBObj ) =>
 			{
 				respPB = i_RespPBObj as PBStoryClearDataResp;
 
-				if( i_Result == EWebSockResult.Error
+				if( !isWaitEnded
+				&& ( i_Result == EWebSockResult.Error
 				|| i_Result == EWebSockResult.Timeout
-				|| respPB.CheckNull()
+				|| respPB.CheckNull() )
 				){
 					webSockMan.Send( new PBStoryClearData(), callObj, respAction );
 				}
@@ -42,6 +44,7 @@ namespace CUDSynchronizer
 			{
 				yield return new UnityEngine.WaitForSeconds( 0.1f );
 			}while( respPB == null && UnityEngine.Time.time - startTime < webSockMan.Timeout );
+			isWaitEnded = true;
 
 			respPB.ValidAction( resp =>
 			{
