@@ -186,8 +186,20 @@ public class CUIAdventure : MonoBehaviour
 
     public void Dispose()
     {
-        m_Paw_CharacterAll.Clear();
+        DestroyCharacterAll();
         Resources.UnloadAsset(s_StageTextAsset);
+    }
+
+    private void DestroyCharacterAll()
+    {
+        foreach (CEventPlayerPawn p in m_Paw_CharacterAll.Values)
+        {
+            if (p != null)
+            {
+                CMonoBehaviour.DestroyResource(p.gameObject);
+            }
+        }
+        m_Paw_CharacterAll.Clear();
     }
 
     #region MonoBehaviour
@@ -502,7 +514,7 @@ public class CUIAdventure : MonoBehaviour
                     ParseCommandValue(valStr, SetCharacter);
                     continue;
                 case "ClearCharacterAll":
-                    m_Paw_CharacterAll.Clear();
+                    DestroyCharacterAll();
                     continue;
                 case "CharacterPosition":
                     ParseCommandValue(valStr, SetCharacterPosition);
