@@ -43,9 +43,11 @@ public class CUICharaChipScrollData : CUserChipData
     /// <param name="diff"></param>
     public void ChangeCount(int diff)
     {
-        // No clamping: diff can push useCount below zero or above count, and the Add/Dec flags are
-        // not recomputed.
-        useCount += diff;
+        // useCount is kept between zero and count, and the Add/Dec flags are
+        // recomputed.
+        useCount = Mathf.Clamp(useCount + diff, 0, count);
+        m_bCanAdd = count > useCount;
+        m_bCanDec = useCount > 0;
     }
 
     /// <summary>
