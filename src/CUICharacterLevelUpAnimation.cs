@@ -29,7 +29,7 @@ public class CUICharacterLevelUpAnimation : MonoBehaviour
 
         this.m_Animator.SetTrigger( trigger );
 
-		// Stored for the caller; this class never invokes it.
+		// Stored for the caller; invoked when the animation finishes.
 		this.m_Callback = i_Callback;
     }
 
@@ -40,5 +40,6 @@ public class CUICharacterLevelUpAnimation : MonoBehaviour
     {
         // Intended to be called from an animation event at the end of the clip.
         this.gameObject.SetActive( false );
+        if( this.m_Callback != null ) this.m_Callback();
     }
 }
