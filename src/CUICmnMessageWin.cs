@@ -113,7 +113,7 @@ public class CUICmnMessageWin : AUIMessageWin
 
 			m_Callback = callback;
 
-			// The tutorial listener is added only once per instance; later calls just swap in the
+			// The tutorial listener is added only while none is pending; later calls just swap in the
 			// new callback.
 			if( !setTutorialInit )
 			{
@@ -148,12 +148,18 @@ public class CUICmnMessageWin : AUIMessageWin
 	/// </summary>
 	private void TutorialCallback()
 	{
+		if( m_ButtonSetA_OkButton != null )			{ m_ButtonSetA_OkButton.onClick.RemoveListener( TutorialCallback ); }
+		if( m_ButtonSetB_OkButton != null )			{ m_ButtonSetB_OkButton.onClick.RemoveListener( TutorialCallback ); }
+		setTutorialInit = false;
+		System.Action callback = m_Callback;
+		m_Callback = null;
+
 		// Hides the arrow rather than destroying it, so ArrowView can reparent it next time.
 		arrow.ValidAction( ( ar )=>{
 			ar.gameObject.SetActive( false );
 		} );
 
-		m_Callback.ValidAction( ( act )=>{
+		callback.ValidAction( ( act )=>{
 			act();
 		} );
 	}
