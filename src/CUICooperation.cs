@@ -334,7 +334,7 @@ public class CUICooperation :
 				yield return new WaitForSeconds(0.1f);
 			}
 		}
-		while (pbClanResp.status != PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED);
+		while (pbClanResp.IsNull() || (pbClanResp.status != PBClanRoomLogResp.Status.ERROR_NO_CLAN_JOINED));
 	}
 
 	private void RoomInfoSendToResp(
@@ -412,13 +412,9 @@ public class CUICooperation :
 				EWebSockSelect.Request);
 		}
 
-		networkMgr.InvitedRoomName = roomStatus.RoomId.ToString();
-		networkMgr.JoinRoom(roomStatus.RoomId.ToString());
-
 		var sysMgr = CMonoSingleton<CSystemManager>.Instance;
 
-		// For a coop rule, the join request above has already been sent before the story check
-		// below can reject it with a dialog.
+		// For a coop rule, the join request is only sent once the story check below has passed.
 		if (CMonoSingleton<CResourceManager>.Instance.DB.IsCoopGame(roomStatus.GameRulesId))
 		{
 			var storyData = CMonoSingleton<CSaveDataManager>.Instance.UserData.GetStoryData(roomStatus.StoryId);
@@ -430,6 +426,9 @@ public class CUICooperation :
 				return;
 			}
 
+			networkMgr.InvitedRoomName = roomStatus.RoomId.ToString();
+			networkMgr.JoinRoom(roomStatus.RoomId.ToString());
+
 			sysMgr.GameConfig.m_GameSettings.storyId = roomStatus.StoryId;
 
 			CMonoSingleton<CAdxManager>.Instance.PlaySysSE(CAdxManager.SeId_Start);
@@ -439,6 +438,9 @@ public class CUICooperation :
 		{
 			// A non-coop rule plays on the Building field with no story, and the flow continues
 			// through matching.
+			networkMgr.InvitedRoomName = roomStatus.RoomId.ToString();
+			networkMgr.JoinRoom(roomStatus.RoomId.ToString());
+
 			sysMgr.GameConfig.m_GameSettings.storyId = 0;
 			sysMgr.GameConfig.m_GameSettings.gameRuleId = roomStatus.GameRulesId;
 			sysMgr.GameConfig.m_GameSettings.gameFieldId = EGameFieldType.Building;
