@@ -705,6 +705,7 @@ public class CUIDebugHome : CMonoBehaviour
 	{
 		CSaveDataManager svDataMgr = CMonoSingleton<CSaveDataManager>.Instance;
 		CUserConfigData config = new CUserConfigData(svDataMgr.UserData.ConfigData);
+		config.seVolume = i_Vol;
 		svDataMgr.UserData.SetConfigData(config);
 
 		svDataMgr.SaveUserData();
