@@ -62,14 +62,15 @@ public class CUIHudMoveButton : AUIReleaseClickableObject {
 		
 		if (i_bImmediate) {
 			this.m_eInOutState = EInOutState.Wait;
+			this.SetButtonTypeImpl(this.m_eButtonTypeNext);
 			if (i_bState) {
 				this.SetEnableRatio (1.0f, true);
 			} else {
 				this.SetEnableRatio (0.0f, true);
 			}
 		} else {
-			// A pending OutBeforeIn is left alone, so a type swap already under way finishes and
-			// slides back in before anything else.
+			// A pending OutBeforeIn is left alone, so a type swap already under way finishes its
+			// slide-out first, and slides back in only if the button is still to be shown.
 			if (this.m_bButtonState) {
 				switch (this.m_eInOutState) {
 				case EInOutState.Wait:
@@ -226,7 +227,7 @@ public class CUIHudMoveButton : AUIReleaseClickableObject {
 				// 0 and 1 checks below succeed.
 				this.SetEnableRatio( this.m_EnableRatio - 20.0f*Time.deltaTime,false);
 				if (this.m_EnableRatio == 0.0f) {
-					this.m_eInOutState = EInOutState.In;
+					this.m_eInOutState = this.m_bButtonState ? EInOutState.In : EInOutState.Wait;
 					this.SetButtonTypeImpl(this.m_eButtonTypeNext);
 				}
 				break;
