@@ -97,7 +97,7 @@ public class CUIHudSkillButton : AUIReleaseClickableObject {
             // Grey unless the button is shown and fully charged; a ratio above 1 still counts as
             // full.
             grayController.grayScale = m_bButtonState && 1 <= i_Ratio ? 0 : 1;
-            isSkillAnimation = i_Ratio < 1;
+            isSkillAnimation = false;
         }
 
         float clampRatio = Mathf.Clamp01(i_Ratio);
