@@ -109,7 +109,7 @@ public class CUIImageGauge : MonoBehaviour {
 		nowRate = ( now < max ) ? (now - i_fStart) / (max - i_fStart) : 1;
 		// This local hides the nowRate2 field, so SetValue never changes the rate that SetValue2
 		// and CharaAddReinforceSetValue store.
-		float nowRate2 = ( before < max ) ? before / max : 1;
+		float nowRate2 = ( before < max ) ? (before - i_fStart) / (max - i_fStart) : 1;
 
 		if( m_NowGauge != null ) {
 			m_NowGauge.fillAmount = nowRate;
