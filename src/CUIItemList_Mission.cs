@@ -166,6 +166,7 @@ public class CUIItemList_Mission : AUIItemList
     protected override void Awake()
     {
         base.Awake();
+        this.InitTabButton();
         if (m_TabAttakTypeButton != null)
         {
             this.m_TabAttakTypeButton.onClick.AddListener(() => { this.OnTabClick(ETab.AttackType); });
