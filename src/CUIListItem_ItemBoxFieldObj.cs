@@ -25,7 +25,7 @@ public class CUIListItem_ItemBoxFieldObj : AUIListItem_FieldObj
             string mainParamLeftLabel;
             float mainParamValue;
             GetMainParamData(fdObjDef, level, out mainParamCaption, out mainParamLeftLabel, out mainParamValue);
-            SetMainParamCaption(mainParamLeftLabel, mainParamLeftLabel);
+            SetMainParamCaption(mainParamCaption, mainParamLeftLabel);
             SetMainParamValue(mainParamValue);
             //パラメータ表示部分はアイテムボックス一覧側パネルに限り追加情報も文字で表示
             SetParamsText(MakeParamsText(fdObjDef, level));
