@@ -53,14 +53,15 @@ public class CUIListItem_ReceivingLogData : CMonoBehaviour
             return;
         }
 
-        // MEDAL and GIFT_GOLD titles never show a count, and only these two types are recorded in
-        // m_ResoruceType.
+        // Every item's type and count are recorded, so a reused row keeps no earlier item's for the
+        // cap check. MEDAL and GIFT_GOLD titles never show a count.
+        m_ResoruceType = i_ItemType;
+        m_Count = i_ItemNum;
         switch(i_ItemType)
         {
             case EReceiveBoxItemType.MEDAL:
             case EReceiveBoxItemType.GIFT_GOLD:
                 m_TitleText.text = i_Title;
-                m_ResoruceType = i_ItemType;
                 break;
             default:
                 // Other types append the count only when it is positive. For example, title

@@ -42,6 +42,22 @@ namespace Game.Tests
 			RunUntil(() => Rows<CUIListItem_ReceivingLogData>(log, "m_TitleText").SequenceEqual(new[] { "medals" }));
 		}
 
+		// a row's Gold gift that would pass the cap (99,999,999) is warned at its button, and no pick-up is sent
+		[Fact]
+		public void ReceivingBox_ARowsGoldGiftPastTheCap_IsWarned_AndNotSent()
+		{
+			PastTheTutorial(",\"GiftGold\":99999900,\"ReceiveItemList\":[{\"Id\":21,\"Name\":\"gold\",\"ItemType\":7,\"Num\":500,\"ExpireDate\":-1}]");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			var ui = Pressed<CUIReceivingBox>("ReceivingBox");
+			RunUntil(() => Rows<CUIListItem_ReceivingData>(Get<CScrollEx>(ui, "m_BoxScrollEx").transform, "m_TitleText").SequenceEqual(new[] { "gold" }));
+			Pressed<CUIReceivingBox>("Content/0/RecieveButton");
+			var win = Get<CUICmnMessageWin>(ui, "m_CmnMessageWin");
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal(("所持上限", "所持Goldの上限を超えるため受け取れません。"), (win.TitleText, Message(win)));
+			Assert.Equal((99999900u, 0), (User.RMoney, server.Requests.Count(r => LocalGameServer.CommandOf(r) == new PBGetReceiveItem().CmdNo)));
+		}
+
 		// my page's name window: an empty name leaves OK unpressable, a new one is sent and kept; each history tab shows its column
 		[Fact]
 		public void MyPage_AnEmptyNameIsRefused_ARealOneKept_AndEachHistoryTabShowsItsColumn()
