@@ -130,10 +130,10 @@ public class CUILoadingGauge : MonoBehaviour
                 // count of zero would give an infinite or NaN step.
                 this.nowPer = this.nowPer + a / CMonoSingleton<CResourceManager>.Instance.DownLoadRetryCount / (float)diff;
 
-                // The check subtracts current time from the last check time and is skipped while
+                // The check subtracts the last check time from current time and is skipped while
                 // paused. When it passes, the error dialog opens and this coroutine stops for
                 // good.
-                if (CMonoSingleton<CResourceManager>.Instance.DownLoadLastCheckTime - Time.realtimeSinceStartup > 30f && !CMonoSingleton<CResourceManager>.Instance.DownLoadPause)
+                if (Time.realtimeSinceStartup - CMonoSingleton<CResourceManager>.Instance.DownLoadLastCheckTime > 30f && !CMonoSingleton<CResourceManager>.Instance.DownLoadPause)
                 {
                     OpenErrorDialog();
                     yield break;
