@@ -44,7 +44,7 @@ public class CUIMatchingRoom_SelectCharaNode : MonoBehaviour
 			m_nCharaId = i_nCharaID;
 			CharacterType = masterData.CharaType;
 			//Lvを付けているので、計算結果に1を足して表示するように
-			m_CharaNemeText.text = masterData.Name + "  Lv." + (masterData.CalcLevel(userData.Exp) + 1).ToString();
+			m_CharaNemeText.text = masterData.Name + "  Lv." + (masterData.CalcLevel(userData != null ? userData.Exp : 0) + 1).ToString();
 
 			m_ClassImage.sprite = IconPool.instance.classIconDetails[masterData.Class];
 			m_WeaponImage.sprite = IconPool.instance.weaponIcon[i_weaponType];
