@@ -108,6 +108,7 @@ public class CUIMissionScrollNode : AUIScrollNodeBase<CUIMissionScrollData>
 			case 1:
 				SetAchieved();
 				// The handler receives this node, which by now holds this mission's ID and type.
+				m_UnlockButton.onClick.RemoveAllListeners();
 				m_UnlockButton.onClick.AddListener(() => { CUIMissions.Instance.PressClaimAchievementButton(this); });
 				break;
 			// 受け取り済み
