@@ -506,7 +506,7 @@ public class CUIMissions : MonoBehaviour
             PBMissionClanRewardResp.RewardItem resultItem = null;
             // A clan claim always sends exactly one index, so only the first reward entry is read
             // and shown.
-            if (result.status == PBMissionClanRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
+            if (result != null && result.status == PBMissionClanRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 resultItem = result.RewardsList[0];
                 string tagText = RewardUtility.GetRewardItemName((ERewardItemType)resultItem.ItemType, resultItem.ItemId) + " ×" + resultItem.Num;
@@ -813,7 +813,7 @@ public class CUIMissions : MonoBehaviour
             BackKeyContoroller.Instance.EnableBackKey();
             // The whole reply counts as failed unless its status is SUCCESS and it carries at
             // least one reward entry.
-            if (result.status == PBMissionTotalRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
+            if (result != null && result.status == PBMissionTotalRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
                 bool flag = false;
@@ -870,7 +870,7 @@ public class CUIMissions : MonoBehaviour
                     // Runs after the message window closes. Type 9 amounts are summed, e.g. two
                     // entries of 50 and 30 give 80, and type 98 items are looked up as character
                     // definitions to show.
-                    for (int num4 = 0; num4 < result.RewardsList.Count; num4++)
+                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
                     {
                         PBMissionTotalRewardResp.RewardItem rewardItem = result.RewardsList[num4];
                         if (rewardItem.status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
@@ -953,7 +953,7 @@ public class CUIMissions : MonoBehaviour
             string messageText = string.Empty;
             result = (i_pbRespObj as PBMissionDailyRewardResp);
             BackKeyContoroller.Instance.EnableBackKey();
-            if (result.status == PBMissionDailyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
+            if (result != null && result.status == PBMissionDailyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
                 bool flag = false;
@@ -1001,7 +1001,7 @@ public class CUIMissions : MonoBehaviour
                     // Daily rewards show no character unlock; only the type 9 total is summed for
                     // the level-up check.
                     int num3 = 0;
-                    for (int num4 = 0; num4 < result.RewardsList.Count; num4++)
+                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
                     {
                         PBMissionDailyRewardResp.RewardItem rewardItem = result.RewardsList[num4];
                         if (rewardItem.status == PBMissionDailyRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
@@ -1057,7 +1057,7 @@ public class CUIMissions : MonoBehaviour
             string messageText = string.Empty;
             result = (i_pbRespObj as PBMissionCharacterRewardResp);
             BackKeyContoroller.Instance.EnableBackKey();
-            if (result.status == PBMissionCharacterRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
+            if (result != null && result.status == PBMissionCharacterRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
                 bool flag = false;
@@ -1089,9 +1089,9 @@ public class CUIMissions : MonoBehaviour
                 }
                 HomeSceneManager.instance.ChangeMissionSticker(-mission_ids.Count);
                 GetMissionData();
-                // After a character claim the view is redrawn through ShowSpecialMissions, which
-                // selects the Special tab.
-                ShowSpecialMissions();
+                // After a character claim the view is redrawn through ShowCharcterMissions, which
+                // selects the Character tab.
+                ShowCharcterMissions();
             }
             else
             {
@@ -1104,7 +1104,7 @@ public class CUIMissions : MonoBehaviour
                     m_UICmnMsgWin.IsVisible = false;
                     List<ICharacterDef> list = new List<ICharacterDef>();
                     int num3 = 0;
-                    for (int num4 = 0; num4 < result.RewardsList.Count; num4++)
+                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
                     {
                         PBMissionCharacterRewardResp.RewardItem rewardItem = result.RewardsList[num4];
                         if (rewardItem.status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
@@ -1182,7 +1182,7 @@ public class CUIMissions : MonoBehaviour
             string messageText = string.Empty;
             result = (i_pbRespObj as PBMissionWeeklyRewardResp);
             BackKeyContoroller.Instance.EnableBackKey();
-            if (result.status == PBMissionWeeklyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
+            if (result != null && result.status == PBMissionWeeklyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
                 bool flag = false;
@@ -1227,7 +1227,7 @@ public class CUIMissions : MonoBehaviour
                     m_UICmnMsgWin.IsVisible = false;
                     List<ICharacterDef> list = new List<ICharacterDef>();
                     int num3 = 0;
-                    for (int num4 = 0; num4 < result.RewardsList.Count; num4++)
+                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
                     {
                         PBMissionWeeklyRewardResp.RewardItem rewardItem = result.RewardsList[num4];
                         if (rewardItem.status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
