@@ -124,6 +124,10 @@ public class CUIRepairCTR : MonoBehaviour{
 			// second.
 			dt = CMonoSingleton<CWebRequestManager>.Instance.NowTime;
 			nowTs  = _IUserWeaponData.RepairEndDate - dt;
+			cnt--;
+			if( nowTs <= TimeSpan.Zero ) {
+				cnt = 0;
+			}
 
 			string time = repair.RepairTime( nowTs );
 
@@ -303,6 +307,8 @@ public class CUIRepairCTR : MonoBehaviour{
                 yield return null;
             }
         }
+
+		_iUserWeaponData = newWeaponData;
 
 		IsRepair();
 
