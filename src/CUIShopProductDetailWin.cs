@@ -242,8 +242,8 @@ public class CUIShopProductDetailWin : AUIMessageWin
 
 	/// <summary>
 	/// Sets the lock flag before the early return, so the flag still holds when either level is
-	/// zero. The label is shown only when both levels are non-zero; it is never hidden here, so
-	/// once shown it stays visible on later opens.
+	/// zero. The label is shown only when both levels are non-zero; it is hidden first on every
+	/// call, so a label from an earlier open does not stay visible.
 	/// </summary>
 	private void activeShopFlag(int requiredClanLevel)
 	{
@@ -251,6 +251,7 @@ public class CUIShopProductDetailWin : AUIMessageWin
         bool isTooLow = level < requiredClanLevel;
         m_TooLowClanRank = isTooLow;
 
+		clanBase.SetActive(false);
 		if (requiredClanLevel == 0 || level == 0) { return; }
         string enoughText = isTooLow ? GameDef.richTextStyleNotEnough : GameDef.richTextStyleEnough;
         clanBase.SetActive(true);
