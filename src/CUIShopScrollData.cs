@@ -423,18 +423,26 @@ public class CUIShopScrollData : CShopItemDef
 
     /// <summary>
     /// Ties on the sort key are broken by Id, always in ascending order, so the order stays stable
-    /// when the direction flips. Both values must be of the same comparable type, which holds
-    /// because both sides use the same key.
+    /// when the direction flips. Both values must be of the same comparable type, so when either
+    /// side falls back to OpenDate both sides compare by OpenDate.
     /// </summary>
     public int CompareToWithType(CUIShopScrollData target, ShopWeaponSortType type, 
         bool i_AscendingOrderFlag)
     {
-        if (GetTargetValue(type).CompareTo(target.GetTargetValue(type)) != 0)
+        var sortType = (IsSortedByDate(type) || target.IsSortedByDate(type)) ? ShopWeaponSortType.Date : type;
+        if (GetTargetValue(sortType).CompareTo(target.GetTargetValue(sortType)) != 0)
         {
-            return GetTargetValue(type).CompareTo(target.GetTargetValue(type)) * (!i_AscendingOrderFlag ? -1 : 1);
+            return GetTargetValue(sortType).CompareTo(target.GetTargetValue(sortType)) * (!i_AscendingOrderFlag ? -1 : 1);
         }
 
         return Id.CompareTo(target.Id);
+    }
+
+    private bool IsSortedByDate(ShopWeaponSortType sortType)
+    {
+        var element = GetElement(EShopItemType.Weapon);
+        return sortType == ShopWeaponSortType.Date || element == null || ElementCount != 1
+            || ResMan.DB.GetWeaponDef(element.ItemId).IsNull();
     }
     
     /// <summary>
@@ -497,11 +505,11 @@ public class CUIShopScrollData : CShopItemDef
     {
         if (BeforePriceRMoney > 0)
         {
-            return (int)((1 - ((float)CellingPriceRMoney / (float)BeforePriceRMoney)) * 100);
+            return (int)((1 - ((decimal)CellingPriceRMoney / (decimal)BeforePriceRMoney)) * 100);
         }
         if (BeforePriceGMoney > 0)
         {
-            return (int)((1 - ((float)CellingPriceGMoney / (float)BeforePriceGMoney)) * 100);
+            return (int)((1 - ((decimal)CellingPriceGMoney / (decimal)BeforePriceGMoney)) * 100);
         }
         return 0;
     }
