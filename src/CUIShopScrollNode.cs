@@ -122,9 +122,13 @@ public class CUIShopScrollNode :AUIScrollNodeBase<CUIShopScrollData>
 	{
 		int level = AUIShopColumnBase.PlayerClanLevel;
 		int reqLevel = data.RequiredClanLevel;
-		// When either level is zero, clanBase and clanItemLocker keep their state from the data
-		// this recycled node showed before.
-		if (reqLevel == 0 || level == 0) { return; }
+		// When either level is zero, clanBase and clanItemLocker are hidden.
+		if (reqLevel == 0 || level == 0)
+		{
+			clanBase.SetActive(false);
+			clanItemLocker.SetActive(false);
+			return;
+		}
 
         bool isTooLow = level < reqLevel;
 		clanItemLocker.SetActive(isTooLow);
