@@ -181,11 +181,15 @@ public class CUIStorySelect : MonoBehaviour
 
         int lastPlayPageIndex = 0;
         CStoryDef lastPlayDef = CMonoSingleton<CResourceManager>.Instance.DB.GetDef<CStoryDef>(lastPlayStoryId);
-        // If the saved story's page is no longer listed, FindIndex returns -1 and m_PageList[-1]
-        // in GetPageClerInfo would throw.
+        // If the saved story's page is no longer listed, FindIndex returns -1 and the first page
+        // is shown instead.
         if (lastPlayDef != null && lastPlayDef.Id != 0)
         {
             lastPlayPageIndex = m_PageList.FindIndex(p => p.m_PageNo == lastPlayDef.PageNo);
+            if (lastPlayPageIndex < 0)
+            {
+                lastPlayPageIndex = 0;
+            }
 
         }
 
@@ -418,6 +422,13 @@ public class CUIStorySelect : MonoBehaviour
                     PlayerPrefs.SetString(NEW_STORY_EFFECT_KEY, effectStoryKey);
                     PlayerPrefs.Save();
 
+                }
+                else if (isOpenChara != null && isOpenChara.Count > 0)
+                {
+                    CMonoSingleton<CAdxManager>.Instance.PlaySysSE(10037);
+                    parts.m_Text.text = "新しいキャラクターが開放されました";
+                    root.SetActive(true);
+                    isOpenCharaDetail = true;
                 }
                 else
                 {
