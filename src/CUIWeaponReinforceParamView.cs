@@ -132,11 +132,10 @@ public class CUIWeaponReinforceParamView : MonoBehaviour
                     var default_val = i_UserWeaponData.GetAppliedPerfParams().StrengthParams.FiringRate(0f);
                     var value = i_UserWeaponData.GetAppliedPerfParams().StrengthParams.FiringRate(data.fValue);
 
-                    // Sign is inverted versus the preview: a positive reduction (default minus
-                    // result) counts as a gain, so the rate delta is shown as a plus when the
-                    // result is below the default rate.
-                    isPlus = (default_val-value) >= 0f;
-                    text = GetParamString(default_val-value);
+                    // Sign matches the preview: the result minus the default rate counts as a
+                    // gain when it is not negative.
+                    isPlus = (value-default_val) >= 0f;
+                    text = GetParamString(value-default_val);
 				}
 				else
 				{
