@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -700,6 +701,14 @@ public class CUIWeaponUpgrade : CMonoBehaviour
     /// </summary>
     void ReinforceWeapon()
     {
+        StartCoroutine(ReinforceWeaponRoutine());
+    }
+
+    /// <summary>
+    /// 非表示アニメーションの終了を待ってから武器の強化を送信する
+    /// </summary>
+    private IEnumerator ReinforceWeaponRoutine()
+    {
         // 表示OFF
         m_UIStatusAnimator.Play("WeaponUpGradeMaterialInVisible");
         HomeSceneManager.instance.TryChangeState(HomeSceneManager.instance.gacha, false);
@@ -707,6 +716,7 @@ public class CUIWeaponUpgrade : CMonoBehaviour
         // 待ち
         while (true)
         {
+            yield return null;
             var stateInfo = m_UIStatusAnimator.GetCurrentAnimatorStateInfo(0);
 
             if (stateInfo.normalizedTime >= 1.0f)
