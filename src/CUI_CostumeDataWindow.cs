@@ -72,7 +72,7 @@ public class CUI_CostumeDataWindow : CMonoBehaviour
 	{
 		if (m_Instance != null)
 		{
-			Object.Destroy(m_Instance);
+			Object.Destroy(m_Instance.gameObject);
 			m_Instance = null;
 		}
 	}
@@ -84,10 +84,8 @@ public class CUI_CostumeDataWindow : CMonoBehaviour
 		m_ClothesNameText.text = i_ClothesDef.Name;
 		CMonoSingleton<CResourceManager>.Instance.DB.ForEachCharacterDef(delegate (ICharacterDef characterDef)
 		{
-			// The check uses only the equipping character id and the costume, not the character
-			// being visited, so the name shown is that of the first character in iteration order
-			// when the check passes.
-			if (CMonoSingleton<CResourceManager>.Instance.DB.CheckEquipment(m_EquipCharacterId, i_ClothesDef))
+			// The name shown is that of the first character, in iteration order, who can wear it.
+			if (CMonoSingleton<CResourceManager>.Instance.DB.CheckEquipment((int)characterDef.CharaType, i_ClothesDef))
 			{
 				m_CharacterNameText.text = characterDef.Name;
 				return false;
