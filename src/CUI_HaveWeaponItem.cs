@@ -202,6 +202,9 @@ public class CUI_HaveWeaponItem : CUI_NewDispItem
             m_EquipObject.SetActive(false);
             m_BuyButton.gameObject.SetActive(true);
             m_RepairState = ERepairState.None;
+            if (m_SellActiveButton != null) m_SellActiveButton.gameObject.SetActive(false);
+            if (m_SellNonActive) m_SellNonActive.SetActive(false);
+            if (m_RepairAnim != null) m_RepairAnim.gameObject.SetActive(false);
 
             //価格を指定
             IShopItemDef def = ResMan.DB.GetShopItemDef(m_ItemData.m_ShopId);
@@ -305,6 +308,7 @@ public class CUI_HaveWeaponItem : CUI_NewDispItem
 			// before.
 			m_ItemData.m_DefId = m_WeaponId = 0;
 			m_ItemData.m_ShopId = -1;
+			m_ItemData.m_BelongingId = -1;
             if (m_EmptySlot != null)
 			{
 				m_EmptySlot.SetActive(true);
@@ -335,6 +339,10 @@ public class CUI_HaveWeaponItem : CUI_NewDispItem
 			if (i_UserWeaponData != null)
 			{
 				m_ItemData.m_BelongingId = i_UserWeaponData.BelongingId;
+			}
+			else
+			{
+				m_ItemData.m_BelongingId = -1;
 			}
 
 			//レアリティ
@@ -492,7 +500,7 @@ public class CUI_HaveWeaponItem : CUI_NewDispItem
 			m_SlotButton.onClick.RemoveAllListeners();
 			m_SlotButton.onClick.AddListener(() =>
 			{
-				CustumeMeue.OnClick_ConfSlotUnLock(this);
+				CustumeMeue.OnClick_SelectWeapon(this);
 			});
 		}
 	}
