@@ -1036,9 +1036,10 @@ public class CUI_MyPage : CMonoBehaviour
 		CMypageStoryHistory storyHistoryData = m_MyPageData.m_StoryBattleHistory;
 		int pDataPage = CMonoSingleton<CSaveDataManager>.Instance.UserData.StoryPage;
 		int pDataIndex = CMonoSingleton<CSaveDataManager>.Instance.UserData.StoryIndex;
+		bool isOwnData = m_DispMyInfoFlag || m_MyPageData.m_UserName == CMonoSingleton<CSaveDataManager>.Instance.UserData.UserName;
 		// Story progress is shown only when both the page and the index are above zero; it is
-		// always read from local save data, even when another player's popup is open.
-		if(pDataPage > 0 && pDataIndex > 0)
+		// read from local save data, so it is shown only when the displayed player is the user.
+		if(isOwnData && pDataPage > 0 && pDataIndex > 0)
 		{
 			storyHistory.WinCntText.text = string.Format( "{0}章{1}話", pDataPage.ToString() , pDataIndex.ToString());  //ストーリーの進行度
 		}
