@@ -27,7 +27,7 @@ public class CUI_NCC_InputMoveCharaController : CMonoBehaviour, IPointerDownHand
 	const float MIN_CAM_DISTANCE = -0.87f;
 	const float MAX_CAM_DISTANCE = -2.0f;
 	/// <summary>
-	/// Set when a second finger is added during a rotate; the next Update then records the pinch
+	/// Set when a second finger is added; the next Update then records the pinch
 	/// baseline.
 	/// </summary>
 	bool m_TwoFingerInitFlag = false;
@@ -197,7 +197,7 @@ public class CUI_NCC_InputMoveCharaController : CMonoBehaviour, IPointerDownHand
 		
 		MouseMonitoring();
 
-		if (this.m_InputControllState == EInputControllState.ROTATE_OR_MOVE_Y)
+		if (this.m_InputControllState == EInputControllState.ROTATE_OR_MOVE_Y && Input.touchCount > 0)
 		{
 			if (m_Pawn != null)
 			{
@@ -245,7 +245,7 @@ public class CUI_NCC_InputMoveCharaController : CMonoBehaviour, IPointerDownHand
 		else if (this.m_DownCount == 2)
 		{
 			// ２本指の場合
-			if (this.m_InputControllState == EInputControllState.ROTATE_OR_MOVE_Y)
+			if (this.m_InputControllState != EInputControllState.SCALE)
 			{
 				this.m_TwoFingerInitFlag = true;
 			}
@@ -285,7 +285,7 @@ public class CUI_NCC_InputMoveCharaController : CMonoBehaviour, IPointerDownHand
 		else if (this.m_DownCount == 2)
 		{
 			// ２本指の場合
-			if (this.m_InputControllState == EInputControllState.ROTATE_OR_MOVE_Y)
+			if (this.m_InputControllState != EInputControllState.SCALE)
 			{
 				this.m_TwoFingerInitFlag = true;
 			}
