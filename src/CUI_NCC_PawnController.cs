@@ -46,7 +46,7 @@ public class CUI_NCC_PawnController : CMenuPawnController
 		// 目標位置
 		m_vDesiredPos = i_Pawn.transform.position;
 		// ローテーションをどれだけかけるか
-		m_DesiredAngleY = Vector3.Angle(Vector3.forward, -i_Pawn.transform.forward);
+		m_DesiredAngleY = i_Pawn.transform.eulerAngles.y;
 		// The initial target is kept so that ReSetInputControll can restore it.
 		m_Init_DesiredAngleY = m_DesiredAngleY;
 		m_Init_vDesiredPos = this.m_vDesiredPos;
