@@ -791,7 +791,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 				return true;
 			}
 
-			if (CMonoSingleton<CResourceManager>.Instance.DB.CheckEquipment(m_CharacterId, clothesDef))
+			if (CMonoSingleton<CResourceManager>.Instance.DB.CheckEquipment((int)ResMan.DB.GetCharacterDef(m_CharacterId).CharaType, clothesDef))
 			{
 				++haveNum;
 			}
