@@ -114,7 +114,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 		if (m_Instance != null)
 		{
 			Debug.Log("Delete");
-			Destroy(m_Instance);
+			Destroy(m_Instance.gameObject);
 			m_Instance = null;
 		}
 	}

@@ -160,7 +160,7 @@ public class CUI_NCC_SelectMyMapMenu : CUI_NCC_BaseMapMenu
         if (m_Instance != null)
         {
             Debug.Log("Delete");
-            Destroy(m_Instance);
+            Destroy(m_Instance.gameObject);
             m_Instance = null;
         }
     }
@@ -382,13 +382,13 @@ public class CUI_NCC_SelectMyMapMenu : CUI_NCC_BaseMapMenu
 
     /// <summary>
     /// Rebuilds the list for the current category. Category 0 is treated as unset and replaced by
-    /// the first tab, which throws when there are no tabs.
+    /// the first tab unless a category 0 tab exists, which throws when there are no tabs.
     /// </summary>
     public void Init()
     {
         m_DispBaseMapDataList.Clear();
 
-        if (m_CurrentDispCategoryId == 0)
+        if (m_CurrentDispCategoryId == 0 && m_CategoryEffectIdList.Contains(0) == false)
         {
             m_CurrentDispCategoryId = m_CategoryEffectIdList[0];
         }
@@ -820,10 +820,9 @@ public class CUI_NCC_SelectMyMapMenu : CUI_NCC_BaseMapMenu
         m_FinishInit = true;
 
         Init_SlotTab();
-        // Init runs before the category tabs are built here, so it relies on
-        // m_CurrentDispCategoryId being non-zero.
-        Init();
+        // The category tabs are built before Init here, so Init can read the category list.
         Init_CategoryTabButton(true);
+        Init();
         SetCurrentEquipSlot(false);
         m_ScrollEx.enabled = true;
 
