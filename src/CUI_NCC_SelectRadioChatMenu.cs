@@ -173,9 +173,8 @@ public class CUI_NCC_SelectRadioChatMenu : CUI_NCC_BaseMapMenu, IUIScrollExCateg
 		}
 
 		Debug.Log("Delete");
-		// This destroys the component, not its GameObject, so the window object stays in the
-		// scene.
-		Destroy(m_Instance);
+		// This destroys the window GameObject together with its component.
+		Destroy(m_Instance.gameObject);
 		m_Instance = null;
 	}
 	#endregion // Static Public Method
@@ -309,9 +308,9 @@ public class CUI_NCC_SelectRadioChatMenu : CUI_NCC_BaseMapMenu, IUIScrollExCateg
 		{
 			CUI_ScrollExCategoryItemController controller = m_CategoryTabScrollEx.gameObject.AddComponent<CUI_ScrollExCategoryItemController>();
 			controller.Set(this);
-			// The tab count comes from m_DispCategoryIdList, which Init fills, so Init must run
-			// before the first pass.
-			m_CategoryTabScrollEx.InstantateItemCount = m_DispCategoryIdList.Count;
+			// The tab count comes from m_CategoryEffectIdList, the same list the tab callback
+			// indexes.
+			m_CategoryTabScrollEx.InstantateItemCount = m_CategoryEffectIdList.Count;
 			m_CategoryTabScrollEx.enabled = true;
 		}
 		else
