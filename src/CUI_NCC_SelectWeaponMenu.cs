@@ -257,7 +257,7 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
         if( m_Instance != null )
         {
             Debug.Log( "Delete" );
-            Destroy( m_Instance );
+            Destroy( m_Instance.gameObject );
             m_Instance = null;
         }
     }
@@ -642,16 +642,18 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
         }
 
         // For a weapon another character holds in the same slot number, this asks first; for this
-        // character's own current slot, it offers removal. Either way the equip call below still
-        // runs.
+        // character's own current slot, it offers removal. Either way the window's OK button
+        // carries on and the equip call below does not run.
         if(m_PreviewWeaponEquip.IsEquip() && m_CurrentBelongingId != 0) {
             if(this.m_CharacterId != m_PreviewWeaponEquip.m_UserCharacterData.CharacterId ) {
                 if( m_CurrentSlot == (CPlayerPawn.EWeaponSlot)m_PreviewWeaponEquip.m_SlotIndex ) {
                     CreateMessageWindow(EMessageWindowType.SELECT_EQUIP);
+                    return;
                 }
             } else {
                 if(m_CurrentSlot == (CPlayerPawn.EWeaponSlot)m_PreviewWeaponEquip.m_SlotIndex) {
                     CreateMessageWindow(EMessageWindowType.REMOVE);
+                    return;
                 }
             }
         }
@@ -708,9 +710,9 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
 
         ICharacterDef charDef = CUI_NCC_WeaponItem.GetWeaponEquipCharacterData( userWeaponData );
         if( charDef != null ) {
-            m_PreviewWeaponEquip.m_UserCharacterData = SaveMan.UserData.GetCharacterData( charDef.Id );
+            IUserCharacterData equipCharacterData = SaveMan.UserData.GetCharacterData( charDef.Id );
             for( int slotIndex = 0; slotIndex < SLOT_NUM; slotIndex++ ) {
-                if( userWeaponData.BelongingId == m_PreviewWeaponEquip.m_UserCharacterData.GetWeaponBelongingId( slotIndex ) ) {
+                if( userWeaponData.BelongingId == equipCharacterData.GetWeaponBelongingId( slotIndex ) ) {
                     equipingFlag = true;
                     break;
                 }
