@@ -511,9 +511,8 @@ public class CUI_NewCharacterCustom_Character : CMonoBehaviour
 		// Always three skill lines, joined by line breaks, with no trailing break after the last.
 		for (int i = 0; i < 3; i++)
 		{
-			// The count comes from the next level's params, but the skill is read from the current
-			// level's.
-			if (i < perfParamsNext.SkillCount)
+			// The count and the skill both come from the current level's params.
+			if (i < perfParams.SkillCount)
 			{
 				ICharacterSkill skill = perfParams.GetSkill(i);
 				m_SkillsText.text += string.Format("・{0} {1}%UP", SKILL_NAME_LIST[(int)skill.Effect], skill.Factor);
