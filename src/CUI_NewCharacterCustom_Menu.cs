@@ -115,7 +115,7 @@ public class CUI_NewCharacterCustom_Menu : AUIScene
 	List<IUserCharacterData> m_CarryingCharacterData = new List<IUserCharacterData>();
 
 	/// <summary>
-	/// Assumes m_CurrentCharacterIndex is in range; Init can set it to -1 when PlayCharacterId is
+	/// Assumes m_CurrentCharacterIndex is in range; Init falls back to 0 when PlayCharacterId is
 	/// not in the list.
 	/// </summary>
 	IUserCharacterData GetCurrentUserCharaData()
@@ -388,6 +388,11 @@ public class CUI_NewCharacterCustom_Menu : AUIScene
 
 		int nCharacterId = SaveMan.UserData.PlayCharacterId;
 		m_CurrentCharacterIndex = GetUserCharacterListIndex( nCharacterId );
+		if( m_CurrentCharacterIndex < 0 )
+		{
+			m_CurrentCharacterIndex = 0;
+			nCharacterId = m_UserCharacters[0].CharacterId;
+		}
 
 		SetShowCharacter( nCharacterId );
 	}
@@ -666,6 +671,7 @@ public class CUI_NewCharacterCustom_Menu : AUIScene
 		if( setShopItemDef == null || setLimitIncDef == null )
 		{
 			Debug.Log( "error : data is null" );
+			m_CUIBuyWindowController.gameObject.SetActive( false );
 			return;
 		}
 
