@@ -374,7 +374,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 
 		// 着てる服の タブを点灯させる
 		m_EquipSlotTabDatas = CUI_NewCharacterCustom_MenuCostume.GetEquipClothSlots(m_CharacterId, m_ModelCharacterid);
-		CUI_NewCharacterCustom_MenuCostume.CEquipClothData d = CUI_NewCharacterCustom_MenuCostume.GetClothesData(m_EquipSlotTabDatas, CurrentSlotType, m_CharacterId);
+		CUI_NewCharacterCustom_MenuCostume.CEquipClothData d = CUI_NewCharacterCustom_MenuCostume.GetClothesData(m_EquipSlotTabDatas, CurrentSlotType, m_ModelCharacterid);
 		IClothesDef currentEquipDef = ResMan.DB.GetClothesDef(d.m_DefId);
 		bool defIsNone = true;
 		if (currentEquipDef != null)
@@ -421,7 +421,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 		
 		for (int i = 0; i < m_EquipSlotTabs.Length; i++)
 		{
-			CUI_NewCharacterCustom_MenuCostume.CEquipClothData d = CUI_NewCharacterCustom_MenuCostume.GetClothesData(m_EquipSlotTabDatas, m_SlotClothesType[i], m_CharacterId);
+			CUI_NewCharacterCustom_MenuCostume.CEquipClothData d = CUI_NewCharacterCustom_MenuCostume.GetClothesData(m_EquipSlotTabDatas, m_SlotClothesType[i], m_ModelCharacterid);
 			m_EquipSlotTabs[i].SetMesssageText(d.m_Name);
 	
 			if (m_EquipSlotTabs[i].TabType == m_CurrentSlotIndex)

@@ -212,7 +212,10 @@ public class CUI_NewCharacterCustom_MenuCostume : CMonoBehaviour
 				quipClothData.m_Name = retClotheDef.Name;
 				quipClothData.m_IconPath = retClotheDef.IconResPath;
 
-				equipClothSlots.Add( checkClothePos, quipClothData );
+				if( !equipClothSlots.ContainsKey( checkClothePos ) )
+				{
+					equipClothSlots.Add( checkClothePos, quipClothData );
+				}
 			}
 		}
 
@@ -239,7 +242,7 @@ public class CUI_NewCharacterCustom_MenuCostume : CMonoBehaviour
 			{
 				EClothesPosition clothePos = slots[SlotIndex];
 
-				CEquipClothData retClotheData = GetClothesData( checkClothSlots, clothePos, m_Characterid );
+				CEquipClothData retClotheData = GetClothesData( checkClothSlots, clothePos, m_ModelCharacterid );
 				m_ItemList[SlotIndex].SetCommon( retClotheData.m_DefId, retClotheData.m_Name, retClotheData.m_IconPath );
 			}
 		}
