@@ -1959,6 +1959,10 @@ public class CGameInfo_ItemBoxes : AGameInfoOutGame
             {
                 //マスターデータ
                 IBaseMapDef def = RM.DB.GetBaseMapDef(data_BM.BaseMapId);
+                if (def == null)
+                {
+                    return true;
+                }
 
                 mBaseMapDef.Add(def);
                 mUserMapData.Add(data_BM);

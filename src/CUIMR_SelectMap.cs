@@ -93,6 +93,10 @@ public class CUIMR_SelectMap : MonoBehaviour {
         foreach( int mapId in ids )
         {
             CBaseMapDef def = CMonoSingleton<CResourceManager>.Instance.DB.GetBaseMapDef( mapId ) as CBaseMapDef;
+            if ( def == null )
+            {
+                continue;
+            }
             // The saved map's index becomes the starting page; if it is not found, page 0 is used.
             if ( def.Id == CSaveDataManager.Instance.UserData.PlayMapId )
             {

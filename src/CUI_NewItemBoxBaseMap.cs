@@ -211,7 +211,7 @@ public class CUI_NewItemBoxBaseMap : CUI_NCC_BaseMapMenu, IUIScrollExCategoryMan
                 }
 
                 IBaseMapDef baseMapDef = ResMan.DB.GetBaseMapDef(userBaseMapData.BaseMapId);
-                if (baseMapDef.MapEffectType == m_CurrentEffectType)
+                if (baseMapDef != null && baseMapDef.MapEffectType == m_CurrentEffectType)
                 {
                     // One list entry per copy owned; with Count 3, the map appears three times.
                     for (int i = 0; i < userBaseMapData.Count; i++)
