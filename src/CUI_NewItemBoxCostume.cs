@@ -436,6 +436,10 @@ public class CUI_NewItemBoxCostume : CUI_NCC_CostumeMenu, IUIScrollExCategoryMan
         {
             return true;
         }
+        if (GetCurrentSortType() == EClothesPosition.AccessoryAll && (i_ClothesType == EClothesPosition.AccessoryFace || i_ClothesType == EClothesPosition.AccessoryHead))
+        {
+            return true;
+        }
 
         return false;
     }
