@@ -66,7 +66,7 @@ public class CUI_WeaponDataWindow : CMonoBehaviour
 	{
 		if ( m_Instance != null )
 		{
-			Destroy( m_Instance );
+			Destroy( m_Instance.gameObject );
 			m_Instance = null;
 		}
 	}
