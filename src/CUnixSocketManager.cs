@@ -129,7 +129,7 @@ public class CUnixSocketManager : CMonoSingleton<CUnixSocketManager> {
 			while (true) {
 				// Each frame one receive is tried; waiting stops after TIMEOUT seconds counted in
 				// game time, at which point the socket is closed.
-				recvSize = m_Socket.Receive(recvbuf);
+				recvSize = m_Socket.Poll(0, SelectMode.SelectRead) ? m_Socket.Receive(recvbuf) : 0;
 				if (recvSize > 0) {
 					//--- データ受信 ---
 					break;
