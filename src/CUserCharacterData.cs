@@ -495,11 +495,9 @@ public class CUserCharacterData : IUserCharacterData
 							weaponSlotTable[1] = oi_respObj.Slot2Id;
 							if( WeaponSlotCount >= 3 ) weaponSlotTable[2] = oi_respObj.Slot3Id;
 							if (WeaponSlotCount >= 4) weaponSlotTable[3] = oi_respObj.Slot4Id;
+							oi_result = true;
 						}
 					}
-					// Any transport success reports true, even when the reply is missing or
-					// carries an error status.
-					oi_result = true;
 				}
 				else
 				{
@@ -970,9 +968,9 @@ public class CUserCharacterData : IUserCharacterData
 		oi_hash ^= clothesIdHead.GetHashCode();
 		oi_hash ^= clothesIdFace.GetHashCode();
 		oi_hash ^= weaponSlotCount.GetHashCode();
-		// Uses the dictionary reference, so two equal objects with separate tables may hash
-		// differently.
-		oi_hash ^= weaponSlotTable.GetHashCode();
+		// Uses each slot key and value, independent of insertion order, so equal objects hash
+		// alike.
+		foreach( var oi_data in weaponSlotTable ) { oi_hash ^= oi_data.Key.GetHashCode() * 397 ^ oi_data.Value.GetHashCode(); }
 		oi_hash ^= chatMessageId0.GetHashCode();
 		oi_hash ^= chatMessageId1.GetHashCode();
 		oi_hash ^= chatMessageId2.GetHashCode();
