@@ -2384,7 +2384,7 @@ public class CUserData
         // deleted weapon.
         foreach(var CharaData in m_CharaTable.Values)
         {
-            foreach(var Slot in CharaData.weaponSlotTable)
+            foreach(var Slot in CharaData.weaponSlotTable.ToList())
             {
                 if(Slot.Value == i_BelongingId)
                 {
