@@ -1,3 +1,4 @@
+using System.Globalization;
 
 /// <summary>
 /// Sound, sensitivity and notification settings; defaults are full volume, 0.5 sensitivity, all
@@ -175,23 +176,23 @@ public class CUserConfigData : IUserConfigData
     {
         string s = string.Empty;
 
-        // Floats are written with the current culture, so a locale using ',' as decimal mark adds
-        // commas that the parse splits on, e.g. "BgmVol#0,5" loses its value.
-        s += CUserConfigData.Str_BgmVolume + '#' + this.bgmVolume.ToString();
+        // Floats are written with the invariant culture, so the decimal mark never collides with
+        // the ',' split.
+        s += CUserConfigData.Str_BgmVolume + '#' + this.bgmVolume.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_SeVolume + '#' + this.seVolume.ToString();
+        s += CUserConfigData.Str_SeVolume + '#' + this.seVolume.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_VoiceVolume + '#' + this.voiceVolume.ToString();
+        s += CUserConfigData.Str_VoiceVolume + '#' + this.voiceVolume.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_Sensitivity + '#' + this.sensitivity.ToString();
+        s += CUserConfigData.Str_Sensitivity + '#' + this.sensitivity.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_BattleNotification + '#' + this.battleNotification.ToString();
+        s += CUserConfigData.Str_BattleNotification + '#' + this.battleNotification.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_ClanNotification + '#' + this.clanNotification.ToString();
+        s += CUserConfigData.Str_ClanNotification + '#' + this.clanNotification.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_EventNotification + '#' + this.eventNotification.ToString();
+        s += CUserConfigData.Str_EventNotification + '#' + this.eventNotification.ToString(CultureInfo.InvariantCulture);
         s += ',';
-        s += CUserConfigData.Str_InfoNotification + '#' + this.infoNotification.ToString();
+        s += CUserConfigData.Str_InfoNotification + '#' + this.infoNotification.ToString(CultureInfo.InvariantCulture);
         s += ',';
         s += CUserConfigData.Str_BgmMute + '#' + this.bgmMute.ToString();
         s += ',';

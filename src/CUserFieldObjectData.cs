@@ -1,4 +1,5 @@
 using UniLinq;
+using System.Globalization;
 using SmartFormat.Core.Parsing;
 
 /// <summary>
@@ -116,9 +117,9 @@ public class CUserFieldObjectData : IUserFieldObjectData {
         strData += ',';
         strData += Str_FieldObjId + "#" + fieldObjectId.ToString();
         strData += ',';
-        // fatigue is written with the default float ToString, so the text form follows the current
-        // culture's number format.
-        strData += Str_Fatigue + "#" + fatigue.ToString();
+        // fatigue is written with the invariant culture, so the text form does not depend on the
+        // current culture's number format.
+        strData += Str_Fatigue + "#" + fatigue.ToString( CultureInfo.InvariantCulture );
         strData += ',';
         strData += Str_Level + "#" + level.ToString();
         strData += ',';
