@@ -247,13 +247,16 @@ public class CUserMapData : IUserMapData {
     }
 
     /// <summary>
-    /// objectList hashes by reference, so two equal maps normally give different hash codes.
+    /// objectList is hashed by its contents in order, so equal maps give equal hash codes.
     /// </summary>
     public override int GetHashCode() {
-        return ( mapId.GetHashCode() ^
-            baseMapId.GetHashCode() ^
-            objectList.GetHashCode()
+        int hash = ( mapId.GetHashCode() ^
+            baseMapId.GetHashCode()
         );
+        foreach ( CUserMapObjectData objData in objectList ) {
+            hash = hash * 31 + objData.GetHashCode();
+        }
+        return hash;
     }
 //	--------------------------------------------------
     public string MakeSaveDataString() {
