@@ -260,7 +260,7 @@ public partial class CUserReplicationInfo
 			m_URD.m_UserRate = i_UserRate;
 
 		if( NetworkID != -1 && i_eNetTargets != ENetTargets.Local )
-			NetworkView.RPC( "RPC_SetUserRate", i_eNetTargets, true, i_UserRate  );
+			NetworkView.RPC( "RPC_SetUserRate", i_eNetTargets, true, (int)i_UserRate  );
 	}
 
 	[PunRPC]
