@@ -170,8 +170,8 @@ public class CUserStatsData : IUserStatsData
         // tally to each bucket in this array.
         CUserInGameStatsDataOne[] stats = new CUserInGameStatsDataOne[]
         {
-            (!i_IsVSGame)? this.totalInGameStats.inGameStoryStats:this.totalInGameStats.inGameStoryStats,
-            (!i_IsVSGame)? this.totalInGameStats.inGameVSStats:this.dailyInGameStats.inGameVSStats,
+            (!i_IsVSGame)? this.totalInGameStats.inGameStoryStats:this.totalInGameStats.inGameVSStats,
+            (!i_IsVSGame)? this.dailyInGameStats.inGameStoryStats:this.dailyInGameStats.inGameVSStats,
         };
 
         ECharacter charaType = i_Def.CharaType;
