@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Clear time for one story stage, keyed by storyId.
@@ -70,9 +71,9 @@ public class CUserStoryData : IUserStoryData
     {
         string data = string.Empty;
         data += CUserStoryData.Str_StoryId + '#' + this.storyId.ToString() + ',';
-        // The float is written with the current culture's default formatting and read back by
-        // float.TryParse, so a culture using ',' as decimal mark would break the ',' split.
-        data += CUserStoryData.Str_ClearTime + '#' + this.clearTime.ToString();
+        // The float is written with invariant culture formatting and read back by float.TryParse
+        // with the same culture, so the decimal mark never collides with the ',' split.
+        data += CUserStoryData.Str_ClearTime + '#' + this.clearTime.ToString(CultureInfo.InvariantCulture);
         return data;
     }
     public bool ParseSaveDataString(string i_Str)
@@ -94,7 +95,7 @@ public class CUserStoryData : IUserStoryData
                 else if (part[0] == CUserStoryData.Str_ClearTime)
                 {
                     float parsedTime;
-                    this.clearTime = float.TryParse(part[1], out parsedTime) ? parsedTime : int.MinValue;
+                    this.clearTime = float.TryParse(part[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedTime) ? parsedTime : int.MinValue;
                 }
             }
             // Id 0 counts as no data: the object is cleared and false returned even if a clear
