@@ -142,6 +142,7 @@ public class CachedWebTexture : MonoBehaviour
 		}, 5));
 
 		totalDownloadedSize += www.size;
+		bool download_failed = !string.IsNullOrEmpty(www.error);
 
 		www.LoadImageIntoTexture(tex);
         www.Dispose ();
@@ -154,7 +155,8 @@ public class CachedWebTexture : MonoBehaviour
 		try
 		{
 			// always encode image as PNG
-			File.WriteAllBytes(_path, tex.EncodeToPNG());
+			if (!download_failed)
+				File.WriteAllBytes(_path, tex.EncodeToPNG());
 		}
 		catch (Exception e)
 		{
