@@ -129,9 +129,8 @@ public class CameraNoiseEffect : MonoBehaviour
             enabled = true;
             yield return new WaitForSeconds(shortNoisePeriod);
             shortNoise = false;
-            // This can also switch off a long noise that is still playing, until playLongNoise
-            // enables the component again.
-            enabled = false;
+            // A long noise that is still playing keeps the component enabled.
+            enabled = longNoise;
             yield return new WaitForSeconds(shortNoiseWaitPeriod);
         }
 
