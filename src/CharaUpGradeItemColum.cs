@@ -192,8 +192,8 @@ public class CharaUpGradeItemColum : MonoBehaviour
             ScaleContoroller.ValidAction(scaler => { scaler.grayScale = 0; });
         }
 
-        DecButton.interactable = (expItemCount > 0);
-        AddButton.interactable = (CanAddItem && toatalUseItemCount>0);
+        DecButton.interactable = (!LevelLimit && expItemCount > 0);
+        AddButton.interactable = (!LevelLimit && CanAddItem && toatalUseItemCount>0);
     }
 
     //上限到達したらPushできなくする

@@ -282,22 +282,31 @@ namespace Game.Tests
 		public void CharacterUpgrade_ARowsTwoChipsAreSpentWithMedalsForTheServersExp()
 		{
 			const int Chip = 16777232;
-			Player("'LastCharacterId':'1','Medal':1000,'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}," +
+			Player("'LastCharacterId':'1','Medal':1000,'Exp':300,'PBCharacterInfoResp':{'CharacterInfo':[{'CharacterId':1,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}," +
 				"{'CharacterId':2,'WeaponSlot1Id':-1,'WeaponSlot2Id':-1,'WeaponSlot3Id':-1,'WeaponSlot4Id':-1}]},'PBPlayerItemResp':{'Items':[{'Id':16777232,'ItemType':10,'Num':5}]}," +
 				"'PBCharacterReinforceResp':{'ReinforceExp':120}");
 			uint reinforce = new PBCharacterReinforce().CmdNo;
 			using var server = new LocalGameServer(true);
 			TitleToHome();
-			// home's upgrade button, the room's character upgrade, Yuzuki's row, two of the shipped chip, the decide button, the confirm
+			// home's upgrade button, the room's character upgrade, Yuzuki's row, two of the shipped chip (to level 1, under the player's level 2), the decide button, the confirm
 			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton", "Chip/AddButton", "Chip/AddButton", "DecideButton", "Dialogue/OkButton" }) Press(name);
 			var manager = UnityEngine.Object.FindObjectOfType<CUICharacterUpgradeManager>();
-			// past the player's level: asked first
-			Answer(Get<CUICmnMessageWin>(manager, "m_CmnMessageWin"), "ButtonSetB/OkButton");
 			var levelUp = Get<CUICharacterLevelUpAnimation>(Get<CUICharacterUpgradeDetailWindow>(manager, "DetailWindow"), "m_CharacterLevelUpAnimation");
 			RunUntil(() => User.GetChipData(Chip).Count == 3 && levelUp.gameObject.activeSelf);
 			var sent = Sent(server.Requests.Last(r => LocalGameServer.CommandOf(r) == reinforce), new PBCharacterReinforce());
 			Assert.Equal(((int)ECharacter.PC_Yuzuki, Chip, 2), (sent.CharacterId, sent.Materials.Single().ChipId, sent.Materials.Single().Num));
 			Assert.Equal((120u, 900u), (User.GetCharacterData(2).Exp, User.GMoney));
+		}
+		// a new player's level caps the character's: the row opens with its chip buttons off
+		[Fact]
+		public void CharacterUpgrade_ARowAtThePlayersLevelTakesNoChip()
+		{
+			Player("'LastCharacterId':'1','PBPlayerItemResp':{'Items':[{'Id':16777232,'ItemType':10,'Num':5}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "CharacterUpgrade", "Content/1/UpgradeButton" }) Press(name);
+			EngineHost.Run(2);
+			Assert.Contains("can't be used now", Host.Presses.Handle("press Chip/AddButton"));
 		}
 		[Fact]
 		public void WeaponRepair_ARepairWhoseEndHasPassedIsReceivedByFinishRepairButton()
