@@ -185,15 +185,17 @@ public class CharacterDisappearEffect : CPlayerTransparent
         }
 
         // Passing 1 as elapsed time sets the shadow state at once instead of animating it.
-        shadowTransformation(destinyPatternThreshHold, 0, 1);
+        shadowTransformation(0, destinyPatternThreshHold, 1);
     }
 
     /// <summary>
-    /// Restores the visible state at once; unlike DisappearImmediate it does not stop running
-    /// coroutines.
+    /// Restores the visible state at once; like DisappearImmediate it also stops any running
+    /// ramp.
     /// </summary>
     public override void ResetImmediate()
     {
+        StopAllCoroutines();
+
         foreach (var mat in oldMaterialList)
         {
             mat.SetFloat("_PatternThreshHold", 0);
