@@ -53,9 +53,9 @@ public class CharaUpGradeResultWindow : MonoBehaviour
     /// </summary>
     private void SetCharacterDetails( ICharacterDef target , int characterLevel , int afterCharacterLevel )
     {
-        // The indexer throws when FirstNameEn has no header in the list, so every character needs
-        // an entry.
-        var headerObj = characterDetailHeaderDictionary[target.FirstNameEn];
+        // A name with no header leaves headerObj null.
+        GameObject headerObj;
+        characterDetailHeaderDictionary.TryGetValue(target.FirstNameEn, out headerObj);
         // All headers are hidden first so that only the current character's header is left
         // showing.
         for (int i = 0; i < detailHeaderList.Count; i++)

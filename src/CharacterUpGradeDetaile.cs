@@ -85,8 +85,9 @@ public class CharacterUpGradeDetaile : MonoBehaviour
     /// <param name="characterLevel"></param>
     public void SetCharacterDetails( ICharacterDef target , int characterLevel)
     {
-        // The indexer throws when there is no header for this name.
-        var headerObj = characterDetailHeaderDictionary[target.FirstNameEn];
+        // A name with no header leaves headerObj null.
+        GameObject headerObj;
+        characterDetailHeaderDictionary.TryGetValue(target.FirstNameEn, out headerObj);
         secretName.SetActive(false);
         for (int i = 0; i < detailHeaderList.Count; i++)
         {

@@ -56,7 +56,8 @@ public class HomeSceneCharacterDetails : MonoBehaviour {
     public void setCharacterDetails(ICharacterDef target, int inCharacterLevel)
     {
         // change title on the detail page
-        GameObject toShow = characterDetailHeaderDictionary[target.FirstNameEn];
+        GameObject toShow;
+        characterDetailHeaderDictionary.TryGetValue(target.FirstNameEn, out toShow);
 
         for (int i = 0; i < detailHeaderList.Count; i++)
         {
