@@ -30,7 +30,8 @@ public class ChatPannelManager : MonoBehaviour
     private void OnDestroy()
     {
         // Cleared so callers cannot reach a destroyed panel.
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 
     public void showErrorMessage(string errorMessage)
