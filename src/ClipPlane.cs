@@ -103,6 +103,7 @@ public class ClipPlane
 		public Vertice(Vector3 vert)
 		{
 			m_Vertex = vert;
+			m_UV = new Vector2[4];
 		}
 
 		public void SetNormal(Vector3 normal)
