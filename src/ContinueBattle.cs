@@ -208,6 +208,16 @@ public class ContinueBattle : Photon.MonoBehaviour
     private void OnWSReqResp_DedicatedServerLaunch(EWebSockResult i_Result, object i_RespPBObj)
     {
         Pb.PBDedicatedServerResp ds = i_RespPBObj as Pb.PBDedicatedServerResp;
+        if (ds == null)
+        {
+            // No room came back. A timed-out request is asked again, as teammates are still waiting
+            // for a room ID; an error reply is not, since asking again would only repeat it.
+            if (i_Result == EWebSockResult.Timeout)
+                this.CreateRoomOnServer();
+            else
+                Debug.LogError("Couldn't create room.  Invalid PBDedicatedServerResp");
+            return;
+        }
         // The room is announced for myTeam, but the invite code always comes from the team 0 field
         // of the response.
         photonView.RPC(SERVER_REQ_RPC, PhotonTargets.AllViaServer, myTeam, ERoomRequest.Received, (int)ds.RoomId, ds.RoomNumberTeam0);
