@@ -10,7 +10,7 @@ public static class DOTweenExt
 		// Clicks are blocked as soon as the fade starts, not when it ends.
 		var cg = me.GetOrAddComponent<CanvasGroup>();
 		cg.interactable = false;
-		return DOTween.To(() => cg.alpha, x => cg.alpha = x, 0, 0.3f).OnComplete(() => {
+		return DOTween.To(() => cg.alpha, x => cg.alpha = x, 0, 0.3f).SetTarget(me).OnComplete(() => {
 			// The object ends inactive, and only after the alpha reaches 0.
 			cg.gameObject.SetActive(false);
 			if (action != null) action();			

@@ -161,6 +161,12 @@ namespace DG.Tweening
 			return t;
 		}
 
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			t.m_Target = target;
+			return t;
+		}
+
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
 			t.m_OnComplete = action;
