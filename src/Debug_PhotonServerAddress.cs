@@ -8,7 +8,7 @@ public class Debug_PhotonServerAddress : DebugOnly
     {
         // Runs the base check first, which destroys the object outside debug builds.
         base.Awake();
-        outputText = GetComponentInChildren<Text>();
+        outputText = GetComponentInChildren<Text>(true);
 
         outputText.text = "Disconnected";
     }
