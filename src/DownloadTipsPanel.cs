@@ -60,15 +60,20 @@ public class DownloadTipsPanel : SlidePanel
 
         
         bool loadFlg = false;
+        bool loadFailed = false;
         CResourceManager resMan = CMonoSingleton<CResourceManager>.Instance;
         resMan.LoadAsync<Sprite>(name, (sp) =>
         {
             if (sp == null)
             {
                 // When a sprite fails to load, the slideshow restarts from the first tip instead
-                // of waiting forever on loadFlg.
-                currentIndex = 0;
-                SetData(currentIndex);
+                // of waiting forever on loadFlg; if the first tip itself fails, it stops.
+                loadFailed = true;
+                if (currentIndex != 0)
+                {
+                    currentIndex = 0;
+                    SetData(currentIndex);
+                }
                 return;
             }
             loadFlg = true;
@@ -78,6 +83,10 @@ public class DownloadTipsPanel : SlidePanel
 
         while (!loadFlg)
         {
+            if (loadFailed)
+            {
+                yield break;
+            }
             yield return null;
         }
 
