@@ -130,7 +130,7 @@ public static class EnvironmentGenerateHelper
 		combineMeshInChildren(ground2);
 		// The global light, fog and brightness come only from map 1's sky.
 		illuminateWorldLight(en1.SkyInfo);
-		illuminateFieldLight(en1.SkyInfo, en1.SkyInfo, totalSize, size1, size2);
+		illuminateFieldLight(en1.SkyInfo, en2.SkyInfo, totalSize, size1, size2);
 	}
 
 	/// <summary>
@@ -257,7 +257,7 @@ public static class EnvironmentGenerateHelper
 	private static void generateSky(EnvironmentSkyObjectDef s1, EnvironmentSkyObjectDef s2, int x, int z)
 	{
 		GameObject prefab1 = s1.getPrefab();
-		GameObject prefab2 = s1.getPrefab();
+		GameObject prefab2 = s2.getPrefab();
 		Vector3 position = new Vector3(x, 0, z);
 		GameObject go1 = GameObject.Instantiate(prefab1, position, Quaternion.identity);
 		GameObject go2 = GameObject.Instantiate(prefab2, position, Quaternion.Euler(Vector3.back));
