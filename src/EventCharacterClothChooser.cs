@@ -44,8 +44,8 @@ public class EventCharacterClothChooser : MonoBehaviour
 			tmpList.Add(clothList[i].m_Def.Name);
 		}
 
-		// Options are appended without clearing, so each character change adds to the existing
-		// list.
+		// Options are replaced on each character change so they match the current list.
+		dropDown.ClearOptions ();
 		dropDown.AddOptions (tmpList);
 	}
 
