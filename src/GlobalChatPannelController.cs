@@ -118,8 +118,8 @@ public class GlobalChatPannelController : MonoBehaviour
 
     public void OnClickRefreshTopicListButton()
     {
-        // Disabled until a load finishes; loadFail and OnSuccessLoadTopic turn it back on, but an
-        // error status returns early and leaves it off.
+        // Disabled until a load finishes; loadFail and OnSuccessLoadTopic turn it back on, for
+        // error statuses too.
         refreshTopicListButton.interactable = false;
         PBGlobalTopicList requestContent = new PBGlobalTopicList();
         StartCoroutine(PBBaseHelper.requestCoroutine(requestContent, this, OnSuccessLoadTopic, loadFail, 0.1f));
@@ -136,6 +136,7 @@ public class GlobalChatPannelController : MonoBehaviour
         // Topic loads, topic creation and topic searches all answer with this type, so one handler
         // serves all three.
         PBGlobalTopicListResp resParam = obj as PBGlobalTopicListResp;
+        refreshTopicListButton.interactable = true;
         switch (resParam.status)
         {
             case PBGlobalTopicListResp.Status.FAILURE:
