@@ -312,9 +312,9 @@ public class HomeSceneCharacterController : MonoBehaviour
             return;
         }
         currentCharacter.SetWeaponAsync(weaponId, true, delegate (AWeapon weapon) {
-            createdWeapon = weapon.gameObject; },false);
-        // Reapplies the hidden state when a weapon is swapped while the character is invisible.
-        hideWeapon();
+            createdWeapon = weapon.gameObject;
+            // Reapplies the hidden state when a weapon is swapped while the character is invisible.
+            hideWeapon(); },false);
     }
 
     /// <summary> Change cloth of character </summary>
