@@ -73,14 +73,16 @@ public class HomeSceneEventBannerController : MonoBehaviour
 			var dl = bannerDownload[i];
 			var downloadURL = dl.m_DownloadURL;
 			Texture2D sprite_texture = null;
-			cached_web_texture_loader.GetTexture(downloadURL, (tex) => sprite_texture = tex);
+			bool texture_received = false;
+			cached_web_texture_loader.GetTexture(downloadURL, (tex) => { sprite_texture = tex; texture_received = true; });
 
-			// Waits one frame at a time until the callback hands over a texture. A cached texture
+			// Waits one frame at a time until the callback has run. A cached texture
 			// may arrive inside GetTexture itself, and then no frame is skipped.
-			while (sprite_texture == null)
+			while (!texture_received)
 				yield return null;
 
 			// The rect covers the whole texture, and the pivot is the bottom-left corner.
+			if (sprite_texture != null)
 			dl.m_SetRoot.m_Banner = Sprite.Create(
 				sprite_texture,
 				new Rect(0, 0, sprite_texture.width, sprite_texture.height),
