@@ -60,6 +60,11 @@ public class HomeSceneRTBattleUIStatusButton : HomeSceneUIStatusButton {
 		}
 
 		if (clickable == false) {
+			string message;
+			if (countNotOpenedSchedule >= schedeulCount) {
+				message = string.Format("ただいまの時間はリアルタイム対戦が行えません。\n" +
+					"次の開催時刻は、未定です。");
+			} else {
 			DateTime startTime = new DateTime(HomeSceneManager.instance.GetBattleSchedule(countNotOpenedSchedule).StartDate, DateTimeKind.Utc);
 			DateTime endTime = new DateTime(HomeSceneManager.instance.GetBattleSchedule(countNotOpenedSchedule).EndDate, DateTimeKind.Utc);
 
@@ -71,11 +76,12 @@ public class HomeSceneRTBattleUIStatusButton : HomeSceneUIStatusButton {
 			startTime += currentOffset;
 			endTime += currentOffset;
 
-			string message = string.Format(
+			message = string.Format(
 				"ただいまの時間はリアルタイム対戦が行えません。\n"	+ 
 				"次の開催時刻は、{0}～{1}です。",
 				startTime.ToString( "MM月dd日tthh:mm" ),
 				endTime.ToString( "MM月dd日tthh:mm" ) );
+			}
 
 			_messageWin.TitleText = string.Empty;
 			_messageWin.SetMessageText( 0, message );

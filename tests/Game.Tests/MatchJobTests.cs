@@ -147,5 +147,24 @@ namespace Game.Tests
 			RunUntil(() => PhotonNetwork.offlineMode, 600);
 			Assert.Equal((1, "offline room"), (rooms, PhotonNetwork.room.name));
 		}
+
+		// home's battle-royal button, every window of the home reply's schedule already ended, says the next is undecided
+		[Fact]
+		public void BattleRoyal_HomesButtonAfterEveryScheduleEnded_ShowsTheUndecidedMessage()
+		{
+			// two windows in 2020
+			PastTheTutorial(",\"PBPlayerInfoHomeResp\":{\"Schedule\":[{\"StartDate\":637134336000000000,\"EndDate\":637135200000000000},"
+				+ "{\"StartDate\":637136064000000000,\"EndDate\":637136928000000000}]}");
+			using var server = new LocalGameServer(true);
+			var exceptions = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) exceptions.Add(msg); };
+			TitleToHome();
+			Press("MainMenu/BattleRoyal");
+			Assert.Empty(exceptions);
+			var win = Get<CUICmnMessageWin>(UnityEngine.Object.FindObjectOfType<HomeSceneRTBattleUIStatusButton>(), "_messageWin");
+			RunUntil(() => win.WindowState == AUIMessageWin.EWindowState.Opened);
+			Assert.Equal("ただいまの時間はリアルタイム対戦が行えません。\n次の開催時刻は、未定です。", Message(win));
+			Assert.Equal("home", Active);
+		}
 	}
 }
