@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class LineRenderBehaviour : StateMachineBehaviour
 {
+    private int m_EntryId;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // Only the local player's own animator draws the aiming line; other pawns sharing this
@@ -18,7 +19,8 @@ public class LineRenderBehaviour : StateMachineBehaviour
         }
 
         // The line appears 0.8 seconds after entering the state.
-        pawn.DelayAction(0.8f, () => { pawn.RenderLine(true); });
+        int entryId = ++m_EntryId;
+        pawn.DelayAction(0.8f, () => { if (entryId == m_EntryId) pawn.RenderLine(true); });
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -34,7 +36,8 @@ public class LineRenderBehaviour : StateMachineBehaviour
             return;
         }
 
-        // Hidden at once on exit, whatever the delayed show from entry is doing.
+        // Hidden at once on exit; a pending delayed show from entry is skipped.
+        m_EntryId++;
         pawn.RenderLine(false);
     }
 }
