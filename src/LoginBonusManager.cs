@@ -236,7 +236,7 @@ public class LoginBonusManager : MonoBehaviour
 
     public void FirstOpenWindow(UnityEvent i_closeEvent = null)
     {
-        if (closeEvent != null)
+        if (i_closeEvent != null)
         {
             closeEvent = i_closeEvent;
         }
@@ -312,8 +312,8 @@ public class LoginBonusManager : MonoBehaviour
         }
         if (isFindGetItem)
         {
-            // Indices 6, 12, 18 and so on get the week-end highlight. Index 0 never does.
-            if (CheckTodayGetItem % 6 == 0 && CheckTodayGetItem != 0)
+            // Special days get the week-end highlight, matching the frame set in the loop above.
+            if (ItemDataList[CheckTodayGetItem].IsSpecial)
             {
                 UseUIDataList[CheckTodayGetItem].ActiveWeekLastGetItem();
             }
@@ -326,7 +326,14 @@ public class LoginBonusManager : MonoBehaviour
         {
             // When every day is claimed, the last day is treated as today.
             CheckTodayGetItem = ItemDataList.Count - 1;
-            UseUIDataList[CheckTodayGetItem].ActiveTodayGetItem();
+            if (ItemDataList[CheckTodayGetItem].IsSpecial)
+            {
+                UseUIDataList[CheckTodayGetItem].ActiveWeekLastGetItem();
+            }
+            else
+            {
+                UseUIDataList[CheckTodayGetItem].ActiveTodayGetItem();
+            }
         }
         // Today's column starts without the claimed mark. The popup callback sets it.
         UseUIDataList[CheckTodayGetItem].SetGetIcon(false);
