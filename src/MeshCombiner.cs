@@ -184,7 +184,7 @@ public class MeshCombiner : MonoBehaviour
 		// Colliders must be copied before the sources are deactivated.
 		// GetComponentsInChildren(false) skips inactive objects, so reversing the order would miss
 		// them.
-		CopyColliders(base.gameObject, transform);
+		CopyColliders(base.gameObject, transform, turnOffColl: true, ignoreCollOnSrc: true);
 		foreach (MeshRenderer item in list)
 		{
 			item.gameObject.SetActive(false);
