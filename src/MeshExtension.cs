@@ -347,6 +347,7 @@ public static class MeshExtension
             };
 
             // Handle half overlapping cases
+            bool clippedInPlace = uvBitmask < 7;
             if (uvBitmask < 7)
             {
                 // At least one vertex is in range. The triangle is clipped once, at the first
@@ -423,6 +424,8 @@ public static class MeshExtension
                 {
                     for (int rangeX = 0; rangeX < xRange; rangeX++)
                     {
+                        if (rangeX == 0 && rangeY == 0 && clippedInPlace)
+                            continue;
                         // Apply offset on UV
                         var offset = new Vector2(rangeX * xSign, rangeY * ySign);
                         // The whole triangle moves by the same offset, so its shape in UV space is
@@ -813,7 +816,10 @@ public static class MeshExtension
             }
 
             if (instances.Count == 0)
+            {
+                finalMaterials.Add(materials[i]);
                 continue;
+            }
             var newInstances = ReorganiseCombinedMeshesUV2(instances, i_UVDistance);
             var mesh2 = new Mesh();
             // true merges every piece of this material into a single submesh.
