@@ -60,6 +60,7 @@ public class MojiRoll : MonoBehaviour
     /// </summary>
     public void Restart()
     {
+        StopAllCoroutines();
         foreach( var img in m_ImageChildren )
         {
             img.sprite = null;
