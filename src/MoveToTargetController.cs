@@ -22,7 +22,8 @@ public class MoveToTargetController : MonoBehaviour
 
 	public void ResetPosition(Vector3 extraPositon)
 	{
-		trans.localPosition = extraPositon;
+		// transform, not the cached trans, so a reset before Start does not throw.
+		transform.localPosition = extraPositon;
 	}
 
 	/// <summary>
