@@ -122,15 +122,18 @@ public class NotificationManager : CMonoSingleton<NotificationManager>
     }
 
     /// <summary>
-    /// Subscribes to the topic on every token no matter what the Info setting is, so a player who
-    /// turned Info off is subscribed again here.
+    /// Subscribes to the topic on every token only while the Info setting is on, so a player who
+    /// turned Info off stays unsubscribed.
     /// </summary>
     public void OnTokenReceived(object sender, TokenReceivedEventArgs token)
     {
         Debug.Log("Received Registration Token: " + token.Token);
         receivedToken = token.Token;
         isTokenReceived = true;
-        FirebaseMessaging.Subscribe(topic);
+        if (IsActiveLocalNotification(LocalNotificationType.Info))
+        {
+            FirebaseMessaging.Subscribe(topic);
+        }
     }
 
     public void OnMessageReceived(object sender, MessageReceivedEventArgs e)
