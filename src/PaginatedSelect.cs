@@ -130,7 +130,8 @@ public class PaginatedSelect : CMonoBehaviour
 		}
 		rightButton.transform.SetSiblingIndex(index);
 
-		// currentSelect is not reset here, so it can point past the new count.
+		// currentSelect is kept, but moved back to the last page when it points past the new count.
+		currentSelect = Mathf.Min(currentSelect, itemCount - 1);
 		RefreshDots();
 	}
 
