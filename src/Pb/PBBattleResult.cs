@@ -1787,8 +1787,10 @@ namespace Pb {
 
 			strFormat.Append("\n");
 
-			// The summary assumes at least two teams. With fewer, indexing throws
-			// ArgumentOutOfRangeException, and any third team is ignored.
+			// The summary assumes at least two teams. With fewer, only the header line is
+			// returned, and any third team is ignored.
+			if (this.Teams.Count < 2)
+				return strFormat.ToString();
 			PBBattleResult.Team teamA = this.Teams[0];
 			PBBattleResult.Team teamB = this.Teams[1];
 
