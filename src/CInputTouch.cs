@@ -15,8 +15,7 @@ public class CInputTouch : MonoBehaviour, IPointerClickHandler
 
 		if( collider != null )
 		{
-			inputTouch = collider.GetComponent<CInputTouch>();
-			inputTouch = inputTouch != null ? inputTouch : collider.gameObject.AddComponent<CInputTouch>();
+			inputTouch = collider.GetOrAddComponent<CInputTouch>();
 
 			if( touchDelegate != null )
 			{

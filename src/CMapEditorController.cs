@@ -668,7 +668,7 @@ public class CMapEditorController : CMonoBehaviour
         GameObject go = i_FieldObj.gameObject;
         // An existing trigger is reused. Calling this again on the same object adds its listeners
         // a second time.
-        CObjectExtension.CheckValidAction<CUIEventTrigger>(go.GetComponent<CUIEventTrigger>() != null ? go.GetComponent<CUIEventTrigger>() : go.AddComponent<CUIEventTrigger>(), (trigger) =>
+        CObjectExtension.CheckValidAction<CUIEventTrigger>(go.GetOrAddComponent<CUIEventTrigger>(), (trigger) =>
         {
             CFieldObjCBData data = new CFieldObjCBData();
             data.FieldObj = i_FieldObj;

@@ -222,8 +222,7 @@ public class CUIAdventure : MonoBehaviour
 
         if (Camera.main != null)
         {
-            m_CameraCtrl = Camera.main.GetComponent<CCameraController>();
-            m_CameraCtrl = m_CameraCtrl != null ? m_CameraCtrl : Camera.main.gameObject.AddComponent<CCameraController>();
+            m_CameraCtrl = Camera.main.GetOrAddComponent<CCameraController>();
 
             m_CameraMode_Adventure = new CCameraMode_Adventure();
             m_CameraCtrl.AddCameraMode(CamModeId_Adventure, m_CameraMode_Adventure);
@@ -1556,8 +1555,7 @@ public class CUIAdventure : MonoBehaviour
         /// <param name="magnitude">Magnitude.</param>
         public static void Set(GameObject targetObject, float time, Vector3 magnitude)
         {
-            CShake shake = targetObject.GetComponent<CShake>();
-            (shake != null ? shake : targetObject.AddComponent<CShake>()).Shake(time, magnitude);
+            targetObject.GetOrAddComponent<CShake>().Shake(time, magnitude);
         }
         #endregion
 

@@ -99,8 +99,7 @@ public class CUIMR_ChatWindow : AUIMessageWin
         {
             firstListItem.m_Root.ValidAction(root =>
             {
-                var item = root.GetComponent<CUIListItem_ChatLog>();
-                item = item != null ? item : root.AddComponent<CUIListItem_ChatLog>();
+                var item = root.GetOrAddComponent<CUIListItem_ChatLog>();
 
                 item.m_LogText = firstListItem.m_Text;
                 item.m_NewIcon = firstListItem.m_NewIcon;

@@ -25,7 +25,7 @@ public class CharaScrollItem : MonoBehaviour
 	{
 		get
 		{
-			if( m_Canvas == null ) m_Canvas = GetComponent<Canvas>() != null ? GetComponent<Canvas>() : gameObject.AddComponent<Canvas>();
+			if( m_Canvas == null ) m_Canvas = gameObject.GetOrAddComponent<Canvas>();
 			return m_Canvas;
 		}
 	}
