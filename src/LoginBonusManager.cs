@@ -310,30 +310,19 @@ public class LoginBonusManager : MonoBehaviour
             }
             ItemDataCounter++;
         }
-        if (isFindGetItem)
-        {
-            // Special days get the week-end highlight, matching the frame set in the loop above.
-            if (ItemDataList[CheckTodayGetItem].IsSpecial)
-            {
-                UseUIDataList[CheckTodayGetItem].ActiveWeekLastGetItem();
-            }
-            else
-            {
-                UseUIDataList[CheckTodayGetItem].ActiveTodayGetItem();
-            }
-        }
-        else
+        if (!isFindGetItem)
         {
             // When every day is claimed, the last day is treated as today.
             CheckTodayGetItem = ItemDataList.Count - 1;
-            if (ItemDataList[CheckTodayGetItem].IsSpecial)
-            {
-                UseUIDataList[CheckTodayGetItem].ActiveWeekLastGetItem();
-            }
-            else
-            {
-                UseUIDataList[CheckTodayGetItem].ActiveTodayGetItem();
-            }
+        }
+        // Special days get the week-end highlight, matching the frame set in the loop above.
+        if (ItemDataList[CheckTodayGetItem].IsSpecial)
+        {
+            UseUIDataList[CheckTodayGetItem].ActiveWeekLastGetItem();
+        }
+        else
+        {
+            UseUIDataList[CheckTodayGetItem].ActiveTodayGetItem();
         }
         // Today's column starts without the claimed mark. The popup callback sets it.
         UseUIDataList[CheckTodayGetItem].SetGetIcon(false);
