@@ -33,7 +33,7 @@ public class PlayerRanking : CClan_BaseFrame
     void SetRankingEmblem()
     {
         //アイコンの画像をマイキャラから探す。
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 3 && i < m_RankingDataList.Count; i++)
         {
             CMonoSingleton<CResourceManager>.Instance.DB.
                 ForEachCharacterDef(

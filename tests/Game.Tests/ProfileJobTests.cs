@@ -52,6 +52,22 @@ namespace Game.Tests
 			Assert.Equal(new[] { 42L, 41L, 42L }, Asked().SkipWhile(id => id != 7).Skip(1));
 		}
 
+		// a ranking of two players: listed, and the top three's emblems look for the two alone
+		[Fact]
+		public void PlayerRanking_OfTwoPlayers_ListsBoth_WithNoException()
+		{
+			PastTheTutorial(",\"PBPlayerRankingResp\":{\"Players\":[{\"PlayerId\":41,\"Name\":\"Ada\",\"LastCharacterId\":2},{\"PlayerId\":7,\"Name\":\"Ann\"}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			var errors = new List<string>();
+			Application.logMessageReceived += (msg, trace, type) => { if (type == LogType.Exception) errors.Add(msg + trace); };
+			Press("SubMenu");
+			Press("MyPage");
+			Press("rankingButton");
+			RunUntil(() => Host.Presses.Handle("").Contains("Content/1/InfoButton"));
+			Assert.Empty(errors);
+		}
+
 		// home, started, at its top state
 		static bool AtHomeTop() => HomeSceneManager.instance is HomeSceneManager m && Get<Stack<HomeSceneState>>(m, "stateStack")?.Count > 0 && m.IsInitialState();
 
