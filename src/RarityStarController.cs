@@ -32,6 +32,7 @@ public class RarityStarController : MonoBehaviour
 		if (numberOfStars <= 0)
 		{
 			Exit();
+			callback?.Invoke();
 			return;
 		}
 		gameObject.SetActive(true);
@@ -63,6 +64,7 @@ public class RarityStarController : MonoBehaviour
 			rarityStarList[i].Play();
 			yield return new WaitForSeconds(starPeriod);
 		}
+		callback?.Invoke();
 	}
 
 	public void Exit() => gameObject.SetActive(false);
