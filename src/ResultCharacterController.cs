@@ -161,7 +161,7 @@ public class ResultCharacterController : MonoBehaviour
         var firstController = firstRankCharacterObject.GetComponent<CEventPlayerPawn>();
         firstRankPlayerPawn = firstController;
 
-        var firstDisappearEffect = characterObject.AddComponent<CharacterDisappearEffect>(disappearEffectModel);
+        var firstDisappearEffect = firstRankCharacterObject.AddComponent<CharacterDisappearEffect>(disappearEffectModel);
 
         PositioningCharacter(characterObject, singlePlayerPosition);
         var controller = characterObject.GetComponent<CEventPlayerPawn>();
