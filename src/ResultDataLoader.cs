@@ -119,7 +119,7 @@ public static class ResultDataLoader
 				} else if ((int)a ["score"] < (int)b ["score"]) {
 					return 1;
 				}
-				return ((int)a ["teamPos"] < (int)b ["teamPos"]) ? -1 : 1;
+				return ((int)a ["teamPos"] != (int)b ["teamPos"]) ? ((int)a ["teamPos"]).CompareTo ((int)b ["teamPos"]) : ((int)a ["team"]).CompareTo ((int)b ["team"]);
 			} else {
 				return ((int)a ["team"] == ownerTeam) ? -1 : 1;
 			}
@@ -453,9 +453,9 @@ public static class ResultDataLoader
 
 		// プレイヤーを一番上に表示するように並び替え.
 		remoteCharacters.Sort (delegate (Hashtable a, Hashtable b) {
-			// Puts owner = 1 first; every other pair compares as equal, so the order among
+			// Puts owner = 1 first; non-owners compare as equal, so the order among
 			// non-owners is not fixed.
-			return ((int)a ["owner"] > (int)b ["owner"]) ? -1 : 0;
+			return ((int)b ["owner"]).CompareTo ((int)a ["owner"]);
 		});
 		data ["haves"] = remoteCharacters;
 
