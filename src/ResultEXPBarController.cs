@@ -104,7 +104,7 @@ public class ResultEXPBarController : MonoBehaviour
         
         float exp = startEXP;
         var textEXP = 0f;
-        // t may pass guagePeriod before the last frame, so the bar can stop just short of endEXP.
+        // t may pass guagePeriod before the last frame, so the final values are set after the loop.
         for (float t = 0f; t <= guagePeriod; t += Time.deltaTime)
         {
             exp = Mathf.Lerp(startEXP, endEXP, t / guagePeriod);
@@ -113,6 +113,9 @@ public class ResultEXPBarController : MonoBehaviour
             expText.text = generateExpText(textEXP, currentMaxEXP - previousMaxEXP);
             yield return null;
         }
+
+        percentageGauge.fillAmount = endEXP / maxEXP;
+        expText.text = generateExpText(endExperiece - previousMaxEXP, currentMaxEXP - previousMaxEXP);
 
         IsExpBarAnimationFinished = true;
     }
@@ -166,6 +169,9 @@ public class ResultEXPBarController : MonoBehaviour
             expText.text = generateExpText(textEXP, nextMaxEXP - currentMaxEXP);
             yield return null;
         }
+
+        percentageGauge.fillAmount = endEXP / max;
+        expText.text = generateExpText(endExperiece - currentMaxEXP, nextMaxEXP - currentMaxEXP);
 
         IsExpBarAnimationFinished = true;
     }
