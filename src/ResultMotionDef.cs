@@ -13,6 +13,7 @@ public class ResultMotionDef : ScriptableObject
 	/// 一つの動作のデータ
 	/// 映像名、再生時間を保持する
 	/// </summary>
+	[Serializable]
 	public class MotionData
 	{
 		/// <summary>
