@@ -160,7 +160,7 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     }
 
     /// <summary>
-    /// Returns the item whose anchored position is closest to the negated content offset; if none
+    /// Returns the item whose centring position is closest to the negated content offset; if none
     /// is closer it keeps currentIndex.
     /// </summary>
     private int GetNearestItemIndex()
@@ -171,7 +171,8 @@ public class ScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
         for (int i = 0;  i < scrollItems.Count; i++)
         {
-            var distance = Vector2.Distance(scrollItems[i].anchoredPosition, contentPosition);
+            var itemPosition = new Vector2(scrollItems[i].anchoredPosition.x - scrollItems[i].rect.width * 0.5f, scrollItems[i].anchoredPosition.y);
+            var distance = Vector2.Distance(itemPosition, contentPosition);
 
             if (distance < dist)
             {
