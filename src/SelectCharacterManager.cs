@@ -146,7 +146,7 @@ public class SelectCharacterManager : MonoBehaviour {
         // not at the time the request was sent.
         if (resp.status == Pb.PBLastCharacterResp.Status.SUCCESS) {
             int characterId = CMonoSingleton<CResourceManager>.Instance.DB.CharacterTypeToId((ECharacter)m_Instance.UserCharaList[m_Instance.scroll.CurrentIndex].CharacterId());
-            m_Instance.selectCaracterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(CMonoSingleton<CResourceManager>.Instance.DB.CharacterTypeToId((ECharacter)characterId));
+            m_Instance.selectCaracterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(characterId);
             m_Instance.selectItem.UnSelectThisItem();
             m_Instance.selectItem = m_Instance.UserCharaList[m_Instance.scroll.CurrentIndex];
             m_Instance.selectItem.SelectThisItem();
@@ -222,9 +222,9 @@ public class SelectCharacterManager : MonoBehaviour {
                 nowUseCharacterSortID = UserCharaList[i].GetIndex();
             }
         }
+        selectItem = UserCharaList[nowUseCharacterSortID];
+        selectItem.SelectThisItem();
         if (inIndex < 0) {
-            selectItem = UserCharaList[nowUseCharacterSortID];
-            selectItem.SelectThisItem();
             selectCaracterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(CMonoSingleton<CResourceManager>.Instance.DB.CharacterTypeToId((ECharacter)selectItem.GetUserCharacterData().CharacterId));
         }
         int targetIndex = inIndex >= 0 ? inIndex : selectItem.GetIndex();
