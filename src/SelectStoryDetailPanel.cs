@@ -76,8 +76,7 @@ public class SelectStoryDetailPanel : MonoBehaviour {
 
         recommendedLevel.text = data.Def.recommendedLevel.ToString();
 
-        // With no clear history the best time and reward rows keep whatever the previous episode
-        // showed.
+        // With no clear history the best time shows a placeholder and the reward rows are cleared.
         if(data.ClearHistory != null)
         {
             // A clear time of zero or less means not yet cleared and is shown as a placeholder.
@@ -121,6 +120,14 @@ public class SelectStoryDetailPanel : MonoBehaviour {
 
                     rewardNodes[i].SetData(spritePath, 0, text, lvText, sprite);
                 }
+            }
+        }
+        else
+        {
+            TimeText.text = "--.--";
+            for (int i = 0; i < rewardNodes.Count; i++)
+            {
+                rewardNodes[i].SetData(string.Empty, 0, string.Empty, string.Empty);
             }
         }
     }

@@ -340,6 +340,24 @@ namespace Game.Tests
 			Assert.Equal(101, CSystemManager.Instance.GameConfig.m_GameSettings.storyId);
 		}
 
+		// a cleared story's detail shows its best time; the next story's, which has no clear history, then shows the
+		// placeholder, not the time that the first left there
+		[Fact]
+		public void Story_AStoryWithNoClearHistory_OpenedAfterAClearedOne_ShowsNoBestTime_NotTheClearedStorysTime()
+		{
+			PastTheTutorial(",\"StoryHistories\":[{\"StoryId\":1,\"ClearTime\":30}]");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "Story", "mainStoryButton", "capterListRoot/List/Content/0/Button", "storyListWindow/List/Content/0/Button" })
+				Press(name);
+			SelectStoryDetailPanel detail = null;
+			RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<SelectStoryDetailPanel>())?.NowOpenStoryListData?.StoryId == 1);
+			Assert.Equal("30.00", Get<Text>(detail, "TimeText").text);
+			Press("storyListWindow/List/Content/1/Button");
+			RunUntil(() => detail.NowOpenStoryListData?.StoryId == 2);
+			Assert.Equal("--.--", Get<Text>(detail, "TimeText").text);
+		}
+
 		[Fact]
 		public void Instant_FromDebugHome_GoesOnlineIntoItsRoom_AndTheEnemyHeadquartersWornDownWins()
 		{
