@@ -86,6 +86,7 @@ public class SelectWeaponListNode : AUIScrollNodeBase<SelectWeaponListData>
         ICharacterDef charaData = CacheData.GetWeaponEquipCharacterData();
         if(charaData != null && EquipCharaIcon != null)
 		{
+            EquipCharaIcon.gameObject.SetActive(true);
             CMonoSingleton<CResourceManager>.Instance.SetSpriteAsync(charaData.IconSResPath, EquipCharaIcon, false);
 		}
 		else
