@@ -39,6 +39,7 @@ public class ShopItemScrollNode : AUIShopDataNodeBase
 		// and icon rather than a boost item definition.
 		if ( CacheData.ElementCount > 1 )
 		{
+			this.gameObject.SetActive(true);
 			Name.text = CacheData.Name;
 			GoldPrice.ValidAction(obj => obj.SetPrice(CacheData.CellingPriceRMoney));
 			MedalPraice.ValidAction(obj => obj.SetPrice(CacheData.CellingPriceGMoney));
