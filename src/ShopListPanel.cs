@@ -71,7 +71,7 @@ public class ShopListPanel : ALeftPanel
 				continue;
 			}
 			int idx = i / multiCount;
-			if (list.Count <= idx) {
+			while (list.Count <= idx) {
 				list.Add (new ShopMultiScrollData ());
 			}
 			list [idx].AddData (i_DataList [i]);
