@@ -21,6 +21,8 @@ namespace StaticMap
 
         private Transform[] m_TeamObjParent;
 
+        private int m_PendingSpawnPoints;
+
         protected SIVectorXZ extraSpawnPointOffset = new SIVectorXZ(0, 0);
 
         static readonly string[] FIELDOBJ_ROOTGO = new string[] { "MapObjTeam0", "MapObjTeam1" };
@@ -207,8 +209,8 @@ namespace StaticMap
             // Each background moves half the width difference in opposite directions so unequal
             // halves line up. Integer division drops the odd cell: a difference of 3 moves each by
             // 1.
-            m_MapDataLoader[0].background.position += new Vector3(shiftDelta / 2, 0f, 0f);
-            m_MapDataLoader[1].background.position += new Vector3(-shiftDelta / 2, 0f, 0f);
+            if (myBg != null) myBg.position += new Vector3(shiftDelta / 2, 0f, 0f);
+            if (enemyBg != null) enemyBg.position += new Vector3(-shiftDelta / 2, 0f, 0f);
         }
         
         // 가로축으로 반전.
@@ -280,6 +282,7 @@ namespace StaticMap
                 rot = Quaternion.Euler(new Vector3(0, 180, 0));
             }
 
+            m_PendingSpawnPoints += 1;
             CFieldObject.InstantiateFieldObjectAsync(true,
                                                      120000000,
                                                      i_TeamID,
@@ -287,6 +290,7 @@ namespace StaticMap
                                                      rot,
                                                      (obj) =>
                                                      {
+                                                        m_PendingSpawnPoints -= 1;
                                                         // The object is added and parented only if it spawns
                                                         // as a CSpawnPointUnit; anything else is dropped.
                                                         CSpawnPointUnit spUnit = obj as CSpawnPointUnit;
@@ -408,9 +412,10 @@ namespace StaticMap
 
                 yield return m_MapInfo[teamno].StartCoroutine(InstantiateSpawnPoints(m_MapInfo[teamno],
                                                                               teamObj,
-                                                                              teamObj,
+                                                                              allFieldObjs,
                                                                               teamno)
                                                       );
+                while (m_PendingSpawnPoints > 0) yield return null;
                 yield return null;
             }
 
