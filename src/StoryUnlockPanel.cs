@@ -31,15 +31,15 @@ public class StoryUnlockPanel : MonoBehaviour
         // An id of zero or less means no story has been played, so there is nothing to announce
         // and the panel closes straight away.
         int id = CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Unknown);
-        // The back action hides the panel and runs the callback; Exit triggers it through
-        // BackHistoryManager.
-        BackHistoryManager.Instance.AddAction((UnityEngine.Events.UnityAction)(() =>
-        {
-            this.gameObject.SetActive(false);
-            callback();
-        }));
         if (id <= 0)
         {
+            // The back action hides the panel and runs the callback; Exit triggers it through
+            // BackHistoryManager.
+            BackHistoryManager.Instance.AddAction((UnityEngine.Events.UnityAction)(() =>
+            {
+                this.gameObject.SetActive(false);
+                callback();
+            }));
             this.callback = callback;
             Exit();
         }
@@ -71,11 +71,6 @@ public class StoryUnlockPanel : MonoBehaviour
 
     public void Open(List<string> messageList)
     {
-        BackHistoryManager.Instance.AddAction((UnityEngine.Events.UnityAction)(() =>
-        {
-            this.gameObject.SetActive(false);
-            callback();
-        }));
         this.Open(messageList, (Action) (() => {}));
     }
 
