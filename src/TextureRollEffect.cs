@@ -153,9 +153,11 @@ public class TextureRollEffect : MonoBehaviour {
             ht.Add("looptype", iTween.LoopType.pingPong);
             ht.Add("oncomplete", "ChangeMoji");
             ht.Add("oncompletetarget", obj);
+            iTween.Stop(obj);
             iTween.ScaleTo(obj, ht);
         }
 
+        StopAllCoroutines();
         StartCoroutine(FixedMoji());
     }
 

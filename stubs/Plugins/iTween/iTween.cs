@@ -44,6 +44,8 @@ public class iTween : MonoBehaviour
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, "value"); }
 	public static void ShakePosition(GameObject target, Hashtable args) { Launch(target, args, "shake"); }
 
+	public static void Stop(GameObject target) { Stop(target, string.Empty); }
+
 	public static void Stop(GameObject target, string type)
 	{
 		foreach (var tween in target.GetComponents<iTween>())
