@@ -44,9 +44,9 @@ public class TwoLayerCover : CFieldObject {
 
     protected override void calculateDamage(ETakeDamageLevel eTakeDamageLevel, ref SDamageInfo i_Info)
     {
-        // The world Y of the hit is compared with the height. Hits at or below it, or any hit
-        // after the upper pool is empty, use base health.
-        bool paramater = i_Info.vPosition.y <= secondLayerHeight || isSubHealth0();
+        // The world Y of the hit is compared with the object's Y plus the height. Hits at or below
+        // it, or any hit after the upper pool is empty, use base health.
+        bool paramater = i_Info.vPosition.y <= transform.position.y + secondLayerHeight || isSubHealth0();
         if (paramater) {
             base.calculateDamage(eTakeDamageLevel, ref i_Info);
             return;
@@ -70,7 +70,7 @@ public class TwoLayerCover : CFieldObject {
             GameObject level = m_DestroyLevelModels[i];
             if (level != null) level.SetActive(i == i_Level && !flag);
         }
-        upperDestroyedLevel.SetActive(flag);
+        if (upperDestroyedLevel != null) upperDestroyedLevel.SetActive(flag);
     }
 
     bool isSubHealth0() {
