@@ -273,7 +273,7 @@ public class SelectCharacterManager : MonoBehaviour {
         UpdateCharacterDetail();
         leftButton.interactable = scroll.IsLeftSlidable;
         rightButton.interactable = scroll.IsRightSlidable;
-        isForcus = scroll.IsScrollMoving;
+        isForcus = !scroll.IsScrollMoving;
         float targetAlpha = isForcus ? 1f : 0f;
         // Exponential easing: at 60 fps each frame closes about 25% of the gap (15/60).
         forcusAlpha = Mathf.Lerp(forcusAlpha, targetAlpha, Time.deltaTime * 15f);
@@ -281,7 +281,7 @@ public class SelectCharacterManager : MonoBehaviour {
         forcusImage2.color = new Color(1f, 1f, 1f, forcusAlpha);
         forcusImage3.color = new Color(1f, 1f, 1f, forcusAlpha);
         forcusImage4.color = new Color(1f, 1f, 1f, forcusAlpha);
-        // While scrolling, the focus frame fades in at scale 1. At rest it fades out and grows to
+        // At rest, the focus frame fades in at scale 1. While scrolling it fades out and grows to
         // 1.5.
         float targetScale = isForcus ? 1f : 1.5f;
         forcusScale = Mathf.Lerp(forcusScale, targetScale, Time.deltaTime * 15f);

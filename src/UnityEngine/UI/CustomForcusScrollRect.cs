@@ -81,7 +81,7 @@ namespace UnityEngine.UI
 				// frame rate.
 				base.content.localPosition = Vector3.Lerp(base.content.localPosition, this.targetPosition, this.forwardFra);
 			}
-			this.isScrollMoving = (Vector3.Distance(base.content.localPosition, this.targetPosition) < 0.1 && !this.isDragging);
+			this.isScrollMoving = (Vector3.Distance(base.content.localPosition, this.targetPosition) >= 0.1 || this.isDragging);
 		}
 
 		public override void OnBeginDrag(PointerEventData eventData)
