@@ -309,33 +309,29 @@ public class WeaponDecomposeWindow : MonoBehaviour
 				m_DecomposeWin.SetMessageText(0, "");
 				m_DecomposeWin.SetMessageText(1, sendString);
 
+				// The result window's button and the back action both close it this way.
+				Action closeResult = () => m_DecomposeWin.Close(() =>
+				{
+					m_DecomposeWin.IsVisible = false;
+					// Materials are re-synced and the lists rebuilt only after the result
+					// window closes. The selection is cleared last because the lines above use
+					// the removed weapon's data.
+					StartCoroutine(SaveMan.SrvSync_Materiall());
+					categoryObjectListController.UpdateItemList();
+					NowOpenCategoyList();
+					statusPanel.SetCurrentWeapon(null);
+					nowSelectWeaponData = null;
+				});
+
 				m_DecomposeWin.OnButtonClickCallback = (buttonId) =>
 				{
 					BackHistoryManager.Instance.PopAction();
-
-					m_DecomposeWin.Close(() =>
-					{
-						m_DecomposeWin.IsVisible = false;
-						// Materials are re-synced and the lists rebuilt only after the result
-						// window closes. The selection is cleared last because the lines above use
-						// the removed weapon's data.
-						StartCoroutine(SaveMan.SrvSync_Materiall());
-						categoryObjectListController.UpdateItemList();
-						NowOpenCategoyList();
-						statusPanel.SetCurrentWeapon(null);
-						nowSelectWeaponData = null;
-					});
+					closeResult();
 				};
 
 				m_DecomposeWin.OpenWithData(resp.DecompItems);
 
-				BackHistoryManager.Instance.AddAction(() =>
-				{
-					m_DecomposeWin.Close(() =>
-					{
-						m_DecomposeWin.IsVisible = false;
-					});
-				});
+				BackHistoryManager.Instance.AddAction(() => closeResult());
 				return;
 			}
 

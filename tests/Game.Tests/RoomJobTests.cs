@@ -174,6 +174,29 @@ namespace Game.Tests
 			Assert.NotNull(User.GetWeaponData(13));
 		}
 
+		// the result closed by the header's back button, not its own: the removed rifle is no longer selected, so it can't be sent again
+		[Fact]
+		public void WeaponDecompose_TheResultClosedByTheBackButton_ClearsTheRemovedWeaponsSelection_NoDecomposeButtonLeftToSendItAgain()
+		{
+			Player("'PBViewedListResp':{'ViewedTutorialPage':[0,6]},'PBPlayerWeaponResp':{'Weapons':[{'Id':12,'WeaponId':16777472,'Level':1,'WeaponReinforceParam':{}}]}," +
+				"'PBPlayerItemResp':{'Items':[{'Id':901,'ItemType':1,'Num':1}]},'PBWeaponDecomposeResp':{'DecompItems':[{'ItemId':901,'Num':4}]}");
+			using var server = new LocalGameServer(true);
+			TitleToHome();
+			foreach (string name in new[] { "MainMenu/WeaponUpgrade", "WeaponBreakUp", "CategoryAssaultRifle" }) Press(name);
+			var window = UnityEngine.Object.FindObjectOfType<WeaponDecomposeWindow>();
+			// the category's own back action is pushed during its move (1.2 s), before the result's
+			RunUntil(() => !Get<GameObject>(window, "CategoryList").activeSelf);
+			Press("Content/0/Button");
+			Press("DecomposeButton");
+			Answer(Get<CUICmnMessageWin>(window, "alertWindow"), "ButtonSetB/OkButton");
+			var result = Get<CUIWeaponDecomposeWin>(window, "m_DecomposeWin");
+			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Opened);
+			Press("headerTitle/BackButton");
+			RunUntil(() => result.WindowState == AUIMessageWin.EWindowState.Closed);
+			Assert.Null(User.GetWeaponData(12));
+			Assert.DoesNotContain("pressed", Host.Presses.Handle("press DecomposeButton"));
+		}
+
 		[Fact]
 		public void CharacterCustom_AWeaponPickedForASlotIsSentAndComesBackAfterARelaunch()
 		{
