@@ -131,8 +131,8 @@ public class iTweenController : MonoBehaviour
         
         iTween.Init(target);
         iTweenActions[(int)m_iTweenMethod](target, hash);
-        // With m_isOnAwake off, tweens on this object are paused right after they are created.
+        // With m_isOnAwake off, tweens on the target are paused right after they are created.
         if (!m_isOnAwake)
-            iTween.Pause(gameObject);
+            iTween.Pause(target);
     }
 }
