@@ -28,7 +28,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     APawn damagedPawn = i_Damaged as APawn;
     // Self-inflicted hits still register as hits but deal no damage. Both pawns must be non-null
     // for this check to apply.
-    if ((Object) damagedPawn != (Object) null && (Object) i_Info.instigatorPawn != (Object) null && object.ReferenceEquals((object) damagedPawn, (object) i_Info.instigatorPawn))
+    if (damagedPawn != null && i_Info.instigatorPawn != null && object.ReferenceEquals(damagedPawn, i_Info.instigatorPawn))
       return ETakeDamageLevel.EnableButNoDamage;
     return ETakeDamageLevel.Enable;
   }
@@ -39,7 +39,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     CUIInGameHud.Current.SetCutInAnimText(readyGoGameModeText);
     CUIInGameHud.Current.UITop.ShowTeamIcons = false;
     CUIInGameHud.Current.UITop.HideGauges();
-    ((Component) CUIInGameHud.Current.m_UIChatButton).gameObject.SetActive(false);
+    CUIInGameHud.Current.m_UIChatButton.gameObject.SetActive(false);
   }
 
   protected virtual void UpdateHud(CUIInGameHud hud)
@@ -82,7 +82,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
   {
     base.Update();
     CUIInGameHud current = CUIInGameHud.Current;
-    if ((Object) current == (Object) null)
+    if (current == null)
       return;
     this.UpdateHud(current);
   }
@@ -118,13 +118,13 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       return;
     // The instigator may be absent, for example with environmental damage. In that case only the
     // downed pawn's counter changes.
-    CPawnReplicationInfo node = instigatorPawn.IsNull() ? (CPawnReplicationInfo) null : instigatorPawn.PRI;
+    CPawnReplicationInfo node = instigatorPawn.IsNull() ? null : instigatorPawn.PRI;
     if (!node.IsNull())
     {
       node.SetDownCount(ENetTargets.All, node.PRD.DownCount + 1);
       node.SetScore(ENetTargets.All, node.PRD.Score + score);
     }
-    CPawnReplicationInfo pri = aPawn.IsNull() ? (CPawnReplicationInfo) null : aPawn.PRI;
+    CPawnReplicationInfo pri = aPawn.IsNull() ? null : aPawn.PRI;
     if (pri.IsNull())
       return;
     pri.SetDownedCount(ENetTargets.All, pri.PRD.DownedCount + 1);
@@ -142,8 +142,8 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     this.CheckKillScore(i_Killed, ref i_Info, out typeKilledObj, out noScore, out score);
     if (noScore)
       return;
-    CPawnReplicationInfo popr = (Object) instigatorPawn != (Object) null ? instigatorPawn.PRI : (CPawnReplicationInfo) null;
-    if ((Object) popr != (Object) null)
+    CPawnReplicationInfo popr = instigatorPawn != null ? instigatorPawn.PRI : null;
+    if (popr != null)
     {
       if (typeKilledObj == AGameInfoInGame.EKilledObjectType.HumanPlayer || typeKilledObj == AGameInfoInGame.EKilledObjectType.BotPlayer)
       {
@@ -173,8 +173,8 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       }
       popr.SetScore(ENetTargets.All, popr.PRD.Score + score);
     }
-    CPawnReplicationInfo pri = (Object) aPawn != (Object) null ? aPawn.PRI : (CPawnReplicationInfo) null;
-    if ((Object) pri == (Object) null)
+    CPawnReplicationInfo pri = aPawn != null ? aPawn.PRI : null;
+    if (pri == null)
       return;
     pri.SetDeathCount(ENetTargets.All, pri.PRD.DeathCount + 1);
     // The victim's score changes by the rule's ScoreDieHuman value, which is applied even when
@@ -192,7 +192,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     // so for example 37.8 damage gives 37 points.
     if (!(i_Damaged as APawn is CPlayerPawn))
       return;
-    CPawnReplicationInfo instigatorPRI = instigatorPawn.IsNull() ? (CPawnReplicationInfo) null : instigatorPawn.PRI;
+    CPawnReplicationInfo instigatorPRI = instigatorPawn.IsNull() ? null : instigatorPawn.PRI;
     if (instigatorPRI.IsNull())
       return;
     instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + (int) i_Info.damage);
@@ -248,7 +248,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
   protected override IEnumerator LoginCoroutine()
   {
     if (CMonoSingleton<CNetworkManager>.Instance.NetMode != ENetMode.DedicatedServer)
-      yield return (object) this.StartCoroutine(base.LoginCoroutine());
+      yield return this.StartCoroutine(base.LoginCoroutine());
   }
 
   protected override IEnumerator SetupCharactersCoroutine()
@@ -260,7 +260,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     CCameraController cameraController = Object.FindObjectOfType<CCameraController>();
     cameraController.ResetLookAtLocation = lookAtLocation;
     cameraController.HasResetLookAtLocation = true;
-    if ((Object) this.cso_AIParams == (Object) null)
+    if (this.cso_AIParams == null)
       this.cso_AIParams = CMonoSingleton<CResourceManager>.Instance.Load<CSO_AIParams>("ScriptableObjects/AIParams/AIParams");
     IUserReplicationData myUserReplicationData = CMonoSingleton<CNetworkManager>.Instance.GetMyUserReplicationData();
     int spawnIndex = myUserReplicationData.TeamId;
@@ -270,16 +270,16 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     CSpawnPoint spawnPoint = this.SpawnPoints[spawnIndex];
     CPlayerPawn playerPawn = this.InstantiateHumanPlayerPawn(spawnPoint, myUserReplicationData);
     this.m_PlayerTeamId = myUserReplicationData.TeamId;
-    this.m_LocalPlayerController = ((Component) playerPawn).GetComponent<APawnController>();
+    this.m_LocalPlayerController = playerPawn.GetComponent<APawnController>();
     yield break;
   }
 
   protected override IEnumerator SetupSceneCoroutine()
   {
-    yield return (object) this.StartCoroutine(base.SetupSceneCoroutine());
+    yield return this.StartCoroutine(base.SetupSceneCoroutine());
     // Polls every 0.2 seconds until the HUD exists, because InitHud needs CUIInGameHud.Current.
-    while ((Object) CUIInGameHud.Current == (Object) null)
-      yield return (object) new WaitForSeconds(0.2f);
+    while (CUIInGameHud.Current == null)
+      yield return new WaitForSeconds(0.2f);
     this.InitHud(CUIInGameHud.Current);
   }
 
@@ -288,17 +288,17 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     if (CMonoSingleton<CNetworkManager>.Instance.NetMode != ENetMode.DedicatedServer)
     {
       CUIInGameHud hud = CUIInGameHud.Current;
-      if ((Object) hud != (Object) null)
+      if (hud != null)
       {
         hud.PlayCutInAnimation(CUIInGameHud.ECutInAnim.BattleRoyalGameStart);
         // The wait ends when either the cut-in finishes or the HUD allows the game to start.
         while (!hud.IsCutInAnimationEnded(CUIInGameHud.ECutInAnim.BattleRoyalGameStart) && !hud.CanGameStart)
-          yield return (object) null;
+          yield return null;
         hud.StopCutInAnimation(CUIInGameHud.ECutInAnim.BattleRoyalGameStart);
       }
     }
     else
-      yield return (object) new WaitForSeconds(4.7f);
+      yield return new WaitForSeconds(4.7f);
   }
 
   protected override IEnumerator MatchInProgressCoroutine()
@@ -325,14 +325,14 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           // sent to the others so that clients stop their own countdown.
           this.NetworkView.RPC("RPC_SetMatchEnd", ENetTargets.Others, false, new object[1]
           {
-            (object) this.GRI.GRD.TimeRemain
+            this.GRI.GRD.TimeRemain
           });
           break;
         }
         CUIInGameHud hud = CUIInGameHud.Current;
         // The countdown cut-in restarts only after the previous one has ended, so it does not
         // replay every frame in the last 5 seconds.
-        if ((Object) hud != (Object) null && (double) this.GRI.GRD.TimeRemain <= 5.0 && hud.IsCutInAnimationEnded(CUIInGameHud.ECutInAnim.CountDown))
+        if (hud != null && (double) this.GRI.GRD.TimeRemain <= 5.0 && hud.IsCutInAnimationEnded(CUIInGameHud.ECutInAnim.CountDown))
           hud.PlayCutInAnimation(CUIInGameHud.ECutInAnim.CountDown);
         // The last-minute BGM and SE are guarded by flags, so each starts once per match even
         // though this block runs every frame under 60 seconds.
@@ -350,7 +350,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           }
         }
       }
-      yield return (object) null;
+      yield return null;
     }
   }
 
@@ -382,7 +382,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           CMonoSingleton<CAdxManager>.Instance.PlayCommonBGM(CAdxManager.ECommonBGM.Result_Lose, false);
           break;
         default:
-          throw new Exception("BattleResult Invalid : " + (object) battleResult);
+          throw new Exception("BattleResult Invalid : " + battleResult);
       }
       this.UpdateUserStatsData();
       this.GenerateResultParameter();
@@ -401,17 +401,17 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           // of the game.
           if ((double) duraion >= 10.0)
             break;
-          yield return (object) null;
+          yield return null;
         }
       }
       float animElapsedTime = Time.time - animStartTime;
       // Ensures at least 2 seconds pass since the animation began. For example, 0.5 seconds
       // elapsed gives a 1.5 second wait, and anything over 2 seconds gives 0.
       float waitTime = Mathf.Clamp((float) (2.0 - (double) animElapsedTime), 0.0f, 2f);
-      yield return (object) new WaitForSeconds(waitTime);
-      yield return (object) CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeOut(EScreenFadeType.Black, 0.25f, false, 0.0f, (System.Action) null);
+      yield return new WaitForSeconds(waitTime);
+      yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeOut(EScreenFadeType.Black, 0.25f, false, 0.0f, null);
       while (CMonoSingleton<CSaveDataManager>.Instance.IsUserDataProcessing)
-        yield return (object) null;
+        yield return null;
     }
     else
     {
@@ -419,7 +419,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       // A timeout end gets 3.5 extra seconds of server wait, 6.5 seconds in total.
       if ((double) this.GRI.GRD.TimeRemain <= 0.0)
         waitTime += 3.5f;
-      yield return (object) new WaitForSeconds(waitTime);
+      yield return new WaitForSeconds(waitTime);
     }
   }
 
@@ -446,20 +446,20 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       // never continues.
       this.ErrorDialogOpen();
       while (true)
-        yield return (object) null;
+        yield return null;
     }
     else
     {
       if (netMan.NetMode != ENetMode.DedicatedServer)
       {
-        CUserReplicationInfo myUri = (CUserReplicationInfo) null;
+        CUserReplicationInfo myUri = null;
         // Waits in 0.1 second steps until this user's replication info exists, then marks the user
         // InGame for everyone.
         do
         {
           myUri = netMan.GetMyUserReplicationInfo();
           if (myUri.IsNull())
-            yield return (object) new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
         while (myUri.IsNull());
         myUri.SetUserState(ENetTargets.All, EUserState.InGame);
@@ -477,7 +477,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
         {
           allOk = true;
           count = 0;
-          netMan.ForEachURI((Func<CUserReplicationInfo, bool>) (uri =>
+          netMan.ForEachURI(uri =>
           {
             if (uri.URD.UserState != EUserState.InGame)
             {
@@ -486,12 +486,12 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
             }
             ++count;
             return true;
-          }), true, false);
+          }, true, false);
           // Once the scene-change deadline passes, users still not InGame are disconnected and the
           // match goes ahead with whoever is ready.
-          if ((double) Time.realtimeSinceStartup - (double) CGameInfoOnline.MatchingStartTime >= (double) CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime)
+          if ((double) Time.realtimeSinceStartup - CGameInfoOnline.MatchingStartTime >= CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime)
           {
-            netMan.ForEachURI((Func<CUserReplicationInfo, bool>) (uri =>
+            netMan.ForEachURI(uri =>
             {
               if (uri.URD.UserState != EUserState.InGame)
               {
@@ -503,7 +503,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
                 }
               }
               return true;
-            }), true, false);
+            }, true, false);
             allOk = true;
           }
           if (allOk)
@@ -521,7 +521,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
             sendGRD = true;
           }
         }
-        yield return (object) new WaitForSeconds(0.25f);
+        yield return new WaitForSeconds(0.25f);
       }
       // A single InGame user, counted only when the server saw everyone ready, is treated as a
       // network error outside the editor. The player is left on the error dialog and the coroutine
@@ -530,7 +530,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       {
         this.ErrorDialogOpen();
         while (true)
-          yield return (object) null;
+          yield return null;
       }
       else
       {
@@ -547,21 +547,21 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     // id is always 19.
     int rnd = Random.Range(0, 1);
     int cueId = 19 + rnd;
-    CMonoSingleton<CAdxManager>.Instance.PlayBGM(cueId, true, (GameObject) null, (CAdxPlayEndChecker.CallBackDelegate) null);
+    CMonoSingleton<CAdxManager>.Instance.PlayBGM(cueId, true, null, null);
     this.m_CurrentBGM = CAdxManager.ECommonBGM.Battle_Main;
     int maxPlayerCount = 0;
-    CMonoSingleton<CNetworkManager>.Instance.ForEachURI((Func<CUserReplicationInfo, bool>) (uri =>
+    CMonoSingleton<CNetworkManager>.Instance.ForEachURI(uri =>
     {
       if (uri.URD.UserState == EUserState.InGame)
         ++maxPlayerCount;
       return true;
-    }), true, true);
+    }, true, true);
     // Outside the editor, a lone InGame user cannot play and gets the error dialog.
     if (maxPlayerCount == 1 && !Application.isEditor)
     {
       this.ErrorDialogOpen();
       while (true)
-        yield return (object) null;
+        yield return null;
     }
     else
     {
@@ -569,10 +569,10 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       StaticDebugIngamePanel.DebugFase2Time = checkTime;
       int playerCount = 0;
       bool notHost = false;
-      Debug.Log((object) "Wait for players....");
+      Debug.Log("Wait for players....");
       while (true)
       {
-        yield return (object) new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(0.1f);
         if (PhotonNetwork.isMasterClient)
         {
           playerCount = 0;
@@ -583,7 +583,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
           }
           // The master starts when every InGame user has a spawned player pawn, or when the
           // scene-change deadline is reached.
-          if (maxPlayerCount <= playerCount || (double) Time.realtimeSinceStartup - (double) CGameInfoOnline.MatchingStartTime >= (double) CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime)
+          if (maxPlayerCount <= playerCount || (double) Time.realtimeSinceStartup - CGameInfoOnline.MatchingStartTime >= CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime)
             break;
         }
         else
@@ -592,7 +592,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
             break;
           // Non-hosts wait 10 seconds past the host's deadline for RPC_AllUserStart before they
           // give up with an error.
-          if ((double) Time.realtimeSinceStartup - (double) CGameInfoOnline.MatchingStartTime >= (double) CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime + 10.0)
+          if ((double) Time.realtimeSinceStartup - CGameInfoOnline.MatchingStartTime >= CMonoSingleton<CWebRequestManager>.Instance.BattleRoyalSceneChangeTime + 10.0)
           {
             notHost = true;
             break;
@@ -605,7 +605,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
         {
           this.ErrorDialogOpen();
           while (true)
-            yield return (object) null;
+            yield return null;
         }
         else
           this.GoToGame();
@@ -614,7 +614,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       {
         this.ErrorDialogOpen();
         while (true)
-          yield return (object) null;
+          yield return null;
       }
       this.initPlayerPawnList();
     }
@@ -637,12 +637,12 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
 
   public override bool Respawn(APawnController i_Controller, CSpawnPoint i_Point)
   {
-    if ((Object) i_Controller.Pawn == (Object) null)
+    if (i_Controller.Pawn == null)
       return false;
     // The passed spawn point is ignored. The point drawn here is used only to check that one is
     // free, and the pawn then gets a second random draw.
     i_Point = this.GetRandomUnusedSpawnPoint();
-    if ((Object) i_Point == (Object) null)
+    if (i_Point == null)
       return false;
     i_Controller.Pawn.LastSpawnPoint = this.GetRandomUnusedSpawnPoint();
     i_Controller.Restart();
@@ -662,6 +662,6 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     this.isAlreadyOpenWindow = true;
     CUICmnMessageWin cmnMessageWinRef = CMonoSingleton<CUIManager>.Instance.StaticCanvas.CmnMessageWinRef;
     cmnMessageWinRef.BackgroundFadeToBlack = true;
-    cmnMessageWinRef.OpenCommonWindowOk("ネットワークエラー", "ネットワークエラーが発生しました。\nホームに戻ります。", (System.Action) (() => AGameInfo.Current.ForceGotoHome(false)), string.Empty);
+    cmnMessageWinRef.OpenCommonWindowOk("ネットワークエラー", "ネットワークエラーが発生しました。\nホームに戻ります。", () => AGameInfo.Current.ForceGotoHome(false), string.Empty);
   }
 }
