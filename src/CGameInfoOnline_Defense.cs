@@ -243,12 +243,12 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 		if (!instigatorPRI.IsNull()) {
 			// The instigator gets both a down count and the rule's points. The downed pawn only
 			// gets its downed count raised.
-			instigatorPRI.SetDownCount (ENetTargets.All, (int)instigatorPRI.PRD.DownCount + 1);
-			instigatorPRI.SetScore(ENetTargets.All, (int)instigatorPRI.PRD.Score + point);
+			instigatorPRI.SetDownCount (ENetTargets.All, instigatorPRI.PRD.DownCount + 1);
+			instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + point);
 		}
 		CPawnReplicationInfo downedPRI = (downedPawn.IsNull () ? null : downedPawn.PRI);
 		if (!downedPRI.IsNull()) {
-			downedPRI.SetDownedCount (ENetTargets.All, (int)downedPRI.PRD.DownedCount + 1);
+			downedPRI.SetDownedCount (ENetTargets.All, downedPRI.PRD.DownedCount + 1);
 		}
 	}
 
@@ -270,7 +270,7 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 		CPawnReplicationInfo instigatorPRI = (instigatorPawn == null ? null : instigatorPawn.PRI);
 		if (instigatorPRI != null) {
 			if (objType == EKilledObjectType.HumanPlayer || objType == EKilledObjectType.BotPlayer) {
-				instigatorPRI.SetPlayerKillCount (ENetTargets.All, (int)instigatorPRI.PRD.PlayerKillCount + 1);
+				instigatorPRI.SetPlayerKillCount (ENetTargets.All, instigatorPRI.PRD.PlayerKillCount + 1);
 
 				// The kill streak grows by one per kill, and the best streak is raised along with
 				// it. For example, a streak of 4 with a best of 3 becomes 5 with a best of 5.
@@ -292,7 +292,7 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 					instigatorPRI.SetClassSkillKillCount(ENetTargets.All, instigatorPRI.PRD.ClassSkillKillCount + 1);
 				}
 			} else if (objType == EKilledObjectType.FieldObject) {
-				instigatorPRI.SetFieldObjectKillCount (ENetTargets.All, (int)instigatorPRI.PRD.FieldObjectKillCount + 1);
+				instigatorPRI.SetFieldObjectKillCount (ENetTargets.All, instigatorPRI.PRD.FieldObjectKillCount + 1);
 
 				CFieldObject fobj = (killedPawn as CFieldObject);
 				var fobjType = fobj.IsNull() ? EFieldObjectType.Unknown : fobj.ObjectType;
@@ -300,11 +300,11 @@ public class CGameInfoOnline_Defense : AGameInfoOnline_SingleGame
 			}
 			// Score is added for every kind of kill that isn't harmful, including kinds that fall
 			// through neither branch above.
-			instigatorPRI.SetScore(ENetTargets.All, (int)instigatorPRI.PRD.Score + point);
+			instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + point);
 		}
 		CPawnReplicationInfo killedPRI = (killedPawn == null ? null : killedPawn.PRI);
 		if (killedPRI != null) {
-			killedPRI.SetDeathCount (ENetTargets.All, (int)killedPRI.PRD.DeathCount + 1);
+			killedPRI.SetDeathCount (ENetTargets.All, killedPRI.PRD.DeathCount + 1);
 			// Dying resets the current streak to 0 but keeps the best streak.
 			killedPRI.SetPlayerKillCountContinuous (ENetTargets.All, 0, killedPRI.PRD.PlayerKillCountContinuousMax);
 

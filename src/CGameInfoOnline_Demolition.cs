@@ -26,13 +26,13 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
         hud.SetupUI_WithSingleGameRule(CUIInGameHud.ESingleGameRule.Demolition, szReadyGo_Content);
 
         // The HUD shows destroyed targets out of MaxScore, so it starts at 0 of MaxScore.
-        int killCountMax = (int)(GRI.GRD.GameRuleData.MaxScore);
+        int killCountMax = GRI.GRD.GameRuleData.MaxScore;
         hud.UIClearTargetInfo.SetCount(0, killCountMax);
     }
     protected override void UpdateHud(CUIInGameHud hud)
     {
         base.UpdateHud(hud);
-        int killCountMax = (int)(GRI.GRD.GameRuleData.MaxScore);
+        int killCountMax = GRI.GRD.GameRuleData.MaxScore;
         // The destroyed count is MaxScore minus the remaining enemy score. For example, with
         // MaxScore 10 and 3 remaining, the HUD shows 7.
         int killCount = killCountMax - GRI.GRD.GetScore(SingleGameRuleExtraData.EnemyTeamID);
@@ -241,12 +241,12 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
 
 		CPawnReplicationInfo instigatorPRI = (instigatorPawn.IsNull() ? null : instigatorPawn.PRI);
 		if (!instigatorPRI.IsNull()) {
-			instigatorPRI.SetDownCount (ENetTargets.All, (int)instigatorPRI.PRD.DownCount + 1);
-			instigatorPRI.SetScore(ENetTargets.All, (int)instigatorPRI.PRD.Score + point);
+			instigatorPRI.SetDownCount (ENetTargets.All, instigatorPRI.PRD.DownCount + 1);
+			instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + point);
 		}
 		CPawnReplicationInfo downedPRI = (downedPawn.IsNull () ? null : downedPawn.PRI);
 		if (!downedPRI.IsNull()) {
-			downedPRI.SetDownedCount (ENetTargets.All, (int)downedPRI.PRD.DownedCount + 1);
+			downedPRI.SetDownedCount (ENetTargets.All, downedPRI.PRD.DownedCount + 1);
 		}
 	}
 	
@@ -260,7 +260,7 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
 			return 0;
 		}
 		if (i_Count > GRI.GRD.GameRuleData.MaxScore) {
-			return (int)GRI.GRD.GameRuleData.MaxScore;
+			return GRI.GRD.GameRuleData.MaxScore;
 		}
 		return i_Count;
 	}
@@ -283,10 +283,10 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
 		CPawnReplicationInfo instigatorPRI = (instigatorPawn == null ? null : instigatorPawn.PRI);
 		if (instigatorPRI != null) {
 			if (objType == EKilledObjectType.HumanPlayer || objType == EKilledObjectType.BotPlayer) {
-				instigatorPRI.SetPlayerKillCount (ENetTargets.All, (int)instigatorPRI.PRD.PlayerKillCount + 1);
+				instigatorPRI.SetPlayerKillCount (ENetTargets.All, instigatorPRI.PRD.PlayerKillCount + 1);
 
-				int killCountContinuous = (int)(instigatorPRI.PRD.PlayerKillCountContinuous + 1);
-				int killCountContinuousMax = System.Math.Max(killCountContinuous, (int)instigatorPRI.PRD.PlayerKillCountContinuousMax);
+				int killCountContinuous = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
+				int killCountContinuousMax = System.Math.Max(killCountContinuous, instigatorPRI.PRD.PlayerKillCountContinuousMax);
 				instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.All, killCountContinuous, killCountContinuousMax);
 
 				IWeaponDef weaponDef = CMonoSingleton<CResourceManager>.Instance.DB.GetWeaponDef(i_Info.weaponId);
@@ -302,17 +302,17 @@ public class CGameInfoOnline_Demolition : AGameInfoOnline_SingleGame
 					instigatorPRI.SetClassSkillKillCount(ENetTargets.All, instigatorPRI.PRD.ClassSkillKillCount + 1);
 				}
 			} else if (objType == EKilledObjectType.FieldObject) {
-				instigatorPRI.SetFieldObjectKillCount (ENetTargets.All, (int)instigatorPRI.PRD.FieldObjectKillCount + 1);
+				instigatorPRI.SetFieldObjectKillCount (ENetTargets.All, instigatorPRI.PRD.FieldObjectKillCount + 1);
 
 				CFieldObject fobj = (killedPawn as CFieldObject);
 				var fobjType = fobj.IsNull() ? EFieldObjectType.Unknown : fobj.ObjectType;
 				instigatorPRI.SetFieldObjectKillCountFObjType(ENetTargets.All, fobjType, instigatorPRI.PRD.GetFieldObjectKillCountFObjType(fobjType) + 1);
 			}
-			instigatorPRI.SetScore(ENetTargets.All, (int)instigatorPRI.PRD.Score + point);
+			instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + point);
 		}
 		CPawnReplicationInfo killedPRI = (killedPawn == null ? null : killedPawn.PRI);
 		if (killedPRI != null) {
-			killedPRI.SetDeathCount (ENetTargets.All, (int)killedPRI.PRD.DeathCount + 1);
+			killedPRI.SetDeathCount (ENetTargets.All, killedPRI.PRD.DeathCount + 1);
 			killedPRI.SetPlayerKillCountContinuous (ENetTargets.All, 0, killedPRI.PRD.PlayerKillCountContinuousMax);
 
 			CPlayerPawn killedPlayerPawn = killedPawn as CPlayerPawn;
