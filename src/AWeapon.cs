@@ -410,7 +410,7 @@ public abstract class AWeapon : AInventory
             return;
         }
 
-        m_Level = (int)InstData.weaponLevel;
+        m_Level = InstData.weaponLevel;
         m_Deterioration = InstData.deterioration;
         m_eState = EWeaponState.Normal;
         m_ReinforceValues = new CWeaponReinforceValues();
@@ -423,12 +423,12 @@ public abstract class AWeapon : AInventory
         m_ReinforceValues.reinforceMaxSpareAmmoCount = InstData.reinforceMaxSpareAmmoCount;
         m_ReinforceValues.reinforceMaxBalisticAngle = InstData.reinforceMaxBalisticAngle;
 
-        m_WeaponDef = CMonoSingleton<CResourceManager>.Instance.DB.GetWeaponDef((int)InstData.weaponId);
+        m_WeaponDef = CMonoSingleton<CResourceManager>.Instance.DB.GetWeaponDef(InstData.weaponId);
         if (null != m_WeaponDef)
         {
             // The level's base parameters are cloned before reinforcement and deterioration are
             // applied, so the shared definition is never modified.
-            m_CurrentStrParams = m_WeaponDef.GetPerfParams((int)m_Level).StrengthParams.Clone();
+            m_CurrentStrParams = m_WeaponDef.GetPerfParams(m_Level).StrengthParams.Clone();
             m_CurrentStrParams.ApplyParams(m_ReinforceValues, m_Deterioration);
         }
 

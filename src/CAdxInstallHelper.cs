@@ -298,7 +298,7 @@ public class CAdxInstallHelper
 			// moves when the threshold is passed, progress is measured since the last accepted
 			// step, not per frame. DownLoadRetryCount is used as a divisor here, so it must never
 			// be zero.
-			if( (www.downloadProgress - prevProgress) < 0.1f / (float)CResourceManager.Instance.DownLoadRetryCount )
+			if( (www.downloadProgress - prevProgress) < 0.1f / CResourceManager.Instance.DownLoadRetryCount )
 			{
 				stopProgressTime += Time.deltaTime ;
 
@@ -467,7 +467,7 @@ class FileDownloadHandler : UnityEngine.Networking.DownloadHandlerScript
         // Before a content length arrives, or when the server sends none, progress stays at 0,
         // which the stall check in Install counts as no progress.
         if (length == 0) return 0f;
-        return (float)offset / (float)length;
+        return (float)offset / length;
     }
 }
 #endregion

@@ -126,7 +126,7 @@ public class CBattleRoyalMatching : MonoBehaviour
 
         CMonoSingleton<CNetworkManager>.Instance.MatchingType = EMultiPlayMode.BattleRoyal;
         // Only "no room found" creates a room; any other join error is ignored here.
-        if (errorCode == (short)ErrorCode.NoRandomMatchFound)
+        if (errorCode == ErrorCode.NoRandomMatchFound)
         {
             CMonoSingleton<CNetworkSubsystem_Photon>.Instance.CreateRoom();
         }
@@ -253,7 +253,7 @@ public class CBattleRoyalMatching : MonoBehaviour
         if (!PhotonNetwork.offlineMode)
         {
             matchingTime += Time.deltaTime;
-            UI.SetTimeText((float)matchingTime);
+            UI.SetTimeText(matchingTime);
 
             // A room that turned invisible while we are in it counts as lost; more than 5 seconds
             // of that ends matching with a network error.

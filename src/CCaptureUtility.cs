@@ -44,8 +44,8 @@ public static class CCaptureUtility
 	public static Texture2D	ScaleTexture( Texture2D i_Source, int i_TargetWidth, int i_TargetHeight )
 	{
 		Texture2D result = new Texture2D( i_TargetWidth, i_TargetHeight, i_Source.format, false );
-		float incX = 1.0f / (float)i_TargetWidth;
-		float incY = 1.0f / (float)i_TargetHeight;
+		float incX = 1.0f / i_TargetWidth;
+		float incY = 1.0f / i_TargetHeight;
 		float w = 0.0f;
 		float h = 0.0f;
 

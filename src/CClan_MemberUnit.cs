@@ -158,7 +158,7 @@ public class CClan_MemberUnit : CMonoBehaviour
             }
 
             // Without last_character_id, the character with type 1 is shown.
-            int lastCharacterId = unitData.ContainsKey("last_character_id") ? (int)unitData["last_character_id"] : (int)1;
+            int lastCharacterId = unitData.ContainsKey("last_character_id") ? (int)unitData["last_character_id"] : 1;
             if ((int)characterDef.CharaType == lastCharacterId)
             {
                 Debug.Log("キャラパス　：" + characterDef.PicResPath);

@@ -338,7 +338,7 @@ public class CDataBase
 		// Level 0 has no previous threshold, so progress is measured from zero. With a threshold
 		// of 100 and i_Exp 40, the ratio is 0.4.
 		if (nLv == 0){
-			fRatio = (float) i_Exp / (float) current.NecessaryExp;
+			fRatio = (float) i_Exp / current.NecessaryExp;
 		}
 		else{
 			IPlayerLevelData previous = cPlayerLevelDef.GetLevelData(nLv - 1);
@@ -350,7 +350,7 @@ public class CDataBase
 			// current 250 and i_Exp 130, the ratio is 30 / 150 = 0.2. At the top level,
 			// CalcUserLevel returns MaxLevel, so that entry must exist or the ratio falls back to
 			// 1.
-			fRatio = (float) (i_Exp - previous.NecessaryExp) / (float) (current.NecessaryExp - previous.NecessaryExp);
+			fRatio = (float) (i_Exp - previous.NecessaryExp) / (current.NecessaryExp - previous.NecessaryExp);
 		}
 		return fRatio;
 	}
@@ -380,7 +380,7 @@ public class CDataBase
 		}
 		if (nLv == 0)
 		{
-			fRatio = f_Exp / (float)current.NecessaryExp;
+			fRatio = f_Exp / current.NecessaryExp;
 		}
 		else
 		{
@@ -389,7 +389,7 @@ public class CDataBase
 			{
 				return fRatio;
 			}
-			fRatio = (f_Exp - (float)previous.NecessaryExp) / (float)(current.NecessaryExp - previous.NecessaryExp);
+			fRatio = (f_Exp - previous.NecessaryExp) / (current.NecessaryExp - previous.NecessaryExp);
 		}
 		return fRatio;
 	}

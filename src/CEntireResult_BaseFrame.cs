@@ -176,7 +176,7 @@ public class CEntireResult_BaseFrame : MonoBehaviour
         int score = (int)i_TeamData[0]["score"];
 
         // ひとつずつ比べる
-        for (int index = 0; index < (int) 4; ++index)
+        for (int index = 0; index < 4; ++index)
         {
             // nullだったら何もしない
             if (i_TeamData[index] == null || i_TeamData[index].ContainsKey("dummy"))

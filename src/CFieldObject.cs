@@ -1357,8 +1357,8 @@ public class CFieldObject : APawn, ICategorizedObject
 
 		// Extension is the effect size in cells minus the object's own footprint; for size 5 over
 		// a 2-cell object, nExtX is 3, split into 2 on one side and 1 on the other.
-		int nExtX = (int)(Mathf.RoundToInt(AreaEffectSizeParam.x) - FieldGrid.GridXCount);
-		int nExtZ = (int)(Mathf.RoundToInt(AreaEffectSizeParam.z) - FieldGrid.GridZCount);
+		int nExtX = Mathf.RoundToInt(AreaEffectSizeParam.x) - FieldGrid.GridXCount;
+		int nExtZ = Mathf.RoundToInt(AreaEffectSizeParam.z) - FieldGrid.GridZCount;
 		int nExtXL = Mathf.CeilToInt(nExtX * 0.5f);
 		int nExtXR = Mathf.FloorToInt(nExtX * 0.5f);
 		int nExtZL = Mathf.CeilToInt(nExtZ * 0.5f);
@@ -1367,33 +1367,33 @@ public class CFieldObject : APawn, ICategorizedObject
 		switch( Rotation )
 		{
 			case EFieldRotation.None:
-				m_AreaEffectRangeMin.x = LocationRangeMin.x - (int)nExtXR;
-				m_AreaEffectRangeMin.z = LocationRangeMin.z - (int)nExtZR;
-				m_AreaEffectRangeMax.x = LocationRangeMax.x + (int)nExtXL;
-				m_AreaEffectRangeMax.z = LocationRangeMax.z + (int)nExtZL;
+				m_AreaEffectRangeMin.x = LocationRangeMin.x - nExtXR;
+				m_AreaEffectRangeMin.z = LocationRangeMin.z - nExtZR;
+				m_AreaEffectRangeMax.x = LocationRangeMax.x + nExtXL;
+				m_AreaEffectRangeMax.z = LocationRangeMax.z + nExtZL;
 				break;
 
 			// At 90 and 270 degrees the X and Z extensions swap axes, and the sides taking the
 			// ceil and floor halves switch to follow the rotation.
 			case EFieldRotation.Clockwise90:
-				m_AreaEffectRangeMin.x = LocationRangeMin.x - (int)nExtZR;
-				m_AreaEffectRangeMin.z = LocationRangeMin.z - (int)nExtXL;
-				m_AreaEffectRangeMax.x = LocationRangeMax.x + (int)nExtZL;
-				m_AreaEffectRangeMax.z = LocationRangeMax.z + (int)nExtXR;
+				m_AreaEffectRangeMin.x = LocationRangeMin.x - nExtZR;
+				m_AreaEffectRangeMin.z = LocationRangeMin.z - nExtXL;
+				m_AreaEffectRangeMax.x = LocationRangeMax.x + nExtZL;
+				m_AreaEffectRangeMax.z = LocationRangeMax.z + nExtXR;
 				break;
 
 			case EFieldRotation.Clockwise180:
-				m_AreaEffectRangeMin.x = LocationRangeMin.x - (int)nExtXL;
-				m_AreaEffectRangeMin.z = LocationRangeMin.z - (int)nExtZL;
-				m_AreaEffectRangeMax.x = LocationRangeMax.x + (int)nExtXR;
-				m_AreaEffectRangeMax.z = LocationRangeMax.z + (int)nExtZR;
+				m_AreaEffectRangeMin.x = LocationRangeMin.x - nExtXL;
+				m_AreaEffectRangeMin.z = LocationRangeMin.z - nExtZL;
+				m_AreaEffectRangeMax.x = LocationRangeMax.x + nExtXR;
+				m_AreaEffectRangeMax.z = LocationRangeMax.z + nExtZR;
 				break;
 
 			case EFieldRotation.Clockwise270:
-				m_AreaEffectRangeMin.x = LocationRangeMin.x - (int)nExtZL;
-				m_AreaEffectRangeMin.z = LocationRangeMin.z - (int)nExtXR;
-				m_AreaEffectRangeMax.x = LocationRangeMax.x + (int)nExtZR;
-				m_AreaEffectRangeMax.z = LocationRangeMax.z + (int)nExtXL;
+				m_AreaEffectRangeMin.x = LocationRangeMin.x - nExtZL;
+				m_AreaEffectRangeMin.z = LocationRangeMin.z - nExtXR;
+				m_AreaEffectRangeMax.x = LocationRangeMax.x + nExtZR;
+				m_AreaEffectRangeMax.z = LocationRangeMax.z + nExtXL;
 				break;
 
 			default:
