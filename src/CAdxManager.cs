@@ -695,7 +695,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
 
     public bool PlaySE3D(int i_CueId, Vector3 i_Pos, float i_minDistance = 1.0f, float i_maxDistance = 2.0f, GameObject i_CallbackGameObject = null, CAdxPlayEndChecker.CallBackDelegate i_CallbackDelegate = null)
     {
-        return PlaySE3D((Transform)null, i_CueId, i_Pos, i_CallbackGameObject, i_CallbackDelegate);
+        return PlaySE3D(null, i_CueId, i_Pos, i_CallbackGameObject, i_CallbackDelegate);
     }
 
     /// <summary>

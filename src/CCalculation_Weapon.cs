@@ -135,7 +135,7 @@ public class CCalculation_Weapon
 	//劣化計算(スキル詠唱者による影響考慮無し
 	public static CDegradation_Output DegradationCalculation( long belongId )
 	{
-		IUserWeaponData weaponData = (IUserWeaponData)CSaveDataManager.Instance.UserData.GetWeaponData( belongId );
+		IUserWeaponData weaponData = CSaveDataManager.Instance.UserData.GetWeaponData( belongId );
 		if( !weaponData.CheckValid() )
 		{
 			return new CDegradation_Output( null, null );
@@ -210,7 +210,7 @@ public class CCalculation_Weapon
 	//修理計算
 	public static CRepairing_Output ReparingCalculation( long belongId )
 	{
-		IUserWeaponData weaponData = (IUserWeaponData)CSaveDataManager.Instance.UserData.GetWeaponData( belongId );
+		IUserWeaponData weaponData = CSaveDataManager.Instance.UserData.GetWeaponData( belongId );
 		if( !weaponData.CheckValid() )
 		{
 			return new CRepairing_Output( null, null );

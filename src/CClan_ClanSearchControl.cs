@@ -129,9 +129,9 @@ public class CClan_ClanSearchControl : CClan_BaseFrame
 			// The dropdown indices are sent straight as enum values. Option order must match the
 			// numbering of PBClanSearch.Frequency, Place and MemberNum, with location offset by
 			// one.
-			data["frequency"] = (!m_FrequencyDropdown) ? 0 : (int)m_FrequencyDropdown.value;
-			data["location"] = (!m_LocationDropdown) ? 13 : (int)m_LocationDropdown.value+1;
-			data["member"] = (!m_MemberNumDropdown) ? 4 : (int)m_MemberNumDropdown.value;
+			data["frequency"] = (!m_FrequencyDropdown) ? 0 : m_FrequencyDropdown.value;
+			data["location"] = (!m_LocationDropdown) ? 13 : m_LocationDropdown.value+1;
+			data["member"] = (!m_MemberNumDropdown) ? 4 : m_MemberNumDropdown.value;
 			m_SerchWord.text = string.Format("条件「{0}」「{1}」「{2}」の検索結果が出ました", CGameInfo_Clan.GetFrequencyString((int)data["frequency"]), CGameInfo_Clan.GetLocationString((int)data["location"]), CGameInfo_Clan.GetMembersTermsString((int)data["member"]));
 		}
 		else {

@@ -363,7 +363,7 @@ public class CGacha_Execute : CGacha_ServerAccess
                         CDataBase DB = CResourceManager.Instance.DB;
 
                         Hashtable table = new Hashtable();
-                        table["type"] = (int)result.ItemType;
+                        table["type"] = result.ItemType;
                         table["item_id"] = result.ItemId;
                         table["is_new"] = result.IsNew;
                         switch ((ERewardItemType)result.ItemType)
