@@ -81,10 +81,10 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
   protected override void Update()
   {
     base.Update();
-    CUIInGameHud current = CUIInGameHud.Current;
-    if (current == null)
+    CUIInGameHud hud = CUIInGameHud.Current;
+    if (hud == null)
       return;
-    this.UpdateHud(current);
+    this.UpdateHud(hud);
   }
 
   protected override void OnDestroy()
@@ -109,7 +109,7 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     if (!this.IsMatchInProgress)
       return;
     APawn instigatorPawn = i_Info.instigatorPawn;
-    APawn aPawn = i_Downed as APawn;
+    APawn downedPawn = i_Downed as APawn;
     AGameInfoInGame.EKilledObjectType typeKilledObj;
     bool noScore;
     int score;
@@ -118,16 +118,16 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       return;
     // The instigator may be absent, for example with environmental damage. In that case only the
     // downed pawn's counter changes.
-    CPawnReplicationInfo node = instigatorPawn.IsNull() ? null : instigatorPawn.PRI;
-    if (!node.IsNull())
+    CPawnReplicationInfo instigatorPRI = instigatorPawn.IsNull() ? null : instigatorPawn.PRI;
+    if (!instigatorPRI.IsNull())
     {
-      node.SetDownCount(ENetTargets.All, node.PRD.DownCount + 1);
-      node.SetScore(ENetTargets.All, node.PRD.Score + score);
+      instigatorPRI.SetDownCount(ENetTargets.All, instigatorPRI.PRD.DownCount + 1);
+      instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + score);
     }
-    CPawnReplicationInfo pri = aPawn.IsNull() ? null : aPawn.PRI;
-    if (pri.IsNull())
+    CPawnReplicationInfo downedPRI = downedPawn.IsNull() ? null : downedPawn.PRI;
+    if (downedPRI.IsNull())
       return;
-    pri.SetDownedCount(ENetTargets.All, pri.PRD.DownedCount + 1);
+    downedPRI.SetDownedCount(ENetTargets.All, downedPRI.PRD.DownedCount + 1);
   }
 
   protected override void ScoreKill(ITakeDamageObject i_Killed, ref SDamageInfo i_Info)
@@ -135,52 +135,52 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
     if (!this.IsMatchInProgress)
       return;
     APawn instigatorPawn = i_Info.instigatorPawn;
-    APawn aPawn = i_Killed as APawn;
+    APawn killedPawn = i_Killed as APawn;
     AGameInfoInGame.EKilledObjectType typeKilledObj;
     bool noScore;
     int score;
     this.CheckKillScore(i_Killed, ref i_Info, out typeKilledObj, out noScore, out score);
     if (noScore)
       return;
-    CPawnReplicationInfo popr = instigatorPawn != null ? instigatorPawn.PRI : null;
-    if (popr != null)
+    CPawnReplicationInfo instigatorPRI = instigatorPawn != null ? instigatorPawn.PRI : null;
+    if (instigatorPRI != null)
     {
       if (typeKilledObj == AGameInfoInGame.EKilledObjectType.HumanPlayer || typeKilledObj == AGameInfoInGame.EKilledObjectType.BotPlayer)
       {
-        popr.SetPlayerKillCount(ENetTargets.All, popr.PRD.PlayerKillCount + 1);
+        instigatorPRI.SetPlayerKillCount(ENetTargets.All, instigatorPRI.PRD.PlayerKillCount + 1);
         // The kill streak goes up by one per kill, and its maximum is kept. The victim's streak is
         // reset to 0 further below.
-        int killCountContinuous = popr.PRD.PlayerKillCountContinuous + 1;
-        int killCountContinuousMax = Math.Max(killCountContinuous, popr.PRD.PlayerKillCountContinuousMax);
-        popr.SetPlayerKillCountContinuous(ENetTargets.All, killCountContinuous, killCountContinuousMax);
+        int killCountContinuous = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
+        int killCountContinuousMax = Math.Max(killCountContinuous, instigatorPRI.PRD.PlayerKillCountContinuousMax);
+        instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.All, killCountContinuous, killCountContinuousMax);
         IWeaponDef weaponDef = CMonoSingleton<CResourceManager>.Instance.DB.GetWeaponDef(i_Info.weaponId);
         EWeaponType eWeaponType = CObjectExtension.IsNull<IWeaponDef>(weaponDef) ? EWeaponType.Unknown : weaponDef.WeaponType;
         if (CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Humanoid_Head))
         {
-          popr.SetPlayerKillCountHeadShot(ENetTargets.All, popr.PRD.PlayerKillCountHeadShot + 1);
-          popr.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, eWeaponType, popr.PRD.GetPlayerKillCountHeadShotWeaponType(eWeaponType) + 1);
+          instigatorPRI.SetPlayerKillCountHeadShot(ENetTargets.All, instigatorPRI.PRD.PlayerKillCountHeadShot + 1);
+          instigatorPRI.SetPlayerKillCountHeadShotWeaponType(ENetTargets.All, eWeaponType, instigatorPRI.PRD.GetPlayerKillCountHeadShotWeaponType(eWeaponType) + 1);
         }
-        popr.SetPlayerKillCountWeaponType(ENetTargets.All, eWeaponType, popr.PRD.GetPlayerKillCountWeaponType(eWeaponType) + 1);
+        instigatorPRI.SetPlayerKillCountWeaponType(ENetTargets.All, eWeaponType, instigatorPRI.PRD.GetPlayerKillCountWeaponType(eWeaponType) + 1);
         if (CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Flag_Mine) || CEnumExtension.HasFlag((Enum) i_Info.eDamageAttrs, (Enum) EDamageAttr.Flag_InCloaking))
-          popr.SetClassSkillKillCount(ENetTargets.All, popr.PRD.ClassSkillKillCount + 1);
+          instigatorPRI.SetClassSkillKillCount(ENetTargets.All, instigatorPRI.PRD.ClassSkillKillCount + 1);
       }
       else if (typeKilledObj == AGameInfoInGame.EKilledObjectType.FieldObject)
       {
-        popr.SetFieldObjectKillCount(ENetTargets.All, popr.PRD.FieldObjectKillCount + 1);
-        CFieldObject cfieldObject = aPawn as CFieldObject;
-        EFieldObjectType eType = CObjectExtension.IsNull<CFieldObject>(cfieldObject) ? EFieldObjectType.Unknown : cfieldObject.ObjectType;
-        popr.SetFieldObjectKillCountFObjType(ENetTargets.All, eType, popr.PRD.GetFieldObjectKillCountFObjType(eType) + 1);
+        instigatorPRI.SetFieldObjectKillCount(ENetTargets.All, instigatorPRI.PRD.FieldObjectKillCount + 1);
+        CFieldObject fobj = killedPawn as CFieldObject;
+        EFieldObjectType fobjType = CObjectExtension.IsNull<CFieldObject>(fobj) ? EFieldObjectType.Unknown : fobj.ObjectType;
+        instigatorPRI.SetFieldObjectKillCountFObjType(ENetTargets.All, fobjType, instigatorPRI.PRD.GetFieldObjectKillCountFObjType(fobjType) + 1);
       }
-      popr.SetScore(ENetTargets.All, popr.PRD.Score + score);
+      instigatorPRI.SetScore(ENetTargets.All, instigatorPRI.PRD.Score + score);
     }
-    CPawnReplicationInfo pri = aPawn != null ? aPawn.PRI : null;
-    if (pri == null)
+    CPawnReplicationInfo killedPRI = killedPawn != null ? killedPawn.PRI : null;
+    if (killedPRI == null)
       return;
-    pri.SetDeathCount(ENetTargets.All, pri.PRD.DeathCount + 1);
+    killedPRI.SetDeathCount(ENetTargets.All, killedPRI.PRD.DeathCount + 1);
     // The victim's score changes by the rule's ScoreDieHuman value, which is applied even when
     // there is no instigator.
-    pri.SetScore(ENetTargets.All, pri.PRD.Score + this.GRI.GRD.GameRuleData.ScoreDieHuman);
-    pri.SetPlayerKillCountContinuous(ENetTargets.All, 0, pri.PRD.PlayerKillCountContinuousMax);
+    killedPRI.SetScore(ENetTargets.All, killedPRI.PRD.Score + this.GRI.GRD.GameRuleData.ScoreDieHuman);
+    killedPRI.SetPlayerKillCountContinuous(ENetTargets.All, 0, killedPRI.PRD.PlayerKillCountContinuousMax);
   }
 
   protected override void ScoreDamage(ITakeDamageObject i_Damaged, ref SDamageInfo i_Info)
@@ -393,13 +393,13 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
       float animStartTime = Time.time;
       if (hud.PlayCutInAnimation(eAnim))
       {
-        float duraion = 0.0f;
+        float duration = 0.0f;
         while (!hud.IsCutInAnimationEnded(eAnim))
         {
-          duraion += Time.deltaTime;
+          duration += Time.deltaTime;
           // The result cut-in is capped at 10 seconds, so a stuck animation cannot block the end
           // of the game.
-          if ((double) duraion >= 10.0)
+          if ((double) duration >= 10.0)
             break;
           yield return null;
         }
@@ -495,11 +495,11 @@ public class CGameInfoOnline_BattleRoyal : CGameInfoOnline
             {
               if (uri.URD.UserState != EUserState.InGame)
               {
-                PhotonPlayer playerInObject = CNetworkSubsystem_Photon.GetPlayer(uri.URD.UserId.ToString());
-                if (playerInObject != null)
+                PhotonPlayer player = CNetworkSubsystem_Photon.GetPlayer(uri.URD.UserId.ToString());
+                if (player != null)
                 {
-                  PhotonNetwork.DestroyPlayerObjects(playerInObject);
-                  PhotonNetwork.CloseConnection(playerInObject);
+                  PhotonNetwork.DestroyPlayerObjects(player);
+                  PhotonNetwork.CloseConnection(player);
                 }
               }
               return true;
