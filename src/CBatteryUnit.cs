@@ -172,13 +172,13 @@ public class CBatteryUnit : CFieldObject
 		m_bIsDeadCache = AliveState == EAliveState.Dead;
 		// Active means powered and not dead; comparing last frame with this frame makes OnActive
 		// and OnInactive fire once per change.
-		bool flag = m_LastPowerOnState == 1 && !bIsDeadCache;
-		bool flag2 = m_bPowerOn && !m_bIsDeadCache;
-		if (!flag && flag2)
+		bool wasActive = m_LastPowerOnState == 1 && !bIsDeadCache;
+		bool isActive = m_bPowerOn && !m_bIsDeadCache;
+		if (!wasActive && isActive)
 		{
 			OnActive();
 		}
-		else if (flag && !flag2)
+		else if (wasActive && !isActive)
 		{
 			OnInactive();
 		}

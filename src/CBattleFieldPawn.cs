@@ -169,9 +169,9 @@ public class CBattleFieldPawn : APawn
 
 	public CFieldObject GetNearestFieldObject( SIVectorXZ i_XZ, bool i_bCoverable )
 	{
-		var gameInfounery = this.GameInfoBase;
-		if(gameInfounery==null)return null;
-		foreach(var fieldObj in gameInfounery.FieldObjects){
+		var gameInfo = this.GameInfoBase;
+		if(gameInfo==null)return null;
+		foreach(var fieldObj in gameInfo.FieldObjects){
 			if(!fieldObj.IsNearestLocation(i_XZ))continue;
 			if(i_bCoverable && fieldObj.CoverPointCount==0)continue;
 			return fieldObj;

@@ -409,8 +409,8 @@ public class CBattleRoyalMatching : MonoBehaviour
     /// <summary>
     /// すべてのユーザーがゲーム開始できる状態か確認
     /// </summary>
-    /// <param name="state"></param>
-    private void CheckAllUserState(bool state)
+    /// <param name="ready"></param>
+    private void CheckAllUserState(bool ready)
     {
         if (PhotonNetwork.isMasterClient)
         {
@@ -418,7 +418,7 @@ public class CBattleRoyalMatching : MonoBehaviour
             PhotonView photonView = GetComponent<PhotonView>();
             // Buffered via the server so late joiners and the master itself also get the ready
             // state.
-            photonView.RPC("RPC_CheckAllUserState", PhotonTargets.AllBufferedViaServer, state);
+            photonView.RPC("RPC_CheckAllUserState", PhotonTargets.AllBufferedViaServer, ready);
         }
     }
     /// <summary>
@@ -468,11 +468,11 @@ public class CBattleRoyalMatching : MonoBehaviour
     }
 
     [PunRPC]
-    public void RPC_CheckAllUserState(bool flg)
+    public void RPC_CheckAllUserState(bool ready)
     {
-        // The back key is enabled when flg is true and disabled when it is false, while cancel is
+        // The back key is enabled when ready is true and disabled when it is false, while cancel is
         // the reverse; this is left as written.
-        if (flg)
+        if (ready)
         {
             BackKeyContoroller.Instance.EnableBackKey();
         }
@@ -480,14 +480,14 @@ public class CBattleRoyalMatching : MonoBehaviour
         {
             BackKeyContoroller.Instance.DisableBackKey();
         }
-        UI.SetCancelButtonActive(!flg);
-        UI.ReadyText(flg);
+        UI.SetCancelButtonActive(!ready);
+        UI.ReadyText(ready);
 
         //ゲーム開始準備ok
         CUserReplicationInfo myURI = CMonoSingleton<CNetworkManager>.Instance.GetMyUserReplicationInfo();
         if (myURI != null)
         {
-            if (flg)
+            if (ready)
             {
                 myURI.SetUserState(ENetTargets.AllBuffered, EUserState.BattleRoyalReady);
             }
