@@ -94,20 +94,20 @@ public class CEntireResult_BaseFrame : MonoBehaviour
 
             // Ranks are computed within each group of four. Units 0-3 form one team and 4-7 the
             // other when there are more than four units.
-            List<Hashtable> col1 = new List<Hashtable>();
-            col1.Add(list[0]);
-            col1.Add(list[1]);
-            col1.Add(list[2]);
-            col1.Add(list[3]);
-            this.NormalizedRank(col1);
+            List<Hashtable> teamData = new List<Hashtable>();
+            teamData.Add(list[0]);
+            teamData.Add(list[1]);
+            teamData.Add(list[2]);
+            teamData.Add(list[3]);
+            this.NormalizedRank(teamData);
             if (m_Unit.Length > 4)
             {
-                col1 = new List<Hashtable>();
-                col1.Add(list[4]);
-                col1.Add(list[5]);
-                col1.Add(list[6]);
-                col1.Add(list[7]);
-                this.NormalizedRank(col1);
+                teamData = new List<Hashtable>();
+                teamData.Add(list[4]);
+                teamData.Add(list[5]);
+                teamData.Add(list[6]);
+                teamData.Add(list[7]);
+                this.NormalizedRank(teamData);
             }
 
 

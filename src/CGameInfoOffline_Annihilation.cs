@@ -260,9 +260,9 @@ public class CGameInfoOffline_Annihilation : AGameInfoOffline_SingleGame
 
 				// The streak grows by one, and the best streak is raised along with it when the
 				// streak passes it. For example, a streak of 4 with a best of 3 becomes 5 and 5.
-				int temp = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
-				int max = System.Math.Max(temp, instigatorPRI.PRD.PlayerKillCountContinuousMax);
-				instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.Local, temp, max);
+				int killCountContinuous = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
+				int killCountContinuousMax = System.Math.Max(killCountContinuous, instigatorPRI.PRD.PlayerKillCountContinuousMax);
+				instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.Local, killCountContinuous, killCountContinuousMax);
 
 				if (i_Info.eDamageAttrs.HasFlag(EDamageAttr.Humanoid_Head))
 				{
@@ -315,9 +315,9 @@ public class CGameInfoOffline_Annihilation : AGameInfoOffline_SingleGame
 			{
 				// SetScore is only called when the value actually changes, so a team already at 0
 				// is not written again.
-				int temp = ClampKillCount(GRI.GRD.GetScore(killedTeamID) - 1);
-				if (temp != GRI.GRD.GetScore(killedTeamID))
-					GRI.SetScore(ENetTargets.Local, killedTeamID, temp);
+				int clampedScore = ClampKillCount(GRI.GRD.GetScore(killedTeamID) - 1);
+				if (clampedScore != GRI.GRD.GetScore(killedTeamID))
+					GRI.SetScore(ENetTargets.Local, killedTeamID, clampedScore);
 
 
 				// The end check runs after every enemy kill. It sets m_bMatchEnd as soon as the

@@ -195,9 +195,9 @@ public class CGameInfoOffline_Defense : AGameInfoOffline_SingleGame
 
                 // The streak grows by one, and the best streak is raised when the streak passes
                 // it. For example, a streak of 2 with a best of 5 becomes 3 and stays 5.
-                int temp = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
-                int max = System.Math.Max(temp, instigatorPRI.PRD.PlayerKillCountContinuousMax);
-                instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.Local, temp, max);
+                int killCountContinuous = instigatorPRI.PRD.PlayerKillCountContinuous + 1;
+                int killCountContinuousMax = System.Math.Max(killCountContinuous, instigatorPRI.PRD.PlayerKillCountContinuousMax);
+                instigatorPRI.SetPlayerKillCountContinuous(ENetTargets.Local, killCountContinuous, killCountContinuousMax);
 
                 if (i_Info.eDamageAttrs.HasFlag(EDamageAttr.Humanoid_Head))
                 {
