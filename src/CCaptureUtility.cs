@@ -37,8 +37,7 @@ public static class CCaptureUtility
 	public static String	GetBase64JPG( Texture2D i_Tex )
 	{
 		byte[] saveData = i_Tex.EncodeToJPG();
-		string imgB64 = Convert.ToBase64String(saveData);
-		return imgB64;
+		return Convert.ToBase64String(saveData);
 	}
 
 	public static Texture2D	ScaleTexture( Texture2D i_Source, int i_TargetWidth, int i_TargetHeight )

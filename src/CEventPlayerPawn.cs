@@ -1036,8 +1036,7 @@ public class CEventPlayerPawn : APawn
 		float					i_fDamageRatio;
 		ITakeDamageObject TakeDamageObject = AWeapon.FindTakeDamageObject(hit.transform, out i_fDamageRatio, out o_eDamageAttrs);
 		
-		CEventPlayerPawn pawn = TakeDamageObject as CEventPlayerPawn;
-		return pawn;
+		return TakeDamageObject as CEventPlayerPawn;
 	}
 
 	//! 武器セット
