@@ -261,8 +261,7 @@ public class CFieldObject : APawn, ICategorizedObject
 		get
 		{
 			IFieldObjectPerfParams perfParams = this.CurrentPerfParams;
-			float maxHealth = (perfParams == null) ? base.MaxHealth : perfParams.MaxHealth;
-			return maxHealth;
+			return (perfParams == null) ? base.MaxHealth : perfParams.MaxHealth;
 		}
 	}
 
@@ -527,9 +526,8 @@ public class CFieldObject : APawn, ICategorizedObject
 				return m_FieldGrid.AreaSize;
 			case EFieldRotation.Clockwise90:
 			case EFieldRotation.Clockwise270:
-				SIVectorXZ tmp = m_FieldGrid.AreaSize;
 				// Under a 90 or 270 degree turn the footprint swaps X and Z.
-				return new SIVectorXZ(tmp.z, m_FieldGrid.AreaSize.x);
+				return new SIVectorXZ(m_FieldGrid.AreaSize.z, m_FieldGrid.AreaSize.x);
 			default:
 				return SIVectorXZ.Zero;
 		}
@@ -1546,8 +1544,8 @@ public class CFieldObject : APawn, ICategorizedObject
 		// Runs after the base call so the destroy level follows the newly set Health.
 		if( m_bAutoChangeDestroyLevel )
 		{
-			int a = this.CalcDestroyLevel(Health);
-			ChangeDestroyLevel(ENetTargets.Local, a);
+			int destroyLevel = this.CalcDestroyLevel(Health);
+			ChangeDestroyLevel(ENetTargets.Local, destroyLevel);
 		}
 	}
 
