@@ -424,8 +424,8 @@ public class CGameInfoOffline_Demolition : AGameInfoOffline_SingleGame
                 return storyDef.InGameSettings.EnemyTeam(memberIndex);
             };
 
-            int enemyTeamMaxPlayerCount = gameRuleDef.GameRuleData.GetMaxPlayerCount(1);
-            int enemyTeamBotReserveCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount(1), enemyTeamMaxPlayerCount);
+            int enemyTeamMaxPlayerCount = gameRuleDef.GameRuleData.GetMaxPlayerCount((int)CGameInfoOffline.TEAM_ID.ENEMY);
+            int enemyTeamBotReserveCount = Mathf.Min(gameRuleDef.GameRuleData.GetBotPlayerReserveCount((int)CGameInfoOffline.TEAM_ID.ENEMY), enemyTeamMaxPlayerCount);
             // Two passes over the enemy slots: first the story-listed bots, then random bots in
             // the gaps. The loop is skipped when the enemy team reserves no bots.
             for (int i4Story = 0; i4Story < 2 && enemyTeamBotReserveCount > 0; ++i4Story)
