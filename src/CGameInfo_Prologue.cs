@@ -85,14 +85,14 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 
 	protected override IEnumerator MatchInProgressCoroutine()
 	{
-		yield return (object)CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeIn(0.3f, false, 0f, null);
+		yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeIn(0.3f, false, 0f, null);
 		// Blocks the match flow until the next scene is chosen, whether by skip or otherwise.
 		this.m_eNextScene = CGameInfo_Prologue.ENextScene.None;
 		while (this.m_eNextScene == CGameInfo_Prologue.ENextScene.None)
 		{
 			yield return null;
 		}
-		yield return (object)CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeOut(EScreenFadeType.NowLoading, 0.25f, false, 0f, null);
+		yield return CMonoSingleton<CUIManager>.Instance.StaticCanvas.fadeOut(EScreenFadeType.NowLoading, 0.25f, false, 0f, null);
 	}
 
 	protected override void Awake()
@@ -126,7 +126,7 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 		// 80%, movies 80 to 100%.
 		this.m_LoadingGauge.nowTotalPercent = 0.6f;
 		this.m_LoadingGauge.nowBasePercent = 0f;
-		yield return (object)CMonoSingleton<CResourceManager>.Instance.UpdateAssetBundle(delegate(int total, int now)
+		yield return CMonoSingleton<CResourceManager>.Instance.UpdateAssetBundle(delegate(int total, int now)
 		{
 			this.m_LoadingGauge.SetGauge(now, total);
 		}, delegate
@@ -137,19 +137,19 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 		// flag.
 		do
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		while (!bundle_dl);
 		this.m_LoadingGauge.nowTotalPercent = 0.2f;
 		this.m_LoadingGauge.nowBasePercent = 0.6f;
-		yield return (object)CAdxInstallHelper.SequenceInstallStart(delegate(int total, int now)
+		yield return CAdxInstallHelper.SequenceInstallStart(delegate(int total, int now)
 		{
 			this.m_LoadingGauge.SetGauge(now, total);
 		}, this);
-		yield return (object)CMonoSingleton<CResourceManager>.Instance.SetupCharacterDate();
+		yield return CMonoSingleton<CResourceManager>.Instance.SetupCharacterDate();
 		this.m_LoadingGauge.nowTotalPercent = 0.2f;
 		this.m_LoadingGauge.nowBasePercent = 0.8f;
-		yield return (object)CMonoSingleton<CResourceManager>.Instance.DownloadMovie(string.Empty, delegate(int total, int now)
+		yield return CMonoSingleton<CResourceManager>.Instance.DownloadMovie(string.Empty, delegate(int total, int now)
 		{
 			this.m_LoadingGauge.SetGauge(now, total);
 		}, false);
@@ -158,9 +158,9 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 		this.m_LoadingGauge.SetGauge(1, 1);
 		while (this.m_LoadingGauge.nowPer < 1f)
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		this.m_LoadingGauge.SetFinish(true);
 		this.m_AdditionDataComplete = true;
 		this.TapStart.SetActive(true);

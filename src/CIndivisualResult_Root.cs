@@ -265,7 +265,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 			// The count grows linearly over m_RollTime but never slower than one unit per
 			// m_RollIntervalMin. With getexp 10, a 2 s roll and 0.08 s, at t = 0.4 the linear
 			// value is 2 and the floor is 5.
-			exp = (ulong)((float)getexp * time / m_RollTime);
+			exp = (ulong)(getexp * time / m_RollTime);
 			if(exp < (ulong)(time / m_RollIntervalMin)) {
 				exp = (ulong)(time / m_RollIntervalMin);
 			}
@@ -377,7 +377,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 		//	引き ggmoney + (Totalメダル)が 99999999を超えない場合は この呼び出しをスキップするように
 		//	メッセージボックスにて以下を表示
 		//	Medalの所持数を超えた分は切り捨てられます。
-		bool IsOvermedal = medal + (long)CMonoSingleton<CSaveDataManager>.Instance.UserData.GMoney > 99999999L;
+		bool IsOvermedal = medal + CMonoSingleton<CSaveDataManager>.Instance.UserData.GMoney > 99999999L;
 
 		m_MsgWindow.SetMessageText(0, "Medalの所持数を超えた分は切り捨てられます。");
 		m_MsgWindow.ButtonSet = CUICmnMessageWin.EButtonSet.Ok;
@@ -529,7 +529,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 		// メッセージボックスにて以下を表示
 		// Goldの所持制限を超えた分は切り捨てられます。
 		if (m_GetItems[index].ItemData.RewardType == ERewardItemType.GIFT_GOLD
-			&& (giftGold + (long)CMonoSingleton<CSaveDataManager>.Instance.UserData.RMoney > 99999999L))
+			&& (giftGold + CMonoSingleton<CSaveDataManager>.Instance.UserData.RMoney > 99999999L))
 		{
 			m_MsgWindow.SetMessageText(0, "Goldの所持制限を超えた分は切り捨てられます。");
 			m_MsgWindow.ButtonSet = CUICmnMessageWin.EButtonSet.Ok;

@@ -130,8 +130,8 @@ private void Start()
 {
 Vector2 sizeDelta = RectTransform.sizeDelta;
 m_CenterPos = sizeDelta / 2f;
-Debug.Log((object)("ScrollAreaSize" + sizeDelta));
-Debug.Log((object)("Center" + m_CenterPos));
+Debug.Log("ScrollAreaSize" + sizeDelta);
+Debug.Log("Center" + m_CenterPos);
 m_ScrollRect = GetComponentInParent<ScrollRect>();
 m_Controllers = (from item in GetComponents<MonoBehaviour>()
 where item is IInfiniteScrollSetup
@@ -142,7 +142,7 @@ m_ScrollRect.content = RectTransform;
 m_ItemBase.gameObject.SetActive(value: false);
 // If the whole pool fits inside this rect, looping and dragging are disabled and the pool is
 // centred. Nine items centre on index 4; eight items centre on 3.5, between the middle two.
-itemMaxNumSize = ItemScale * (float)m_InstantateItemCount;
+itemMaxNumSize = ItemScale * m_InstantateItemCount;
 m_EnableInfinityLoop = true;
 if (m_Direction == EDirection.Horizontal)
 {
@@ -164,7 +164,7 @@ for (int i = 0; i < m_InstantateItemCount; i++)
 RectTransform rectTransform = UnityEngine.Object.Instantiate(m_ItemBase);
 rectTransform.SetParent(base.transform, worldPositionStays: false);
 rectTransform.name = i.ToString();
-rectTransform.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(ItemScale * (float)i, 0f) : new Vector2(0f, (0f - ItemScale) * (float)i));
+rectTransform.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(ItemScale * i, 0f) : new Vector2(0f, (0f - ItemScale) * i));
 m_ItemList.AddLast(rectTransform);
 rectTransform.gameObject.SetActive(value: true);
 foreach (IInfiniteScrollSetup m_Controller in m_Controllers)
@@ -180,7 +180,7 @@ m_InitFinish = true;
 // A default id set before Start wins over a pending index.
 if (!m_EnableInfinityLoop)
 {
-SetCenter((float)InstantateItemCount / 2f - 0.5f);
+SetCenter(InstantateItemCount / 2f - 0.5f);
 }
 else if (m_SetCenterDefId != -1)
 {
@@ -206,7 +206,7 @@ m_DiffPreFramePosiiton -= ItemScale;
 RectTransform value = m_ItemList.First.Value;
 m_ItemList.RemoveFirst();
 m_ItemList.AddLast(value);
-float num = ItemScale * (float)m_InstantateItemCount + ItemScale * (float)m_CurrentItemNo;
+float num = ItemScale * m_InstantateItemCount + ItemScale * m_CurrentItemNo;
 value.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(num, 0f) : new Vector2(0f, 0f - num));
 // Only m_OnUpdateItem listeners are told here, and the index is unbounded, unlike the wrapped
 // index UpdateAllItem gives the controllers.
@@ -221,7 +221,7 @@ RectTransform value2 = m_ItemList.Last.Value;
 m_ItemList.RemoveLast();
 m_ItemList.AddFirst(value2);
 m_CurrentItemNo--;
-float num2 = ItemScale * (float)m_CurrentItemNo;
+float num2 = ItemScale * m_CurrentItemNo;
 value2.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(num2, 0f) : new Vector2(0f, 0f - num2));
 m_OnUpdateItem.Invoke(m_CurrentItemNo, value2.gameObject);
 }
@@ -257,25 +257,25 @@ if (m_Direction == EDirection.Horizontal)
 {
 x = setCenterPos.x % m_ItemBase.sizeDelta.x;
 num = ((!(x > 0f)) ? (-1) : 1);
-if (x * (float)num < m_ItemOffset.x)
+if (x * num < m_ItemOffset.x)
 {
 setCenterPos.x -= x;
 return;
 }
-x = m_ItemBase.sizeDelta.x - x * (float)num;
-setCenterPos.x += x * (float)num;
+x = m_ItemBase.sizeDelta.x - x * num;
+setCenterPos.x += x * num;
 }
 else
 {
 x = setCenterPos.y % m_ItemBase.sizeDelta.y;
 num = ((!(x > 0f)) ? (-1) : 1);
-if (x * (float)num < m_ItemOffset.y)
+if (x * num < m_ItemOffset.y)
 {
 setCenterPos.y -= x;
 return;
 }
-x = m_ItemBase.sizeDelta.y - x * (float)num;
-setCenterPos.y += x * (float)num;
+x = m_ItemBase.sizeDelta.y - x * num;
+setCenterPos.y += x * num;
 }
 }
 public void OnDrag(PointerEventData eventData)
@@ -375,7 +375,7 @@ public void SetCenterIndex(int i_Index)
 {
 if (m_EnableInfinityLoop)
 {
-SetCenter((float)i_Index);
+SetCenter(i_Index);
 }
 }
 /// <summary>
@@ -434,11 +434,11 @@ if (!m_MoveingFlag && m_MoveFinishAction == null && m_EnableInfinityLoop)
 Vector2 vector = new Vector2(0f, 0f);
 if (m_Direction == EDirection.Horizontal)
 {
-vector.x += ItemScale * (float)i_MoveItemCount;
+vector.x += ItemScale * i_MoveItemCount;
 }
 else
 {
-vector.y += ItemScale * (float)i_MoveItemCount;
+vector.y += ItemScale * i_MoveItemCount;
 }
 if (i_MoveFinishAction != null)
 {
@@ -456,7 +456,7 @@ iTween.MoveBy(RectTransform.gameObject, iTween.Hash("x", vector2.x, "y", vector2
 }
 public void ItemMoveEndAction()
 {
-Debug.Log((object)"ItemMoveEndAction");
+Debug.Log("ItemMoveEndAction");
 m_MoveingFlag = false;
 if (m_MoveFinishAction != null)
 {

@@ -95,7 +95,7 @@ public class CProjectileGun : AGun
             {
                 // The line renderer is set up lazily on the first frame, once the owner and
                 // strength parameters are available.
-                cameraProjectile = hudGrenadeTarget.GetComponent<WeaponCameraProjectileLineRenderer>() as WeaponCameraProjectileLineRenderer;
+                cameraProjectile = hudGrenadeTarget.GetComponent<WeaponCameraProjectileLineRenderer>();
                 cameraProjectile.SetOwnerPawn(m_OwnerPawn, CurrentStrengthParams.MaxRange);
 
                 float rangeScale = CurrentStrengthParams.DamageAreaMaxRange;

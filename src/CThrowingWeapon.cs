@@ -56,7 +56,7 @@ using UnityEngine;
             {
                 if (cameraProjectile == null)
                 {
-                    cameraProjectile = hudGrenadeTarget.GetComponent<WeaponCameraProjectileLineRenderer>() as WeaponCameraProjectileLineRenderer;
+                    cameraProjectile = hudGrenadeTarget.GetComponent<WeaponCameraProjectileLineRenderer>();
                     cameraProjectile.SetOwnerPawn(m_OwnerPawn, CurrentStrengthParams.MaxRange);
 
                     float rangeScale = CurrentStrengthParams.DamageAreaMaxRange;

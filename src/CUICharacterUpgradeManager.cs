@@ -43,21 +43,21 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 	/// GameObject. Each call reparents it, resets its position and reopens the character list.
 	/// </summary>
 	public static CUICharacterUpgradeManager GetInstance(Transform i_Parent) {
-		if ((UnityEngine.Object)mInstance == (UnityEngine.Object)null) {
+		if (mInstance == null) {
 			GameObject gameObject = UnityEngine.Object.Instantiate(
 				CResourceManager.Instance.Load("Prefabs/UI/OutGame/CharacterUpgradeWindow")
 				, new Vector3(0.0f, 0.0f, 0.0f)
 				, Quaternion.identity) as GameObject;
-			if ((UnityEngine.Object)gameObject == (UnityEngine.Object)null) {
-				return (CUICharacterUpgradeManager)null;
+			if (gameObject == null) {
+				return null;
 			}
 			mInstance = gameObject.GetComponent<CUICharacterUpgradeManager>();
 		}
-		if ((UnityEngine.Object)i_Parent != (UnityEngine.Object)null) {
+		if (i_Parent != null) {
 			mInstance.gameObject.transform.parent = i_Parent;
 		}
 		mInstance.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-		if ((UnityEngine.Object)mInstance == (UnityEngine.Object)null) {
+		if (mInstance == null) {
 			mInstance = new CUICharacterUpgradeManager();
 		}
 		mInstance.InitCharacterList();

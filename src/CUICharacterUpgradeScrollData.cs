@@ -157,7 +157,7 @@ public class CUICharacterUpgradeScrollData : CUserCharacterData
         get
         {
             // The value goes negative once the end date has passed.
-            return (long)(CSystemManager.DateTimeToUnixTime(this.ReinforceEndDate) - CSystemManager.DateTimeToUnixTime(CMonoSingleton<CWebRequestManager>.Instance.NowTime));
+            return CSystemManager.DateTimeToUnixTime(this.ReinforceEndDate) - CSystemManager.DateTimeToUnixTime(CMonoSingleton<CWebRequestManager>.Instance.NowTime);
         }
     }
 

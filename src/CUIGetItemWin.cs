@@ -163,7 +163,7 @@ public class CUIGetItemWin : AUIMessageWin
                                         isChecking = false;
 
                                         //リワードウインドウ閉じる
-                                        OnButtonClick((int)BUTTONID_CLOSE);
+                                        OnButtonClick(BUTTONID_CLOSE);
 
                                     });
                                 };
@@ -289,7 +289,7 @@ public class CUIGetItemWin : AUIMessageWin
                     isChecking = false;
 
                     //リワードウインドウ閉じる
-                    OnButtonClick((int)BUTTONID_CLOSE);
+                    OnButtonClick(BUTTONID_CLOSE);
                 });
             };
         treasureOpenResult.OpenWithData(rewards);
@@ -412,7 +412,7 @@ public class CUIGetItemWin : AUIMessageWin
         
         m_Button_CloseButton.ValidAction<Button>((btn) => {
             btn.onClick.AddListener(() => { 
-                OnButtonClick((int)BUTTONID_CLOSE);
+                OnButtonClick(BUTTONID_CLOSE);
             });
         });
 
