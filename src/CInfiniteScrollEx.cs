@@ -167,14 +167,14 @@ rectTransform.name = i.ToString();
 rectTransform.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(ItemScale * i, 0f) : new Vector2(0f, (0f - ItemScale) * i));
 m_ItemList.AddLast(rectTransform);
 rectTransform.gameObject.SetActive(value: true);
-foreach (IInfiniteScrollSetup m_Controller in m_Controllers)
+foreach (IInfiniteScrollSetup controller in m_Controllers)
 {
-m_Controller.OnUpdateItem(i, rectTransform.gameObject);
+controller.OnUpdateItem(i, rectTransform.gameObject);
 }
 }
-foreach (IInfiniteScrollSetup m_Controller2 in m_Controllers)
+foreach (IInfiniteScrollSetup controller in m_Controllers)
 {
-m_Controller2.OnPostSetupItems();
+controller.OnPostSetupItems();
 }
 m_InitFinish = true;
 // A default id set before Start wins over a pending index.
@@ -203,37 +203,37 @@ return;
 while (AnchoredPosition - m_DiffPreFramePosiiton < 0f - ItemScale)
 {
 m_DiffPreFramePosiiton -= ItemScale;
-RectTransform value = m_ItemList.First.Value;
+RectTransform item = m_ItemList.First.Value;
 m_ItemList.RemoveFirst();
-m_ItemList.AddLast(value);
-float num = ItemScale * m_InstantateItemCount + ItemScale * m_CurrentItemNo;
-value.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(num, 0f) : new Vector2(0f, 0f - num));
+m_ItemList.AddLast(item);
+float itemPos = ItemScale * m_InstantateItemCount + ItemScale * m_CurrentItemNo;
+item.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(itemPos, 0f) : new Vector2(0f, 0f - itemPos));
 // Only m_OnUpdateItem listeners are told here, and the index is unbounded, unlike the wrapped
 // index UpdateAllItem gives the controllers.
-m_OnUpdateItem.Invoke(m_CurrentItemNo + m_InstantateItemCount, value.gameObject);
+m_OnUpdateItem.Invoke(m_CurrentItemNo + m_InstantateItemCount, item.gameObject);
 m_CurrentItemNo++;
 }
 // Mirror case; m_CurrentItemNo may go negative.
 while (AnchoredPosition - m_DiffPreFramePosiiton > 0f)
 {
 m_DiffPreFramePosiiton += ItemScale;
-RectTransform value2 = m_ItemList.Last.Value;
+RectTransform item = m_ItemList.Last.Value;
 m_ItemList.RemoveLast();
-m_ItemList.AddFirst(value2);
+m_ItemList.AddFirst(item);
 m_CurrentItemNo--;
-float num2 = ItemScale * m_CurrentItemNo;
-value2.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(num2, 0f) : new Vector2(0f, 0f - num2));
-m_OnUpdateItem.Invoke(m_CurrentItemNo, value2.gameObject);
+float itemPos = ItemScale * m_CurrentItemNo;
+item.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(itemPos, 0f) : new Vector2(0f, 0f - itemPos));
+m_OnUpdateItem.Invoke(m_CurrentItemNo, item.gameObject);
 }
 if (moveScroll)
 {
-float num3 = Time.timeSinceLevelLoad - startTime;
+float elapsed = Time.timeSinceLevelLoad - startTime;
 // t climbs from 0 to 1 over time, and each Lerp starts from the current position, so the move
 // eases out and is snapped exactly once time has passed.
-float t = num3 / time;
+float t = elapsed / time;
 CorectionTargetPosition();
 ScrollPos = Vector3.Lerp(ScrollPos, setCenterPos, t);
-if (num3 > time)
+if (elapsed > time)
 {
 ScrollPos = setCenterPos;
 moveScroll = false;
@@ -252,30 +252,30 @@ m_ScrollRectTarget.enabled = true;
 private void CorectionTargetPosition()
 {
 float x;
-int num = 1;
+int sign = 1;
 if (m_Direction == EDirection.Horizontal)
 {
 x = setCenterPos.x % m_ItemBase.sizeDelta.x;
-num = ((!(x > 0f)) ? (-1) : 1);
-if (x * num < m_ItemOffset.x)
+sign = ((!(x > 0f)) ? (-1) : 1);
+if (x * sign < m_ItemOffset.x)
 {
 setCenterPos.x -= x;
 return;
 }
-x = m_ItemBase.sizeDelta.x - x * num;
-setCenterPos.x += x * num;
+x = m_ItemBase.sizeDelta.x - x * sign;
+setCenterPos.x += x * sign;
 }
 else
 {
 x = setCenterPos.y % m_ItemBase.sizeDelta.y;
-num = ((!(x > 0f)) ? (-1) : 1);
-if (x * num < m_ItemOffset.y)
+sign = ((!(x > 0f)) ? (-1) : 1);
+if (x * sign < m_ItemOffset.y)
 {
 setCenterPos.y -= x;
 return;
 }
-x = m_ItemBase.sizeDelta.y - x * num;
-setCenterPos.y += x * num;
+x = m_ItemBase.sizeDelta.y - x * sign;
+setCenterPos.y += x * sign;
 }
 }
 public void OnDrag(PointerEventData eventData)
@@ -289,22 +289,22 @@ return;
 }
 // C# % keeps the sign, so a negative m_CurrentItemNo is brought into range by the loop below. This
 // relies on the list holding exactly m_InstantateItemCount views.
-int num = m_CurrentItemNo % m_ItemList.Count;
+int itemIndex = m_CurrentItemNo % m_ItemList.Count;
 foreach (RectTransform item in m_ItemList)
 {
-if (num >= m_InstantateItemCount)
+if (itemIndex >= m_InstantateItemCount)
 {
-num -= m_InstantateItemCount;
+itemIndex -= m_InstantateItemCount;
 }
-else if (num < 0)
+else if (itemIndex < 0)
 {
-num += m_InstantateItemCount;
+itemIndex += m_InstantateItemCount;
 }
-foreach (IInfiniteScrollSetup m_Controller in m_Controllers)
+foreach (IInfiniteScrollSetup controller in m_Controllers)
 {
-m_Controller.OnUpdateItem(num, item.gameObject);
+controller.OnUpdateItem(itemIndex, item.gameObject);
 }
-num++;
+itemIndex++;
 }
 }
 public void SetCenter(CInfiniteScrollExItemBase i_Item)
@@ -390,12 +390,12 @@ m_SetCenterDefId = i_DefId;
 if (m_InitFinish)
 {
 {
-foreach (RectTransform m_Item in m_ItemList)
+foreach (RectTransform item in m_ItemList)
 {
-CInfiniteScrollExItemBase component = m_Item.GetComponent<CInfiniteScrollExItemBase>();
-if (component != null && component.m_DefId == i_DefId)
+CInfiniteScrollExItemBase itemBase = item.GetComponent<CInfiniteScrollExItemBase>();
+if (itemBase != null && itemBase.m_DefId == i_DefId)
 {
-SetCenterIndex(component.m_Index);
+SetCenterIndex(itemBase.m_Index);
 break;
 }
 }
@@ -412,9 +412,9 @@ private RectTransform GetMoveTarget()
 {
 if (m_MoveTarget == null)
 {
-GameObject gameObject = new GameObject("MoveTargetObj");
-m_MoveTarget = gameObject.AddComponent<RectTransform>();
-gameObject.transform.SetParent(RectTransform.parent);
+GameObject moveTargetObj = new GameObject("MoveTargetObj");
+m_MoveTarget = moveTargetObj.AddComponent<RectTransform>();
+moveTargetObj.transform.SetParent(RectTransform.parent);
 }
 m_MoveTarget.localScale = RectTransform.localScale;
 m_MoveTarget.anchoredPosition = RectTransform.anchoredPosition;
@@ -431,14 +431,14 @@ public void MoveItemValue(int i_MoveItemCount, Action i_MoveFinishAction = null)
 // Only one move at a time; a pending finish action also blocks new moves.
 if (!m_MoveingFlag && m_MoveFinishAction == null && m_EnableInfinityLoop)
 {
-Vector2 vector = new Vector2(0f, 0f);
+Vector2 offset = new Vector2(0f, 0f);
 if (m_Direction == EDirection.Horizontal)
 {
-vector.x += ItemScale * i_MoveItemCount;
+offset.x += ItemScale * i_MoveItemCount;
 }
 else
 {
-vector.y += ItemScale * i_MoveItemCount;
+offset.y += ItemScale * i_MoveItemCount;
 }
 if (i_MoveFinishAction != null)
 {
@@ -446,12 +446,12 @@ m_MoveFinishAction = i_MoveFinishAction;
 }
 m_MoveingFlag = true;
 RectTransform moveTarget = GetMoveTarget();
-moveTarget.anchoredPosition += vector;
+moveTarget.anchoredPosition += offset;
 // Content minus copy, so the content travels opposite to the offset applied to the copy.
-Vector2 vector2 = RectTransform.transform.position - moveTarget.transform.position;
+Vector2 contentDelta = RectTransform.transform.position - moveTarget.transform.position;
 // oncomplete calls ItemMoveEndAction by name; renaming that method stops m_MoveingFlag from ever
 // clearing.
-iTween.MoveBy(RectTransform.gameObject, iTween.Hash("x", vector2.x, "y", vector2.y, "time", m_MoveSec, "oncomplete", "ItemMoveEndAction", "oncompletetarget", base.gameObject));
+iTween.MoveBy(RectTransform.gameObject, iTween.Hash("x", contentDelta.x, "y", contentDelta.y, "time", m_MoveSec, "oncomplete", "ItemMoveEndAction", "oncompletetarget", base.gameObject));
 }
 }
 public void ItemMoveEndAction()
