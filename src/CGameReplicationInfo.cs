@@ -129,13 +129,13 @@ public class CGameReplicationInfo : CMonoBehaviour
 			return;
 		}
 
-		Pb.CPBGameRuleData temp = new Pb.CPBGameRuleData().Deserializer(i_aGameRuleData) as Pb.CPBGameRuleData;
+		Pb.CPBGameRuleData pbGameRuleData = new Pb.CPBGameRuleData().Deserializer(i_aGameRuleData) as Pb.CPBGameRuleData;
 		if (m_GRD.m_GameRuleData == null)
 			m_GRD.m_GameRuleData = new CGameRuleData();
 		// If the bytes cannot be decoded, the rules are zeroed rather than left half-updated.
-		if (temp != null)
+		if (pbGameRuleData != null)
 		{
-			temp.Get(m_GRD.m_GameRuleData);
+			pbGameRuleData.Get(m_GRD.m_GameRuleData);
 		}
 		else
 		{

@@ -63,8 +63,8 @@ public class CSO_ResourceVersion : ScriptableObject
 		foreach( var item in System.Enum.GetValues(typeof(ECharacter)) )
 		{
 			if( (ECharacter)item == ECharacter.Unknown ) { continue; }
-			var num = (int)item;
-			string filename = string.Format("CharaVoice_{0}", num.ToString("D2"));
+			var charaNo = (int)item;
+			string filename = string.Format("CharaVoice_{0}", charaNo.ToString("D2"));
 
 			list.Add(filename);
 		}

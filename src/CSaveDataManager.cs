@@ -310,15 +310,15 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
                 foreach (var info in infoArray)
                 {
                     // :で区切る
-                    var array = info.Split(':');
-                    if (2 != array.Length)
+                    var idPosArray = info.Split(':');
+                    if (2 != idPosArray.Length)
                         continue;
                     // ,で区切る
-                    var posArray = array[1].Split(',');
+                    var posArray = idPosArray[1].Split(',');
                     if (2 != posArray.Length)
                         continue;
 
-                    var fieldObjId = array[0].ToInt();
+                    var fieldObjId = idPosArray[0].ToInt();
                     var xPos = posArray[0].ToInt();
                     var zPos = posArray[1].ToInt();
 
@@ -1290,10 +1290,10 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
 
             if (inDefList.Count > 0)
             {
-                CStoryDef hoge = inDefList[inDefList.Count - 1];
+                CStoryDef lastStoryDef = inDefList[inDefList.Count - 1];
 
-                UserData.StoryPage = hoge.PageNo;
-                UserData.StoryIndex = hoge.PageIndex;
+                UserData.StoryPage = lastStoryDef.PageNo;
+                UserData.StoryIndex = lastStoryDef.PageIndex;
             }
             else
             {
@@ -1916,12 +1916,12 @@ public class CSaveDataManager : CMonoSingleton<CSaveDataManager>
             {
             	return true;
             }
-        	var userData1 = new CUserFieldObjectData();
-    	  	userData1.fieldObjectId = def.Id;
-    	  	userData1.fatigue		= 0f;
-    	  	userData1.level			= 0;
-    	  	userData1.onMap			= false;
-        	userData.SetFieldObjectData(userData1);
+        	var fieldObjData = new CUserFieldObjectData();
+    	  	fieldObjData.fieldObjectId = def.Id;
+    	  	fieldObjData.fatigue		= 0f;
+    	  	fieldObjData.level			= 0;
+    	  	fieldObjData.onMap			= false;
+        	userData.SetFieldObjectData(fieldObjData);
             return (true);
         });
 
