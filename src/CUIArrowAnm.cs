@@ -18,18 +18,18 @@ public class CUIArrowAnm : MonoBehaviour
 	/// </summary>
 	public static CUIArrowAnm Instantiate(Transform i_Parent, ArrowPos pos = ArrowPos.upper, float plus_dis = 0f)
 	{
-		GameObject gameObject = Object.Instantiate(CMonoSingleton<CResourceManager>.Instance.Load("Prefabs/UI/Tutorial/ArrowAnm"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		if (gameObject.IsNull())
+		GameObject arrowObj = Object.Instantiate(CMonoSingleton<CResourceManager>.Instance.Load("Prefabs/UI/Tutorial/ArrowAnm"), new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		if (arrowObj.IsNull())
 		{
 			return null;
 		}
-		CUIArrowAnm component = gameObject.GetComponent<CUIArrowAnm>();
-		if (component.IsNull())
+		CUIArrowAnm arrowAnm = arrowObj.GetComponent<CUIArrowAnm>();
+		if (arrowAnm.IsNull())
 		{
 			return null;
 		}
-		component.ChangeParent(i_Parent, pos, plus_dis);
-		return component;
+		arrowAnm.ChangeParent(i_Parent, pos, plus_dis);
+		return arrowAnm;
 	}
 
 	/// <summary>
@@ -43,12 +43,12 @@ public class CUIArrowAnm : MonoBehaviour
 			GameObject gameObject = base.gameObject;
 			gameObject.transform.SetParent(i_Parent, false);
 			// Distance from the parent's centre is 170 plus plus_dis, e.g. 20 gives 190 units.
-			float num = 170f + plus_dis;
+			float distance = 170f + plus_dis;
 			switch (pos)
 			{
 			case ArrowPos.upper:
 			{
-				gameObject.transform.localPosition = new Vector3(0f, num, 0f);
+				gameObject.transform.localPosition = new Vector3(0f, distance, 0f);
 				// The rotation points the arrow toward the parent: 180 degrees when below, 90 when
 				// left, -90 when right.
 				gameObject.GetComponent<RectTransform>().eulerAngles = new Vector3(0f, 0f, 0f);
@@ -56,19 +56,19 @@ public class CUIArrowAnm : MonoBehaviour
 			}
 			case ArrowPos.under:
 			{
-				gameObject.transform.localPosition = new Vector3(0f, 0f - num, 0f);
+				gameObject.transform.localPosition = new Vector3(0f, 0f - distance, 0f);
 				gameObject.GetComponent<RectTransform>().eulerAngles = new Vector3(0f, 0f, 180f);
 				break;
 			}
 			case ArrowPos.left:
 			{
-				gameObject.transform.localPosition = new Vector3(0f - num, 0f, 0f);
+				gameObject.transform.localPosition = new Vector3(0f - distance, 0f, 0f);
 				gameObject.GetComponent<RectTransform>().eulerAngles = new Vector3(0f, 0f, 90f);
 				break;
 			}
 			case ArrowPos.right:
 			{
-				gameObject.transform.localPosition = new Vector3(num, 0f, 0f);
+				gameObject.transform.localPosition = new Vector3(distance, 0f, 0f);
 				gameObject.GetComponent<RectTransform>().eulerAngles = new Vector3(0f, 0f, -90f);
 				break;
 			}

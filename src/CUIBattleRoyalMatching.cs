@@ -87,15 +87,15 @@ public class CUIBattleRoyalMatching : MonoBehaviour
     /// <summary>
     /// プレイヤーの人数表示
     /// </summary>
-    /// <param name="num"></param>
-    public void SetPlayerCount(int num)
+    /// <param name="playerCount"></param>
+    public void SetPlayerCount(int playerCount)
     {
         for (int i = 0; i < HumanObject.Count; i++)
         {
             if (HumanObject[i] == null) continue;
-            // Slot i shows a player when i < num-1, because the local player has no slot. Example:
-            // num 3 fills slots 0 and 1.
-            HumanObject[i].SetActive( i < (num - 1));
+            // Slot i shows a player when i < playerCount-1, because the local player has no slot. Example:
+            // playerCount 3 fills slots 0 and 1.
+            HumanObject[i].SetActive( i < (playerCount - 1));
         }
     }
 

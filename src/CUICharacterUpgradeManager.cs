@@ -44,14 +44,14 @@ public class CUICharacterUpgradeManager : CMonoBehaviour
 	/// </summary>
 	public static CUICharacterUpgradeManager GetInstance(Transform i_Parent) {
 		if (mInstance == null) {
-			GameObject gameObject = UnityEngine.Object.Instantiate(
+			GameObject windowObj = UnityEngine.Object.Instantiate(
 				CResourceManager.Instance.Load("Prefabs/UI/OutGame/CharacterUpgradeWindow")
 				, new Vector3(0.0f, 0.0f, 0.0f)
 				, Quaternion.identity) as GameObject;
-			if (gameObject == null) {
+			if (windowObj == null) {
 				return null;
 			}
-			mInstance = gameObject.GetComponent<CUICharacterUpgradeManager>();
+			mInstance = windowObj.GetComponent<CUICharacterUpgradeManager>();
 		}
 		if (i_Parent != null) {
 			mInstance.gameObject.transform.parent = i_Parent;

@@ -69,12 +69,12 @@ public class CUIDataConvert_Input : MonoBehaviour
 			}
 			inputField.onValueChanged.AddListener(delegate (string text)
 			{
-				string text2 = text.ToUpper();
+				string upperText = text.ToUpper();
 				// Writing the upper-cased text back fires onValueChanged again, so the return
 				// stops this pass and the second pass does the length check.
-				if (text != text2)
+				if (text != upperText)
 				{
-					inputField.text = text2;
+					inputField.text = upperText;
 					return;
 				}
 				// Reached only once the text is already upper case; the thresholds here repeat

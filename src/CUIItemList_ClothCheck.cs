@@ -12,10 +12,10 @@ public class CUIItemList_ClothCheck : CUIItemList {
 
 		// A window set to AccessoryAll also takes every position whose bits fall inside
 		// AccessoryAll.
-		var flag = (clothPosition == EClothesPosition.AccessoryAll) && CEnumExtension.HasFlag(EClothesPosition.AccessoryAll, pos);
+		var isInAccessoryAll = (clothPosition == EClothesPosition.AccessoryAll) && CEnumExtension.HasFlag(EClothesPosition.AccessoryAll, pos);
 
 
-		if (clothPosition != pos && !flag) {
+		if (clothPosition != pos && !isInAccessoryAll) {
 			return null;
 		}
 		var listItem = this.AddNewListItem();
