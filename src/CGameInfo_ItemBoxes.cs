@@ -1251,8 +1251,8 @@ public class CGameInfo_ItemBoxes : AGameInfoOutGame
 
                             // For example, weight 3, magazine 30, spare 90, pellets 1 and range 50
                             // give "重量：3│ 装填数：30│ 予備弾数：90│ 集弾率：1│ 有効射程距離：50".
-                            string text1 = WEIGHT + Weight + CHARGES + Charges + RESERVE + Reserve + CORECTION_BULLET_RATE + CorectionBallet + RANGE + Range;
-                            mtxt_Data1Value.text = text1;
+                            string data1Text = WEIGHT + Weight + CHARGES + Charges + RESERVE + Reserve + CORECTION_BULLET_RATE + CorectionBallet + RANGE + Range;
+                            mtxt_Data1Value.text = data1Text;
                         }
 
                         EObjectCategory antiType = defWeapon.AntiObjCat;
@@ -1269,10 +1269,10 @@ public class CGameInfo_ItemBoxes : AGameInfoOutGame
                             // label alone.
                             string DegraDed = "";                          //劣化状態
 
-                            string text2 =
+                            string data2Text =
                                 RATE + Rate + BURST + Burst + SPECIALQUALITY + SpecialQualities + DEGRADED + DegraDed;
 
-                            mtxt_Data2Value.text = text2;
+                            mtxt_Data2Value.text = data2Text;
                         }
                         GameObject _itemObj = Instantiate(mGo_ItemBase);
                         _itemObj.transform.SetParent(ContentObj.transform, false);

@@ -404,16 +404,16 @@ public class CInGameHudSubCanvas
             GameObject objGo;
             MonoBehaviour objMb;
             float fDist;
-            foreach (var value in m_ObjInfoDic)
+            foreach (var pair in m_ObjInfoDic)
             {
-                objDamageInfo = value.Value;
+                objDamageInfo = pair.Value;
 
                 objGo = objDamageInfo.gameObject;
                 // Inactive tags are not sorted, so their sibling index is left as it is.
                 if (objGo.activeSelf == false)
                     continue;
 
-                objMb = value.Key as MonoBehaviour;
+                objMb = pair.Key as MonoBehaviour;
                 if (objMb.IsNull())
                     continue;
 

@@ -1095,8 +1095,8 @@ public class CPlayerAnimator : CAnimatorController
 		if (i_eLayer == null) {
 			return false;
 		}
-		int flag = 1 << (int)i_eLayer;
-		if ((i_LayerFlags & flag) == flag) {
+		int layerFlag = 1 << (int)i_eLayer;
+		if ((i_LayerFlags & layerFlag) == layerFlag) {
 			return true;
 		}
 		return false;

@@ -655,30 +655,30 @@ public class CUIAdventure : MonoBehaviour
 
                 if (string.IsNullOrEmpty(comStr) == false)
                 {
-                    string[] tmp;
+                    string[] parts;
                     if (0 <= comStr.IndexOf('>'))
                     {
                         if (0 <= comStr.IndexOf('='))
                         {
-                            tmp = comStr.Split('=');
-                            comStr = tmp[0];
-                            tmp = tmp[1].Split('>');
+                            parts = comStr.Split('=');
+                            comStr = parts[0];
+                            parts = parts[1].Split('>');
                         }
                         else
                         {
-                            tmp = comStr.Split('>');
+                            parts = comStr.Split('>');
                             comStr = string.Empty;
                         }
 
-                        m_CurrentCut.m_LipSync.Set(int.Parse(tmp[0]), float.Parse(tmp[1]));
+                        m_CurrentCut.m_LipSync.Set(int.Parse(parts[0]), float.Parse(parts[1]));
                     }
                     else
                     {
                         if (0 <= comStr.IndexOf('='))
                         {
-                            tmp = comStr.Split('=');
-                            comStr = tmp[0];
-                            m_CurrentCut.m_LipSync.Set(int.Parse(tmp[1]));
+                            parts = comStr.Split('=');
+                            comStr = parts[0];
+                            m_CurrentCut.m_LipSync.Set(int.Parse(parts[1]));
                         }
                     }
                     if (string.IsNullOrEmpty(comStr) == false)
@@ -749,25 +749,25 @@ public class CUIAdventure : MonoBehaviour
         int[] clothesIds = null;
         if (2 < values.Length)
         {
-            string[] tmp = values[2].Split(',');
-            clothesIds = new int[tmp.Length];
-            for (int i = 0; i < tmp.Length; ++i)
+            string[] clothesIdStrs = values[2].Split(',');
+            clothesIds = new int[clothesIdStrs.Length];
+            for (int i = 0; i < clothesIdStrs.Length; ++i)
             {
-                clothesIds[i] = int.Parse(tmp[i]);
+                clothesIds[i] = int.Parse(clothesIdStrs[i]);
             }
         }
 
         bool isActual = true;
-        string[] tmp2 = values[1].Split(',');
-        if( 1 < tmp2.Length )
+        string[] characterStrs = values[1].Split(',');
+        if( 1 < characterStrs.Length )
         {
-            if( 0 <= tmp2[1].IndexOf("virtual"))
+            if( 0 <= characterStrs[1].IndexOf("virtual"))
             {
                 isActual = false;
             }
         }
 
-        action(int.Parse(values[0]), int.Parse(tmp2[0]), isActual, clothesIds);
+        action(int.Parse(values[0]), int.Parse(characterStrs[0]), isActual, clothesIds);
     }
 
     /// <param name="pawnNo"></param>
