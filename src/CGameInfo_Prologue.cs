@@ -51,7 +51,7 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 			this.skipButtonClick = true;
 			// -2 is Unity's SleepTimeout.SystemSetting, which restores the normal sleep set while
 			// loading.
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			CUserTutorialData cUserTutorialData = new CUserTutorialData(CMonoSingleton<CSaveDataManager>.Instance.UserData.GetTutorialData());
 			cUserTutorialData.SetFinish(ETutorialStep.Prologue, true);
 			CMonoSingleton<CSaveDataManager>.Instance.SaveUserDataAsync(delegate(CUserData.EDBResult i_eResult)
@@ -118,7 +118,7 @@ public class CGameInfo_Prologue : AGameInfoOutGame
 	{
 		bool bundle_dl = false;
 		// -1 is SleepTimeout.NeverSleep, so the screen stays awake during the download.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		CMonoSingleton<CResourceManager>.Instance.UnloadAssetBundle(false);
 		this.m_AdditionDataComplete = false;
 		this.StartCoroutine(this.StartTimeText());

@@ -446,7 +446,7 @@ public class CGameInfo_Title : AGameInfoOutGame
 		}
 		// -1 is SleepTimeout.NeverSleep for the download; -2 (SystemSetting) restores it at the
 		// end.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		bool bundle_dl = false;
 		this.AddtionDataProgressActive(true);
 		this.m_AdditionDataComplete = false;
@@ -492,7 +492,7 @@ public class CGameInfo_Title : AGameInfoOutGame
 			yield return null;
 		}
 		this.DrawFlowDebugMsg("Complete Server Data");
-		Screen.sleepTimeout = -2;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		this.m_AdditionDataComplete = true;
 		this.m_AdditionDataC = null;
 		yield break;

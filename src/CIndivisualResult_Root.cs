@@ -377,7 +377,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 		//	引き ggmoney + (Totalメダル)が 99999999を超えない場合は この呼び出しをスキップするように
 		//	メッセージボックスにて以下を表示
 		//	Medalの所持数を超えた分は切り捨てられます。
-		bool IsOvermedal = medal + CMonoSingleton<CSaveDataManager>.Instance.UserData.GMoney > 99999999L;
+		bool IsOvermedal = medal + CMonoSingleton<CSaveDataManager>.Instance.UserData.GMoney > GameDef.MaxGMoney;
 
 		m_MsgWindow.SetMessageText(0, "Medalの所持数を超えた分は切り捨てられます。");
 		m_MsgWindow.ButtonSet = CUICmnMessageWin.EButtonSet.Ok;
@@ -529,7 +529,7 @@ public class CIndivisualResult_Root : MonoBehaviour {
 		// メッセージボックスにて以下を表示
 		// Goldの所持制限を超えた分は切り捨てられます。
 		if (m_GetItems[index].ItemData.RewardType == ERewardItemType.GIFT_GOLD
-			&& (giftGold + CMonoSingleton<CSaveDataManager>.Instance.UserData.RMoney > 99999999L))
+			&& (giftGold + CMonoSingleton<CSaveDataManager>.Instance.UserData.RMoney > GameDef.MaxRMoney))
 		{
 			m_MsgWindow.SetMessageText(0, "Goldの所持制限を超えた分は切り捨てられます。");
 			m_MsgWindow.ButtonSet = CUICmnMessageWin.EButtonSet.Ok;
