@@ -128,7 +128,7 @@ public class CUILoadingGauge : MonoBehaviour
             {
                 // The step is divided by the retry count, so each retry slows the creep. A retry
                 // count of zero would give an infinite or NaN step.
-                this.nowPer = this.nowPer + a / CMonoSingleton<CResourceManager>.Instance.DownLoadRetryCount / (float)diff;
+                this.nowPer = this.nowPer + a / CMonoSingleton<CResourceManager>.Instance.DownLoadRetryCount / diff;
 
                 // The check subtracts the last check time from current time and is skipped while
                 // paused. When it passes, the error dialog opens and this coroutine stops for

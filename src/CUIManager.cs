@@ -18,14 +18,14 @@ public class CUIManager : CMonoSingleton<CUIManager>
         // スマホのサイズは以下のサイトのリストを参考にした
         // http://pocketcolle.com/resolution/
         // 4.7inch(iPhone 6/6s)と同等の画面サイズが１３３４×７５０
-        float resolution = 1334f / (float)Screen.width;
+        float resolution = 1334f / Screen.width;
         // １３３４×７５０よりサイズが大きくならないように
         if (resolution > 1.0f) { resolution = 1.0f; }
         // 少数の画面回転時のサイズ補正の計算方法未調査のため少数点を切り捨て
-        int horizontal = (int)((float)Screen.width * resolution);
+        int horizontal = (int)(Screen.width * resolution);
         // Worked example: a 2668-pixel-wide screen gives rate 0.5, so the new size is 1334 wide
         // and the height is halved the same way; narrower screens keep rate 1 and their own size.
-        int vertical = (int)((float)Screen.height * resolution);
+        int vertical = (int)(Screen.height * resolution);
         Screen.SetResolution(horizontal, vertical, true, 15);
 
         // Other code reads this static rate once Awake has run; it is 1 whenever the screen is

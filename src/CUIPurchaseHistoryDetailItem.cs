@@ -67,7 +67,7 @@ public class CUIPurchaseHistoryDetailItem : CMonoBehaviour
     /// </summary>
     public string KindText(int inHistoryItem)
     {
-        switch ((int)inHistoryItem)
+        switch (inHistoryItem)
         {
             case (int)HistoryItem.OPEN_TREASURE_BOX        : return "トレジャー";
             case (int)HistoryItem.GACHA                    : return "ガチャ";

@@ -541,8 +541,8 @@ public class CUIResult : CMonoBehaviour
         float from, to;
         // Totals are animated as float, so values above about 16.7 million lose precision and the
         // shown numbers may skip.
-        from = (float)(playerExp);
-        to   = (float)(playerExp + battleExp);
+        from = playerExp;
+        to   = playerExp + battleExp;
         Hashtable args = new Hashtable();
         args.Add("from", from);
         args.Add("to", to);
@@ -594,8 +594,8 @@ public class CUIResult : CMonoBehaviour
         m_CharacterResultPanels.m_TXTBattleExp.text = battleExp.ToString();
 
         float from, to;
-        from = (float)(userCharaData.Exp);
-        to   = (float)(userCharaData.Exp + battleExp);
+        from = userCharaData.Exp;
+        to   = userCharaData.Exp + battleExp;
         // The saved character data is replaced with a copy carrying the new exp; the cast to uint
         // truncates any gain above uint range.
         CUserCharacterData newCharaData = new CUserCharacterData(userCharaData);
@@ -627,7 +627,7 @@ public class CUIResult : CMonoBehaviour
 
         // キャラパラメータ定義取得
         ICharacterPerfParams nextCharaParam = charaDef.GetPerfParams(charaLevel + 2);
-        float nextExpThreshold = (float)(nextCharaParam.NecessaryExp);
+        float nextExpThreshold = nextCharaParam.NecessaryExp;
         // The threshold is clamped to at least 1 so the division below never divides by zero.
         if (nextExpThreshold < 1)
         {
@@ -704,7 +704,7 @@ public class CUIResult : CMonoBehaviour
         {
             // The boost factor multiplies and then truncates, e.g. 300 money with a factor of 1.5
             // gives 450, and 1.25 on 101 gives 126.
-            getGMoney = (uint)((float)getGMoney * pp.GetBoostEffectFactor(EBoostEffect.GMoney));
+            getGMoney = (uint)(getGMoney * pp.GetBoostEffectFactor(EBoostEffect.GMoney));
         }
 
         return getGMoney;

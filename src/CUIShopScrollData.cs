@@ -320,7 +320,7 @@ public class CUIShopScrollData : CShopItemDef
             def => {
                 if ( CMonoSingleton<CResourceManager>.Instance.DB.CheckEquipment( (int)def.CharaType, inClothesData ) )
                 {
-                    if ((int)def.CharaType != 0)
+                    if (def.CharaType != 0)
                     {
                         name = def.Name + "専用";
                         return false;
