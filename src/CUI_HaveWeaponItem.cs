@@ -150,8 +150,8 @@ public class CUI_HaveWeaponItem : CUI_NewDispItem
             // TotalHours is used so spans over a day keep counting hours, e.g. 90000 seconds shows
             // as 25:00:00 rather than wrapping.
             int Hour = (int)RepairSpan.TotalHours;
-            int Minute = (int)RepairSpan.Minutes;
-            int Second = (int)RepairSpan.Seconds;
+            int Minute = RepairSpan.Minutes;
+            int Second = RepairSpan.Seconds;
 
             if (m_RepairCostObj != null)
             {

@@ -389,7 +389,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 		}
 		if (defIsNone) // 備品が見このスロットなら
 		{
-			m_CurrentDispCategoryIndex = GetCategoryTabIndex((int)CLOTHES_TYPE_PART_SET_ID); // カテゴリタブを全身に
+			m_CurrentDispCategoryIndex = GetCategoryTabIndex(CLOTHES_TYPE_PART_SET_ID); // カテゴリタブを全身に
 		}
 		
 		if (m_FinishInit)
@@ -1067,7 +1067,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 					
 					// The selected slot is labelled last, so it shows the equipped item whatever
 					// the loops above wrote.
-					m_EquipSlotTabs[(int)m_CurrentSlotIndex].SetMesssageText(i_ClothesDef.Name);
+					m_EquipSlotTabs[m_CurrentSlotIndex].SetMesssageText(i_ClothesDef.Name);
 					
 
 				}
@@ -1134,7 +1134,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 			}
 
 			// 表示してない場合は「なし」
-			m_EquipSlotTabs[(int)m_CurrentSlotIndex].SetMesssageText(CUI_NewCharacterCustom_MenuCostume.COSTUME_NONE_STR);
+			m_EquipSlotTabs[m_CurrentSlotIndex].SetMesssageText(CUI_NewCharacterCustom_MenuCostume.COSTUME_NONE_STR);
 			
 		}
 	}

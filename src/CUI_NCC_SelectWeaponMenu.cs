@@ -861,7 +861,7 @@ public class CUI_NCC_SelectWeaponMenu : CUI_NCC_WeaponMenu, IUIScrollExCategoryM
 
             for( int i = 0; i < m_ScrollCategoryItems.Length; i++ ) {
                 if( m_ScrollCategoryItems[i].m_DefId == (int)m_CurrentDispWeaponCategoryType ) {
-                    m_CategoryTabScrollEx.SetCenter( (CInfiniteScrollExItemBase)m_ScrollCategoryItems[i] );
+                    m_CategoryTabScrollEx.SetCenter( m_ScrollCategoryItems[i] );
                     break;
                 }
             }

@@ -491,10 +491,10 @@ public class CUI_NewCharacterCustom_Character : CMonoBehaviour
 		// wraps around to a huge number instead of going negative.
 		uint nextLevelExp = (perfParamsNext.NecessaryExp - exp);
 		m_expText.text = nextLevelExp.ToString() + "Exp";
-		float fNextLevelReqExp = (float)perfParamsNext.NecessaryExp;
+		float fNextLevelReqExp = perfParamsNext.NecessaryExp;
 		// The fill is total exp over the total needed for the next level, not the progress within
 		// the current level. Example: 150 of 200 gives 0.75.
-		m_ExpBarImage.fillAmount = (float)exp / fNextLevelReqExp;
+		m_ExpBarImage.fillAmount = exp / fNextLevelReqExp;
 		m_HPText.text = string.Format("HP:{0}", (int)perfParams.MaxHealth);
 		m_DefenceText.text = string.Format("防御力:{0}", (int)perfParams.Defense);
 

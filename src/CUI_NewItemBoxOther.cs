@@ -49,7 +49,7 @@ public class CUI_NewItemBoxOther : CMonoBehaviour, IUI_ScrollExTwoItemManager
 	{
 		// Rows hold two plates, so an odd count rounds up: 5 plates give 3 rows, the last with one
 		// plate.
-		return (int)Math.Ceiling((float)m_HaveItemList.Count / 2.0f);
+		return (int)Math.Ceiling(m_HaveItemList.Count / 2.0f);
 	}
 
 
