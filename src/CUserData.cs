@@ -2028,7 +2028,7 @@ public class CUserData
 
         // This is a reference comparison. Passing the live stats object skips the copy, which
         // could otherwise clear its own source.
-        if( (object)m_StatsData != (object)i_Data )
+        if( m_StatsData != i_Data )
         {
             m_StatsData.CopyFrom( i_Data );
 		    m_bStatsDataDirty = true;

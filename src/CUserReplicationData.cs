@@ -433,7 +433,7 @@ public class CUserReplicationData : IUserReplicationData
 	public WeaponSlotInfo GetSlotAfterDataInfo(CPlayerPawn.EWeaponSlot i_Slot )
 	{
 		if ( WeaponSlotInfos != null && WeaponSlotInfos.ContainsKey( i_Slot ) ) {
-			return WeaponSlotInfos[ i_Slot ] as WeaponSlotInfo;
+			return WeaponSlotInfos[ i_Slot ];
 		}
 		else {
 			return null;

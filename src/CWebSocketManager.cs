@@ -1261,7 +1261,7 @@ public class CWebSocketManager : CMonoSingleton<CWebSocketManager>
 
 		for(int i = callbackList.Count - 1; i >= 0; --i)
 		{
-			if(  (object)callbackList[i].m_Object == (object)i_CallbackObj && 
+			if(  callbackList[i].m_Object == i_CallbackObj && 
 				callbackList[i].m_Action == i_Callback )
 			{
 				callbackList.RemoveAt(i);
