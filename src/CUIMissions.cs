@@ -629,52 +629,52 @@ public class CUIMissions : MonoBehaviour
     /// </summary>
     public static int WaitingClaimDaily()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < m_PBMissionResp.Daily.Count; i++)
         {
-            num += isWaitingClaim(m_PBMissionResp.Daily[i].mission_achieved);
+            count += isWaitingClaim(m_PBMissionResp.Daily[i].mission_achieved);
         }
-        return num;
+        return count;
     }
 
     public static int WaitingClaimClan()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < m_PBMissionResp.Clan.Count; i++)
         {
-            num += isWaitingClaim(m_PBMissionResp.Clan[i].mission_achieved);
+            count += isWaitingClaim(m_PBMissionResp.Clan[i].mission_achieved);
         }
-        return num;
+        return count;
     }
 
     public static int WaitingClaimSpecial()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < m_PBMissionResp.Special.Count; i++)
         {
-            num += isWaitingClaim(m_PBMissionResp.Special[i].mission_achieved);
+            count += isWaitingClaim(m_PBMissionResp.Special[i].mission_achieved);
         }
-        return num;
+        return count;
     }
 
     public static int WaitingClaimCharacter()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < m_PBMissionResp.Character.Count; i++)
         {
-            num += isWaitingClaim(m_PBMissionResp.Character[i].mission_achieved);
+            count += isWaitingClaim(m_PBMissionResp.Character[i].mission_achieved);
         }
-        return num;
+        return count;
     }
 
     public static int WaitingClaimWeekly()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < m_PBMissionResp.Weekly.Count; i++)
         {
-            num += isWaitingClaim(m_PBMissionResp.Weekly[i].mission_achieved);
+            count += isWaitingClaim(m_PBMissionResp.Weekly[i].mission_achieved);
         }
-        return num;
+        return count;
     }
 
     /// <summary>
@@ -750,8 +750,8 @@ public class CUIMissions : MonoBehaviour
                 // Daily, Weekly and Clan rewards are requested by the mission's list index, while
                 // Special and Character rewards are requested by mission id, so the value
                 // collected here must match the claim call picked below.
-                bool flag = nowShowTab == NowShowTab.Daily || nowShowTab == NowShowTab.Weekly || nowShowTab == NowShowTab.Clan;
-                list.Add(flag ? nowShowMissionDataList[i].m_IndexNum : nowShowMissionDataList[i].m_MissionId);
+                bool claimByIndex = nowShowTab == NowShowTab.Daily || nowShowTab == NowShowTab.Weekly || nowShowTab == NowShowTab.Clan;
+                list.Add(claimByIndex ? nowShowMissionDataList[i].m_IndexNum : nowShowMissionDataList[i].m_MissionId);
             }
         }
         if (list.Count <= 0)
@@ -816,35 +816,35 @@ public class CUIMissions : MonoBehaviour
             if (result != null && result.status == PBMissionTotalRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
-                bool flag = false;
-                bool flag2 = false;
+                bool hasReceiveBoxItem = false;
+                bool hasFailedItem = false;
                 // Per-item outcome: receive-box items raise one flag, the three error statuses
                 // raise another, and only plain SUCCESS items are written into local user data.
                 // Any other status falls through all branches and is ignored.
-                for (int num2 = 0; num2 < result.RewardsList.Count; num2++)
+                for (int rewardIndex = 0; rewardIndex < result.RewardsList.Count; rewardIndex++)
                 {
-                    PBMissionTotalRewardResp.RewardItem.Status status = result.RewardsList[num2].status;
+                    PBMissionTotalRewardResp.RewardItem.Status status = result.RewardsList[rewardIndex].status;
                     if (status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX)
                     {
-                        flag = true;
+                        hasReceiveBoxItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionTotalRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[num2].status == PBMissionTotalRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[num2].status == PBMissionTotalRewardResp.RewardItem.Status.FAILURE)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionTotalRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[rewardIndex].status == PBMissionTotalRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[rewardIndex].status == PBMissionTotalRewardResp.RewardItem.Status.FAILURE)
                     {
-                        flag2 = true;
+                        hasFailedItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS)
                     {
-                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[num2].ItemType, result.RewardsList[num2].ItemId, result.RewardsList[num2].Num);
+                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[rewardIndex].ItemType, result.RewardsList[rewardIndex].ItemId, result.RewardsList[rewardIndex].Num);
                     }
                 }
-                if (flag)
+                if (hasReceiveBoxItem)
                 {
                     messageText += "\n所持制限を超えたものは受け取りボックスに送られました。";
                     // When anything went to the receive box the bulk button is disabled until the
                     // tab is rebuilt.
                     m_AllRecieveButton.interactable = false;
                 }
-                if (flag2)
+                if (hasFailedItem)
                 {
                     messageText += "\n一部の受取に失敗しました。\n通信状態の良いところでやり直してください";
                 }
@@ -865,28 +865,28 @@ public class CUIMissions : MonoBehaviour
                 m_UICmnMsgWin.Close(delegate
                 {
                     m_UICmnMsgWin.IsVisible = false;
-                    List<ICharacterDef> list = new List<ICharacterDef>();
-                    int num3 = 0;
+                    List<ICharacterDef> charaDefList = new List<ICharacterDef>();
+                    int addExp = 0;
                     // Runs after the message window closes. Type 9 amounts are summed, e.g. two
                     // entries of 50 and 30 give 80, and type 98 items are looked up as character
                     // definitions to show.
-                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
+                    for (int rewardIndex = 0; result != null && rewardIndex < result.RewardsList.Count; rewardIndex++)
                     {
-                        PBMissionTotalRewardResp.RewardItem rewardItem = result.RewardsList[num4];
+                        PBMissionTotalRewardResp.RewardItem rewardItem = result.RewardsList[rewardIndex];
                         if (rewardItem.status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
                         {
-                            num3 += rewardItem.Num;
+                            addExp += rewardItem.Num;
                         }
                         if (rewardItem.status == PBMissionTotalRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 98)
                         {
                             ICharacterDef characterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(rewardItem.ItemId);
-                            list.Add(characterDef);
+                            charaDefList.Add(characterDef);
                         }
                     }
                     // With unlocked characters, the story panel opens first, then the character
                     // panel, and character info is synced to the server before the level-up check;
                     // otherwise only the level-up check runs when there is an amount to add.
-                    if (list.Count > 0)
+                    if (charaDefList.Count > 0)
                     {
                         storyUnlockPanel.Open(new List<string>
                     {
@@ -896,16 +896,16 @@ public class CUIMissions : MonoBehaviour
                         characterUnlockPanel.Open(delegate
                         {
                             CMonoSingleton<CSaveDataManager>.Instance.SrvSyncC_CharacterInfo(ESrvSyncOp.Update);
-                            if (num3 > 0)
+                            if (addExp > 0)
                             {
-                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                             }
-                        }, list);
+                        }, charaDefList);
                     });
                     }
-                    else if (num3 > 0)
+                    else if (addExp > 0)
                     {
-                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                     }
                 });
             });
@@ -956,31 +956,31 @@ public class CUIMissions : MonoBehaviour
             if (result != null && result.status == PBMissionDailyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
-                bool flag = false;
-                bool flag2 = false;
-                for (int num2 = 0; num2 < result.RewardsList.Count; num2++)
+                bool hasReceiveBoxItem = false;
+                bool hasFailedItem = false;
+                for (int rewardIndex = 0; rewardIndex < result.RewardsList.Count; rewardIndex++)
                 {
-                    PBMissionDailyRewardResp.RewardItem rewardItem = result.RewardsList[num2];
-                    PBMissionDailyRewardResp.RewardItem.Status status = result.RewardsList[num2].status;
+                    PBMissionDailyRewardResp.RewardItem rewardItem = result.RewardsList[rewardIndex];
+                    PBMissionDailyRewardResp.RewardItem.Status status = result.RewardsList[rewardIndex].status;
                     if (status == PBMissionDailyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX)
                     {
-                        flag = true;
+                        hasReceiveBoxItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionDailyRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[num2].status == PBMissionDailyRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[num2].status == PBMissionDailyRewardResp.RewardItem.Status.FAILURE)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionDailyRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[rewardIndex].status == PBMissionDailyRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[rewardIndex].status == PBMissionDailyRewardResp.RewardItem.Status.FAILURE)
                     {
-                        flag2 = true;
+                        hasFailedItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionDailyRewardResp.RewardItem.Status.SUCCESS)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionDailyRewardResp.RewardItem.Status.SUCCESS)
                     {
-                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[num2].ItemType, result.RewardsList[num2].ItemId, result.RewardsList[num2].Num);
+                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[rewardIndex].ItemType, result.RewardsList[rewardIndex].ItemId, result.RewardsList[rewardIndex].Num);
                     }
                 }
-                if (flag)
+                if (hasReceiveBoxItem)
                 {
                     messageText += "\n所持制限を超えたものは受け取りボックスに送られました。";
                     m_AllRecieveButton.interactable = false;
                 }
-                if (flag2)
+                if (hasFailedItem)
                 {
                     messageText += "\n一部の受取に失敗しました。\n通信状態の良いところでやり直してください";
                 }
@@ -1000,18 +1000,18 @@ public class CUIMissions : MonoBehaviour
                     m_UICmnMsgWin.IsVisible = false;
                     // Daily rewards show no character unlock; only the type 9 total is summed for
                     // the level-up check.
-                    int num3 = 0;
-                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
+                    int addExp = 0;
+                    for (int rewardIndex = 0; result != null && rewardIndex < result.RewardsList.Count; rewardIndex++)
                     {
-                        PBMissionDailyRewardResp.RewardItem rewardItem = result.RewardsList[num4];
+                        PBMissionDailyRewardResp.RewardItem rewardItem = result.RewardsList[rewardIndex];
                         if (rewardItem.status == PBMissionDailyRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
                         {
-                            num3 += rewardItem.Num;
+                            addExp += rewardItem.Num;
                         }
                     }
-                    if (num3 > 0)
+                    if (addExp > 0)
                     {
-                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                     }
                 });
             });
@@ -1060,30 +1060,30 @@ public class CUIMissions : MonoBehaviour
             if (result != null && result.status == PBMissionCharacterRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
-                bool flag = false;
-                bool flag2 = false;
-                for (int num2 = 0; num2 < result.RewardsList.Count; num2++)
+                bool hasReceiveBoxItem = false;
+                bool hasFailedItem = false;
+                for (int rewardIndex = 0; rewardIndex < result.RewardsList.Count; rewardIndex++)
                 {
-                    PBMissionCharacterRewardResp.RewardItem.Status status = result.RewardsList[num2].status;
+                    PBMissionCharacterRewardResp.RewardItem.Status status = result.RewardsList[rewardIndex].status;
                     if (status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX)
                     {
-                        flag = true;
+                        hasReceiveBoxItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionCharacterRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[num2].status == PBMissionCharacterRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[num2].status == PBMissionCharacterRewardResp.RewardItem.Status.FAILURE)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionCharacterRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[rewardIndex].status == PBMissionCharacterRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[rewardIndex].status == PBMissionCharacterRewardResp.RewardItem.Status.FAILURE)
                     {
-                        flag2 = true;
+                        hasFailedItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS)
                     {
-                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[num2].ItemType, result.RewardsList[num2].ItemId, result.RewardsList[num2].Num);
+                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[rewardIndex].ItemType, result.RewardsList[rewardIndex].ItemId, result.RewardsList[rewardIndex].Num);
                     }
                 }
-                if (flag)
+                if (hasReceiveBoxItem)
                 {
                     messageText += "\n所持制限を超えたものは受け取りボックスに送られました。";
                     m_AllRecieveButton.interactable = false;
                 }
-                if (flag2)
+                if (hasFailedItem)
                 {
                     messageText += "\n一部の受取に失敗しました。\n通信状態の良いところでやり直してください";
                 }
@@ -1102,22 +1102,22 @@ public class CUIMissions : MonoBehaviour
                 m_UICmnMsgWin.Close(delegate
                 {
                     m_UICmnMsgWin.IsVisible = false;
-                    List<ICharacterDef> list = new List<ICharacterDef>();
-                    int num3 = 0;
-                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
+                    List<ICharacterDef> charaDefList = new List<ICharacterDef>();
+                    int addExp = 0;
+                    for (int rewardIndex = 0; result != null && rewardIndex < result.RewardsList.Count; rewardIndex++)
                     {
-                        PBMissionCharacterRewardResp.RewardItem rewardItem = result.RewardsList[num4];
+                        PBMissionCharacterRewardResp.RewardItem rewardItem = result.RewardsList[rewardIndex];
                         if (rewardItem.status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
                         {
-                            num3 += rewardItem.Num;
+                            addExp += rewardItem.Num;
                         }
                         if (rewardItem.status == PBMissionCharacterRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 98)
                         {
                             ICharacterDef characterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(rewardItem.ItemId);
-                            list.Add(characterDef);
+                            charaDefList.Add(characterDef);
                         }
                     }
-                    if (list.Count > 0)
+                    if (charaDefList.Count > 0)
                     {
                         storyUnlockPanel.Open(new List<string>
                     {
@@ -1127,16 +1127,16 @@ public class CUIMissions : MonoBehaviour
                         characterUnlockPanel.Open(delegate
                         {
                             CMonoSingleton<CSaveDataManager>.Instance.SrvSyncC_CharacterInfo(ESrvSyncOp.Update);
-                            if (num3 > 0)
+                            if (addExp > 0)
                             {
-                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                             }
-                        }, list);
+                        }, charaDefList);
                     });
                     }
-                    else if (num3 > 0)
+                    else if (addExp > 0)
                     {
-                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                     }
                 });
             });
@@ -1185,30 +1185,30 @@ public class CUIMissions : MonoBehaviour
             if (result != null && result.status == PBMissionWeeklyRewardResp.Status.SUCCESS && result.RewardsList != null && result.RewardsList.Count > 0)
             {
                 messageText = "ミッション達成報酬を獲得しました。";
-                bool flag = false;
-                bool flag2 = false;
-                for (int num2 = 0; num2 < result.RewardsList.Count; num2++)
+                bool hasReceiveBoxItem = false;
+                bool hasFailedItem = false;
+                for (int rewardIndex = 0; rewardIndex < result.RewardsList.Count; rewardIndex++)
                 {
-                    PBMissionWeeklyRewardResp.RewardItem.Status status = result.RewardsList[num2].status;
+                    PBMissionWeeklyRewardResp.RewardItem.Status status = result.RewardsList[rewardIndex].status;
                     if (status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS_IS_RECEIVE_BOX)
                     {
-                        flag = true;
+                        hasReceiveBoxItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionWeeklyRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[num2].status == PBMissionWeeklyRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[num2].status == PBMissionWeeklyRewardResp.RewardItem.Status.FAILURE)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionWeeklyRewardResp.RewardItem.Status.ERROR_MISSION_NOT_ACHIEVED || result.RewardsList[rewardIndex].status == PBMissionWeeklyRewardResp.RewardItem.Status.ERROR_REWARD_RECEIVED || result.RewardsList[rewardIndex].status == PBMissionWeeklyRewardResp.RewardItem.Status.FAILURE)
                     {
-                        flag2 = true;
+                        hasFailedItem = true;
                     }
-                    else if (result.RewardsList[num2].status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS)
+                    else if (result.RewardsList[rewardIndex].status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS)
                     {
-                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[num2].ItemType, result.RewardsList[num2].ItemId, result.RewardsList[num2].Num);
+                        CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(result.RewardsList[rewardIndex].ItemType, result.RewardsList[rewardIndex].ItemId, result.RewardsList[rewardIndex].Num);
                     }
                 }
-                if (flag)
+                if (hasReceiveBoxItem)
                 {
                     messageText += "\n所持制限を超えたものは受け取りボックスに送られました。";
                     m_AllRecieveButton.interactable = false;
                 }
-                if (flag2)
+                if (hasFailedItem)
                 {
                     messageText += "\n一部の受取に失敗しました。\n通信状態の良いところでやり直してください";
                 }
@@ -1225,22 +1225,22 @@ public class CUIMissions : MonoBehaviour
                 m_UICmnMsgWin.Close(delegate
                 {
                     m_UICmnMsgWin.IsVisible = false;
-                    List<ICharacterDef> list = new List<ICharacterDef>();
-                    int num3 = 0;
-                    for (int num4 = 0; result != null && num4 < result.RewardsList.Count; num4++)
+                    List<ICharacterDef> charaDefList = new List<ICharacterDef>();
+                    int addExp = 0;
+                    for (int rewardIndex = 0; result != null && rewardIndex < result.RewardsList.Count; rewardIndex++)
                     {
-                        PBMissionWeeklyRewardResp.RewardItem rewardItem = result.RewardsList[num4];
+                        PBMissionWeeklyRewardResp.RewardItem rewardItem = result.RewardsList[rewardIndex];
                         if (rewardItem.status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 9)
                         {
-                            num3 += rewardItem.Num;
+                            addExp += rewardItem.Num;
                         }
                         if (rewardItem.status == PBMissionWeeklyRewardResp.RewardItem.Status.SUCCESS && rewardItem.ItemType == 98)
                         {
                             ICharacterDef characterDef = CMonoSingleton<CResourceManager>.Instance.DB.GetCharacterDef(rewardItem.ItemId);
-                            list.Add(characterDef);
+                            charaDefList.Add(characterDef);
                         }
                     }
-                    if (list.Count > 0)
+                    if (charaDefList.Count > 0)
                     {
                         storyUnlockPanel.Open(new List<string>
                     {
@@ -1250,16 +1250,16 @@ public class CUIMissions : MonoBehaviour
                         characterUnlockPanel.Open(delegate
                         {
                             CMonoSingleton<CSaveDataManager>.Instance.SrvSyncC_CharacterInfo(ESrvSyncOp.Update);
-                            if (num3 > 0)
+                            if (addExp > 0)
                             {
-                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                                StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                             }
-                        }, list);
+                        }, charaDefList);
                     });
                     }
-                    else if (num3 > 0)
+                    else if (addExp > 0)
                     {
-                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)num3));
+                        StartCoroutine(LevelupCheckSequence(nowExp, (ulong)addExp));
                     }
                 });
             });
