@@ -656,7 +656,7 @@ public class CUISoundTest : AUIScene
         }
         else
         {
-            bool flag = true;
+            bool result = true;
 
             // Holding Q while pressing a sound effect that is playing stops it instead of playing
             // another instance.
@@ -666,18 +666,18 @@ public class CUISoundTest : AUIScene
                 {
                     CMonoSingleton<CAdxManager>.Instance.StopSE(cueId);
 
-                    flag = false;
+                    result = false;
                 }
             }
 
-            if (!flag)
+            if (!result)
             {
                 return;
             }
 
             if (m_Use3dPositioning)
             {
-                flag = CMonoSingleton<CAdxManager>.Instance.PlaySE3D(m_seParent,
+                result = CMonoSingleton<CAdxManager>.Instance.PlaySE3D(m_seParent,
                                                 cueId,
                                                 GetPlaySound3dPosition(),
                                                  this.gameObject,
@@ -686,13 +686,13 @@ public class CUISoundTest : AUIScene
             }
             else
             {
-                flag = CMonoSingleton<CAdxManager>.Instance.PlaySE(cueId,
+                result = CMonoSingleton<CAdxManager>.Instance.PlaySE(cueId,
                                                 this.gameObject,
                                                 CallBack_PlayEnd
                                                 );
             }
 
-            if (!flag)
+            if (!result)
             {
                 return;
             }
@@ -1009,7 +1009,7 @@ public class CUISoundTest : AUIScene
     {
         m_loopFilter.onValueChanged.AddListener
         (
-            flag =>
+            i_IsOn =>
             {
                 this.OnValueChange_LoopFilter();
             }
@@ -1051,12 +1051,12 @@ public class CUISoundTest : AUIScene
     {
         if (changeToggle.isOn)
         {
-            int num = System.Convert.ToInt32(changeToggle.name);
+            int horizontalNum = System.Convert.ToInt32(changeToggle.name);
             // The list is re-sorted only when the column count actually changes. This also skips
             // the call made when a toggle turns off.
-            if (m_horizontalNum != num)
+            if (m_horizontalNum != horizontalNum)
             {
-                m_horizontalNum = num;
+                m_horizontalNum = horizontalNum;
                 this.SetSortType();
             }
         }

@@ -197,7 +197,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
                                     m_CUIBuyWindowController.gameObject.SetActive(true);
                                     if (!CUIBuyWindowController.IsCommonErrorCheck(i_Result, m_CUIBuyWindowController.GetCmnMessageWin()))
                                     {
-				                        bool flag = false;
+				                        bool isSuccess = false;
 				                        string resultStatus = string.Empty;
 				                        PBWeaponRepairResp castPbObj = i_pbRespObj as PBWeaponRepairResp;
 				                        if (castPbObj == null)
@@ -210,13 +210,13 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 
 					                        if (castPbObj.status == PBWeaponRepairResp.Status.SUCCESS)
 					                        {
-						                        flag = true;
+						                        isSuccess = true;
 					                        }
                                         }
 
                                         // Local repair state changes only when the reply is a
                                         // repair response with SUCCESS.
-                                        if (flag)
+                                        if (isSuccess)
                                         {
                                             ApplyUI_StartRepair(i_Item, castPbObj);
                                         }
@@ -262,7 +262,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 		m_CUIBuyWindowController.gameObject.SetActive(true);
 		if (!CUIBuyWindowController.IsCommonErrorCheck(i_Result, m_CUIBuyWindowController.GetCmnMessageWin()))
 		{
-			bool flag = false;
+			bool isSuccess = false;
 			string resultStatus = string.Empty;
 			PBWeaponRepairReceiptResp castPbObj = i_pbRespObj as PBWeaponRepairReceiptResp;
 			if (castPbObj == null)
@@ -275,20 +275,20 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 
 				if (castPbObj.status == PBWeaponRepairReceiptResp.Status.SUCCESS)
 				{
-					flag = true;
+					isSuccess = true;
 				}
 			}
 			// 複数IDの場合は成否をみるように.
 			if( castPbObj != null && castPbObj.RepaireReceipts != null ) {
 				foreach(var item in castPbObj.RepaireReceipts) {
 					if( item.status != PBWeaponRepairReceiptResp.RepairReceipt.Status.SUCCESS ) {
-						flag = false;
+						isSuccess = false;
 						break;
 					}
 				}
 			}
 
-			if (flag)
+			if (isSuccess)
 			{
 				Apply_GetRepairEndWeapon(i_Item);
 			}
@@ -326,7 +326,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 		m_CUIBuyWindowController.gameObject.SetActive(true);
 		if (!CUIBuyWindowController.IsCommonErrorCheck(i_Result, m_CUIBuyWindowController.GetCmnMessageWin()))
 		{
-			bool flag = false;
+			bool isSuccess = false;
 			string resultStatus = string.Empty;
 			PBWeaponSpeedRepairResp castPbObj = i_pbRespObj as PBWeaponSpeedRepairResp;
 			if (castPbObj == null)
@@ -339,11 +339,11 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 
 				if (castPbObj.status == PBWeaponSpeedRepairResp.Status.SUCCESS)
 				{
-					flag = true;
+					isSuccess = true;
 				}
 			}
 
-			if (flag)
+			if (isSuccess)
 			{
 				ApplyUI_SetRepairNowFinish(i_Item);
 			}
@@ -383,14 +383,14 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 
 	protected static void SetEquipWeapon(int i_CharacterId, int i_SlotIndex, long i_WeaponBelongingId, MonoBehaviour i_GameObject, CUICmnMessageWin i_CmnMessageWin, Action<bool> i_FinishAction)
 	{
-		bool flag = false; ;
+		bool isSuccess = false; ;
 
 		ECharacter characterType = CMonoSingleton<CResourceManager>.Instance.DB.ChatacterIdToType(i_CharacterId);
 
 		// An unknown character id reports failure at once without sending anything.
 		if (characterType == ECharacter.Unknown)
 		{
-			if (i_FinishAction != null) i_FinishAction(flag);
+			if (i_FinishAction != null) i_FinishAction(isSuccess);
 			return;
 		}
 		CUserCharacterData newCharacterData = new CUserCharacterData(CMonoSingleton<CSaveDataManager>.Instance.UserData.GetCharacterData(i_CharacterId));
@@ -402,8 +402,8 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 		if( AGameInfo.Current.IsTutorialMode ) {
 			CMonoSingleton<CSaveDataManager>.Instance.UserData.SetCharacterData(newCharacterData);
 			CMonoSingleton<CSaveDataManager>.Instance.SaveUserData();
-			flag = true;
-			if (i_FinishAction != null) i_FinishAction(flag);
+			isSuccess = true;
+			if (i_FinishAction != null) i_FinishAction(isSuccess);
 		}
 		else {
 			PBCustomizeWeapon pb = new PBCustomizeWeapon();
@@ -440,13 +440,13 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 							switch (castPbObj.status)
 							{
 								case PBCustomizeWeaponResp.Status.SUCCESS:
-									flag = true;
+									isSuccess = true;
 									break;
 							}
 						}
 						// Local data is saved only on SUCCESS; any other status shows the common
 						// error window.
-						if (flag)
+						if (isSuccess)
 						{
 							CMonoSingleton<CSaveDataManager>.Instance.UserData.SetCharacterData(newCharacterData);
 							CMonoSingleton<CSaveDataManager>.Instance.SaveUserData();
@@ -460,7 +460,7 @@ public class CUI_NCC_WeaponMenu : CMonoBehaviour
 
 						// The finish callback runs after local data is saved. It does not run when
 						// IsCommonErrorCheck has already handled the error.
-						if (i_FinishAction != null) i_FinishAction(flag);
+						if (i_FinishAction != null) i_FinishAction(isSuccess);
 					}
 				}
 				, EWebSockSelect.Request
