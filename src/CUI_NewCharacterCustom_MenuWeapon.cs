@@ -101,18 +101,18 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 		/// </summary>
 		public float GetBreakDegree(bool i_AscendingOrderFlag)
 		{
-			float num = -1f;
+			float breakDegree = -1f;
 			if (m_UserWeaponData != null)
 			{
-				num = ((!(Params.Durability > 0f)) ? 100f : (100f - m_UserWeaponData.Fatigue / Params.Durability * 100f));
+				breakDegree = ((!(Params.Durability > 0f)) ? 100f : (100f - m_UserWeaponData.Fatigue / Params.Durability * 100f));
 			}
 			else
 			{
 				// Unowned entries get 101 or -1 so they sort after every owned entry whichever way
 				// the list is ordered.
-				num = ((!i_AscendingOrderFlag) ? (-1f) : 101f);
+				breakDegree = ((!i_AscendingOrderFlag) ? (-1f) : 101f);
 			}
-			return num;
+			return breakDegree;
 		}
 	}
 
@@ -126,11 +126,11 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 
 	public CUI_HaveWeaponItem GetItem(CPlayerPawn.EWeaponSlot i_Slot)
 	{
-		foreach (CUI_HaveWeaponItem m_Item in m_ItemList)
+		foreach (CUI_HaveWeaponItem item in m_ItemList)
 		{
-			if (m_Item.GetSot() == i_Slot)
+			if (item.GetSot() == i_Slot)
 			{
-				return m_Item;
+				return item;
 			}
 		}
 		return null;
@@ -165,8 +165,7 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 			}
 			else
 			{
-				int num = 0;
-				weaponId = num;
+				weaponId = 0;
 			}
 			m_CurrentWeaponDataList.Add(new CDispWeaponData(weaponId, weaponData, 0));
 		}
@@ -174,10 +173,10 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 		{
 			m_ItemList[j].gameObject.SetActive(false);
 		}
-		// num2 adds up the weight of equipped weapons; num3 holds the first locked slot index,
+		// totalWeight adds up the weight of equipped weapons; firstLockedSlotIndex holds the first locked slot index,
 		// -999 until one is found.
-		int num2 = 0;
-		int num3 = -999;
+		int totalWeight = 0;
+		int firstLockedSlotIndex = -999;
 		for (int k = 0; k < m_CurrentWeaponDataList.Count; k++)
 		{
 			m_ItemList[k].SlotButtonEnable();
@@ -187,7 +186,7 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 				if (weaponDef != null)
 				{
 					m_ItemList[k].Set_CharacterCustomTop((CPlayerPawn.EWeaponSlot)k, weaponDef, m_CurrentWeaponDataList[k].m_UserWeaponData);
-					num2 += weaponDef.Weight;
+					totalWeight += weaponDef.Weight;
 				}
 				else
 				{
@@ -198,11 +197,11 @@ public class CUI_NewCharacterCustom_MenuWeapon : CMonoBehaviour
 			{
 				// Only the first slot past the unlocked count keeps its button; later locked slots
 				// are disabled.
-				if (num3 >= 0)
+				if (firstLockedSlotIndex >= 0)
 				{
 					m_ItemList[k].SlotButtonDisable();
 				}
-				num3 = ((num3 >= 0) ? num3 : k);
+				firstLockedSlotIndex = ((firstLockedSlotIndex >= 0) ? firstLockedSlotIndex : k);
 				m_ItemList[k].Set_Empty((CPlayerPawn.EWeaponSlot)k);
 			}
 			m_ItemList[k].gameObject.SetActive(true);

@@ -186,12 +186,12 @@ public class CUI_NewItemBoxWeapon : CUI_NCC_WeaponMenu, IUIScrollExCategoryManag
     {
         // Each scroll row holds two weapons; row 3 reads entries 6 and 7, and o_Data2 stays null
         // when the list has an odd count.
-        var hoge = i_Index * 2;
-        o_Data1 = m_DispWeaponList[hoge];
+        var firstIndex = i_Index * 2;
+        o_Data1 = m_DispWeaponList[firstIndex];
         o_Data2 = null;
-        if (hoge + 1 < m_DispWeaponList.Count)
+        if (firstIndex + 1 < m_DispWeaponList.Count)
         {
-            o_Data2 = m_DispWeaponList[hoge + 1];
+            o_Data2 = m_DispWeaponList[firstIndex + 1];
         }
     }
 
@@ -355,11 +355,11 @@ public class CUI_NewItemBoxWeapon : CUI_NCC_WeaponMenu, IUIScrollExCategoryManag
 		//ソート
 		OnValueChange_Sort(false);
 
-        foreach(var hoge in m_ScrollExViewList)
+        foreach(var item in m_ScrollExViewList)
         {
             // Exactly one category view stays enabled, the one for the displayed category, so only
             // it drives the scroll.
-            hoge.enabled = hoge.GetEWeaponType() == m_CurrentDispWeaponCategoryType;
+            item.enabled = item.GetEWeaponType() == m_CurrentDispWeaponCategoryType;
         }
 
 
@@ -407,9 +407,9 @@ public class CUI_NewItemBoxWeapon : CUI_NCC_WeaponMenu, IUIScrollExCategoryManag
         m_ScrollExViewList.Add(m_ScrollEx.gameObject.AddComponent<CUI_NCC_SelectWeaponScrollExItemView_SubmachineGun>());		//6	
         m_ScrollExViewList.Add(m_ScrollEx.gameObject.AddComponent<CUI_NCC_SelectWeaponScrollExItemView_Etc>());                //7
 
-        foreach (var hoge in m_ScrollExViewList) {
-            hoge.SetSelectWeaponMenu(this);
-            hoge.enabled = hoge.GetEWeaponType() == m_CurrentDispWeaponCategoryType;
+        foreach (var item in m_ScrollExViewList) {
+            item.SetSelectWeaponMenu(this);
+            item.enabled = item.GetEWeaponType() == m_CurrentDispWeaponCategoryType;
         }
         m_ScrollEx.gameObject.AddComponent<CUI_HaveTwoItemScrollExItemView>();
         m_ScrollEx.enabled = true;
