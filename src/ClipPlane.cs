@@ -32,12 +32,12 @@ public class ClipPlane
 		public Vertice(Vector2 uv, Vertice v1, Vertice v2, int uvIndex = 0)
 		{
 			m_UV = new Vector2[4];
-			Vector2 vector = v2.m_UV[uvIndex] - v1.m_UV[uvIndex];
-			float num = vector.magnitude;
-			Vector2 vector2 = vector / num;
+			Vector2 edge = v2.m_UV[uvIndex] - v1.m_UV[uvIndex];
+			float edgeLength = edge.magnitude;
+			Vector2 edgeDirection = edge / edgeLength;
 			// Projects uv onto the edge and clamps it to a 0..1 fraction. For an edge from (0,0)
 			// to (2,0) and uv (0.5,0.3), the fraction is 0.5/2 = 0.25.
-			float num2 = Mathf.Clamp(Vector3.Dot(uv - v1.m_UV[uvIndex], vector2), 0f, num) / num;
+			float fraction = Mathf.Clamp(Vector3.Dot(uv - v1.m_UV[uvIndex], edgeDirection), 0f, edgeLength) / edgeLength;
 			for (int i = 0; i < 4; i++)
 			{
 				if (uvIndex == i)
@@ -46,13 +46,13 @@ public class ClipPlane
 				}
 				else
 				{
-					m_UV[i] = Vector2.Lerp(v1.m_UV[i], v2.m_UV[i], num2);
+					m_UV[i] = Vector2.Lerp(v1.m_UV[i], v2.m_UV[i], fraction);
 				}
 			}
-			m_Vertex = Vector3.Lerp(v1.vertex, v2.vertex, num2);
-			m_Normal = Vector3.Lerp(v1.m_Normal, v2.m_Normal, num2).normalized;
-			m_Tangent = Vector4.Lerp(v1.m_Tangent, v2.m_Tangent, num2);
-			m_Color = Color32.Lerp(v1.m_Color, v2.m_Color, num2);
+			m_Vertex = Vector3.Lerp(v1.vertex, v2.vertex, fraction);
+			m_Normal = Vector3.Lerp(v1.m_Normal, v2.m_Normal, fraction).normalized;
+			m_Tangent = Vector4.Lerp(v1.m_Tangent, v2.m_Tangent, fraction);
+			m_Color = Color32.Lerp(v1.m_Color, v2.m_Color, fraction);
 		}
 
 		/// <summary>
@@ -86,18 +86,18 @@ public class ClipPlane
 		public Vertice(Vector3 vert, Vertice v1, Vertice v2)
 		{
 			m_Vertex = vert;
-			Vector3 vector = v2.m_Vertex - v1.m_Vertex;
-			float num = vector.magnitude;
-			Vector3 vector2 = vector / num;
-			float num2 = Mathf.Clamp(Vector3.Dot(vert - v1.m_Vertex, vector2), 0f, num) / num;
+			Vector3 edge = v2.m_Vertex - v1.m_Vertex;
+			float edgeLength = edge.magnitude;
+			Vector3 edgeDirection = edge / edgeLength;
+			float fraction = Mathf.Clamp(Vector3.Dot(vert - v1.m_Vertex, edgeDirection), 0f, edgeLength) / edgeLength;
 			m_UV = new Vector2[4];
 			for (int i = 0; i < 4; i++)
 			{
-				m_UV[i] = Vector2.Lerp(v1.m_UV[i], v2.m_UV[i], num2);
+				m_UV[i] = Vector2.Lerp(v1.m_UV[i], v2.m_UV[i], fraction);
 			}
-			m_Normal = Vector3.Lerp(v1.m_Normal, v2.m_Normal, num2).normalized;
-			m_Tangent = Vector4.Lerp(v1.m_Tangent, v2.m_Tangent, num2);
-			m_Color = Color32.Lerp(v1.m_Color, v2.m_Color, num2);
+			m_Normal = Vector3.Lerp(v1.m_Normal, v2.m_Normal, fraction).normalized;
+			m_Tangent = Vector4.Lerp(v1.m_Tangent, v2.m_Tangent, fraction);
+			m_Color = Color32.Lerp(v1.m_Color, v2.m_Color, fraction);
 		}
 
 		public Vertice(Vector3 vert)
@@ -177,10 +177,10 @@ public class ClipPlane
 	/// </summary>
 	public Vector3 ComputerIntersection(Vector3 a, Vector3 b)
 	{
-		Vector3 vector = b - a;
-		float num = Vector3.Dot(m_Normal, a);
-		float num2 = Vector3.Dot(m_Normal, vector);
-		return a + (m_Distance - num) / num2 * vector;
+		Vector3 segment = b - a;
+		float startDot = Vector3.Dot(m_Normal, a);
+		float segmentDot = Vector3.Dot(m_Normal, segment);
+		return a + (m_Distance - startDot) / segmentDot * segment;
 	}
 
 	/// <summary>
@@ -189,36 +189,36 @@ public class ClipPlane
 	/// </summary>
 	public static List<Vector3> ClipPolygon(Vector3[] subjectPolygon, ClipPlane[] boxPlanes)
 	{
-		List<Vector3> list = new List<Vector3>(subjectPolygon);
+		List<Vector3> outputList = new List<Vector3>(subjectPolygon);
 		foreach (ClipPlane clipPlane in boxPlanes)
 		{
-			List<Vector3> list2 = new List<Vector3>(list);
-			list.Clear();
+			List<Vector3> inputList = new List<Vector3>(outputList);
+			outputList.Clear();
 			// Starting from the last vertex makes the closing edge, last to first, get tested too.
-			Vector3 p = list2[list2.Count - 1];
-			foreach (Vector3 item in list2)
+			Vector3 p = inputList[inputList.Count - 1];
+			foreach (Vector3 item in inputList)
 			{
 				if (clipPlane.isInside(item))
 				{
 					if (!clipPlane.isInside(p))
 					{
-						list.Add(clipPlane.ComputerIntersection(p, item));
+						outputList.Add(clipPlane.ComputerIntersection(p, item));
 					}
-					list.Add(item);
+					outputList.Add(item);
 				}
 				else if (clipPlane.isInside(p))
 				{
-					list.Add(clipPlane.ComputerIntersection(p, item));
+					outputList.Add(clipPlane.ComputerIntersection(p, item));
 				}
 				p = item;
 			}
-			// Stop once nothing is left. The next pass would index list2[-1] on an empty list.
-			if (list.Count == 0)
+			// Stop once nothing is left. The next pass would index inputList[-1] on an empty list.
+			if (outputList.Count == 0)
 			{
 				break;
 			}
 		}
-		return list;
+		return outputList;
 	}
 
 	/// <summary>
@@ -227,36 +227,36 @@ public class ClipPlane
 	/// </summary>
 	public static List<Vertice> ClipTriangle(Vertice[] subjectTriangle, ClipPlane[] boxPlanes)
 	{
-		List<Vertice> list = new List<Vertice>(subjectTriangle);
+		List<Vertice> outputList = new List<Vertice>(subjectTriangle);
 		foreach (ClipPlane clipPlane in boxPlanes)
 		{
-			List<Vertice> list2 = new List<Vertice>(list);
-			list.Clear();
-			Vertice p = list2[list2.Count - 1];
-			foreach (Vertice item in list2)
+			List<Vertice> inputList = new List<Vertice>(outputList);
+			outputList.Clear();
+			Vertice p = inputList[inputList.Count - 1];
+			foreach (Vertice item in inputList)
 			{
 				if (clipPlane.isInside(item.vertex))
 				{
 					if (!clipPlane.isInside(p.vertex))
 					{
 						Vector3 vert = clipPlane.ComputerIntersection(p.vertex, item.vertex);
-						list.Add(new Vertice(vert, p, item));
+						outputList.Add(new Vertice(vert, p, item));
 					}
-					list.Add(item);
+					outputList.Add(item);
 				}
 				else if (clipPlane.isInside(p.vertex))
 				{
-					Vector3 vert2 = clipPlane.ComputerIntersection(p.vertex, item.vertex);
-					list.Add(new Vertice(vert2, p, item));
+					Vector3 vert = clipPlane.ComputerIntersection(p.vertex, item.vertex);
+					outputList.Add(new Vertice(vert, p, item));
 				}
 				p = item;
 			}
-			if (list.Count == 0)
+			if (outputList.Count == 0)
 			{
 				break;
 			}
 		}
-		return list;
+		return outputList;
 	}
 
 	/// <summary>
@@ -265,35 +265,35 @@ public class ClipPlane
 	/// </summary>
 	public static List<Vertice> ClipUV(Vertice[] subjectTriangle, ClipPlane[] boxPlanes, int uvIndex)
 	{
-		List<Vertice> list = new List<Vertice>(subjectTriangle);
+		List<Vertice> outputList = new List<Vertice>(subjectTriangle);
 		foreach (ClipPlane clipPlane in boxPlanes)
 		{
-			List<Vertice> list2 = new List<Vertice>(list);
-			list.Clear();
-			Vertice p = list2[list2.Count - 1];
-			foreach (Vertice item in list2)
+			List<Vertice> inputList = new List<Vertice>(outputList);
+			outputList.Clear();
+			Vertice p = inputList[inputList.Count - 1];
+			foreach (Vertice item in inputList)
 			{
 				if (clipPlane.isInside(item.uv[uvIndex]))
 				{
 					if (!clipPlane.isInside(p.uv[uvIndex]))
 					{
 						Vector2 uv = clipPlane.ComputerIntersection(p.uv[uvIndex], item.uv[uvIndex]);
-						list.Add(new Vertice(uv, p, item, uvIndex));
+						outputList.Add(new Vertice(uv, p, item, uvIndex));
 					}
-					list.Add(item);
+					outputList.Add(item);
 				}
 				else if (clipPlane.isInside(p.uv[uvIndex]))
 				{
-					Vector2 uv2 = clipPlane.ComputerIntersection(p.uv[uvIndex], item.uv[uvIndex]);
-					list.Add(new Vertice(uv2, p, item, uvIndex));
+					Vector2 uv = clipPlane.ComputerIntersection(p.uv[uvIndex], item.uv[uvIndex]);
+					outputList.Add(new Vertice(uv, p, item, uvIndex));
 				}
 				p = item;
 			}
-			if (list.Count == 0)
+			if (outputList.Count == 0)
 			{
 				break;
 			}
 		}
-		return list;
+		return outputList;
 	}
 }
