@@ -1208,8 +1208,8 @@ public partial class CUIMatchingRoom : CMonoBehaviour
 
         EntryBotAction(teamId, m_ChangeCharaFrameNo % CNetworkManager.MAX_TEAM_MEMBER_COUNT, targetBotId, data);
 
-        int num, teamNum0, teamNum1;
-        CMonoSingleton<CNetworkManager>.Instance.GetCurrentTeamPlayerCount(true, true, out num, out teamNum0, out teamNum1);
+        int teamNumNone, teamNum0, teamNum1;
+        CMonoSingleton<CNetworkManager>.Instance.GetCurrentTeamPlayerCount(true, true, out teamNumNone, out teamNum0, out teamNum1);
         // Recruit stays available only while the room is not open and team 0 has fewer than 4
         // members.
         m_Buttons.m_PartyRecruit.interactable = (PhotonNetwork.room.GetRoomStatus() != ERoomStatus.OPEN) && teamNum0 < 4;

@@ -92,11 +92,11 @@ public partial class CUserReplicationInfo : CMonoBehaviour
 		get
 		{
 			System.Collections.Generic.List<CBoostEffect> list = new System.Collections.Generic.List<CBoostEffect>();
-			foreach(int num in URD.CarriedBoostItems)
+			foreach(int boostItemId in URD.CarriedBoostItems)
 			{
-				if(num > 0)
+				if(boostItemId > 0)
 				{
-					CBoostItemDef boostItemDef = CResourceManager.Instance.DB.GetBoostItemDef(num) as CBoostItemDef;
+					CBoostItemDef boostItemDef = CResourceManager.Instance.DB.GetBoostItemDef(boostItemId) as CBoostItemDef;
 					if(boostItemDef != null)
 					{
 						if(!list.Contains(boostItemDef.MainEffect))
