@@ -19,7 +19,7 @@ public class StoryUnlockMessage : MonoBehaviour
 
     public void Initialize(string message)
     {
-        this.Initialize(message, (System.Action) (() => {}));
+        this.Initialize(message, () => {});
     }
 
     public void Initialize(string message, System.Action callback)

@@ -23,7 +23,7 @@ public class StoryUnlockPanel : MonoBehaviour
 
     public void Open(string format = "新しいストーリー『{0}』が解放されました。")
     {
-        this.Open((Action) (() => {}), format);
+        this.Open(() => {}, format);
     }
 
     public void Open(Action callback, string format = "新しいストーリー『{0}』が解放されました。")
@@ -46,7 +46,7 @@ public class StoryUnlockPanel : MonoBehaviour
         else
         {
             var lastId = CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Unknown);
-            SingletonBase<StoryDataManager>.Instance.GetNewStoryIds(CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Unknown), (Action<List<CStoryDef>>) (x =>
+            SingletonBase<StoryDataManager>.Instance.GetNewStoryIds(CMonoSingleton<CSaveDataManager>.Instance.UserData.GetLastPlayStoryId(EStoryType.Unknown), x =>
             {
                 var messageList = x.Select(y =>
                 {
@@ -65,13 +65,13 @@ public class StoryUnlockPanel : MonoBehaviour
                     return string.Format(format, (object) y.Name);
                 }).ToList<string>();
                 this.Open(messageList, callback);
-            }), (MonoBehaviour) this);
+            }, this);
         }
     }
 
     public void Open(List<string> messageList)
     {
-        this.Open(messageList, (Action) (() => {}));
+        this.Open(messageList, () => {});
     }
 
     public void Open(List<string> messageList, Action callback)
@@ -96,17 +96,17 @@ public class StoryUnlockPanel : MonoBehaviour
         {
             this.gameObject.SetActive(true);
             // Old popups from an earlier Open are destroyed first.
-            foreach (GameObject gameObject in ((IEnumerable<GameObject>)this.storyUnlockMessageList.Select(x => x.gameObject)).ToArray<GameObject>())
-                UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+            foreach (GameObject gameObject in this.storyUnlockMessageList.Select(x => x.gameObject).ToArray<GameObject>())
+                UnityEngine.Object.Destroy(gameObject);
             this.storyUnlockMessageList.Clear();
             for (int index = 0; index < messageList.Count; ++index)
-                this.storyUnlockMessageList.Add(UnityEngine.Object.Instantiate<StoryUnlockMessage>(this.prototype, (Transform)this.storyUnlockMessageParent));
+                this.storyUnlockMessageList.Add(UnityEngine.Object.Instantiate<StoryUnlockMessage>(this.prototype, this.storyUnlockMessageParent));
             // Moves the image after the new popups so it is drawn on top of them.
             this.image.SetAsLastSibling();
             // Each message's callback plays the next one and the last gets a no-op, so only the
             // first is started here.
             for (int index = 0; index < messageList.Count; ++index)
-                this.storyUnlockMessageList[index].Initialize(messageList[index], index + 1 >= messageList.Count ? (Action)(() => {}) : new Action(this.storyUnlockMessageList[index + 1].Play));
+                this.storyUnlockMessageList[index].Initialize(messageList[index], index + 1 >= messageList.Count ? () => {} : new Action(this.storyUnlockMessageList[index + 1].Play));
             this.storyUnlockMessageList[0].Play();
         }
     }

@@ -15,7 +15,7 @@ public class TabManager : MonoBehaviour
 
     private void Awake()
     {
-        this.tabList.ForEach((Action<Tab>) (x => x.Initialize((UnityEngine.Object) x == (UnityEngine.Object) this.first)));
+        this.tabList.ForEach(x => x.Initialize(x == this.first));
     }
 
     /// <summary>
@@ -23,12 +23,12 @@ public class TabManager : MonoBehaviour
     /// </summary>
     public void ChangeTab(Tab tab)
     {
-        this.tabList.ForEach((Action<Tab>) (x =>
+        this.tabList.ForEach(x =>
         {
-            if ((UnityEngine.Object) x == (UnityEngine.Object) tab)
+            if (x == tab)
                 x.Activate();
             else
                 x.Deactivate();
-        }));
+        });
     }
 }
