@@ -76,7 +76,7 @@ public class IconPool : MonoBehaviour
 
 	void Awake()
 	{
-		instance = this as IconPool;
+		instance = this;
 		// Dictionaries are built from the inspector lists. Dictionary.Add throws on a repeated
 		// class or weapon type, so each list must hold each key once.
 		initClassIcon();

@@ -146,7 +146,7 @@ public class ResultRankingPannel : MonoBehaviour
 
         PlayerName.text = (string)ResultDataUnit["name"];
         // charaLevel is zero-based in the data and shown one-based, so a stored 0 displays as 1.
-        PlayerLevelValue.text = (string)((int)ResultDataUnit["charaLevel"] + 1).ToString();
+        PlayerLevelValue.text = ((int)ResultDataUnit["charaLevel"] + 1).ToString();
 
         // Story mode hides deaths and does not read the "death" key, so it may be missing there.
         if(GameDef.IsStoryMode)
@@ -156,10 +156,10 @@ public class ResultRankingPannel : MonoBehaviour
         else
         {
             deathRecord.SetActive( true);
-            DeathValue.text = (string)((int)ResultDataUnit["death"]).ToString();
+            DeathValue.text = ((int)ResultDataUnit["death"]).ToString();
         }
 
-        KillValue.text = (string)((int)ResultDataUnit["kill"]).ToString();
-        ScoreValue.text = (string)((int)ResultDataUnit["score"]).ToString();
+        KillValue.text = ((int)ResultDataUnit["kill"]).ToString();
+        ScoreValue.text = ((int)ResultDataUnit["score"]).ToString();
     }
 }

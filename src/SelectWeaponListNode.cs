@@ -54,25 +54,25 @@ public class SelectWeaponListNode : AUIScrollNodeBase<SelectWeaponListData>
         if(def.WeaponType != EWeaponType.Shotgun)
         {
             // Rounding uses a 0.5 argument before truncating to int.
-            value = ((int)currentParam.DamageToHuman.Round(0.5f)).ToString();
+            value = currentParam.DamageToHuman.Round(0.5f).ToString();
         }
         else
         {
             // Shotgun damage is per pellet times pellet count. For example, per-pellet 12 with 8
             // pellets shows 96. The pellet count comes from the level's base params, not from the
             // applied params.
-            value = ((int)currentParam.DamageToHuman.Round(0.5f) * def.GetPerfParams(CacheData.Level).StrengthParams.PelletCount).ToString();
+            value = (currentParam.DamageToHuman.Round(0.5f) * def.GetPerfParams(CacheData.Level).StrengthParams.PelletCount).ToString();
         }
         AntiHumanDamage.text = value;
         
         string antiObject;
         if(def.WeaponType != EWeaponType.Shotgun)
         {
-            antiObject = ((int)currentParam.DamageToMaterial.Round(0.5f)).ToString();
+            antiObject = currentParam.DamageToMaterial.Round(0.5f).ToString();
         }
         else
         {
-            antiObject = ((int)currentParam.DamageToMaterial.Round(0.5f) * def.GetPerfParams(CacheData.Level).StrengthParams.PelletCount).ToString();
+            antiObject = (currentParam.DamageToMaterial.Round(0.5f) * def.GetPerfParams(CacheData.Level).StrengthParams.PelletCount).ToString();
         }
 
         AntiObjectDamage.text = antiObject;

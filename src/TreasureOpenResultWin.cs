@@ -25,7 +25,7 @@ public class TreasureOpenResultWin : AUIMessageWin
 
         CloseButton.onClick.AddListener(() =>
         {
-            OnButtonClick((int)BUTTONID_CLOSE);
+            OnButtonClick(BUTTONID_CLOSE);
         });
 
         m_ItemBase.gameObject.SetActive(false);

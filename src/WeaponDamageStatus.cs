@@ -54,7 +54,7 @@ public class WeaponDamageStatus : MonoBehaviour
 
 		charaId = i_CharaId;
 		slotIndex = i_SlotIndex;
-		afterPercentage = (int)after;
+		afterPercentage = after;
 	}
 
 	public void OnClickRepairButton()
@@ -171,7 +171,7 @@ public class WeaponDamageStatus : MonoBehaviour
 				{
 					userData.RGiftMoney = 0;
 					amari *= -1;
-					userData.RBuyMoney = (uint)userData.RBuyMoney - (uint)amari;
+					userData.RBuyMoney = userData.RBuyMoney - (uint)amari;
 				}
 				else
 				{

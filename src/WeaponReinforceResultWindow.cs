@@ -90,16 +90,16 @@ public class WeaponReinforceResultWindow : CUICmnMessageWin
 		// Example: after 120, base 100 and old bonus 15.2 rounds to 115, so the row shows 5.
 		int diff = damageToHumans - (weaponStrengthParams.DamageToHuman + beforeParam.ReinforceDamageToHuman).Round(0.5f);
 		m_ParamObjList[0].m_ResultValue.text = diff.ToString();
-		DiffCheckList.Add((int)SetViewFlag(diff));
+		DiffCheckList.Add(SetViewFlag(diff));
 		diff = damageToObjects - (weaponStrengthParams.DamageToMaterial + beforeParam.ReinforceDamageToMaterial).Round(0.5f);
 		m_ParamObjList[1].m_ResultValue.text = diff.ToString();
-		DiffCheckList.Add((int)SetViewFlag(diff));
+		DiffCheckList.Add(SetViewFlag(diff));
 		diff = resultParam.ReinforceMaxMagazineAmmoCount - beforeParam.ReinforceMaxMagazineAmmoCount;
 		m_ParamObjList[2].m_ResultValue.text = diff.ToString();
-		DiffCheckList.Add((int)SetViewFlag(diff));
+		DiffCheckList.Add(SetViewFlag(diff));
 		diff = resultParam.ReinforceMaxSpareAmmoCount - beforeParam.ReinforceMaxSpareAmmoCount;
 		m_ParamObjList[3].m_ResultValue.text = diff.ToString();
-		DiffCheckList.Add((int)SetViewFlag(diff));
+		DiffCheckList.Add(SetViewFlag(diff));
 		float floatDiff = weaponStrengthParams.MaxMuzzleBur + beforeParam.ReinforceMuzzleBlur;
 		string rankDiff = CResourceManager.Instance.DB.GetParamRank(EParamTypeForRank.MuzzleBlur, floatDiff);
 		m_ParamObjList[4].m_ResultValue.text = string.Empty;

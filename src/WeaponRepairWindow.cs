@@ -122,7 +122,7 @@ public partial class WeaponRepairWindow : MonoBehaviour
 
         repairWindow.IsVisible = true;//ウインドウを表示
         repairWindow.ButtonSet = CUICmnMessageWin.EButtonSet.OkCancel;
-        TimeSpan syokon = new TimeSpan(0, 0, (int)minute);
+        TimeSpan syokon = new TimeSpan(0, 0, minute);
 
         repairWindow.SetMessageText((int)CUICmnMessageWin.TextContent.Header, "必要Medal："+ GMoneyCost.ToString());
         repairWindow.SetMessageText((int)CUICmnMessageWin.TextContent.MainText, "修理時間：" + syokon.ToString());

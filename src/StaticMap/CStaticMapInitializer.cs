@@ -297,7 +297,7 @@ namespace StaticMap
                                                         if (spUnit != null)
                                                         {
                                                             spUnit.GridXZ = spawnXZ;
-                                                            o_AddList.Add(spUnit as CFieldObject);
+                                                            o_AddList.Add(spUnit);
 
                                                             SetFieldObjParent(spUnit, i_TeamID);
                                                         }

@@ -132,7 +132,7 @@ namespace UnityEngine.UI
 			else
 			{
 				Vector3 localPosition4 = this.content.localPosition;
-				if (localPosition4.x < (float)(-(this.content.childCount - 1) * (int)this.gridCellSize.x))
+				if (localPosition4.x < -(this.content.childCount - 1) * (int)this.gridCellSize.x)
 				{
 					newX = -(this.content.childCount - 1) * (int)this.gridCellSize.x;
 				}
@@ -140,7 +140,7 @@ namespace UnityEngine.UI
 			this.dragDistance = 0;
 			// Cleared so ScrollRect inertia does not fight the lerp toward targetPosition.
 			this.velocity = Vector2.zero;
-			this.targetPosition = new Vector3((float)newX, this.content.localPosition.y, this.content.localPosition.z);
+			this.targetPosition = new Vector3(newX, this.content.localPosition.y, this.content.localPosition.z);
 			this.index = Math.Abs(newX) / (int)this.gridCellSize.x;
 			if (this.gachaArrowButton != null)
 			{
@@ -154,7 +154,7 @@ namespace UnityEngine.UI
 			// back as -1.
 			idx = this.WrappedIndex(idx);
 			this.index = idx;
-			float num = -(this.gridCellSize.x * (float)idx);
+			float num = -(this.gridCellSize.x * idx);
 			this.targetPosition = new Vector3(num, this.content.localPosition.y, this.content.localPosition.z);
 			if (isInit)
 			{
