@@ -24,12 +24,12 @@ public class MeshCombiner : MonoBehaviour
 
 	private T GetOrAddComponent<T>() where T : Component
 	{
-		T val = GetComponent<T>();
-		if (val == null)
+		T comp = GetComponent<T>();
+		if (comp == null)
 		{
-			val = base.gameObject.AddComponent<T>();
+			comp = base.gameObject.AddComponent<T>();
 		}
-		return val;
+		return comp;
 	}
 
 	/// <summary>
@@ -53,12 +53,12 @@ public class MeshCombiner : MonoBehaviour
 		int[] triangles = mesh.triangles;
 		for (int i = 0; i < triangles.Length; i += 3)
 		{
-			int num = triangles[i];
-			int num2 = triangles[i + 1];
-			int num3 = triangles[i + 2];
-			Debug.DrawLine(uv[num] * 10f, uv[num2] * 10f, Color.green, duration);
-			Debug.DrawLine(uv[num2] * 10f, uv[num3] * 10f, Color.green, duration);
-			Debug.DrawLine(uv[num3] * 10f, uv[num] * 10f, Color.green, duration);
+			int v0 = triangles[i];
+			int v1 = triangles[i + 1];
+			int v2 = triangles[i + 2];
+			Debug.DrawLine(uv[v0] * 10f, uv[v1] * 10f, Color.green, duration);
+			Debug.DrawLine(uv[v1] * 10f, uv[v2] * 10f, Color.green, duration);
+			Debug.DrawLine(uv[v2] * 10f, uv[v0] * 10f, Color.green, duration);
 		}
 		Debug.DrawLine(new Vector2(0f, 0f), new Vector2(10f, 0f), Color.white, duration);
 		Debug.DrawLine(new Vector2(10f, 0f), new Vector2(10f, 10f), Color.white, duration);
@@ -77,22 +77,22 @@ public class MeshCombiner : MonoBehaviour
 	/// </summary>
 	public void Clear()
 	{
-		MeshFilter component = GetComponent<MeshFilter>();
-		MeshFilter[] componentsInChildren = GetComponentsInChildren<MeshFilter>(includeInactive: true);
-		foreach (MeshFilter meshFilter in componentsInChildren)
+		MeshFilter ownFilter = GetComponent<MeshFilter>();
+		MeshFilter[] childFilters = GetComponentsInChildren<MeshFilter>(includeInactive: true);
+		foreach (MeshFilter meshFilter in childFilters)
 		{
-			if (!(meshFilter == component))
+			if (!(meshFilter == ownFilter))
 			{
 				meshFilter.gameObject.SetActive(true);
 			}
 		}
-		Transform transform = base.transform.Find("MeshCombinerColliders");
-		if ((bool)transform)
+		Transform colliderHolder = base.transform.Find("MeshCombinerColliders");
+		if ((bool)colliderHolder)
 		{
-			Object.DestroyImmediate(transform.gameObject);
+			Object.DestroyImmediate(colliderHolder.gameObject);
 		}
-		Collider[] componentsInChildren2 = GetComponentsInChildren<Collider>(includeInactive: true);
-		foreach (Collider collider in componentsInChildren2)
+		Collider[] childColliders = GetComponentsInChildren<Collider>(includeInactive: true);
+		foreach (Collider collider in childColliders)
 		{
 			// Colliders under a Rigidbody are skipped, because CopyColliders never deactivated
 			// them.
@@ -101,14 +101,14 @@ public class MeshCombiner : MonoBehaviour
 				collider.gameObject.SetActive(true);
 			}
 		}
-		if (component != null)
+		if (ownFilter != null)
 		{
-			Object.DestroyImmediate(component);
+			Object.DestroyImmediate(ownFilter);
 		}
-		MeshRenderer component2 = GetComponent<MeshRenderer>();
-		if (component2 != null)
+		MeshRenderer ownRenderer = GetComponent<MeshRenderer>();
+		if (ownRenderer != null)
 		{
-			Object.DestroyImmediate(component2);
+			Object.DestroyImmediate(ownRenderer);
 		}
 	}
 
@@ -120,8 +120,8 @@ public class MeshCombiner : MonoBehaviour
 	{
 		if (!Application.isPlaying)
 		{
-			MeshFilter orAddComponent = GetOrAddComponent<MeshFilter>();
-			if (orAddComponent.sharedMesh == null)
+			MeshFilter meshFilter = GetOrAddComponent<MeshFilter>();
+			if (meshFilter.sharedMesh == null)
 			{
 				CombineMeshes();
 			}
@@ -130,10 +130,10 @@ public class MeshCombiner : MonoBehaviour
 
 	private static void RemoveAllChildrensFromList<T>(List<T> list, Transform t) where T : Component
 	{
-		T val = t.GetComponent(typeof(T)) as T;
-		if (val != null)
+		T comp = t.GetComponent(typeof(T)) as T;
+		if (comp != null)
 		{
-			list.Remove(val);
+			list.Remove(comp);
 		}
 		for (int i = 0; i < t.childCount; i++)
 		{
@@ -161,33 +161,33 @@ public class MeshCombiner : MonoBehaviour
 	public void CombineMeshes()
 	{
 		Clear();
-		MeshFilter orAddComponent = GetOrAddComponent<MeshFilter>();
-		MeshRenderer orAddComponent2 = GetOrAddComponent<MeshRenderer>();
+		MeshFilter meshFilter = GetOrAddComponent<MeshFilter>();
+		MeshRenderer meshRenderer = GetOrAddComponent<MeshRenderer>();
 		// Only active renderers are merged. This object's own renderer is removed so the merge
 		// never includes its own output.
-		List<MeshRenderer> list = new List<MeshRenderer>(GetComponentsInChildren<MeshRenderer>(includeInactive: false));
-		list.Remove(orAddComponent2);
+		List<MeshRenderer> renderers = new List<MeshRenderer>(GetComponentsInChildren<MeshRenderer>(includeInactive: false));
+		renderers.Remove(meshRenderer);
 		if (m_IgnoreRigidbody)
 		{
-			RemoveAllRigidBodiesFromHierachy(list, base.transform);
+			RemoveAllRigidBodiesFromHierachy(renderers, base.transform);
 		}
-		orAddComponent.sharedMesh = MeshExtension.CombineMeshes(list, out var materials, base.transform, m_UVDistance);
-		orAddComponent2.sharedMaterials = materials.ToArray();
+		meshFilter.sharedMesh = MeshExtension.CombineMeshes(renderers, out var materials, base.transform, m_UVDistance);
+		meshRenderer.sharedMaterials = materials.ToArray();
 		// The root is marked static only when it has no Rigidbody.
 		base.gameObject.isStatic = GetComponent<Rigidbody>() == null;
-		Transform transform = base.transform.Find("MeshCombinerColliders");
-		if (!transform)
+		Transform colliderHolder = base.transform.Find("MeshCombinerColliders");
+		if (!colliderHolder)
 		{
-			transform = new GameObject("MeshCombinerColliders").transform;
-			transform.SetParent(base.transform, worldPositionStays: false);
+			colliderHolder = new GameObject("MeshCombinerColliders").transform;
+			colliderHolder.SetParent(base.transform, worldPositionStays: false);
 		}
 		// Colliders must be copied before the sources are deactivated.
 		// GetComponentsInChildren(false) skips inactive objects, so reversing the order would miss
 		// them.
-		CopyColliders(base.gameObject, transform, turnOffColl: true, ignoreCollOnSrc: true);
-		foreach (MeshRenderer item in list)
+		CopyColliders(base.gameObject, colliderHolder, turnOffColl: true, ignoreCollOnSrc: true);
+		foreach (MeshRenderer childRenderer in renderers)
 		{
-			item.gameObject.SetActive(false);
+			childRenderer.gameObject.SetActive(false);
 		}
 	}
 
@@ -197,59 +197,59 @@ public class MeshCombiner : MonoBehaviour
 	/// </summary>
 	public static void CopyColliders(GameObject src, Transform parent, bool turnOffColl = true, bool ignoreCollOnSrc = false)
 	{
-		List<Collider> list = new List<Collider>(src.GetComponentsInChildren<Collider>(includeInactive: false));
-		RemoveAllRigidBodiesFromHierachy(list, src.transform);
-		Collider[] array = new Collider[0];
+		List<Collider> colliders = new List<Collider>(src.GetComponentsInChildren<Collider>(includeInactive: false));
+		RemoveAllRigidBodiesFromHierachy(colliders, src.transform);
+		Collider[] srcColliders = new Collider[0];
 		if (ignoreCollOnSrc)
 		{
-			array = src.GetComponents<Collider>();
+			srcColliders = src.GetComponents<Collider>();
 		}
-		for (int num = list.Count - 1; num >= 0; num--)
+		for (int i = colliders.Count - 1; i >= 0; i--)
 		{
-			int num2;
+			int j;
 			// Linear search. A collider found on src itself is skipped.
-			for (num2 = 0; num2 < array.Length && !(array[num2] == list[num]); num2++)
+			for (j = 0; j < srcColliders.Length && !(srcColliders[j] == colliders[i]); j++)
 			{
 			}
-			if (num2 < array.Length)
+			if (j < srcColliders.Length)
 			{
 				continue;
 			}
-			if (list[num].attachedRigidbody != null)
+			if (colliders[i].attachedRigidbody != null)
 			{
 				Debug.LogError("Not possible.");
 				continue;
 			}
-			GameObject gameObject = list[num].gameObject;
-			GameObject gameObject2 = new GameObject(gameObject.name + "_Collider");
-			Transform parent2 = gameObject.transform.parent;
+			GameObject colliderObject = colliders[i].gameObject;
+			GameObject copyObject = new GameObject(colliderObject.name + "_Collider");
+			Transform oldParent = colliderObject.transform.parent;
 			// Detaching makes localScale equal the world scale. The copy takes it and then keeps
 			// it when reparented with worldPositionStays, after which the source goes back to its
 			// old parent.
-			gameObject.transform.parent = null;
-			gameObject2.transform.localScale = gameObject.transform.localScale;
-			gameObject2.transform.SetParent(parent, worldPositionStays: true);
-			gameObject.transform.SetParent(parent2, worldPositionStays: true);
-			gameObject2.transform.position = gameObject.transform.position;
-			gameObject2.transform.rotation = gameObject.transform.rotation;
-			if (list[num] is BoxCollider)
+			colliderObject.transform.parent = null;
+			copyObject.transform.localScale = colliderObject.transform.localScale;
+			copyObject.transform.SetParent(parent, worldPositionStays: true);
+			colliderObject.transform.SetParent(oldParent, worldPositionStays: true);
+			copyObject.transform.position = colliderObject.transform.position;
+			copyObject.transform.rotation = colliderObject.transform.rotation;
+			if (colliders[i] is BoxCollider)
 			{
-				gameObject2.AddComponent<BoxCollider>((BoxCollider)list[num]);
+				copyObject.AddComponent<BoxCollider>((BoxCollider)colliders[i]);
 			}
-			else if (list[num] is SphereCollider)
+			else if (colliders[i] is SphereCollider)
 			{
-				gameObject2.AddComponent<SphereCollider>((SphereCollider)list[num]);
+				copyObject.AddComponent<SphereCollider>((SphereCollider)colliders[i]);
 			}
-			else if (list[num] is MeshCollider)
+			else if (colliders[i] is MeshCollider)
 			{
-				gameObject2.AddComponent<MeshCollider>((MeshCollider)list[num]);
+				copyObject.AddComponent<MeshCollider>((MeshCollider)colliders[i]);
 			}
-			gameObject2.layer = gameObject.layer;
-			gameObject2.tag = gameObject.tag;
+			copyObject.layer = colliderObject.layer;
+			copyObject.tag = colliderObject.tag;
 			if (turnOffColl)
 			{
 				// Deactivating hides the whole GameObject, including its renderer and children.
-				gameObject.SetActive(false);
+				colliderObject.SetActive(false);
 			}
 		}
 	}
