@@ -111,28 +111,24 @@ namespace UnityEngine.UI
 
 		private void ScrollSettings()
 		{
-			Vector3 localPosition = this.content.localPosition;
-			int newX = (int)localPosition.x;
-			Vector3 localPosition2 = this.content.localPosition;
+			int newX = (int)this.content.localPosition.x;
 			// Integer division truncates toward zero, which picks the earlier card. Example with
 			// page 200: x = -450 gives -400. A drag from 0 has dragDistance -450, and its
 			// remainder of -50 is past a fifth of a page, so one more page is taken and it lands
 			// on -600.
-			newX = (int)localPosition2.x / (int)this.gridCellSize.x * (int)this.gridCellSize.x;
+			newX = (int)this.content.localPosition.x / (int)this.gridCellSize.x * (int)this.gridCellSize.x;
 			if ((this.dragDistance < 0 && this.dragDistance % (int)this.gridCellSize.x <= -(int)this.gridCellSize.x / this.scrollSensibility) || (this.dragDistance > 0 && this.dragDistance % (int)this.gridCellSize.x <= (int)this.gridCellSize.x / this.scrollSensibility))
 			{
 				newX -= (int)this.gridCellSize.x;
 			}
-			Vector3 localPosition3 = this.content.localPosition;
 			// Overscroll beyond either end snaps to the first or last card.
-			if (localPosition3.x > 0f)
+			if (this.content.localPosition.x > 0f)
 			{
 				newX = 0;
 			}
 			else
 			{
-				Vector3 localPosition4 = this.content.localPosition;
-				if (localPosition4.x < -(this.content.childCount - 1) * (int)this.gridCellSize.x)
+				if (this.content.localPosition.x < -(this.content.childCount - 1) * (int)this.gridCellSize.x)
 				{
 					newX = -(this.content.childCount - 1) * (int)this.gridCellSize.x;
 				}
@@ -154,11 +150,11 @@ namespace UnityEngine.UI
 			// back as -1.
 			idx = this.WrappedIndex(idx);
 			this.index = idx;
-			float num = -(this.gridCellSize.x * idx);
-			this.targetPosition = new Vector3(num, this.content.localPosition.y, this.content.localPosition.z);
+			float targetX = -(this.gridCellSize.x * idx);
+			this.targetPosition = new Vector3(targetX, this.content.localPosition.y, this.content.localPosition.z);
 			if (isInit)
 			{
-				this.SetInitPosition(new Vector3(num, 0f, 0f));
+				this.SetInitPosition(new Vector3(targetX, 0f, 0f));
 			}
 		}
 
@@ -167,8 +163,7 @@ namespace UnityEngine.UI
 			this.targetPosition = inPos;
 			this.content.localPosition = inPos;
 			int newX;
-			Vector3 localPosition = this.content.localPosition;
-			newX = (int)localPosition.x;
+			newX = (int)this.content.localPosition.x;
 			newX = (int)this.content.localPosition.x / (int)this.gridCellSize.x * (int)this.gridCellSize.x;
 			this.index = Math.Abs(newX) / (int)this.gridCellSize.x;
 		}
@@ -182,8 +177,8 @@ namespace UnityEngine.UI
 			// Ignored while isAnimation is set; the previous target is kept in SavePosition.
 			this.SavePosition = this.targetPosition;
 			this.targetPosition = inPos;
-			int num = (int)this.targetPosition.x / (int)this.gridCellSize.x * (int)this.gridCellSize.x;
-			this.index = Math.Abs(num) / (int)this.gridCellSize.x;
+			int newX = (int)this.targetPosition.x / (int)this.gridCellSize.x * (int)this.gridCellSize.x;
+			this.index = Math.Abs(newX) / (int)this.gridCellSize.x;
 		}
 
 		private int WrappedIndex(int _index)
