@@ -168,7 +168,7 @@ public class TreasureOpenWindowController : MonoBehaviour
 		{
 			return;
 		}
-		List<TreasureOpenKeyListData> list = new List<TreasureOpenKeyListData>();
+		List<TreasureOpenKeyListData> keyList = new List<TreasureOpenKeyListData>();
 		if (setData.OpenKeyList != null && setData.OpenKeyList.Count > 0)
 		{
 			// Keeps only items that this chest lists as keys, have the TreasureOpen effect and
@@ -183,22 +183,22 @@ public class TreasureOpenWindowController : MonoBehaviour
 				if (effect != null && effect.Effect == EBoostEffect.TreasureOpen)
 				{
 					IUserBoostItemData boostItemData = CMonoSingleton<CSaveDataManager>.Instance.UserData.GetBoostItemData(def.Id);
-					int num = (boostItemData != null) ? boostItemData.Count : 0;
-					if (num > 0)
+					int keyCount = (boostItemData != null) ? boostItemData.Count : 0;
+					if (keyCount > 0)
 					{
-						list.Add(new TreasureOpenKeyListData
+						keyList.Add(new TreasureOpenKeyListData
 						{
 							Name = def.Name,
 							Id = def.Id,
 							IconPath = def.IconResPath,
-							Count = num
+							Count = keyCount
 						});
 					}
 				}
 				return true;
 			});
 		}
-		if (list.Count > 0)
+		if (keyList.Count > 0)
 		{
 			treasureOpenKeySelect.IsVisible = true;
 			treasureOpenKeySelect.TitleText = "\u9078\u629e\u53ef\u80fd\u306a\u9375\u30ea\u30b9\u30c8";
@@ -219,7 +219,7 @@ public class TreasureOpenWindowController : MonoBehaviour
 					}
 				});
 			};
-			treasureOpenKeySelect.OpenWithData(list);
+			treasureOpenKeySelect.OpenWithData(keyList);
 			BackHistoryManager.Instance.AddAction(delegate
 			{
 				treasureOpenKeySelect.Close(delegate
@@ -297,17 +297,17 @@ public class TreasureOpenWindowController : MonoBehaviour
 				case PBTreasureOpenReceiptResp.Status.SUCCESS:
 					cmnMessageWin.CloseCmnWindow(delegate
 					{
-						List<TreasureOpenResultListData> list = new List<TreasureOpenResultListData>();
+						List<TreasureOpenResultListData> results = new List<TreasureOpenResultListData>();
 						foreach (PBTreasureOpenReceiptResp.ReceiveItem receiveItem in pbResp.ReceiveItems)
 						{
-							list.Add(new TreasureOpenResultListData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num));
+							results.Add(new TreasureOpenResultListData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num));
 							// Rewards are written to local save data as they are listed, so the
 							// result screen and the save data stay in step.
 							CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num);
 						}
 						// Clears the opening flag, so another chest may be started after this.
 						CMonoSingleton<CSaveDataManager>.Instance.UserData.SetTreasureBoxOpen(false);
-						ShowTreasureOpenResult(list);
+						ShowTreasureOpenResult(results);
 						CMonoSingleton<NotificationManager>.Instance.ReSetNotification();
 					});
 					break;
@@ -371,27 +371,27 @@ public class TreasureOpenWindowController : MonoBehaviour
 						else
 						{
 							// Gift money is spent first, and any shortfall comes out of RBuyMoney.
-							// Example: gift 30, cost 50 gives num = -20, so gift becomes 0 and
+							// Example: gift 30, cost 50 gives money = -20, so gift becomes 0 and
 							// RBuyMoney drops by 20.
-							int num = (int)CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney - setData.OpenCost;
-							if (num < 0)
+							int money = (int)CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney - setData.OpenCost;
+							if (money < 0)
 							{
 								CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney = 0u;
-								num *= -1;
-								CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney = CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney - (uint)num;
+								money *= -1;
+								CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney = CMonoSingleton<CSaveDataManager>.Instance.UserData.RBuyMoney - (uint)money;
 							}
 							else
 							{
-								CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney = (uint)num;
+								CMonoSingleton<CSaveDataManager>.Instance.UserData.RGiftMoney = (uint)money;
 							}
 						}
-						List<TreasureOpenResultListData> list = new List<TreasureOpenResultListData>();
+						List<TreasureOpenResultListData> results = new List<TreasureOpenResultListData>();
 						foreach (PBTreasureSpeedOpenResp.ReceiveItem receiveItem in pbResp.ReceiveItems)
 						{
-							list.Add(new TreasureOpenResultListData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num));
+							results.Add(new TreasureOpenResultListData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num));
 							CMonoSingleton<CSaveDataManager>.Instance.UserData.SetRewardItemData(receiveItem.RewardType, receiveItem.RewardId, receiveItem.Num);
 						}
-						ShowTreasureOpenResult(list);
+						ShowTreasureOpenResult(results);
 						CMonoSingleton<NotificationManager>.Instance.ReSetNotification();
 					});
 					break;
@@ -428,8 +428,8 @@ public class TreasureOpenWindowController : MonoBehaviour
 				OnTreasureBoxWinClose(true, false);
 				// The first time a reward is received, the home and return buttons are re-enabled
 				// and the receive tutorial is shown.
-				bool flag = CMonoSingleton<CSaveDataManager>.Instance.UserData.IsViewedFirstCheckOnly(ETutorialFirstView.TreasureBoxRecieve);
-				if (!flag)
+				bool isViewed = CMonoSingleton<CSaveDataManager>.Instance.UserData.IsViewedFirstCheckOnly(ETutorialFirstView.TreasureBoxRecieve);
+				if (!isViewed)
 				{
 					CUIFundagePanel.instance.SetButtonEnable(CUIFundagePanel.EButton.Home, true);
 					HomeSceneManager.instance.SetHeaderTitleReturnButtonEnable(true);
