@@ -47,8 +47,8 @@ public class PlayerRanking : CClan_BaseFrame
                         return true;
                     }
 
-                    int num = m_RankingDataList[i].LastCharacterId;
-                    if ((int)def.CharaType == num)
+                    int lastCharacterId = m_RankingDataList[i].LastCharacterId;
+                    if ((int)def.CharaType == lastCharacterId)
                     {
                         Debug.Log("キャラパス　：" + def.PicResPath);
 

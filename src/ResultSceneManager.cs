@@ -227,14 +227,14 @@ public class ResultSceneManager : MonoBehaviour
 	void setWinLoseStatus()
 	{
 		string characterPose = GameDef.CharacterWinPose;
-		int num = (int)resultData["ownerWin"];
+		int ownerWin = (int)resultData["ownerWin"];
 		if (GameDef.IsBattleRoyal)
 		{
 			// バトロイでは1位かどうかで判断する
-			num = rankingController.IsPlayerTheBest ? 1 : -1; // 0の引き分けはなし
+			ownerWin = rankingController.IsPlayerTheBest ? 1 : -1; // 0の引き分けはなし
 		}
-		winLoseDraw = num;
-		switch (num)
+		winLoseDraw = ownerWin;
+		switch (ownerWin)
 		{
 			case 1: characterPose = GameDef.CharacterWinPose; break;
 			case 0: characterPose = GameDef.CharacterLosePose; break;

@@ -64,13 +64,13 @@ public class TwoLayerCover : CFieldObject {
     {
         // Once the upper pool is empty, the upper-destroyed model replaces the level models,
         // except at the last level (maxLevel-1).
-        var flag = (maxLevel-1 != i_Level && isSubHealth0());
+        var showUpperDestroyed = (maxLevel-1 != i_Level && isSubHealth0());
         for (int i = 0; i < maxLevel; i++)
         {
             GameObject level = m_DestroyLevelModels[i];
-            if (level != null) level.SetActive(i == i_Level && !flag);
+            if (level != null) level.SetActive(i == i_Level && !showUpperDestroyed);
         }
-        if (upperDestroyedLevel != null) upperDestroyedLevel.SetActive(flag);
+        if (upperDestroyedLevel != null) upperDestroyedLevel.SetActive(showUpperDestroyed);
     }
 
     bool isSubHealth0() {

@@ -42,9 +42,9 @@ public class UINumberCounter : MonoBehaviour
 		{
 			// The cast truncates toward zero, so the shown value lags the true lerp by under 1
 			// until the final set.
-			int num = (int)Mathf.Lerp(start, target, t / countPeriod);
-			CurrentNumber = num;
-			numberText.text = num + extraText;
+			int number = (int)Mathf.Lerp(start, target, t / countPeriod);
+			CurrentNumber = number;
+			numberText.text = number + extraText;
 			t += Time.deltaTime;
 			yield return null;
 		}
