@@ -821,10 +821,10 @@ public static class MeshExtension
                 continue;
             }
             var newInstances = ReorganiseCombinedMeshesUV2(instances, i_UVDistance);
-            var mesh2 = new Mesh();
+            var materialMesh = new Mesh();
             // true merges every piece of this material into a single submesh.
-            mesh2.CombineMeshes(newInstances, true);
-            materialMeshes.Add(mesh2);
+            materialMesh.CombineMeshes(newInstances, true);
+            materialMeshes.Add(materialMesh);
         }
 
 
@@ -849,12 +849,12 @@ public static class MeshExtension
         }
 
 
-        var mesh3 = new Mesh();
+        var combinedMesh = new Mesh();
         // The second pass packs each material's merged mesh into its own block. ScaleOffsetUV2
         // renormalises the existing UV2 bounds, so the first-pass layout is kept and only shrunk.
         // mergeSubMeshes false keeps one submesh per entry of materialMeshes, in build order.
-        mesh3.CombineMeshes(ReorganiseCombinedMeshesUV2(finalInstances, i_UVDistance), false);
-        return mesh3;
+        combinedMesh.CombineMeshes(ReorganiseCombinedMeshesUV2(finalInstances, i_UVDistance), false);
+        return combinedMesh;
     }
 
     /// <summary>

@@ -138,15 +138,15 @@ public class SelectClothesList : MonoBehaviour
 	/// </summary>
 	public void SetEquipNode(IUserCharacterData data)
 	{
-		foreach (SelectClothesListData data2 in dataList)
+		foreach (SelectClothesListData entry in dataList)
 		{
-			if (data2.EquipCharaDef != null && data2.EquipCharaDef.Id == data.Def.Id)
+			if (entry.EquipCharaDef != null && entry.EquipCharaDef.Id == data.Def.Id)
 			{
-				data2.EquipCharaDef = null;
+				entry.EquipCharaDef = null;
 			}
-			if (data2.isPickuped)
+			if (entry.isPickuped)
 			{
-				data2.EquipCharaDef = data.Def;
+				entry.EquipCharaDef = data.Def;
 			}
 		}
 		dataListController.UpdateAllListNode();

@@ -111,10 +111,10 @@ public class TreasureOpenWindowController : MonoBehaviour
 			CMonoSingleton<CWebSocketManager>.Instance.Send(pBTreasureOpen, this, delegate(EWebSockResult i_Result, object i_pbRespObj)
 			{
 				BackKeyContoroller.Instance.EnableBackKey();
-				PBTreasureOpenResp pBTreasureOpenResp2 = i_pbRespObj as PBTreasureOpenResp;
+				PBTreasureOpenResp pbResp = i_pbRespObj as PBTreasureOpenResp;
 				// A null response is handled like an error or timeout, so no reply status is read
 				// from a missing object.
-				if (i_Result == EWebSockResult.Error || i_Result == EWebSockResult.Timeout || pBTreasureOpenResp2.IsNull())
+				if (i_Result == EWebSockResult.Error || i_Result == EWebSockResult.Timeout || pbResp.IsNull())
 				{
 					cmnMessageWin.CloseCmnWindow(delegate
 					{
@@ -128,7 +128,7 @@ public class TreasureOpenWindowController : MonoBehaviour
 				{
 					// Every status except SUCCESS, including unknown ones, falls through to the
 					// same failure dialog.
-					switch (pBTreasureOpenResp2.status)
+					switch (pbResp.status)
 					{
 					case PBTreasureOpenResp.Status.SUCCESS:
 						// Notifications are reset right after a start succeeds, since an opening
