@@ -96,8 +96,8 @@ public class StoryUnlockPanel : MonoBehaviour
         {
             this.gameObject.SetActive(true);
             // Old popups from an earlier Open are destroyed first.
-            foreach (GameObject gameObject in this.storyUnlockMessageList.Select(x => x.gameObject).ToArray<GameObject>())
-                UnityEngine.Object.Destroy(gameObject);
+            foreach (GameObject messageObject in this.storyUnlockMessageList.Select(x => x.gameObject).ToArray<GameObject>())
+                UnityEngine.Object.Destroy(messageObject);
             this.storyUnlockMessageList.Clear();
             for (int index = 0; index < messageList.Count; ++index)
                 this.storyUnlockMessageList.Add(UnityEngine.Object.Instantiate<StoryUnlockMessage>(this.prototype, this.storyUnlockMessageParent));
