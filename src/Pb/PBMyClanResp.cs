@@ -198,7 +198,7 @@ namespace Pb
 			
 			public static Member DeserializeLengthDelimited(global::System.IO.Stream stream, Member instance)
 			{
-				long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				limit += stream.Position;
 				while (true)
 				{
@@ -458,7 +458,7 @@ namespace Pb
 			
 			public static ClanEmblem DeserializeLengthDelimited(global::System.IO.Stream stream, ClanEmblem instance)
 			{
-				long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				limit += stream.Position;
 				while (true)
 				{
@@ -739,7 +739,7 @@ namespace Pb
 			instance.frequency = PBMyClanResp.Frequency.NOTHING;
 			if(instance.Members == null)
 				instance.Members = new System.Collections.Generic.List<PBMyClanResp.Member>();
-			long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 			while (true)
 			{

@@ -186,7 +186,7 @@ public static byte[] SerializeToBytes(PBPaymentStart instance)
             {
                 PBPaymentStart.Serialize(serializerStream, this);
                 serializerStream.Close();
-                return (byte[])serializerStream.ToArray();
+                return serializerStream.ToArray();
             }
         }
         public override object Deserializer(byte[] i_Buffer)

@@ -185,7 +185,7 @@ public static byte[] SerializeToBytes(PBPaymentStartResp instance)
             {
                 PBPaymentStartResp.Serialize(serializerStream, this);
                 serializerStream.Close();
-                return (byte[])serializerStream.ToArray();
+                return serializerStream.ToArray();
             }
         }
         public override object Deserializer(byte[] i_Buffer)

@@ -157,7 +157,7 @@ public static byte[] SerializeToBytes(PBPlayerBalanceHistoryList instance)
             {
                 PBPlayerBalanceHistoryList.Serialize(serializerStream, this);
                 serializerStream.Close();
-                return (byte[])serializerStream.ToArray();
+                return serializerStream.ToArray();
             }
         }
         public override object Deserializer(byte[] i_Buffer)

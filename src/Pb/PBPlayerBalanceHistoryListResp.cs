@@ -306,7 +306,7 @@ namespace Pb {
             // The scratch stream is borrowed from the library's shared stack and returned at the
             // end. Each entry is built in it so its length is known before it is written.
             var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             if (instance.UseGolds != null)
             {
@@ -314,7 +314,7 @@ namespace Pb {
                 {
                     // The key is written before the entry is built, because the entry is built in
                     // msField, not in stream.
-                    stream.WriteByte((byte)18);
+                    stream.WriteByte(18);
                     // The same scratch stream is reused for every entry, so it must be cleared or
                     // the previous entry's bytes would be counted.
                     msField.SetLength(0);
@@ -333,7 +333,7 @@ namespace Pb {
             {
                 foreach (PBPlayerBalanceHistoryListResp.Gold i in instance.GetGolds)
                 {
-                    stream.WriteByte((byte)26);
+                    stream.WriteByte(26);
                     msField.SetLength(0);
                     PBPlayerBalanceHistoryListResp.Gold.Serialize(msField, i);
                     uint msLength = (uint)msField.Length;
@@ -345,7 +345,7 @@ namespace Pb {
             {
                 foreach (PBPlayerBalanceHistoryListResp.Medal i in instance.UseMedals)
                 {
-                    stream.WriteByte((byte)34);
+                    stream.WriteByte(34);
                     msField.SetLength(0);
                     PBPlayerBalanceHistoryListResp.Medal.Serialize(msField, i);
                     uint msLength = (uint)msField.Length;
@@ -357,7 +357,7 @@ namespace Pb {
             {
                 foreach (PBPlayerBalanceHistoryListResp.Medal i in instance.GetMedals)
                 {
-                    stream.WriteByte((byte)42);
+                    stream.WriteByte(42);
                     msField.SetLength(0);
                     PBPlayerBalanceHistoryListResp.Medal.Serialize(msField, i);
                     uint msLength = (uint)msField.Length;
@@ -369,7 +369,7 @@ namespace Pb {
             {
                 foreach (PBPlayerBalanceHistoryListResp.FreeGold i in instance.FreeGolds)
                 {
-                    stream.WriteByte((byte)50);
+                    stream.WriteByte(50);
                     msField.SetLength(0);
                     PBPlayerBalanceHistoryListResp.FreeGold.Serialize(msField, i);
                     uint msLength = (uint)msField.Length;
@@ -624,27 +624,27 @@ namespace Pb {
             /// </summary>
             public static void Serialize(global::System.IO.Stream stream, Gold instance) {
                 var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.RecordDate);
                 // The key and value of field 1 are already in the stream when this throws, so the
                 // output is left partly written.
                 if (instance.Name == null)
                     throw new global::System.ArgumentNullException("Name", "Required by proto specification.");
-                stream.WriteByte((byte)18);
+                stream.WriteByte(18);
                 // WriteBytes adds the byte-count prefix. The count is of UTF-8 bytes, not
                 // characters. For example, "é" is 2 bytes.
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Name));
-                stream.WriteByte((byte)24);
+                stream.WriteByte(24);
                 // A negative Price becomes a sign-extended 64-bit value, so it always takes 10
                 // varint bytes.
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Price);
-                stream.WriteByte((byte)32);
+                stream.WriteByte(32);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.GoldItem);
                 // A null Description omits field 5 entirely. An empty string is still written, as
                 // a zero-length field.
                 if (instance.Description != null)
                 {
-                    stream.WriteByte((byte)42);
+                    stream.WriteByte(42);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Description));
                 }
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
@@ -879,20 +879,20 @@ namespace Pb {
             /// </summary>
             public static void Serialize(global::System.IO.Stream stream, Medal instance) {
                 var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.RecordDate);
                 if (instance.Name == null)
                     throw new global::System.ArgumentNullException("Name", "Required by proto specification.");
-                stream.WriteByte((byte)18);
+                stream.WriteByte(18);
                 // The prefix counts UTF-8 bytes, not characters.
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Name));
-                stream.WriteByte((byte)24);
+                stream.WriteByte(24);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Price);
-                stream.WriteByte((byte)32);
+                stream.WriteByte(32);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MedalItem);
                 if (instance.Description != null)
                 {
-                    stream.WriteByte((byte)42);
+                    stream.WriteByte(42);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Description));
                 }
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
@@ -1098,9 +1098,9 @@ namespace Pb {
             /// </summary>
             public static void Serialize(global::System.IO.Stream stream, FreeGold instance) {
                 var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.LimitDate);
-                stream.WriteByte((byte)16);
+                stream.WriteByte(16);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Price);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
             }

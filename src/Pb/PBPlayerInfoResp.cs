@@ -211,7 +211,7 @@ namespace Pb
 			{
 				// The length prefix counts the bytes that follow it. The message ends at Position
 				// + length, so the stream must support Position.
-				long length = (long)ProtocolParser.ReadUInt32(stream);
+				long length = ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while(stream.Position < limit){
 					int keyByte = stream.ReadByte();
@@ -336,27 +336,27 @@ namespace Pb
 				var tmpStream = ProtocolParser.Stack.Pop();
 				
 						// Every field is written, zeros included. A negative value takes 10 bytes.
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchWinCount);
-						stream.WriteByte((byte)16);
+						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchLoseCount);
-						stream.WriteByte((byte)24);
+						stream.WriteByte(24);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchDrawCount);
-						stream.WriteByte((byte)32);
+						stream.WriteByte(32);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchMvpCount);
-						stream.WriteByte((byte)40);
+						stream.WriteByte(40);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalPlayerKillCount);
-						stream.WriteByte((byte)48);
+						stream.WriteByte(48);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalPlayerHeadShotKillCount);
-						stream.WriteByte((byte)56);
+						stream.WriteByte(56);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.BestPlayerContinousKillCount);
-						stream.WriteByte((byte)64);
+						stream.WriteByte(64);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalFieldObjectKillCount);
-						stream.WriteByte((byte)72);
+						stream.WriteByte(72);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchFirstCount);
-						stream.WriteByte((byte)80);
+						stream.WriteByte(80);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchSecondCount);
-						stream.WriteByte((byte)88);
+						stream.WriteByte(88);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchThirdCount);
 				
 				ProtocolParser.Stack.Push(tmpStream);
@@ -485,7 +485,7 @@ namespace Pb
 			{
 				if(instance.StoryList == null)
 					instance.StoryList = new List<int>();
-				long length = (long)ProtocolParser.ReadUInt32(stream);
+				long length = ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while(stream.Position < limit){
 					int keyByte = stream.ReadByte();
@@ -579,19 +579,19 @@ namespace Pb
 				{
 					foreach(var element in instance.StoryList)
 					{
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)element);
 					}
 				}
-						stream.WriteByte((byte)16);
+						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchMvpCount);
-						stream.WriteByte((byte)24);
+						stream.WriteByte(24);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalPlayerKillCount);
-						stream.WriteByte((byte)32);
+						stream.WriteByte(32);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalPlayerHeadShotKillCount);
-						stream.WriteByte((byte)40);
+						stream.WriteByte(40);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.BestPlayerContinousKillCount);
-						stream.WriteByte((byte)48);
+						stream.WriteByte(48);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalFieldObjectKillCount);
 				
 				ProtocolParser.Stack.Push(tmpStream);
@@ -1116,49 +1116,49 @@ namespace Pb
 			// before its length prefix is written. The Push at the end returns it.
 			var tmpStream = ProtocolParser.Stack.Pop();
 			
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 				if(instance.PlayerName == null)
 					throw new ArgumentNullException("PlayerName", "Required by proto specification.");
-					stream.WriteByte((byte)18);
+					stream.WriteByte(18);
 				// The length prefix counts UTF-8 bytes, not characters, so a 3-character name of
 				// non-ASCII letters can take 6 or 9 bytes.
 				ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.PlayerName));
-					stream.WriteByte((byte)24);
+					stream.WriteByte(24);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Level);
-					stream.WriteByte((byte)32);
+					stream.WriteByte(32);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Exp);
-					stream.WriteByte((byte)40);
+					stream.WriteByte(40);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ClanId);
 				if(instance.ClanName != null)
 				{
-					stream.WriteByte((byte)50);
+					stream.WriteByte(50);
 				ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.ClanName));
 				}
-					stream.WriteByte((byte)56);
+					stream.WriteByte(56);
 					// The raw underlying number of Position goes on the wire.
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.position);
-					stream.WriteByte((byte)64);
+					stream.WriteByte(64);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Medal);
-					stream.WriteByte((byte)72);
+					stream.WriteByte(72);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.GiftGold);
-					stream.WriteByte((byte)80);
+					stream.WriteByte(80);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.BuyGold);
-					stream.WriteByte((byte)88);
+					stream.WriteByte(88);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Credibility);
-					stream.WriteByte((byte)101);
+					stream.WriteByte(101);
 				bw.Write(instance.Rate);
 				if(instance.Introduction != null)
 				{
-					stream.WriteByte((byte)106);
+					stream.WriteByte(106);
 				ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Introduction));
 				}
-					stream.WriteByte((byte)112);
+					stream.WriteByte(112);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.LastCharacterId);
 				// 15:StoryBattle
 				if(instance.StoryBattle == null)
 					throw new ArgumentNullException("StoryBattle", "Required by proto specification.");
-					stream.WriteByte((byte)122);
+					stream.WriteByte(122);
 				// The scratch stream is emptied before each nested message. Without this, field
 				// 16's length and bytes would include field 15's.
 				tmpStream.SetLength(0);
@@ -1174,42 +1174,42 @@ namespace Pb
 					// The key for field 16 is (16 << 3) | 2 = 130, which is over 127 and so takes
 					// two varint bytes, 0x82 0x01. Fields 17 to 26 follow the same pattern, for
 					// example 17 varint = 136, 1 and 26 varint = 208, 1.
-					stream.WriteByte((byte)130);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(130);
+					stream.WriteByte(1);
 				tmpStream.SetLength(0);
 				PBPlayerInfoResp.BattleHistory.Serialize(tmpStream, instance.MultiBattle);
 				uint looplength16 = (uint)tmpStream.Length;
 				ProtocolParser.WriteUInt32(stream, looplength16);
 				stream.Write(tmpStream.GetBuffer(), 0, (int)looplength16);
-					stream.WriteByte((byte)136);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(136);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.FirstConnectDate);
-					stream.WriteByte((byte)144);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(144);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.TutorialStatus);
-					stream.WriteByte((byte)152);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(152);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalMatchCount);
-					stream.WriteByte((byte)160);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(160);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerRank);
-					stream.WriteByte((byte)168);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(168);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxWeapon);
-					stream.WriteByte((byte)176);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(176);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxCostume);
-					stream.WriteByte((byte)184);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(184);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxMaterial);
-					stream.WriteByte((byte)192);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(192);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxChip);
-					stream.WriteByte((byte)200);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(200);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxBoost);
-					stream.WriteByte((byte)208);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(208);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxGachaTicket);
 			
 			ProtocolParser.Stack.Push(tmpStream);

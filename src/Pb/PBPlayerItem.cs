@@ -135,7 +135,7 @@ namespace Pb
                 foreach (var i in instance.ItemTypes) {
                     // Negative ids become 10-byte varints because the int is widened to ulong
                     // first. Reading it back through the int cast restores the same id.
-                    stream.WriteByte((byte)8);
+                    stream.WriteByte(8);
                     ProtocolParser.WriteUInt64(stream, (ulong)i);
                 }
             }

@@ -145,14 +145,14 @@ namespace Pb
         {
             var msTag0 = ProtocolParser.Stack.Pop();
             
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             // A negative count is widened to ulong and takes 10 bytes on the wire.
             ProtocolParser.WriteUInt64(stream, (ulong)instance.WeaponNum);
             
-            stream.WriteByte((byte)16);
+            stream.WriteByte(16);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.CostumeNum);
             
-            stream.WriteByte((byte)24);
+            stream.WriteByte(24);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.MapNum);
             ProtocolParser.Stack.Push(msTag0);
         }

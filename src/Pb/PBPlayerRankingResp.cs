@@ -123,7 +123,7 @@ namespace Pb {
         {
           // The end is absolute: the prefix plus the current Position. The stream must therefore
           // support Position.
-          long length = (long)ProtocolParser.ReadUInt32(stream);
+          long length = ProtocolParser.ReadUInt32(stream);
           length += stream.Position;
           while (length > stream.Position)
           {
@@ -364,7 +364,7 @@ namespace Pb {
 
       public static Player DeserializeLengthDelimited(global::System.IO.Stream stream, Player instance)
       {
-        long length = (long)ProtocolParser.ReadUInt32(stream);
+        long length = ProtocolParser.ReadUInt32(stream);
         length += stream.Position;
         while (length > stream.Position)
         {
@@ -727,7 +727,7 @@ namespace Pb {
         instance.Players = new List<PBPlayerRankingResp.Player>();
       // The length prefix is read after the list is created. So even an empty or failing read
       // leaves Players non-null.
-      long length = (long)ProtocolParser.ReadUInt32(stream);
+      long length = ProtocolParser.ReadUInt32(stream);
       length += stream.Position;
       while (length > stream.Position)
       {

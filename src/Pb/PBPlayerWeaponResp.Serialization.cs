@@ -108,7 +108,7 @@ namespace Pb {
       System.IO.MemoryStream message = ProtocolParser.Stack.Pop();
       if (instance.Weapons != null) {
         foreach (PBPlayerWeaponResp.Weapon weapon in instance.Weapons) {
-          stream.WriteByte((byte)10);
+          stream.WriteByte(10);
           // Clearing is required, or the bytes left from the previous weapon would be counted in
           // its length.
           message.SetLength(0L);
@@ -286,25 +286,25 @@ namespace Pb {
         // BinaryWriter writes floats little-endian, as wire type 5 requires. The writer is not
         // disposed, so the caller's stream stays open.
         System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
-        stream.WriteByte((byte)13);
+        stream.WriteByte(13);
         writer.Write(instance.FireInterval);
-        stream.WriteByte((byte)21);
+        stream.WriteByte(21);
         writer.Write(instance.MuzzleBlur);
-        stream.WriteByte((byte)29);
+        stream.WriteByte(29);
         writer.Write(instance.DamageToHuman);
-        stream.WriteByte((byte)37);
+        stream.WriteByte(37);
         writer.Write(instance.DamageToMaterial);
-        stream.WriteByte((byte)45);
+        stream.WriteByte(45);
         writer.Write(instance.DamageAreaMaxRange);
-        stream.WriteByte((byte)48);
+        stream.WriteByte(48);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxMagazineAmmoCount);
-        stream.WriteByte((byte)56);
+        stream.WriteByte(56);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.MaxSpareAmmoCount);
-        stream.WriteByte((byte)69);
+        stream.WriteByte(69);
         writer.Write(instance.MaxBalisticAngle);
-        stream.WriteByte((byte)77);
+        stream.WriteByte(77);
         writer.Write(instance.MinBalisticAngle);
-        stream.WriteByte((byte)85);
+        stream.WriteByte(85);
         writer.Write(instance.MaxRange);
       }
 
@@ -438,34 +438,34 @@ namespace Pb {
 
       public static void Serialize(System.IO.Stream stream, PBPlayerWeaponResp.Weapon instance) {
         System.IO.MemoryStream message = ProtocolParser.Stack.Pop();
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.Id);
-        stream.WriteByte((byte)16);
+        stream.WriteByte(16);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.WeaponId);
-        stream.WriteByte((byte)24);
+        stream.WriteByte(24);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.Level);
-        stream.WriteByte((byte)32);
+        stream.WriteByte(32);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.Fatigue);
-        stream.WriteByte((byte)40);
+        stream.WriteByte(40);
         // Casting a negative long to ulong yields a 10-byte varint. The read back through the
         // (long) cast restores it.
         ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairBeginDate);
-        stream.WriteByte((byte)48);
+        stream.WriteByte(48);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairEndDate);
-        stream.WriteByte((byte)56);
+        stream.WriteByte(56);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.WeaponStatus);
-        stream.WriteByte((byte)64);
+        stream.WriteByte(64);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.WeaponType);
-        stream.WriteByte((byte)72);
+        stream.WriteByte(72);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairSec);
-        stream.WriteByte((byte)80);
+        stream.WriteByte(80);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairMedal);
         // This check runs after ten fields have already been written, so a throw here leaves a
         // partial weapon in the stream and the pooled buffer unreturned.
         if (instance.WeaponReinforceParam == null) {
           throw new System.ArgumentNullException("WeaponReinforceParam", "Required by proto specification.");
         }
-        stream.WriteByte((byte)90);
+        stream.WriteByte(90);
         message.SetLength(0L);
         PBPlayerWeaponResp.WeaponReinforceParam.Serialize(message, instance.WeaponReinforceParam);
         uint length = (uint)message.Length;

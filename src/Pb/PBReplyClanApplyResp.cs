@@ -93,7 +93,7 @@ namespace Pb
             
         public static PBReplyClanApplyResp DeserializeLengthDelimited(Stream stream, PBReplyClanApplyResp instance)
         {
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             return PBReplyClanApplyResp.DeserializeLength(stream, (int)length, instance);
         }
         

@@ -95,7 +95,7 @@ namespace Pb
             
         public static PBReplyClanInvite DeserializeLengthDelimited(Stream stream, PBReplyClanInvite instance)
         {
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             return PBReplyClanInvite.DeserializeLength(stream, (int)length, instance);
         }
         

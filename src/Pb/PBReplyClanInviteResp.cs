@@ -89,7 +89,7 @@ namespace Pb
             
         public static PBReplyClanInviteResp DeserializeLengthDelimited(Stream stream, PBReplyClanInviteResp instance)
         {
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             return PBReplyClanInviteResp.DeserializeLength(stream, (int)length, instance);
         }
         

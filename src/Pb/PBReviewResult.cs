@@ -87,7 +87,7 @@ namespace Pb
             
         public static PBReviewResult DeserializeLengthDelimited(Stream stream, PBReviewResult instance)
         {
-            long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             return PBReviewResult.DeserializeLength(stream, (int)length, instance);
         }
         

@@ -99,7 +99,7 @@ namespace Pb
                 instance.SellItems = new List<SellItem>();
             // The length prefix counts the bytes of this message's body only, so the end position
             // is computed after the prefix has been read.
-            long num1 = (long)ProtocolParser.ReadUInt32(stream);
+            long num1 = ProtocolParser.ReadUInt32(stream);
             long num2 = num1 + stream.Position;
             while (true)
             {
@@ -139,7 +139,7 @@ namespace Pb
                 instance.SellItems = new List<SellItem>();
             // The caller supplies the body length instead of it being read from the stream. For
             // example, at position 4 with length 20, reading stops at position 24.
-            long num = stream.Position + (long)length;
+            long num = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= num)
@@ -180,7 +180,7 @@ namespace Pb
                     // Each item is written as key 10, then a varint length, then the item bytes.
                     // The item is built in scratch first because its length must be known before
                     // its bytes are written.
-                    stream.WriteByte((byte)10);
+                    stream.WriteByte(10);
                     // The scratch stream is reused for each item and must be emptied first, or
                     // earlier items' bytes would be counted and copied again.
                     memoryStream.SetLength(0L);

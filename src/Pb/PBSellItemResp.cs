@@ -108,7 +108,7 @@ namespace Pb
         {
             // The prefix counts only the body bytes, so the end position is measured from just
             // after the prefix.
-            long num1 = (long)ProtocolParser.ReadUInt32(stream);
+            long num1 = ProtocolParser.ReadUInt32(stream);
             long num2 = num1 + stream.Position;
             while (true)
             {
@@ -144,7 +144,7 @@ namespace Pb
         {
             // The caller gives the body length, so no prefix is read. Starting at position 0 with
             // length 2, reading stops at position 2.
-            long num = stream.Position + (long)length;
+            long num = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= num)
@@ -180,7 +180,7 @@ namespace Pb
         public static void Serialize(Stream stream, PBSellItemResp instance)
         {
             MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             ProtocolParser.Stack.Push(memoryStream);
         }
