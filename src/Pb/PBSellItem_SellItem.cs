@@ -92,7 +92,7 @@ namespace Pb
             /// </summary>
             public static SellItem DeserializeLengthDelimited(Stream stream, SellItem instance)
             {
-                long num1 = (long)ProtocolParser.ReadUInt32(stream);
+                long num1 = ProtocolParser.ReadUInt32(stream);
                 long num2 = num1 + stream.Position;
                 while(true)
                 {
@@ -129,7 +129,7 @@ namespace Pb
             }
             public static SellItem DeserializeLength(Stream stream, int length, SellItem instance)
             {
-                long num = stream.Position + (long)length;
+                long num = stream.Position + length;
                 while(true)
                 {
                     if(stream.Position >= num)
@@ -170,13 +170,13 @@ namespace Pb
             public static void Serialize(Stream stream, SellItem instance)
             {
 				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 // Casting a negative int to ulong sign-extends it. For example, -1 becomes
                 // 0xFFFFFFFFFFFFFFFF and is written as a ten-byte varint.
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.SellType);
-                stream.WriteByte((byte)16);
+                stream.WriteByte(16);
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.SellItemId);
-                stream.WriteByte((byte)24);
+                stream.WriteByte(24);
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
                 // Pop and Push are balanced even though the scratch stream is never used here,
                 // which keeps the shared pool the same size.

@@ -99,7 +99,7 @@ namespace Pb
         {
             // The prefix counts only the body, so the end position is taken after the prefix has
             // been read.
-            long num1 = (long)ProtocolParser.ReadUInt32(stream);
+            long num1 = ProtocolParser.ReadUInt32(stream);
             long num2 = num1 + stream.Position;
             while (true)
             {
@@ -134,7 +134,7 @@ namespace Pb
         public static PBSetIntroduction DeserializeLength(Stream stream, int length, PBSetIntroduction instance)
         {
             // The caller gives the body length; the limit is absolute.
-            long num = stream.Position + (long)length;
+            long num = stream.Position + length;
             while (true)
             {
                 if (stream.Position >= num)
@@ -172,7 +172,7 @@ namespace Pb
             MemoryStream memoryStream = ProtocolParser.Stack.Pop();
             if (instance.Introduction == null)
                 throw new ArgumentNullException("Introduction", "Required by proto specification.");
-            stream.WriteByte((byte)10);
+            stream.WriteByte(10);
             // The length prefix counts UTF-8 bytes, not characters. For example, a two-character
             // Chinese text takes 6 bytes, so the prefix is 6.
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Introduction));

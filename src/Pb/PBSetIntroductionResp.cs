@@ -184,7 +184,7 @@ namespace Pb
         {
             // The caller supplies the length, so no prefix is read. Otherwise this is the same as
             // the length-delimited read.
-            long num = stream.Position + (long)length;
+            long num = stream.Position + length;
             while (stream.Position < num)
             {
                 int num2 = stream.ReadByte();

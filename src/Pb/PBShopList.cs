@@ -179,7 +179,7 @@ namespace Pb
                 instance.CategoryTypes = new List<int>();
             }
             // The length comes from the caller, and no prefix is consumed.
-            long num = stream.Position + (long)length;
+            long num = stream.Position + length;
             while (stream.Position < num)
             {
                 int num2 = stream.ReadByte();

@@ -115,7 +115,7 @@ case 8:
 		{
 			// The length prefix counts only the body, so it is added to the current position to
 			// get the end offset; for example a prefix of 6 read at position 1 ends at 7.
-			long length = (long)ProtocolParser.ReadUInt32(stream);
+			long length = ProtocolParser.ReadUInt32(stream);
 			length += stream.Position;
 			while (stream.Position < length)
 			{
@@ -195,16 +195,16 @@ case 8:
 			var msField_ = ProtocolParser.Stack.Pop();
 			
 				//instance.ShopId
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.ShopId);
 
 				//instance.payment_type
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			// MEDAL is 0, so a medal payment is still sent explicitly as field 2 with value 0.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.payment_type);
 
 				//instance.CharacterId
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
 		ProtocolParser.Stack.Push(msField_);
 		}

@@ -104,7 +104,7 @@ case 8:
 		{
 			// The end offset is the prefix value plus the position after the prefix; for example a
 			// prefix of 12 read at position 1 ends at 13.
-			long length = (long)ProtocolParser.ReadUInt32(stream);
+			long length = ProtocolParser.ReadUInt32(stream);
 			length += stream.Position;
 			while (stream.Position < length)
 			{
@@ -194,23 +194,23 @@ case 8:
 			var msField_ = ProtocolParser.Stack.Pop();
 			
 				//instance.status
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 			
 				//instance.GiftGold
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.GiftGold);
 			
 				//instance.BuyGold
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.BuyGold);
 			
 				//instance.Medal
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.Medal);
 
 				//instance.BelongingWeaponId
-			stream.WriteByte((byte)40);
+			stream.WriteByte(40);
 			// A negative weapon ID is written as its 64-bit two's complement form.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.BelongingWeaponId);
 		ProtocolParser.Stack.Push(msField_);

@@ -98,7 +98,7 @@ case 8:
 		{
 			// The body ends at prefix value plus the position after the prefix; for example a
 			// prefix of 5 read at position 1 ends at 6.
-			long length = (long)ProtocolParser.ReadUInt32(stream);
+			long length = ProtocolParser.ReadUInt32(stream);
 			length += stream.Position;
 			while (stream.Position < length)
 			{
@@ -176,15 +176,15 @@ case 8:
 			var msField_ = ProtocolParser.Stack.Pop();
 
             //instance.ItemId
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
 			
                 //instance.UseGold
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteBool(stream, instance.UseGold);
 			
                 //instance.ShopId
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.ShopId);
 		
         ProtocolParser.Stack.Push(msField_);

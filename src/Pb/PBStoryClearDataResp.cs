@@ -176,7 +176,7 @@ namespace Pb
 			var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
 			if (instance.StoryHistories != null) {
 				foreach (var history in instance.StoryHistories) {
-					stream.WriteByte((byte)10);
+					stream.WriteByte(10);
 					// Cleared for every entry, so each length covers only that entry.
 					msField.SetLength(0);
 					PBStoryClearDataResp.StoryHistory.Serialize(msField, history);
@@ -392,17 +392,17 @@ namespace Pb
 			{
 				var writer = new global::System.IO.BinaryWriter(stream);
 				var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				// Widening a negative int to ulong sign-extends it, so -1 takes the full 10-byte
 				// varint.
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.StoryId);
-				stream.WriteByte((byte)21);
+				stream.WriteByte(21);
 				// Writes 4 little-endian bytes, matching the fixed32 wire type that key 21
 				// declares.
 				writer.Write(instance.ClearTime);
 				if (instance.Rewards != null) {
 					foreach (var reward in instance.Rewards) {
-						stream.WriteByte((byte)26);
+						stream.WriteByte(26);
 						msField.SetLength(0);
 						PBStoryClearDataResp.StoryHistory.BattleReward.Serialize(msField, reward);
 						uint length = (uint)msField.Length;
@@ -595,11 +595,11 @@ namespace Pb
 				public static void Serialize(global::System.IO.Stream stream, PBStoryClearDataResp.StoryHistory.BattleReward instance)
 				{
 					var msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemType);
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
-					stream.WriteByte((byte)24);
+					stream.WriteByte(24);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.IsUnacquire);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
 				}

@@ -101,7 +101,7 @@ namespace Pb
         public static PBTimeSyncResp DeserializeLengthDelimited(global::System.IO.Stream stream, PBTimeSyncResp instance)        {
             // The length prefix is relative to the current position, so the stream must support
             // Position.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -174,11 +174,11 @@ namespace Pb
         	// stays balanced.
         	var msField0 = ProtocolParser.Stack.Pop();
             {
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             }
             {
-                stream.WriteByte((byte)16);
+                stream.WriteByte(16);
                 ProtocolParser.WriteUInt64(stream, (ulong) instance.NowTime);
             }
             ProtocolParser.Stack.Push(msField0);

@@ -82,7 +82,7 @@ namespace Pb
         public static PBTokenSend DeserializeLengthDelimited(global::System.IO.Stream stream, PBTokenSend instance)        {
             // The prefix gives the byte count of the message body after the prefix. The end offset
             // is that count added to the current Position.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {

@@ -87,7 +87,7 @@ namespace Pb
         public static PBTokenSendResp DeserializeLengthDelimited(global::System.IO.Stream stream, PBTokenSendResp instance)        {
             // Reads the varint byte count, then converts it to an absolute end position in the
             // stream.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -155,7 +155,7 @@ namespace Pb
         	// stays balanced.
         	var msField0 = ProtocolParser.Stack.Pop();
             {
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             }
             ProtocolParser.Stack.Push(msField0);

@@ -387,7 +387,7 @@ namespace Pb
                 // Boxes inside a list reply arrive through this method. The prefix bounds exactly
                 // one box, so reading stops at the box boundary instead of consuming the next
                 // entry.
-                long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+                long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
                 length += stream.Position;
                 while (stream.Position < length)
                 {
@@ -672,7 +672,7 @@ namespace Pb
             instance.TreasureBoxes ??= new global::System.Collections.Generic.List<TreasureBox>();
             // The outer length bounds the whole reply. Each nested box still enforces its own
             // inner length as well.
-            long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -922,7 +922,7 @@ namespace Pb
         public static PBTreasureOpen DeserializeLengthDelimited(global::System.IO.Stream stream,
             PBTreasureOpen instance)
         {
-            long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {

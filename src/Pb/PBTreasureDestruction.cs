@@ -82,7 +82,7 @@ namespace Pb
         }
         public static PBTreasureDestruction DeserializeLengthDelimited(global::System.IO.Stream stream, PBTreasureDestruction instance)        {
             // The prefix counts body bytes, and this turns it into an absolute stop position.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -146,7 +146,7 @@ namespace Pb
         	// Must be paired with the push below to keep the shared ProtocolParser stack balanced.
         	var msField0 = ProtocolParser.Stack.Pop();
             {
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 ProtocolParser.WriteUInt64(stream, (ulong) instance.Id);
             }
             ProtocolParser.Stack.Push(msField0);

@@ -88,7 +88,7 @@ namespace Pb
         public static PBTreasureDestructionResp DeserializeLengthDelimited(global::System.IO.Stream stream, PBTreasureDestructionResp instance)        {
             // The varint prefix gives the body size. Adding the current position gives the stop
             // point.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (stream.Position < length)
             {
@@ -153,7 +153,7 @@ namespace Pb
         	// Balanced by the push below, which keeps the shared ProtocolParser stack level.
         	var msField0 = ProtocolParser.Stack.Pop();
             {
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             }
             ProtocolParser.Stack.Push(msField0);

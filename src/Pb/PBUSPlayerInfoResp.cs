@@ -38,14 +38,14 @@ namespace Pb {
 		{
 			PBUSPlayerInfoResp instance = new PBUSPlayerInfoResp();
 			using (MemoryStream ms = new MemoryStream(buffer))
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			return instance;
 		}
 
 		public static PBUSPlayerInfoResp Deserialize (byte[] buffer, PBUSPlayerInfoResp instance)
 		{
 			using (MemoryStream ms = new MemoryStream(buffer))
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			return instance;
 		}
 
@@ -226,21 +226,21 @@ namespace Pb {
 			MemoryStream msField = ProtocolParser.Stack.Pop();
 			// All four scalar fields are written every time, even when zero, so the receiver
 			// always gets explicit values.
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			// A negative enum would become a ten-byte varint through the int-to-ulong sign
 			// extension; the declared members are all positive.
 			ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.total_status);
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.battle_result_status);
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.story_history_status);
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerId);
 			if (instance.UseWeaponResults != null)
 			{
 				foreach (PBUSPlayerInfoResp.UseWeaponResult item in instance.UseWeaponResults)
 				{
-					stream.WriteByte((byte)42);
+					stream.WriteByte(42);
 					// Each nested item is serialized into the scratch stream first because its
 					// byte length must be written before its body.
 					msField.SetLength(0);
@@ -256,7 +256,7 @@ namespace Pb {
 			{
 				foreach (PBUSPlayerInfoResp.BattleRewardResult item in instance.BattleRewardResults)
 				{
-					stream.WriteByte((byte)50);
+					stream.WriteByte(50);
 					msField.SetLength(0);
 					PBUSPlayerInfoResp.BattleRewardResult.Serialize(msField, item);
 					uint length = (uint)msField.Length;
@@ -388,14 +388,14 @@ namespace Pb {
 			{
 				PBUSPlayerInfoResp.UseWeaponResult instance = new PBUSPlayerInfoResp.UseWeaponResult();
 				using (MemoryStream ms = new MemoryStream(buffer))
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				return instance;
 			}
 
 			public static PBUSPlayerInfoResp.UseWeaponResult Deserialize (byte[] buffer, PBUSPlayerInfoResp.UseWeaponResult instance)
 			{
 				using (MemoryStream ms = new MemoryStream(buffer))
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				return instance;
 			}
 
@@ -507,11 +507,11 @@ namespace Pb {
 				// The scratch stream is popped and pushed back without use, since this type has no
 				// nested messages.
 				MemoryStream msField = ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.UseWeaponId);
-				stream.WriteByte((byte)16);
+				stream.WriteByte(16);
 				ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.UseWeaponStatus);
-				stream.WriteByte((byte)24);
+				stream.WriteByte(24);
 				// A negative Durability is sign-extended and sent as a ten-byte varint; reading it
 				// back through (int) restores the same number.
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.Durability);
@@ -573,14 +573,14 @@ namespace Pb {
 			{
 				PBUSPlayerInfoResp.BattleRewardResult instance = new PBUSPlayerInfoResp.BattleRewardResult();
 				using (MemoryStream ms = new MemoryStream(buffer))
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				return instance;
 			}
 
 			public static PBUSPlayerInfoResp.BattleRewardResult Deserialize (byte[] buffer, PBUSPlayerInfoResp.BattleRewardResult instance)
 			{
 				using (MemoryStream ms = new MemoryStream(buffer))
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				return instance;
 			}
 
@@ -688,11 +688,11 @@ namespace Pb {
 			public static void Serialize (Stream stream, PBUSPlayerInfoResp.BattleRewardResult instance)
 			{
 				MemoryStream msField = ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemType);
-				stream.WriteByte((byte)16);
+				stream.WriteByte(16);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
-				stream.WriteByte((byte)24);
+				stream.WriteByte(24);
 				// Negative counts are written as ten-byte varints and restored by the (int) cast
 				// when read.
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);

@@ -323,25 +323,25 @@ namespace Pb {
 			// stream and does not use it.
 			var msField = ProtocolParser.Stack.Pop();
 		  
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			// Every field is written even when zero, so the output size never depends on which
 			// fields are set.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			// A negative int becomes a large ulong and costs ten varint bytes, e.g. -1 encodes as
 			// ten bytes rather than one.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RoomId);
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerCountTeam0);
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerCountTeam1);
-			stream.WriteByte((byte)40);
+			stream.WriteByte(40);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RatingTeam0);
-			stream.WriteByte((byte)48);
+			stream.WriteByte(48);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RatingTeam1);
-			stream.WriteByte((byte)56);
+			stream.WriteByte(56);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.BotCountTeam0);
-			stream.WriteByte((byte)64);
+			stream.WriteByte(64);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.BotCountTeam1);
 			ProtocolParser.Stack.Push(msField);
 		}
