@@ -196,7 +196,7 @@ namespace Pb {
 			var msField = ProtocolParser.Stack.Pop();
 		  
 			// Status is always written, even when it is not one of the named values.
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 			ProtocolParser.Stack.Push(msField);
 		}

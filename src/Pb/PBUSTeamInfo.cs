@@ -85,7 +85,7 @@ namespace Pb {
         return instance;
       }
       public static PlayerScore DeserializeLengthDelimited(Stream stream, PlayerScore instance) {
-        long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
     limit += stream.Position;
     while (true) {
       if (stream.Position >= limit) {
@@ -276,7 +276,7 @@ namespace Pb {
         instance.TeamBPlayers = new List<Pb.PBUSTeamInfo.PlayerScore>();
       // The prefix is the byte count of the body, turned into an absolute stream position. For
       // example, a prefix of 12 read at position 40 gives a limit of 52.
-      long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
     limit += stream.Position;
     while (true) {
       // The last field must end exactly at the declared limit. Overrunning it means a nested

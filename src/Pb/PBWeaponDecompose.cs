@@ -137,7 +137,7 @@ namespace Pb
         {
             // The length prefix is relative to the current position. It becomes an absolute end
             // offset here, so the stream must be seekable for Position to work.
-            long length = (long)ProtocolParser.ReadUInt32(stream);
+            long length = ProtocolParser.ReadUInt32(stream);
             length += stream.Position;
             while (true)
             {

@@ -252,7 +252,7 @@ namespace Pb {
         // Fields are written in tag order 1, 2, 3. Each tag byte is (field number << 3) | wire
         // type, so 8 is field 1 as a varint, 18 is field 2 and 26 is field 3, both
         // length-prefixed. WeaponId is always written, even when it is 0.
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
         // A negative id cast to ulong is sign-extended, so it takes the full ten varint bytes;
         // decoding casts back to long and restores the value.
         SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.WeaponId);
@@ -263,7 +263,7 @@ namespace Pb {
         {
             foreach (var item in instance.NecessaryMaterials)
             {
-                stream.WriteByte((byte)18);
+                stream.WriteByte(18);
                 // Reset before each item, or the previous material's bytes would be counted and
                 // sent again.
                 msPool.SetLength(0);
@@ -280,7 +280,7 @@ namespace Pb {
         {
             foreach (var item in instance.AdditionalMaterials)
             {
-                stream.WriteByte((byte)26);
+                stream.WriteByte(26);
                 msPool.SetLength(0);
                 Material.Serialize(msPool, item);
                 var length = (uint)msPool.Length;
@@ -364,7 +364,7 @@ namespace Pb {
           return _MaterialId;
         }
         set {
-          _MaterialId = (int)(value);
+          _MaterialId = value;
         }
       }
 
@@ -378,7 +378,7 @@ namespace Pb {
           return _Num;
         }
         set {
-          _Num = (int)(value);
+          _Num = value;
         }
       }
 
@@ -531,12 +531,12 @@ namespace Pb {
       public static void Serialize(System.IO.Stream stream, Material instance) {
           var msPool = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
 
-          stream.WriteByte((byte)8);
+          stream.WriteByte(8);
           // A negative id is sign-extended to ulong and takes ten bytes. Decoding truncates it
           // back to the same int.
           SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MaterialId);
 
-          stream.WriteByte((byte)16);
+          stream.WriteByte(16);
           SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 
 

@@ -647,7 +647,7 @@ namespace Pb
     /// </summary>
     public override object Deserializer(byte[] i_Buffer)
     {
-      return (PBWeaponReinforceResp.Deserialize(i_Buffer, this) as object);
+      return PBWeaponReinforceResp.Deserialize(i_Buffer, this);
     }
 
     /// <summary>

@@ -174,23 +174,23 @@ namespace Pb
 		{
 			var msField = ProtocolParser.Stack.Pop();
 
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 
 
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairStartDate);
 
 
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairEndDate);
 
 
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
 
 
-			stream.WriteByte((byte)40);
+			stream.WriteByte(40);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.SlotIndex);
 
             ProtocolParser.Stack.Push(msField);

@@ -155,11 +155,11 @@ namespace Pb
 		{
 			var msField = ProtocolParser.Stack.Pop();
 
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.WeaponId);
 
 
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			// A false value is still written as 0 rather than left out.
 			ProtocolParser.WriteBool(stream, instance.ImmediateCompletion);
 

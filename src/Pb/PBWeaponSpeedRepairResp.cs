@@ -141,7 +141,7 @@ namespace Pb
 		{
 			var msField = ProtocolParser.Stack.Pop();
 
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 
             ProtocolParser.Stack.Push(msField);

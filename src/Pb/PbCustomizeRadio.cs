@@ -229,15 +229,15 @@ namespace Pb
         {
             // Must stay paired with the Push at the end so the shared stack keeps its size.
             MemoryStream ms = ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             // A negative int is sign-extended to ulong, so it takes 10 varint bytes. It
             // round-trips through the int cast on read.
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
-            stream.WriteByte((byte)16);
+            stream.WriteByte(16);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio1Id);
-            stream.WriteByte((byte)24);
+            stream.WriteByte(24);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio2Id);
-            stream.WriteByte((byte)32);
+            stream.WriteByte(32);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio3Id);
             ProtocolParser.Stack.Push(ms);
         }

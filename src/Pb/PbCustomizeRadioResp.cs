@@ -232,15 +232,15 @@ namespace Pb
         {
             // This Pop must be matched by the Push at the end of the method.
             MemoryStream ms = ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             // The status goes through int to ulong, so every listed status fits in one varint
             // byte.
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.status);
-            stream.WriteByte((byte)16);
+            stream.WriteByte(16);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio1Id);
-            stream.WriteByte((byte)24);
+            stream.WriteByte(24);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio2Id);
-            stream.WriteByte((byte)32);
+            stream.WriteByte(32);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Radio3Id);
             ProtocolParser.Stack.Push(ms);
         }

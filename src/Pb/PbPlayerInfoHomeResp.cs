@@ -239,7 +239,7 @@ namespace Pb {
 				instance.RepairedWeaponIds = new System.Collections.Generic.List<long>();
 			// A prefix of 0 ends the loop at once. The instance keeps its prior values and gains
 			// empty lists where they were null.
-			long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			// The limit is an absolute stream position. For example, at position 5 with a prefix
 			// of 20, the message ends at 25.
 			long limit = stream.Position + length;
@@ -499,33 +499,33 @@ namespace Pb {
 			
 			{
 				//Required
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 				//Required
-				stream.WriteByte((byte)16);
+				stream.WriteByte(16);
 				// Casting a negative int to ulong sign-extends it, so -1 takes ten varint bytes.
 				// The reader's int cast restores the value.
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Exp);
 				//Required
-				stream.WriteByte((byte)24);
+				stream.WriteByte(24);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.LastCharacterId);
 				//Required
-				stream.WriteByte((byte)32);
+				stream.WriteByte(32);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.TreasureTotalCount);
 				//Required
-				stream.WriteByte((byte)40);
+				stream.WriteByte(40);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.TreasureOpenedCount);
 				//Required
-				stream.WriteByte((byte)48);
+				stream.WriteByte(48);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MissionCount);
 				//Required
-				stream.WriteByte((byte)56);
+				stream.WriteByte(56);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.ReviewPopup);
 				//Required
-				stream.WriteByte((byte)64);
+				stream.WriteByte(64);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.RewardCount);
 				//Required
-				stream.WriteByte((byte)72);
+				stream.WriteByte(72);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.InfomationCount);
 			// A null list writes nothing, the same as an empty one. Reading the result back gives
 			// an empty list, not null.
@@ -533,7 +533,7 @@ namespace Pb {
 			{
 				foreach (var elem in instance.HomeInfoList)
 				{
-					stream.WriteByte((byte)82); //repeated HomeInfoList
+					stream.WriteByte(82); //repeated HomeInfoList
 					// SetLength(0) empties the shared buffer between elements. Without it, an
 					// element would be sent with the previous element's bytes in front.
 					ms.SetLength(0);
@@ -551,7 +551,7 @@ namespace Pb {
 			{
 				foreach (var elem in instance.Banners)
 				{
-					stream.WriteByte((byte)90); //repeated Banners
+					stream.WriteByte(90); //repeated Banners
 					ms.SetLength(0);
 					PBPlayerInfoHomeResp.Banner.Serialize(ms, elem);
 					uint length = (uint)ms.Length;
@@ -563,7 +563,7 @@ namespace Pb {
 			{
 				foreach (var elem in instance.Schedule)
 				{
-					stream.WriteByte((byte)98); //repeated Schedule
+					stream.WriteByte(98); //repeated Schedule
 					ms.SetLength(0);
 					PBPlayerInfoHomeResp.BattleSchedule.Serialize(ms, elem);
 					uint length = (uint)ms.Length;
@@ -575,7 +575,7 @@ namespace Pb {
 			{
 				foreach (var elem in instance.LoginBonusList)
 				{
-					stream.WriteByte((byte)106); //repeated LoginBonusList
+					stream.WriteByte(106); //repeated LoginBonusList
 					ms.SetLength(0);
 					PBPlayerInfoHomeResp.LoginBonusData.Serialize(ms, elem);
 					uint length = (uint)ms.Length;
@@ -584,10 +584,10 @@ namespace Pb {
 				}
 			}
 				//Required
-				stream.WriteByte((byte)112);
+				stream.WriteByte(112);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerRank);
 				//Required
-				stream.WriteByte((byte)120);
+				stream.WriteByte(120);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.PrevPlayerRank);
 			// Each id is written with its own key and no combined block, which matches the
 			// reader's Varint check for field 16.
@@ -598,26 +598,26 @@ namespace Pb {
 					// Fields 16 to 19 need two-byte keys: 16<<3|0 = 128 gives 80 01, 17<<3|5 = 141
 					// gives 8D 01, 18<<3|0 = 144 gives 90 01, and 19<<3|2 = 154 gives 9A 01. The
 					// written 1 is the second byte of each.
-					stream.WriteByte((byte)128);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(128);
+					stream.WriteByte(1);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)elem);
 				}
 			}
 				//Required
-				stream.WriteByte((byte)141);
-				stream.WriteByte((byte)1);
+				stream.WriteByte(141);
+				stream.WriteByte(1);
 	            // PlayerRate is always written, even at 0, as four little-endian bytes.
 	            bw.Write(instance.PlayerRate);
 				//Required
-				stream.WriteByte((byte)144);
-				stream.WriteByte((byte)1);
+				stream.WriteByte(144);
+				stream.WriteByte(1);
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.IsNewInfo);
 			// When RankReward is null, field 19 is left out, and a fresh reader instance keeps
 			// RankReward null.
 			if(instance.RankReward != null)
 			{
-				stream.WriteByte((byte)154);
-				stream.WriteByte((byte)1);
+				stream.WriteByte(154);
+				stream.WriteByte(1);
 				ms.SetLength(0);
 				PBPlayerInfoHomeResp.WeeklyRankRewardData.Serialize(ms, instance.RankReward);
 				uint length = (uint)ms.Length;
@@ -757,7 +757,7 @@ namespace Pb {
 			{
 				// The byte count bounds the read so that the parent's following fields are not
 				// consumed as this element's.
-				long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while (true)
 				{
@@ -852,14 +852,14 @@ namespace Pb {
 				
 				{
 					//Required
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.InfoDate);
 					// if string is required
 					if (instance.Contents == null)
 						throw new global::System.ArgumentNullException("Contents", "Required by proto specification.");
 					// An empty string is allowed and is written with length 0; only null is
 					// refused. By then field 1 is already in the stream.
-					stream.WriteByte((byte)18);
+					stream.WriteByte(18);
 					// The prefix counts UTF-8 bytes, not characters. For example, "é" is written
 					// as 02 C3 A9.
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Contents));
@@ -994,7 +994,7 @@ namespace Pb {
 			public static PBPlayerInfoHomeResp.Banner DeserializeLengthDelimited(System.IO.Stream stream, PBPlayerInfoHomeResp.Banner instance)
 			{
 				// A zero prefix yields a Banner with Id and InfoDate at 0 and both strings null.
-				long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while (true)
 				{
@@ -1101,22 +1101,22 @@ namespace Pb {
 				
 				{
 					//Required
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Id);
 					//Required
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.InfoDate);
 					// if string is required
 					if (instance.JumpUrl == null)
 						throw new global::System.ArgumentNullException("JumpUrl", "Required by proto specification.");
 					// A null JumpUrl throws before its key is written, so the stream then ends
 					// after field 2.
-					stream.WriteByte((byte)26);
+					stream.WriteByte(26);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.JumpUrl));
 					// if string is required
 					if (instance.ImgPath == null)
 						throw new global::System.ArgumentNullException("ImgPath", "Required by proto specification.");
-					stream.WriteByte((byte)34);
+					stream.WriteByte(34);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.ImgPath));
 				}
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms);
@@ -1245,7 +1245,7 @@ namespace Pb {
 
 			public static PBPlayerInfoHomeResp.BattleSchedule DeserializeLengthDelimited(System.IO.Stream stream, PBPlayerInfoHomeResp.BattleSchedule instance)
 			{
-				long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				// Each schedule entry is bounded by its own prefix. Entries follow one another in
 				// the parent's stream, each with key byte 98.
 				long limit = stream.Position + length;
@@ -1342,10 +1342,10 @@ namespace Pb {
 				
 				{
 					//Required
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.StartDate);
 					//Required
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.EndDate);
 				}
 				global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms);
@@ -1503,7 +1503,7 @@ namespace Pb {
 					instance.ItemList = new System.Collections.Generic.List<PBPlayerInfoHomeResp.LoginBonusData.ItemData>();
 				// The byte count is read after ItemList is ensured, so even an empty message
 				// leaves ItemList non-null.
-				long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while (true)
 				{
@@ -1612,7 +1612,7 @@ namespace Pb {
 				
 				{
 					//Required
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Type);
 				// A null ItemList writes no field 2 entries, and a reader then produces an empty
 				// list.
@@ -1620,7 +1620,7 @@ namespace Pb {
 				{
 					foreach (var elem in instance.ItemList)
 					{
-						stream.WriteByte((byte)18); //repeated ItemList
+						stream.WriteByte(18); //repeated ItemList
 						ms.SetLength(0);
 						PBPlayerInfoHomeResp.LoginBonusData.ItemData.Serialize(ms, elem);
 						uint length = (uint)ms.Length;
@@ -1629,13 +1629,13 @@ namespace Pb {
 					}
 				}
 					//Required
-					stream.WriteByte((byte)24);
+					stream.WriteByte(24);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.TotalItemNum);
 				// An empty title is written with length 0. Only null is left out, so round trips
 				// keep null and empty apart.
 				if(instance.BonusTitle != null)
 				{
-					stream.WriteByte((byte)34);
+					stream.WriteByte(34);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.BonusTitle));
 				}
 				}
@@ -1781,7 +1781,7 @@ namespace Pb {
 				{
 					// Reads one item bounded by its prefix. Fields beyond 7 from the sender are
 					// skipped.
-					long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+					long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 					long limit = stream.Position + length;
 					while (true)
 					{
@@ -1906,31 +1906,31 @@ namespace Pb {
 					
 					{
 						//Required
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MasterId);
 						// if string is required
 						if (instance.Name == null)
 							throw new global::System.ArgumentNullException("Name", "Required by proto specification.");
 						// Name is checked before its key is written, so a null leaves field 1
 						// alone in the stream.
-						stream.WriteByte((byte)18);
+						stream.WriteByte(18);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Name));
 						//Required
-						stream.WriteByte((byte)24);
+						stream.WriteByte(24);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemType);
 						//Required
-						stream.WriteByte((byte)32);
+						stream.WriteByte(32);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 						// if string is required
 						if (instance.Description == null)
 							throw new global::System.ArgumentNullException("Description", "Required by proto specification.");
-						stream.WriteByte((byte)42);
+						stream.WriteByte(42);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Description));
 						//Required
-						stream.WriteByte((byte)48);
+						stream.WriteByte(48);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.IsReceved);
 						//Required
-						stream.WriteByte((byte)56);
+						stream.WriteByte(56);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.IsSpecial);
 					}
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms);
@@ -2078,7 +2078,7 @@ namespace Pb {
 					instance.Rewardlist = new System.Collections.Generic.List<PBPlayerInfoHomeResp.WeeklyRankRewardData.ItemData>();
 				// A zero prefix leaves EndDate and PlayerRank as they were and Rewardlist present
 				// but unchanged.
-				long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+				long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 				long limit = stream.Position + length;
 				while (true)
 				{
@@ -2181,17 +2181,17 @@ namespace Pb {
 				
 				{
 					//Required
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.EndDate);
 					//Required
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerRank);
 				// A null Rewardlist writes nothing, and the reader then yields an empty list.
 				if (instance.Rewardlist != null)				
 				{
 					foreach (var elem in instance.Rewardlist)
 					{
-						stream.WriteByte((byte)26); //repeated Rewardlist
+						stream.WriteByte(26); //repeated Rewardlist
 						ms.SetLength(0);
 						PBPlayerInfoHomeResp.WeeklyRankRewardData.ItemData.Serialize(ms, elem);
 						uint length = (uint)ms.Length;
@@ -2330,7 +2330,7 @@ namespace Pb {
 				{
 					// Reads one reward bounded by its prefix. Extra fields from the sender are
 					// skipped.
-					long length = (long) global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+					long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 					long limit = stream.Position + length;
 					while (true)
 					{
@@ -2437,18 +2437,18 @@ namespace Pb {
 					
 					{
 						//Required
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MasterId);
 						// if string is required
 						if (instance.Name == null)
 							throw new global::System.ArgumentNullException("Name", "Required by proto specification.");
-						stream.WriteByte((byte)18);
+						stream.WriteByte(18);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Name));
 						//Required
-						stream.WriteByte((byte)24);
+						stream.WriteByte(24);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemType);
 						//Required
-						stream.WriteByte((byte)32);
+						stream.WriteByte(32);
 						global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 					}
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms);

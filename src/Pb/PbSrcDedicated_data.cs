@@ -56,7 +56,7 @@ namespace Pb
 			var instance = new PBDedicatedServer();
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -65,7 +65,7 @@ namespace Pb
 		{
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -413,7 +413,7 @@ namespace Pb
 			var instance = new PBDedicatedServerInvitation();
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -422,7 +422,7 @@ namespace Pb
 		{
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -670,7 +670,7 @@ namespace Pb
 			var instance = new PBDedicatedServerInvitationResp();
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -679,7 +679,7 @@ namespace Pb
 		{
 			using (var ms = new MemoryStream(buffer))
 			{
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}

@@ -136,7 +136,7 @@ namespace Pb {
 		public static void Serialize(Stream stream, PBCharacterReinforceReceipt instance) {
 			MemoryStream msTemp = ProtocolParser.Stack.Pop();
 			
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
 			ProtocolParser.Stack.Push(msTemp);
 		}
@@ -366,18 +366,18 @@ namespace Pb {
 		public static void Serialize(Stream stream, PBCharacterReinforceReceiptResp instance) {
 			MemoryStream msTemp = ProtocolParser.Stack.Pop();
 			
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			// The enum is widened to ulong. Every named status is between 1 and 5 and takes one
 			// byte.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
 			
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
 			
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterExp);
 			
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.ReinforceExp);
 			ProtocolParser.Stack.Push(msTemp);
 		}

@@ -514,7 +514,7 @@ namespace Pb
         /// </summary>
         public override object Deserializer (byte[] i_Buffer)
         {
-            return (object)Deserialize(i_Buffer, this);
+            return Deserialize(i_Buffer, this);
         }
 
         /// <summary>
@@ -761,7 +761,7 @@ namespace Pb
         /// </summary>
         public override object Deserializer (byte[] i_Buffer)
         {
-            return (object)Deserialize(i_Buffer, this);
+            return Deserialize(i_Buffer, this);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Pb {
         var instance = new PBGlobalTopicList();
         using (var memoryStream = new System.IO.MemoryStream(buffer))
         {
-            Deserialize((System.IO.Stream)memoryStream, instance);
+            Deserialize(memoryStream, instance);
         }
         return instance;
     }
@@ -54,7 +54,7 @@ namespace Pb {
     {
         using (var memoryStream = new System.IO.MemoryStream(buffer))
         {
-            Deserialize((System.IO.Stream)memoryStream, instance);
+            Deserialize(memoryStream, instance);
         }
         return instance;
     }
@@ -162,15 +162,15 @@ namespace Pb {
         // string is written and comes back empty.
         if (instance.TopicName != null)
         {
-            stream.WriteByte((byte)10);
+            stream.WriteByte(10);
             ProtocolParser.WriteBytes(stream, System.Text.Encoding.UTF8.GetBytes(instance.TopicName));
         }
         if (instance.SearchKeyword != null)
         {
-            stream.WriteByte((byte)18);
+            stream.WriteByte(18);
             ProtocolParser.WriteBytes(stream, System.Text.Encoding.UTF8.GetBytes(instance.SearchKeyword));
         }
-        stream.WriteByte((byte)24);
+        stream.WriteByte(24);
         // Always written, even when zero, so a receiver sees field 3 on every message; a negative
         // int becomes a ten-byte varint because it is sign-extended to ulong.
         ProtocolParser.WriteUInt64(stream, (ulong)instance.ShownTopicNumbers);
@@ -275,7 +275,7 @@ namespace Pb {
         var instance = new PBGreetingHistory();
         using (var memoryStream = new System.IO.MemoryStream(buffer))
         {
-            Deserialize((System.IO.Stream)memoryStream, instance);
+            Deserialize(memoryStream, instance);
         }
         return instance;
     }
@@ -284,7 +284,7 @@ namespace Pb {
     {
         using (var memoryStream = new System.IO.MemoryStream(buffer))
         {
-            Deserialize((System.IO.Stream)memoryStream, instance);
+            Deserialize(memoryStream, instance);
         }
         return instance;
     }
@@ -363,7 +363,7 @@ namespace Pb {
         // Pop and Push must stay paired to keep the shared pool intact, even though this stream is
         // not used.
         System.IO.MemoryStream pooled = ProtocolParser.Stack.Pop();
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
         // Flag is always written, including zero.
         ProtocolParser.WriteUInt64(stream, (ulong)instance.Flag);
         ProtocolParser.Stack.Push(pooled);
