@@ -65,19 +65,19 @@ namespace Pb
 			{
 				// ReadByte returning -1 at a field boundary is the normal end of an unframed
 				// message, not an error.
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					break;
 				// Single-byte tag match works only because field numbers stay below 16. A field
 				// renumbered to 16 or above would need a multi-byte key and would fall through to
 				// the generic path.
-				if(num == 8) {
+				if(keyByte == 8) {
 					// The varint is cast straight to the enum. Values other than 0 and 1 are kept
 					// as undefined Status values, not rejected.
 					instance.status = (global::Pb.PBMissionTotalRewardResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 18) {
+				else if(keyByte == 18) {
 					instance.RewardsList.Add(global::Pb.PBMissionTotalRewardResp.RewardItem.DeserializeLengthDelimited(stream));
 					continue;
 				}
@@ -85,7 +85,7 @@ namespace Pb
 				{
 					// Unknown fields are skipped instead of failing, so a newer server can add
 					// fields without breaking this reader.
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					// A field number of 0 is never valid on the wire, so it signals a corrupt or
 					// misaligned stream.
 					if (key.Field == 0)
@@ -118,22 +118,22 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
+				int keyByte = stream.ReadByte();
 				// Inside a framed message, running out of bytes before the limit is an error,
 				// unlike in the unframed Deserialize.
-				if(num == -1)
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.status = (global::Pb.PBMissionTotalRewardResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 18) {
+				else if(keyByte == 18) {
 					instance.RewardsList.Add(global::Pb.PBMissionTotalRewardResp.RewardItem.DeserializeLengthDelimited(stream));
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -160,20 +160,20 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.status = (global::Pb.PBMissionTotalRewardResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 18) {
+				else if(keyByte == 18) {
 					instance.RewardsList.Add(global::Pb.PBMissionTotalRewardResp.RewardItem.DeserializeLengthDelimited(stream));
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -323,30 +323,30 @@ namespace Pb
 		{
 			while (true)
 			{
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					break;
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.status = (global::Pb.PBMissionTotalRewardResp.RewardItem.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 16) {
+				else if(keyByte == 16) {
 					// The 64-bit varint is truncated to int. Negative values written by Serialize
 					// as 10-byte varints come back correctly through this cast.
 					instance.ItemId = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 24) {
+				else if(keyByte == 24) {
 					instance.ItemType = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 32) {
+				else if(keyByte == 32) {
 					instance.Num = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -370,28 +370,28 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.status = (global::Pb.PBMissionTotalRewardResp.RewardItem.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 16) {
+				else if(keyByte == 16) {
 					instance.ItemId = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 24) {
+				else if(keyByte == 24) {
 					instance.ItemType = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 32) {
+				else if(keyByte == 32) {
 					instance.Num = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -414,28 +414,28 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.status = (global::Pb.PBMissionTotalRewardResp.RewardItem.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 16) {
+				else if(keyByte == 16) {
 					instance.ItemId = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 24) {
+				else if(keyByte == 24) {
 					instance.ItemType = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
-				else if(num == 32) {
+				else if(keyByte == 32) {
 					instance.Num = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);

@@ -57,10 +57,10 @@ namespace Pb
 				instance.RewardIdx = new global::System.Collections.Generic.List<int>();
 			while (true)
 			{
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					break;
-				if(num == 8) {
+				if(keyByte == 8) {
 					// Only the unpacked form is recognised. A packed field 1 (tag 10) goes to the
 					// skip path, so its indexes are silently dropped.
 					instance.RewardIdx.Add((int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -68,7 +68,7 @@ namespace Pb
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -96,16 +96,16 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.RewardIdx.Add((int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -131,16 +131,16 @@ namespace Pb
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 				
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
-				if(num == 8) {
+				if(keyByte == 8) {
 					instance.RewardIdx.Add((int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
 					continue;
 				}
 				else
 				{
-					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					var key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					if (key.Field == 0)
 						throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
 					global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);

@@ -96,10 +96,10 @@ namespace Pb
                 // A clean end of stream ends the message here, since an unframed message has no
                 // length of its own; fields left unread keep their defaults, so a missing status
                 // reads as SUCCESS.
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
-                switch (num)
+                switch (keyByte)
                 {
 
                     // Tag byte 8 is field 1 as a varint ((1 << 3) | 0). The raw number is cast
@@ -126,7 +126,7 @@ namespace Pb
                             // Any other tag, including one from a newer schema, is decoded as a
                             // full key and skipped, so unknown fields do not break parsing. Field
                             // number 0 is never valid and means the stream is misaligned.
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if (field == 0)
                                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -165,12 +165,12 @@ namespace Pb
                         throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
 
-                int num = stream.ReadByte();
+                int keyByte = stream.ReadByte();
                 // Inside a framed message the stream must not end before the limit, so running out
                 // of bytes here is an error and not a normal finish.
-                if (num == -1)
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (num)
+                switch (keyByte)
                 {
 
                     case 8:
@@ -189,7 +189,7 @@ namespace Pb
                         {
 
 
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if (field == 0)
                                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -224,10 +224,10 @@ namespace Pb
                         throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
 
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (num)
+                switch (keyByte)
                 {
 
                     case 8:
@@ -246,7 +246,7 @@ namespace Pb
                         {
 
 
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if (field == 0)
                                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -398,10 +398,10 @@ namespace Pb
                 while (true)
                 {
 
-                    int num = stream.ReadByte();
-                    if (num == -1)
+                    int keyByte = stream.ReadByte();
+                    if (keyByte == -1)
                         break;
-                    switch (num)
+                    switch (keyByte)
                     {
 
                         case 8:
@@ -435,7 +435,7 @@ namespace Pb
                             {
 
 
-                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                                 uint field = key.Field;
                                 if (field == 0)
                                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -470,10 +470,10 @@ namespace Pb
                             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                     }
 
-                    int num = stream.ReadByte();
-                    if (num == -1)
+                    int keyByte = stream.ReadByte();
+                    if (keyByte == -1)
                         throw new global::System.IO.EndOfStreamException();
-                    switch (num)
+                    switch (keyByte)
                     {
 
                         case 8:
@@ -504,7 +504,7 @@ namespace Pb
                             {
 
 
-                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                                 uint field = key.Field;
                                 if (field == 0)
                                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -535,10 +535,10 @@ namespace Pb
                             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                     }
 
-                    int num = stream.ReadByte();
-                    if (num == -1)
+                    int keyByte = stream.ReadByte();
+                    if (keyByte == -1)
                         throw new global::System.IO.EndOfStreamException();
-                    switch (num)
+                    switch (keyByte)
                     {
 
                         case 8:
@@ -569,7 +569,7 @@ namespace Pb
                             {
 
 
-                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                                SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                                 uint field = key.Field;
                                 if (field == 0)
                                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

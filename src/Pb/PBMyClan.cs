@@ -79,17 +79,17 @@ namespace Pb
             while (true)
             {
 
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
-                switch (num)
+                switch (keyByte)
                 {
 
                     default:
                         {
 
 
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             // Field number 0 is never valid, so a zero key means the bytes are not
                             // a message and parsing stops.
@@ -125,17 +125,17 @@ namespace Pb
                         throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
 
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (num)
+                switch (keyByte)
                 {
 
                     default:
                         {
 
 
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if (field == 0)
                                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -168,17 +168,17 @@ namespace Pb
 
                 // Running out of data before the limit means the frame was cut short, which is an
                 // error here, unlike the unframed read.
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (num)
+                switch (keyByte)
                 {
 
                     default:
                         {
 
 
-                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if (field == 0)
                                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

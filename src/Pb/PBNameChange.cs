@@ -63,8 +63,8 @@ namespace Pb {
     {
       while (true)
       {
-        int num = stream.ReadByte();
-        if (num == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
         {
           break;
         }
@@ -72,7 +72,7 @@ namespace Pb {
 
 
         // Tag byte 10 is field 1 with wire type 2 (1 << 3 | 2), meaning a length-prefixed string.
-        if (num == 10)
+        if (keyByte == 10)
         {
           instance.ChangeName = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
           continue;
@@ -81,7 +81,7 @@ namespace Pb {
         {
           // Other fields are skipped so newer senders can add fields. A key naming field 0 can
           // only come from a corrupt stream.
-          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
           uint field = key.Field;
           if (field == 0)
             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -118,19 +118,19 @@ namespace Pb {
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 
-				int num = stream.ReadByte();
-				if (num == -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
 
-				if (num == 10)
+				if (keyByte == 10)
 				{
 					instance.ChangeName = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
 					continue;
 				}
 				else
 				{
-					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if (field == 0)
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

@@ -62,8 +62,8 @@ namespace Pb {
     {
       while (true)
       {
-        int num = stream.ReadByte();
-        if (num == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
         {
           break;
         }
@@ -71,7 +71,7 @@ namespace Pb {
 
 
         // Tag byte 8 is field 1 with wire type 0, a varint.
-        if (num == 8)
+        if (keyByte == 8)
         {
           // The 64-bit varint is cast straight to Status with no range check, so unknown numbers
           // pass through as unnamed values.
@@ -82,7 +82,7 @@ namespace Pb {
         {
           // Unknown fields are skipped rather than rejected. Field number 0 means the stream is
           // corrupt.
-          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
           uint field = key.Field;
           if (field == 0)
             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -118,19 +118,19 @@ namespace Pb {
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 
-				int num = stream.ReadByte();
-				if (num == -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
 
-				if (num == 8)
+				if (keyByte == 8)
 				{
 					instance.status = (Pb.PBNameChangeResp.Status)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
 				else
 				{
-					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if (field == 0)
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

@@ -63,8 +63,8 @@ namespace Pb {
     {
       while (true)
       {
-        int num = stream.ReadByte();
-        if (num == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
         {
           break;
         }
@@ -72,7 +72,7 @@ namespace Pb {
 
 
         // Byte 10 means field 1, length-delimited (1 << 3 | 2): the name as UTF-8.
-        if (num == 10)
+        if (keyByte == 10)
         {
           instance.ChangeName = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
           continue;
@@ -80,7 +80,7 @@ namespace Pb {
         else
         {
           // Fields other than 1 are skipped by wire type. Field 0 is treated as stream corruption.
-          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
           uint field = key.Field;
           if (field == 0)
             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -116,19 +116,19 @@ namespace Pb {
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 
-				int num = stream.ReadByte();
-				if (num == -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
 
-				if (num == 10)
+				if (keyByte == 10)
 				{
 					instance.ChangeName = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadString(stream);
 					continue;
 				}
 				else
 				{
-					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if (field == 0)
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

@@ -62,8 +62,8 @@ namespace Pb {
     {
       while (true)
       {
-        int num = stream.ReadByte();
-        if (num == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
         {
           break;
         }
@@ -71,7 +71,7 @@ namespace Pb {
 
 
         // Byte 8 is field 1 as a varint (1 << 3 | 0).
-        if (num == 8)
+        if (keyByte == 8)
         {
           // The varint is cast to Status unchecked, so values beyond 4 keep their raw number.
           instance.status = (Pb.PBNameDoubleCheckResp.Status)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -80,7 +80,7 @@ namespace Pb {
         else
         {
           // Unrecognised fields are skipped. Field 0 cannot be valid and throws.
-          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+          SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
           uint field = key.Field;
           if (field == 0)
             throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -116,19 +116,19 @@ namespace Pb {
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
 				}
 
-				int num = stream.ReadByte();
-				if (num == -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
 
-				if (num == 8)
+				if (keyByte == 8)
 				{
 					instance.status = (Pb.PBNameDoubleCheckResp.Status)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 					continue;
 				}
 				else
 				{
-					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+					SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if (field == 0)
 						throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

@@ -108,11 +108,11 @@ namespace Pb {
 
         while (true)
         {
-            int num = stream.ReadByte();
-            if (num == -1)
+            int keyByte = stream.ReadByte();
+            if (keyByte == -1)
                 break;
 
-            switch (num)
+            switch (keyByte)
             {
                 case 8: {
                     instance.WeaponId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -131,7 +131,7 @@ namespace Pb {
                 // unknown field is skipped, so a newer sender's extra fields do not break
                 // decoding.
                 default: {
-                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                     if(key.Field == 0)
                        throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                     SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -161,13 +161,13 @@ namespace Pb {
         // and the check after the loop rejects that.
         while(stream.Position < limit)
         {
-            int num = stream.ReadByte();
+            int keyByte = stream.ReadByte();
             // Running out of bytes inside a declared length is an error here, while the unbounded
             // Deserialize treats it as a normal end.
-            if (num == -1)
+            if (keyByte == -1)
                 throw new global::System.IO.EndOfStreamException();
 
-            switch (num)
+            switch (keyByte)
             {
                 case 8: {
                     instance.WeaponId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -182,7 +182,7 @@ namespace Pb {
                     continue;
                 }
                 default: {
-                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                     if(key.Field == 0)
                        throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                     SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -210,11 +210,11 @@ namespace Pb {
         long limit = stream.Position + length;
         while(stream.Position < limit)
         {
-            int num = stream.ReadByte();
-            if (num == -1)
+            int keyByte = stream.ReadByte();
+            if (keyByte == -1)
                 throw new global::System.IO.EndOfStreamException();
 
-            switch (num)
+            switch (keyByte)
             {
                 case 8: {
                     instance.WeaponId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -229,7 +229,7 @@ namespace Pb {
                     continue;
                 }
                 default: {
-                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                    var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                     if(key.Field == 0)
                        throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                     SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -423,11 +423,11 @@ namespace Pb {
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
 
-                switch (num)
+                switch (keyByte)
                 {
                     case 8: {
                         // The varint is cut to 32 bits, which restores a negative int that was
@@ -440,7 +440,7 @@ namespace Pb {
                         continue;
                     }
                     default: {
-                        var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                        var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         if(key.Field == 0)
                            throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                         SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -462,11 +462,11 @@ namespace Pb {
             limit += stream.Position;
             while(stream.Position < limit)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
 
-                switch (num)
+                switch (keyByte)
                 {
                     case 8: {
                         instance.MaterialId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -477,7 +477,7 @@ namespace Pb {
                         continue;
                     }
                     default: {
-                        var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                        var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         if(key.Field == 0)
                            throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                         SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
@@ -496,11 +496,11 @@ namespace Pb {
           long limit = stream.Position + length;
           while(stream.Position < limit)
           {
-              int num = stream.ReadByte();
-              if (num == -1)
+              int keyByte = stream.ReadByte();
+              if (keyByte == -1)
                   throw new global::System.IO.EndOfStreamException();
 
-              switch (num)
+              switch (keyByte)
               {
                   case 8: {
                       instance.MaterialId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -511,7 +511,7 @@ namespace Pb {
                       continue;
                   }
                   default: {
-                      var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                      var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                       if(key.Field == 0)
                          throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
                       SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
