@@ -952,11 +952,11 @@ namespace Pb
 			
 			if (instance.Members != null)
 			{
-				foreach (var item2 in instance.Members)
+				foreach (var member in instance.Members)
 				{
 					stream.WriteByte(66);
 					msField.SetLength(0);
-					PBMyClanResp.Member.Serialize(msField, item2);
+					PBMyClanResp.Member.Serialize(msField, member);
 					uint size2 = (uint)msField.Length;
 					SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, size2);
 					stream.Write(msField.GetBuffer(), 0, (int)size2);
