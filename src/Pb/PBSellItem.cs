@@ -69,15 +69,15 @@ namespace Pb
                 instance.SellItems = new List<SellItem>();
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
                 // Byte 10 is the key for field 1 with the length-delimited wire type, where each
                 // occurrence is one SellItem. Any other key is read in full and skipped, so
                 // unknown fields from a newer server are tolerated.
-                if (num != 10)
+                if (keyByte != 10)
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     // Field number 0 is never valid in protobuf; seeing it means the reader has
                     // lost its place in the stream.
@@ -99,27 +99,27 @@ namespace Pb
                 instance.SellItems = new List<SellItem>();
             // The length prefix counts the bytes of this message's body only, so the end position
             // is computed after the prefix has been read.
-            long num1 = ProtocolParser.ReadUInt32(stream);
-            long num2 = num1 + stream.Position;
+            long length = ProtocolParser.ReadUInt32(stream);
+            long limit = length + stream.Position;
             while (true)
             {
                 // Ending exactly on the limit is the only clean exit. Overshooting means a nested
                 // item claimed more bytes than this message had.
-                if (stream.Position >= num2)
+                if (stream.Position >= limit)
                 {
-                    if (stream.Position != num2)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
                 // Unlike the unbounded reader, running out of bytes before the limit is an error
                 // here.
-                int num3 = stream.ReadByte();
-                if (num3 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num3 != 10)
+                if (keyByte != 10)
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num3, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -139,22 +139,22 @@ namespace Pb
                 instance.SellItems = new List<SellItem>();
             // The caller supplies the body length instead of it being read from the stream. For
             // example, at position 4 with length 20, reading stops at position 24.
-            long num = stream.Position + length;
+            long limit = stream.Position + length;
             while (true)
             {
-                if (stream.Position >= num)
+                if (stream.Position >= limit)
                 {
-                    if (stream.Position != num)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num2 != 10)
+                if (keyByte != 10)
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -172,7 +172,7 @@ namespace Pb
         {
             // The scratch stream is borrowed from a shared pool. It must be pushed back on every
             // path, including when serializing an item throws, or the pool loses it.
-            MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             if (instance.SellItems != null)
             {
                 foreach (SellItem sellItem in instance.SellItems)
@@ -183,24 +183,24 @@ namespace Pb
                     stream.WriteByte(10);
                     // The scratch stream is reused for each item and must be emptied first, or
                     // earlier items' bytes would be counted and copied again.
-                    memoryStream.SetLength(0L);
-                    SellItem.Serialize(memoryStream, sellItem);
-                    uint num = (uint)memoryStream.Length;
-                    ProtocolParser.WriteUInt32(stream, num);
+                    msField.SetLength(0L);
+                    SellItem.Serialize(msField, sellItem);
+                    uint length = (uint)msField.Length;
+                    ProtocolParser.WriteUInt32(stream, length);
                     // GetBuffer returns the whole internal array, which can be larger than the
-                    // data. Only the first num bytes are written for that reason.
-                    stream.Write(memoryStream.GetBuffer(), 0, (int)num);
+                    // data. Only the first length bytes are written for that reason.
+                    stream.Write(msField.GetBuffer(), 0, (int)length);
                 }
             }
-            ProtocolParser.Stack.Push(memoryStream);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBSellItem instance)
         {
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                Serialize(memoryStream, instance);
-                return memoryStream.ToArray();
+                Serialize(ms, instance);
+                return ms.ToArray();
             }
         }
 

@@ -81,11 +81,11 @@ namespace Pb
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
                 // Key 8 is field 1 as a varint. A later occurrence overwrites an earlier one.
-                if (num == 8)
+                if (keyByte == 8)
                 {
                     // The raw number is cast without being checked. A code outside the declared
                     // members is kept as a bare number and prints as digits in GetDesc.
@@ -94,7 +94,7 @@ namespace Pb
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -108,29 +108,29 @@ namespace Pb
         {
             // The prefix counts only the body bytes, so the end position is measured from just
             // after the prefix.
-            long num1 = ProtocolParser.ReadUInt32(stream);
-            long num2 = num1 + stream.Position;
+            long length = ProtocolParser.ReadUInt32(stream);
+            long limit = length + stream.Position;
             while (true)
             {
-                if (stream.Position >= num2)
+                if (stream.Position >= limit)
                 {
                     // Stopping exactly on the limit is the only clean exit. Overshooting means the
                     // last field ran past the message.
-                    if (stream.Position != num2)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
-                int num3 = stream.ReadByte();
-                if (num3 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num3 == 8)
+                if (keyByte == 8)
                 {
                     instance.status = (PBSellItemResp.Status)ProtocolParser.ReadUInt64(stream);
                 }
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num3, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -144,26 +144,26 @@ namespace Pb
         {
             // The caller gives the body length, so no prefix is read. Starting at position 0 with
             // length 2, reading stops at position 2.
-            long num = stream.Position + length;
+            long limit = stream.Position + length;
             while (true)
             {
-                if (stream.Position >= num)
+                if (stream.Position >= limit)
                 {
-                    if (stream.Position != num)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num2 == 8)
+                if (keyByte == 8)
                 {
                     instance.status = (PBSellItemResp.Status)ProtocolParser.ReadUInt64(stream);
                 }
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -179,18 +179,18 @@ namespace Pb
         /// </summary>
         public static void Serialize(Stream stream, PBSellItemResp instance)
         {
-            MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             stream.WriteByte(8);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
-            ProtocolParser.Stack.Push(memoryStream);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBSellItemResp instance)
         {
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                Serialize(memoryStream, instance);
-                return memoryStream.ToArray();
+                Serialize(ms, instance);
+                return ms.ToArray();
             }
         }
 

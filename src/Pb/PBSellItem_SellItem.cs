@@ -56,10 +56,10 @@ namespace Pb
             {
                 while(true)
                 {
-                    int num = stream.ReadByte();
-                    if(num == -1)
+                    int keyByte = stream.ReadByte();
+                    if(keyByte == -1)
                         break;
-                    switch(num)
+                    switch(keyByte)
                     {
                         // Keys 8, 16 and 24 are fields 1, 2 and 3 with the varint wire type. A
                         // later duplicate of a field overwrites the earlier value.
@@ -76,7 +76,7 @@ namespace Pb
                             instance.Num = (int)ProtocolParser.ReadUInt64(stream);
                             continue;
                         default:
-                            Key key = ProtocolParser.ReadKey((byte)num, stream);
+                            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if(field == 0U)
                                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -92,20 +92,20 @@ namespace Pb
             /// </summary>
             public static SellItem DeserializeLengthDelimited(Stream stream, SellItem instance)
             {
-                long num1 = ProtocolParser.ReadUInt32(stream);
-                long num2 = num1 + stream.Position;
+                long length = ProtocolParser.ReadUInt32(stream);
+                long limit = length + stream.Position;
                 while(true)
                 {
-                    if(stream.Position >= num2)
+                    if(stream.Position >= limit)
                     {
-                        if(stream.Position != num2)
+                        if(stream.Position != limit)
                             throw new ProtocolBufferException("Read past max limit");
                         break;
                     }
-                    int num3 = stream.ReadByte();
-                    if(num3 == -1)
+                    int keyByte = stream.ReadByte();
+                    if(keyByte == -1)
                         throw new EndOfStreamException();
-                    switch(num3)
+                    switch(keyByte)
                     {
                         case 8:
                             instance.SellType = (int)ProtocolParser.ReadUInt64(stream);
@@ -117,7 +117,7 @@ namespace Pb
                             instance.Num = (int)ProtocolParser.ReadUInt64(stream);
                             continue;
                         default:
-                            Key key = ProtocolParser.ReadKey((byte)num3, stream);
+                            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if(field == 0U)
                                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -129,19 +129,19 @@ namespace Pb
             }
             public static SellItem DeserializeLength(Stream stream, int length, SellItem instance)
             {
-                long num = stream.Position + length;
+                long limit = stream.Position + length;
                 while(true)
                 {
-                    if(stream.Position >= num)
+                    if(stream.Position >= limit)
                     {
-                        if(stream.Position != num)
+                        if(stream.Position != limit)
                             throw new ProtocolBufferException("Read past max limit");
                         break;
                     }
-                    int num2 = stream.ReadByte();
-                    if(num2 == -1)
+                    int keyByte = stream.ReadByte();
+                    if(keyByte == -1)
                         throw new EndOfStreamException();
-                    switch(num2)
+                    switch(keyByte)
                     {
                         case 8:
                             instance.SellType = (int)ProtocolParser.ReadUInt64(stream);
@@ -153,7 +153,7 @@ namespace Pb
                             instance.Num = (int)ProtocolParser.ReadUInt64(stream);
                             continue;
                         default:
-                            Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                             uint field = key.Field;
                             if(field == 0U)
                                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -169,7 +169,7 @@ namespace Pb
             /// </summary>
             public static void Serialize(Stream stream, SellItem instance)
             {
-				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+				MemoryStream msField = ProtocolParser.Stack.Pop();
                 stream.WriteByte(8);
                 // Casting a negative int to ulong sign-extends it. For example, -1 becomes
                 // 0xFFFFFFFFFFFFFFFF and is written as a ten-byte varint.
@@ -180,14 +180,14 @@ namespace Pb
                 ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
                 // Pop and Push are balanced even though the scratch stream is never used here,
                 // which keeps the shared pool the same size.
-                ProtocolParser.Stack.Push(memoryStream);
+                ProtocolParser.Stack.Push(msField);
             }
             public static byte[] SerializeToBytes(SellItem instance)
             {
-                using(MemoryStream memoryStream = new MemoryStream())
+                using(MemoryStream ms = new MemoryStream())
                 {
-                    Serialize(memoryStream, instance);
-                    return memoryStream.ToArray();
+                    Serialize(ms, instance);
+                    return ms.ToArray();
                 }
             }
             /// <summary>

@@ -75,17 +75,17 @@ namespace Pb
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
-                if (num == 10)
+                if (keyByte == 10)
                 {
                     instance.Introduction = ProtocolParser.ReadString(stream);
                 }
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -99,29 +99,29 @@ namespace Pb
         {
             // The prefix counts only the body, so the end position is taken after the prefix has
             // been read.
-            long num1 = ProtocolParser.ReadUInt32(stream);
-            long num2 = num1 + stream.Position;
+            long length = ProtocolParser.ReadUInt32(stream);
+            long limit = length + stream.Position;
             while (true)
             {
-                if (stream.Position >= num2)
+                if (stream.Position >= limit)
                 {
                     // Overshooting the limit means the string's own length ran past the message
                     // boundary.
-                    if (stream.Position != num2)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
-                int num3 = stream.ReadByte();
-                if (num3 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num3 == 10)
+                if (keyByte == 10)
                 {
                     instance.Introduction = ProtocolParser.ReadString(stream);
                 }
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num3, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -134,26 +134,26 @@ namespace Pb
         public static PBSetIntroduction DeserializeLength(Stream stream, int length, PBSetIntroduction instance)
         {
             // The caller gives the body length; the limit is absolute.
-            long num = stream.Position + length;
+            long limit = stream.Position + length;
             while (true)
             {
-                if (stream.Position >= num)
+                if (stream.Position >= limit)
                 {
-                    if (stream.Position != num)
+                    if (stream.Position != limit)
                         throw new ProtocolBufferException("Read past max limit");
                     break;
                 }
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new EndOfStreamException();
-                if (num2 == 10)
+                if (keyByte == 10)
                 {
                     instance.Introduction = ProtocolParser.ReadString(stream);
                 }
                 else
                 {
 
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -169,22 +169,22 @@ namespace Pb
         /// </summary>
         public static void Serialize(Stream stream, PBSetIntroduction instance)
         {
-            MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             if (instance.Introduction == null)
                 throw new ArgumentNullException("Introduction", "Required by proto specification.");
             stream.WriteByte(10);
             // The length prefix counts UTF-8 bytes, not characters. For example, a two-character
             // Chinese text takes 6 bytes, so the prefix is 6.
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Introduction));
-            ProtocolParser.Stack.Push(memoryStream);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBSetIntroduction instance)
         {
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                Serialize(memoryStream, instance);
-                return memoryStream.ToArray();
+                Serialize(ms, instance);
+                return ms.ToArray();
             }
         }
 
