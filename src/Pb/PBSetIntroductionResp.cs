@@ -49,13 +49,13 @@ namespace Pb
         public override byte[] Serializer()
         {
             byte[] bytes;
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                PBSetIntroductionResp.Serialize(memoryStream, this);
+                PBSetIntroductionResp.Serialize(ms, this);
                 // ToArray still returns the written bytes after Close, so reading them here after
                 // closing is valid.
-                memoryStream.Close();
-                bytes = memoryStream.ToArray();
+                ms.Close();
+                bytes = ms.ToArray();
             }
             return bytes;
         }
@@ -89,18 +89,18 @@ namespace Pb
         public static PBSetIntroductionResp Deserialize(byte[] buffer)
         {
             PBSetIntroductionResp instance = new PBSetIntroductionResp();
-            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            using (MemoryStream ms = new MemoryStream(buffer))
             {
-                PBSetIntroductionResp.Deserialize(memoryStream, instance);
+                PBSetIntroductionResp.Deserialize(ms, instance);
             }
             return instance;
         }
 
         public static PBSetIntroductionResp Deserialize(byte[] buffer, PBSetIntroductionResp instance)
         {
-            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            using (MemoryStream ms = new MemoryStream(buffer))
             {
-                PBSetIntroductionResp.Deserialize(memoryStream, instance);
+                PBSetIntroductionResp.Deserialize(ms, instance);
             }
             return instance;
         }
@@ -115,20 +115,20 @@ namespace Pb
             bool isLastField = false;
             while (!isLastField)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     return instance;
                 }
                 // Byte 8 is the key for field 1 as a varint (1 << 3 | 0). It is checked before the
                 // general key parse to save the call.
-                if (num == 8)
+                if (keyByte == 8)
                 {
                     instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     // A key with field number 0 cannot occur in valid data, so the read has lost
                     // its place. Other unknown fields are skipped to keep newer senders
@@ -147,22 +147,22 @@ namespace Pb
         {
             // The varint length prefix is turned into an absolute end position. For example, a
             // prefix of 2 read at position 5 gives an end of 7.
-            long num = (long)((ulong)ProtocolParser.ReadUInt32(stream));
-            num += stream.Position;
-            while (stream.Position < num)
+            long limit = (long)((ulong)ProtocolParser.ReadUInt32(stream));
+            limit += stream.Position;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                if (num2 == 8)
+                if (keyByte == 8)
                 {
                     instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0u)
                     {
@@ -173,7 +173,7 @@ namespace Pb
             }
             // A field that crosses the end position leaves the stream past it, which is an error
             // rather than a silent over-read.
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new ProtocolBufferException("Read past max limit");
             }
@@ -184,21 +184,21 @@ namespace Pb
         {
             // The caller supplies the length, so no prefix is read. Otherwise this is the same as
             // the length-delimited read.
-            long num = stream.Position + length;
-            while (stream.Position < num)
+            long limit = stream.Position + length;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                if (num2 == 8)
+                if (keyByte == 8)
                 {
                     instance.status = (PBSetIntroductionResp.Status)ProtocolParser.ReadUInt64(stream);
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0u)
                     {
@@ -207,7 +207,7 @@ namespace Pb
                     ProtocolParser.SkipKey(stream, key);
                 }
             }
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new ProtocolBufferException("Read past max limit");
             }
@@ -218,21 +218,21 @@ namespace Pb
         {
             // A pooled stream is taken and returned even though it is not used here, so the pool
             // stays balanced.
-            MemoryStream stream2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             stream.WriteByte(8);
             // The enum goes through long before ulong, so a negative value would be written as a
             // ten-byte varint.
             ProtocolParser.WriteUInt64(stream, (ulong)((long)instance.status));
-            ProtocolParser.Stack.Push(stream2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBSetIntroductionResp instance)
         {
             byte[] result;
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                PBSetIntroductionResp.Serialize(memoryStream, instance);
-                result = memoryStream.ToArray();
+                PBSetIntroductionResp.Serialize(ms, instance);
+                result = ms.ToArray();
             }
             return result;
         }
@@ -243,9 +243,9 @@ namespace Pb
         /// </summary>
         public static void SerializeLengthDelimited(Stream stream, PBSetIntroductionResp instance)
         {
-            byte[] array = PBSetIntroductionResp.SerializeToBytes(instance);
-            ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-            stream.Write(array, 0, array.Length);
+            byte[] buffer = PBSetIntroductionResp.SerializeToBytes(instance);
+            ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+            stream.Write(buffer, 0, buffer.Length);
         }
 
         public override string GetDesc()

@@ -38,11 +38,11 @@ namespace Pb
         public override byte[] Serializer()
         {
             byte[] bytes;
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                PBShopList.Serialize(memoryStream, this);
-                memoryStream.Close();
-                bytes = memoryStream.ToArray();
+                PBShopList.Serialize(ms, this);
+                ms.Close();
+                bytes = ms.ToArray();
             }
             return bytes;
         }
@@ -76,18 +76,18 @@ namespace Pb
         public static PBShopList Deserialize(byte[] buffer)
         {
             PBShopList instance = new PBShopList();
-            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            using (MemoryStream ms = new MemoryStream(buffer))
             {
-                PBShopList.Deserialize(memoryStream, instance);
+                PBShopList.Deserialize(ms, instance);
             }
             return instance;
         }
 
         public static PBShopList Deserialize(byte[] buffer, PBShopList instance)
         {
-            using (MemoryStream memoryStream = new MemoryStream(buffer))
+            using (MemoryStream ms = new MemoryStream(buffer))
             {
-                PBShopList.Deserialize(memoryStream, instance);
+                PBShopList.Deserialize(ms, instance);
             }
             return instance;
         }
@@ -105,14 +105,14 @@ namespace Pb
             bool isLastField = false;
             while (!isLastField)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     return instance;
                 }
                 // Byte 8 is field 1 as a varint. A packed form of the same field (key 10) falls to
                 // the skip branch below, and its values are dropped.
-                if (num == 8)
+                if (keyByte == 8)
                 {
                     // The value is cut to its low 32 bits, so a negative int written as a ten-byte
                     // varint reads back unchanged. For example, -1 round-trips as -1.
@@ -120,7 +120,7 @@ namespace Pb
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0u)
                     {
@@ -140,22 +140,22 @@ namespace Pb
             }
             // Turns the length prefix into an absolute end. A prefix of 6 read at position 10
             // makes the loop stop at 16.
-            long num = (long)((ulong)ProtocolParser.ReadUInt32(stream));
-            num += stream.Position;
-            while (stream.Position < num)
+            long limit = (long)((ulong)ProtocolParser.ReadUInt32(stream));
+            limit += stream.Position;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                if (num2 == 8)
+                if (keyByte == 8)
                 {
                     instance.CategoryTypes.Add((int)ProtocolParser.ReadUInt64(stream));
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0u)
                     {
@@ -165,7 +165,7 @@ namespace Pb
                 }
             }
             // Reaching past the computed end means a field crossed the message boundary.
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new ProtocolBufferException("Read past max limit");
             }
@@ -179,21 +179,21 @@ namespace Pb
                 instance.CategoryTypes = new List<int>();
             }
             // The length comes from the caller, and no prefix is consumed.
-            long num = stream.Position + length;
-            while (stream.Position < num)
+            long limit = stream.Position + length;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                if (num2 == 8)
+                if (keyByte == 8)
                 {
                     instance.CategoryTypes.Add((int)ProtocolParser.ReadUInt64(stream));
                 }
                 else
                 {
-                    Key key = ProtocolParser.ReadKey((byte)num2, stream);
+                    Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0u)
                     {
@@ -202,7 +202,7 @@ namespace Pb
                     ProtocolParser.SkipKey(stream, key);
                 }
             }
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new ProtocolBufferException("Read past max limit");
             }
@@ -213,31 +213,31 @@ namespace Pb
         {
             // A pooled stream is popped and pushed back unused, which keeps the shared pool the
             // same size.
-            MemoryStream stream2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             if (instance.CategoryTypes != null)
             {
-                using (List<int>.Enumerator enumerator = instance.CategoryTypes.GetEnumerator())
+                using (List<int>.Enumerator categoryTypeEnumerator = instance.CategoryTypes.GetEnumerator())
                 {
-                    while (enumerator.MoveNext())
+                    while (categoryTypeEnumerator.MoveNext())
                     {
-                        int current = enumerator.Current;
+                        int categoryType = categoryTypeEnumerator.Current;
                         stream.WriteByte(8);
                         // Sign-extending through long means a negative category costs ten bytes on
                         // the wire.
-                        ProtocolParser.WriteUInt64(stream, (ulong)((long)current));
+                        ProtocolParser.WriteUInt64(stream, (ulong)((long)categoryType));
                     }
                 }
             }
-            ProtocolParser.Stack.Push(stream2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBShopList instance)
         {
             byte[] result;
-            using (MemoryStream memoryStream = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                PBShopList.Serialize(memoryStream, instance);
-                result = memoryStream.ToArray();
+                PBShopList.Serialize(ms, instance);
+                result = ms.ToArray();
             }
             return result;
         }
@@ -247,9 +247,9 @@ namespace Pb
         /// </summary>
         public static void SerializeLengthDelimited(Stream stream, PBShopList instance)
         {
-            byte[] array = PBShopList.SerializeToBytes(instance);
-            ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-            stream.Write(array, 0, array.Length);
+            byte[] buffer = PBShopList.SerializeToBytes(instance);
+            ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+            stream.Write(buffer, 0, buffer.Length);
         }
 
         public override string GetDesc()

@@ -39,9 +39,9 @@ namespace Pb {
     public static PBGlobalTopicList Deserialize(byte[] buffer)
     {
         var instance = new PBGlobalTopicList();
-        using (var memoryStream = new System.IO.MemoryStream(buffer))
+        using (var ms = new System.IO.MemoryStream(buffer))
         {
-            Deserialize(memoryStream, instance);
+            Deserialize(ms, instance);
         }
         return instance;
     }
@@ -52,9 +52,9 @@ namespace Pb {
     /// </summary>
     public static PBGlobalTopicList Deserialize(byte[] buffer, PBGlobalTopicList instance)
     {
-        using (var memoryStream = new System.IO.MemoryStream(buffer))
+        using (var ms = new System.IO.MemoryStream(buffer))
         {
-            Deserialize(memoryStream, instance);
+            Deserialize(ms, instance);
         }
         return instance;
     }
@@ -179,10 +179,10 @@ namespace Pb {
 
     public static byte[] SerializeToBytes(PBGlobalTopicList instance)
     {
-        using (var memoryStream = new System.IO.MemoryStream())
+        using (var ms = new System.IO.MemoryStream())
         {
-            Serialize(memoryStream, instance);
-            return memoryStream.ToArray();
+            Serialize(ms, instance);
+            return ms.ToArray();
         }
     }
 
@@ -216,13 +216,13 @@ namespace Pb {
 
     public override byte[] Serializer()
     {
-        using (var memoryStream = new System.IO.MemoryStream())
+        using (var ms = new System.IO.MemoryStream())
         {
-            Serialize(memoryStream, this);
+            Serialize(ms, this);
             // ToArray still works after Close on a MemoryStream, so the bytes are read out after
             // the stream is closed.
-            memoryStream.Close();
-            return memoryStream.ToArray();
+            ms.Close();
+            return ms.ToArray();
         }
     }
 
@@ -273,18 +273,18 @@ namespace Pb {
     public static PBGreetingHistory Deserialize(byte[] buffer)
     {
         var instance = new PBGreetingHistory();
-        using (var memoryStream = new System.IO.MemoryStream(buffer))
+        using (var ms = new System.IO.MemoryStream(buffer))
         {
-            Deserialize(memoryStream, instance);
+            Deserialize(ms, instance);
         }
         return instance;
     }
 
     public static PBGreetingHistory Deserialize(byte[] buffer, PBGreetingHistory instance)
     {
-        using (var memoryStream = new System.IO.MemoryStream(buffer))
+        using (var ms = new System.IO.MemoryStream(buffer))
         {
-            Deserialize(memoryStream, instance);
+            Deserialize(ms, instance);
         }
         return instance;
     }
@@ -371,10 +371,10 @@ namespace Pb {
 
     public static byte[] SerializeToBytes(PBGreetingHistory instance)
     {
-        using (var memoryStream = new System.IO.MemoryStream())
+        using (var ms = new System.IO.MemoryStream())
         {
-            Serialize(memoryStream, instance);
-            return memoryStream.ToArray();
+            Serialize(ms, instance);
+            return ms.ToArray();
         }
     }
 
@@ -398,11 +398,11 @@ namespace Pb {
 
     public override byte[] Serializer()
     {
-        using (var memoryStream = new System.IO.MemoryStream())
+        using (var ms = new System.IO.MemoryStream())
         {
-            Serialize(memoryStream, this);
-            memoryStream.Close();
-            return memoryStream.ToArray();
+            Serialize(ms, this);
+            ms.Close();
+            return ms.ToArray();
         }
     }
 
