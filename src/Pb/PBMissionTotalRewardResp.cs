@@ -250,7 +250,7 @@ namespace Pb
         /// <summary>
         /// Must equal CommandNo.COMMAND_NO. The two are kept in step by hand.
         /// </summary>
-        public override uint CmdNo { get { return 150501; } }
+        public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
         public override byte[] Serializer()
         {

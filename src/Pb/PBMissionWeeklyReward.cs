@@ -196,7 +196,7 @@ namespace Pb
         /// <summary>
         /// Must stay equal to CommandNo.COMMAND_NO.
         /// </summary>
-        public override uint CmdNo { get { return 151000; } }
+        public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
         public override byte[] Serializer()
         {

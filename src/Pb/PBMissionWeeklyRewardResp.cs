@@ -679,7 +679,7 @@ namespace Pb
         {
             get
             {
-                return 151001;
+                return (uint)CommandNo.COMMAND_NO;
             }
         }
 

@@ -234,7 +234,7 @@ namespace Pb
         {
             get
             {
-                return 50900;
+                return (uint)CommandNo.COMMAND_NO;
             }
         }
 

@@ -586,7 +586,7 @@ namespace Pb
 		{
 			get
 			{
-				return 50901;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 	

@@ -409,7 +409,7 @@ namespace Pb {
         /// <summary>
         /// Must equal CommandNo.COMMAND_NO. The message is routed by this number.
         /// </summary>
-        public override uint CmdNo { get { return 100701; } }
+        public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
         /// <summary>
         /// Numbering starts at 1, so 0, the value of a new instance, is neither SUCCESS nor

@@ -1237,7 +1237,7 @@ namespace Pb
 		/// Must equal CommandNo.COMMAND_NO.
 		/// </summary>
 		public override uint CmdNo {
-			get { return 100101u; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		/// <summary>

@@ -49,7 +49,7 @@ namespace Pb
         {
             get
             {
-                return 52302u;
+                return (uint)CommandNo.COMMAND_NO;
             }
         }
 

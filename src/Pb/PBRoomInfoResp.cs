@@ -219,7 +219,7 @@ namespace Pb {
       public override uint CmdNo
       {
           // Command number used to route this message; it matches CommandNo.COMMAND_NO.
-          get { return 20201u; }
+          get { return (uint)CommandNo.COMMAND_NO; }
       }
 
       public override byte[] Serializer()

@@ -220,7 +220,7 @@ namespace Pb
 		
 		public override uint CmdNo
         {
-			get { return 60110U; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
         public override byte[] Serializer()

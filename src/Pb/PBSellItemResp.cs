@@ -203,7 +203,7 @@ namespace Pb
 
 		
 		public override uint CmdNo {
-			get { return 60111U; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
         public override byte[] Serializer()

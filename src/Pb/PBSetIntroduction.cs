@@ -198,7 +198,7 @@ namespace Pb
 
         public override uint CmdNo
         {
-            get { return 100020U; }
+            get { return (uint)CommandNo.COMMAND_NO; }
         }
 
         public override byte[] Serializer()

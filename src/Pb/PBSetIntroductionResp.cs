@@ -42,7 +42,7 @@ namespace Pb
         {
             get
             {
-                return 100021u;
+                return (uint)CommandNo.COMMAND_NO;
             }
         }
 

@@ -31,7 +31,7 @@ namespace Pb
         {
             get
             {
-                return 120100u;
+                return (uint)CommandNo.COMMAND_NO;
             }
         }
 

@@ -646,7 +646,7 @@ namespace Pb
 		/// Must match CommandNo.COMMAND_NO.
 		/// </summary>
 		public override uint CmdNo {
-			get { return 110001; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 		/// <summary>
 		/// Serializes this instance with no length prefix.

@@ -30,7 +30,7 @@ namespace Pb {
     /// </summary>
     public override uint CmdNo {
       get {
-        return 160201U;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     public override byte[] Serializer() {

@@ -153,7 +153,7 @@ namespace Pb
 				/// Must match CommandNo.COMMAND_NO.
 				/// </summary>
 				public override uint CmdNo {
-					get { return 1020; }
+					get { return (uint)CommandNo.COMMAND_NO; }
 				}
 				
 				/// <summary>

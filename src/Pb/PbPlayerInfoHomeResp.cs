@@ -2564,7 +2564,7 @@ namespace Pb {
 		{
 			get
 			{
-				return 100111;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 
