@@ -250,8 +250,7 @@ namespace Pb
 
         public override string GetDesc()
         {
-            string result = "Status: " + this.status + "\n";
-            return result;
+            return "Status: " + this.status + "\n";
         }
     }
 }
