@@ -149,7 +149,7 @@ namespace Pb
             // The length prefix counts only the message body. The prefix's own bytes are already
             // consumed, so the limit is an absolute position. For example, prefix 20 read with
             // Position at 3 gives a limit of 23.
-            long limit = (long) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+            long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while(true)
             {
@@ -233,7 +233,7 @@ namespace Pb
             // Same as DeserializeLengthDelimited, except the caller supplies the body length
             // instead of reading it from a varint prefix. Needs a seekable stream, because it
             // reads Position.
-            long limit = stream.Position + (long) length;
+            long limit = stream.Position + length;
             while(true)
             {
                 if (stream.Position >= limit)
@@ -314,52 +314,52 @@ namespace Pb
         {
             System.IO.BinaryWriter bw = new System.IO.BinaryWriter(stream);
             var msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte) 8);
+            stream.WriteByte(8);
             // An int cast to ulong sign-extends, so a negative id such as the -1 default takes 10
             // varint bytes, while a small positive id takes one byte.
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.instigatorNetworkId);
-            stream.WriteByte((byte) 16);
+            stream.WriteByte(16);
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.damageCauserNetworkId);
-            stream.WriteByte((byte) 24);
+            stream.WriteByte(24);
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.weaponId);
-            stream.WriteByte((byte) 32);
+            stream.WriteByte(32);
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.damageAttrs);
             
             // The key goes straight to the stream while the float goes through the BinaryWriter.
             // This ordering holds only because BinaryWriter over a stream writes without buffering
             // its own output.
-            stream.WriteByte((byte)45);
+            stream.WriteByte(45);
             // Four bytes, little-endian, matching the reader's ReadSingle.
             bw.Write((float)instance.damage);
             
-            stream.WriteByte((byte)53);
+            stream.WriteByte(53);
             bw.Write((float)instance.duration);
               
-            stream.WriteByte((byte)61);
+            stream.WriteByte(61);
             bw.Write((float)instance.positionX);
             
-            stream.WriteByte((byte)69);
+            stream.WriteByte(69);
             bw.Write((float)instance.positionY);
             
-            stream.WriteByte((byte)77);
+            stream.WriteByte(77);
             bw.Write((float)instance.positionZ);
             
-            stream.WriteByte((byte)85);
+            stream.WriteByte(85);
             bw.Write((float)instance.normalX);
             
-            stream.WriteByte((byte)93);
+            stream.WriteByte(93);
             bw.Write((float)instance.normalY);
             
-            stream.WriteByte((byte)101);
+            stream.WriteByte(101);
             bw.Write((float)instance.normalZ);
             
-            stream.WriteByte((byte)109);
+            stream.WriteByte(109);
             bw.Write((float)instance.momentumX);
             
-            stream.WriteByte((byte)117);
+            stream.WriteByte(117);
             bw.Write((float)instance.momentumY);
             
-            stream.WriteByte((byte)125);
+            stream.WriteByte(125);
             bw.Write((float)instance.momentumZ);
             
             SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);

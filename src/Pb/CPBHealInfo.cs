@@ -108,7 +108,7 @@ namespace Pb
 		{
 			var br = new global::System.IO.BinaryReader(stream);
 			// The varint length prefix is read first; the limit counts from the position after it.
-			long limit = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream) + stream.Position;
+			long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream) + stream.Position;
 			while (true)
 			{
 				if (stream.Position >= limit)

@@ -92,7 +92,7 @@ namespace Pb {
 		{
 			// The limit is taken after the length prefix has been read, so the prefix itself is
 			// outside the body.
-			long limit = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 			while (true)
 			{

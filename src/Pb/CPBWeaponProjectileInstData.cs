@@ -263,7 +263,7 @@ namespace Pb
     public static CPBWeaponProjectileInstData DeserializeLengthDelimited(global::System.IO.Stream stream, CPBWeaponProjectileInstData instance)
     {
       var br = new global::System.IO.BinaryReader(stream);
-      long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
       // Converts the relative length into an absolute end position. Example: length 20 read with
       // the stream at position 3 gives an end of 23.
       length += stream.Position;

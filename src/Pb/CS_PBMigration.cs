@@ -94,7 +94,7 @@ namespace Pb
             // The varint length prefix counts only the bytes after itself. Adding the position
             // after reading it gives the end offset. For example, prefix 7 read at position 3 ends
             // at 10.
-            long limit = (long)ProtocolParser.ReadUInt32(stream);
+            long limit = ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (true)
             {
@@ -133,7 +133,7 @@ namespace Pb
         {
             // The caller supplies the length, so no prefix is read here. The message ends exactly
             // length bytes from the current position.
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position < limit)
@@ -176,7 +176,7 @@ namespace Pb
                 throw new ArgumentNullException("Password", "Required by proto specification.");
             // Writes key byte 10, field 1, length-delimited. The string goes out as UTF-8 with a
             // varint byte-count prefix.
-            stream.WriteByte((byte)10);
+            stream.WriteByte(10);
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Password));
             ProtocolParser.Stack.Push(ms2);
         }
@@ -302,7 +302,7 @@ namespace Pb
 
         public static PBMigrationCodeGenerateResp DeserializeLengthDelimited(Stream stream, PBMigrationCodeGenerateResp instance)
         {
-            long limit = (long)ProtocolParser.ReadUInt32(stream);
+            long limit = ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (true)
             {
@@ -340,7 +340,7 @@ namespace Pb
 
         public static PBMigrationCodeGenerateResp DeserializeLength(Stream stream, int length, PBMigrationCodeGenerateResp instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position < limit)
@@ -380,13 +380,13 @@ namespace Pb
             MemoryStream ms2 = ProtocolParser.Stack.Pop();
             // Status is always written, even when it is 0, which is not a named member of the
             // enum.
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             // The code is required even when the status is not SUCCESS. A null code throws after
             // the status bytes are already written to the stream.
             if (instance.MigrationCode == null)
                 throw new ArgumentNullException("MigrationCode", "Required by proto specification.");
-            stream.WriteByte((byte)18);
+            stream.WriteByte(18);
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.MigrationCode));
             ProtocolParser.Stack.Push(ms2);
         }
@@ -514,7 +514,7 @@ namespace Pb
 
         public static PBMigrationResp DeserializeLengthDelimited(Stream stream, PBMigrationResp instance)
         {
-            long limit = (long)ProtocolParser.ReadUInt32(stream);
+            long limit = ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (true)
             {
@@ -546,7 +546,7 @@ namespace Pb
 
         public static PBMigrationResp DeserializeLength(Stream stream, int length, PBMigrationResp instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position < limit)
@@ -578,7 +578,7 @@ namespace Pb
         public static void Serialize(Stream stream, PBMigrationResp instance)
         {
             MemoryStream ms2 = ProtocolParser.Stack.Pop();
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             ProtocolParser.Stack.Push(ms2);
         }

@@ -137,7 +137,7 @@ namespace Pb
     {
       // The prefix is the payload length. It is added to the current position to get the absolute
       // end offset.
-      long length = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
       length += stream.Position;
       while(stream.Position < length)
       {

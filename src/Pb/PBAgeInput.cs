@@ -97,7 +97,7 @@ namespace Pb {
 		{
 			// The length prefix counts bytes after itself, so the end is measured from the
 			// position once the prefix has been read.
-			long len = (long)ProtocolParser.ReadUInt32(stream);
+			long len = ProtocolParser.ReadUInt32(stream);
 			long end = len + stream.Position;
 			while (true)
 			{

@@ -98,7 +98,7 @@ namespace Pb {
 		public static PBAgeInputResp DeserializeLengthDelimited(System.IO.Stream stream, PBAgeInputResp instance)
 		{
 			// The end is measured from the position once the length prefix has been read.
-			long len = (long)ProtocolParser.ReadUInt32(stream);
+			long len = ProtocolParser.ReadUInt32(stream);
 			long end = len + stream.Position;
 			while (true)
 			{

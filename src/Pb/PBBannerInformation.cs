@@ -81,7 +81,7 @@ namespace Pb {
 		public static PBBannerInformation DeserializeLengthDelimited(System.IO.Stream stream, PBBannerInformation instance)
 		{
 			// The length prefix is followed by that many bytes of skipped fields.
-			long len = (long)ProtocolParser.ReadUInt32(stream);
+			long len = ProtocolParser.ReadUInt32(stream);
 			long end = len + stream.Position;
 			while (true)
 			{

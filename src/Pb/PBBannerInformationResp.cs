@@ -196,24 +196,24 @@ namespace Pb {
 			// the end. Banner has no nested messages, so it is never used here; the pop and push
 			// only keep the pool balanced.
 			var msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte)8);
+      stream.WriteByte(8);
             // Id and InfoDate are always written, even when zero. A negative value becomes a
             // 10-byte varint through the ulong cast, and it reads back unchanged through the cast
             // to long.
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Id);
-      stream.WriteByte((byte)16);
+      stream.WriteByte(16);
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.InfoDate);
       // JumpUrl and ImgPath must be non-null to serialize. When the exception is thrown, the id
       // and date bytes have already been written to the stream.
       if(instance.JumpUrl == null)
         throw new global::System.ArgumentNullException("JumpUrl", "Required by proto specification.");
-      stream.WriteByte((byte)26);
+      stream.WriteByte(26);
             // Strings are written as UTF-8 bytes preceded by a varint byte count. An empty string
             // is written as just the tag and a zero.
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, System.Text.Encoding.UTF8.GetBytes(instance.JumpUrl));
       if(instance.ImgPath == null)
         throw new global::System.ArgumentNullException("ImgPath", "Required by proto specification.");
-      stream.WriteByte((byte)34);
+      stream.WriteByte(34);
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, System.Text.Encoding.UTF8.GetBytes(instance.ImgPath));
 			SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
   }
@@ -407,7 +407,7 @@ namespace Pb {
 
   public static void Serialize(global::System.IO.Stream stream, PBBannerInformationResp instance) {
 			var msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte)8);
+      stream.WriteByte(8);
             // Status is always written first. Banners are omitted entirely when the list is null
             // or empty.
             SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
@@ -415,7 +415,7 @@ namespace Pb {
 			{
         foreach (var i in instance.Banners)
         {
-          stream.WriteByte((byte)18);
+          stream.WriteByte(18);
           // The same scratch stream is reused for every banner, so it must be truncated before
           // each one. Otherwise the prefix written next would cover the previous banner's bytes as
           // well.
@@ -428,7 +428,7 @@ namespace Pb {
           var bufferLength = (uint)msField.Length;
           // Each banner goes out as tag 18 (field 2, wire type 2), then a varint byte count, then
           // the body. Example: a 40-byte banner is written as 0x12, 0x28, and then its 40 bytes.
-          SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)bufferLength);
+          SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, bufferLength);
           stream.Write(buffer, 0, (int)bufferLength);
         }
 			}

@@ -115,7 +115,7 @@ namespace Pb {
 				instance.Teams = new List<PBBattleResult.Team>();
 			// The end offset is absolute. For example, length 20 read at position 5 gives an end
 			// of 25.
-			long num = (long)ProtocolParser.ReadUInt32(stream);
+			long num = ProtocolParser.ReadUInt32(stream);
 			num += stream.Position;
 			while(stream.Position < num) {
 				int num2 = stream.ReadByte();
@@ -166,7 +166,7 @@ namespace Pb {
 			BinaryReader binaryReader = new BinaryReader(stream);
 			if(instance.Teams == null)
 				instance.Teams = new List<PBBattleResult.Team>();
-			long num = stream.Position + (long)length;
+			long num = stream.Position + length;
 			while(stream.Position < num) {
 				int num2 = stream.ReadByte();
 				if(num2 == -1)
@@ -212,7 +212,7 @@ namespace Pb {
 			MemoryStream memoryStream = ProtocolParser.Stack.Pop();
 			if(instance.Teams != null) {
 				foreach(Team team in instance.Teams) {
-					stream.WriteByte((byte)10);
+					stream.WriteByte(10);
 					// Clear the pooled buffer for each team. GetBuffer returns the whole backing
 					// array, so only the first Length bytes may be copied.
 					memoryStream.SetLength(0L);
@@ -226,18 +226,18 @@ namespace Pb {
 			}
 			// Scalars are always written, even when zero. Decoders therefore always see every
 			// field, not only values that differ from the default.
-			stream.WriteByte((byte)24);
+			stream.WriteByte(24);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.GameRuleId);
-			stream.WriteByte((byte)32);
+			stream.WriteByte(32);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.StoryId);
-			stream.WriteByte((byte)40);
+			stream.WriteByte(40);
 			// A negative RoomId is cast to ulong and written as a ten-byte varint. Reading casts
 			// it back to the same long.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.RoomId);
 			// Tag 53 is field 6 fixed32: four raw little-endian bytes follow, not a varint.
-			stream.WriteByte((byte)53);
+			stream.WriteByte(53);
 			binaryWriter.Write(instance.Time);
-			stream.WriteByte((byte)56);
+			stream.WriteByte(56);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.GameType);
 			ProtocolParser.Stack.Push(memoryStream);
 		}
@@ -347,7 +347,7 @@ namespace Pb {
 			public static Team DeserializeLengthDelimited(Stream stream, Team instance) {
 				if(instance.PlayerInfos == null)
 					instance.PlayerInfos = new List<PBBattleResult.PlayerInfo>();
-				long num = (long)ProtocolParser.ReadUInt32(stream);
+				long num = ProtocolParser.ReadUInt32(stream);
 				num += stream.Position;
 				while(stream.Position < num) {
 					int num2 = stream.ReadByte();
@@ -377,7 +377,7 @@ namespace Pb {
 			public static Team DeserializeLength(Stream stream, int length, Team instance) {
 				if(instance.PlayerInfos == null)
 					instance.PlayerInfos = new List<PBBattleResult.PlayerInfo>();
-				long num = stream.Position + (long)length;
+				long num = stream.Position + length;
 				while(stream.Position < num) {
 					int num2 = stream.ReadByte();
 					if(num2 == -1)
@@ -410,13 +410,13 @@ namespace Pb {
 			/// </summary>
 			public static void Serialize(Stream stream, Team instance) {
 				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				// Result goes out as a varint of its int value. A negative value (cast from an
 				// out-of-range input) would take ten bytes.
 				ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.Result);
 				if(instance.PlayerInfos != null) {
 					foreach(PlayerInfo playerInfo in instance.PlayerInfos) {
-						stream.WriteByte((byte)18);
+						stream.WriteByte(18);
 						// The buffer is cleared per player so one PlayerInfo's bytes never leak
 						// into the next length prefix.
 						memoryStream.SetLength(0L);
@@ -567,7 +567,7 @@ namespace Pb {
 					instance.RespawnInfos = new List<PBBattleResult.PlayerInfo.RespawnInfo>();
 				if(instance.BoostItemInfos == null)
 					instance.BoostItemInfos = new List<PBBattleResult.PlayerInfo.BoostItemInfo>();
-				long num = (long)ProtocolParser.ReadUInt32(stream);
+				long num = ProtocolParser.ReadUInt32(stream);
 				num += stream.Position;
 				while(stream.Position < num) {
 					int num2 = stream.ReadByte();
@@ -625,7 +625,7 @@ namespace Pb {
 					instance.RespawnInfos = new List<PBBattleResult.PlayerInfo.RespawnInfo>();
 				if(instance.BoostItemInfos == null)
 					instance.BoostItemInfos = new List<PBBattleResult.PlayerInfo.BoostItemInfo>();
-				long num = stream.Position + (long)length;
+				long num = stream.Position + length;
 				while(stream.Position < num) {
 					int num2 = stream.ReadByte();
 					if(num2 == -1)
@@ -679,28 +679,28 @@ namespace Pb {
 				// This pooled buffer is reused for GameStat, then for each RespawnInfo and each
 				// BoostItemInfo. SetLength(0) before each one keeps the lengths correct.
 				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerId);
 				if(instance.UseWeaponIds != null) {
 					foreach(long num in instance.UseWeaponIds) {
-						stream.WriteByte((byte)32);
+						stream.WriteByte(32);
 						ProtocolParser.WriteUInt64(stream, (ulong)num);
 					}
 				}
-				stream.WriteByte((byte)40);
+				stream.WriteByte(40);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
-				stream.WriteByte((byte)48);
+				stream.WriteByte(48);
 				ProtocolParser.WriteBool(stream, instance.IsScoreTop);
-				stream.WriteByte((byte)56);
+				stream.WriteByte(56);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.IsMaster);
-				stream.WriteByte((byte)64);
+				stream.WriteByte(64);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.Score);
 				// GameStat is required. A null value throws here, after PlayerId, the weapon ids
 				// and the scalars are already written to the stream, so the caller is left with a
 				// partial record.
 				if(instance.GameStat == null)
 					throw new ArgumentNullException("GameStat", "Required by proto specification.");
-				stream.WriteByte((byte)74);
+				stream.WriteByte(74);
 				memoryStream.SetLength(0L);
 				GameStats.Serialize(memoryStream, instance.GameStat);
 				uint length = (uint)memoryStream.Length;
@@ -708,7 +708,7 @@ namespace Pb {
 				stream.Write(memoryStream.GetBuffer(), 0, (int)length);
 				if(instance.RespawnInfos != null) {
 					foreach(RespawnInfo respawnInfo in instance.RespawnInfos) {
-						stream.WriteByte((byte)82);
+						stream.WriteByte(82);
 						memoryStream.SetLength(0L);
 						RespawnInfo.Serialize(memoryStream, respawnInfo);
 						uint length2 = (uint)memoryStream.Length;
@@ -718,7 +718,7 @@ namespace Pb {
 				}
 				if(instance.BoostItemInfos != null) {
 					foreach(BoostItemInfo boostItemInfo in instance.BoostItemInfos) {
-						stream.WriteByte((byte)90);
+						stream.WriteByte(90);
 						memoryStream.SetLength(0L);
 						BoostItemInfo.Serialize(memoryStream, boostItemInfo);
 						uint length3 = (uint)memoryStream.Length;
@@ -911,7 +911,7 @@ namespace Pb {
 						instance.FieldObjectKillCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
 					if(instance.FieldObjectRepairCount == null)
 						instance.FieldObjectRepairCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
-					long num = (long)ProtocolParser.ReadUInt32(stream);
+					long num = ProtocolParser.ReadUInt32(stream);
 					num += stream.Position;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
@@ -1001,7 +1001,7 @@ namespace Pb {
 						instance.FieldObjectKillCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
 					if(instance.FieldObjectRepairCount == null)
 						instance.FieldObjectRepairCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
-					long num = stream.Position + (long)length;
+					long num = stream.Position + length;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
 						if(num2 == -1)
@@ -1080,11 +1080,11 @@ namespace Pb {
 
 				public static void Serialize(Stream stream, GameStats instance) {
 					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.DeathCount);
 					if(instance.PlayerKillCount != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.PlayerKillCount) {
-							stream.WriteByte((byte)18);
+							stream.WriteByte(18);
 							memoryStream.SetLength(0L);
 							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
 							uint length = (uint)memoryStream.Length;
@@ -1094,7 +1094,7 @@ namespace Pb {
 					}
 					if(instance.PlayerKillCountHeadShot != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.PlayerKillCountHeadShot) {
-							stream.WriteByte((byte)26);
+							stream.WriteByte(26);
 							memoryStream.SetLength(0L);
 							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
 							uint length = (uint)memoryStream.Length;
@@ -1104,7 +1104,7 @@ namespace Pb {
 					}
 					if(instance.MatchWinCountOnlyWeapon != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.MatchWinCountOnlyWeapon) {
-							stream.WriteByte((byte)34);
+							stream.WriteByte(34);
 							memoryStream.SetLength(0L);
 							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
 							uint length = (uint)memoryStream.Length;
@@ -1114,7 +1114,7 @@ namespace Pb {
 					}
 					if(instance.FieldObjectKillCount != null) {
 						foreach(GameStats.CountFieldObjectType countFieldObjectType in instance.FieldObjectKillCount) {
-							stream.WriteByte((byte)42);
+							stream.WriteByte(42);
 							memoryStream.SetLength(0L);
 							GameStats.CountFieldObjectType.Serialize(memoryStream, countFieldObjectType);
 							uint length = (uint)memoryStream.Length;
@@ -1124,7 +1124,7 @@ namespace Pb {
 					}
 					if(instance.FieldObjectRepairCount != null) {
 						foreach(GameStats.CountFieldObjectType countFieldObjectType in instance.FieldObjectRepairCount) {
-							stream.WriteByte((byte)50);
+							stream.WriteByte(50);
 							memoryStream.SetLength(0L);
 							GameStats.CountFieldObjectType.Serialize(memoryStream, countFieldObjectType);
 							uint length = (uint)memoryStream.Length;
@@ -1132,33 +1132,33 @@ namespace Pb {
 							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
 						}
 					}
-					stream.WriteByte((byte)56);
+					stream.WriteByte(56);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerKillCountMine);
-					stream.WriteByte((byte)64);
+					stream.WriteByte(64);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerKillCountStealth);
-					stream.WriteByte((byte)72);
+					stream.WriteByte(72);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerKillCountContinuous);
-					stream.WriteByte((byte)80);
+					stream.WriteByte(80);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerDownCount);
-					stream.WriteByte((byte)88);
+					stream.WriteByte(88);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerRescueCount);
-					stream.WriteByte((byte)96);
+					stream.WriteByte(96);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MineUseCount);
-					stream.WriteByte((byte)104);
+					stream.WriteByte(104);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.MedicKitUseCount);
-					stream.WriteByte((byte)112);
+					stream.WriteByte(112);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.RepairSystemUseCount);
-					stream.WriteByte((byte)120);
+					stream.WriteByte(120);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.HeadQuarterDamage);
 					// ScoreTotal is field 16, whose tag (16<<3|0 = 128) needs two varint bytes:
 					// 0x80 then 0x01. A single byte here would decode as a different field.
-					stream.WriteByte((byte)128);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(128);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ScoreTotal);
 					// StealthUseCount is field 17: tag 17<<3|0 = 136, written as 0x88 0x01. Keep
 					// both bytes, or readers decode the wrong field.
-					stream.WriteByte((byte)136);
-					stream.WriteByte((byte)1);
+					stream.WriteByte(136);
+					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.StealthUseCount);
 					ProtocolParser.Stack.Push(memoryStream);
 				}
@@ -1240,7 +1240,7 @@ namespace Pb {
 					}
 
 					public static CountWeaponType DeserializeLengthDelimited(Stream stream, CountWeaponType instance) {
-						long num = (long)ProtocolParser.ReadUInt32(stream);
+						long num = ProtocolParser.ReadUInt32(stream);
 						num += stream.Position;
 						while(stream.Position < num) {
 							int num2 = stream.ReadByte();
@@ -1268,7 +1268,7 @@ namespace Pb {
 					}
 
 					public static CountWeaponType DeserializeLength(Stream stream, int length, CountWeaponType instance) {
-						long num = stream.Position + (long)length;
+						long num = stream.Position + length;
 						while(stream.Position < num) {
 							int num2 = stream.ReadByte();
 							if(num2 == -1)
@@ -1298,9 +1298,9 @@ namespace Pb {
 						// The popped buffer is never written. It is only pushed back, so the pool
 						// stays balanced.
 						MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Type);
-						stream.WriteByte((byte)16);
+						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 						ProtocolParser.Stack.Push(memoryStream);
 					}
@@ -1383,7 +1383,7 @@ namespace Pb {
 					}
 
 					public static CountFieldObjectType DeserializeLengthDelimited(Stream stream, CountFieldObjectType instance) {
-						long num = (long)ProtocolParser.ReadUInt32(stream);
+						long num = ProtocolParser.ReadUInt32(stream);
 						num += stream.Position;
 						while(stream.Position < num) {
 							int num2 = stream.ReadByte();
@@ -1411,7 +1411,7 @@ namespace Pb {
 					}
 
 					public static CountFieldObjectType DeserializeLength(Stream stream, int length, CountFieldObjectType instance) {
-						long num = stream.Position + (long)length;
+						long num = stream.Position + length;
 						while(stream.Position < num) {
 							int num2 = stream.ReadByte();
 							if(num2 == -1)
@@ -1439,9 +1439,9 @@ namespace Pb {
 
 					public static void Serialize(Stream stream, CountFieldObjectType instance) {
 						MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Type);
-						stream.WriteByte((byte)16);
+						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 						ProtocolParser.Stack.Push(memoryStream);
 					}
@@ -1529,7 +1529,7 @@ namespace Pb {
 				}
 
 				public static RespawnInfo DeserializeLengthDelimited(Stream stream, RespawnInfo instance) {
-					long num = (long)ProtocolParser.ReadUInt32(stream);
+					long num = ProtocolParser.ReadUInt32(stream);
 					num += stream.Position;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
@@ -1557,7 +1557,7 @@ namespace Pb {
 				}
 
 				public static RespawnInfo DeserializeLength(Stream stream, int length, RespawnInfo instance) {
-					long num = stream.Position + (long)length;
+					long num = stream.Position + length;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
 						if(num2 == -1)
@@ -1585,9 +1585,9 @@ namespace Pb {
 
 				public static void Serialize(Stream stream, RespawnInfo instance) {
 					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.Type);
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
 					ProtocolParser.Stack.Push(memoryStream);
 				}
@@ -1676,7 +1676,7 @@ namespace Pb {
 				}
 
 				public static BoostItemInfo DeserializeLengthDelimited(Stream stream, BoostItemInfo instance) {
-					long num = (long)ProtocolParser.ReadUInt32(stream);
+					long num = ProtocolParser.ReadUInt32(stream);
 					num += stream.Position;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
@@ -1704,7 +1704,7 @@ namespace Pb {
 				}
 
 				public static BoostItemInfo DeserializeLength(Stream stream, int length, BoostItemInfo instance) {
-					long num = stream.Position + (long)length;
+					long num = stream.Position + length;
 					while(stream.Position < num) {
 						int num2 = stream.ReadByte();
 						if(num2 == -1)
@@ -1732,9 +1732,9 @@ namespace Pb {
 
 				public static void Serialize(Stream stream, BoostItemInfo instance) {
 					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
-					stream.WriteByte((byte)8);
+					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
-					stream.WriteByte((byte)16);
+					stream.WriteByte(16);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 					ProtocolParser.Stack.Push(memoryStream);
 				}

@@ -107,7 +107,7 @@ namespace Pb{
 		/// </summary>
 		public static PBBattleResultSend DeserializeLengthDelimited(System.IO.Stream stream, PBBattleResultSend instance)
 		{
-			long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 
 			while (true)

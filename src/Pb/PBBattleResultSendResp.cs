@@ -99,7 +99,7 @@ namespace Pb{
 		/// </summary>
 		public static PBBattleResultSendResp DeserializeLengthDelimited(System.IO.Stream stream, PBBattleResultSendResp instance)
 		{
-			long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 
 			while (true)

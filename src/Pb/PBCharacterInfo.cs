@@ -101,7 +101,7 @@ namespace Pb{
 		{
 			if(instance.CharacterIds == null)
 				instance.CharacterIds = new System.Collections.Generic.List<int>();
-			long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 
 			while (true)

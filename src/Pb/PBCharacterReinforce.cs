@@ -176,11 +176,11 @@ namespace Pb {
 			MemoryStream msTemp = ProtocolParser.Stack.Pop();
 			
 			
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
 			if(instance.Materials != null) {
 				foreach(PBCharacterReinforce.Material item in instance.Materials){
-					stream.WriteByte((byte)18);
+					stream.WriteByte(18);
 					// Each material is first written into the scratch stream so that its byte
 					// length can come before its bytes. For example, chip 5 with count 2 is 08 05
 					// 10 02, four bytes, giving 12 04 08 05 10 02 on the wire.
@@ -412,10 +412,10 @@ namespace Pb {
 				MemoryStream msTemp = ProtocolParser.Stack.Pop();
 				
 				
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.ChipId);
 				
-				stream.WriteByte((byte)16);
+				stream.WriteByte(16);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
 				ProtocolParser.Stack.Push(msTemp);
 			}

@@ -31,14 +31,14 @@ namespace Pb {
     public static PBCharacterReinforceResp Deserialize(byte[] buffer) {
       var result = new PBCharacterReinforceResp();
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, result);
+        Deserialize(source, result);
       }
       return result;
     }
 
     public static PBCharacterReinforceResp Deserialize(byte[] buffer, PBCharacterReinforceResp instance) {
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, instance);
+        Deserialize(source, instance);
       }
       return instance;
     }
@@ -158,11 +158,11 @@ namespace Pb {
       // The scratch stream is unused here but is still returned to the shared stack, so the pool
       // stays balanced.
       MemoryStream scratch = ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte)8);
+      stream.WriteByte(8);
       ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.status);
-      stream.WriteByte((byte)16);
+      stream.WriteByte(16);
       ProtocolParser.WriteUInt64(stream, (ulong)instance.CharacterId);
-      stream.WriteByte((byte)24);
+      stream.WriteByte(24);
       ProtocolParser.WriteUInt64(stream, (ulong)instance.ReinforceExp);
       ProtocolParser.Stack.Push(scratch);
     }
