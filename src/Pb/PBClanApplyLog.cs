@@ -30,14 +30,14 @@ namespace Pb {
     public static PBClanApplyLog Deserialize(byte[] buffer) {
       var result = new PBClanApplyLog();
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, result);
+        Deserialize(source, result);
       }
       return result;
     }
 
     public static PBClanApplyLog Deserialize(byte[] buffer, PBClanApplyLog instance) {
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, instance);
+        Deserialize(source, instance);
       }
       return instance;
     }

@@ -31,14 +31,14 @@ namespace Pb {
     public static PBClanApplyLogResp Deserialize(byte[] buffer) {
       var result = new PBClanApplyLogResp();
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, result);
+        Deserialize(source, result);
       }
       return result;
     }
 
     public static PBClanApplyLogResp Deserialize(byte[] buffer, PBClanApplyLogResp instance) {
       using (MemoryStream source = new MemoryStream(buffer)) {
-        Deserialize((Stream)source, instance);
+        Deserialize(source, instance);
       }
       return instance;
     }
@@ -145,11 +145,11 @@ namespace Pb {
     /// </summary>
     public static void Serialize(Stream stream, PBClanApplyLogResp instance) {
       MemoryStream scratch = ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte)8);
+      stream.WriteByte(8);
       ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.status);
       if (instance.ApplyLogs != null) {
         foreach (ApplyLog log in instance.ApplyLogs) {
-          stream.WriteByte((byte)18);
+          stream.WriteByte(18);
           // Scratch is reused for each entry, so it must be cleared before the entry is written.
           // Its length then gives the size prefix.
           scratch.SetLength(0L);
@@ -231,14 +231,14 @@ namespace Pb {
       public static PBClanApplyLogResp.ApplyLog Deserialize(byte[] buffer) {
         var result = new PBClanApplyLogResp.ApplyLog();
         using (MemoryStream source = new MemoryStream(buffer)) {
-          Deserialize((Stream)source, result);
+          Deserialize(source, result);
         }
         return result;
       }
 
       public static PBClanApplyLogResp.ApplyLog Deserialize(byte[] buffer, PBClanApplyLogResp.ApplyLog instance) {
         using (MemoryStream source = new MemoryStream(buffer)) {
-          Deserialize((Stream)source, instance);
+          Deserialize(source, instance);
         }
         return instance;
       }
@@ -349,17 +349,17 @@ namespace Pb {
       /// </summary>
       public static void Serialize(Stream stream, PBClanApplyLogResp.ApplyLog instance) {
         MemoryStream scratch = ProtocolParser.Stack.Pop();
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerId);
         if (instance.PlayerName == null)
           throw new global::System.ArgumentNullException("PlayerName", "Required by proto specification.");
-        stream.WriteByte((byte)18);
+        stream.WriteByte(18);
         // The name is written as a length prefix followed by its UTF-8 bytes. An empty string
         // gives a zero length.
         ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.PlayerName));
-        stream.WriteByte((byte)24);
+        stream.WriteByte(24);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.SendDate);
-        stream.WriteByte((byte)32);
+        stream.WriteByte(32);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.Level);
         ProtocolParser.Stack.Push(scratch);
       }

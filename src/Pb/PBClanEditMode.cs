@@ -336,7 +336,7 @@ namespace Pb {
     /// and added to.
     /// </summary>
     public override System.Object Deserializer (Byte[] i_Buffer) {
-      return (PBClanEditMode)Deserialize(i_Buffer, this);
+      return Deserialize(i_Buffer, this);
     }
     
     public static PBClanEditMode Deserialize(Stream stream)

@@ -61,7 +61,7 @@ namespace Pb {
     /// 1.
     /// </summary>
     public override System.Object Deserializer (Byte[] i_Buffer) {
-      return (PBClanEditModeResp)Deserialize(i_Buffer, this);
+      return Deserialize(i_Buffer, this);
     }
     
     public static PBClanEditModeResp Deserialize(Stream stream)

@@ -170,7 +170,7 @@ namespace Pb
         {
             // The pooled buffer is taken and put straight back unused; it is balanced so the
             // shared stack keeps its size.
-            var msField = (System.IO.MemoryStream)SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+            var msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
             
             // PlayerId is always written, even when 0, so the shortest encoding is two bytes: key
             // 8 then varint 0.

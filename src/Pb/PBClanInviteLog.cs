@@ -138,7 +138,7 @@ namespace Pb
         {
             // The pooled buffer is popped and pushed back unchanged to keep the shared stack
             // balanced; nothing is written, so the body is always zero bytes.
-            var msField = (System.IO.MemoryStream)SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+            var msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
             
             
             SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);

@@ -139,7 +139,7 @@ namespace Pb {
 		/// </summary>
 		public static void Serialize(Stream stream, Pb.PBClanRankingRec instance) {
 			var msOneOf = ProtocolParser.Stack.Pop();
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			// A negative count is cast to a large unsigned value and takes ten varint bytes;
 			// decoding casts it back to the same int.
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.GetRecord);

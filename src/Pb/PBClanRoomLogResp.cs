@@ -21,7 +21,7 @@ namespace Pb {
     /// </summary>
     public static PBClanRoomLogResp Deserialize(byte[] buffer, PBClanRoomLogResp instance) {
       using (var ms = new global::System.IO.MemoryStream(buffer)) {
-        Deserialize((global::System.IO.Stream)ms, instance);
+        Deserialize(ms, instance);
       }
       return instance;
     }
@@ -151,7 +151,7 @@ namespace Pb {
     public override byte[] Serializer() {
       using (var ms = new global::System.IO.MemoryStream()) {
         Serialize(ms, this);
-        (ms as global::System.IO.Stream).Close(); return ms.ToArray();
+        ms.Close(); return ms.ToArray();
       }
     }
     /// <summary>
@@ -195,7 +195,7 @@ namespace Pb {
       }
       public static PBClanRoomLogResp.RoomLog Deserialize(byte[] buffer, PBClanRoomLogResp.RoomLog instance) {
         using (var ms = new global::System.IO.MemoryStream(buffer)) {
-          Deserialize((global::System.IO.Stream)ms, instance);
+          Deserialize(ms, instance);
         }
         return instance;
       }

@@ -16,7 +16,7 @@ namespace Pb {
     }
     public static PBClanSearch Deserialize(byte[] buffer, PBClanSearch instance) {
       using (var ms = new global::System.IO.MemoryStream(buffer)) {
-        Deserialize((global::System.IO.Stream)ms, instance);
+        Deserialize(ms, instance);
       }
       return instance;
     }
@@ -146,7 +146,7 @@ namespace Pb {
     public override byte[] Serializer() {
       using (var ms = new global::System.IO.MemoryStream()) {
         Serialize(ms, this);
-        (ms as global::System.IO.Stream).Close(); return ms.ToArray();
+        ms.Close(); return ms.ToArray();
       }
     }
     public override object Deserializer(byte[] i_Buffer) { return Deserialize(i_Buffer, this); }

@@ -52,14 +52,14 @@ namespace Pb {
 		public static PBTreasureSpeedOpen Deserialize(byte[] buffer) {
 			var instance = new PBTreasureSpeedOpen();
 			using (var ms = new MemoryStream(buffer)) {
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
 
 		public static PBTreasureSpeedOpen Deserialize(byte[] buffer, PBTreasureSpeedOpen instance) {
 			using (var ms = new MemoryStream(buffer)) {
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -256,14 +256,14 @@ namespace Pb {
 		public static PBTreasureSpeedOpenResp Deserialize(byte[] buffer) {
 			var instance = new PBTreasureSpeedOpenResp();
 			using (var ms = new MemoryStream(buffer)) {
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
 
 		public static PBTreasureSpeedOpenResp Deserialize(byte[] buffer, PBTreasureSpeedOpenResp instance) {
 			using (var ms = new MemoryStream(buffer)) {
-				Deserialize((Stream)ms, instance);
+				Deserialize(ms, instance);
 			}
 			return instance;
 		}
@@ -437,14 +437,14 @@ namespace Pb {
 			public static ReceiveItem Deserialize(byte[] buffer) {
 				var instance = new ReceiveItem();
 				using (var ms = new MemoryStream(buffer)) {
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				}
 				return instance;
 			}
 
 			public static ReceiveItem Deserialize(byte[] buffer, ReceiveItem instance) {
 				using (var ms = new MemoryStream(buffer)) {
-					Deserialize((Stream)ms, instance);
+					Deserialize(ms, instance);
 				}
 				return instance;
 			}

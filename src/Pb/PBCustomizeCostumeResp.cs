@@ -131,7 +131,7 @@ namespace Pb
 		{
 			// The prefix is a varint byte count; a value above int.MaxValue turns negative after
 			// the cast.
-			long length = (long) ProtocolParser.ReadUInt32(stream);	
+			long length = ProtocolParser.ReadUInt32(stream);	
 			return DeserializeLength(stream, (int)length, instance);
 		}
 

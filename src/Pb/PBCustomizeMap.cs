@@ -102,7 +102,7 @@ namespace Pb
 		public static PBCustomizeMap DeserializeLengthDelimited(Stream stream, PBCustomizeMap instance)
 		{
 			// A length prefix larger than int.MaxValue turns negative after the cast.
-			long length = (long) ProtocolParser.ReadUInt32(stream);	
+			long length = ProtocolParser.ReadUInt32(stream);	
 			return DeserializeLength(stream, (int)length, instance);
 		}
 

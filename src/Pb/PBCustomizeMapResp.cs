@@ -173,7 +173,7 @@ namespace Pb
 
 		public static PBCustomizeMapResp DeserializeLength(System.IO.Stream stream, int length, PBCustomizeMapResp instance)
 		{
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
 			while (stream.Position < limit)
 			{
 				int keyByte = stream.ReadByte();

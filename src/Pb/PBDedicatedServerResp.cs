@@ -75,7 +75,7 @@ namespace Pb {
         // A key byte of -1 means a clean end of input here, unlike the bounded readers where it
         // throws.
         int key = stream.ReadByte();
-        if ((int) key == -1)
+        if (key == -1)
           break;
         switch (key) {
           // Each known key is matched as a single raw byte, which only works because every field
@@ -117,12 +117,12 @@ namespace Pb {
     public static PBDedicatedServerResp DeserializeLengthDelimited(System.IO.Stream stream, PBDedicatedServerResp instance)
     {
       // The length prefix counts only the message body, not the prefix itself.
-      long num = (long) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long num = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
       long position = stream.Position + num;
       while (true) {
         if (stream.Position < position) {
           int key = stream.ReadByte();
-          if ((int) key == -1)
+          if (key == -1)
             throw new System.IO.EndOfStreamException();
           switch (key) {
             case 8:
@@ -162,11 +162,11 @@ namespace Pb {
     {
       // Same as the length-delimited reader except the byte count comes from the caller instead of
       // a prefix.
-      long position = stream.Position + (long) length;
+      long position = stream.Position + length;
       while (true) {
         if (stream.Position < position) {
           int key = stream.ReadByte();
-          if ((int) key == -1)
+          if (key == -1)
             throw new System.IO.EndOfStreamException();
           switch (key) {
             case 8:
@@ -241,7 +241,7 @@ namespace Pb {
     {
       using(System.IO.MemoryStream ms = new System.IO.MemoryStream())
         {
-          PBDedicatedServerResp.Serialize((System.IO.Stream) ms, instance);
+          PBDedicatedServerResp.Serialize(ms, instance);
           return ms.ToArray();
         }
     }

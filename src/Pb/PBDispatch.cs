@@ -78,7 +78,7 @@ namespace Pb {
     
     public static PBDispatch DeserializeLengthDelimited(System.IO.Stream stream, PBDispatch instance)
     {
-      long length = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long length = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
       long limit = stream.Position + length;
       while (stream.Position < limit)
       {

@@ -89,7 +89,7 @@ namespace Pb {
     public static PBErrorOnServer DeserializeLengthDelimited (Stream stream, PBErrorOnServer instance) {
       // The stream must support Position, since the end offset is computed from it. Example: a
       // prefix of 12 at position 5 gives an end of 17.
-      long num1 = (long) ProtocolParser.ReadUInt32(stream);
+      long num1 = ProtocolParser.ReadUInt32(stream);
       long num2 = stream.Position + num1;
       while (true) {
         if (stream.Position < num2) {
@@ -130,7 +130,7 @@ namespace Pb {
     /// reading a prefix.
     /// </summary>
     public static PBErrorOnServer DeserializeLength (Stream stream, int length, PBErrorOnServer instance) {
-      long num1 = stream.Position + (long) length;
+      long num1 = stream.Position + length;
       while (true) {
         if (stream.Position < num1) {
           int key1 = stream.ReadByte();
@@ -171,16 +171,16 @@ namespace Pb {
       // The pooled stream is taken and returned unchanged, so every path that returns normally
       // must leave the pool balanced.
       MemoryStream ms = ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte) 8);
+      stream.WriteByte(8);
       ProtocolParser.WriteUInt64(stream, (ulong) instance.RequestedCommandNo);
       if (instance.Reason == null)
         throw new ArgumentNullException("Reason", "Required by proto specification.");
-      stream.WriteByte((byte) 18);
+      stream.WriteByte(18);
       byte[] bytes1 = Encoding.UTF8.GetBytes(instance.Reason);
       ProtocolParser.WriteBytes(stream, bytes1);
       if (instance.Detail == null)
         throw new ArgumentNullException("Detail", "Required by proto specification.");
-      stream.WriteByte((byte) 26);
+      stream.WriteByte(26);
       byte[] bytes2 = Encoding.UTF8.GetBytes(instance.Detail);
       ProtocolParser.WriteBytes(stream, bytes2);
       ProtocolParser.Stack.Push(ms);

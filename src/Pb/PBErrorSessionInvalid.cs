@@ -64,7 +64,7 @@ namespace Pb {
     }
 
     public static PBErrorSessionInvalid DeserializeLengthDelimited (Stream stream, PBErrorSessionInvalid instance) {
-      long num1 = (long) ProtocolParser.ReadUInt32(stream);
+      long num1 = ProtocolParser.ReadUInt32(stream);
       long num2 = stream.Position + num1;
       while (true) {
         if (stream.Position < num2) {
@@ -86,7 +86,7 @@ namespace Pb {
     }
 
     public static PBErrorSessionInvalid DeserializeLength (Stream stream, int length, PBErrorSessionInvalid instance) {
-      long num1 = stream.Position + (long) length;
+      long num1 = stream.Position + length;
       while (true) {
         if (stream.Position < num1) {
           int num2 = stream.ReadByte();
