@@ -69,7 +69,7 @@ namespace Pb {
     }
 
     public static PBGachaLottery DeserializeLengthDelimited (Stream stream, PBGachaLottery instance) {
-      long num1 = (long) ProtocolParser.ReadUInt32(stream);
+      long num1 = ProtocolParser.ReadUInt32(stream);
       long num2 = stream.Position + num1;
       while (true) {
         if (stream.Position < num2) {
@@ -99,7 +99,7 @@ namespace Pb {
     }
 
     public static PBGachaLottery DeserializeLength (Stream stream, int length, PBGachaLottery instance) {
-      long num1 = stream.Position + (long) length;
+      long num1 = stream.Position + length;
       while (true) {
         if (stream.Position < num1) {
           int num2 = stream.ReadByte();
@@ -130,7 +130,7 @@ namespace Pb {
     /// </summary>
     public static void Serialize (Stream stream, PBGachaLottery instance) {
       MemoryStream ms = ProtocolParser.Stack.Pop();
-      stream.WriteByte((byte) 8);
+      stream.WriteByte(8);
       ProtocolParser.WriteUInt64(stream, (ulong) instance.MachineId);
       ProtocolParser.Stack.Push(ms);
     }

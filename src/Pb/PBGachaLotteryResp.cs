@@ -163,7 +163,7 @@ namespace Pb {
       /// </summary>
       public static PBGachaLotteryResp.GachaResult DeserializeLengthDelimited(global::System.IO.Stream stream, PBGachaLotteryResp.GachaResult instance)
       {
-          long num = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+          long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
           long position = stream.Position;
           while (true)
           {
@@ -218,7 +218,7 @@ namespace Pb {
           long position = stream.Position;
           while (true)
           {
-              if (stream.Position < position + (long)length)
+              if (stream.Position < position + length)
               {
                   int i = stream.ReadByte();
                   if (i == -1)
@@ -252,7 +252,7 @@ namespace Pb {
               else
                   break;
           }
-          if (stream.Position == position + (long)length)
+          if (stream.Position == position + length)
               return instance;
           throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
       }
@@ -397,7 +397,7 @@ namespace Pb {
     {
         if (instance.GachaResults == null)
             instance.GachaResults = new scg::List<PBGachaLotteryResp.GachaResult>();
-        long num = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
         long position = stream.Position;
         while (true)
         {
@@ -439,7 +439,7 @@ namespace Pb {
         long position = stream.Position;
         while (true)
         {
-            if (stream.Position < position + (long)length)
+            if (stream.Position < position + length)
             {
                 int i = stream.ReadByte();
                 if (i == -1)
@@ -464,7 +464,7 @@ namespace Pb {
             else
                 break;
         }
-        if (stream.Position == position + (long)length)
+        if (stream.Position == position + length)
             return instance;
         throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
     }
@@ -545,7 +545,7 @@ namespace Pb {
     {
         // Fills this object, so the list rules of Deserialize apply: results are appended to any
         // that are already present.
-        return (PBGachaLotteryResp)Deserialize(i_Buffer, this);
+        return Deserialize(i_Buffer, this);
     }
     /// <summary>
     /// 获取描述

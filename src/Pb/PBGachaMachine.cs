@@ -75,7 +75,7 @@ namespace Pb {
     /// </summary>
     public static PBGachaMachine DeserializeLengthDelimited(global::System.IO.Stream stream, PBGachaMachine instance)
     {
-        long num = (long)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
         long position = stream.Position;
         while (true)
         {
@@ -105,7 +105,7 @@ namespace Pb {
         long position = stream.Position;
         while (true)
         {
-            if (stream.Position < position + (long)length)
+            if (stream.Position < position + length)
             {
                 int i = stream.ReadByte();
                 if (i == -1)
@@ -119,7 +119,7 @@ namespace Pb {
             else
                 break;
         }
-        if (stream.Position == position + (long)length)
+        if (stream.Position == position + length)
             return instance;
         throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
     }
@@ -192,7 +192,7 @@ namespace Pb {
     public override object  Deserializer(byte[] i_Buffer)
     {
         // Returns this same object, since there are no fields to fill.
-        return (PBGachaMachine)Deserialize(i_Buffer, this);
+        return Deserialize(i_Buffer, this);
     }
     /// <summary>
     /// 获取描述

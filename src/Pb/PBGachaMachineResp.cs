@@ -269,54 +269,54 @@ namespace Pb {
                 // the end. This method writes straight to the output and never uses it.
                 global::System.IO.MemoryStream msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
 
-                stream.WriteByte((byte)8);
+                stream.WriteByte(8);
                 // Integer and enum fields are always written, zero included, so a reader cannot
                 // tell zero apart from unset.
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MachineId);
                 if (instance.Name == null)
                     throw new global::System.ArgumentNullException("Name", "Required by proto specification.");
 
-                stream.WriteByte((byte)18);
+                stream.WriteByte(18);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Name));
 
                 if (instance.Description == null)
                     throw new global::System.ArgumentNullException("Description", "Required by proto specification.");
 
-                stream.WriteByte((byte)26);
+                stream.WriteByte(26);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Description));
 
-                stream.WriteByte((byte)32);
+                stream.WriteByte(32);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.MachineType);
-                stream.WriteByte((byte)40);
+                stream.WriteByte(40);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Rotate);
-                stream.WriteByte((byte)48);
+                stream.WriteByte(48);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.PriceType);
-                stream.WriteByte((byte)56);
+                stream.WriteByte(56);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Price);
-                stream.WriteByte((byte)64);
+                stream.WriteByte(64);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.StartDate);
-                stream.WriteByte((byte)72);
+                stream.WriteByte(72);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.EndDate);
-                stream.WriteByte((byte)80);
+                stream.WriteByte(80);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.TicketId);
                 // TicketName, IconResPath and ProvisionUrl are optional. When one is null its key
                 // is not written, and a reader leaves its own value untouched.
                 if (instance.TicketName != null) {
-                    stream.WriteByte((byte)90);
+                    stream.WriteByte(90);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.TicketName));
                 }
 
-                stream.WriteByte((byte)96);
+                stream.WriteByte(96);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBool(stream, instance.ServiceFlag);
                 if (instance.IconResPath != null) {
-                    stream.WriteByte((byte)106);
+                    stream.WriteByte(106);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.IconResPath));
                 }
 
-                stream.WriteByte((byte)112);
+                stream.WriteByte(112);
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.Priority);
                 if (instance.ProvisionUrl != null) {
-                    stream.WriteByte((byte)122);
+                    stream.WriteByte(122);
                     global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.ProvisionUrl));
                 }
 
@@ -527,11 +527,11 @@ namespace Pb {
         public static void Serialize(global::System.IO.Stream stream, PBGachaMachineResp instance) {
             global::System.IO.MemoryStream msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
 
-            stream.WriteByte((byte)8);
+            stream.WriteByte(8);
             global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
             if (instance.GachaMachines != null) {
                 foreach (var instanceField in instance.GachaMachines) {
-                    stream.WriteByte((byte)18);
+                    stream.WriteByte(18);
                     // Resetting the length reuses the scratch buffer for every machine, so no
                     // bytes from the previous entry leak into the next.
                     msField.SetLength(0);

@@ -226,20 +226,20 @@ namespace Pb
 			var msField = ProtocolParser.Stack.Pop();
 			// Status and PlayerId are always written, even at zero, while null strings are left
 			// out entirely.
-			stream.WriteByte((byte)8);
+			stream.WriteByte(8);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
-			stream.WriteByte((byte)16);
+			stream.WriteByte(16);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerId);
 			if(instance.Name != null)
 			{
-				stream.WriteByte((byte)26);
+				stream.WriteByte(26);
 				// Names are written as UTF-8 with a varint byte-count prefix, so a name of 3
 				// two-byte characters takes 6 bytes after the prefix.
 				ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Name));
 			}
 			if(instance.Uiid != null)
 			{
-				stream.WriteByte((byte)34);
+				stream.WriteByte(34);
 				ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Uiid));
 			}
 			ProtocolParser.Stack.Push(msField);

@@ -169,7 +169,7 @@ namespace Pb
 				{
 						// Each id is written with its own key, unpacked, to match the reader
 						// above.
-						stream.WriteByte((byte)8);
+						stream.WriteByte(8);
 						// Negative ids are cast to ulong and so always take the full ten-byte
 						// varint.
 						ProtocolParser.WriteUInt64(stream, (ulong)instanceItemIdList);

@@ -176,9 +176,9 @@ namespace Pb
 				// Pop and Push balance here as well; the parent has already taken its own scratch
 				// stream, so this takes a second one from the stack.
 				var msField = ProtocolParser.Stack.Pop();
-				stream.WriteByte((byte)8);
+				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
-				stream.WriteByte((byte)16);
+				stream.WriteByte(16);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.Status);
 				ProtocolParser.Stack.Push(msField);
 			}
@@ -350,7 +350,7 @@ namespace Pb
 			{
 				foreach(var instanceReceiveItems in instance.ReceiveItems)
 				{
-					stream.WriteByte((byte)10);
+					stream.WriteByte(10);
 					// The scratch stream is cleared for each item, so one item's bytes never spill
 					// into the next.
 					msField.SetLength(0L);

@@ -129,7 +129,7 @@ namespace Pb
         public static GlobalTopic DeserializeLengthDelimited (Stream stream, GlobalTopic instance)
         {
 			
-			long length = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long length = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			// Reading Position needs a seekable stream. The limit is absolute, so 5 bytes at
 			// position 100 ends the message at 105.
 			long limit = stream.Position + length;
@@ -359,7 +359,7 @@ namespace Pb
         {
 			if(instance.GlobalTopics == null)
 				instance.GlobalTopics = new System.Collections.Generic.List<GlobalTopic>();
-			long length = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long length = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			long limit = stream.Position + length;
 			while (true)
 			{

@@ -130,7 +130,7 @@ namespace Pb{
                 // The length prefix is counted from the position just after the prefix itself. For
                 // example, a prefix of 12 read at position 5 ends the record at 18.
                 long length = (long)(ulong)ProtocolParser.ReadUInt32(stream);
-                long limit = stream.Position + (long)length;
+                long limit = stream.Position + length;
                 while (true) {
                     // Landing exactly on the limit ends the record. Going past it means a field
                     // overran the declared length, and that is reported as corrupt data.
@@ -319,7 +319,7 @@ namespace Pb{
         instance.GreetingHistoryList = new List<PBGreetingHistoryResp.GreetingHistory>();
       // Same limit rules as the entry reader: stopping exactly on the limit is normal, and passing
       // it throws.
-      long length = (long) ProtocolParser.ReadUInt32(stream);
+      long length = ProtocolParser.ReadUInt32(stream);
       long limit = stream.Position + length;
       while (true) {
         if (stream.Position >= limit)

@@ -71,7 +71,7 @@ namespace Pb{
 
     public static PBHomeInformation DeserializeLengthDelimited(Stream stream, PBHomeInformation instance) {
       // A zero-length prefix is valid and ends immediately with nothing read.
-      long length = (long) ProtocolParser.ReadUInt32(stream);
+      long length = ProtocolParser.ReadUInt32(stream);
       long limit = stream.Position + length;
       while (true) {
         if (stream.Position >= limit)

@@ -80,14 +80,14 @@ namespace Pb {
       public static PBMasterUpdateTime Deserialize(byte[] buffer) {
         PBMasterUpdateTime instance = new PBMasterUpdateTime();
         using (MemoryStream stream = new MemoryStream(buffer)) {
-          Deserialize((Stream)stream, instance);
+          Deserialize(stream, instance);
         }
         return instance;
       }
 
       public static PBMasterUpdateTime Deserialize(byte[] buffer, PBMasterUpdateTime instance) {
         using (MemoryStream stream = new MemoryStream(buffer)) {
-          Deserialize((Stream)stream, instance);
+          Deserialize(stream, instance);
         }
         return instance;
       }

@@ -61,14 +61,14 @@ namespace Pb {
         public static Table Deserialize(byte[] buffer) {
           Table instance = new Table();
           using (MemoryStream stream = new MemoryStream(buffer)) {
-            Deserialize((Stream)stream, instance);
+            Deserialize(stream, instance);
           }
           return instance;
         }
 
         public static Table Deserialize(byte[] buffer, Table instance) {
           using (MemoryStream stream = new MemoryStream(buffer)) {
-            Deserialize((Stream)stream, instance);
+            Deserialize(stream, instance);
           }
           return instance;
         }
@@ -229,14 +229,14 @@ namespace Pb {
       public static PBMasterUpdateTimeResp Deserialize(byte[] buffer) {
         PBMasterUpdateTimeResp instance = new PBMasterUpdateTimeResp();
         using (MemoryStream stream = new MemoryStream(buffer)) {
-          Deserialize((Stream)stream, instance);
+          Deserialize(stream, instance);
         }
         return instance;
       }
 
       public static PBMasterUpdateTimeResp Deserialize(byte[] buffer, PBMasterUpdateTimeResp instance) {
         using (MemoryStream stream = new MemoryStream(buffer)) {
-          Deserialize((Stream)stream, instance);
+          Deserialize(stream, instance);
         }
         return instance;
       }

@@ -72,14 +72,14 @@ namespace Pb {
     public static PBMigration Deserialize(byte[] buffer) {
       PBMigration instance = new PBMigration();
       using (MemoryStream stream = new MemoryStream(buffer)) {
-        Deserialize((Stream)stream, instance);
+        Deserialize(stream, instance);
       }
       return instance;
     }
 
     public static PBMigration Deserialize(byte[] buffer, PBMigration instance) {
       using (MemoryStream stream = new MemoryStream(buffer)) {
-        Deserialize((Stream)stream, instance);
+        Deserialize(stream, instance);
       }
       return instance;
     }

@@ -71,7 +71,7 @@ namespace Pb
 
         public static PBMission DeserializeLengthDelimited(Stream stream, PBMission instance)
         {
-            long limit = (long)ProtocolParser.ReadUInt32(stream);
+            long limit = ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (true)
             {
@@ -98,7 +98,7 @@ namespace Pb
 
         public static PBMission DeserializeLength(Stream stream, int length, PBMission instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position < limit)

@@ -81,7 +81,7 @@ namespace Pb
         {
             if(instance.MissionId == null)
                 instance.MissionId = new List<int>();
-            long limit = (long)ProtocolParser.ReadUInt32(stream);
+            long limit = ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (true)
             {
@@ -115,7 +115,7 @@ namespace Pb
         {
             if(instance.MissionId == null)
                 instance.MissionId = new List<int>();
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (true)
             {
                 if (stream.Position < limit)
@@ -152,7 +152,7 @@ namespace Pb
             if (instance.MissionId != null)
                 foreach (int i in instance.MissionId)
                 {
-                    stream.WriteByte((byte)8);
+                    stream.WriteByte(8);
                     ProtocolParser.WriteUInt64(stream, (ulong)i);
                 }
             ProtocolParser.Stack.Push(ms2);

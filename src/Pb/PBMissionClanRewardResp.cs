@@ -163,7 +163,7 @@ namespace Pb {
     /// exception is thrown in between, it is never returned.
     /// </summary>
     public static void Serialize(Stream stream, PBMissionClanRewardResp instance) {
-      var msInput = (MemoryStream)ProtocolParser.Stack.Pop();
+      var msInput = ProtocolParser.Stack.Pop();
       stream.WriteByte(8);
       ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
       if(instance.RewardsList != null)
@@ -371,7 +371,7 @@ namespace Pb {
       /// pushed back without being used here, and this keeps the pool balanced.
       /// </summary>
       public static void Serialize(Stream stream, RewardItem instance) {
-        var msInput = (MemoryStream)ProtocolParser.Stack.Pop();
+        var msInput = ProtocolParser.Stack.Pop();
         stream.WriteByte(8);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
         stream.WriteByte(16);

@@ -140,7 +140,7 @@ namespace Pb {
     /// identically. The pooled stream is only borrowed and returned.
     /// </summary>
     public static void Serialize(Stream stream, PBMissionDailyReward instance) {
-      var msInput = (MemoryStream)ProtocolParser.Stack.Pop();
+      var msInput = ProtocolParser.Stack.Pop();
       if(instance.RewardIdx != null)
         foreach (var item in instance.RewardIdx) {
           stream.WriteByte(8);

@@ -48,7 +48,7 @@ namespace Pb {
         PBMissionResp result = new PBMissionResp();
         using (MemoryStream input = new MemoryStream(buffer))
         {
-            Deserialize((Stream)input, result);
+            Deserialize(input, result);
         }
         return result;
     }
@@ -57,7 +57,7 @@ namespace Pb {
     {
         using (MemoryStream input = new MemoryStream(buffer))
         {
-            Deserialize((Stream)input, instance);
+            Deserialize(input, instance);
         }
         return instance;
     }
@@ -209,23 +209,23 @@ namespace Pb {
         MemoryStream buffer = ProtocolParser.Stack.Pop();
         // Every status and time is written even when it is zero. Fields come out in ascending
         // field-number order.
-        stream.WriteByte((byte)8);
+        stream.WriteByte(8);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.DailyStatus);
         WriteMissions(stream, buffer, 18, instance.Daily);
-        stream.WriteByte((byte)24);
+        stream.WriteByte(24);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.ClanStatus);
         WriteMissions(stream, buffer, 34, instance.Clan);
-        stream.WriteByte((byte)40);
+        stream.WriteByte(40);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.SpecialStatus);
         WriteMissions(stream, buffer, 50, instance.Special);
-        stream.WriteByte((byte)56);
+        stream.WriteByte(56);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.MissionReleaseTime);
-        stream.WriteByte((byte)64);
+        stream.WriteByte(64);
         ProtocolParser.WriteUInt64(stream, (ulong)instance.ClanJoinTime);
-        stream.WriteByte((byte)72);
+        stream.WriteByte(72);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.CharacterStatus);
         WriteMissions(stream, buffer, 82, instance.Character);
-        stream.WriteByte((byte)88);
+        stream.WriteByte(88);
         ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.WeeklyStatus);
         WriteMissions(stream, buffer, 98, instance.Weekly);
         ProtocolParser.Stack.Push(buffer);
@@ -312,7 +312,7 @@ namespace Pb {
           PBMissionResp.Mission result = new PBMissionResp.Mission();
           using (MemoryStream input = new MemoryStream(buffer))
           {
-              Deserialize((Stream)input, result);
+              Deserialize(input, result);
           }
           return result;
       }
@@ -321,7 +321,7 @@ namespace Pb {
       {
           using (MemoryStream input = new MemoryStream(buffer))
           {
-              Deserialize((Stream)input, instance);
+              Deserialize(input, instance);
           }
           return instance;
       }
@@ -423,33 +423,33 @@ namespace Pb {
       public static void Serialize(Stream stream, PBMissionResp.Mission instance)
       {
           MemoryStream buffer = ProtocolParser.Stack.Pop();
-          stream.WriteByte((byte)8);
+          stream.WriteByte(8);
           // A negative int is sign-extended to 64 bits and takes 10 bytes on the wire. It still
           // reads back correctly through the (int) cast.
           ProtocolParser.WriteUInt64(stream, (ulong)instance.MissionId);
-          stream.WriteByte((byte)16);
+          stream.WriteByte(16);
           ProtocolParser.WriteUInt64(stream, (ulong)instance.MissionCount);
-          stream.WriteByte((byte)24);
+          stream.WriteByte(24);
           ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.mission_achieved);
           // When this throws, fields 1–3 have already been written to the stream. Reading never
           // enforces this rule, so a Mission read without a name cannot be serialized again.
           if (instance.MissionName == null)
               throw new global::System.ArgumentNullException("MissionName", "Required by proto specification.");
-          stream.WriteByte((byte)34);
+          stream.WriteByte(34);
           // Strings go out as UTF-8 bytes behind a varint length. The length is a byte count, not
           // a character count.
           ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.MissionName));
           if (instance.Description == null)
               throw new global::System.ArgumentNullException("Description", "Required by proto specification.");
-          stream.WriteByte((byte)42);
+          stream.WriteByte(42);
           ProtocolParser.WriteBytes(stream, global::System.Text.Encoding.UTF8.GetBytes(instance.Description));
-          stream.WriteByte((byte)48);
+          stream.WriteByte(48);
           ProtocolParser.WriteUInt64(stream, (ulong)instance.MissionMaxCount);
-          stream.WriteByte((byte)56);
+          stream.WriteByte(56);
           ProtocolParser.WriteUInt64(stream, (ulong)instance.RewardItemId);
-          stream.WriteByte((byte)64);
+          stream.WriteByte(64);
           ProtocolParser.WriteUInt64(stream, (ulong)instance.RewardItemType);
-          stream.WriteByte((byte)72);
+          stream.WriteByte(72);
           ProtocolParser.WriteUInt64(stream, (ulong)instance.RewardCount);
           ProtocolParser.Stack.Push(buffer);
       }
