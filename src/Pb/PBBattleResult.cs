@@ -16,7 +16,7 @@ namespace Pb {
 		public long RoomId { get; set; }
 		public float Time { get; set; }
 		public int GameType { get; set; }
-		public override uint CmdNo { get { return (uint)30100; } }
+		public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
 		public static PBBattleResult Deserialize(Stream stream) {
 			PBBattleResult instance = new PBBattleResult();

@@ -262,7 +262,7 @@ namespace Pb {
     /// </summary>
     public override uint CmdNo {
       get {
-        return (uint) 20001;
+        return (uint) CommandNo.COMMAND_NO;
       }
     }
 

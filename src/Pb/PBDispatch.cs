@@ -154,7 +154,7 @@ namespace Pb {
     /// </summary>
     public override uint CmdNo {
       get {
-        return (uint) 1010;
+        return (uint) CommandNo.COMMAND_NO;
       }
     }
 
