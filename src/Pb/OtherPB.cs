@@ -209,7 +209,7 @@ namespace Pb
         /// <summary>
         /// Command number used to route this request; the matching response is 101131.
         /// </summary>
-        public override uint CmdNo => 101130U;
+        public override uint CmdNo => (uint)CommandNo.COMMAND_NO;
 
         #endregion
 
@@ -739,7 +739,7 @@ namespace Pb
         /// <summary>
         /// Command number for the ranking reply, one above the request's 101130.
         /// </summary>
-        public override uint CmdNo => 101131U;
+        public override uint CmdNo => (uint)CommandNo.COMMAND_NO;
 
         #endregion
 
@@ -922,7 +922,7 @@ namespace Pb
         /// Command number that routes this request; it must stay equal to CommandNo.COMMAND_NO
         /// above.
         /// </summary>
-        public override uint CmdNo => 70000U;
+        public override uint CmdNo => (uint)CommandNo.COMMAND_NO;
 
         #endregion
 

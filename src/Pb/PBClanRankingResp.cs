@@ -488,7 +488,7 @@ namespace Pb
 		/// <summary>
 		/// Must match CommandNo.COMMAND_NO.
 		/// </summary>
-		public override uint CmdNo { get { return 51702; } }
+		public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
 		public override byte[] Serializer() 
 		{ 

@@ -143,7 +143,7 @@ namespace Pb {
       set { _RoomLogs = value; }
     }
 
-    public override uint CmdNo { get { return 51401; } }
+    public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
     /// <summary>
     /// Closing a MemoryStream does not discard its contents, so ToArray still returns the written
     /// bytes.

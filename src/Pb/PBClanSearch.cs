@@ -142,7 +142,7 @@ namespace Pb {
       set { _member_num = value; }
     }
 
-    public override uint CmdNo { get { return 51100; } }
+    public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
     public override byte[] Serializer() {
       using (var ms = new global::System.IO.MemoryStream()) {
         Serialize(ms, this);
