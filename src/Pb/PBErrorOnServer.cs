@@ -56,10 +56,10 @@ namespace Pb {
     /// </summary>
     public static PBErrorOnServer Deserialize (Stream stream, PBErrorOnServer instance) {
       while (true) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        switch (i) {
+        switch (keyByte) {
           case 8:
             // The varint is read unsigned and cast back, so a negative command number written by
             // Serialize round-trips through its two's-complement bit pattern.
@@ -75,7 +75,7 @@ namespace Pb {
           // without breaking this reader. A field number of 0 never occurs in valid data and means
           // the stream is misaligned.
           default:
-            Key key = ProtocolParser.ReadKey((byte) i, stream);
+            Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
             uint field = key.Field;
             if (field == 0U)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -89,13 +89,13 @@ namespace Pb {
     public static PBErrorOnServer DeserializeLengthDelimited (Stream stream, PBErrorOnServer instance) {
       // The stream must support Position, since the end offset is computed from it. Example: a
       // prefix of 12 at position 5 gives an end of 17.
-      long num1 = ProtocolParser.ReadUInt32(stream);
-      long num2 = stream.Position + num1;
+      long length = ProtocolParser.ReadUInt32(stream);
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num2) {
-          int num3 = stream.ReadByte();
-          if (num3 != -1) {
-            switch (num3) {
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1) {
+            switch (keyByte) {
               case 8:
                 instance.RequestedCommandNo = (long)ProtocolParser.ReadUInt64(stream);
                 continue;
@@ -106,7 +106,7 @@ namespace Pb {
                 instance.Detail = ProtocolParser.ReadString(stream);
                 continue;
               default:
-                Key key = ProtocolParser.ReadKey((byte) num3, stream);
+                Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
                 uint field = key.Field;
                 if (field == 0U)
                   throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -120,7 +120,7 @@ namespace Pb {
       }
       // A field whose body crosses the declared end leaves Position past it, and that is reported
       // here instead of silently returning.
-      if (stream.Position != num2)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }
@@ -130,12 +130,12 @@ namespace Pb {
     /// reading a prefix.
     /// </summary>
     public static PBErrorOnServer DeserializeLength (Stream stream, int length, PBErrorOnServer instance) {
-      long num1 = stream.Position + length;
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num1) {
-          int key1 = stream.ReadByte();
-          if (key1 != -1) {
-            switch (key1) {
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1) {
+            switch (keyByte) {
               case 8:
                 instance.RequestedCommandNo = (long)ProtocolParser.ReadUInt64(stream);
                 continue;
@@ -146,11 +146,11 @@ namespace Pb {
                 instance.Detail = ProtocolParser.ReadString(stream);
                 continue;
               default:
-                Key key2 = ProtocolParser.ReadKey((byte) key1, stream);
-                uint field = key2.Field;
+                Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
+                uint field = key.Field;
                 if (field == 0U)
                   throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                ProtocolParser.SkipKey(stream, key2);
+                ProtocolParser.SkipKey(stream, key);
                 continue;
             }
           } else
@@ -158,7 +158,7 @@ namespace Pb {
         } else
           break;
       }
-      if (stream.Position != num1)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }

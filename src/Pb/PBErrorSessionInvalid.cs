@@ -51,10 +51,10 @@ namespace Pb {
     /// </summary>
     public static PBErrorSessionInvalid Deserialize (Stream stream, PBErrorSessionInvalid instance) {
       while (true) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        Key key = ProtocolParser.ReadKey((byte) i, stream);
+        Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
         uint field = key.Field;
         if (field == 0U)
           throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -64,13 +64,13 @@ namespace Pb {
     }
 
     public static PBErrorSessionInvalid DeserializeLengthDelimited (Stream stream, PBErrorSessionInvalid instance) {
-      long num1 = ProtocolParser.ReadUInt32(stream);
-      long num2 = stream.Position + num1;
+      long length = ProtocolParser.ReadUInt32(stream);
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num2) {
-          int num3 = stream.ReadByte();
-          if (num3 != -1){
-            Key key = ProtocolParser.ReadKey((byte) num3, stream);
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1){
+            Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
             uint field = key.Field;
             if (field == 0U)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -80,18 +80,18 @@ namespace Pb {
         } else
           break;
       }
-      if (stream.Position != num2)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }
 
     public static PBErrorSessionInvalid DeserializeLength (Stream stream, int length, PBErrorSessionInvalid instance) {
-      long num1 = stream.Position + length;
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num1) {
-          int num2 = stream.ReadByte();
-          if (num2 != -1){
-            Key key = ProtocolParser.ReadKey((byte) num2, stream);
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1){
+            Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
             uint field = key.Field;
             if (field == 0U)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -101,7 +101,7 @@ namespace Pb {
         } else
           break;
       }
-      if (stream.Position != num1)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }

@@ -49,11 +49,11 @@ namespace Pb {
     /// </summary>
     public static PBGachaLottery Deserialize (Stream stream, PBGachaLottery instance) {
       while (true) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        if (i != 8) {
-          Key key = ProtocolParser.ReadKey((byte) i, stream);
+        if (keyByte != 8) {
+          Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
           uint field = key.Field;
           if (field == 0U)
             throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -69,16 +69,16 @@ namespace Pb {
     }
 
     public static PBGachaLottery DeserializeLengthDelimited (Stream stream, PBGachaLottery instance) {
-      long num1 = ProtocolParser.ReadUInt32(stream);
-      long num2 = stream.Position + num1;
+      long length = ProtocolParser.ReadUInt32(stream);
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num2) {
-          int num3 = stream.ReadByte();
-          if (num3 != -1) {
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1) {
             // Any other field is skipped. A zero field number means the stream is misaligned, so
             // it throws instead.
-            if (num3 != 8) {
-              Key key = ProtocolParser.ReadKey((byte) num3, stream);
+            if (keyByte != 8) {
+              Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
               uint field = key.Field;
               if (field == 0U)
                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -93,19 +93,19 @@ namespace Pb {
           break;
       }
       // Detects a field that ran past the declared length of the message.
-      if (stream.Position != num2)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }
 
     public static PBGachaLottery DeserializeLength (Stream stream, int length, PBGachaLottery instance) {
-      long num1 = stream.Position + length;
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < num1) {
-          int num2 = stream.ReadByte();
-          if (num2 != -1) {
-            if (num2 != 8) {
-              Key key = ProtocolParser.ReadKey((byte) num2, stream);
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte != -1) {
+            if (keyByte != 8) {
+              Key key = ProtocolParser.ReadKey((byte) keyByte, stream);
               uint field = key.Field;
               if (field == 0U)
                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -119,7 +119,7 @@ namespace Pb {
         } else
           break;
       }
-      if (stream.Position != num1)
+      if (stream.Position != limit)
         throw new ProtocolBufferException("Read past max limit");
       return instance;
     }
