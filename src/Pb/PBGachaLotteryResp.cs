@@ -119,10 +119,10 @@ namespace Pb {
       {
           while (true)
           {
-              int i = stream.ReadByte();
-              if (i == -1)
+              int keyByte = stream.ReadByte();
+              if (keyByte == -1)
                   break;
-              switch (i)
+              switch (keyByte)
               {
                   // Each tag byte is (field number << 3) | wire type. Here 8 = field 1 as a
                   // varint, and 16, 24, 32 and 40 are fields 2 to 5 as varints.
@@ -144,7 +144,7 @@ namespace Pb {
                   // Unknown fields are skipped instead of rejected, so a sender that adds fields
                   // does not break this reader.
                   default:
-                      global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+                      global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                       uint field = key.Field;
                       // Field 0 never occurs in valid protobuf data, so it means the reader has
                       // lost its place in the stream.
@@ -163,17 +163,17 @@ namespace Pb {
       /// </summary>
       public static PBGachaLotteryResp.GachaResult DeserializeLengthDelimited(global::System.IO.Stream stream, PBGachaLotteryResp.GachaResult instance)
       {
-          long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+          long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
           long position = stream.Position;
           while (true)
           {
-              if (stream.Position < position + num)
+              if (stream.Position < position + length)
               {
-                  int num1 = stream.ReadByte();
+                  int keyByte = stream.ReadByte();
                   // The length prefix promised more bytes than the stream holds.
-                  if (num1 == -1)
+                  if (keyByte == -1)
                       throw new global::System.IO.EndOfStreamException();
-                  switch (num1)
+                  switch (keyByte)
                   {
                       case 8:
                           instance.Rarity = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -191,7 +191,7 @@ namespace Pb {
                           instance.IsNew = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream);
                           continue;
                       default:
-                          global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num1, stream);
+                          global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                           uint field = key.Field;
                           if (field == 0U)
                               throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -204,7 +204,7 @@ namespace Pb {
           }
           // A field that runs past the declared length leaves the position beyond the end, and
           // that is reported instead of accepted.
-          if (stream.Position == position + num)
+          if (stream.Position == position + length)
               return instance;
           throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
       }
@@ -220,10 +220,10 @@ namespace Pb {
           {
               if (stream.Position < position + length)
               {
-                  int i = stream.ReadByte();
-                  if (i == -1)
+                  int keyByte = stream.ReadByte();
+                  if (keyByte == -1)
                       throw new global::System.IO.EndOfStreamException();
-                  switch (i)
+                  switch (keyByte)
                   {
                       case 8:
                           instance.Rarity = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -241,7 +241,7 @@ namespace Pb {
                           instance.IsNew = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadBool(stream);
                           continue;
                       default:
-                          global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+                          global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                           uint field = key.Field;
                           if (field == 0U)
                               throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -362,10 +362,10 @@ namespace Pb {
             instance.GachaResults = new scg::List<PBGachaLotteryResp.GachaResult>();
         while (true)
         {
-            int i = stream.ReadByte();
-            if (i == -1)
+            int keyByte = stream.ReadByte();
+            if (keyByte == -1)
                 break;
-            switch (i)
+            switch (keyByte)
             {
                 case 8:
                     instance.status = (PBGachaLotteryResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -378,7 +378,7 @@ namespace Pb {
                     instance.GachaResults.Add(PBGachaLotteryResp.GachaResult.DeserializeLengthDelimited(stream));
                     continue;
                 default:
-                    global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+                    global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                     uint field = key.Field;
                     if (field == 0U)
                         throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -397,16 +397,16 @@ namespace Pb {
     {
         if (instance.GachaResults == null)
             instance.GachaResults = new scg::List<PBGachaLotteryResp.GachaResult>();
-        long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
         long position = stream.Position;
         while (true)
         {
-            if (stream.Position < position + num)
+            if (stream.Position < position + length)
             {
-                int num1 = stream.ReadByte();
-                if (num1 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (num1)
+                switch (keyByte)
                 {
                     case 8:
                         instance.status = (PBGachaLotteryResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -415,7 +415,7 @@ namespace Pb {
                         instance.GachaResults.Add(PBGachaLotteryResp.GachaResult.DeserializeLengthDelimited(stream));
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num1, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         uint field = key.Field;
                         if (field == 0U)
                             throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -427,7 +427,7 @@ namespace Pb {
                 break;
         }
         // Equality is required; a nested item or varint that overshoots the frame throws.
-        if (stream.Position == position + num)
+        if (stream.Position == position + length)
             return instance;
         throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
     }
@@ -441,10 +441,10 @@ namespace Pb {
         {
             if (stream.Position < position + length)
             {
-                int i = stream.ReadByte();
-                if (i == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                switch (i)
+                switch (keyByte)
                 {
                     case 8:
                         instance.status = (PBGachaLotteryResp.Status)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -453,7 +453,7 @@ namespace Pb {
                         instance.GachaResults.Add(PBGachaLotteryResp.GachaResult.DeserializeLengthDelimited(stream));
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         uint field = key.Field;
                         if (field == 0U)
                             throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -478,7 +478,7 @@ namespace Pb {
         stream.WriteByte(8);
         global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
         if (instance.GachaResults != null)
-            foreach (PBGachaLotteryResp.GachaResult gachaResults in instance.GachaResults)
+            foreach (PBGachaLotteryResp.GachaResult gachaResult in instance.GachaResults)
             {
                 // Each result is built in the scratch stream first because its length must be
                 // written before its bytes.
@@ -486,7 +486,7 @@ namespace Pb {
                 // Truncates the scratch stream so bytes from the previous result are not counted
                 // again.
                 ms.SetLength(0);
-                PBGachaLotteryResp.GachaResult.Serialize(ms, gachaResults);
+                PBGachaLotteryResp.GachaResult.Serialize(ms, gachaResult);
                 uint Length = (uint)ms.Length;
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, Length);
                 // GetBuffer can be larger than the data it holds, so only Length bytes are copied.

@@ -57,10 +57,10 @@ namespace Pb {
     {
         while (true)
         {
-            int i = stream.ReadByte();
-            if (i == -1)
+            int keyByte = stream.ReadByte();
+            if (keyByte == -1)
                 break;
-            global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+            global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0U)
                 throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -75,16 +75,16 @@ namespace Pb {
     /// </summary>
     public static PBGachaMachine DeserializeLengthDelimited(global::System.IO.Stream stream, PBGachaMachine instance)
     {
-        long num = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
         long position = stream.Position;
         while (true)
         {
-            if (stream.Position < position + num)
+            if (stream.Position < position + length)
             {
-                int num1 = stream.ReadByte();
-                if (num1 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num1, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0U)
                     throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -95,7 +95,7 @@ namespace Pb {
         }
         // A skipped field that runs past the declared length causes an exception rather than a
         // misaligned stream.
-        if (stream.Position == position + num)
+        if (stream.Position == position + length)
             return instance;
         throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
     }
@@ -107,10 +107,10 @@ namespace Pb {
         {
             if (stream.Position < position + length)
             {
-                int i = stream.ReadByte();
-                if (i == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new global::System.IO.EndOfStreamException();
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)i, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0U)
                     throw new global::SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
