@@ -74,10 +74,10 @@ namespace Pb {
       while (true) {
         // A key byte of -1 means a clean end of input here, unlike the bounded readers where it
         // throws.
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        switch (key) {
+        switch (keyByte) {
           // Each known key is matched as a single raw byte, which only works because every field
           // number is below 16.
           case 8:
@@ -102,12 +102,12 @@ namespace Pb {
           default:
             // Unknown fields are skipped rather than rejected, so a peer with newer fields can
             // still be read.
-            SilentOrbit.ProtocolBuffers.Key key1 = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) key, stream);
-            uint field = key1.Field;
+            SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) keyByte, stream);
+            uint field = key.Field;
             // Field 0 is never valid, so seeing it means the stream is out of step.
             if ((int) field == 0)
               throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-            SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key1);
+            SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -117,14 +117,14 @@ namespace Pb {
     public static PBDedicatedServerResp DeserializeLengthDelimited(System.IO.Stream stream, PBDedicatedServerResp instance)
     {
       // The length prefix counts only the message body, not the prefix itself.
-      long num = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
-      long position = stream.Position + num;
+      long length = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < position) {
-          int key = stream.ReadByte();
-          if (key == -1)
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte == -1)
             throw new System.IO.EndOfStreamException();
-          switch (key) {
+          switch (keyByte) {
             case 8:
               instance.status = ((PBDedicatedServerResp.Status) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
               continue;
@@ -141,11 +141,11 @@ namespace Pb {
               instance.RoomId = (long) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
               continue;
             default:
-              SilentOrbit.ProtocolBuffers.Key key1 = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) key, stream);
-              uint field = key1.Field;
+              SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) keyByte, stream);
+              uint field = key.Field;
               if ((int) field == 0)
                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-              SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key1);
+              SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
               continue;
           }
         } else
@@ -153,7 +153,7 @@ namespace Pb {
       }
       // A field that straddles the boundary leaves the position past the limit, which is reported
       // here.
-      if (stream.Position != position)
+      if (stream.Position != limit)
         throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
       return instance;
     }
@@ -162,13 +162,13 @@ namespace Pb {
     {
       // Same as the length-delimited reader except the byte count comes from the caller instead of
       // a prefix.
-      long position = stream.Position + length;
+      long limit = stream.Position + length;
       while (true) {
-        if (stream.Position < position) {
-          int key = stream.ReadByte();
-          if (key == -1)
+        if (stream.Position < limit) {
+          int keyByte = stream.ReadByte();
+          if (keyByte == -1)
             throw new System.IO.EndOfStreamException();
-          switch (key) {
+          switch (keyByte) {
             case 8:
               instance.status = ((PBDedicatedServerResp.Status) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
               continue;
@@ -185,17 +185,17 @@ namespace Pb {
               instance.RoomId = (long) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
               continue;
             default:
-              SilentOrbit.ProtocolBuffers.Key key1 = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) key, stream);
-              uint field = key1.Field;
+              SilentOrbit.ProtocolBuffers.Key key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte) keyByte, stream);
+              uint field = key.Field;
               if ((int) field == 0)
                 throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-              SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key1);
+              SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
               continue;
           }
         } else
           break;
       }
-      if (stream.Position != position)
+      if (stream.Position != limit)
         throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
       return instance;
     }
@@ -204,7 +204,7 @@ namespace Pb {
     {
       // The pooled stream is borrowed and returned unused; the fields are written straight to the
       // target stream.
-      System.IO.MemoryStream memoryStream = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+      System.IO.MemoryStream msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
       // Status and RoomId are always written, even at 0; the strings are written only when not
       // null, so null and empty stay distinct on the wire.
       stream.WriteByte(8);
@@ -223,7 +223,7 @@ namespace Pb {
       }
       stream.WriteByte(40);
       SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.RoomId);
-      SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(memoryStream);
+      SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
     }
 
     /// <summary>
