@@ -63,10 +63,10 @@ namespace Pb {
 			while(true) {
 				// A clean end of stream is only accepted here, between fields. A stream cut off
 				// inside a field fails in the value read instead.
-				int num = stream.ReadByte();
-				if(num == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					break;
-				switch(num) {
+				switch(keyByte) {
 				case 10:
 					instance.Teams.Add(Team.DeserializeLengthDelimited(stream));
 					continue;
@@ -92,7 +92,7 @@ namespace Pb {
 				default:
 					// An unknown single-byte tag, or the first byte of a multi-byte tag, is
 					// decoded here and its payload is skipped. This lets newer senders add fields.
-					Key key = ProtocolParser.ReadKey((byte)num, stream);
+					Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					// Field 0 never occurs in valid protobuf. It usually means the reader lost its
 					// place in the stream.
@@ -115,15 +115,15 @@ namespace Pb {
 				instance.Teams = new List<PBBattleResult.Team>();
 			// The end offset is absolute. For example, length 20 read at position 5 gives an end
 			// of 25.
-			long num = ProtocolParser.ReadUInt32(stream);
-			num += stream.Position;
-			while(stream.Position < num) {
-				int num2 = stream.ReadByte();
+			long limit = ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
+			while(stream.Position < limit) {
+				int keyByte = stream.ReadByte();
 				// Running out of data before the declared length is reached is an error, unlike in
 				// the read-to-end form.
-				if(num2 == -1)
+				if(keyByte == -1)
 					throw new EndOfStreamException();
-				switch(num2) {
+				switch(keyByte) {
 				case 10:
 					instance.Teams.Add(Team.DeserializeLengthDelimited(stream));
 					continue;
@@ -143,7 +143,7 @@ namespace Pb {
 					instance.GameType = (int)ProtocolParser.ReadUInt64(stream);
 					continue;
 				default:
-					Key key = ProtocolParser.ReadKey((byte)num2, stream);
+					Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if(field == 0U)
 						throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -153,7 +153,7 @@ namespace Pb {
 			}
 			// A field that crosses the declared end leaves Position past it. That is rejected
 			// instead of silently trusting the data.
-			if(stream.Position != num)
+			if(stream.Position != limit)
 				throw new ProtocolBufferException("Read past max limit");
 			return instance;
 		}
@@ -166,12 +166,12 @@ namespace Pb {
 			BinaryReader binaryReader = new BinaryReader(stream);
 			if(instance.Teams == null)
 				instance.Teams = new List<PBBattleResult.Team>();
-			long num = stream.Position + length;
-			while(stream.Position < num) {
-				int num2 = stream.ReadByte();
-				if(num2 == -1)
+			long limit = stream.Position + length;
+			while(stream.Position < limit) {
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new EndOfStreamException();
-				switch(num2) {
+				switch(keyByte) {
 				case 10:
 					instance.Teams.Add(Team.DeserializeLengthDelimited(stream));
 					continue;
@@ -191,7 +191,7 @@ namespace Pb {
 					instance.GameType = (int)ProtocolParser.ReadUInt64(stream);
 					continue;
 				default:
-					Key key = ProtocolParser.ReadKey((byte)num2, stream);
+					Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 					uint field = key.Field;
 					if(field == 0U)
 						throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -199,7 +199,7 @@ namespace Pb {
 					continue;
 				}
 			}
-			if(stream.Position != num)
+			if(stream.Position != limit)
 				throw new ProtocolBufferException("Read past max limit");
 			return instance;
 		}
@@ -209,19 +209,19 @@ namespace Pb {
 			// A scratch buffer taken from the shared pool holds each nested Team so its length can
 			// be written before its bytes. It must be pushed back at the end. If Team.Serialize
 			// throws, it is not returned.
-			MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+			MemoryStream msField = ProtocolParser.Stack.Pop();
 			if(instance.Teams != null) {
 				foreach(Team team in instance.Teams) {
 					stream.WriteByte(10);
 					// Clear the pooled buffer for each team. GetBuffer returns the whole backing
 					// array, so only the first Length bytes may be copied.
-					memoryStream.SetLength(0L);
-					Team.Serialize(memoryStream, team);
-					uint length = (uint)memoryStream.Length;
+					msField.SetLength(0L);
+					Team.Serialize(msField, team);
+					uint length = (uint)msField.Length;
 					ProtocolParser.WriteUInt32(stream, length);
 					// GetBuffer avoids a copy, but the array can be longer than the data. Copy
 					// exactly length bytes.
-					stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+					stream.Write(msField.GetBuffer(), 0, (int)length);
 				}
 			}
 			// Scalars are always written, even when zero. Decoders therefore always see every
@@ -239,7 +239,7 @@ namespace Pb {
 			binaryWriter.Write(instance.Time);
 			stream.WriteByte(56);
 			ProtocolParser.WriteUInt64(stream, (ulong)instance.GameType);
-			ProtocolParser.Stack.Push(memoryStream);
+			ProtocolParser.Stack.Push(msField);
 		}
 
 		/// <summary>
@@ -320,10 +320,10 @@ namespace Pb {
 				if(instance.PlayerInfos == null)
 					instance.PlayerInfos = new List<PBBattleResult.PlayerInfo>();
 				while(true) {
-					int num = stream.ReadByte();
-					if(num == -1)
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						break;
-					switch(num) {
+					switch(keyByte) {
 					case 8:
 						// The varint is cast straight to the enum. Unknown numbers are kept as
 						// unnamed enum values and not rejected.
@@ -333,7 +333,7 @@ namespace Pb {
 						instance.PlayerInfos.Add(PlayerInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -347,13 +347,13 @@ namespace Pb {
 			public static Team DeserializeLengthDelimited(Stream stream, Team instance) {
 				if(instance.PlayerInfos == null)
 					instance.PlayerInfos = new List<PBBattleResult.PlayerInfo>();
-				long num = ProtocolParser.ReadUInt32(stream);
-				num += stream.Position;
-				while(stream.Position < num) {
-					int num2 = stream.ReadByte();
-					if(num2 == -1)
+				long limit = ProtocolParser.ReadUInt32(stream);
+				limit += stream.Position;
+				while(stream.Position < limit) {
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						throw new EndOfStreamException();
-					switch(num2) {
+					switch(keyByte) {
 					case 8:
 						instance.Result = (PBBattleResult.Result)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 						continue;
@@ -361,7 +361,7 @@ namespace Pb {
 						instance.PlayerInfos.Add(PlayerInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -369,7 +369,7 @@ namespace Pb {
 						continue;
 					}
 				}
-				if(stream.Position != num)
+				if(stream.Position != limit)
 					throw new ProtocolBufferException("Read past max limit");
 				return instance;
 			}
@@ -377,12 +377,12 @@ namespace Pb {
 			public static Team DeserializeLength(Stream stream, int length, Team instance) {
 				if(instance.PlayerInfos == null)
 					instance.PlayerInfos = new List<PBBattleResult.PlayerInfo>();
-				long num = stream.Position + length;
-				while(stream.Position < num) {
-					int num2 = stream.ReadByte();
-					if(num2 == -1)
+				long limit = stream.Position + length;
+				while(stream.Position < limit) {
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						throw new EndOfStreamException();
-					switch(num2) {
+					switch(keyByte) {
 					case 8:
 						instance.Result = (PBBattleResult.Result)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 						continue;
@@ -390,7 +390,7 @@ namespace Pb {
 						instance.PlayerInfos.Add(PlayerInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -398,7 +398,7 @@ namespace Pb {
 						continue;
 					}
 				}
-				if(stream.Position != num)
+				if(stream.Position != limit)
 					throw new ProtocolBufferException("Read past max limit");
 				return instance;
 			}
@@ -409,7 +409,7 @@ namespace Pb {
 			/// inner Serialize.
 			/// </summary>
 			public static void Serialize(Stream stream, Team instance) {
-				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+				MemoryStream msField = ProtocolParser.Stack.Pop();
 				stream.WriteByte(8);
 				// Result goes out as a varint of its int value. A negative value (cast from an
 				// out-of-range input) would take ten bytes.
@@ -419,14 +419,14 @@ namespace Pb {
 						stream.WriteByte(18);
 						// The buffer is cleared per player so one PlayerInfo's bytes never leak
 						// into the next length prefix.
-						memoryStream.SetLength(0L);
-						PlayerInfo.Serialize(memoryStream, playerInfo);
-						uint length = (uint)memoryStream.Length;
+						msField.SetLength(0L);
+						PlayerInfo.Serialize(msField, playerInfo);
+						uint length = (uint)msField.Length;
 						ProtocolParser.WriteUInt32(stream, length);
-						stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+						stream.Write(msField.GetBuffer(), 0, (int)length);
 					}
 				}
-				ProtocolParser.Stack.Push(memoryStream);
+				ProtocolParser.Stack.Push(msField);
 			}
 
 			public static byte[] SerializeToBytes(Team instance) {
@@ -508,10 +508,10 @@ namespace Pb {
 				if(instance.BoostItemInfos == null)
 					instance.BoostItemInfos = new List<PBBattleResult.PlayerInfo.BoostItemInfo>();
 				while(true) {
-					int num = stream.ReadByte();
-					if(num == -1)
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						break;
-					switch(num) {
+					switch(keyByte) {
 					case 8:
 						instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 						continue;
@@ -549,7 +549,7 @@ namespace Pb {
 						instance.BoostItemInfos.Add(BoostItemInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -567,13 +567,13 @@ namespace Pb {
 					instance.RespawnInfos = new List<PBBattleResult.PlayerInfo.RespawnInfo>();
 				if(instance.BoostItemInfos == null)
 					instance.BoostItemInfos = new List<PBBattleResult.PlayerInfo.BoostItemInfo>();
-				long num = ProtocolParser.ReadUInt32(stream);
-				num += stream.Position;
-				while(stream.Position < num) {
-					int num2 = stream.ReadByte();
-					if(num2 == -1)
+				long limit = ProtocolParser.ReadUInt32(stream);
+				limit += stream.Position;
+				while(stream.Position < limit) {
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						throw new EndOfStreamException();
-					switch(num2) {
+					switch(keyByte) {
 					case 8:
 						instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 						continue;
@@ -605,7 +605,7 @@ namespace Pb {
 						instance.BoostItemInfos.Add(BoostItemInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -613,7 +613,7 @@ namespace Pb {
 						continue;
 					}
 				}
-				if(stream.Position != num)
+				if(stream.Position != limit)
 					throw new ProtocolBufferException("Read past max limit");
 				return instance;
 			}
@@ -625,12 +625,12 @@ namespace Pb {
 					instance.RespawnInfos = new List<PBBattleResult.PlayerInfo.RespawnInfo>();
 				if(instance.BoostItemInfos == null)
 					instance.BoostItemInfos = new List<PBBattleResult.PlayerInfo.BoostItemInfo>();
-				long num = stream.Position + length;
-				while(stream.Position < num) {
-					int num2 = stream.ReadByte();
-					if(num2 == -1)
+				long limit = stream.Position + length;
+				while(stream.Position < limit) {
+					int keyByte = stream.ReadByte();
+					if(keyByte == -1)
 						throw new EndOfStreamException();
-					switch(num2) {
+					switch(keyByte) {
 					case 8:
 						instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 						continue;
@@ -662,7 +662,7 @@ namespace Pb {
 						instance.BoostItemInfos.Add(BoostItemInfo.DeserializeLengthDelimited(stream));
 						continue;
 					default:
-						Key key = ProtocolParser.ReadKey((byte)num2, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						uint field = key.Field;
 						if(field == 0U)
 							throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -670,7 +670,7 @@ namespace Pb {
 						continue;
 					}
 				}
-				if(stream.Position != num)
+				if(stream.Position != limit)
 					throw new ProtocolBufferException("Read past max limit");
 				return instance;
 			}
@@ -678,13 +678,13 @@ namespace Pb {
 			public static void Serialize(Stream stream, PlayerInfo instance) {
 				// This pooled buffer is reused for GameStat, then for each RespawnInfo and each
 				// BoostItemInfo. SetLength(0) before each one keeps the lengths correct.
-				MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+				MemoryStream msField = ProtocolParser.Stack.Pop();
 				stream.WriteByte(8);
 				ProtocolParser.WriteUInt64(stream, (ulong)instance.PlayerId);
 				if(instance.UseWeaponIds != null) {
-					foreach(long num in instance.UseWeaponIds) {
+					foreach(long weaponId in instance.UseWeaponIds) {
 						stream.WriteByte(32);
-						ProtocolParser.WriteUInt64(stream, (ulong)num);
+						ProtocolParser.WriteUInt64(stream, (ulong)weaponId);
 					}
 				}
 				stream.WriteByte(40);
@@ -701,32 +701,32 @@ namespace Pb {
 				if(instance.GameStat == null)
 					throw new ArgumentNullException("GameStat", "Required by proto specification.");
 				stream.WriteByte(74);
-				memoryStream.SetLength(0L);
-				GameStats.Serialize(memoryStream, instance.GameStat);
-				uint length = (uint)memoryStream.Length;
+				msField.SetLength(0L);
+				GameStats.Serialize(msField, instance.GameStat);
+				uint length = (uint)msField.Length;
 				ProtocolParser.WriteUInt32(stream, length);
-				stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+				stream.Write(msField.GetBuffer(), 0, (int)length);
 				if(instance.RespawnInfos != null) {
 					foreach(RespawnInfo respawnInfo in instance.RespawnInfos) {
 						stream.WriteByte(82);
-						memoryStream.SetLength(0L);
-						RespawnInfo.Serialize(memoryStream, respawnInfo);
-						uint length2 = (uint)memoryStream.Length;
-						ProtocolParser.WriteUInt32(stream, length2);
-						stream.Write(memoryStream.GetBuffer(), 0, (int)length2);
+						msField.SetLength(0L);
+						RespawnInfo.Serialize(msField, respawnInfo);
+						uint respawnInfoLength = (uint)msField.Length;
+						ProtocolParser.WriteUInt32(stream, respawnInfoLength);
+						stream.Write(msField.GetBuffer(), 0, (int)respawnInfoLength);
 					}
 				}
 				if(instance.BoostItemInfos != null) {
 					foreach(BoostItemInfo boostItemInfo in instance.BoostItemInfos) {
 						stream.WriteByte(90);
-						memoryStream.SetLength(0L);
-						BoostItemInfo.Serialize(memoryStream, boostItemInfo);
-						uint length3 = (uint)memoryStream.Length;
-						ProtocolParser.WriteUInt32(stream, length3);
-						stream.Write(memoryStream.GetBuffer(), 0, (int)length3);
+						msField.SetLength(0L);
+						BoostItemInfo.Serialize(msField, boostItemInfo);
+						uint boostItemInfoLength = (uint)msField.Length;
+						ProtocolParser.WriteUInt32(stream, boostItemInfoLength);
+						stream.Write(msField.GetBuffer(), 0, (int)boostItemInfoLength);
 					}
 				}
-				ProtocolParser.Stack.Push(memoryStream);
+				ProtocolParser.Stack.Push(msField);
 			}
 
 			public static byte[] SerializeToBytes(PlayerInfo instance) {
@@ -823,10 +823,10 @@ namespace Pb {
 					if(instance.FieldObjectRepairCount == null)
 						instance.FieldObjectRepairCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
 					while(true) {
-						int num = stream.ReadByte();
-						if(num == -1)
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							break;
-						switch(num) {
+						switch(keyByte) {
 						case 8:
 							instance.DeathCount = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -873,7 +873,7 @@ namespace Pb {
 							instance.HeadQuarterDamage = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							// Fields 16 and 17 have two-byte tags, so the single-byte switch above
 							// cannot match them and they land here. A Varint wire type is
@@ -911,13 +911,13 @@ namespace Pb {
 						instance.FieldObjectKillCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
 					if(instance.FieldObjectRepairCount == null)
 						instance.FieldObjectRepairCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
-					long num = ProtocolParser.ReadUInt32(stream);
-					num += stream.Position;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = ProtocolParser.ReadUInt32(stream);
+					limit += stream.Position;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.DeathCount = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -964,7 +964,7 @@ namespace Pb {
 							instance.HeadQuarterDamage = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							// This repeats the field 16/17 handling of the stream-to-end reader.
 							// Keep all three readers matching the two-byte tags written by
@@ -985,7 +985,7 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
@@ -1001,12 +1001,12 @@ namespace Pb {
 						instance.FieldObjectKillCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
 					if(instance.FieldObjectRepairCount == null)
 						instance.FieldObjectRepairCount = new List<PBBattleResult.PlayerInfo.GameStats.CountFieldObjectType>();
-					long num = stream.Position + length;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = stream.Position + length;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.DeathCount = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1053,7 +1053,7 @@ namespace Pb {
 							instance.HeadQuarterDamage = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							// This is the same field 16/17 handling as in the other two GameStats
 							// readers.
@@ -1073,63 +1073,63 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
 
 				public static void Serialize(Stream stream, GameStats instance) {
-					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+					MemoryStream msField = ProtocolParser.Stack.Pop();
 					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.DeathCount);
 					if(instance.PlayerKillCount != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.PlayerKillCount) {
 							stream.WriteByte(18);
-							memoryStream.SetLength(0L);
-							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
-							uint length = (uint)memoryStream.Length;
+							msField.SetLength(0L);
+							GameStats.CountWeaponType.Serialize(msField, countWeaponType);
+							uint length = (uint)msField.Length;
 							ProtocolParser.WriteUInt32(stream, length);
-							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+							stream.Write(msField.GetBuffer(), 0, (int)length);
 						}
 					}
 					if(instance.PlayerKillCountHeadShot != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.PlayerKillCountHeadShot) {
 							stream.WriteByte(26);
-							memoryStream.SetLength(0L);
-							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
-							uint length = (uint)memoryStream.Length;
+							msField.SetLength(0L);
+							GameStats.CountWeaponType.Serialize(msField, countWeaponType);
+							uint length = (uint)msField.Length;
 							ProtocolParser.WriteUInt32(stream, length);
-							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+							stream.Write(msField.GetBuffer(), 0, (int)length);
 						}
 					}
 					if(instance.MatchWinCountOnlyWeapon != null) {
 						foreach(GameStats.CountWeaponType countWeaponType in instance.MatchWinCountOnlyWeapon) {
 							stream.WriteByte(34);
-							memoryStream.SetLength(0L);
-							GameStats.CountWeaponType.Serialize(memoryStream, countWeaponType);
-							uint length = (uint)memoryStream.Length;
+							msField.SetLength(0L);
+							GameStats.CountWeaponType.Serialize(msField, countWeaponType);
+							uint length = (uint)msField.Length;
 							ProtocolParser.WriteUInt32(stream, length);
-							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+							stream.Write(msField.GetBuffer(), 0, (int)length);
 						}
 					}
 					if(instance.FieldObjectKillCount != null) {
 						foreach(GameStats.CountFieldObjectType countFieldObjectType in instance.FieldObjectKillCount) {
 							stream.WriteByte(42);
-							memoryStream.SetLength(0L);
-							GameStats.CountFieldObjectType.Serialize(memoryStream, countFieldObjectType);
-							uint length = (uint)memoryStream.Length;
+							msField.SetLength(0L);
+							GameStats.CountFieldObjectType.Serialize(msField, countFieldObjectType);
+							uint length = (uint)msField.Length;
 							ProtocolParser.WriteUInt32(stream, length);
-							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+							stream.Write(msField.GetBuffer(), 0, (int)length);
 						}
 					}
 					if(instance.FieldObjectRepairCount != null) {
 						foreach(GameStats.CountFieldObjectType countFieldObjectType in instance.FieldObjectRepairCount) {
 							stream.WriteByte(50);
-							memoryStream.SetLength(0L);
-							GameStats.CountFieldObjectType.Serialize(memoryStream, countFieldObjectType);
-							uint length = (uint)memoryStream.Length;
+							msField.SetLength(0L);
+							GameStats.CountFieldObjectType.Serialize(msField, countFieldObjectType);
+							uint length = (uint)msField.Length;
 							ProtocolParser.WriteUInt32(stream, length);
-							stream.Write(memoryStream.GetBuffer(), 0, (int)length);
+							stream.Write(msField.GetBuffer(), 0, (int)length);
 						}
 					}
 					stream.WriteByte(56);
@@ -1160,7 +1160,7 @@ namespace Pb {
 					stream.WriteByte(136);
 					stream.WriteByte(1);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.StealthUseCount);
-					ProtocolParser.Stack.Push(memoryStream);
+					ProtocolParser.Stack.Push(msField);
 				}
 
 				public static byte[] SerializeToBytes(GameStats instance) {
@@ -1217,10 +1217,10 @@ namespace Pb {
 
 					public static CountWeaponType Deserialize(Stream stream, CountWeaponType instance) {
 						while(true) {
-							int num = stream.ReadByte();
-							if(num == -1)
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								break;
-							switch(num) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1228,7 +1228,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1240,13 +1240,13 @@ namespace Pb {
 					}
 
 					public static CountWeaponType DeserializeLengthDelimited(Stream stream, CountWeaponType instance) {
-						long num = ProtocolParser.ReadUInt32(stream);
-						num += stream.Position;
-						while(stream.Position < num) {
-							int num2 = stream.ReadByte();
-							if(num2 == -1)
+						long limit = ProtocolParser.ReadUInt32(stream);
+						limit += stream.Position;
+						while(stream.Position < limit) {
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								throw new EndOfStreamException();
-							switch(num2) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1254,7 +1254,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num2, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1262,18 +1262,18 @@ namespace Pb {
 								continue;
 							}
 						}
-						if(stream.Position != num)
+						if(stream.Position != limit)
 							throw new ProtocolBufferException("Read past max limit");
 						return instance;
 					}
 
 					public static CountWeaponType DeserializeLength(Stream stream, int length, CountWeaponType instance) {
-						long num = stream.Position + length;
-						while(stream.Position < num) {
-							int num2 = stream.ReadByte();
-							if(num2 == -1)
+						long limit = stream.Position + length;
+						while(stream.Position < limit) {
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								throw new EndOfStreamException();
-							switch(num2) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1281,7 +1281,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num2, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1289,7 +1289,7 @@ namespace Pb {
 								continue;
 							}
 						}
-						if(stream.Position != num)
+						if(stream.Position != limit)
 							throw new ProtocolBufferException("Read past max limit");
 						return instance;
 					}
@@ -1297,12 +1297,12 @@ namespace Pb {
 					public static void Serialize(Stream stream, CountWeaponType instance) {
 						// The popped buffer is never written. It is only pushed back, so the pool
 						// stays balanced.
-						MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+						MemoryStream msField = ProtocolParser.Stack.Pop();
 						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Type);
 						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
-						ProtocolParser.Stack.Push(memoryStream);
+						ProtocolParser.Stack.Push(msField);
 					}
 
 					public static byte[] SerializeToBytes(CountWeaponType instance) {
@@ -1360,10 +1360,10 @@ namespace Pb {
 
 					public static CountFieldObjectType Deserialize(Stream stream, CountFieldObjectType instance) {
 						while(true) {
-							int num = stream.ReadByte();
-							if(num == -1)
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								break;
-							switch(num) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1371,7 +1371,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1383,13 +1383,13 @@ namespace Pb {
 					}
 
 					public static CountFieldObjectType DeserializeLengthDelimited(Stream stream, CountFieldObjectType instance) {
-						long num = ProtocolParser.ReadUInt32(stream);
-						num += stream.Position;
-						while(stream.Position < num) {
-							int num2 = stream.ReadByte();
-							if(num2 == -1)
+						long limit = ProtocolParser.ReadUInt32(stream);
+						limit += stream.Position;
+						while(stream.Position < limit) {
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								throw new EndOfStreamException();
-							switch(num2) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1397,7 +1397,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num2, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1405,18 +1405,18 @@ namespace Pb {
 								continue;
 							}
 						}
-						if(stream.Position != num)
+						if(stream.Position != limit)
 							throw new ProtocolBufferException("Read past max limit");
 						return instance;
 					}
 
 					public static CountFieldObjectType DeserializeLength(Stream stream, int length, CountFieldObjectType instance) {
-						long num = stream.Position + length;
-						while(stream.Position < num) {
-							int num2 = stream.ReadByte();
-							if(num2 == -1)
+						long limit = stream.Position + length;
+						while(stream.Position < limit) {
+							int keyByte = stream.ReadByte();
+							if(keyByte == -1)
 								throw new EndOfStreamException();
-							switch(num2) {
+							switch(keyByte) {
 							case 8:
 								instance.Type = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
@@ -1424,7 +1424,7 @@ namespace Pb {
 								instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 								continue;
 							default:
-								Key key = ProtocolParser.ReadKey((byte)num2, stream);
+								Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 								uint field = key.Field;
 								if(field == 0U)
 									throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1432,18 +1432,18 @@ namespace Pb {
 								continue;
 							}
 						}
-						if(stream.Position != num)
+						if(stream.Position != limit)
 							throw new ProtocolBufferException("Read past max limit");
 						return instance;
 					}
 
 					public static void Serialize(Stream stream, CountFieldObjectType instance) {
-						MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+						MemoryStream msField = ProtocolParser.Stack.Pop();
 						stream.WriteByte(8);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Type);
 						stream.WriteByte(16);
 						ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
-						ProtocolParser.Stack.Push(memoryStream);
+						ProtocolParser.Stack.Push(msField);
 					}
 
 					public static byte[] SerializeToBytes(CountFieldObjectType instance) {
@@ -1506,10 +1506,10 @@ namespace Pb {
 
 				public static RespawnInfo Deserialize(Stream stream, RespawnInfo instance) {
 					while(true) {
-						int num = stream.ReadByte();
-						if(num == -1)
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							break;
-						switch(num) {
+						switch(keyByte) {
 						case 8:
 							instance.Type = (PBBattleResult.PlayerInfo.RespawnInfo.RespawnType)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1517,7 +1517,7 @@ namespace Pb {
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1529,13 +1529,13 @@ namespace Pb {
 				}
 
 				public static RespawnInfo DeserializeLengthDelimited(Stream stream, RespawnInfo instance) {
-					long num = ProtocolParser.ReadUInt32(stream);
-					num += stream.Position;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = ProtocolParser.ReadUInt32(stream);
+					limit += stream.Position;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.Type = (PBBattleResult.PlayerInfo.RespawnInfo.RespawnType)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1543,7 +1543,7 @@ namespace Pb {
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1551,18 +1551,18 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
 
 				public static RespawnInfo DeserializeLength(Stream stream, int length, RespawnInfo instance) {
-					long num = stream.Position + length;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = stream.Position + length;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.Type = (PBBattleResult.PlayerInfo.RespawnInfo.RespawnType)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1570,7 +1570,7 @@ namespace Pb {
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1578,18 +1578,18 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
 
 				public static void Serialize(Stream stream, RespawnInfo instance) {
-					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+					MemoryStream msField = ProtocolParser.Stack.Pop();
 					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)(int)instance.Type);
 					stream.WriteByte(16);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
-					ProtocolParser.Stack.Push(memoryStream);
+					ProtocolParser.Stack.Push(msField);
 				}
 
 				public static byte[] SerializeToBytes(RespawnInfo instance) {
@@ -1653,10 +1653,10 @@ namespace Pb {
 
 				public static BoostItemInfo Deserialize(Stream stream, BoostItemInfo instance) {
 					while(true) {
-						int num = stream.ReadByte();
-						if(num == -1)
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							break;
-						switch(num) {
+						switch(keyByte) {
 						case 8:
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1664,7 +1664,7 @@ namespace Pb {
 							instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1676,13 +1676,13 @@ namespace Pb {
 				}
 
 				public static BoostItemInfo DeserializeLengthDelimited(Stream stream, BoostItemInfo instance) {
-					long num = ProtocolParser.ReadUInt32(stream);
-					num += stream.Position;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = ProtocolParser.ReadUInt32(stream);
+					limit += stream.Position;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1690,7 +1690,7 @@ namespace Pb {
 							instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1698,18 +1698,18 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
 
 				public static BoostItemInfo DeserializeLength(Stream stream, int length, BoostItemInfo instance) {
-					long num = stream.Position + length;
-					while(stream.Position < num) {
-						int num2 = stream.ReadByte();
-						if(num2 == -1)
+					long limit = stream.Position + length;
+					while(stream.Position < limit) {
+						int keyByte = stream.ReadByte();
+						if(keyByte == -1)
 							throw new EndOfStreamException();
-						switch(num2) {
+						switch(keyByte) {
 						case 8:
 							instance.ItemId = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
@@ -1717,7 +1717,7 @@ namespace Pb {
 							instance.Num = (int)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 							continue;
 						default:
-							Key key = ProtocolParser.ReadKey((byte)num2, stream);
+							Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 							uint field = key.Field;
 							if(field == 0U)
 								throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -1725,18 +1725,18 @@ namespace Pb {
 							continue;
 						}
 					}
-					if(stream.Position != num)
+					if(stream.Position != limit)
 						throw new ProtocolBufferException("Read past max limit");
 					return instance;
 				}
 
 				public static void Serialize(Stream stream, BoostItemInfo instance) {
-					MemoryStream memoryStream = ProtocolParser.Stack.Pop();
+					MemoryStream msField = ProtocolParser.Stack.Pop();
 					stream.WriteByte(8);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.ItemId);
 					stream.WriteByte(16);
 					ProtocolParser.WriteUInt64(stream, (ulong)instance.Num);
-					ProtocolParser.Stack.Push(memoryStream);
+					ProtocolParser.Stack.Push(msField);
 				}
 
 				public static byte[] SerializeToBytes(BoostItemInfo instance) {
