@@ -65,15 +65,15 @@ namespace Pb {
       BinaryReader br = new BinaryReader(stream);
       while(true)
       {
-        int num = stream.ReadByte();
-        if(num == -1)
+        int keyByte = stream.ReadByte();
+        if(keyByte == -1)
           break;
-        switch (num) {
+        switch (keyByte) {
 
           default: {
             // Unknown fields are parsed as keys and skipped; a field number of 0 means the stream
             // is corrupt.
-            var key = pb.ProtocolParser.ReadKey((byte)num, stream);
+            var key = pb.ProtocolParser.ReadKey((byte)keyByte, stream);
             var field = key.Field;
             if(field == 0)
               throw new pb.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -121,13 +121,13 @@ namespace Pb {
             break;
           else
             throw new pb.ProtocolBufferException("Read past max limit");
-        int num = stream.ReadByte();
-        if(num == -1)
+        int keyByte = stream.ReadByte();
+        if(keyByte == -1)
           throw new EndOfStreamException();
-        switch (num) {
+        switch (keyByte) {
 
           default: {
-            var key = pb.ProtocolParser.ReadKey((byte)num, stream);
+            var key = pb.ProtocolParser.ReadKey((byte)keyByte, stream);
             var field = key.Field;
             if(field == 0)
               throw new pb.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -170,13 +170,13 @@ namespace Pb {
             break;
           else
             throw new pb.ProtocolBufferException("Read past max limit");
-        int num = stream.ReadByte();
-        if(num == -1)
+        int keyByte = stream.ReadByte();
+        if(keyByte == -1)
           throw new EndOfStreamException();
-        switch (num) {
+        switch (keyByte) {
 
           default: {
-            var key = pb.ProtocolParser.ReadKey((byte)num, stream);
+            var key = pb.ProtocolParser.ReadKey((byte)keyByte, stream);
             var field = key.Field;
             if(field == 0)
               throw new pb.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -215,7 +215,7 @@ namespace Pb {
       BinaryWriter bw = new BinaryWriter(stream);
       // The pooled stream is taken and returned unused; the Pop and Push must stay paired so the
       // pool is not drained.
-      MemoryStream ms1 = pb.ProtocolParser.Stack.Pop();
+      MemoryStream msField = pb.ProtocolParser.Stack.Pop();
 
       // int32 instigatorNetworkId = 1 [default = -1];
       stream.WriteByte(8);
@@ -228,7 +228,7 @@ namespace Pb {
       // bw has no buffering of its own and writes straight through to stream, so the float follows
       // the tag byte without a flush.
       bw.Write(instance.addHealth);
-      pb.ProtocolParser.Stack.Push(ms1);
+      pb.ProtocolParser.Stack.Push(msField);
     }
 
     static public byte[] SerializeToBytes(CPBAddHealthInfo instance)
