@@ -1103,7 +1103,7 @@ namespace Pb {
       // The BinaryWriter is not disposed, so the caller's stream stays open. Its Write(float)
       // emits four little-endian bytes, matching fixed32.
       global::System.IO.BinaryWriter bw = new global::System.IO.BinaryWriter(stream);
-      global::System.IO.MemoryStream ms572466981 = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+      global::System.IO.MemoryStream msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
       stream.WriteByte(8);
       // Casting an int to ulong sign-extends it, so a negative value takes ten varint bytes. The
       // readers cast back to int to recover it.
@@ -1297,7 +1297,7 @@ namespace Pb {
       stream.WriteByte(216);
       stream.WriteByte(4);
       ProtocolParser.WriteUInt64(stream, (ulong)instance.weaponSlot4_State);
-      global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms572466981);
+      global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
     }
     
     /// <summary>

@@ -169,7 +169,7 @@ namespace Pb
         {
             // The pooled stream is taken and returned unused. Pop and Push must stay paired so the
             // shared pool keeps its size.
-            MemoryStream ms2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             // Password is a required field. A null value throws before any byte is written, so no
             // half-written message is left in the stream.
             if (instance.Password == null)
@@ -178,7 +178,7 @@ namespace Pb
             // varint byte-count prefix.
             stream.WriteByte(10);
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Password));
-            ProtocolParser.Stack.Push(ms2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBMigrationCodeGenerate instance)
@@ -377,7 +377,7 @@ namespace Pb
 
         public static void Serialize(Stream stream, PBMigrationCodeGenerateResp instance)
         {
-            MemoryStream ms2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             // Status is always written, even when it is 0, which is not a named member of the
             // enum.
             stream.WriteByte(8);
@@ -388,7 +388,7 @@ namespace Pb
                 throw new ArgumentNullException("MigrationCode", "Required by proto specification.");
             stream.WriteByte(18);
             ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.MigrationCode));
-            ProtocolParser.Stack.Push(ms2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBMigrationCodeGenerateResp instance)
@@ -577,10 +577,10 @@ namespace Pb
 
         public static void Serialize(Stream stream, PBMigrationResp instance)
         {
-            MemoryStream ms2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             stream.WriteByte(8);
             ProtocolParser.WriteUInt64(stream, (ulong)instance.status);
-            ProtocolParser.Stack.Push(ms2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBMigrationResp instance)

@@ -753,7 +753,7 @@ namespace Pb {
       /// Writes all sixteen fields every time, zeros included, in field order.
       /// </summary>
       public static void Serialize(global::System.IO.Stream stream, PBCharacterInfoResp.Character instance) {
-        global::System.IO.MemoryStream ms1 = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+        global::System.IO.MemoryStream msField = global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
         stream.WriteByte(8);
         global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.CharacterId);
         stream.WriteByte(16);
@@ -789,7 +789,7 @@ namespace Pb {
         stream.WriteByte(128);
         stream.WriteByte(1);
         global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt64(stream, (ulong) instance.ReinforceEndDate);
-        global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms1);
+        global::SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
       }
       /// <summary>
       /// Returns a new array holding only the written bytes.

@@ -128,9 +128,9 @@ namespace Pb {
     /// </summary>
     public static void Serialize(System.IO.Stream stream, PBDispatch instance)
     {
-      System.IO.MemoryStream ms2 = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
+      System.IO.MemoryStream msField = SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Pop();
       
-      SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(ms2);
+      SilentOrbit.ProtocolBuffers.ProtocolParser.Stack.Push(msField);
     }
     
     public static void SerializeLengthDelimited(System.IO.Stream stream, PBDispatch instance)

@@ -146,7 +146,7 @@ namespace Pb
 
         public static void Serialize(Stream stream, PBMissionCharacterReward instance)
         {
-            MemoryStream ms2 = ProtocolParser.Stack.Pop();
+            MemoryStream msField = ProtocolParser.Stack.Pop();
             // A null list writes nothing, the same as an empty one. Duplicate ids are sent as they
             // are, in list order.
             if (instance.MissionId != null)
@@ -155,7 +155,7 @@ namespace Pb
                     stream.WriteByte(8);
                     ProtocolParser.WriteUInt64(stream, (ulong)i);
                 }
-            ProtocolParser.Stack.Push(ms2);
+            ProtocolParser.Stack.Push(msField);
         }
 
         public static byte[] SerializeToBytes(PBMissionCharacterReward instance)
