@@ -62,10 +62,10 @@ namespace Pb {
       if(instance.RewardsList == null)
         instance.RewardsList = new List<RewardItem>();
       while (true) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        switch (i) {
+        switch (keyByte) {
           // Tag byte 8 is field 1 with wire type 0 (1 << 3 | 0). A value outside the enum is cast
           // through unchecked and kept as a plain number.
           case 8:
@@ -79,7 +79,7 @@ namespace Pb {
           // Unknown fields are skipped so that newer server messages still parse. Field 0 is never
           // valid in protobuf, and it usually means the reader lost its place.
           default: {
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -98,10 +98,10 @@ namespace Pb {
       long limit = ProtocolParser.ReadUInt32(stream);
       limit += stream.Position;
       while (stream.Position < limit) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new EndOfStreamException();
-        switch (i) {
+        switch (keyByte) {
           case 8:
             instance.status = (Status)ProtocolParser.ReadUInt64(stream);
             continue;
@@ -109,7 +109,7 @@ namespace Pb {
             instance.RewardsList.Add(Pb.PBMissionClanRewardResp.RewardItem.DeserializeLengthDelimited(stream));
             continue;
           default: {
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -130,10 +130,10 @@ namespace Pb {
       // The length comes from the caller, not from the stream. The stream must support Position.
       long limit = stream.Position + length;
       while (stream.Position < limit) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new EndOfStreamException();
-        switch (i) {
+        switch (keyByte) {
           case 8:
             instance.status = (Status)ProtocolParser.ReadUInt64(stream);
             continue;
@@ -141,7 +141,7 @@ namespace Pb {
             instance.RewardsList.Add(Pb.PBMissionClanRewardResp.RewardItem.DeserializeLengthDelimited(stream));
             continue;
           default: {
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -173,8 +173,8 @@ namespace Pb {
           // GetBuffer may be larger than Length, which is why only Length bytes are copied.
           msInput.SetLength(0);
           RewardItem.Serialize(msInput, item);
-          uint size2 = (uint)msInput.Length;
-          ProtocolParser.WriteUInt32(stream, size2);
+          uint size = (uint)msInput.Length;
+          ProtocolParser.WriteUInt32(stream, size);
           stream.Write(msInput.GetBuffer(), 0, (int)msInput.Length);
         }
       ProtocolParser.Stack.Push(msInput);
@@ -267,10 +267,10 @@ namespace Pb {
       
       public static RewardItem Deserialize(Stream stream, RewardItem instance) {
         while (true) {
-          int i = stream.ReadByte();
-          if (i == -1)
+          int keyByte = stream.ReadByte();
+          if (keyByte == -1)
             break;
-          switch (i) {
+          switch (keyByte) {
             case 8:
               instance.status = (Status)ProtocolParser.ReadUInt64(stream);
               continue;
@@ -286,7 +286,7 @@ namespace Pb {
               instance.Num = (int)ProtocolParser.ReadUInt64(stream);
               continue;
             default: {
-              Key key = ProtocolParser.ReadKey((byte)i, stream);
+              Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
               uint field = key.Field;
               if (field == 0)
                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -301,10 +301,10 @@ namespace Pb {
         long limit = ProtocolParser.ReadUInt32(stream);
         limit += stream.Position;
         while (stream.Position < limit) {
-          int i = stream.ReadByte();
-          if (i == -1)
+          int keyByte = stream.ReadByte();
+          if (keyByte == -1)
             throw new EndOfStreamException();
-          switch (i) {
+          switch (keyByte) {
             case 8:
               instance.status = (Status)ProtocolParser.ReadUInt64(stream);
               continue;
@@ -318,7 +318,7 @@ namespace Pb {
               instance.Num = (int)ProtocolParser.ReadUInt64(stream);
               continue;
             default: {
-              Key key = ProtocolParser.ReadKey((byte)i, stream);
+              Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
               uint field = key.Field;
               if (field == 0)
                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -334,10 +334,10 @@ namespace Pb {
       public static RewardItem DeserializeLength(Stream stream, int length, RewardItem instance) {
       long limit = stream.Position + length;
       while (stream.Position < limit) {
-          int i = stream.ReadByte();
-          if (i == -1)
+          int keyByte = stream.ReadByte();
+          if (keyByte == -1)
             throw new EndOfStreamException();
-          switch (i) {
+          switch (keyByte) {
             case 8:
               instance.status = (Status)ProtocolParser.ReadUInt64(stream);
               continue;
@@ -351,7 +351,7 @@ namespace Pb {
               instance.Num = (int)ProtocolParser.ReadUInt64(stream);
               continue;
             default: {
-              Key key = ProtocolParser.ReadKey((byte)i, stream);
+              Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
               uint field = key.Field;
               if (field == 0)
                 throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");

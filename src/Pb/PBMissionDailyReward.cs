@@ -54,18 +54,18 @@ namespace Pb {
       if(instance.RewardIdx == null)
         instance.RewardIdx = new List<int>();
       while (true) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           break;
-        switch (i) {
+        switch (keyByte) {
           default: {
             // Only the unpacked form (tag 8) is recognized. A packed encoding (tag 10) falls
             // through to the skip path, and its values are dropped.
-            if (i == 8) {
+            if (keyByte == 8) {
               instance.RewardIdx.Add((int)ProtocolParser.ReadUInt64(stream));
               continue;
             }
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -84,16 +84,16 @@ namespace Pb {
       long limit = ProtocolParser.ReadUInt32(stream);
       limit += stream.Position;
       while (stream.Position < limit) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new EndOfStreamException();
-        switch (i) {
+        switch (keyByte) {
           default: {
-            if (i == 8) {
+            if (keyByte == 8) {
               instance.RewardIdx.Add((int)ProtocolParser.ReadUInt64(stream));
               continue;
             }
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
@@ -111,16 +111,16 @@ namespace Pb {
         instance.RewardIdx = new List<int>();
       long limit = stream.Position + length;
       while (stream.Position < limit) {
-        int i = stream.ReadByte();
-        if (i == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new EndOfStreamException();
-        switch (i) {
+        switch (keyByte) {
           default: {
-            if (i == 8) {
+            if (keyByte == 8) {
               instance.RewardIdx.Add((int)ProtocolParser.ReadUInt64(stream));
               continue;
             }
-            Key key = ProtocolParser.ReadKey((byte)i, stream);
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
             uint field = key.Field;
             if (field == 0)
               throw new ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
