@@ -460,11 +460,11 @@ namespace Pb {
       if(CObjectExtension.IsValid(GameRulesId) && GameRulesId.Count > 0)
       {
          sb.Append("GameRuleID:");
-         foreach(int num in GameRulesId)
+         foreach(int gameRuleId in GameRulesId)
          {
            // Each entry shows the decimal value immediately followed by the PBStrBase.GetHex text,
            // then a semicolon.
-           sb.Append(" " + num + PBStrBase.GetHex(num) + ";");
+           sb.Append(" " + gameRuleId + PBStrBase.GetHex(gameRuleId) + ";");
          }
            sb.Append("\n");
        }
@@ -472,9 +472,9 @@ namespace Pb {
       if(CObjectExtension.IsValid(RoomId) && RoomId.Count > 0)
       {
          sb.Append("RoomID:");
-         foreach(long num in RoomId)
+         foreach(long roomId in RoomId)
          {
-           sb.Append(" " + num + PBStrBase.GetHex(num) + ";");
+           sb.Append(" " + roomId + PBStrBase.GetHex(roomId) + ";");
          }
            sb.Append("\n");
        }

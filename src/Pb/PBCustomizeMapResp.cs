@@ -224,9 +224,9 @@ namespace Pb
 
 		public static void SerializeLengthDelimited(System.IO.Stream stream, PBCustomizeMapResp instance)
 		{
-			byte[] array = PBCustomizeMapResp.SerializeToBytes(instance);
-			global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)array.Length);
-			stream.Write(array, 0, array.Length);
+			byte[] buffer = PBCustomizeMapResp.SerializeToBytes(instance);
+			global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)buffer.Length);
+			stream.Write(buffer, 0, buffer.Length);
 		}
 	}
 }
