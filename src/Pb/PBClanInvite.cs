@@ -75,12 +75,12 @@ namespace Pb
             // ReadUInt64 to report.
             while (true)
             {
-                int key = stream.ReadByte();
-                if (key == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
                 // Byte 8 is the key for field 1 with wire type 0 (1 shifted left by 3, plus 0),
                 // checked directly so the common field skips generic key parsing.
-                if (key == 8)
+                if (keyByte == 8)
                 {
                         // If field 1 appears more than once, the last value read wins.
                         instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
@@ -90,12 +90,12 @@ namespace Pb
                 
                 // Any other key is decoded in full and its value skipped, so fields added by a
                 // newer sender are ignored rather than rejected.
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 // A field number of 0 is never valid, so reading it means the stream is out of
                 // step with the message boundaries.
-                if (field.Field == 0)
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
 
             return instance;
@@ -116,22 +116,22 @@ namespace Pb
                     // the data is rejected rather than trusted.
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
-                int key = stream.ReadByte();
+                int keyByte = stream.ReadByte();
                 // Within a declared length, running out of bytes is an error, unlike the unbounded
                 // Deserialize, which treats end of stream as done.
-                if (key == -1)
+                if (keyByte == -1)
                     throw new System.IO.EndOfStreamException();
-                if (key == 8)
+                if (keyByte == 8)
                 {
                         instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 
                     continue;
                 }
                 
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
-                if (field.Field == 0)
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
             
             return instance;
@@ -147,20 +147,20 @@ namespace Pb
 
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
-                int key = stream.ReadByte();
-                if (key == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new System.IO.EndOfStreamException();
-                if (key == 8)
+                if (keyByte == 8)
                 {
                         instance.PlayerId = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
 
                     continue;
                 }
                 
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
-                if (field.Field == 0)
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
             
             return instance;

@@ -63,20 +63,20 @@ namespace Pb
         {
             while (true)
             {
-                int key = stream.ReadByte();
+                int keyByte = stream.ReadByte();
                 // End of stream is the only clean exit, so an empty buffer gives a valid empty
                 // message.
-                if (key == -1)
+                if (keyByte == -1)
                     break;
                 
                 // Unknown fields are skipped rather than rejected, so a sender that adds fields
                 // later is still readable.
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 // Field 0 cannot occur in valid data, so this flags a stream read at the wrong
                 // offset.
-                if (field.Field == 0)
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
 
             return instance;
@@ -96,16 +96,16 @@ namespace Pb
                     // Overshooting the limit means a skipped value ran past the declared length.
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
-                int key = stream.ReadByte();
+                int keyByte = stream.ReadByte();
                 // Running out of bytes inside a declared length is an error here, unlike the
                 // unbounded Deserialize.
-                if (key == -1)
+                if (keyByte == -1)
                     throw new System.IO.EndOfStreamException();
                 
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
-                if (field.Field == 0)
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
             
             return instance;
@@ -121,14 +121,14 @@ namespace Pb
 
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Read past max limit");
                 }
-                int key = stream.ReadByte();
-                if (key == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     throw new System.IO.EndOfStreamException();
                 
-                var field = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)key, stream);
-                if (field.Field == 0)
+                var key = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
+                if (key.Field == 0)
                     throw new SilentOrbit.ProtocolBuffers.ProtocolBufferException("Invalid field id: 0, something went wrong in the stream");
-                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, field);
+                SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
             
             return instance;
