@@ -176,13 +176,11 @@ namespace Pb {
       if (instance.Reason == null)
         throw new ArgumentNullException("Reason", "Required by proto specification.");
       stream.WriteByte(18);
-      byte[] bytes1 = Encoding.UTF8.GetBytes(instance.Reason);
-      ProtocolParser.WriteBytes(stream, bytes1);
+      ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Reason));
       if (instance.Detail == null)
         throw new ArgumentNullException("Detail", "Required by proto specification.");
       stream.WriteByte(26);
-      byte[] bytes2 = Encoding.UTF8.GetBytes(instance.Detail);
-      ProtocolParser.WriteBytes(stream, bytes2);
+      ProtocolParser.WriteBytes(stream, Encoding.UTF8.GetBytes(instance.Detail));
       ProtocolParser.Stack.Push(ms);
     }
 
