@@ -265,7 +265,7 @@ public static class PhotonNetwork
 		}
 		s_InstantiationData[instId] = i_Data;
 		GameObject go;
-		try { go = (GameObject)UnityEngine.Object.Instantiate(prefab, i_Pos, i_Rot); }
+		try { go = UnityEngine.Object.Instantiate(prefab, i_Pos, i_Rot); }
 		finally {
 			foreach (var v in prefabViews) { v.SetIds(0, 0); }
 			s_InstantiationData.Remove(instId);

@@ -62,7 +62,7 @@ public class InfiniteScroll : UIBehaviour
 		itemBase.gameObject.SetActive(false);
 		for (int i = 0; i < instantateItemCount; i++)
 		{
-			var item = (RectTransform)Instantiate(itemBase);
+			var item = Instantiate(itemBase);
 			item.SetParent(transform, false);
 			item.name = i.ToString();
 			item.gameObject.SetActive(true);

@@ -239,7 +239,7 @@ namespace UnityEngine
 		public Mesh sharedMesh { get => m_mesh; set { m_mesh = value; m_own = false; } }
 		public Mesh mesh
 		{
-			get { if (!m_own && m_mesh != null) { m_mesh = (Mesh)Instantiate(m_mesh); m_own = true; } else if (m_mesh == null) { m_mesh = new Mesh(); m_own = true; } return m_mesh; }
+			get { if (!m_own && m_mesh != null) { m_mesh = Instantiate(m_mesh); m_own = true; } else if (m_mesh == null) { m_mesh = new Mesh(); m_own = true; } return m_mesh; }
 			set { m_mesh = value; m_own = true; }
 		}
 	}
