@@ -167,7 +167,7 @@ namespace Pb {
 
 		public override uint CmdNo
 		{
-			get { return 80000; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		public override byte[] Serializer()

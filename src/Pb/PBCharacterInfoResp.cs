@@ -822,7 +822,7 @@ namespace Pb {
     
     public override uint CmdNo {
       get {
-        return 90301;
+        return (uint)CommandNo.COMMAND_NO;
       } 
     }
     

@@ -317,7 +317,7 @@ namespace Pb {
     }
 
     public override uint CmdNo {
-      get { return 50820; }
+      get { return (uint)CommandNo.COMMAND_NO; }
     }
 
     /// <summary>

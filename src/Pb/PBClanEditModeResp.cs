@@ -45,7 +45,7 @@ namespace Pb {
     }
 
     public override uint CmdNo {
-      get { return 50821; }
+      get { return (uint)CommandNo.COMMAND_NO; }
     }
 
     public override Byte[] Serializer () {

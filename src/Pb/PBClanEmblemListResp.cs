@@ -10,7 +10,7 @@ namespace Pb {
   public class PBClanEmblemListResp : PBBase {
     public enum CommandNo: int {
       /// <summary>
-      /// Keep this equal to the value CmdNo returns; the two are written out separately.
+      /// The value CmdNo returns.
       /// </summary>
       COMMAND_NO = 51502,
     }
@@ -31,7 +31,7 @@ namespace Pb {
     #region Implementation of PBBase
     public override uint CmdNo {
       get {
-        return 51502;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     

@@ -21,7 +21,7 @@ namespace Pb {
     #region Implementation of PBBase
     public override uint CmdNo {
       get {
-        return 51010;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     

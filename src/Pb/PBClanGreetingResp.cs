@@ -23,7 +23,7 @@ namespace Pb {
     #region Implementation of PBBase
     public override uint CmdNo {
       get {
-        return 51011;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     

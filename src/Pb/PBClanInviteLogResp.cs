@@ -33,7 +33,7 @@ namespace Pb
 		}
 
         /// <summary>
-        /// Mirrors CmdNo below; the two values must be changed together.
+        /// The value CmdNo returns.
         /// </summary>
         public enum CommandNo
         {
@@ -483,7 +483,7 @@ namespace Pb
 
 
 		public override uint CmdNo{
-			get{ return 51201u; }
+			get{ return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		/// <summary>

@@ -47,7 +47,7 @@ namespace Pb
 		}
 		
 		public override uint CmdNo{
-			get{ return 50111u; }
+			get{ return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		public override byte[] Serializer() {

@@ -143,7 +143,7 @@ namespace Pb {
 
 		public override uint CmdNo {
 			get {
-				return 51701;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 

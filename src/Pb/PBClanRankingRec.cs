@@ -168,12 +168,9 @@ namespace Pb {
 			COMMAND_NO = 51901, 
 		}
 
-		/// <summary>
-		/// Must match CommandNo.COMMAND_NO; the two are kept as separate literals.
-		/// </summary>
 		public override uint CmdNo {
 			get {
-				return 51901;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 

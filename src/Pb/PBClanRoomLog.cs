@@ -12,9 +12,6 @@ namespace Pb
 	public class PBClanRoomLog : PBBase {
 		public PBClanRoomLog () {}
 		
-		/// <summary>
-		/// Equals the hex value returned by CmdNo (0xC8C8 is 51400).
-		/// </summary>
 		public enum CommandNo { COMMAND_NO = 51400 }
 
 		public static PBClanRoomLog Deserialize(global::System.IO.Stream stream)
@@ -170,10 +167,7 @@ namespace Pb
 
 		
 		#region implementation of PBBase
-		/// <summary>
-		/// Written in hex here but the same number as CommandNo.COMMAND_NO. Keep the two in step.
-		/// </summary>
-		public override uint CmdNo { get { return 0xC8C8; } }
+		public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
 		public override byte[] Serializer() 
 		{ 

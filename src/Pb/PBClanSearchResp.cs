@@ -241,7 +241,7 @@ namespace Pb {
     {
         get
         {
-            return 51101;
+            return (uint)CommandNo.COMMAND_NO;
         }
     }
 

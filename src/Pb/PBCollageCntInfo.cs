@@ -21,12 +21,12 @@ namespace Pb {
 		public int KeyId { get; set; }
 
 		public override uint CmdNo {
-			get { return 160300; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		public enum CommandNo {
 			/// <summary>
-			/// Must equal CmdNo; the two are kept in step by hand.
+			/// The value CmdNo returns.
 			/// </summary>
 			COMMAND_NO = 160300
 		}
@@ -214,7 +214,7 @@ namespace Pb {
 		public List<ReceiveItem> ReceiveItems { get; set; }
 
 		public override uint CmdNo {
-			get { return 160301; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 
 		public enum CommandNo {

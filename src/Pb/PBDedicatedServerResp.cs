@@ -9,7 +9,7 @@ namespace Pb {
   [System.Serializable]
   public class PBDedicatedServerResp : PBBase {
     /// <summary>
-    /// Must match CmdNo below; the two are kept in step by hand.
+    /// The value CmdNo returns.
     /// </summary>
     public enum CommandNo {
       COMMAND_NO = 20001

@@ -641,13 +641,9 @@ namespace Pb {
     #endregion
 
     #region CommandNo 取得メソッド
-    /// <summary>
-    /// This value must match CommandNo.COMMAND_NO, which is 1011. The enum and the getter are kept
-    /// in step by hand.
-    /// </summary>
     public override uint CmdNo
     {
-        get { return 1011; }
+        get { return (uint)CommandNo.COMMAND_NO; }
     }
 
     public override byte[] Serializer()

@@ -300,7 +300,7 @@ namespace Pb {
 
     }
     /// <summary>
-    /// Must match CmdNo below; the two are kept separately.
+    /// The value CmdNo returns.
     /// </summary>
     public enum CommandNo
     {
@@ -516,8 +516,7 @@ namespace Pb {
     /// <summary>PBGachaLotteryResp CommandNo</summary>
     public override uint CmdNo {
       get {
-        // Must match CommandNo.COMMAND_NO (130111); the two values are not linked in code.
-        return 130111;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
 

@@ -165,8 +165,7 @@ namespace Pb {
     /// <summary>PBGachaMachine CommandNo</summary>
     public override uint CmdNo {
       get {
-        // Must match CommandNo.COMMAND_NO; the two values are not linked in code.
-        return 130000;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
 

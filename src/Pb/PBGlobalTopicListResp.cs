@@ -485,13 +485,9 @@ namespace Pb
 			stream.Write (buffer, 0, buffer.Length);
 		}
 		
-		/// <summary>
-		/// This must stay equal to CommandNo.COMMAND_NO, because both state the same command
-		/// number.
-		/// </summary>
 		public override uint CmdNo
 		{
-			get { return 52002; }
+			get { return (uint)CommandNo.COMMAND_NO; }
 		}
 		
 		public override byte[] Serializer()

@@ -8,7 +8,7 @@ namespace Pb{
 	public class PBGreetingHistoryResp : PBBase {
 		public enum CommandNo{
 			/// <summary>
-			/// This must match the value CmdNo returns; the two are kept in step by hand.
+			/// The value CmdNo returns.
 			/// </summary>
 			COMMAND_NO = 50501,
 		}
@@ -30,13 +30,9 @@ namespace Pb{
 		
 		public List<PBGreetingHistoryResp.GreetingHistory> GreetingHistoryList { get; set; }
 
-		/// <summary>
-		/// Must equal CommandNo.COMMAND_NO. Changing one without the other routes replies under the
-		/// wrong command.
-		/// </summary>
 		public override uint CmdNo {
 			get {
-				return 50501;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 		public override byte[] Serializer() {

@@ -8,7 +8,7 @@ namespace Pb{
 	public class PBHomeInformation : PBBase {
 		public enum CommandNo{
 			/// <summary>
-			/// Must match CmdNo; the two are kept in step by hand.
+			/// The value CmdNo returns.
 			/// </summary>
 			COMMAND_NO = 80100,
 		}
@@ -151,7 +151,7 @@ namespace Pb{
 		/// </summary>
 		public override uint CmdNo {
 			get {
-				return 80100;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 		/// <summary>

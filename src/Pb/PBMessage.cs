@@ -35,7 +35,7 @@ namespace Pb {
     /// </summary>
     public override uint CmdNo {
         get {
-            return 90100;
+            return (uint)CommandNo.COMMAND_NO;
         }
     }
 
@@ -390,7 +390,7 @@ namespace Pb {
     /// </summary>
     public override uint CmdNo {
         get {
-            return 90101;
+            return (uint)CommandNo.COMMAND_NO;
         }
     }
 

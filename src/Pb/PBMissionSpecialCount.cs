@@ -13,8 +13,7 @@ namespace Pb {
 	}
 	
     /// <summary>
-    /// Must match CmdNo below; the two are kept as separate literals, so changing one means
-    /// changing both.
+    /// The value CmdNo returns.
     /// </summary>
     public enum CommandNo {
       COMMAND_NO = 150620,
@@ -217,7 +216,7 @@ namespace Pb {
 
         public override uint CmdNo {
           get {
-            return 150620;
+            return (uint)CommandNo.COMMAND_NO;
           }
         }
         public override byte[] Serializer() {

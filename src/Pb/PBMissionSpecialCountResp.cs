@@ -6,8 +6,7 @@ namespace Pb {
   [global::System.Serializable]
   public class PBMissionSpecialCountResp : PBBase {
     /// <summary>
-    /// Must match CmdNo below, one above the request's 150620; the two are separate literals and
-    /// must be changed together.
+    /// The reply's number, one above the request's 150620; CmdNo returns it.
     /// </summary>
     public enum CommandNo {
       COMMAND_NO = 150621,
@@ -208,7 +207,7 @@ namespace Pb {
 
         public override uint CmdNo {
           get {
-            return 150621;
+            return (uint)CommandNo.COMMAND_NO;
           }
         }
         public override byte[] Serializer() {

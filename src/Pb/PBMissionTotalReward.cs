@@ -6,7 +6,7 @@ namespace Pb {
   [global::System.Serializable]
   public class PBMissionTotalReward : PBBase {
     /// <summary>
-    /// Must match CmdNo below; the two are separate literals to keep in step.
+    /// The value CmdNo returns.
     /// </summary>
     public enum CommandNo {
       COMMAND_NO = 150500,
@@ -205,7 +205,7 @@ namespace Pb {
 
         public override uint CmdNo {
           get {
-            return 150500;
+            return (uint)CommandNo.COMMAND_NO;
           }
         }
         public override byte[] Serializer() {

@@ -247,9 +247,6 @@ namespace Pb
 			FAILURE = 1,
 		}
 
-        /// <summary>
-        /// Must equal CommandNo.COMMAND_NO. The two are kept in step by hand.
-        /// </summary>
         public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
         public override byte[] Serializer()

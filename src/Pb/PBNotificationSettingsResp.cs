@@ -257,8 +257,7 @@ namespace Pb {
 
     public override uint CmdNo { 
 			get { 
-				// Must match CommandNo.COMMAND_NO, because the value appears in two places.
-				return 170101;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 			}
 

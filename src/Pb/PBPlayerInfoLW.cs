@@ -164,7 +164,7 @@ namespace Pb{
 		/// </summary>
 		public override uint CmdNo{
 			get{
-				return 100800;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 	

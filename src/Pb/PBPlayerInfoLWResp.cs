@@ -295,7 +295,7 @@ namespace Pb{
 		/// </summary>
 		public override uint CmdNo{
 			get{
-				return 100801;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 		/// <summary>

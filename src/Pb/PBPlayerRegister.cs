@@ -16,7 +16,7 @@ namespace Pb
 		public enum CommandNo
 		{
 			/// <summary>
-			/// Must equal CmdNo below; the two are kept in step by hand.
+			/// The value CmdNo returns.
 			/// </summary>
 			COMMAND_NO = 10110
 		}
@@ -216,7 +216,7 @@ namespace Pb
         public override uint CmdNo
         {
 			get{
-                return 10110; 
+                return (uint)CommandNo.COMMAND_NO; 
 			}
         }
         public override byte[] Serializer()

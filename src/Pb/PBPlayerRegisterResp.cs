@@ -251,7 +251,7 @@ namespace Pb
         public override uint CmdNo
         {
 			get{
-                return 10111; 
+                return (uint)CommandNo.COMMAND_NO; 
 			}
         }
         public override byte[] Serializer()

@@ -222,7 +222,7 @@ namespace Pb
         public override uint CmdNo
         {
 			get{
-                return 40000; 
+                return (uint)CommandNo.COMMAND_NO; 
 			}
         }
         public override byte[] Serializer()

@@ -5,7 +5,7 @@ namespace Pb {
         /// <summary>
         /// Must match CommandNo.COMMAND_NO, which is the value used to route this reply.
         /// </summary>
-        public override uint CmdNo { get { return 40001; } }
+        public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 
         public override byte[] Serializer() {
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream()) {

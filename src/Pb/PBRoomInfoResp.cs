@@ -1131,7 +1131,7 @@ namespace Pb {
 
 
     /// <summary>
-    /// Mirrors the value returned by CmdNo. Changing one without the other breaks routing.
+    /// The value CmdNo returns.
     /// </summary>
     public enum CommandNo
         {

@@ -13,12 +13,9 @@ namespace Pb {
     
     public int Id { get; set; }
     
-    /// <summary>
-    /// Must equal CommandNo.COMMAND_NO; the two are kept by hand and nothing ties them together.
-    /// </summary>
     public override uint CmdNo {
       get {
-        return 160200U;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     /// <summary>

@@ -25,9 +25,6 @@ namespace Pb {
     
     public global::System.Collections.Generic.List<global::Pb.PBTreasureOpenReceiptResp.ReceiveItem> ReceiveItems { get; set; }
     
-    /// <summary>
-    /// Must equal CommandNo.COMMAND_NO, which is kept by hand.
-    /// </summary>
     public override uint CmdNo {
       get {
         return (uint)CommandNo.COMMAND_NO;

@@ -24,12 +24,9 @@ namespace Pb {
     
     public long OpenBeginDate { get; set; }
     
-    /// <summary>
-    /// Must equal CommandNo.COMMAND_NO, which is kept by hand.
-    /// </summary>
     public override uint CmdNo {
       get {
-        return 160101U;
+        return (uint)CommandNo.COMMAND_NO;
       }
     }
     public override byte[] Serializer() {

@@ -194,7 +194,7 @@ namespace Pb
 
 public override uint CmdNo
     {
-      get{ return 600421; }
+      get{ return (uint)CommandNo.COMMAND_NO; }
     }
 
     /// <summary>

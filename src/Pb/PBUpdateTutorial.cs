@@ -156,7 +156,7 @@ namespace Pb
 		{
 			get
 			{
-				return 101120;
+				return (uint)CommandNo.COMMAND_NO;
 			}
 		}
 

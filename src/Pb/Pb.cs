@@ -178,7 +178,7 @@ namespace Pb {
 		/// <summary>
 		/// Must match COMMAND_NO above; both carry the same number for this message type.
 		/// </summary>
-		public override uint CmdNo { get { return 100100; } }
+		public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 		
 		public override byte[] Serializer(){
 			using (var ms = new MemoryStream()) {
@@ -356,7 +356,7 @@ namespace Pb {
 		/// <summary>
 		/// Must match COMMAND_NO above, 100110.
 		/// </summary>
-		public override uint CmdNo { get { return 100110; } }
+		public override uint CmdNo { get { return (uint)CommandNo.COMMAND_NO; } }
 		
 		public override byte[] Serializer(){
 			using (var ms = new MemoryStream()) {

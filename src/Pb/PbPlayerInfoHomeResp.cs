@@ -2484,7 +2484,7 @@ namespace Pb {
 		}
 	
 		/// <summary>
-		/// Must stay equal to the literal returned by CmdNo.
+		/// The value CmdNo returns.
 		/// </summary>
 		public enum CommandNo
 		{
@@ -2556,10 +2556,6 @@ namespace Pb {
 		
 		#region IPBBase Members
 
-		/// <summary>
-		/// The value is a literal, so changing CommandNo.COMMAND_NO does not change it, and both
-		/// must be kept equal.
-		/// </summary>
 		public override uint CmdNo 
 		{
 			get
