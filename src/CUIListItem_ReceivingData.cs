@@ -109,12 +109,12 @@ public class CUIListItem_ReceivingData : CUIListItem_ReceivingLogData
 
         RecieveButton.onClick.AddListener( () => {
             //獲得処理
-            if( this.GetResouceType() == EReceiveBoxItemType.GIFT_GOLD && CSaveDataManager.Instance.UserData.RMoney + this.GetItemCount() > 99999999L )
+            if( this.GetResouceType() == EReceiveBoxItemType.GIFT_GOLD && CSaveDataManager.Instance.UserData.RMoney + this.GetItemCount() > GameDef.MaxRMoney )
             {
                 //プレミアムギフト99,999,999G以上の場合は警告ウィンドウ (受け取れない)
                 m_UI.CreateMoneyOverWarningWindow(EReceiveBoxItemType.GIFT_GOLD);
             } else
-            if( this.GetResouceType() == EReceiveBoxItemType.MEDAL && CSaveDataManager.Instance.UserData.GMoney + this.GetItemCount() > 99999999L )
+            if( this.GetResouceType() == EReceiveBoxItemType.MEDAL && CSaveDataManager.Instance.UserData.GMoney + this.GetItemCount() > GameDef.MaxGMoney )
             {
                 //ギャルゲー99,999,999M以上の場合は警告ウィンドウ (受け取れない)
                 m_UI.CreateMoneyOverWarningWindow(EReceiveBoxItemType.MEDAL);
