@@ -1260,7 +1260,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
         RemoveCueSheet(cueSheet);
         CriAtomEx.UnregisterAcf();
 
-        DebugLog("UnregisterAcf and RemoveCueSheet==" + GetDefineCueSheetName(cueSheet, true));
+        DebugLog("UnregisterAcf and RemoveCueSheet==" + GetDefineCueSheetName(cueSheet, false));
     }
 
     public void DebugLog(string message)
