@@ -64,7 +64,7 @@ public class CClothesSet : IEnumerable<IClothesDef> {
     }
 
     /// <summary>
-    /// Any AccessoryHead flag always reports a conflict, whether or not a head def is worn.
+    /// Each asked slot conflicts when a def is worn there; a face accessory only in the isToshiaki pattern.
     /// </summary>
     public bool CheckConflict(EClothesPosition i_ePos, bool isToshiaki = false) {
         if(i_ePos.HasFlag(EClothesPosition.Tops) && m_DefTops.IsNull() == false)
@@ -84,7 +84,7 @@ public class CClothesSet : IEnumerable<IClothesDef> {
                 return true;    //闇鍋装備と衝突するパターン
         }
 
-        if(i_ePos.HasFlag(EClothesPosition.AccessoryHead)) {
+        if(i_ePos.HasFlag(EClothesPosition.AccessoryHead) && m_DefAccessoryHead.IsNull() == false) {
             return true;
         }
 
