@@ -306,10 +306,8 @@ public class CGameInfo_Home : AGameInfoOutGame{
 				false   // エフェクトの更新
 			);
 
-			// HomeOffset is read before the null check below, so a null pawn would throw here.
-			this.transform.position = this.transform.position + eventPawn.HomeOffset;
-
 			if(eventPawn!=null){
+				this.transform.position = this.transform.position + eventPawn.HomeOffset;
 
 				DistortionCursorController distortionCursor = eventPawn.GetOrAddComponent<DistortionCursorController>();
 				distortionCursor.prefabs = distortionEffectPrefab;
