@@ -214,10 +214,9 @@ public class CUIGetItemWin : AUIMessageWin
                     {
                         // 開封ウインドウ閉じる
                         m_CmnMessageWin.IsVisible = false;
+                        isChecking = false;
                     });
                 };
-            // Early return leaves isChecking set, so the buttons stay locked after the shortage
-            // message is dismissed.
             m_CmnMessageWin.Open(null, -1);
             return;
         }
