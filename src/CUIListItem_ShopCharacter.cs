@@ -101,7 +101,7 @@ public class CUIListItem_ShopCharacter : AUIListItem_Character, IUIListItem_Shop
     public void SetupContents(IShopItemDef i_ItemDef)
     {
 
-        IShopItemElement CharacterElem = null;
+        IShopItemElement CharacterElem = (i_ItemDef != null) ? i_ItemDef.GetElement(EShopItemType.Character) : null;
 
         m_ShopItemDef = i_ItemDef;
         m_CharacterDef = (CharacterElem != null) ?
