@@ -24,8 +24,8 @@ public class CUIWeaponReinforceCompleteWin : AUIMessageWin
 			m_ItemImage.sprite = ImageSprite;
 			m_ItemImage.SetNativeSize();
 		}
-		// The weapon data and reinforce results passed in are not used here. Only the picture is
-		// updated before the window opens.
+		m_StatusTexts.Set( i_WeaponDef, i_UserWeaponData );
+		m_ReinforceParamView.SetWeaponRainforceParamComplete( i_WeaponReinforceResults, i_UserWeaponData );
 		this.Open();
 	}
 
