@@ -239,7 +239,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 
 		m_CharacterManager = i_CharacterManager;
 		
-		m_BeforeModelCamera.gameObject.SetActive(false);
+		if (m_BeforeModelCamera != null) m_BeforeModelCamera.gameObject.SetActive(false);
 	}
 
 	#region クラスメンバ	
@@ -725,7 +725,7 @@ public class CUI_NCC_SelectCostumeMenu : CUI_NCC_CostumeMenu
 
 	private void OnClick_Close()
 	{
-		m_BeforeModelCamera.gameObject.SetActive(true);
+		if (m_BeforeModelCamera != null) m_BeforeModelCamera.gameObject.SetActive(true);
 
 		m_CharacterManager.SetBeforeClothes();
 
