@@ -17,8 +17,11 @@ public class CUI_HaveBasicItem : CUI_NewDispItem
 
 	public int Id { get { return m_Id; } }
 
+	public CHaveBasicItemData Data { get; private set; }
+
 	public void Set( CHaveBasicItemData i_Data )
 	{
+		Data = i_Data;
 		if( i_Data == null )
 		{
 			m_Id = 0;

@@ -208,8 +208,16 @@ public class CUI_NewItemBoxOther : CMonoBehaviour, IUI_ScrollExTwoItemManager
 
 	public void OnClick_OpenDetailWindow(CUI_HaveBasicItem i_Item)
 	{
-		// Details come from the boost item tables by id, so the total owned count is shown, not
+		// Details come from the item's own tables by id, so the total owned count is shown, not
 		// the plate's capped count.
+		CHaveOtherItemData data = i_Item.Data as CHaveOtherItemData;
+		if(data != null && data.OtherItemType == CHaveOtherItemData.EOtherItemType.GachaTicket)
+		{
+			IGachaTicketDef ticketDef = ResMan.DB.GetGachaTicketDef(i_Item.Id);
+			m_DataWindow.Set(ticketDef.IconResPath, 0, ticketDef.Name, SaveMan.UserData.GetGachaTicketData(i_Item.Id).Count, string.Empty);
+			m_DataWindow.Open();
+			return;
+		}
 		IBoostItemDef itemDef = ResMan.DB.GetBoostItemDef(i_Item.Id);
 		IUserBoostItemData userItem = SaveMan.UserData.GetBoostItemData(i_Item.Id);
 		m_DataWindow.Set(itemDef.IconResPath, 0, itemDef.Name, userItem.Count, itemDef.Description);
