@@ -12,7 +12,7 @@ public class EnvironmentGroundDef : ScriptableObject
 	private Vector2 groundSize;
 	private static string groundResourcePath = "Prefabs/EnvironmentObjects/Grounds/";
 	private static string groundDefaultPrefab = "Prefabs/EnvironmentObjects/Grounds/BattleCity";
-	private static string defaultGroundResourcePath = "ScriptableObjects/PillarDef/BlackBee";
+	private static string defaultGroundResourcePath = "ScriptableObjects/GroundDef/BlackBee";
 
 	private GameObject loadedPrefab;
 	public string GroundName
