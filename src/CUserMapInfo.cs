@@ -623,6 +623,7 @@ public class CUserMapInfo : CMonoBehaviour
                     int tmp = xLen;
                     xLen = zLen;
                     zLen = tmp;
+                    i_PlacePos.x -= xLen - 1;
                 }   // scope
                 break;
         }   // switch
