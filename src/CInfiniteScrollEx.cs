@@ -193,10 +193,8 @@ SetCenter(m_SetCenterIndex);
 }
 private void Update()
 {
-if (!m_EnableInfinityLoop)
+if (m_EnableInfinityLoop)
 {
-return;
-}
 // A loop rather than a branch, so a jump of several items in one frame is fully caught up.
 // Example: ItemScale 100, 9 views, m_CurrentItemNo 0: the first view moves to 900 and is bound as
 // item 9.
@@ -224,6 +222,7 @@ m_CurrentItemNo--;
 float itemPos = ItemScale * m_CurrentItemNo;
 item.anchoredPosition = ((m_Direction == EDirection.Horizontal) ? new Vector2(itemPos, 0f) : new Vector2(0f, 0f - itemPos));
 m_OnUpdateItem.Invoke(m_CurrentItemNo, item.gameObject);
+}
 }
 if (moveScroll)
 {
