@@ -85,12 +85,12 @@ public class CGameInfo_Login : AGameInfoOutGame
 			// An empty name from the server is saved as a default placeholder so the stored name
 			// is never empty, which would send the player back to login on the next start.
 			saveDataMan.UserData.UserName = string.IsNullOrEmpty(register_resp.Name) ? "(名無しさん)" : register_resp.Name;
-			saveDataMan.SaveUserData();
 
 			//ユーザー登録LTV送信
 			FoxLTVManager.SendLtvEvent(FoxLTVManager.LTVPoint.Registor, 0);
             // 登録成功した時点でのサーバー時刻をチュートリアル開始日時として残しておく
             CMonoSingleton<CSaveDataManager>.Instance.UserData.PlayStartDate = CMonoSingleton<CWebRequestManager>.Instance.NowTime;
+			saveDataMan.SaveUserData();
 
             // The debug tutorial skip goes straight home; otherwise new players start at the
             // prologue.

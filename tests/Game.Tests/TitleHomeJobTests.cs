@@ -114,6 +114,8 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Bob", "Bob" }, server.Requests.Select(r => PBPlayerRegister.Deserialize(System.Convert.FromHexString(r["send2"])).Name));
 			Assert.Equal("Bob", CSaveDataManager.Instance.UserData.UserName);
 			Assert.Equal(CNetworkManager.CreateUserId(9), CSaveDataManager.Instance.UserData.UserId);
+			// the tutorial's start date is saved with the player
+			Assert.Equal(CSystemManager.DateTimeToUnixTime(CSaveDataManager.Instance.UserData.PlayStartDate).ToString(), PlayerPrefs.GetString("PlayStartTime"));
 		}
 
 		[Fact]
