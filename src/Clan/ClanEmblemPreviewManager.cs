@@ -58,17 +58,8 @@ namespace Clan
 
 		public void SetIcon(ClanEmblemNode node)
 		{
-			// Type 1 is a background; any other value is treated as main.
-			if (node.Type == 1)
-			{
-				this.BgIconId = node.EmblemId;
-			}
-			else
-			{
-				this.MainIconId = node.EmblemId;
-			}
-			// An unowned paid emblem opens the buy flow and returns. Its id is already recorded
-			// above even though it is not applied to the preview.
+			// An unowned paid emblem opens the buy flow and returns before its id is recorded, as it
+			// is not applied to the preview.
 			if (node.PossessionType == 0 && node.Price != 0)
 			{
                 BuyEmblem.sprite = node.GetSprite();
@@ -77,6 +68,15 @@ namespace Clan
                     node.ChangeCanUse();
 				}
 				return;
+			}
+			// Type 1 is a background; any other value is treated as main.
+			if (node.Type == 1)
+			{
+				this.BgIconId = node.EmblemId;
+			}
+			else
+			{
+				this.MainIconId = node.EmblemId;
 			}
 			if (node.GetSprite() != null)
 			{

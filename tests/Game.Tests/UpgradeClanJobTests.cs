@@ -94,12 +94,12 @@ namespace Game.Tests
 			Assert.False(screen.gameObject.activeSelf);
 		}
 
-		// the own clan's information: the motto typed in its edit frame and the emblem picked in its emblem window are sent
-		// once the update is confirmed, and the clan reloads
+		// the own clan's information: the motto typed in its edit frame and the emblem picked in its emblem window (not a paid
+		// one whose buy is cancelled) are sent once the update is confirmed, and the clan reloads
 		[Fact]
 		public void ClanInformation_TheTypedMottoAndPickedEmblemAreSentOnceTheUpdateIsConfirmed()
 		{
-			PastTheTutorial(",\"Clan.Name\":\"Kites\",\"Clan.Motto\":\"Fly\",\"Clan.MaxMemberNum\":\"20\",\"PBMyClanResp\":{\"Emblem\":{\"MainEmblemId\":1,\"BgEmblemId\":2}},\"ClanEmblems\":[{\"EmblemId\":3,\"possession_type\":\"MINE\",\"Type\":\"BACK\"},{\"EmblemId\":5,\"possession_type\":\"MINE\",\"Type\":\"MAIN\"}]");
+			PastTheTutorial(",\"Clan.Name\":\"Kites\",\"Clan.Motto\":\"Fly\",\"Clan.MaxMemberNum\":\"20\",\"PBMyClanResp\":{\"Emblem\":{\"MainEmblemId\":1,\"BgEmblemId\":2}},\"ClanEmblems\":[{\"EmblemId\":3,\"possession_type\":\"MINE\",\"Type\":\"BACK\"},{\"EmblemId\":5,\"possession_type\":\"MINE\",\"Type\":\"MAIN\"},{\"EmblemId\":7,\"possession_type\":\"NONE\",\"Type\":\"MAIN\",\"ShopId\":50002}]");
 			using var server = new LocalGameServer(true);
 			TitleToHome();
 			Press("Clan");
@@ -107,7 +107,7 @@ namespace Game.Tests
 			RunUntil(() => Host.Presses.Handle("").Contains("PlayerButton"));
 			Press("InformationButton");
 			Line("type MottoText Soar together");
-			foreach (string name in new[] { "ChangeEmblem", "bgBaseIcon(Clone)", "emblemBaseIcon(Clone)", "Edit/CreateEmblemWindow/ButtonSetA/OkButton" }) Press(name);
+			foreach (string name in new[] { "ChangeEmblem", "bgBaseIcon(Clone)", "Free/emblemBaseIcon(Clone)", "Gold/emblemBaseIcon(Clone)", "BuyManager/UICmnMsgWin/ButtonSetB/CancelButton", "Edit/CreateEmblemWindow/ButtonSetA/OkButton" }) Press(name);
 			Press("UpdateButton");
 			var confirm = Get<CUICmnMessageWin>(UnityEngine.Object.FindObjectOfType<CClan_MainInformation>(), "m_CommonWindow");
 			RunUntil(() => confirm.WindowState == AUIMessageWin.EWindowState.Opened);
