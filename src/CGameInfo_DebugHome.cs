@@ -304,8 +304,7 @@ public class CGameInfo_DebugHome : AGameInfoOutGame
 		if (IsMatchInProgress) { }
 		else { return; }
 
-		// Indexes must be inside the loaded definition lists, which this class never fills, so the
-		// lists must be populated before this runs.
+		// Indexes must be inside the loaded definition lists, which Start fills from the master data.
 		CBattleResult.GenerateDummyData(loadedCharacterDefList[selectedCharacterIndex], loadedWeaponDefList[selectedWeaponIndex], battleResult, EGameMode.Tutorial);
 		ResultSceneManager.IsDebug = true;
 		CUIFundagePanel.SyncOnStart = false;
@@ -480,6 +479,9 @@ public class CGameInfo_DebugHome : AGameInfoOutGame
 	protected override void Start()
 	{
 		base.Start();
+
+		CMonoSingleton<CResourceManager>.Instance.DB.ForEachCharacterDef(def => { loadedCharacterDefList.Add((CCharacterDef)def); return true; });
+		CMonoSingleton<CResourceManager>.Instance.DB.ForEachWeaponDef(def => { loadedWeaponDefList.Add((CWeaponDef)def); return true; });
 
 		// イン解除用(大事なのでデバッグ用じゃない)
 		// マスターやゲームサーバ用は他のシーンで同期してやるheartbeatのそれぞれのサーバ版が必要

@@ -117,6 +117,14 @@ namespace Game.Tests
 			RunUntil(() => Active == "home", 1800);
 		}
 
+		// the result test's button builds its dummy result from the master data's characters and weapons and opens the result
+		[Fact]
+		public void ResultTest_OpensTheResultFromDebugHome()
+		{
+			using var server = new LocalGameServer(true);
+			Tool("Button_Result", "result");
+		}
+
 		[Fact]
 		public void SoundTest_ListsTheCueSheets_A3dSliderMoves_AndExitSavesTheVolumesThenGoesToDebugHome()
 		{
