@@ -175,14 +175,16 @@ public class CUIDebugBattleMenu : AUIScene
 			{
 				case EMenu.OfflineGameSettings:
 				case EMenu.OfflinePlayerSettings:
-                // The wave screen is reported as offline, so its back button always returns to
-                // offline game settings, even when it was opened from online.
-                case EMenu.WaveSettings:
 					return ENetType.Offline;
 
 				case EMenu.OnlineGameSettings:
 				case EMenu.OnlinePlayerSettings:
 					return ENetType.Online;
+
+                // The wave screen reports the net type it was opened from, so its back button
+                // returns to those game settings.
+                case EMenu.WaveSettings:
+					return m_eWaveNetType;
 
 				default:
 					return ENetType.None;
@@ -436,6 +438,7 @@ public class CUIDebugBattleMenu : AUIScene
 
     private void ShowWaveSettings()
     {
+        m_eWaveNetType = CurrentNetType;
         CurrentMenu = EMenu.WaveSettings;
         // The wave screen takes the story and rule ids picked here, so both dropdowns must exist
         // before this menu opens.
@@ -1868,6 +1871,7 @@ public class CUIDebugBattleMenu : AUIScene
 	private CPlayerSettings m_PlayerSettings = new CPlayerSettings();
 
 	private EMenu m_eCurrentMenu = EMenu.Root;
+	private ENetType m_eWaveNetType = ENetType.None;
 
 	private Action<ENetType, CGameRuleDef> m_OnGameStartClickCallback = null;
 }

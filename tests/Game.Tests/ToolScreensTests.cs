@@ -150,13 +150,16 @@ namespace Game.Tests
 			Assert.Empty(faults);
 		}
 
-		// the debug battle menu opens from DebugHome; its online start is not offered, so the menu stays; its DebugHome button goes back
+		// the debug battle menu opens from DebugHome; the wave screen (a rule with waves) goes back to the online settings it
+		// was opened from, whose start is not offered, so the menu stays; its DebugHome button goes back
 		[Fact]
-		public void DebugBattleMenu_OpensFromDebugHome_AnOnlineStartDoesNothing_AndItGoesBack()
+		public void DebugBattleMenu_OpensFromDebugHome_TheWaveScreenGoesBackOnline_AnOnlineStartDoesNothing_AndItGoesBack()
 		{
 			using var server = new LocalGameServer(true);
 			var faults = Tool("Button_DebugBattleMenu", "DebugBattleMenu");
-			foreach (string button in new[] { "buttonOnline", "GameSettings/buttonNext", "PlayerSettings/buttonNext" }) Press(button);
+			Press("buttonOnline");
+			Line("set dropdownGameRuleDefID Annihilation id = 100000002");
+			foreach (string button in new[] { "buttonWave", "BackButton", "GameSettings/buttonNext", "PlayerSettings/buttonNext" }) Press(button);
 			EngineHost.Run(5);
 			Assert.Equal(new[] { "DebugBattleMenu" }, Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
 			BackToDebugHome("Button_DebugHome");
