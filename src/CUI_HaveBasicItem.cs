@@ -13,9 +13,7 @@ public class CUI_HaveBasicItem : CUI_NewDispItem
 	[SerializeField]
 	protected Image m_IconImage;
 
-	private int m_Id;
-
-	public int Id { get { return m_Id; } }
+	public int Id { get { return ( Data == null ) ? 0 : Data.Id; } }
 
 	public CHaveBasicItemData Data { get; private set; }
 
@@ -24,12 +22,10 @@ public class CUI_HaveBasicItem : CUI_NewDispItem
 		Data = i_Data;
 		if( i_Data == null )
 		{
-			m_Id = 0;
 			gameObject.SetActive( false );
 			return;
 		}
 		gameObject.SetActive( true );
-		m_Id = i_Data.Id;
 		if( m_NameText != null ) m_NameText.text = i_Data.Name;
 		if( m_NumText != null ) m_NumText.text = i_Data.HaveNum.ToString();
 		if( m_IconImage != null && !string.IsNullOrEmpty( i_Data.IconPath ) )
