@@ -21,6 +21,9 @@ namespace Game.Tests
 			// as in a new process: the server clock offset that a time sync leaves behind, the shop's products loaded
 			typeof(CWebRequestManager).GetField("ServerDiff", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, TimeSpan.Zero);
 			SingletonBase<ShopDataManager>.Instance = null;
+			// the result test's debug flags (GotoResult) off again
+			CUIFundagePanel.SyncOnStart = true;
+			ResultSceneManager.IsDebug = false;
 			// and no back action left from another screen
 			BackHistoryManager.Instance.StackReset();
 		}
