@@ -226,7 +226,7 @@ public abstract class AScrollView<T> : UIBehaviour
     {
 
         //無限ループスクロールビュー処理
-        while (AnchoredPos - m_diffPreFramePosition < -ItemScale * 2f && !isInfiniteScroll && m_dataList.Count - DisplayedItemCount > m_currentItemNo)
+        while (AnchoredPos - m_diffPreFramePosition < -ItemScale * 2f && (isInfiniteScroll || m_dataList.Count - DisplayedItemCount > m_currentItemNo))
         {
             m_diffPreFramePosition -= ItemScale;
 
@@ -241,8 +241,9 @@ public abstract class AScrollView<T> : UIBehaviour
 			{
 				var scrollItem = item.gameObject.GetComponent<IScrollViewItem<T>>();
 
-				// The modulo keeps the index inside the data list; an empty list is never reached
-				// because the loop then needs a negative item count.
+				// The modulo keeps the index inside the data list, so an infinite scroll wraps round;
+				// without it an empty list is never reached because the loop then needs a negative
+				// item count.
 				scrollItem.SetData(m_currentItemNo + DisplayedItemCount, m_dataList[Mathf.Abs((m_currentItemNo + m_instanceItemCount) % m_dataList.Count)]);
 				item.gameObject.SetActive(true);
 				m_currentItemNo++;
@@ -251,8 +252,8 @@ public abstract class AScrollView<T> : UIBehaviour
 
 
         // Scrolling back moves the last pooled item to the front and rebinds it to the previous
-        // entry, down to entry 0.
-        while (AnchoredPos - m_diffPreFramePosition > 0 && !isInfiniteScroll && 0 < m_currentItemNo)
+        // entry, down to entry 0 unless the scroll is infinite.
+        while (AnchoredPos - m_diffPreFramePosition > 0 && (isInfiniteScroll || 0 < m_currentItemNo))
         {
             m_diffPreFramePosition += ItemScale;
             int index = m_instanceItemCount - 1;

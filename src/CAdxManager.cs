@@ -537,7 +537,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
         for (int i = 0; i < (int)CategoryType._NUM; i++)
         {
             CategoryType cType = (CategoryType)i;
-            SetVolume(cType, -1.0f);
+            SetVolume(cType, GetVolume(cType));
             SetMute(cType, GetMute(cType));
         }
 
@@ -548,7 +548,7 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
             m_BGMSourceList = new List<CAdxSourceWrapper>();
         }
         // Creates the three BGM slots as children named BGM_00 to BGM_02. PlayBGM needs an idle
-        // slot, so with fewer slots fewer overlapping tracks can play.
+        // slot.
         for (int i = 0; i < BGM_SOURCE_SLOT_NUM; ++i)
         {
             GameObject srcObj = new GameObject(string.Format("BGM_{0}", i.ToString("D2")));
@@ -967,7 +967,11 @@ public class CAdxManager : CMonoSingleton<CAdxManager>
             return false;
         }
 
-        // The new track starts in another idle slot. The previous source is not stopped here.
+        // The previous track is stopped and the new one starts in an idle slot.
+        if (m_CurrentBGMSource != null)
+        {
+            m_CurrentBGMSource.Stop();
+        }
         m_CurrentBGMSource = GetUnUseBGMSource();
         if (m_CurrentBGMSource != null)
         {

@@ -244,9 +244,11 @@ m_ScrollRectTarget.enabled = true;
 }
 }
 /// <summary>
-/// Rounds setCenterPos on the scroll axis to the nearest multiple of the item size, with halves
-/// rounding away from zero. Example with size 100: 230 becomes 200, 270 becomes 300, -270 becomes
-/// -300. A target already on the grid is left unchanged, so calling this every frame is stable.
+/// Rounds setCenterPos on the scroll axis to the nearest position that centres an item, a whole
+/// number of item sizes from the one that centres item 0, with halves rounding away from it.
+/// Example with rect width 800 and item 100, where item 0 is centred at 350: 120 becomes 150 and
+/// 80 becomes 50. A target already centring an item is left unchanged, so calling this every frame
+/// is stable.
 /// </summary>
 private void CorectionTargetPosition()
 {
@@ -254,7 +256,7 @@ float x;
 int sign = 1;
 if (m_Direction == EDirection.Horizontal)
 {
-x = setCenterPos.x % m_ItemBase.sizeDelta.x;
+x = (setCenterPos.x - m_CenterPos.x + m_ItemOffset.x) % m_ItemBase.sizeDelta.x;
 sign = ((!(x > 0f)) ? (-1) : 1);
 if (x * sign < m_ItemOffset.x)
 {
@@ -266,7 +268,7 @@ setCenterPos.x += x * sign;
 }
 else
 {
-x = setCenterPos.y % m_ItemBase.sizeDelta.y;
+x = (setCenterPos.y + m_CenterPos.y - m_ItemOffset.y) % m_ItemBase.sizeDelta.y;
 sign = ((!(x > 0f)) ? (-1) : 1);
 if (x * sign < m_ItemOffset.y)
 {

@@ -477,6 +477,15 @@ public class CUIDebugBattleMenu : AUIScene
 	/// </summary>
 	private void SetupUIGameSettings()
 	{
+		// 戻る.
+		if(m_GameSettings.buttonBack != null)
+		{
+			m_GameSettings.buttonBack.onClick.AddListener(() =>
+			{
+				ShowRootMenu();
+			});
+		}
+
 		// 次へ.
 		if(m_GameSettings.buttonNext != null)
 		{

@@ -41,8 +41,8 @@ public class CUIListItem_ItemBoxWeapon : AUIListItem_Weapon
 
         if (m_WeaponData != null && wpnDef != null)
         {
-            // Level is calculated from zero, so every entry shows the stats of that level.
-            int lv = wpnDef.CalcLevel(0);
+            // The weapon's own level picks the stats shown.
+            int lv = i_Data.Level;
             var wpnPerfParams = wpnDef.GetPerfParams(lv);
             // Damage depends on the weapon's current state, not just its level.
             var strengthParams = wpnPerfParams.GetStrengthParams(i_Data.State);

@@ -34,11 +34,11 @@ public class CUIMissionScrollNode : AUIScrollNodeBase<CUIMissionScrollData>
 	public System.Guid Id;      // ミッションのID
 
 	// クリアするために ミッションのタイプ を格納するための変数
-	[SerializeField]
+	[field: SerializeField]
 	public EMissionCategory m_MissionType { get; private set; }
 
 	// 見た目の並びを変えるために番号を保持しておく変数
-	[SerializeField]
+	[field: SerializeField]
 	public int m_IndexNum { get; private set; }
 
 

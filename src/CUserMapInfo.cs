@@ -415,11 +415,11 @@ public class CUserMapInfo : CMonoBehaviour
     }   // SetGridAttr_UserObjects
 
     /// <summary>
-    /// Resets every cell to invalid, then stamps fixed objects first and user objects after.
+    /// Resets every cell to empty, then stamps fixed objects first and user objects after.
     /// </summary>
     private void SetGridAttrAll()
     {
-        SFieldGridElement gridElem = SFieldGridElement.InvalidElement;
+        SFieldGridElement gridElem = SFieldGridElement.ValidEmptyElement;
         FieldGrid.FillAllGridElements(ref gridElem);
 
         SetGridAttr_FixedObjects();

@@ -5,7 +5,7 @@ using Pb;
 /// <summary>
 /// Machine ids start at -1, and only positive ids count as set.
 /// </summary>
-public class GachaBannerData :MonoBehaviour
+public class GachaBannerData
 {
 	public PBGachaMachineResp.GachaPriceType PriceType{get;set;}
 

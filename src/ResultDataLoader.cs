@@ -250,7 +250,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.IconResPath;
 						if (userData.IsChipUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetChipKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.CHIP;
@@ -269,7 +269,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.PicResPath;
 						if (userData.IsWeaponUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetWeaponKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.WEAPON;
@@ -304,7 +304,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.IconResPath;
 						if (userData.IsBaseMapUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetBaseMapKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.MAP;
@@ -324,7 +324,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.IconResPath;
 						if (userData.IsCharacterUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetCharacterKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.CHARACTER;
@@ -343,7 +343,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.IconResPath;
 						if (userData.IsClothesUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetClothesKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.COSTUME;
@@ -363,7 +363,7 @@ public static class ResultDataLoader
 						CIndivisualResultReward rewardMat = new CIndivisualResultReward ();
 						rewardMat.ItemIconPath = def.IconResPath;
 						if (userData.IsBoostItemUnknown (reward.ItemId)) {
-							userData.SetMaterialKnown (reward.ItemId);
+							userData.SetBoostItemKnown (reward.ItemId);
 							rewardMat.IsNew = true;
 						}
 						rewardMat.RewardType = ERewardItemType.BOOST;

@@ -31,8 +31,8 @@ public class ScoreListNode : MonoBehaviour
         CResourceManager.Instance.SetSpriteAsync(chaDef.IconMbResPath, CharacterIcon, false);
 
         Name.text = prd.PlayerName;
-        // The counters start at zero, and Update fills them in once the score differs from the
-        // cached value.
+        // The counters start at zero; Update fills in kills and deaths each frame, and the score
+        // once it differs from the cached value.
         Score.text = Kills.text = Deaths.text = "0";
 
     }
@@ -40,11 +40,11 @@ public class ScoreListNode : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-        // Kills and deaths refresh only when the score changes.
+        // Kills and deaths refresh every frame, as a kill or a death need not change the score.
+        Kills.text = string.Empty + prd.PlayerKillCount;
+        Deaths.text = string.Empty + prd.DeathCount;
         if(prd.Score != score)
         {
-            Kills.text = string.Empty + prd.PlayerKillCount;
-            Deaths.text = string.Empty + prd.DeathCount;
             Score.text = string.Empty + prd.Score;
 
             score = prd.Score;

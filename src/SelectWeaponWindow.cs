@@ -546,10 +546,9 @@ public class SelectWeaponWindow : MonoBehaviour
 
                     HomeSceneManager.instance.CharacterController.RefreshEquipment();
 
-                    // Two entries are unwound here: the message-window close pushed in
-                    // OnClickEquipButton and the category-back action pushed when the weapon list
-                    // opened, returning the screen to the category list.
-                    BackHistoryManager.Instance.InvokeAction();
+                    // The message-window close pushed in OnClickEquipButton is already consumed, so
+                    // one entry is unwound here: the category-back action pushed when the weapon
+                    // list opened, returning the screen to the category list.
                     BackHistoryManager.Instance.InvokeAction();
                 }
                 else

@@ -49,7 +49,7 @@ namespace Clan
 			private set;
 		}
 
-		[SerializeField]
+		[field: SerializeField]
 		public int Price
 		{
 			get;

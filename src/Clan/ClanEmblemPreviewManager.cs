@@ -42,14 +42,14 @@ namespace Clan
 
 
 
-		[SerializeField]
+		[field: SerializeField]
 		public int BgIconId
 		{
 			get;
 			private set;
 		}
 
-		[SerializeField]
+		[field: SerializeField]
 		public int MainIconId
 		{
 			get;

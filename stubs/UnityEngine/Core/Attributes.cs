@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute { }
