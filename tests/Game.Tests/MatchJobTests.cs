@@ -79,6 +79,12 @@ namespace Game.Tests
 			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 30 });
 			uri.SetReward(new CReward { eItemType = ERewardItemType.MEDAL, count = 20 });
 			uri.SetReward(new CReward { eItemType = ERewardItemType.EXP, count = 5 });
+			// shipped items of each kind the server can give, each marked known as its own kind
+			var items = new (ERewardItemType type, int id, Func<int, bool> unknown)[] {
+				(ERewardItemType.CHIP, 16777232, user.IsChipUnknown), (ERewardItemType.WEAPON, 50331904, user.IsWeaponUnknown),
+				(ERewardItemType.MAP, 2, user.IsBaseMapUnknown), (ERewardItemType.CHARACTER, 2, user.IsCharacterUnknown),
+				(ERewardItemType.COSTUME, 203, user.IsClothesUnknown), (ERewardItemType.BOOST, 2, user.IsBoostItemUnknown) };
+			foreach (var item in items) uri.SetReward(new CReward { eItemType = item.type, itemId = item.id, count = 1 });
 			Kill(UnityEngine.Object.FindObjectsOfType<CPlayerPawn>().First(p => p.TeamId == 1 && p.AliveState == EAliveState.Alive));
 			RunUntil(() => SceneManager.GetActiveScene().name == "result", 1200);
 			var result = CBattleResult.Instance;
@@ -88,8 +94,14 @@ namespace Game.Tests
 			Assert.Equal(1, shown["ownerWin"]);
 			Assert.Single((List<Hashtable>)shown["results"], r => r.ContainsKey("owner"));
 			// before the tutorial is done the earned exp shown is a fixed 40
-			var early = ResultDataLoader.CreateIndividualResultData().resultDataTable;
+			var first = ResultDataLoader.CreateIndividualResultData();
+			var early = first.resultDataTable;
 			Assert.Equal((true, 40), (early.ContainsKey("tutorial"), (int)early["baseExp"]));
+			foreach (var item in items)
+			{
+				Assert.Single(first.rewardList, r => r.RewardType == item.type && r.RewardID == item.id && r.IsNew);
+				Assert.False(item.unknown(item.id), item.type + " " + item.id + " still unknown");
+			}
 			var done = new CUserTutorialData();
 			Set(done, "currentStep", ETutorialStep.Complete);
 			user.SetTutorialData(done);

@@ -65,6 +65,10 @@ namespace Game.Tests
 		[Fact]
 		public void Sound_ConfigVolumesReachTheAudioManager_AndOutOfRangeIsRefused()
 		{
+			// the program's own sound manager, made by the start scene
+			Host.SceneTable.Register();
+			SceneManager.LoadScene("Startup");
+			RunUntil(() => SceneManager.GetActiveScene().name == "Title");
 			var config = new CUserConfigData { bgmVolume = 0.25f, seVolume = 0.5f };
 			CSaveDataManager.Instance.UserData.SetConfigData(config);
 			var adx = CAdxManager.Instance;
@@ -72,6 +76,10 @@ namespace Game.Tests
 			Assert.Equal(0.5f, adx.SEVol);
 			adx.BGMVol = 1.5f;
 			Assert.Equal(0.25f, adx.BGMVol);
+			// a new BGM stops the old one, so quick switches never run out of its three slots
+			foreach (var cue in new[] { CSound_BGM.ECueId.Result_Win, CSound_BGM.ECueId.Result_Lose, CSound_BGM.ECueId.Result_Draw, CSound_BGM.ECueId.Battle_Main })
+				Assert.True(adx.PlayBGM((int)cue), "PlayBGM " + cue);
+			Assert.Equal((int)CSound_BGM.ECueId.Battle_Main, adx.GetCurrentBGM());
 		}
 			[Fact]
 		public void Iap_HomeRegistersTheShopProducts_APurchaseStaysUnpaid_APaidOneIsResentUntilTheServerBooksIt()
