@@ -208,8 +208,12 @@ namespace Game.Tests
 				RunUntil(() => Commands(server).Contains(new PBCustomizeWeapon().CmdNo));
 				Assert.Equal(31, Sent(server.Requests.Single(r => LocalGameServer.CommandOf(r) == new PBCustomizeWeapon().CmdNo), new PBCustomizeWeapon()).Slot1Id);
 				EngineHost.Run(30);
-				// the custom's state, pushed by the slot, was popped: home's button stays
+				// the custom menu stays open: home's button stays
 				Assert.Contains("HomeButton", Host.Presses.Handle(""));
+				// the equip steps back one entry, to the weapon window's categories; the header's back then closes it to the custom menu
+				RunUntil(() => Host.Presses.Handle("").Contains("CategoryUnknown"));
+				Press("headerTitle/BackButton");
+				RunUntil(() => Host.Presses.Handle("").Contains("Item0/SlotButton") && !Host.Presses.Handle("").Contains("CategoryUnknown"));
 			}
 			EngineHost.Reset();
 			using (var server = new LocalGameServer(true))
