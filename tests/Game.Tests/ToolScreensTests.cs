@@ -91,7 +91,8 @@ namespace Game.Tests
 		}
 
 		// the map editor with the shipped settings: a part placed at the screen's centre is saved with its slot when the next
-		// slot opens, and the slot shows it again; the debug menu is off in this build, so the editor's home button leads home
+		// slot opens, and the slot shows it again; a part deleted leaves the grid placeable; the debug menu is off in this
+		// build, so the editor's home button leads home
 		[Fact]
 		public void MapEditor_APartPlacedIsSavedWithItsSlot_AndShownAgainWhenTheSlotOpens()
 		{
@@ -113,6 +114,20 @@ namespace Game.Tests
 			Press("btn_PrevMap");
 			RunUntil(() => Host.Presses.Handle("").Contains("Mortar(Clone)"));
 			Assert.Contains(map.FieldObjInfos, i => i.SaveData.FieldObjectID == Mortar && i.FieldObject != null);
+			// a set part tapped is taken off the grid and the editor's delete removes it; a part placed after that is set again
+			// (the host's tap on a part points at the screen's corner, cell 2,20, so that part is moved there with its arrows)
+			string[] pick = { "btn_ObjectFolder", "Mortar", "ScrollView_Object/Content/Mortar" };
+			int Mortars() => map.FieldObjInfos.Count(i => i.SaveData.FieldObjectID == Mortar && i.FieldObject != null);
+			foreach (string button in pick) Press(button);
+			for (int i = 0; i < 25; i++) Press(i < 14 ? "ME_ObjMoveArrow(Clone)_MX#1" : "ME_ObjMoveArrow(Clone)_MZ#1");
+			Press("btn_ObjectSet");
+			Assert.Equal(2, Mortars());
+			Press("Mortar(Clone)#1");
+			Press("btn_ObjectDelete");
+			Assert.Equal(1, Mortars());
+			foreach (string button in pick) Press(button);
+			Press("btn_ObjectSet");
+			Assert.Equal(2, Mortars());
 			Press("btn_Home");
 			RunUntil(() => Active == "home", 1800);
 		}
@@ -150,13 +165,19 @@ namespace Game.Tests
 			Assert.Empty(faults);
 		}
 
-		// the debug battle menu opens from DebugHome; the wave screen (a rule with waves) goes back to the online settings it
-		// was opened from, whose start is not offered, so the menu stays; its DebugHome button goes back
+		// the debug battle menu opens from DebugHome; the online settings' back button shows the root menu and drops the
+		// connection; the wave screen (a rule with waves) goes back to the online settings it was opened from, whose start is
+		// not offered, so the menu stays; its DebugHome button goes back
 		[Fact]
 		public void DebugBattleMenu_OpensFromDebugHome_TheWaveScreenGoesBackOnline_AnOnlineStartDoesNothing_AndItGoesBack()
 		{
 			using var server = new LocalGameServer(true);
 			var faults = Tool("Button_DebugBattleMenu", "DebugBattleMenu");
+			Press("buttonOnline");
+			// the online settings' back button: the root menu again, offline; then online again
+			RunUntil(() => PhotonNetwork.connected);
+			Press("GameSettings/buttonBack");
+			Assert.Equal((CUIDebugBattleMenu.EMenu.Root, false), (Object.FindObjectOfType<CUIDebugBattleMenu>().CurrentMenu, PhotonNetwork.connected));
 			Press("buttonOnline");
 			Line("set dropdownGameRuleDefID Annihilation id = 100000002");
 			foreach (string button in new[] { "buttonWave", "BackButton", "GameSettings/buttonNext", "PlayerSettings/buttonNext" }) Press(button);
