@@ -11,6 +11,8 @@ public class ScoreListNode : MonoBehaviour
     public Text Score;
     public Image CharacterIcon;
     public int score;
+    int kills;
+    int deaths;
 
 	public void SetData(CPawnReplicationData iprd)
     {
@@ -31,8 +33,8 @@ public class ScoreListNode : MonoBehaviour
         CResourceManager.Instance.SetSpriteAsync(chaDef.IconMbResPath, CharacterIcon, false);
 
         Name.text = prd.PlayerName;
-        // The counters start at zero; Update fills in kills and deaths each frame, and the score
-        // once it differs from the cached value.
+        // The counters start at zero, and Update fills them in once one differs from its cached
+        // value.
         Score.text = Kills.text = Deaths.text = "0";
 
     }
@@ -40,14 +42,17 @@ public class ScoreListNode : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-        // Kills and deaths refresh every frame, as a kill or a death need not change the score.
-        Kills.text = string.Empty + prd.PlayerKillCount;
-        Deaths.text = string.Empty + prd.DeathCount;
-        if(prd.Score != score)
+        // The row refreshes when the score, kills or deaths change, as a kill or a death need not
+        // change the score.
+        if(prd.Score != score || prd.PlayerKillCount != kills || prd.DeathCount != deaths)
         {
+            Kills.text = string.Empty + prd.PlayerKillCount;
+            Deaths.text = string.Empty + prd.DeathCount;
             Score.text = string.Empty + prd.Score;
 
             score = prd.Score;
+            kills = prd.PlayerKillCount;
+            deaths = prd.DeathCount;
         }
     }
 }
